@@ -1,0 +1,917 @@
+namespace Alsatix.UserControls
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using System.IO.Compression;
+    using System.Linq;
+    using Windows.ApplicationModel;
+    using Windows.Foundation;
+    using Windows.UI.Popups;
+    using Windows.UI.Xaml;
+    using Windows.UI.Xaml.Controls;
+    using Windows.UI.Xaml.Media;
+    using global::UwpGBM;
+    using Alsatix.Models;
+    using Alsatix.ViewModels;
+    using Windows.Storage;
+    using Windows.Storage.FileProperties;
+    using Windows.Storage.Pickers;
+
+    public sealed partial class UctlRecordDataList : UserControl
+    {
+        /// <summary>
+        /// Bound to the mask canvas width; the default of 0 keeps the mask empty until it is set.
+        /// </summary>
+        public static readonly DependencyProperty MaskWidthProperty =
+            DependencyProperty.Register("MaskWidth", typeof(double), typeof(UctlRecordDataList), new PropertyMetadata(0.0));
+
+        /// <summary>
+        /// Starts collapsed, so the dark mask appears only after UploadCheckButton.
+        /// </summary>
+        public static readonly DependencyProperty MaskVisibilityProperty =
+            DependencyProperty.Register(
+                "MaskVisibility",
+                typeof(Visibility),
+                typeof(UctlRecordDataList),
+                new PropertyMetadata(Visibility.Collapsed));
+
+        /// <summary>
+        /// Despite its name, this value is bound to the mask canvas height.
+        /// </summary>
+        public static readonly DependencyProperty ListWidthProperty =
+            DependencyProperty.Register("ListWidth", typeof(double), typeof(UctlRecordDataList), new PropertyMetadata(0.0));
+
+        /// <summary>
+        /// Has no default. Every handler that uses it assumes it was set before the user can click.
+        /// </summary>
+        public static readonly DependencyProperty MainViewModelProperty =
+            DependencyProperty.Register(
+                "MainViewModel",
+                typeof(MainViewModel),
+                typeof(UctlRecordDataList),
+                new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoComputerNameProperty =
+            DependencyProperty.Register("RecordDataInfoComputerName", typeof(string), typeof(UctlRecordDataList), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoControlModeProperty =
+            DependencyProperty.Register("RecordDataInfoControlMode", typeof(int), typeof(UctlRecordDataList), new PropertyMetadata(0));
+
+        public static readonly DependencyProperty RecordDataInfoEndDateTimeProperty =
+            DependencyProperty.Register("RecordDataInfoEndDateTime", typeof(DateTime), typeof(UctlRecordDataList), new PropertyMetadata(default(DateTime)));
+
+        public static readonly DependencyProperty RecordDataInfoFolderSizeProperty =
+            DependencyProperty.Register("RecordDataInfoFolderSize", typeof(long), typeof(UctlRecordDataList), new PropertyMetadata(0L));
+
+        public static readonly DependencyProperty RecordDataInfoMemoryBlockCountProperty =
+            DependencyProperty.Register("RecordDataInfoMemoryBlockCount", typeof(int), typeof(UctlRecordDataList), new PropertyMetadata(0));
+
+        public static readonly DependencyProperty RecordDataInfoMemoryDataTypeProperty =
+            DependencyProperty.Register("RecordDataInfoMemoryDataType", typeof(int), typeof(UctlRecordDataList), new PropertyMetadata(0));
+
+        public static readonly DependencyProperty RecordDataInfoMemoryPreTriggerProperty =
+            DependencyProperty.Register("RecordDataInfoMemoryPreTrigger", typeof(double), typeof(UctlRecordDataList), new PropertyMetadata(0.0));
+
+        public static readonly DependencyProperty RecordDataInfoMemorySamplingTimeProperty =
+            DependencyProperty.Register("RecordDataInfoMemorySamplingTime", typeof(int), typeof(UctlRecordDataList), new PropertyMetadata(0));
+
+        public static readonly DependencyProperty RecordDataInfoMemorySizeProperty =
+            DependencyProperty.Register("RecordDataInfoMemorySize", typeof(int), typeof(UctlRecordDataList), new PropertyMetadata(0));
+
+        public static readonly DependencyProperty RecordDataInfoNameProperty =
+            DependencyProperty.Register("RecordDataInfoName", typeof(string), typeof(UctlRecordDataList), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoPrinterDataTypeProperty =
+            DependencyProperty.Register("RecordDataInfoPrinterDataType", typeof(int), typeof(UctlRecordDataList), new PropertyMetadata(0));
+
+        public static readonly DependencyProperty RecordDataInfoPrinterRealTimeProperty =
+            DependencyProperty.Register("RecordDataInfoPrinterRealTime", typeof(bool), typeof(UctlRecordDataList), new PropertyMetadata(false));
+
+        public static readonly DependencyProperty RecordDataInfoPrinterSamplingTimeProperty =
+            DependencyProperty.Register("RecordDataInfoPrinterSamplingTime", typeof(int), typeof(UctlRecordDataList), new PropertyMetadata(0));
+
+        public static readonly DependencyProperty RecordDataInfoSlot1ModuleProperty =
+            DependencyProperty.Register("RecordDataInfoSlot1Module", typeof(string), typeof(UctlRecordDataList), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot1ModuleVersionProperty =
+            DependencyProperty.Register(
+                "RecordDataInfoSlot1ModuleVersion",
+                typeof(string),
+                typeof(UctlRecordDataList),
+                new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot2ModuleProperty =
+            DependencyProperty.Register("RecordDataInfoSlot2Module", typeof(string), typeof(UctlRecordDataList), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot2ModuleVersionProperty =
+            DependencyProperty.Register(
+                "RecordDataInfoSlot2ModuleVersion",
+                typeof(string),
+                typeof(UctlRecordDataList),
+                new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot3ModuleProperty =
+            DependencyProperty.Register("RecordDataInfoSlot3Module", typeof(string), typeof(UctlRecordDataList), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot3ModuleVersionProperty =
+            DependencyProperty.Register(
+                "RecordDataInfoSlot3ModuleVersion",
+                typeof(string),
+                typeof(UctlRecordDataList),
+                new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot4ModuleProperty =
+            DependencyProperty.Register("RecordDataInfoSlot4Module", typeof(string), typeof(UctlRecordDataList), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot4ModuleVersionProperty =
+            DependencyProperty.Register(
+                "RecordDataInfoSlot4ModuleVersion",
+                typeof(string),
+                typeof(UctlRecordDataList),
+                new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot5ModuleProperty =
+            DependencyProperty.Register("RecordDataInfoSlot5Module", typeof(string), typeof(UctlRecordDataList), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot5ModuleVersionProperty =
+            DependencyProperty.Register(
+                "RecordDataInfoSlot5ModuleVersion",
+                typeof(string),
+                typeof(UctlRecordDataList),
+                new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot6ModuleProperty =
+            DependencyProperty.Register("RecordDataInfoSlot6Module", typeof(string), typeof(UctlRecordDataList), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot6ModuleVersionProperty =
+            DependencyProperty.Register(
+                "RecordDataInfoSlot6ModuleVersion",
+                typeof(string),
+                typeof(UctlRecordDataList),
+                new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot7ModuleProperty =
+            DependencyProperty.Register("RecordDataInfoSlot7Module", typeof(string), typeof(UctlRecordDataList), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot7ModuleVersionProperty =
+            DependencyProperty.Register(
+                "RecordDataInfoSlot7ModuleVersion",
+                typeof(string),
+                typeof(UctlRecordDataList),
+                new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot8ModuleProperty =
+            DependencyProperty.Register("RecordDataInfoSlot8Module", typeof(string), typeof(UctlRecordDataList), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot8ModuleVersionProperty =
+            DependencyProperty.Register(
+                "RecordDataInfoSlot8ModuleVersion",
+                typeof(string),
+                typeof(UctlRecordDataList),
+                new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot9ModuleProperty =
+            DependencyProperty.Register("RecordDataInfoSlot9Module", typeof(string), typeof(UctlRecordDataList), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSlot9ModuleVersionProperty =
+            DependencyProperty.Register(
+                "RecordDataInfoSlot9ModuleVersion",
+                typeof(string),
+                typeof(UctlRecordDataList),
+                new PropertyMetadata(null));
+
+        public static readonly DependencyProperty RecordDataInfoSSDDataTypeProperty =
+            DependencyProperty.Register("RecordDataInfoSSDDataType", typeof(int), typeof(UctlRecordDataList), new PropertyMetadata(0));
+
+        public static readonly DependencyProperty RecordDataInfoSSDSamplingTimeProperty =
+            DependencyProperty.Register("RecordDataInfoSSDSamplingTime", typeof(int), typeof(UctlRecordDataList), new PropertyMetadata(0));
+
+        public static readonly DependencyProperty RecordDataInfoStartDateTimeProperty =
+            DependencyProperty.Register("RecordDataInfoStartDateTime", typeof(DateTime), typeof(UctlRecordDataList), new PropertyMetadata(default(DateTime)));
+
+        public static readonly DependencyProperty RecordDataInfoVersionProperty =
+            DependencyProperty.Register("RecordDataInfoVersion", typeof(string), typeof(UctlRecordDataList), new PropertyMetadata(null));
+
+        /// <summary>
+        /// Registered as IEnumerable, while the CLR wrapper exposes ObservableCollection.
+        /// </summary>
+        public static readonly DependencyProperty RecordDataInfosProperty =
+            DependencyProperty.Register("RecordDataInfos", typeof(IEnumerable), typeof(UctlRecordDataList), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty PageNoProperty =
+            DependencyProperty.Register("PageNo", typeof(int), typeof(UctlRecordDataList), new PropertyMetadata(0));
+
+        public static readonly DependencyProperty AllSelectProperty =
+            DependencyProperty.Register("AllSelect", typeof(bool), typeof(UctlRecordDataList), new PropertyMetadata(false));
+
+        public static readonly DependencyProperty MediaRecordDataInfosProperty =
+            DependencyProperty.Register("MediaRecordDataInfos", typeof(IEnumerable), typeof(UctlRecordDataList), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty MediaPageNoProperty =
+            DependencyProperty.Register("MediaPageNo", typeof(int), typeof(UctlRecordDataList), new PropertyMetadata(0));
+
+        public static readonly DependencyProperty MediaAllSelectProperty =
+            DependencyProperty.Register("MediaAllSelect", typeof(bool), typeof(UctlRecordDataList), new PropertyMetadata(false));
+
+        /// <summary>
+        /// Drives the height of both scroll viewers and both grids. ScrollHeight, which
+        /// ListHeightSetting computes, is not bound there.
+        /// </summary>
+        public static readonly DependencyProperty ScrollMaxHeightProperty =
+            DependencyProperty.Register("ScrollMaxHeight", typeof(double), typeof(UctlRecordDataList), new PropertyMetadata(0.0));
+
+        public static readonly DependencyProperty ScrollHeightProperty =
+            DependencyProperty.Register("ScrollHeight", typeof(double), typeof(UctlRecordDataList), new PropertyMetadata(0.0));
+
+        /// <summary>
+        /// Defaults to visible, so the checkbox columns and their gray overlays show unless this is
+        /// changed.
+        /// </summary>
+        public static readonly DependencyProperty CheckBoxColVisibilityProperty =
+            DependencyProperty.Register(
+                "CheckBoxColVisibility",
+                typeof(Visibility),
+                typeof(UctlRecordDataList),
+                new PropertyMetadata(Visibility.Visible));
+
+        public UctlRecordDataList()
+        {
+            // The two collections are created before any handler runs, so Clear and Add never see
+            // null and the grids bind to live instances.
+            this.InitializeComponent();
+            // Handlers cast RecordDataInfos back to ObservableCollection. Any value assigned to it
+            // through the dependency property must be that type, or the getter throws.
+            this.RecordDataInfos = new ObservableCollection<RecordDataInfo>();
+            this.MediaRecordDataInfos = new ObservableCollection<RecordDataInfo>();
+        }
+
+        public double MaskWidth
+        {
+            get => (double)this.GetValue(MaskWidthProperty);
+            set => this.SetValue(MaskWidthProperty, value);
+        }
+
+        public Visibility MaskVisibility
+        {
+            get => (Visibility)this.GetValue(MaskVisibilityProperty);
+            set => this.SetValue(MaskVisibilityProperty, value);
+        }
+
+        public double ListWidth
+        {
+            get => (double)this.GetValue(ListWidthProperty);
+            set => this.SetValue(ListWidthProperty, value);
+        }
+
+        public MainViewModel MainViewModel
+        {
+            get => (MainViewModel)this.GetValue(MainViewModelProperty);
+            set => this.SetValue(MainViewModelProperty, value);
+        }
+
+        public string RecordDataInfoComputerName
+        {
+            get => (string)this.GetValue(RecordDataInfoComputerNameProperty);
+            set => this.SetValue(RecordDataInfoComputerNameProperty, value);
+        }
+
+        public int RecordDataInfoControlMode
+        {
+            get => (int)this.GetValue(RecordDataInfoControlModeProperty);
+            set => this.SetValue(RecordDataInfoControlModeProperty, value);
+        }
+
+        public DateTime RecordDataInfoEndDateTime
+        {
+            get => (DateTime)this.GetValue(RecordDataInfoEndDateTimeProperty);
+            set => this.SetValue(RecordDataInfoEndDateTimeProperty, value);
+        }
+
+        public long RecordDataInfoFolderSize
+        {
+            get => (long)this.GetValue(RecordDataInfoFolderSizeProperty);
+            set => this.SetValue(RecordDataInfoFolderSizeProperty, value);
+        }
+
+        public int RecordDataInfoMemoryBlockCount
+        {
+            get => (int)this.GetValue(RecordDataInfoMemoryBlockCountProperty);
+            set => this.SetValue(RecordDataInfoMemoryBlockCountProperty, value);
+        }
+
+        public int RecordDataInfoMemoryDataType
+        {
+            get => (int)this.GetValue(RecordDataInfoMemoryDataTypeProperty);
+            set => this.SetValue(RecordDataInfoMemoryDataTypeProperty, value);
+        }
+
+        public double RecordDataInfoMemoryPreTrigger
+        {
+            get => (double)this.GetValue(RecordDataInfoMemoryPreTriggerProperty);
+            set => this.SetValue(RecordDataInfoMemoryPreTriggerProperty, value);
+        }
+
+        public int RecordDataInfoMemorySamplingTime
+        {
+            get => (int)this.GetValue(RecordDataInfoMemorySamplingTimeProperty);
+            set => this.SetValue(RecordDataInfoMemorySamplingTimeProperty, value);
+        }
+
+        public int RecordDataInfoMemorySize
+        {
+            get => (int)this.GetValue(RecordDataInfoMemorySizeProperty);
+            set => this.SetValue(RecordDataInfoMemorySizeProperty, value);
+        }
+
+        public string RecordDataInfoName
+        {
+            get => (string)this.GetValue(RecordDataInfoNameProperty);
+            set => this.SetValue(RecordDataInfoNameProperty, value);
+        }
+
+        public int RecordDataInfoPrinterDataType
+        {
+            get => (int)this.GetValue(RecordDataInfoPrinterDataTypeProperty);
+            set => this.SetValue(RecordDataInfoPrinterDataTypeProperty, value);
+        }
+
+        public bool RecordDataInfoPrinterRealTime
+        {
+            get => (bool)this.GetValue(RecordDataInfoPrinterRealTimeProperty);
+            set => this.SetValue(RecordDataInfoPrinterRealTimeProperty, value);
+        }
+
+        public int RecordDataInfoPrinterSamplingTime
+        {
+            get => (int)this.GetValue(RecordDataInfoPrinterSamplingTimeProperty);
+            set => this.SetValue(RecordDataInfoPrinterSamplingTimeProperty, value);
+        }
+
+        public string RecordDataInfoSlot1Module
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot1ModuleProperty);
+            set => this.SetValue(RecordDataInfoSlot1ModuleProperty, value);
+        }
+
+        public string RecordDataInfoSlot1ModuleVersion
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot1ModuleVersionProperty);
+            set => this.SetValue(RecordDataInfoSlot1ModuleVersionProperty, value);
+        }
+
+        public string RecordDataInfoSlot2Module
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot2ModuleProperty);
+            set => this.SetValue(RecordDataInfoSlot2ModuleProperty, value);
+        }
+
+        public string RecordDataInfoSlot2ModuleVersion
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot2ModuleVersionProperty);
+            set => this.SetValue(RecordDataInfoSlot2ModuleVersionProperty, value);
+        }
+
+        public string RecordDataInfoSlot3Module
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot3ModuleProperty);
+            set => this.SetValue(RecordDataInfoSlot3ModuleProperty, value);
+        }
+
+        public string RecordDataInfoSlot3ModuleVersion
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot3ModuleVersionProperty);
+            set => this.SetValue(RecordDataInfoSlot3ModuleVersionProperty, value);
+        }
+
+        public string RecordDataInfoSlot4Module
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot4ModuleProperty);
+            set => this.SetValue(RecordDataInfoSlot4ModuleProperty, value);
+        }
+
+        public string RecordDataInfoSlot4ModuleVersion
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot4ModuleVersionProperty);
+            set => this.SetValue(RecordDataInfoSlot4ModuleVersionProperty, value);
+        }
+
+        public string RecordDataInfoSlot5Module
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot5ModuleProperty);
+            set => this.SetValue(RecordDataInfoSlot5ModuleProperty, value);
+        }
+
+        public string RecordDataInfoSlot5ModuleVersion
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot5ModuleVersionProperty);
+            set => this.SetValue(RecordDataInfoSlot5ModuleVersionProperty, value);
+        }
+
+        public string RecordDataInfoSlot6Module
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot6ModuleProperty);
+            set => this.SetValue(RecordDataInfoSlot6ModuleProperty, value);
+        }
+
+        public string RecordDataInfoSlot6ModuleVersion
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot6ModuleVersionProperty);
+            set => this.SetValue(RecordDataInfoSlot6ModuleVersionProperty, value);
+        }
+
+        public string RecordDataInfoSlot7Module
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot7ModuleProperty);
+            set => this.SetValue(RecordDataInfoSlot7ModuleProperty, value);
+        }
+
+        public string RecordDataInfoSlot7ModuleVersion
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot7ModuleVersionProperty);
+            set => this.SetValue(RecordDataInfoSlot7ModuleVersionProperty, value);
+        }
+
+        public string RecordDataInfoSlot8Module
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot8ModuleProperty);
+            set => this.SetValue(RecordDataInfoSlot8ModuleProperty, value);
+        }
+
+        public string RecordDataInfoSlot8ModuleVersion
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot8ModuleVersionProperty);
+            set => this.SetValue(RecordDataInfoSlot8ModuleVersionProperty, value);
+        }
+
+        public string RecordDataInfoSlot9Module
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot9ModuleProperty);
+            set => this.SetValue(RecordDataInfoSlot9ModuleProperty, value);
+        }
+
+        public string RecordDataInfoSlot9ModuleVersion
+        {
+            get => (string)this.GetValue(RecordDataInfoSlot9ModuleVersionProperty);
+            set => this.SetValue(RecordDataInfoSlot9ModuleVersionProperty, value);
+        }
+
+        public int RecordDataInfoSSDDataType
+        {
+            get => (int)this.GetValue(RecordDataInfoSSDDataTypeProperty);
+            set => this.SetValue(RecordDataInfoSSDDataTypeProperty, value);
+        }
+
+        public int RecordDataInfoSSDSamplingTime
+        {
+            get => (int)this.GetValue(RecordDataInfoSSDSamplingTimeProperty);
+            set => this.SetValue(RecordDataInfoSSDSamplingTimeProperty, value);
+        }
+
+        public DateTime RecordDataInfoStartDateTime
+        {
+            get => (DateTime)this.GetValue(RecordDataInfoStartDateTimeProperty);
+            set => this.SetValue(RecordDataInfoStartDateTimeProperty, value);
+        }
+
+        public string RecordDataInfoVersion
+        {
+            get => (string)this.GetValue(RecordDataInfoVersionProperty);
+            set => this.SetValue(RecordDataInfoVersionProperty, value);
+        }
+
+        public ObservableCollection<RecordDataInfo> RecordDataInfos
+        {
+            get => (ObservableCollection<RecordDataInfo>)this.GetValue(RecordDataInfosProperty);
+            set => this.SetValue(RecordDataInfosProperty, value);
+        }
+
+        public int PageNo
+        {
+            get => (int)this.GetValue(PageNoProperty);
+            set => this.SetValue(PageNoProperty, value);
+        }
+
+        public bool AllSelect
+        {
+            get => (bool)this.GetValue(AllSelectProperty);
+            set => this.SetValue(AllSelectProperty, value);
+        }
+
+        public ObservableCollection<RecordDataInfo> MediaRecordDataInfos
+        {
+            get => (ObservableCollection<RecordDataInfo>)this.GetValue(MediaRecordDataInfosProperty);
+            set => this.SetValue(MediaRecordDataInfosProperty, value);
+        }
+
+        public int MediaPageNo
+        {
+            get => (int)this.GetValue(MediaPageNoProperty);
+            set => this.SetValue(MediaPageNoProperty, value);
+        }
+
+        public bool MediaAllSelect
+        {
+            get => (bool)this.GetValue(MediaAllSelectProperty);
+            set => this.SetValue(MediaAllSelectProperty, value);
+        }
+
+        public double ScrollMaxHeight
+        {
+            get => (double)this.GetValue(ScrollMaxHeightProperty);
+            set => this.SetValue(ScrollMaxHeightProperty, value);
+        }
+
+        public double ScrollHeight
+        {
+            get => (double)this.GetValue(ScrollHeightProperty);
+            set => this.SetValue(ScrollHeightProperty, value);
+        }
+
+        public Visibility CheckBoxColVisibility
+        {
+            get => (Visibility)this.GetValue(CheckBoxColVisibilityProperty);
+            set => this.SetValue(CheckBoxColVisibilityProperty, value);
+        }
+
+        /// <summary>
+        /// 데이터 폴더 리스트
+        /// </summary>
+        private void CatRecordData()
+        {
+            // Clearing first makes each call a full rebuild from disk. Rows are never merged with
+            // earlier ones, so earlier Select and Comment values on rows are dropped.
+            this.RecordDataInfos.Clear();
+            foreach (string dataPath in FileControl.EnumerateDataFolder(this.MainViewModel.RecordDataPath))
+            {
+                // The folder path is split on backslashes. The last segment becomes Saved and the
+                // one before it becomes SavedPath, so every enumerated path must contain at least
+                // one backslash. A path with a single segment would make the index below negative
+                // and throw.
+                string[] dPaths = dataPath.Split('\\');
+                this.RecordDataInfos.Add(
+                    new RecordDataInfo
+                    {
+                        Saved = dPaths.Last(),
+                        SavedPath = dPaths[dPaths.Length - 2],
+                        Edit = "-",
+                        Call = "저장됨",
+                        Trigger = "-",
+                        Comment = "-"
+                    });
+            }
+
+            // An empty folder still gets one placeholder row of dashes, so the grid never shows
+            // zero rows. The height calculation then treats it as one row.
+            if (this.RecordDataInfos.Count == 0)
+            {
+                this.RecordDataInfos.Add(
+                    new RecordDataInfo
+                    {
+                        Saved = "-",
+                        SavedPath = "-",
+                        Edit = "-",
+                        Call = "저장됨",
+                        Trigger = "-",
+                        Comment = "-"
+                    });
+            }
+
+            // Passes false so the height follows RecordDataInfos rather than the media list.
+            this.ListHeightSetting(false);
+        }
+
+        /// <summary>
+        /// 데이터 폴더 리스트
+        /// </summary>
+        private void CatMediaData()
+        {
+            // Rebuilt from scratch on every call. Only files with the zip extension under
+            // MediaPath are listed, and unlike the record list, no placeholder row is added when
+            // none are found.
+            this.MediaRecordDataInfos.Clear();
+            foreach (string dataPath in FileControl.EnumerateDataFiles(this.MainViewModel.MediaPath, "zip"))
+            {
+                // Saved holds the file name and SavedPath the containing directory. Other handlers
+                // rebuild the full path from MediaPath and Saved, not from SavedPath.
+                this.MediaRecordDataInfos.Add(
+                    new RecordDataInfo
+                    {
+                        Saved = FileControl.GetFileName(dataPath),
+                        SavedPath = FileControl.GetDirectoryName(dataPath),
+                        Edit = "-",
+                        Call = "저장됨",
+                        Trigger = "-",
+                        Comment = "-"
+                    });
+            }
+
+            // Passes true so the height follows MediaRecordDataInfos.
+            this.ListHeightSetting(true);
+        }
+
+        private void EditData(object sender, RoutedEventArgs e)
+        {
+            if (this.RecordDataInfos.Count > 0)
+            {
+                // Only the first checked row is used, even when several rows or the select-all box
+                // are checked.
+                RecordDataInfo selRdi =
+                    this.RecordDataInfos.FirstOrDefault(o => o.Select);
+
+                if (selRdi != null)
+                {
+                    // The popup edits the selected RecordDataInfo instance itself. Changes to its
+                    // Comment are visible in the list before RecordDataSave writes them to disk.
+                    this.PopuprRecordDataDesc.IsOpen = true;
+                    this.UctlEditRecordData.DataContext = selRdi;
+                }
+            }
+        }
+
+        private void ListHeightSetting(bool mediaList)
+        {
+            if (mediaList)
+            {
+                // The list height is capped at ten rows of 60 each, plus 7. For example, 3
+                // archives give 3 * 60 + 7 = 187, and 25 archives give 10 * 60 + 7 = 607.
+                this.ScrollHeight = ((this.MediaRecordDataInfos.Count < 10 ? this.MediaRecordDataInfos.Count : 10) * 60) + 7;
+            }
+            else
+            {
+                // Same formula as the media list. The placeholder row counts, so an empty record
+                // folder still yields 60 + 7 = 67.
+                this.ScrollHeight = ((this.RecordDataInfos.Count < 10 ? this.RecordDataInfos.Count : 10) * 60) + 7;
+            }
+        }
+
+        private async void LoadData_Click(object sender, RoutedEventArgs e)
+        {
+            if (this.RecordDataInfos.Count > 0)
+            {
+                RecordDataInfo selRdi =
+                    this.RecordDataInfos.FirstOrDefault(o => o.Select);
+
+                if (selRdi != null)
+                {
+                    // The full data folder is RecordDataPath\SavedPath\Saved, the reverse of the
+                    // split done in CatRecordData.
+                    string savedPath =
+                        $@"{this.MainViewModel.RecordDataPath}\{selRdi.SavedPath}\{selRdi.Saved}";
+
+                    ResultDataBase rdb = UctlAnalysisList.LoadData(savedPath);
+
+                    // The loaded result is staged in SelectedAnalysisResultData so Header and
+                    // SavedPath can be set on it before it is handed on.
+                    this.MainViewModel.SelectedAnalysisResultData = rdb;
+                    this.MainViewModel.SelectedAnalysisResultData.Header = selRdi.Saved;
+                    // Only the parent folder segment is stored here, not the full path built
+                    // above.
+                    this.MainViewModel.SelectedAnalysisResultData.SavedPath = $@"{selRdi.SavedPath}";
+
+                    await this.MainViewModel.AddAnalysisResultViewModel(this.MainViewModel.SelectedAnalysisResultData);
+                    // Cleared only after the await completes, so the staged result stays set while
+                    // AddAnalysisResultViewModel runs. If that call throws, the value is left set.
+                    this.MainViewModel.SelectedAnalysisResultData = null;
+                }
+            }
+        }
+
+        private void PopupClose(object sender, RoutedEventArgs e)
+        {
+            this.PopuprRecordDataDesc.IsOpen = false;
+        }
+
+        private async void RecordDataSave(object sender, RoutedEventArgs e)
+        {
+            if (this.RecordDataInfos.Count > 0)
+            {
+                RecordDataInfo selRdi =
+                    this.RecordDataInfos.FirstOrDefault(o => o.Select);
+
+                if (selRdi != null)
+                {
+                    string savedPath =
+                        $@"{this.MainViewModel.RecordDataPath}\{selRdi.SavedPath}\{selRdi.Saved}";
+
+                    // The metadata file sits directly inside the data folder under the name given
+                    // by FileControl.MetaDataName.
+                    string metaPath = $@"{savedPath}\{FileControl.MetaDataName}";
+                    // If the metadata file is absent, nothing is written and the edited comment
+                    // exists only in memory. It is lost at the next refresh, because CatRecordData
+                    // rebuilds every row with a dash comment.
+                    if (FileControl.CheckFile(metaPath))
+                    {
+                        // Load, change and save keep every other metadata field as it was on disk;
+                        // only Comment is replaced.
+                        MetaData metaData = FileControl.LoadMetaData(metaPath);
+                        metaData.Comment = selRdi.Comment;
+                        FileControl.SaveMetaData(metaData, metaPath);
+                        // The list is rebuilt after saving, so every row's Comment shows as a dash
+                        // again and selections are cleared.
+                        this.CatRecordData();
+                    }
+                }
+
+                // The popup closes whenever the list has rows, whether or not a row was selected
+                // or anything was saved.
+                this.PopuprRecordDataDesc.IsOpen = false;
+            }
+        }
+
+        private void RefreshData(object sender, RoutedEventArgs e)
+        {
+            // The path is re-read from the option settings on every refresh, so a changed setting
+            // takes effect here.
+            this.MainViewModel.RecordDataPath = SettingDatas.OptionData.RecordPath;
+
+            // An empty path skips the listing, and the previous rows stay on screen.
+            if (this.MainViewModel.RecordDataPath.Length > 0)
+            {
+                this.CatRecordData();
+            }
+        }
+
+        private void RefreshMediaData(object sender, RoutedEventArgs e)
+        {
+            // Same pattern as RefreshData, using the media path setting.
+            this.MainViewModel.MediaPath = SettingDatas.OptionData.MediaPath;
+
+            // An empty media path leaves the existing archive rows untouched.
+            if (this.MainViewModel.MediaPath.Length > 0)
+            {
+                this.CatMediaData();
+            }
+        }
+
+        private async void UploadDataButton(object sender, RoutedEventArgs e)
+        {
+            FileOpenPicker openPicker = new FileOpenPicker();
+            openPicker.ViewMode = PickerViewMode.List;
+            // The picker only starts in the computer folder; the user can still browse elsewhere.
+            openPicker.SuggestedStartLocation = PickerLocationId.ComputerFolder;
+            // Only zip files can be picked, matching the extension CatMediaData lists.
+            openPicker.FileTypeFilter.Add(".zip");
+            // A null result means the user cancelled, and nothing is copied.
+            StorageFile file = await openPicker.PickSingleFileAsync();
+
+            if (file != null)
+            {
+                // The target folder comes straight from the setting, not from
+                // MainViewModel.MediaPath. An archive with the same name in that folder is
+                // overwritten without a prompt.
+                StorageFile copiedFile = await file.CopyAsync(
+                                             await StorageFolder.GetFolderFromPathAsync(
+                                                 SettingDatas.OptionData.MediaPath), file.Name,
+                                             NameCollisionOption.ReplaceExisting);
+                this.MediaRecordDataInfos.Clear();
+                // The list is re-read from disk so the copied archive appears.
+                this.CatMediaData();
+            }
+        }
+
+        private async void SaveUploadData(object sender, RoutedEventArgs e)
+        {
+            // Only the first checked record row is packed, even when several are checked.
+            RecordDataInfo selRisFirstOrDefault =
+                this.RecordDataInfos.FirstOrDefault(o => o.Select);
+
+            if (selRisFirstOrDefault != null)
+            {
+                // Same folder layout as in LoadData_Click: RecordDataPath\SavedPath\Saved.
+                string savedDataPath =
+                    $@"{this.MainViewModel.RecordDataPath}\{selRisFirstOrDefault.SavedPath}\{selRisFirstOrDefault.Saved}";
+                // The archive is named after the data folder with ".zip" appended and is placed in
+                // the media folder from the settings.
+                StorageFile file = await FileControl.CreateNewStorageFile(
+                                       selRisFirstOrDefault.Saved + ".zip",
+                                       SettingDatas.OptionData.MediaPath,
+                                       true);
+                // The whole data folder, including its metadata file, goes into the archive. This
+                // call blocks the UI thread until compression finishes.
+                ZipFile.CreateFromDirectory(savedDataPath, file.Path);
+                this.MediaRecordDataInfos.Clear();
+                // Re-reading the media folder makes the new archive visible in the lower list.
+                this.CatMediaData();
+            }
+
+            // The popup closes even when no row was checked and nothing was packed.
+            this.PopuprUploadCheck.IsOpen = false;
+        }
+
+        private async void SaveZipData(object sender, RoutedEventArgs e)
+        {
+            // The mask is hidden before any work, so it is already gone while the save picker is
+            // shown.
+            this.MaskVisibility = Visibility.Collapsed;
+
+            if (this.MediaRecordDataInfos.Count > 0)
+            {
+                RecordDataInfo selRisFirstOrDefault =
+                    this.MediaRecordDataInfos.FirstOrDefault(o => o.Select);
+
+                if (selRisFirstOrDefault != null)
+                {
+                    // The source is built from the settings media path and the archive file name.
+                    string dataPath = $@"{SettingDatas.OptionData.MediaPath}\{selRisFirstOrDefault.Saved}";
+                    // If the archive was removed after the list was loaded, the handler does
+                    // nothing and gives no message.
+                    if (FileControl.CheckFile(dataPath))
+                    {
+                        FileSavePicker savePicker = new FileSavePicker();
+                        // Suggesting the source file pre-fills the picker with the archive's own
+                        // name.
+                        savePicker.SuggestedSaveFile = await FileControl.GetFile(dataPath);
+                        // Only the zip file type is offered, so the saved copy keeps the zip
+                        // extension.
+                        savePicker.FileTypeChoices.Add("zip", new List<string> {".zip"});
+                        StorageFile file = await savePicker.PickSaveFileAsync();
+                        if (file != null)
+                        {
+                            // Runs only when the user confirms a destination; cancelling leaves
+                            // everything unchanged.
+                            await FileControl.SaveFile(dataPath, file.Path);
+                        }
+                    }
+                }
+            }
+        }
+
+        private async void ShareData(object sender, RoutedEventArgs e)
+        {
+            // Sending is attempted only while at least one port is open. With none, the handler
+            // only hides the mask and shows no message.
+            if (MessageCenter.Ports.Count > 0)
+            {
+                if (this.MediaRecordDataInfos.Count > 0)
+                {
+                    RecordDataInfo selRisFirstOrDefault =
+                        this.MediaRecordDataInfos.FirstOrDefault(o => o.Select);
+
+                    if (selRisFirstOrDefault != null)
+                    {
+                        // This path uses MainViewModel.MediaPath, which RefreshMediaData copies
+                        // from the settings.
+                        string savedDataPath =
+                            $@"{this.MainViewModel.MediaPath}\{selRisFirstOrDefault.Saved}";
+
+                        StorageFile file = await FileControl.GetFile(savedDataPath);
+
+                        // The file size is read before sending, so the confirmation can show it.
+                        BasicProperties baseProp = await file.GetBasicPropertiesAsync();
+
+                        string fileSize = UctlFileControl.GetSize(baseProp.Size);
+
+                        // The file is sent by path; the StorageFile above is used only for its
+                        // size.
+                        HERROR errorCode = NetServer.SendFilePath(savedDataPath);
+
+                        // The confirmation appears only on ERROR_SUCCESS. Any other code returns
+                        // silently.
+                        if (errorCode == HERROR.ERROR_SUCCESS)
+                        {
+                            var messageDialog =
+                                new MessageDialog(
+                                    $"바이너리 파일 {selRisFirstOrDefault.Saved}({fileSize})를 1개 보냈습니다.",
+                                    "확인");
+                            // The dialog is not awaited, so the handler goes on and hides the mask
+                            // while the dialog is still open.
+                            var ignore = messageDialog.ShowAsync();
+                        }
+                    }
+                    else
+                    {
+                        // This prompt is shown only when archives are listed but none is checked.
+                        // An empty list produces no message.
+                        var messageDialog =
+                            new MessageDialog(
+                                $"전송할 파일을 선택 후 리퀘스트 해주십시오.",
+                                "확인");
+                        var ignore = messageDialog.ShowAsync();
+                    }
+                }
+            }
+
+            this.MaskVisibility = Visibility.Collapsed;
+        }
+
+        private void UploadCheckButton(object sender, RoutedEventArgs e)
+        {
+            // The mask is shown together with the popup. SaveZipData and ShareData hide it, but
+            // closing the popup through SaveUploadData or PopupClose does not.
+            this.MaskVisibility = Visibility.Visible;
+            this.PopuprUploadCheck.IsOpen = true;
+
+            // The popup's left edge lines up with the clicked button's left edge in window
+            // coordinates, shifted 7.4 to the left. For a button at X = 300, the offset is 292.6.
+            this.PopuprUploadCheck.HorizontalOffset = (sender as Button).TransformToVisual(Window.Current.Content)
+                                                          .TransformPoint(new Point(0, 0)).X - 7.4;
+
+            // The popup's top lines up with the top of the details panel, not with the button.
+            this.PopuprUploadCheck.VerticalOffset =
+                this.StackSelectData1.TransformToVisual(Window.Current.Content)
+                    .TransformPoint(new Point(0, 0)).Y;
+        }
+    }
+}

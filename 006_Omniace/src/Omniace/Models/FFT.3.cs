@@ -1,0 +1,1918 @@
+using ComRACentral;
+using ComRAUtility;
+using System;
+using System.ComponentModel;
+using System.Threading.Tasks;
+
+namespace Omniace.Models
+{
+    public partial class FFT : Prism.Mvvm.BindableBase
+    {
+        /// <summary>
+        /// UIからのコマンド「FFT設定」の受付可能チェック（外部インターフェースからのリモートパネル操作）
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <returns></returns>
+        public (bool, ComRACentral.UICommandMode, ComRACentral.UICommandErr, string, int) UICommandSettingCheck(string[] paramArray)
+        {
+            //測定中または開始待機中または終了待機中はResetできない。
+            if (MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.MFG)
+            {
+                // Remote settings are refused with Busy while the control mode is MFG. The error
+                // index is -1 because no single parameter is at fault.
+                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.Busy, "", -1);
+            }
+
+            //パラメータチェック
+            if (paramArray.Length == 0)
+            {
+                // An empty parameter list is acknowledged and changes nothing. Every result tuple
+                // holds, in order: accepted flag, ACK or NAK, error code, a string, and the index
+                // of the parameter that failed (0 on success).
+                return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+            }
+
+            // This value decides below whether the second analysis block is checked, so it needs a
+            // concrete value even when the field is blank.
+            int numGraphDisplay = -1;
+            //ユーザ操作に影響ないPropertyは更新せず値が同一であれば何もしない
+            if (paramArray[0] == string.Empty)
+            {
+                // A blank field falls back to the current number of graphs on monitor 1, so the
+                // later layout checks use the value that will actually apply.
+                numGraphDisplay = (int)FftSetting1Monitor.NumGraphDisplay;
+            }
+            else if ((!int.TryParse(paramArray[0], out numGraphDisplay)) || numGraphDisplay < 0 || numGraphDisplay > 1)
+            {
+                // Only 0 or 1 is accepted here. Anything else, or text that does not parse, is
+                // NAK'd with index 0.
+                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", 0);
+            }
+
+
+            // Trailing fields are optional. A list that ends after any field is accepted once the
+            // fields present have passed.
+            if (paramArray.Length <= 1)
+            {
+                return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+            }
+
+            int graphPlacement = -1;
+            //ユーザ操作に影響ないPropertyは更新せず値が同一であれば何もしない
+            if (paramArray[1] == string.Empty)
+            {
+                // Blank means "leave unchanged". The -1 marks it as not given.
+                graphPlacement = -1;
+            }
+            else if ((!int.TryParse(paramArray[1], out graphPlacement)) || graphPlacement < 0 || graphPlacement > 3)
+            {
+                // Graph placement accepts 0 to 3. The error index 1 points the sender at this
+                // field.
+                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", 1);
+            }
+
+
+            if (paramArray.Length <= 2)
+            {
+                return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+            }
+
+
+            int analyzeSelect = -1;
+            //ユーザ操作に影響ないPropertyは更新せず値が同一であれば何もしない
+            if (paramArray[2] == string.Empty)
+            {
+                analyzeSelect = -1;
+            }
+            else if ((!int.TryParse(paramArray[2], out analyzeSelect)) || analyzeSelect < 0 || analyzeSelect > 2)
+            {
+                // Analysis selection accepts 0 to 2.
+                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", 2);
+            }
+
+
+            if (paramArray.Length <= 3)
+            {
+                return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+            }
+
+            int samplingPoints = -1;
+            //ユーザ操作に影響ないPropertyは更新せず値が同一であれば何もしない
+            if (paramArray[3] == string.Empty)
+            {
+                samplingPoints = -1;
+            }
+            else if ((!int.TryParse(paramArray[3], out samplingPoints)) || samplingPoints < 0 || samplingPoints > 4)
+            {
+                // Sampling points accepts 0 to 4.
+                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", 3);
+            }
+
+            if (paramArray.Length <= 4)
+            {
+                return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+            }
+
+            int numAdditions = -1;
+            //ユーザ操作に影響ないPropertyは更新せず値が同一であれば何もしない
+            if (paramArray[4] == string.Empty)
+            {
+                numAdditions = -1;
+            }
+            else if ((!int.TryParse(paramArray[4], out numAdditions)) || numAdditions < 1 || numAdditions > 10)
+            {
+                // Unlike the other enums, the number of additions starts at 1, so 0 is rejected.
+                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", 4);
+            }
+
+            //表示Chの数により、不要なパラメータははじく＞＞正常なChセッティングコマンドを送信してこない対策
+            if (numGraphDisplay == 0)
+            {
+                // With one graph shown, fields 16 to 18 are blanked so that values a sender leaves
+                // there are not checked or applied as second-block settings. The array is modified
+                // in place, so UICommandSetting later reads these blanks.
+                if (paramArray.Length > 16)
+                {
+                    paramArray[16] = string.Empty;
+                }
+
+                if (paramArray.Length > 17)
+                {
+                    paramArray[17] = string.Empty;
+                }
+                if (paramArray.Length > 18)
+                {
+                    paramArray[18] = string.Empty;
+                }
+            }
+
+            //FFTSettingのパラメータ1チェック
+            (bool, ComRACentral.UICommandMode, ComRACentral.UICommandErr, string, int) checkResult = UICommandSettingAnalizeCheck(paramArray, 5, numGraphDisplay);
+            bool ret1 = checkResult.Item1;
+            ComRACentral.UICommandMode responseMode1 = checkResult.Item2;
+            ComRACentral.UICommandErr errCode1 = checkResult.Item3;
+            string param1 = checkResult.Item4;
+            int errIndex1 = checkResult.Item5;
+            if (!ret1)
+            {
+                return (ret1, responseMode1, errCode1, param1, errIndex1);
+            }
+
+            //表示Chの数により、FFTSettingのパラメータ2を確認
+            checkResult = UICommandSettingAnalizeCheck(paramArray, 16, numGraphDisplay);
+            ret1 = checkResult.Item1;
+            responseMode1 = checkResult.Item2;
+            errCode1 = checkResult.Item3;
+            param1 = checkResult.Item4;
+            errIndex1 = checkResult.Item5;
+            if (!ret1)
+            {
+                return (ret1, responseMode1, errCode1, param1, errIndex1);
+            }
+            // Every field present has passed, so the command is acknowledged.
+            return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+        }
+
+        /// <summary>
+        /// FFT設定のパラメータ内容分析確認
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <param name="startIndex"></param>
+        /// <param name="numGraphDisplayed"></param>
+        /// <returns></returns>
+        private (bool, ComRACentral.UICommandMode, ComRACentral.UICommandErr, string, int) UICommandSettingAnalizeCheck(string[] paramArray, int startIndex, int numGraphDisplayed)
+        {
+            FFTSetting setting;
+            // Only start index 5 uses monitor setting 1. Any other start index uses monitor
+            // setting 2.
+            if (startIndex == 5)
+            {
+                setting = FftSetting1Monitor;
+            }
+            else
+            {
+                setting = FftSetting2Monitor;
+            }
+            // The analysis and axis checks are skipped only for the second block when one graph is
+            // shown. Checking then resumes at the active-channel field.
+            if (startIndex != 16 || numGraphDisplayed != 0)
+            {
+                //モード確認
+                if (paramArray.Length <= startIndex)
+                {
+                    return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+                }
+                int analyze = -1;
+                //ユーザ操作に影響ないPropertyは更新せず値が同一であれば何もしない
+                if (paramArray[startIndex] == string.Empty)
+                {
+                    analyze = -1;
+                }
+                else if ((!int.TryParse(paramArray[startIndex], out analyze)) || analyze < 0 || analyze > 9)
+                {
+                    // Analysis mode accepts 0 to 9. A failure reports the absolute index of the
+                    // field, not its offset within the block.
+                    return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex);
+                }
+
+
+                //XAxis確認
+                if (paramArray.Length <= startIndex + 1)
+                {
+                    return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+                }
+
+                int xAxis = -1;
+                //ユーザ操作に影響ないPropertyは更新せず値が同一であれば何もしない
+                if (paramArray[startIndex + 1] == string.Empty)
+                {
+                    xAxis = -1;
+                }
+                else if ((!int.TryParse(paramArray[startIndex + 1], out xAxis)) || xAxis < 0 || xAxis > 4)
+                {
+                    return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 1);
+                }
+
+                // The axis is only checked against the analysis mode when an axis value was sent.
+                if (xAxis != -1)
+                {
+                    // A blank analysis field falls back to the current setting, so an axis sent on
+                    // its own is validated against the mode that will remain in effect.
+                    switch ((analyze != -1 ? analyze : (int)setting.Analyze))
+                    {
+                        case (int)FFTSetting.AnalyzeEnum.TimeWaveform:
+                            // Time waveform only allows the Time X axis.
+                            if (xAxis != (int)FFTSetting.XAxisEnum.Time)
+                            {
+                                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 1);
+                            }
+                            break;
+                        case (int)FFTSetting.AnalyzeEnum.Spectrum:
+                        case (int)FFTSetting.AnalyzeEnum.Cepstrum:
+                        case (int)FFTSetting.AnalyzeEnum.TransferFunction:
+                        case (int)FFTSetting.AnalyzeEnum.FreqResponce:
+                        case (int)FFTSetting.AnalyzeEnum.SPLFreqWeighting:
+                        case (int)FFTSetting.AnalyzeEnum.OneThird:
+                        case (int)FFTSetting.AnalyzeEnum.FFTNoAVG:
+                            // Frequency-domain analyses allow only the Linear or Log X axis.
+                            if (xAxis != (int)FFTSetting.XAxisEnum.Linear && xAxis != (int)FFTSetting.XAxisEnum.Log)
+                            {
+                                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 1);
+                            }
+                            break;
+                        case (int)FFTSetting.AnalyzeEnum.Oscilloscope:
+                            // Oscilloscope only allows the Degree X axis.
+                            if (xAxis != (int)FFTSetting.XAxisEnum.Degree)
+                            {
+                                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 1);
+                            }
+                            break;
+                        case (int)FFTSetting.AnalyzeEnum.Octave:
+                            // Octave only allows the Band X axis.
+                            if (xAxis != (int)FFTSetting.XAxisEnum.Band)
+                            {
+                                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 1);
+                            }
+                            break;
+                    }
+                }
+
+
+                //YAxis確認
+                if (paramArray.Length <= startIndex + 2)
+                {
+                    return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+                }
+                int yAxis = -1;
+                //ユーザ操作に影響ないPropertyは更新せず値が同一であれば何もしない
+                if (paramArray[startIndex + 2] == string.Empty)
+                {
+                    yAxis = -1;
+                }
+                else if ((!int.TryParse(paramArray[startIndex + 2], out yAxis)) || yAxis < 0 || yAxis > 5)
+                {
+                    return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 2);
+                }
+
+                // Y-axis rules depend on the same effective analysis mode as the X-axis check
+                // above.
+                if (yAxis != -1)
+                {
+                    switch ((analyze != -1 ? analyze : (int)setting.Analyze))
+                    {
+                        case (int)FFTSetting.AnalyzeEnum.TimeWaveform:
+                            // Time waveform requires SignalLevel on the Y axis.
+                            if (yAxis != (int)FFTSetting.YAxisEnum.SignalLevel)
+                            {
+                                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 2);
+                            }
+                            break;
+                        case (int)FFTSetting.AnalyzeEnum.Spectrum:
+                        case (int)FFTSetting.AnalyzeEnum.Cepstrum:
+                        case (int)FFTSetting.AnalyzeEnum.SPLFreqWeighting:
+                        case (int)FFTSetting.AnalyzeEnum.OneThird:
+                            // These analyses accept any Y axis in range except SignalLevel.
+                            if (yAxis == (int)FFTSetting.YAxisEnum.SignalLevel)
+                            {
+                                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 2);
+                            }
+                            break;
+                        case (int)FFTSetting.AnalyzeEnum.TransferFunction:
+                        case (int)FFTSetting.AnalyzeEnum.FreqResponce:
+                        case (int)FFTSetting.AnalyzeEnum.Oscilloscope:
+                        case (int)FFTSetting.AnalyzeEnum.Octave:
+                            // These analyses accept only Power or LeveldB on the Y axis.
+                            if (yAxis != (int)FFTSetting.YAxisEnum.Power && yAxis != (int)FFTSetting.YAxisEnum.LeveldB)
+                            {
+                                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 2);
+                            }
+                            break;
+                        case (int)FFTSetting.AnalyzeEnum.FFTNoAVG:
+                            // FFTNoAVG accepts only Power on the Y axis.
+                            if (yAxis != (int)FFTSetting.YAxisEnum.Power)
+                            {
+                                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 2);
+                            }
+                            break;
+                    }
+                }
+            }
+
+
+
+            //ActiveChannel確認
+            if (paramArray.Length <= startIndex + 3)
+            {
+                return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+            }
+
+            int activeChannel = -1;
+            //ユーザ操作に影響ないPropertyは更新せず値が同一であれば何もしない
+            if (paramArray[startIndex + 3] == string.Empty)
+            {
+                activeChannel = -1;
+            }
+            else if ((!int.TryParse(paramArray[startIndex + 3], out activeChannel)) || activeChannel < 0 || activeChannel > 1)
+            {
+                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 3);
+            }
+
+            //MaxDisplay確認
+            if (paramArray.Length <= startIndex + 4)
+            {
+                return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+            }
+
+            // NaN marks a blank display limit, which keeps the current limit.
+            float maxDisplay = float.NaN;
+            //ユーザ操作に影響ないPropertyは更新せず値が同一であれば何もしない
+            if (paramArray[startIndex + 4] == string.Empty)
+            {
+                maxDisplay = float.NaN;
+            }
+            else if ((!float.TryParse(paramArray[startIndex + 4], out maxDisplay)) || maxDisplay < Constant.FloatMinValue || maxDisplay > Constant.FloatMaxValue)
+            {
+                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 4);
+            }
+
+            //MinDisplay確認
+            if (paramArray.Length <= startIndex + 5)
+            {
+                return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+            }
+
+            float minDisplay = float.NaN;
+            //ユーザ操作に影響ないPropertyは更新せず値が同一であれば何もしない
+            if (paramArray[startIndex + 5] == string.Empty)
+            {
+                minDisplay = float.NaN;
+            }
+            else if ((!float.TryParse(paramArray[startIndex + 5], out minDisplay)) || minDisplay < Constant.FloatMinValue || minDisplay > Constant.FloatMaxValue)
+            {
+                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 5);
+            }
+
+            (bool, ComRACentral.UICommandMode, ComRACentral.UICommandErr, string, int) checkResult1 = UICommandSettingChannelCheck(paramArray, startIndex + 6);
+            bool ret1 = checkResult1.Item1;
+            ComRACentral.UICommandMode responseMode1 = checkResult1.Item2;
+            ComRACentral.UICommandErr errCode1 = checkResult1.Item3;
+            string param1 = checkResult1.Item4;
+            int errIndex1 = checkResult1.Item5;
+            if (!ret1)
+            {
+                return (ret1, responseMode1, errCode1, param1, errIndex1);
+            }
+
+            (bool, ComRACentral.UICommandMode, ComRACentral.UICommandErr, string, int) checkResult2 = UICommandSettingChannelCheck(paramArray, startIndex + 8);
+            ret1 = checkResult2.Item1;
+            responseMode1 = checkResult2.Item2;
+            errCode1 = checkResult2.Item3;
+            param1 = checkResult2.Item4;
+            errIndex1 = checkResult2.Item5;
+            if (!ret1)
+            {
+                return (ret1, responseMode1, errCode1, param1, errIndex1);
+            }
+
+            //GraphChannel確認
+            if (paramArray.Length <= startIndex + 10)
+            {
+                return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+            }
+
+            int graphChannel = -1;
+            //ユーザ操作に影響ないPropertyは更新せず値が同一であれば何もしない
+            if (paramArray[startIndex + 10] == string.Empty)
+            {
+                graphChannel = -1;
+            }
+            else if ((!int.TryParse(paramArray[startIndex + 10], out graphChannel)) || graphChannel < 0 || graphChannel > 1)
+            {
+                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 10);
+            }
+
+            // The whole block has passed.
+            return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+        }
+
+        /// <summary>
+        /// FFT設定のパラメータ内容分析確認
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <param name="startIndex"></param>
+        /// <returns></returns>
+        private (bool, ComRACentral.UICommandMode, ComRACentral.UICommandErr, string, int) UICommandSettingChannelCheck(string[] paramArray, int startIndex)
+        {
+            FFTSetting setting;
+            // Indices 11 and 13 belong to the first block, so they check against monitor setting
+            // 1.
+            if (startIndex == 11 || startIndex == 13)
+            {
+                setting = FftSetting1Monitor;
+            }
+            else
+            {
+                setting = FftSetting2Monitor;
+            }
+            Modules.Channel activeChannel;
+            // Indices 11 and 22 are the first pair of each block and map to Ch1. The other pair
+            // maps to Ch2.
+            if (startIndex == 11 || startIndex == 22)
+            {
+                activeChannel = setting.Ch1;
+            }
+            else
+            {
+                activeChannel = setting.Ch2;
+            }
+            //SlotNoチェック
+            //ユーザ操作に影響ないPropertyは更新せず値が同一であれば何もしない
+            int slotNo = -1;
+            // A missing or blank slot field keeps the current slot.
+            if (paramArray.Length <= startIndex || paramArray[startIndex] == string.Empty)
+            {
+                slotNo = -1;
+            }
+            else if ((!int.TryParse(paramArray[startIndex], out slotNo)) || slotNo < 1 || slotNo > 9)
+            {
+                return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex);
+            }
+            else
+            {
+                Slot.SlotStatus status = MainControl.RA3100.Slot[slotNo - 1].Status;
+                // A slot that is empty or in either NG state cannot be selected.
+                if (status == Slot.SlotStatus.None || status == Slot.SlotStatus.NG1 || status == Slot.SlotStatus.NG2)
+                {
+                    return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex);
+                }
+
+                // The module in the slot must support FFT charts.
+                if (MainControl.RA3100.Slot[slotNo - 1].Module.FftChartEnabled == false)
+                {
+                    return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex);
+                }
+            }
+
+            //ChannelNoチェック
+            //アルファベットで表現されている場合はアルファベットを数字に変更する。
+            //ユーザ操作に影響ないPropertyは更新せず値が同一であれば何もしない
+            int channelNo = -1;
+            int detectSlotNo = -1;
+            // A missing or blank channel field keeps the current channel.
+            if (paramArray.Length <= startIndex + 1 || paramArray[startIndex + 1] == string.Empty)
+            {
+                channelNo = -1;
+            }
+            else
+            {
+                // Channels may be sent as letters: A to D stand for 1 to 4.
+                if (paramArray[startIndex + 1] == "A")
+                {
+                    channelNo = 1;
+                }
+                else if (paramArray[startIndex + 1] == "B")
+                {
+                    channelNo = 2;
+                }
+                else if (paramArray[startIndex + 1] == "C")
+                {
+                    channelNo = 3;
+                }
+                else if (paramArray[startIndex + 1] == "D")
+                {
+                    channelNo = 4;
+                }
+                else if ((!int.TryParse(paramArray[startIndex + 1], out channelNo)) || channelNo < 1 || channelNo > 4)
+                {
+                    return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 1);
+                }
+
+                // When only a channel is sent, it is checked against the slot already stored in
+                // the setting.
+                if (slotNo == -1)
+                {
+                    if (startIndex == 11 || startIndex == 22)
+                    {
+                        detectSlotNo = setting.Ch1SlotNo;
+                    }
+                    else
+                    {
+                        detectSlotNo = setting.Ch2SlotNo;
+                    }
+                    // If the stored slot is outside 1 to 9, there is no module to check against.
+                    // The error is reported on the slot field, not the channel field.
+                    if (detectSlotNo < 1 || detectSlotNo > 9)
+                    {
+                        return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex);
+                    }
+                }
+                else
+                {
+                    detectSlotNo = slotNo;
+                }
+                // The channel cannot exceed the number of channels on the chosen slot's module.
+                // For example, channel 4 on a 2-channel module is rejected.
+                if (channelNo > MainControl.RA3100.Slot[detectSlotNo - 1].Module.ChannelNum)
+                {
+                    return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 1);
+                }
+            }
+
+            //SlotNo指定かつChannelNo未指定の場合
+            if (slotNo != -1 && channelNo == -1)
+            {
+                //接続チャンネル確認
+                if (activeChannel == null || MainControl.RA3100.Slot[slotNo - 1].Module.ChannelNum <= activeChannel.No)
+                {
+                    //今付いているチャンネルでは対応できないのでNACK
+                    return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 1);
+                }
+            }
+
+            // Both fields of the pair are acceptable.
+            return (true, ComRACentral.UICommandMode.ACK, ComRACentral.UICommandErr.None, "", 0);
+        }
+
+        /// <summary>
+        /// UIからのコマンド「FFT設定」の受付
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <returns></returns>
+        public async Task UICommandSetting(string[] paramArray)
+        {
+            //グラフ表示数に対する計算が重くならないように、後から表示数を変更する。
+
+            if (paramArray.Length == 0)
+            {
+                return;
+            }
+
+            // This is set only when a change affects the analysis range. It triggers one chart
+            // reinitialisation after all fields have been applied, not one per field.
+            bool rangeChangeFlag = false;
+
+            if (paramArray[0] != string.Empty)
+            {
+                // Enum.TryParse also accepts enum names as well as numbers. Text that does not
+                // parse is ignored silently rather than rejected.
+                if (Enum.TryParse(paramArray[0], out FFTSetting.NumGraphDisplayEnum numGraphDisplay))
+                {
+                    MainControl.FftSetting1.NumGraphDisplay = numGraphDisplay;
+                }
+            }
+
+            if (paramArray[1] != string.Empty)
+            {
+                if (Enum.TryParse(paramArray[1], out FFTSetting.GraphPlacementEnum graphPlacement))
+                {
+                    MainControl.FftSetting1.GraphPlacement = graphPlacement;
+                }
+            }
+
+            if (paramArray[2] != string.Empty)
+            {
+                if (Enum.TryParse(paramArray[2], out FFTSetting.AnalyzeSelectEnum analyzeSelect))
+                {
+                    MainControl.FftSetting1.AnalyzeSelect = analyzeSelect;
+                }
+            }
+
+            if (paramArray[3] != string.Empty)
+            {
+                if (Enum.TryParse(paramArray[3], out FFTSetting.SamplingPointsEnum samplingPoints))
+                {
+                    // Sampling points only flag a range change when the value actually differs.
+                    if (MainControl.FftSetting1.SamplingPoints != samplingPoints)
+                    {
+                        MainControl.FftSetting1.SamplingPoints = samplingPoints;
+                        rangeChangeFlag = true;
+                    }
+                }
+            }
+
+            if (paramArray[4] != string.Empty)
+            {
+                if (Enum.TryParse(paramArray[4], out FFTSetting.NumAdditionsEnum numAdditions))
+                {
+                    MainControl.FftSetting1.NumAdditions = numAdditions;
+                }
+            }
+
+            // This branches on the number of graphs after the update above, so a command that
+            // switches layout applies the field positions of the new layout.
+            if (MainControl.FftSetting1.NumGraphDisplay == FFTSetting.NumGraphDisplayEnum.One)
+            {
+                if (paramArray[1] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[1], out FFTSetting.GraphPlacementEnum graphPlacement))
+                    {
+                        MainControl.FftSetting1.GraphPlacement = graphPlacement;
+                    }
+                }
+
+                if (paramArray[5] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[5], out FFTSetting.AnalyzeEnum analyze1))
+                    {
+                        if (MainControl.FftSetting1.Analyze != analyze1)
+                        {
+                            MainControl.FftSetting1.Analyze = analyze1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                // In the one-graph layout, the view selection comes from index 14.
+                if (paramArray[14] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[14], out FFTSetting.ViewSelectEnum viewSelect1))
+                    {
+                        MainControl.FftSetting1.ViewSelect = viewSelect1;
+                    }
+                }
+
+                if (paramArray[6] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[6], out FFTSetting.WindowEnum window))
+                    {
+                        if (MainControl.FftSetting1.Window != window)
+                        {
+                            MainControl.FftSetting1.Window = window;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[7] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[7], out FFTSetting.XAxisEnum xAxis1))
+                    {
+                        if (MainControl.FftSetting1.XAxis != xAxis1)
+                        {
+                            MainControl.FftSetting1.XAxis = xAxis1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[8] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[8], out FFTSetting.YAxisEnum yAxis1))
+                    {
+                        if (MainControl.FftSetting1.YAxis != yAxis1)
+                        {
+                            MainControl.FftSetting1.YAxis = yAxis1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                // Index 20 is read here as the phase.
+                if (paramArray[20] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[20], out FFTSetting.PhaseEnum phase1))
+                    {
+                        if (MainControl.FftSetting1.Phase != phase1)
+                        {
+                            MainControl.FftSetting1.Phase = phase1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[9] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[9], out FFTSetting.OVLLModeEnum OVLLMode1))
+                    {
+                        MainControl.FftSetting1.OVLLMode = OVLLMode1;
+                    }
+                }
+
+                if (paramArray[10] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[10], out FFTSetting.OVLLReloadEnum OVLLReload1))
+                    {
+                        MainControl.FftSetting1.OVLLReload = OVLLReload1;
+                    }
+                }
+
+                if (paramArray[11] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[11], out FFTSetting.OVLLJudgeEnum OVLLJudge1))
+                    {
+                        MainControl.FftSetting1.OVLLJudge = OVLLJudge1;
+                    }
+                }
+
+                if (paramArray[12] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[12], out OVLLAlarmTypeEnum OVLLAlarmType1))
+                    {
+                        MainControl.FftSetting1.OVLLAlarmType = OVLLAlarmType1;
+                    }
+                }
+
+                if (paramArray[13] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[13], out FFTSetting.ResultOVLLJudgeEnum resultOVLLJudge1))
+                    {
+                        MainControl.FftSetting1.ResultOVLLJudge = resultOVLLJudge1;
+                    }
+                }
+                // The activeChannelNo variables collect the slot and channel used below to choose
+                // a fallback channel when none is sent.
+                UInt16 activeChannelNo1 = 0;
+                if (paramArray[15] == string.Empty)
+                {
+                    activeChannelNo1 = MainControl.FftSetting1.Ch1.SlotNo;
+
+                }
+                else if (Enum.TryParse(paramArray[15], out FFTSetting.SlotNoEnum ch1Slot1))
+                {
+                    MainControl.FftSetting1.Ch1.SlotNo = (UInt16)ch1Slot1;
+                    // The stored slot is zero-based, and one is added to get the 1-based number
+                    // used below. For example, stored slot 2 gives 3, which indexes Slot[2].
+                    activeChannelNo1 = (UInt16)(MainControl.FftSetting1.Ch1SlotNo + 1);
+                }
+                UInt16 activeChannelNo2 = 0;
+                if (paramArray[16] == string.Empty)
+                {
+                    // With no channel given for Ch1, channel 1 is assumed for the fallback check.
+                    activeChannelNo2 = 1;
+                }
+                else if (Enum.TryParse(paramArray[16], out FFTSetting.ChannelNoEnum ch1Channel))
+                {
+                    MainControl.FftSetting1.Ch1.ChannelNo = (UInt16)ch1Channel;
+                    activeChannelNo2 = (UInt16)ch1Channel;
+                }
+                if (paramArray[21] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[21], out FFTSetting.AbsoluteRelativeEnum absoluteRelative))
+                    {
+                        MainControl.FftSetting1.AbsoluteRelative = absoluteRelative;
+                    }
+                }
+                if (paramArray[17] != string.Empty)
+                {
+                    // A display limit can be sent either as one of the named FloatNaNEnum values,
+                    // which are converted by ConvertToFloatMaxValue, or as a number.
+                    if (Enum.TryParse(paramArray[17], out Constant.FloatNaNEnum maxDisplay))
+                    {
+                        MainControl.FftSetting1.Ch1.MaxDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[17]) && Convert.ToSingle(paramArray[17]) <= Constant.FloatMaxValue)
+                    {
+                        MainControl.FftSetting1.Ch1.MaxDisplay = Convert.ToSingle(paramArray[17]);
+                    }
+                }
+
+                if (paramArray[18] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[18], out Constant.FloatNaNEnum minDisplay))
+                    {
+                        MainControl.FftSetting1.Ch1.MinDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[18]) && Convert.ToSingle(paramArray[18]) <= Constant.FloatMaxValue)
+                    {
+                        MainControl.FftSetting1.Ch1.MinDisplay = Convert.ToSingle(paramArray[18]);
+                    }
+                }
+
+                UInt16 activeChannelNo3 = 0;
+                if (paramArray[19] == string.Empty)
+                {
+                    activeChannelNo3 = MainControl.FftSetting1.Ch2.SlotNo;
+                }
+                else if (Enum.TryParse(paramArray[19], out FFTSetting.SlotNoEnum ch2Slot1))
+                {
+                    MainControl.FftSetting1.Ch2.SlotNo = (UInt16)ch2Slot1;
+                    // The 1-based slot number is derived directly from the parsed enum value. For
+                    // example, 0 gives 1.
+                    activeChannelNo3 = (UInt16)((UInt16)ch2Slot1 + 1);
+                }
+                UInt16 activeChannelNo4 = 0;
+                if (paramArray[20] == string.Empty)
+                {
+                    activeChannelNo4 = MainControl.FftSetting1.Ch2.ChannelNo;
+                }
+                else if (Enum.TryParse(paramArray[20], out FFTSetting.ChannelNoEnum ch2Channel))
+                {
+                    MainControl.FftSetting1.Ch2.ChannelNo = (UInt16)ch2Channel;
+                    activeChannelNo4 = (UInt16)ch2Channel;
+                }
+                if (paramArray[22] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[22], out Constant.FloatNaNEnum maxDisplay))
+                    {
+                        MainControl.FftSetting1.Ch2.MaxDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[22]) && Convert.ToSingle(paramArray[22]) <= Constant.FloatMaxValue)
+                    {
+                        MainControl.FftSetting1.Ch2.MaxDisplay = Convert.ToSingle(paramArray[22]);
+                    }
+                }
+
+                if (paramArray[23] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[23], out Constant.FloatNaNEnum minDisplay))
+                    {
+                        MainControl.FftSetting1.Ch2.MinDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[23]) && Convert.ToSingle(paramArray[23]) <= Constant.FloatMaxValue)
+                    {
+                        MainControl.FftSetting1.Ch2.MinDisplay = Convert.ToSingle(paramArray[23]);
+                    }
+                }
+
+                // Graph channel uses index 24 in the one-graph layout.
+                if (paramArray[24] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[24], out FFTSetting.GraphChannelEnum graphChannel))
+                    {
+                        MainControl.FftSetting1.GraphChannel = graphChannel;
+                    }
+                }
+
+                //RangeChangeチェック
+                if (rangeChangeFlag == true)
+                {
+                    //グラフエリアの描画更新
+                    await Chart1.InitializeGraph(Mode);
+                    // Both charts are reinitialised even in the one-graph layout.
+                    await Chart2.InitializeGraph(Mode);
+
+                    //再生停止中は波形1面グラフを描画してAnalyzeをリセットする
+                    if (PauseFlag == true)
+                    {
+                        PreThumbnailViewSamplingCount = 0;
+                        Chart1.Clear(Mode);
+                    }
+                }
+
+                //使用するチャンネルが未定で、また引数指定でもない場合は使用するチャンネルを決める
+                if (paramArray[15] == string.Empty && paramArray[19] == string.Empty)
+                {
+                    UInt16 slotNo;
+                    UInt16 channelNo;
+                    // Ch1 is kept if its module has enough channels. Otherwise Ch2 is used, unless
+                    // its module has the listed MAC address. Failing both, the first connected
+                    // channel is used.
+                    if (MainControl.RA3100.Slot[activeChannelNo1 - 1].Module.ChannelNum >= activeChannelNo2)
+                    {
+                        // activeChannelNo1 is 1-based, so one is subtracted to store the
+                        // zero-based slot.
+                        slotNo = (UInt16)(activeChannelNo1 - 1);
+                        channelNo = activeChannelNo2;
+                    }
+                    //中継BOXについている子BOXがChannelNum=4のものに対応していないので修正
+                    else if (MainControl.RA3100.Slot[activeChannelNo3 - 1].Module.ChannelNum >= activeChannelNo4 && MainControl.RA3100.Slot[activeChannelNo3 - 1].Module.MacAddress != 0x000000001B00u)
+                    {
+                        slotNo = (UInt16)(activeChannelNo3 - 1);
+                        channelNo = activeChannelNo4;
+                    }
+                    else
+                    {
+                        (UInt16 slotNo, UInt16 channelNo) slotInfo = MainControl.RA3100.FindFirstConnectedCh();
+                        slotNo = slotInfo.slotNo;
+                        channelNo = slotInfo.channelNo;
+                    }
+                    // The chosen slot and channel always end up in Ch1.
+                    MainControl.FftSetting1.Ch1.SlotNo = slotNo;
+                    MainControl.FftSetting1.Ch1.ChannelNo = channelNo;
+                }
+            }
+            else if (MainControl.FftSetting1.NumGraphDisplay == FFTSetting.NumGraphDisplayEnum.Two)
+            {
+                if (paramArray[1] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[1], out FFTSetting.GraphPlacementEnum graphPlacement))
+                    {
+                        MainControl.FftSetting1.GraphPlacement = graphPlacement;
+                        MainControl.FftSetting2.GraphPlacement = graphPlacement;
+                    }
+                }
+
+                // The two-graph layout uses a different field map: analysis at 17, window at 18, X
+                // axis at 19, Y axis at 20, view select at 26, phase at 32.
+                if (paramArray[17] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[17], out FFTSetting.AnalyzeEnum analyze1))
+                    {
+                        if (MainControl.FftSetting1.Analyze != analyze1)
+                        {
+                            MainControl.FftSetting1.Analyze = analyze1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[26] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[26], out FFTSetting.ViewSelectEnum viewSelect1))
+                    {
+                        MainControl.FftSetting1.ViewSelect = viewSelect1;
+                        MainControl.FftSetting2.ViewSelect = viewSelect1;
+                    }
+                }
+
+                if (paramArray[18] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[18], out FFTSetting.WindowEnum window))
+                    {
+                        // Change detection compares only against FftSetting1. FftSetting2 is
+                        // overwritten together with it.
+                        if (MainControl.FftSetting1.Window != window)
+                        {
+                            MainControl.FftSetting1.Window = window;
+                            MainControl.FftSetting2.Window = window;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[19] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[19], out FFTSetting.XAxisEnum xAxis1))
+                    {
+                        if (MainControl.FftSetting1.XAxis != xAxis1)
+                        {
+                            MainControl.FftSetting1.XAxis = xAxis1;
+                            MainControl.FftSetting2.XAxis = xAxis1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[20] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[20], out FFTSetting.YAxisEnum yAxis1))
+                    {
+                        if (MainControl.FftSetting1.YAxis != yAxis1)
+                        {
+                            MainControl.FftSetting1.YAxis = yAxis1;
+                            MainControl.FftSetting2.YAxis = yAxis1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[32] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[32], out FFTSetting.PhaseEnum phase1))
+                    {
+                        if (MainControl.FftSetting1.Phase != phase1)
+                        {
+                            MainControl.FftSetting1.Phase = phase1;
+                            MainControl.FftSetting2.Phase = phase1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[21] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[21], out FFTSetting.OVLLModeEnum OVLLMode1))
+                    {
+                        MainControl.FftSetting1.OVLLMode = OVLLMode1;
+                        MainControl.FftSetting2.OVLLMode = OVLLMode1;
+                    }
+                }
+
+                if (paramArray[22] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[22], out FFTSetting.OVLLReloadEnum OVLLReload1))
+                    {
+                        MainControl.FftSetting1.OVLLReload = OVLLReload1;
+                        MainControl.FftSetting2.OVLLReload = OVLLReload1;
+                    }
+                }
+
+                if (paramArray[23] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[23], out FFTSetting.OVLLJudgeEnum OVLLJudge1))
+                    {
+                        MainControl.FftSetting1.OVLLJudge = OVLLJudge1;
+                        MainControl.FftSetting2.OVLLJudge = OVLLJudge1;
+                    }
+                }
+
+                if (paramArray[24] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[24], out OVLLAlarmTypeEnum OVLLAlarmType1))
+                    {
+                        MainControl.FftSetting1.OVLLAlarmType = OVLLAlarmType1;
+                        MainControl.FftSetting2.OVLLAlarmType = OVLLAlarmType1;
+                    }
+                }
+
+                if (paramArray[25] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[25], out FFTSetting.ResultOVLLJudgeEnum resultOVLLJudge1))
+                    {
+                        MainControl.FftSetting1.ResultOVLLJudge = resultOVLLJudge1;
+                        MainControl.FftSetting2.ResultOVLLJudge = resultOVLLJudge1;
+                    }
+                }
+
+                // Slot and channel fields for this layout are at 27 to 30, and display limits are
+                // at 33 to 36.
+                UInt16 activeChannelNo1 = 0;
+                if (paramArray[27] == string.Empty)
+                {
+                    activeChannelNo1 = MainControl.FftSetting1.Ch1.SlotNo;
+                }
+                else if (Enum.TryParse(paramArray[27], out FFTSetting.SlotNoEnum ch1Slot1))
+                {
+                    MainControl.FftSetting1.Ch1.SlotNo = (UInt16)ch1Slot1;
+                    activeChannelNo1 = (UInt16)(MainControl.FftSetting1.Ch1SlotNo + 1);
+                }
+                UInt16 activeChannelNo2 = 0;
+                if (paramArray[28] == string.Empty)
+                {
+                    activeChannelNo2 = MainControl.FftSetting1.Ch1.ChannelNo;
+                }
+                else if (Enum.TryParse(paramArray[28], out FFTSetting.ChannelNoEnum ch1Channel))
+                {
+                    MainControl.FftSetting1.Ch1.ChannelNo = (UInt16)ch1Channel;
+                    activeChannelNo2 = (UInt16)ch1Channel;
+                }
+                UInt16 activeChannelNo3 = 0;
+                if (paramArray[29] == string.Empty)
+                {
+                    activeChannelNo3 = MainControl.FftSetting1.Ch2.SlotNo;
+                }
+                else if (Enum.TryParse(paramArray[29], out FFTSetting.SlotNoEnum ch2Slot1))
+                {
+                    MainControl.FftSetting1.Ch2.SlotNo = (UInt16)ch2Slot1;
+                    activeChannelNo3 = (UInt16)((UInt16)ch2Slot1 + 1);
+                }
+                UInt16 activeChannelNo4 = 0;
+                if (paramArray[30] == string.Empty)
+                {
+                    activeChannelNo4 = MainControl.FftSetting1.Ch2.ChannelNo;
+                }
+                else if (Enum.TryParse(paramArray[30], out FFTSetting.ChannelNoEnum ch2Channel))
+                {
+                    MainControl.FftSetting1.Ch2.ChannelNo = (UInt16)ch2Channel;
+                    activeChannelNo4 = (UInt16)ch2Channel;
+                }
+                //Ch1-2を一度に設定できるのはView1面のみ
+                if (MainControl.FftSetting1.Analyze == FFTSetting.AnalyzeEnum.Spectrum || MainControl.FftSetting1.Analyze == FFTSetting.AnalyzeEnum.Octave
+                    || MainControl.FftSetting1.Analyze == FFTSetting.AnalyzeEnum.OneThird || MainControl.FftSetting1.Analyze == FFTSetting.AnalyzeEnum.Cepstrum)
+                {
+                    if (paramArray[31] != string.Empty)
+                    {
+                        if (Enum.TryParse(paramArray[31], out FFTSetting.AbsoluteRelativeEnum absoluteRelative))
+                        {
+                            MainControl.FftSetting1.AbsoluteRelative = absoluteRelative;
+                            MainControl.FftSetting2.AbsoluteRelative = absoluteRelative;
+                        }
+                    }
+                }
+                else
+                {
+                    MainControl.FftSetting1.AbsoluteRelative = FFTSetting.AbsoluteRelativeEnum.Absolute;
+                    MainControl.FftSetting2.AbsoluteRelative = FFTSetting.AbsoluteRelativeEnum.Absolute;
+                }
+
+                if (paramArray[33] != string.Empty)
+                {
+                    // Both settings receive the same converted limit.
+                    if (Enum.TryParse(paramArray[33], out Constant.FloatNaNEnum maxDisplay))
+                    {
+                        MainControl.FftSetting1.Ch1.MaxDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                        MainControl.FftSetting2.Ch1.MaxDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[33]) && Convert.ToSingle(paramArray[33]) <= Constant.FloatMaxValue)
+                    {
+                        MainControl.FftSetting1.Ch1.MaxDisplay = Convert.ToSingle(paramArray[33]);
+                        MainControl.FftSetting2.Ch1.MaxDisplay = Convert.ToSingle(paramArray[33]);
+                    }
+                }
+
+                if (paramArray[34] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[34], out Constant.FloatNaNEnum minDisplay))
+                    {
+                        MainControl.FftSetting1.Ch1.MinDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                        MainControl.FftSetting2.Ch1.MinDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[34]) && Convert.ToSingle(paramArray[34]) <= Constant.FloatMaxValue)
+                    {
+                        MainControl.FftSetting1.Ch1.MinDisplay = Convert.ToSingle(paramArray[34]);
+                        MainControl.FftSetting2.Ch1.MinDisplay = Convert.ToSingle(paramArray[34]);
+                    }
+                }
+
+                if (paramArray[35] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[35], out Constant.FloatNaNEnum maxDisplay))
+                    {
+                        MainControl.FftSetting1.Ch2.MaxDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                        MainControl.FftSetting2.Ch2.MaxDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[35]) && Convert.ToSingle(paramArray[35]) <= Constant.FloatMaxValue)
+                    {
+                        MainControl.FftSetting1.Ch2.MaxDisplay = Convert.ToSingle(paramArray[35]);
+                        MainControl.FftSetting2.Ch2.MaxDisplay = Convert.ToSingle(paramArray[35]);
+                    }
+                }
+
+                if (paramArray[36] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[36], out Constant.FloatNaNEnum minDisplay))
+                    {
+                        MainControl.FftSetting1.Ch2.MinDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                        MainControl.FftSetting2.Ch2.MinDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[36]) && Convert.ToSingle(paramArray[36]) <= Constant.FloatMaxValue)
+                    {
+                        MainControl.FftSetting1.Ch2.MinDisplay = Convert.ToSingle(paramArray[36]);
+                        MainControl.FftSetting2.Ch2.MinDisplay = Convert.ToSingle(paramArray[36]);
+                    }
+                }
+
+                // Graph channel uses index 37 in the two-graph layout.
+                if (paramArray[37] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[37], out FFTSetting.GraphChannelEnum graphChannel))
+                    {
+                        MainControl.FftSetting1.GraphChannel = graphChannel;
+                        MainControl.FftSetting2.GraphChannel = graphChannel;
+                    }
+                }
+
+                //RangeChangeチェック
+                if (rangeChangeFlag == true)
+                {
+                    //グラフエリアの描画更新
+                    await Chart1.InitializeGraph(Mode);
+                    await Chart2.InitializeGraph(Mode);
+
+                    //再生停止中は波形1面グラフを描画してAnalyzeをリセットする
+                    if (PauseFlag == true)
+                    {
+                        PreThumbnailViewSamplingCount = 0;
+                        Chart1.Clear(Mode);
+                    }
+                }
+
+                //使用するチャンネルが未定で、また引数指定でもない場合は使用するチャンネルを決める
+                if (paramArray[27] == string.Empty && paramArray[28] == string.Empty && paramArray[29] == string.Empty && paramArray[30] == string.Empty)
+                {
+                    UInt16 slotNo;
+                    UInt16 channelNo;
+                    if (MainControl.RA3100.Slot[activeChannelNo1 - 1].Module.ChannelNum >= activeChannelNo2)
+                    {
+                        slotNo = (UInt16)(activeChannelNo1 - 1);
+                        channelNo = activeChannelNo2;
+                    }
+                    //中継BOXについている子BOXがChannelNum=4のものに対応していないので修正
+                    else if (MainControl.RA3100.Slot[activeChannelNo3 - 1].Module.ChannelNum >= activeChannelNo4 && MainControl.RA3100.Slot[activeChannelNo3 - 1].Module.MacAddress != 0x000000001B00u)
+                    {
+                        slotNo = (UInt16)(activeChannelNo3 - 1);
+                        channelNo = activeChannelNo4;
+                    }
+                    else
+                    {
+                        (UInt16 slotNo, UInt16 channelNo) slotInfo = MainControl.RA3100.FindFirstConnectedCh();
+                        slotNo = slotInfo.slotNo;
+                        channelNo = slotInfo.channelNo;
+                    }
+                    // The chosen channel is written to Ch1 of both settings.
+                    MainControl.FftSetting1.Ch1.SlotNo = slotNo;
+                    MainControl.FftSetting1.Ch1.ChannelNo = channelNo;
+                    MainControl.FftSetting2.Ch1.SlotNo = slotNo;
+                    MainControl.FftSetting2.Ch1.ChannelNo = channelNo;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 各チャンネルのPropertyを変更した場合にModel（FFT）に通知を送る
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private async void FFT_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            //v3.3.0 main2 #16697 から3面グラフでは使用チャンネルが送られてこないように修正を反映
+            if (e.PropertyName == "Slot" || e.PropertyName == "ChannelNo")
+            {
+                // Only slots flagged for a connection check are handled, and the flag is cleared
+                // first so each slot is handled once per flag.
+                foreach (Slot slot in MainControl.RA3100.Slot)
+                {
+                    if (slot.ConnectChannelCheckFlag == true)
+                    {
+                        slot.ConnectChannelCheckFlag = false;
+                        // The current mode is captured before any awaits, so it can be compared
+                        // after transmission is paused and resumed.
+                        Constant.SignalViewMode signalViewMode1 = Mode;
+                        if (MainControl.RA3100.IsTransmitting == true)
+                        {
+                            // Transmission is paused while the slot is handled. It is resumed only
+                            // for view types and modes that need continuous data.
+                            MainControl.RA3100.IsTransmitting = false;
+                            //UDPを送信しなければならないViewTypeの時、一時停止解除
+                            //この処理、スロットチェックが終わる前にUDPを送ってしまい、画像が取れないViewになることがある、
+                            //よそで設定してもほかが影響を起こすのでここに置く
+                            if (MainControl.RA3100.ViewType == 1)
+                            {
+                                // View type 1 always resumes transmission.
+                                MainControl.RA3100.IsTransmitting = true;
+                            }
+                            else if (MainControl.RA3100.ViewType == 2)
+                            {
+                                // View type 2 resumes transmission only in Thumbnail mode.
+                                if (signalViewMode1 == Constant.SignalViewMode.Thumbnail)
+                                {
+                                    MainControl.RA3100.IsTransmitting = true;
+                                }
+                            }
+                            else
+                            {
+                                // Other view types resume transmission in Thumbnail or XYplot
+                                // mode.
+                                if (signalViewMode1 == Constant.SignalViewMode.Thumbnail || signalViewMode1 == Constant.SignalViewMode.XYplot)
+                                {
+                                    MainControl.RA3100.IsTransmitting = true;
+                                }
+                            }
+                        }
+
+                        if (signalViewMode1 != Mode)
+                        {
+                            //Graph表示数の確認（v3.3.0で3面は変えられなくなり、Graph表示数と一致していない可能性がある）
+                            Constant.SignalViewMode signalViewMode2 = Constant.SignalViewMode.Time2x2;
+                            // The graph count decides the FFT view mode. Any other count leaves
+                            // Time2x2 as the target.
+                            switch (MainControl.FftSetting1.NumGraphDisplay)
+                            {
+                                case FFTSetting.NumGraphDisplayEnum.One:
+                                    MainControl.FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft1x1;
+                                    signalViewMode2 = Constant.SignalViewMode.Fft1x1;
+                                    break;
+                                case FFTSetting.NumGraphDisplayEnum.Two:
+                                    MainControl.FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft2x2;
+                                    signalViewMode2 = Constant.SignalViewMode.Fft2x2;
+                                    break;
+                            }
+                            if (signalViewMode2 != Mode)
+                            {
+                                Mode = signalViewMode2;
+                            }
+                        }
+
+                        //グラフエリアの描画更新
+                        await Chart1.InitializeGraph(Mode);
+                        await Chart2.InitializeGraph(Mode);
+
+                        //使用するチャンネルが未定で、引数指定でもない場合は使用するチャンネルを決める
+                        if (slot.Module.ChannelNum >= MainControl.FftSetting1.Ch1.ChannelNo)
+                        {
+                            slot.ConnectedChannelNo = MainControl.FftSetting1.Ch1.ChannelNo;
+                        }
+                        else
+                        {
+                            //中継BOXについている子BOXがChannelNum=4のものに対応していないので修正
+                            if (slot.Module.MacAddress != 0x000000001B00u)
+                            {
+                                // Ch2.SlotNo is zero-based and is used directly as the slot index.
+                                int slotNo = MainControl.FftSetting1.Ch2.SlotNo;
+                                if (MainControl.RA3100.Slot[slotNo].Module.ChannelNum >= MainControl.FftSetting1.Ch2.ChannelNo)
+                                {
+                                    slot.ConnectedChannelNo = MainControl.FftSetting1.Ch2.ChannelNo;
+                                }
+
+                                // In the auto-mode states only Ch2 moves to this slot. Otherwise
+                                // both channels move to it.
+                                if (slot.Status == Slot.SlotStatus.AutoMode || slot.Status == Slot.SlotStatus.AutoModeConfirm)
+                                {
+                                    // slot.Number is 1-based. The stored slot is zero-based.
+                                    MainControl.FftSetting1.Ch2.SlotNo = (UInt16)(slot.Number - 1);
+                                }
+                                else
+                                {
+                                    MainControl.FftSetting1.Ch1.SlotNo = (UInt16)(slot.Number - 1);
+                                    MainControl.FftSetting1.Ch2.SlotNo = (UInt16)(slot.Number - 1);
+                                }
+                            }
+
+                            UInt16 ch1No = MainControl.FftSetting1.Ch1.ChannelNo;
+                            UInt16 ch2No = MainControl.FftSetting1.Ch2.ChannelNo;
+
+                            // Channels are reset to 1 and 2, which every module reached here is
+                            // taken to have.
+                            MainControl.FftSetting1.Ch1.ChannelNo = 1;
+                            MainControl.FftSetting1.Ch2.ChannelNo = 2;
+
+                            // Channel 1 is chosen unless Ch1 was already on 1. In that case 2 is
+                            // chosen if Ch2 was not on 2, and otherwise 1. For example, ch1=1 and
+                            // ch2=3 gives 2.
+                            slot.ConnectedChannelNo = (UInt16)(ch1No != 1 ? 1 : ch2No != 2 ? 2 : 1);
+                        }
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// When recording ends, transmission is paused. It resumes only through an explicit unpause
+        /// or a mode change.
+        /// </summary>
+        private void RA3100Status_RecordEndEvent(object sender, RA3100Status.RecordClosingEventArgs e)
+        {
+            //計測終了命令があった時は、測定記録終了処理が開始するので、測定記録終了を一時停止する（一時停止解除かモード変更の操作が必要）
+            MainControl.RA3100.IsTransmitting = false;
+        }
+
+        private async void RA3100Status_RecordClosingEvent(object sender, RA3100Status.RecordClosingEventArgs e)
+        {
+            System.Diagnostics.Debug.WriteLine("RA3100Status_RecordEndEvent: " + e.RecordFolderPath);
+
+            // The mode before this handler runs is kept to label the result graph, because Mode
+            // may be changed below.
+            Constant.SignalViewMode previousMode = Mode;
+
+            Task<bool> fftAnalyzeTask = null;
+            Task<bool> phaseTask = null;
+
+
+            long seekPoint1 = e.SeekPoint1;
+            long seekPoint2 = e.SeekPoint2;
+            (long, long) seekPoints = e.SeekPoints;
+
+            // Chart 1 is cleared before new scaling and analysis tasks start, so they do not mix
+            // with old data.
+            Chart1.Clear(Mode);
+            //UpdateScaling変更取り込み
+            Task updateScalingTask = Chart1.UpdateScaling(Mode);
+            switch (MainControl.RA3100.FftSetting1.Analyze)
+            {
+                case FFTSetting.AnalyzeEnum.TimeWaveform:
+                    {
+                        Task<bool> FFTScaleTask = Chart1.SetTimeWaveformScaleNew(Mode, FFTSetting.YAxisEnum.SignalLevel);
+                        await Task.WhenAll(updateScalingTask, FFTScaleTask);
+                        break;
+                    }
+                case FFTSetting.AnalyzeEnum.Oscilloscope:
+                case FFTSetting.AnalyzeEnum.FFTNoAVG:
+                    {
+                        if (MainControl.FftSetting1.Analyze == FFTSetting.AnalyzeEnum.FFTNoAVG)
+                        {
+                            // FFTNoAVG serves Constant.WindowMax + 1 points.
+                            fftAnalyzeTask = Chart1.ServeCh((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2, Constant.WindowMax + 1, FFTSetting.AnalyzeEnum.FFTNoAVG);
+                        }
+                        else
+                        {
+                            // Oscilloscope serves a quarter of the maximum sampling points for the
+                            // large setting and an eighth otherwise, plus one.
+                            if (MainControl.FftSetting1.SamplingPoints == FFTSetting.SamplingPointsEnum.large)
+                            {
+                                fftAnalyzeTask = Chart1.ServeCh((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2, Constant.SamplingPointsMax / 4 + 1, FFTSetting.AnalyzeEnum.Oscilloscope);
+                            }
+                            else
+                            {
+                                fftAnalyzeTask = Chart1.ServeCh((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2, Constant.SamplingPointsMax / 8 + 1, FFTSetting.AnalyzeEnum.Oscilloscope);
+                            }
+                        }
+
+                        Task<bool> FFTScaleTask = Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.RMS);
+                        await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
+                        // The cursor is shown only after the analysis and scaling have completed.
+                        Chart1.ShowCursorHideBar();
+                        break;
+                    }
+                case FFTSetting.AnalyzeEnum.Spectrum:
+                    {
+                        fftAnalyzeTask = Chart1.ServeSpectrum((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+
+                        // The window length is set after the analysis task has started but before
+                        // the scale task is created.
+                        Chart1.SetWindowLength();
+
+                        Task<bool> FFTScaleTask = Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.LeveldB);
+                        await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
+                        Chart1.ShowCursorHideBar();
+                        break;
+                    }
+                case FFTSetting.AnalyzeEnum.Cepstrum:
+                    {
+                        fftAnalyzeTask = Chart1.ServeCepstrum((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+
+                        Chart1.SetWindowLength();
+                        Task<bool> FFTScaleTask = Chart1.SetTimeWaveformScaleNew(Mode, FFTSetting.YAxisEnum.SignalLevel);
+                        await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
+                        Chart1.ShowCursorHideBar();
+                        break;
+                    }
+                case FFTSetting.AnalyzeEnum.SPLFreqWeighting:
+                    {
+                        fftAnalyzeTask = Chart1.ServeSpectrum((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+
+                        Chart1.SetWindowLength();
+
+                        Task<bool> FFTScaleTask = Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.LeveldB);
+                        await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
+                        Chart1.ShowCursorHideBar();
+                        break;
+                    }
+                case FFTSetting.AnalyzeEnum.OneThird:
+                    {
+                        fftAnalyzeTask = Chart1.ServeSpectrum((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+
+                        Chart1.SetWindowLength();
+
+                        Task<bool> FFTScaleTask = Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.LeveldB);
+                        await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
+                        Chart1.ShowCursorHideBar();
+                        break;
+                    }
+                case FFTSetting.AnalyzeEnum.TransferFunction:
+                    {
+                        // With the Phase Y axis, a separate phase task runs alongside the
+                        // transfer-function task and uses the TF scale.
+                        if (MainControl.FftSetting1.YAxis == FFTSetting.YAxisEnum.Phase)
+                        {
+                            fftAnalyzeTask = Chart1.ServeTF((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+                            phaseTask = Chart1.ServePhase((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2, FFTSetting.AnalyzeEnum.TransferFunction);
+
+                            Chart1.SetWindowLength();
+                            Task<bool> FFTScaleTask = Chart1.SetTFScale(Mode, FFTSetting.YAxisEnum.Phase);
+                            await Task.WhenAll(updateScalingTask, fftAnalyzeTask, phaseTask, FFTScaleTask);
+                            Chart1.ShowCursorHideBar();
+                        }
+                        else
+                        {
+                            fftAnalyzeTask = Chart1.ServeTF((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+
+                            Chart1.SetWindowLength();
+
+                            // PowerSpectrum maps to the Power scale. Any other Y axis maps to the
+                            // LeveldB scale.
+                            Task<bool> FFTScaleTask = MainControl.FftSetting1.YAxis == FFTSetting.YAxisEnum.PowerSpectrum
+                                ? Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.Power)
+                                : Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.LeveldB);
+                            await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
+                            Chart1.ShowCursorHideBar();
+                        }
+                        break;
+                    }
+                case FFTSetting.AnalyzeEnum.FreqResponce:
+                    {
+                        if (MainControl.FftSetting1.YAxis == FFTSetting.YAxisEnum.Phase)
+                        {
+                            fftAnalyzeTask = Chart1.ServeFreqResp((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+                            phaseTask = Chart1.ServePhase((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2, FFTSetting.AnalyzeEnum.FreqResponce);
+
+                            Chart1.SetWindowLength();
+                            Task<bool> FFTScaleTask = Chart1.SetTFScale(Mode, FFTSetting.YAxisEnum.Phase);
+                            await Task.WhenAll(updateScalingTask, fftAnalyzeTask, phaseTask, FFTScaleTask);
+                            Chart1.ShowCursorHideBar();
+                        }
+                        else
+                        {
+                            fftAnalyzeTask = Chart1.ServeFreqResp((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+
+                            Chart1.SetWindowLength();
+
+                            Task<bool> FFTScaleTask = MainControl.FftSetting1.YAxis == FFTSetting.YAxisEnum.PowerSpectrum
+                                ? Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.Power)
+                                : Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.LeveldB);
+                            await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
+                            Chart1.ShowCursorHideBar();
+                        }
+                        break;
+                    }
+            }
+
+            //記録ファイルのシークポイントを更新する
+            MainControl.RA3100.RA3100Status.UpdateSavedDataSeekPoint(seekPoint1, seekPoint2);
+
+            //Graph表示数の確認（v3.3.0で3面は変えられなくなり、Graph表示数と一致していない可能性がある）
+            Constant.SignalViewMode signalViewMode1 = Constant.SignalViewMode.Time2x2;
+            // The graph count decides the FFT view mode here as well.
+            switch (MainControl.FftSetting1.NumGraphDisplay)
+            {
+                case FFTSetting.NumGraphDisplayEnum.One:
+                    {
+                        //フレームバッファにサムネイル表示を準備して表示する
+                        //グラフ描画用一括変数を計算
+                        MainControl.FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft1x1;
+                        signalViewMode1 = Constant.SignalViewMode.Fft1x1;
+                        break;
+                    }
+                case FFTSetting.NumGraphDisplayEnum.Two:
+                    {
+                        //フレームバッファにサムネイル表示を準備して表示する
+                        //グラフ描画用一括変数を計算
+                        MainControl.FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft2x2;
+                        signalViewMode1 = Constant.SignalViewMode.Fft2x2;
+                        break;
+                    }
+            }
+
+            if (signalViewMode1 != Mode)
+            {
+                Mode = signalViewMode1;
+            }
+
+            // Only an Idle or MFG state moves to Idle_Freq and gets a new record folder name.
+            if (MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.Idle || MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.MFG)
+            {
+                MainControl.RA3100.RA3100RecordParameter.ControlMode = RA3100RecordParameter.ControlModeEnum.Idle_Freq;
+
+                DateTime now = DateTime.UtcNow.ToLocalTime();
+                // Folder names use local time down to hundredths of a second, in the format
+                // Record_yyyy-MM-dd_HH-mm-ss_ff.
+                string timestampStr = now.ToString("yyyy-MM-dd_HH-mm-ss_ff");
+                MainControl.RA3100.RA3100Status.RecordFolderPath = "Record_" + timestampStr;
+
+                //表示の更新
+                string pmode = "";
+                // The label comes from the mode before the switch. Modes not listed give an empty
+                // label.
+                switch (previousMode)
+                {
+                    case Constant.SignalViewMode.Oscilloscope1x1:
+                        pmode = "Oscilloscope";
+                        break;
+                    case Constant.SignalViewMode.Time1x3:
+                    case Constant.SignalViewMode.Time2x2:
+                        pmode = "Time";
+                        break;
+                    case Constant.SignalViewMode.Fft1x1:
+                    case Constant.SignalViewMode.Fft2x2:
+                        pmode = "Frequency";
+                        break;
+                }
+
+                await MainControl.View.DrawResultGraph(1, pmode, Mode == Constant.SignalViewMode.Thumbnail);
+            }
+        }
+
+        private async void RA3100Status_RecordClosingNotRecordEvent(object sender, RA3100Status.RecordClosingEventArgs e)
+        {
+        }
+        private async void RA3100Status_RecordClosedEvent(object sender, RA3100Status.RecordClosedEventArgs e)
+        {
+            RA3100RecordParameter.ControlModeEnum controlMode = MainControl.RA3100.RA3100RecordParameter.ControlMode;
+            // Only these control states react to the recording closing. Any other state leaves
+            // everything unchanged.
+            if (controlMode == RA3100RecordParameter.ControlModeEnum.Idle || 
+                controlMode == RA3100RecordParameter.ControlModeEnum.Idle_Freq || 
+                controlMode == RA3100RecordParameter.ControlModeEnum.MFG || 
+                controlMode == RA3100RecordParameter.ControlModeEnum.PreRecord_MFG || 
+                controlMode == RA3100RecordParameter.ControlModeEnum.Measure_Freq) 
+            {
+                //計測終了ファイル操作中の時は、明示的な操作か計測開始操作が必要
+                MainControl.RA3100.IsTransmitting = false;
+
+                if (MainControl.FftSetting1.Analyze != FFTSetting.AnalyzeEnum.FFTNoAVG)
+                {
+                    // FFTNoAVG skips the analysis-range reset.
+                    await Chart1.InitializeAnalyzeRange(PauseFlag, Constant.WindowMax + 1);
+                }
+
+                //TimeWaveformは飛ばしてAnalize計算
+                if (MainControl.FftSetting1.Analyze == FFTSetting.AnalyzeEnum.FFTNoAVG)
+                {
+                    // MFG and PreRecord_MFG keep their control mode and do not redraw the result.
+                    if (MainControl.RA3100.RA3100RecordParameter.ControlMode != RA3100RecordParameter.ControlModeEnum.MFG && MainControl.RA3100.RA3100RecordParameter.ControlMode != RA3100RecordParameter.ControlModeEnum.PreRecord_MFG)
+                    {
+                        MainControl.RA3100.RA3100RecordParameter.ControlMode = RA3100RecordParameter.ControlModeEnum.Idle_Freq;
+                        await MainControl.View.DrawResultGraph(0, "Frequency", false);
+                    }
+
+                    // The second analyzer is saved only when both channels A and B are graphed.
+                    Analizer1Saisei.Save2RootCh((UInt16)Analizer1Saisei.SeekPoint1, (UInt16)Analizer1Saisei.SeekPoint2, Constant.WindowMax + 1,
+                           FFTSetting.AnalyzeEnum.FFTNoAVG);
+                    if (MainControl.FftSetting1.GraphChannel == FFTSetting.GraphChannelEnum.ChanelAB)
+                    {
+                        Analizer2Saisei.Save2RootCh((UInt16)Analizer2Saisei.SeekPoint1, (UInt16)Analizer2Saisei.SeekPoint2, Constant.WindowMax + 1,
+                               FFTSetting.AnalyzeEnum.FFTNoAVG);
+                    }
+                }
+                else
+                {
+                    if (MainControl.RA3100.RA3100RecordParameter.ControlMode != RA3100RecordParameter.ControlModeEnum.MFG && MainControl.RA3100.RA3100RecordParameter.ControlMode != RA3100RecordParameter.ControlModeEnum.PreRecord_MFG)
+                    {
+                        MainControl.RA3100.RA3100RecordParameter.ControlMode = RA3100RecordParameter.ControlModeEnum.Idle_Freq;
+                        await MainControl.View.DrawResultGraph(0, "Time", false);
+                    }
+
+                    // Other analyses reset the display range to the defaults for the current
+                    // analysis, window and Y axis.
+                    MainControl.FftSetting1.Ch1.MaxDisplay = MainControl.FftSetting1.DefaultMax[(int)MainControl.FftSetting1.Analyze, (int)MainControl.FftSetting1.Window, (int)MainControl.FftSetting1.YAxis];
+                    MainControl.FftSetting1.Ch1.MinDisplay = MainControl.FftSetting1.DefaultMin[(int)MainControl.FftSetting1.Analyze, (int)MainControl.FftSetting1.Window, (int)MainControl.FftSetting1.YAxis];
+                    if (MainControl.FftSetting1.GraphChannel == FFTSetting.GraphChannelEnum.ChanelAB)
+                    {
+                        MainControl.FftSetting1.Ch2.MaxDisplay = MainControl.FftSetting1.DefaultMax[(int)MainControl.FftSetting1.Analyze, (int)MainControl.FftSetting1.Window, (int)MainControl.FftSetting1.YAxis];
+                        MainControl.FftSetting1.Ch2.MinDisplay = MainControl.FftSetting1.DefaultMin[(int)MainControl.FftSetting1.Analyze, (int)MainControl.FftSetting1.Window, (int)MainControl.FftSetting1.YAxis];
+                    }
+                }
+            }
+        }
+
+        private async void RA3100Status_RecordStadbyEvent(object sender, RA3100Status.RecordStandbyEventArgs e)
+        {
+            // Standby is handled only while measuring in frequency mode.
+            if (MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.Measure_Freq)
+            {
+                //AutoSave解除　そもそもオートセーブ機能全く実装されていない。
+                bool autoSaveFlag = e.AutoSaveFlag;
+
+                //記録ファイルパスが設定されていなかったら、設定  
+                string recordFolderPath;
+                // A Ch1 slot number of 254 selects the second folder-path method.
+                if (MainControl.FftSetting1.Ch1.SlotNo != 254)
+                {
+                    recordFolderPath = MainControl.RA3100.RA3100Status.SetRecordFolderPath();
+                }
+                else
+                {
+                    recordFolderPath = MainControl.RA3100.RA3100Status.SetRecordFolderPath2();
+                }
+
+                //計測記録時の事前準備
+                await RecordPreProc(recordFolderPath);
+            }
+        }
+
+        /// <summary>
+        /// 記録処理前に、記録ファイルパスの指定、Viewの表示変更、未補正FFT解析準備
+        /// </summary>
+        /// <param name="recordFolderPath"></param>
+        /// <returns></returns>
+        private async Task RecordPreProc(string recordFolderPath)
+        {
+            //合成用データ記録準備
+            await MainControl.RA3100.DataAnalyze.PrepareToRecord(recordFolderPath);
+
+            //未補正FFT解析準備
+            MainControl.RA3100.FftAnalyze.ClearNomalFFT();
+
+            //表示の更新
+            if (MainControl.RA3100.RA3100Status.Mode == (int)Constant.ModeEnum.Fft1x1 || MainControl.RA3100.RA3100Status.Mode == (int)Constant.ModeEnum.Fft2x2)
+            {
+                if (MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.Measure_Freq)
+                {
+                    await MainControl.View.Draw1x1Disp(LongCmdMode.Common.RecordStatusEnum.Record, 0, 0);
+                    // With record mode 1, the record status is drawn on panels 1 to 3 as well.
+                    if (MainControl.View.DataOutput.RecMode==1)
+                    {
+                        await MainControl.View.Draw1x1Disp(LongCmdMode.Common.RecordStatusEnum.Record, 1, 0);
+                        await MainControl.View.Draw1x1Disp(LongCmdMode.Common.RecordStatusEnum.Record, 2, 0);
+                        await MainControl.View.Draw1x1Disp(LongCmdMode.Common.RecordStatusEnum.Record, 3, 0);
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// 記録処理を終了するのに際しての準備
+        /// </summary>
+        /// <returns></returns>
+        private async Task RecordEndProc()
+        {
+            //中間ファイルのcloseと合成波形ファイルのheader作成
+            await MainControl.RA3100.DataAnalyze.WaveformDataIntegrateSrv();
+            //解析データファイルのclose
+            MainControl.RA3100.DataAnalyze.RecordEnd();
+            //未補正FFT解析ファイルのclose
+            await MainControl.RA3100.FftAnalyze.RecordEnd();
+        }
+
+        private void RA3100ForSaisei_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// コントロールモード変更時の動作
+        /// </summary>
+        /// <param name="controlMode"></param>
+        /// <returns></returns>
+        private async Task ControlModeChange(RA3100RecordParameter.ControlModeEnum controlMode)
+        {
+            // Control-mode states not listed here do nothing.
+            switch (controlMode)
+            {
+                //計測開始時
+                case RA3100RecordParameter.ControlModeEnum.Measure_Freq:
+                    {
+                        //計測一時停止解除⇒UDPバッファ情報の取得⇒Statusで計測記録のクリア⇒検出開始条件に合致時に解析データ記録
+                        MainControl.RA3100.IsTransmitting = true;
+                        break;
+                    }
+                //Measure後の通常に戻す
+                case RA3100RecordParameter.ControlModeEnum.Idle_Freq:
+                    {
+                        MainControl.RA3100.IsTransmitting = true;
+
+                        //Viewタイプによって、描画物を変更する
+                        if (MainControl.RA3100.RA3100Status.ViewType == 1 || (MainControl.RA3100.RA3100Status.ViewType == 2 && PauseFlag))
+                        {
+                            //２面（計測後のデジタルビュー＝Freq.analysisで表示したい）はデジタルビューを表示
+                            await MainControl.View.FrameBuffer2Measure();
+                        }
+                        else
+                        {
+                            //Graph表示数の確認（v3.3.0で3面は変えられなくなり、Graph表示数と一致していない可能性がある）
+                            Constant.SignalViewMode signalViewMode2 = Constant.SignalViewMode.Time2x2;
+                            switch (MainControl.FftSetting1.NumGraphDisplay)
+                            {
+                                case FFTSetting.NumGraphDisplayEnum.One:
+                                    {
+                                        //フレームバッファにサムネイル表示を準備して表示する
+                                        //グラフ描画用一括変数を計算
+                                        MainControl.FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft1x1;
+                                        signalViewMode2 = Constant.SignalViewMode.Fft1x1;
+                                        break;
+                                    }
+                                case FFTSetting.NumGraphDisplayEnum.Two:
+                                    {
+                                        //フレームバッファにサムネイル表示を準備して表示する
+                                        //グラフ描画用一括変数を計算
+                                        MainControl.FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft2x2;
+                                        signalViewMode2 = Constant.SignalViewMode.Fft2x2;
+                                        break;
+                                    }
+                            }
+
+                            if (signalViewMode2 != Mode)
+                            {
+                                Mode = signalViewMode2;
+                            }
+
+                            // The control mode is set to Idle_Freq only on the graph path.
+                            MainControl.RA3100.RA3100RecordParameter.ControlMode = RA3100RecordParameter.ControlModeEnum.Idle_Freq;
+                        }
+                        break;
+                    }
+
+            }
+        }
+
+        /// <summary>
+        /// ACK受信時、フラグを立てる
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void ComRACentral_ComResR02Recieved(object sender, ComRACentral.RecieveCmdResponseEventArgs e)
+        {
+            // This only records that an ACK arrived. It is never cleared here.
+            ack = true;
+        }
+
+        private void FftSetting1_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            //FFT設定から各プロパティに記録したファイル情報にデータを渡す処理
+            switch (e.PropertyName)
+            {
+                // Only properties that change the analysis are forwarded. All other property
+                // changes are ignored.
+                case "SamplingPoints":
+                case "XAxis":
+                case "YAxis":
+                case "Ch1":
+                case "Ch2":
+                case "AVG":
+                case "Window":
+                case "Analyze":
+                case "NumAdditions":
+                    FftSetting1Saisei_PropertyChanged(null, e);
+                    break;
+            }
+        }
+        private void FftSetting2_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            switch (e.PropertyName)
+            {
+                // These names are forwarded to the FftSetting1Saisei handler.
+                case "SamplingPoints":
+                case "XAxis":
+                case "YAxis":
+                case "Ch1":
+                case "Ch2":
+                case "AVG":
+                case "Window":
+                case "Analyze":
+                case "NumAdditions":
+                    FftSetting1Saisei_PropertyChanged(null, e);
+                    break;
+            }
+        }
+
+        private void FftSetting1Saisei_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            //FFT設定から各プロパティに記録したファイル情報にデータを渡す処理
+            switch (e.PropertyName)
+            {
+                case "SamplingPoints":
+                case "XAxis":
+                case "YAxis":
+                case "Ch1":
+                case "Ch2":
+                case "AVG":
+                case "Window":
+                case "Analyze":
+                case "NumAdditions":
+                    {
+                        //Analize用パラメータの初期化
+                        InitializeAnalyzeRangeRingBufferSaisei();
+
+                        //Avgの解析タスク高速化
+                        Analizer1Saisei.InitializeAVGRingBuffer();
+                        Analizer2Saisei.InitializeAVGRingBuffer();
+                        break;
+                    }
+            }
+
+            // This runs for every property change, not only the listed ones. In Thumbnail mode the
+            // chart is cleared, and the sample count restarts while paused.
+            if (Mode == Constant.SignalViewMode.Thumbnail)
+            {
+                Chart1.Clear(Mode);
+                if (PauseFlag)
+                {
+                    PreThumbnailViewSamplingCount = 0;
+                }
+            }
+        }
+
+        private void FftSetting2Saisei_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            //FFT設定から各プロパティに記録したファイル情報にデータを渡す処理
+            switch (e.PropertyName)
+            {
+                case "SamplingPoints":
+                case "XAxis":
+                case "YAxis":
+                case "Ch1":
+                case "Ch2":
+                case "AVG":
+                case "Window":
+                case "Analyze":
+                case "NumAdditions":
+                    {
+                        //Analize用パラメータの初期化
+                        InitializeAnalyzeRangeRingBufferSaisei();
+
+                        //Avgの解析タスク高速化
+                        Analizer1Saisei.InitializeAVGRingBuffer();
+                        Analizer2Saisei.InitializeAVGRingBuffer();
+                        break;
+                    }
+            }
+
+            // In Thumbnail mode, the setting-2 handler clears chart 2 instead of chart 1.
+            if (Mode == Constant.SignalViewMode.Thumbnail)
+            {
+                Chart2.Clear(Mode);
+                if (PauseFlag)
+                {
+                    PreThumbnailViewSamplingCount = 0;
+                }
+            }
+        }
+
+    }
+}

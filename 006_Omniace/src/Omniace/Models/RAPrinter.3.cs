@@ -1,0 +1,1225 @@
+using Microsoft.Graphics.Canvas;
+using Microsoft.Graphics.Canvas.Brushes;
+using Microsoft.Graphics.Canvas.Text;
+using MathNet.Numerics.LinearAlgebra;
+using MathNet.Numerics.LinearAlgebra.Double;
+using Omniace.DataAccess;
+using Omniace.GBMDataAccess;
+using Omniace.Modules;
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Numerics;
+using System.Runtime.InteropServices.WindowsRuntime;
+using System.Threading.Tasks;
+using Windows.Foundation;
+using Windows.Networking.Sockets;
+using Windows.Storage;
+using Windows.Storage.AccessCache;
+using Windows.Storage.Streams;
+using Windows.UI;
+using Windows.UI.Text;
+using Omniace.ViewModels;
+using static Omniace.Modules.Constant;
+using static System.Math;
+
+namespace Omniace.Models
+{
+    public partial class RAPrinter
+    {
+        /// <summary>
+        /// Overload for printing, with preview mode off.
+        /// </summary>
+        public static void DrawPageNo(CanvasDrawingSession ds, int currentPageNo, int totalPanges, PrintPageNumberType mode, int printRow, float currentPosition, float imageWidth, float scale)
+        {
+            DrawPageNo(ds, currentPageNo, totalPanges, mode, printRow, currentPosition, imageWidth, scale, false);
+        }
+
+        /// <summary>
+        /// Draws "[Page n]", or "[Page n/total]" when total is above 0, with left, centre or right
+        /// alignment. Mode OFF returns before the transform is touched. The transform is reset to
+        /// identity on exit.
+        /// </summary>
+        public static void DrawPageNo(CanvasDrawingSession ds, int currentPageNo, int totalPanges, PrintPageNumberType mode, int printRow, float currentPosition, float imageWidth, float scale,bool preViewMode)
+        {
+
+            if (ds == null)
+            {
+                return;
+            }
+
+            string text = "[Page " + currentPageNo.ToString();
+            if (totalPanges > 0)
+            {
+                text = text + "/" + totalPanges.ToString();
+            }
+
+            text += "]";
+
+
+            CanvasHorizontalAlignment ha = CanvasHorizontalAlignment.Left;
+
+            switch (mode)
+            {
+                case PrintPageNumberType.OFF:
+                    return;
+                case PrintPageNumberType.Left:
+                    break;
+                case PrintPageNumberType.Center:
+                    ha = CanvasHorizontalAlignment.Center;
+                    break;
+                case PrintPageNumberType.Right:
+                    ha = CanvasHorizontalAlignment.Right;
+                    break;
+                default:
+                    break;
+            }
+
+            if (preViewMode)
+            {
+                // The preview has no rotation. Text is narrowed to 80% and moved down 4.5.
+                ds.Transform =
+               Matrix3x2.CreateScale(0.8f, 1f) * Matrix3x2.CreateTranslation(0, 4.5f);
+            }
+            else
+            {
+                Matrix3x2 t_matrix_trans_src = Matrix3x2.CreateScale(1f, scale);
+                Matrix3x2 t_matrix_rotate = Matrix3x2.CreateRotation((float)(90 * PI / 180.0));
+                Matrix3x2 t_matrix_move = Matrix3x2.CreateTranslation(1728, 0);
+
+                // Matrix3x2 composes left to right. Text is rotated 90°, then shifted 1728 along
+                // x, then stretched by scale along y.
+                ds.Transform = t_matrix_rotate * t_matrix_move * t_matrix_trans_src;
+            }
+
+            using (CanvasTextFormat textFormat = new CanvasTextFormat()
+            {
+                FontSize = (float)PrintFontSize,
+                FontFamily = PrintFontFamily,
+                FontWeight = Constant.PrintFontWeight,
+                LineSpacing = (float)PrintFontSize,
+                HorizontalAlignment = ha
+            })
+            using (CanvasTextLayout textLayout = new CanvasTextLayout(ds, text, textFormat, imageWidth, (float)Constant.PrintYTChartWidth))
+            {
+                // printRow counts from 1. Rows at 0 or below clamp to the first row.
+                float yp = Math.Max(printRow - 1, 0) * Constant.PrintLineHeight;
+                // Divided by scale because the y stretch in the transform multiplies it back after
+                // the rotation.
+                float xp = currentPosition / scale;
+                textLayout.WordWrapping = CanvasWordWrapping.NoWrap;
+                ds.DrawTextLayout(textLayout, xp, textFormat.LineSpacing + PrintTextTopMargin - Constant.PrintTextPosAdj + yp, Windows.UI.Colors.Black);
+            }
+
+            // Resets to identity so later drawing on the same session is not rotated or stretched.
+            ds.Transform = Matrix3x2.CreateScale(1f, 1f);
+
+        }
+
+        /// <summary>
+        /// PDF出力時はplNo用
+        /// </summary>
+        public static void DrawPageNoForPDF(CanvasDrawingSession ds, int currentPageNo, int totalPanges, PrintPageNumberType mode, int printRow, float currentPosition, float imageWidth, float scale)
+        {
+
+            if (ds == null)
+            {
+                return;
+            }
+
+            string text = "[Page " + currentPageNo.ToString();
+            if (totalPanges > 0)
+            {
+                text = text + "/" + totalPanges.ToString();
+            }
+
+            text += "]";
+
+
+            CanvasHorizontalAlignment ha = CanvasHorizontalAlignment.Left;
+
+            switch (mode)
+            {
+                case PrintPageNumberType.OFF:
+                    return;
+                case PrintPageNumberType.Left:
+                    break;
+                case PrintPageNumberType.Center:
+                    ha = CanvasHorizontalAlignment.Center;
+                    break;
+                case PrintPageNumberType.Right:
+                    ha = CanvasHorizontalAlignment.Right;
+                    break;
+                default:
+                    break;
+            }
+
+            Matrix3x2 t_matrix_trans_src = Matrix3x2.CreateScale(1f, scale);
+            Matrix3x2 t_matrix_rotate = Matrix3x2.CreateRotation((float)(90 * PI / 180.0));
+            Matrix3x2 t_matrix_move = Matrix3x2.CreateTranslation(1728, 0);
+
+            ds.Transform = t_matrix_rotate * t_matrix_move * t_matrix_trans_src;
+
+            using (CanvasTextFormat textFormat = new CanvasTextFormat()
+            {
+                FontSize = (float)PrintFontSize,
+                FontFamily = PrintFontFamily,
+                FontWeight = Constant.PrintFontWeight,
+                LineSpacing = (float)PrintFontSize,
+                HorizontalAlignment = ha
+            })
+            using (CanvasTextLayout textLayout = new CanvasTextLayout(ds, text, textFormat, imageWidth / scale, (float)Constant.PrintYTChartWidth))
+            {
+                float yp = Math.Max(printRow - 1, 0) * Constant.PrintLineHeight;
+                float xp = currentPosition / scale;
+                textLayout.WordWrapping = CanvasWordWrapping.NoWrap;
+                ds.DrawTextLayout(textLayout, -xp, textFormat.LineSpacing + PrintTextTopMargin - Constant.PrintTextPosAdj + yp, Windows.UI.Colors.Black);
+            }
+
+            ds.Transform = Matrix3x2.CreateScale(1f, 1f);
+
+
+        }
+
+
+        /// <summary>
+        /// Returns the lower (mode 0) or upper (any other mode) axis label for a channel, or an
+        /// empty string when ViewRange is 0. ViewPosition and ViewRange are round-tripped through
+        /// ToString and double.Parse, so they must be text that parses back under the current
+        /// culture.
+        /// </summary>
+        private static String GetYAxisScaleText(Channel channel, int mode)
+        {
+            String str = string.Empty;
+            double pos = double.Parse(channel.ViewPosition.ToString());
+            double range = double.Parse(channel.ViewRange.ToString());
+            double max = channel.ADCountToAnalogWithoutWaveInversion(channel.ViewMax);
+            double min = channel.ADCountToAnalogWithoutWaveInversion(channel.ViewMin);
+            // This check runs after both ADCountToAnalogWithoutWaveInversion calls, so those calls
+            // are made even for a zero range. It must stay ahead of the divisions by range below.
+            if (channel.ViewRange == 0)
+            {
+                return string.Empty;
+            }
+            if (mode == 0)
+            {
+                // When the view window reaches below 0, the label is extrapolated from min
+                // instead. For example, pos 0.25, range 1, min 0, max 10 gives 0 - ((0.5 - 1) * 10
+                // / 2) = 2.5.
+                if (pos - (range / 2) < 0)
+                {
+                    str = Utility.GetDisplayNumText((double)min - (((2 * pos) - range) * ((double)max - (double)min) / (2 * range)), Constant.MeasuredValueDisplayFormat);
+                }
+                else
+                {
+                    str = Utility.GetDisplayNumText((double)min, Constant.MeasuredValueDisplayFormat);
+                }
+            }
+            else if (channel.ViewPosition + (channel.ViewRange / 2) > 1)
+            {
+                str = Utility.GetDisplayNumText(((((2 * range) - (2 * pos) - range + 2) * ((double)max - (double)min)) / (2 * range)) + (double)min, Constant.MeasuredValueDisplayFormat);
+            }
+            else
+            {
+                str = Utility.GetDisplayNumText((double)max, Constant.MeasuredValueDisplayFormat);
+            }
+
+            return str;
+        }
+
+
+
+        /// <summary>
+        /// Renders printText into an image and sends it as TestPrintHeaderHeight * scale * 10
+        /// monochrome rows in one SendData call. sendRowNo is cleared afterwards.
+        /// </summary>
+        private void PrintTestPrintHeader(int scale, string printText)
+        {
+            // One packed byte holds 8 dots. headerData holds 4 bytes per pixel for the same number
+            // of rows.
+            byte[] line = new byte[LINESIZE * Constant.TestPrintHeaderHeight * scale * 10];
+            byte[] headerData = new byte[Constant.TestPrintHeaderHeight * Constant.TestPrintWidth * 4 * scale * 10];
+
+            using (var target = new CanvasRenderTarget(CanvasDevice.GetSharedDevice(), Constant.PrintYTChartWidth, Constant.PrintTextHeight * scale, (float)Constant.Dpi))
+            using (var textFormat2 = new CanvasTextFormat()
+            {
+                FontSize = 40,
+                FontFamily = Constant.PrintFontFamily,
+                FontWeight = new FontWeight() { Weight = 250 },
+          
+            })
+            {
+                using (CanvasDrawingSession ds = target.CreateDrawingSession())
+                {
+                    ds.Clear(Colors.White);
+                    // Stretches the text vertically by scale. The transform is reset before the
+                    // session closes.
+                    ds.Transform = Matrix3x2.CreateScale(1f, scale);
+                    ds.DrawText(printText, 160, 0, Colors.Black, textFormat2);
+                    ds.Transform = Matrix3x2.CreateScale(1f);
+                }
+                target.GetPixelBytes(headerData.AsBuffer(), 0, 0, Constant.TestPrintWidth, Constant.TestPrintHeaderHeight * scale * 10);
+                for (int y = 0; y < Constant.TestPrintHeaderHeight * scale * 10; y++)
+                {
+                    for (int x = 0; x < LINESIZE; x++)
+                    {
+                        int result = 0;
+                        for (int b = 0; b < 8; b++)
+                        {
+                            // This expects rows of 216*8 pixels at 4 bytes each. Only the first
+                            // byte of each pixel is tested, and anything other than 255 counts as
+                            // a dot. The bit order is LSB first: pixel b goes to bit b, unlike the
+                            // 0x80 >> n order used elsewhere.
+                            int p0_index = (y * 216 * 8 + x * 8 + b) * 4; // 4バイト(RGBA)以上の範囲
+                            int p0_b = headerData[p0_index];
+                            result += Convert.ToInt32(p0_b != 255) << b;
+                        }
+                        line[y * LINESIZE + x] = (byte)result;
+                    }
+                }
+
+                WaitSendData.Reset();
+                // Blocks until the receiver signals or PrintDataRevWaitTimeout passes. The event
+                // is cleared again so the next send starts fresh.
+                SendData(line, Constant.TestPrintHeaderHeight * scale * 10);
+                WaitSendData.Wait(Constant.PrintDataRevWaitTimeout);
+                WaitSendData.Reset();
+            }
+            sendRowNo = 0;
+        }
+
+        /// <summary>
+        /// Builds each of lineCount rows from side bars, millimetre markers, a centred square
+        /// pattern and a bar code strip. Rows are sent one at a time, with a handshake every 300
+        /// rows.
+        /// </summary>
+        public async Task PrintTestPattern(int lineCount)
+        {
+            const int contentWidth = 702;           //84mm                    0.84mm/(8/30.5) = 3.0975cm = 701.96inch
+            const int barcodeAreaControlWidth = 32; //Normal printer 32dot    0.07952mm
+            byte[] line = new byte[LINESIZE];
+            byte[] nomalSquare = new byte[LINESIZE];
+            byte[] markerSquare = new byte[LINESIZE];
+            byte[] barCode = new byte[LINESIZE];
+            byte[] square00 = { 0xEA, 0xB1, 0x3C, 0x02, 0xFA, 0x24, 0x9A, 0x71, 0x20, 0x46, 0x00, 0x00, 0x62, 0x63, 0x13, 0x00, 0x48, 0x1c, 0x20, 0x09, 0x00, 0x99, 0x9a, 0x98, 0x71, 0x31, 0x95, 0x6a, 0x04, 0x00, 0x00, 0x00, 0x00, 0x97, 0xb1, 0xb0, 0x71, 0x20, 0x6d, 0x19, 0x23, 0x02, 0x77, 0x13, 0x01, 0xa0, 0x33, 0x06, 0x9a, 0x72, 0xe0, 0xb1, 0x3c, 0x02, 0x00, 0x00, 0x97, 0xda, 0x18, 0x09, 0x98, 0xc4, 0xc1, 0xc1, 0x51, 0x00, 0xf7, 0x17, 0x00, 0x00, 0x38, 0xf8, 0x24, 0x00, 0x98, 0x34, 0x00, 0x00, 0x00, 0x00, 0x80, 0xd1, 0xd0, 0x50, 0x19, 0x53, 0x12, 0x00, 0x19, 0x04, 0x19, 0x00, 0x0c, 0x57, 0x11, 0x17, 0x57, 0x11, 0x0f, 0xec, 0xa0, 0x27, 0x97, 0x23, 0x00, 0x0f, 0x49, 0x21, 0x09, 0xb9, 0x34, 0x00, 0x00, 0x00, 0x08, 0x09, 0x0f, 0x77, 0x10, 0xd6, 0x12, 0x68, 0x13, 0x2d, 0x16, 0x1f, 0x00, 0x00, 0x18, 0x97, 0xb4, 0x10, 0x4c, 0xad, 0x30, 0x00, 0x00, 0x00, 0x00, 0x90, 0x64, 0xb4, 0x60, 0xc1, 0xb2, 0x22, 0x6b, 0x84, 0x0c, 0x60, 0x06, 0x00, 0x00, 0x78, 0x30, 0x24, 0x00, 0x3c, 0x01, 0x00, 0x00, 0x00, 0x00, 0x90, 0x7e, 0x90, 0x7c, 0xb4, 0x41, 0x05, 0x30, 0x81, 0x72, 0x04, 0x06, 0x00, 0x00, 0x00, 0x2e, 0x88, 0x06, 0x21, 0x2e, 0xd0, 0x0c, 0x74, 0x92, 0x02, 0x32, 0x85, 0x08, 0x03, 0x40, 0x53, 0xd5, 0x00, 0x00, 0x0c, 0x00, 0x00, 0x13, 0x97, 0x66, 0x00, 0x96, 0x40, 0x01, 0x00, 0x91, 0x62, 0xf0, 0x94, 0x1d, 0x41, 0x77, 0x04, 0x6e, 0x31, 0x0f, 0x09, 0x7b, 0xd4, 0x93, 0x7a, 0x46, 0x00, 0x00, 0x92, 0x61, 0xe0, 0xb0, 0x17, 0x07, 0x02, 0x32, 0x63, 0x45, 0x00, 0x00, 0x00, 0x00, 0x0f, 0x92, 0x02, 0x17, 0x40, 0x37, 0x35, 0x09, 0x47, 0x00, 0x00, 0x09, 0x0d, 0x00, 0x02, 0x0f, 0x63, 0xfc, 0x03, 0x12, 0x68, 0xd6, 0x41, 0x69, 0xa0, 0x17, 0x77, 0x0b, 0x00, 0x90, 0x89, 0x07, 0x14, 0x17, 0x11, 0x38, 0x04, 0x00, 0x00, 0x00 };
+            byte[] square01 = { 0xE4, 0x01, 0x3C, 0x02, 0x58, 0xfb, 0xb6, 0x00, 0x20, 0x04, 0x00, 0x00, 0x62, 0x63, 0x13, 0x00, 0x44, 0xcd, 0x2d, 0x00, 0x88, 0x49, 0x58, 0xa5, 0x08, 0xa8, 0x9e, 0x31, 0x00, 0x00, 0x00, 0x00, 0x00, 0xe0, 0x43, 0xc9, 0x80, 0x20, 0xc9, 0x5d, 0xed, 0x5d, 0xb3, 0x40, 0x02, 0x42, 0xb9, 0x3d, 0xa8, 0x21, 0x00, 0x03, 0x00, 0x00, 0x00, 0x00, 0x00, 0xa0, 0x57, 0x30, 0x00, 0x99, 0x15, 0x00, 0x00, 0x70, 0xb4, 0x0b, 0xf7, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x8c, 0xe2, 0xc0, 0x09, 0xb4, 0x8e, 0x8c, 0x8c, 0x3c, 0x60, 0xad, 0x1f, 0x00, 0x00, 0x00, 0x00, 0x00, 0x05, 0x0c, 0xa9, 0x00, 0xc0, 0x37, 0x00, 0xf4, 0x16, 0x1f, 0x01, 0x83, 0xf5, 0x01, 0x0c, 0x00, 0x55, 0x00, 0x00, 0xf9, 0x03, 0xc0, 0x07, 0x00, 0x00, 0x00, 0x00, 0x30, 0x69, 0x3f, 0x64, 0xd5, 0xca, 0x01, 0xf8, 0x8a, 0x0a, 0x00, 0x57, 0x9b, 0x19, 0x96, 0x7d, 0xc9, 0xc0, 0x06, 0x0f, 0x1f, 0x1f, 0x09, 0x80, 0x73, 0x8f, 0x74, 0x01, 0x0a, 0x00, 0x58, 0x00, 0xb0, 0x8c, 0x02, 0x00, 0x38, 0x00, 0x00, 0x08, 0x09, 0x07, 0x00, 0x00, 0x00, 0x73, 0x38, 0x8a, 0x00, 0x00, 0x00, 0x00, 0x32, 0xe1, 0xde, 0x07, 0x9d, 0x07, 0xc0, 0x74, 0x09, 0x00, 0x7a, 0xd5, 0x05, 0x52, 0x7d, 0x00, 0x50, 0x90, 0x19, 0x13, 0x03, 0xa0, 0x37, 0x00, 0x00, 0x00, 0x00, 0x20, 0xc1, 0x07, 0x1a, 0x00, 0x44, 0xf5, 0x19, 0x00, 0x00, 0xb0, 0x7c, 0x27, 0x69, 0x00, 0x02, 0x02, 0x00, 0xc0, 0x06, 0x61, 0x78, 0x0b, 0xa0, 0xf1, 0xac, 0x19, 0x00, 0xc7, 0x83, 0x1f, 0xc3, 0x12, 0x00, 0x05, 0x49, 0x00, 0x00, 0x00, 0x2f, 0x00, 0x00, 0x00, 0x00, 0x00 };
+            byte[] square02 = { 0xE4, 0x01, 0x3C, 0x82, 0x53, 0xcc, 0x36, 0x00, 0x20, 0x04, 0x00, 0x00, 0x62, 0x63, 0x13, 0x00, 0x78, 0x15, 0x4c, 0x00, 0xcc, 0xd9, 0x97, 0x0a, 0x0c, 0x24, 0x10, 0x26, 0x4b, 0x00, 0x00, 0x00, 0x00, 0x00, 0x4c, 0xc3, 0x43, 0x15, 0xcc, 0x20, 0x53, 0xad, 0x4c, 0xc1, 0x08, 0x4c, 0x01, 0x1a, 0x49, 0x05, 0x20, 0xc9, 0x96, 0x01, 0x32, 0xdb, 0x00, 0x00, 0x00, 0x00, 0x26, 0x03, 0x20, 0xd3, 0x00, 0xc3, 0x34, 0x00, 0x00, 0x3c, 0x00, 0x53, 0xb0, 0xc3, 0x80, 0x90, 0x01, 0x00, 0x00, 0x00, 0x00, 0x28, 0x5f, 0x9f, 0xcc, 0x05, 0x09, 0x20, 0xc3, 0x8c, 0xc0, 0x00, 0x61, 0x8b, 0x49, 0xac, 0xc7, 0x23, 0x80, 0xc4, 0x07, 0xcc, 0x33, 0x00, 0xcc, 0xb8, 0x92, 0x7c, 0x44, 0x00, 0x00, 0x28, 0x03, 0x0e, 0x22, 0x33, 0x32, 0x90, 0xcc, 0xb9, 0x9d, 0x10, 0x00, 0x00, 0x00, 0x03, 0x2c, 0x0d, 0xc4, 0x18, 0xc7, 0x93, 0x1a, 0x3c, 0x07, 0x00, 0x40, 0x23, 0x5c, 0xc0, 0xbc, 0x0c, 0xa0, 0xba, 0x81, 0x00, 0x00, 0x00, 0x00, 0x00, 0x03, 0xcd, 0xcd, 0x40, 0x90, 0x40, 0x87, 0x0f, 0x00, 0x30, 0x01, 0x05, 0x00, 0x00, 0x00, 0xf4, 0x1a, 0x4c, 0x00, 0x93, 0x20, 0x02, 0x14, 0x01, 0xf3, 0x01, 0x00, 0x00, 0x00, 0x00, 0x00, 0x02, 0xc9, 0x34, 0xc0, 0xb0, 0xd8, 0x07, 0xd8, 0x69, 0x55, 0x3f, 0x25, 0x00, 0x30, 0xdd, 0x07, 0x36, 0x61, 0x11, 0x4c, 0x00, 0xc3, 0x08, 0x02, 0x00, 0xc8, 0x49, 0xcf, 0xc0, 0xde, 0x95, 0x80, 0x80, 0x12, 0xd4, 0x05, 0xc8, 0x34, 0x37, 0xd2, 0x38, 0x60, 0x36, 0x01, 0x66, 0x18, 0x11, 0x24, 0x00, 0x00, 0x00 };
+            byte[] square03 = { 0xE4, 0x01, 0x38, 0x80, 0xdf, 0x03, 0x00, 0x00, 0x24, 0x00, 0x00, 0x00, 0x41, 0x0c, 0x05, 0x00, 0x90, 0x66, 0x12, 0x00, 0xe4, 0x7c, 0x10, 0x12, 0x20, 0x08, 0x28, 0x77, 0x00, 0x00, 0x00, 0x00, 0x00, 0xb8, 0xf2, 0x70, 0x12, 0x20, 0xec, 0x12, 0x99, 0x03, 0xf7, 0x04, 0x00, 0x20, 0xdc, 0x09, 0x20, 0x14, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x40, 0x50, 0x04, 0x98, 0x53, 0x04, 0x00, 0x3d, 0x06, 0x00, 0x00, 0x08, 0x07, 0x50, 0x02, 0x10, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x7c, 0x92, 0xd6, 0x30, 0x61, 0x30, 0x06, 0x70, 0x1b, 0x00, 0x00, 0x4c, 0x85, 0x24, 0xe5, 0x85, 0x50, 0x99, 0x00, 0xba, 0x25, 0x04, 0x01, 0x0f, 0xd0, 0xbf, 0x09, 0x32, 0x00, 0x88, 0x02, 0xea, 0x18, 0x00, 0x00, 0x60, 0x30, 0x50, 0x09, 0x13, 0x1f, 0x01, 0x02, 0x20, 0x01, 0xcc, 0x24, 0x00, 0x98, 0x34, 0x90, 0x42, 0x62, 0x20, 0x75, 0x05, 0xce, 0xf6, 0x4e, 0xf6, 0x00, 0x70, 0xa4, 0x1f, 0x0c, 0x3c, 0xea, 0x00, 0x70, 0xb0, 0x48, 0x00, 0xfc, 0x55, 0x00, 0x00, 0x60, 0x06, 0x5d, 0x10, 0xb9, 0x06, 0x40, 0xfb, 0x03, 0x00, 0x40, 0x65, 0x50, 0x10, 0xdd, 0x02, 0x07, 0x07, 0x70, 0x57, 0x1c, 0x13, 0x01, 0x71, 0x20, 0x01, 0x05, 0x46, 0x00, 0x04, 0x61, 0xe3, 0x80, 0x80, 0xb0, 0xbc, 0x00, 0x0c, 0x40, 0x3c, 0x03, 0xf0, 0x1b, 0x40, 0x46, 0x12, 0x5a, 0x71, 0x02, 0xda, 0xd6, 0x0f, 0x7c, 0x06, 0x59, 0x07, 0x04, 0x08, 0x94, 0x43, 0x77, 0x40, 0x09, 0x13 };
+            byte[] square10 = { 0xE4, 0x01, 0x3C, 0x02, 0x58, 0xfb, 0xb6, 0x00, 0x20, 0x04, 0x00, 0x00, 0x62, 0x63, 0x13, 0x00, 0x44, 0xcd, 0x2d, 0x00, 0x88, 0x49, 0x58, 0xa5, 0x08, 0xa8, 0x9e, 0x31, 0x00, 0x00, 0x00, 0x00, 0x00, 0xe0, 0x43, 0xc9, 0x80, 0x20, 0xc9, 0x5d, 0xed, 0x5d, 0xb3, 0x40, 0x02, 0x42, 0xb9, 0x3d, 0xa8, 0x21, 0x00, 0x03, 0x00, 0x00, 0x00, 0x00, 0x00, 0xa0, 0x57, 0x30, 0x00, 0x99, 0x15, 0x00, 0x00, 0x70, 0xb4, 0x0b, 0xf7, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x8c, 0xe2, 0xc0, 0x09, 0xb4, 0x8e, 0x8c, 0x8c, 0x3c, 0x60, 0xad, 0x1f, 0x00, 0x00, 0x00, 0x00, 0x00, 0x05, 0x0c, 0xa9, 0x00, 0xc0, 0x37, 0x00, 0xf4, 0x16, 0x1f, 0x01, 0x83, 0xf5, 0x01, 0x0c, 0x00, 0x55, 0x00, 0x00, 0xf9, 0x03, 0xc0, 0x07, 0x00, 0x00, 0x00, 0x00, 0x30, 0x69, 0x3f, 0x64, 0xd5, 0xca, 0x01, 0xf8, 0x8a, 0x0a, 0x00, 0x57, 0x9b, 0x19, 0x96, 0x7d, 0xc9, 0xc0, 0x06, 0x0f, 0x1f, 0x1f, 0x09, 0x80, 0x73, 0x8f, 0x74, 0x01, 0x0a, 0x00, 0x58, 0x00, 0xb0, 0x8c, 0x02, 0x00, 0x38, 0x00, 0x00, 0x08, 0x09, 0x07, 0x00, 0x00, 0x00, 0x73, 0x38, 0x8a, 0x00, 0x00, 0x00, 0x00, 0x32, 0xe1, 0xde, 0x07, 0x9d, 0x07, 0xc0, 0x74, 0x09, 0x00, 0x7a, 0xd5, 0x05, 0x52, 0x6d, 0x00, 0x50, 0x10, 0x19, 0x23, 0x03, 0xa0, 0x37, 0x17, 0x00, 0x00, 0x00, 0x20, 0xc1, 0x07, 0x1a, 0x00, 0x66, 0x35, 0x19, 0x42, 0x00, 0xa0, 0x03, 0x7c, 0x4b, 0x00, 0x04, 0x02, 0x00, 0xc0, 0x06, 0x61, 0x78, 0x0b, 0xa0, 0xa1, 0x93, 0x19, 0x00, 0xc7, 0x83, 0x1f, 0xc3, 0x12, 0x03, 0x05, 0x49, 0x00, 0x00, 0x00, 0x2f, 0x00, 0x00, 0x00, 0x53 };
+            byte[] square11 = { 0xE4, 0x01, 0x3C, 0x82, 0x53, 0xcc, 0x36, 0x00, 0x20, 0x04, 0x00, 0x00, 0x62, 0x63, 0x13, 0x00, 0x78, 0x15, 0x4c, 0x00, 0xcc, 0xd9, 0x97, 0x0a, 0x0c, 0x24, 0x10, 0x26, 0x4b, 0x00, 0x00, 0x00, 0x00, 0x00, 0x4c, 0xc3, 0x43, 0x15, 0xcc, 0x20, 0x53, 0xad, 0x4c, 0xc1, 0x08, 0x4c, 0x01, 0x1a, 0x49, 0x05, 0x20, 0xc9, 0x96, 0x01, 0x32, 0xdb, 0x00, 0x00, 0x00, 0x00, 0x26, 0x03, 0x20, 0xd3, 0x00, 0xc3, 0x34, 0x00, 0x00, 0x3c, 0x00, 0x53, 0xb0, 0xc3, 0x80, 0x90, 0x01, 0x00, 0x00, 0x00, 0x00, 0x28, 0x5f, 0x9f, 0xcc, 0x05, 0x09, 0x20, 0xc3, 0x8c, 0xc0, 0x00, 0x61, 0x8b, 0x49, 0xac, 0xc7, 0x23, 0x80, 0xc4, 0x07, 0xcc, 0x33, 0x00, 0xcc, 0xb8, 0x92, 0x7c, 0x44, 0x00, 0x00, 0x28, 0x03, 0x0e, 0x22, 0x33, 0x32, 0x90, 0xcc, 0xb9, 0x9d, 0x10, 0x00, 0x00, 0x00, 0x03, 0x2c, 0x0d, 0xc4, 0x18, 0xc7, 0x93, 0x1a, 0x3c, 0x07, 0x00, 0x40, 0x23, 0x5c, 0xc0, 0xbc, 0x0c, 0xa0, 0xba, 0x81, 0x00, 0x00, 0x00, 0x00, 0x00, 0x03, 0xcd, 0xcd, 0x40, 0x90, 0x40, 0x87, 0x0f, 0x00, 0x30, 0x01, 0x05, 0x00, 0x00, 0x00, 0xf4, 0x1a, 0x4c, 0x00, 0x93, 0x20, 0x02, 0x14, 0x01, 0xf3, 0x0f, 0x09, 0x00, 0x00, 0x00, 0x00, 0x02, 0xc9, 0x34, 0xc0, 0xb0, 0xd8, 0x07, 0xd8, 0x69, 0x55, 0x3f, 0x59, 0x0c, 0x30, 0xdd, 0x07, 0x36, 0x61, 0x11, 0x4c, 0x00, 0xc3, 0x08, 0x02, 0x00, 0xc8, 0x49, 0xcf, 0xc0, 0xde, 0x95, 0x00, 0x80, 0x12, 0xd4, 0x05, 0xc8, 0x34, 0xc7, 0xd2, 0x38, 0x60, 0x36, 0x01, 0x66, 0x18, 0x11, 0x24, 0x92, 0x00, 0x00 };
+            byte[] square12 = { 0xE4, 0x01, 0x38, 0x80, 0xdf, 0x03, 0x00, 0x00, 0x24, 0x00, 0x00, 0x00, 0x41, 0x0c, 0x05, 0x00, 0x90, 0x66, 0x12, 0x00, 0xe4, 0x7c, 0x10, 0x12, 0x20, 0x08, 0x28, 0x77, 0x00, 0x00, 0x00, 0x00, 0x00, 0xb8, 0xf2, 0x70, 0x12, 0x20, 0xec, 0x12, 0x99, 0x03, 0xf7, 0x04, 0x00, 0x20, 0xdc, 0x09, 0x20, 0x14, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x40, 0x50, 0x04, 0x98, 0x53, 0x04, 0x00, 0x3d, 0x06, 0x00, 0x00, 0x08, 0x07, 0x50, 0x02, 0x10, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x7c, 0x92, 0xd6, 0x30, 0x61, 0x30, 0x06, 0x70, 0x1b, 0x00, 0x00, 0x4c, 0x85, 0x24, 0xe5, 0x85, 0x50, 0x99, 0x00, 0xba, 0x25, 0x04, 0x01, 0x0f, 0xd0, 0xbf, 0x09, 0x32, 0x00, 0x88, 0x02, 0xea, 0x18, 0x00, 0x00, 0x60, 0x30, 0x50, 0x09, 0x13, 0x1f, 0x01, 0x02, 0x20, 0x01, 0xcc, 0x24, 0x00, 0x98, 0x34, 0x90, 0x42, 0x62, 0x20, 0x75, 0x05, 0xce, 0xf6, 0x4e, 0xf6, 0x00, 0x70, 0xa4, 0x1f, 0x0c, 0x3c, 0xea, 0x00, 0x70, 0xb0, 0x48, 0x00, 0xfc, 0x55, 0x00, 0x00, 0x60, 0x06, 0x5d, 0x10, 0xb9, 0x06, 0x40, 0xfb, 0x03, 0x00, 0x40, 0x65, 0x50, 0x10, 0xdd, 0x02, 0x07, 0x07, 0x70, 0x57, 0x1c, 0x13, 0x01, 0x71, 0x20, 0x01, 0x05, 0x46, 0x00, 0x04, 0x61, 0xe3, 0x80, 0x80, 0xb0, 0xbc, 0x00, 0x0c, 0x40, 0x3c, 0x03, 0xf0, 0x1b, 0x40, 0x46, 0x12, 0x5a, 0x71, 0x02, 0xda, 0xd6, 0x0f, 0x7c, 0x26, 0x59, 0x07, 0x04, 0x08, 0x94, 0x43, 0x77, 0x40, 0x09, 0x13 };
+            short wNOMAL_SQUARE = 208; //(8/25+0.1)-0.02(300dpi 0.0254mm)-0.035(偶数になるように)×2 = 0.327mm： 
+            short wMARKER_SQUARE = 64; //約1/3の大きさ 高速部のマーカーに使う
+
+            // The pattern tables are indexed as rows of LINESIZE bytes. A row r reads bytes
+            // r*LINESIZE through r*LINESIZE + LINESIZE - 1.
+            nomalSquare = square00;
+            markerSquare = square01;
+
+            //ヘッダを出力する
+            RAPrinter.CreateGridPatternBrush(CanvasDevice.GetSharedDevice(), 1, GridPatterTypeEnum.P10mm, RAViewModel.Instance.MainPageViewModel.GraphController.Graph, PrintGridImageBrush);
+            RAPrinter.CreateFillPatternBrush(CanvasDevice.GetSharedDevice());
+            // The scaled title header is skipped when CurrentTestPrintMethod is 1. The "1" header
+            // below is always sent.
+            if (RAViewModel.Instance.MainPageViewModel.CurrentTestPrintMethod != 1)
+            {
+                PrintTestPrintHeader(RAViewModel.Instance.MainPageViewModel.TestPrintScale, GlobalStrings.Settings_Amp_TestPrint);
+            }
+            PrintTestPrintHeader(1, "1");
+
+            //テストパターン全体を描画する。
+            for (int j = 0; j < LINESIZE; j++)
+            {
+                // The bar code starts as row 1 of square00. It is overwritten per row in the loop
+                // below.
+                barCode[j] = square00[j + 1 * LINESIZE];
+            }
+            //得られたテストパターンを印刷する
+            for (int i = 0; i < lineCount; i++)
+            {
+                // Each row is rebuilt from empty. The bar and marker loops use += on bytes, so a
+                // bit set twice would carry into the next bit.
+                Array.Clear(line, 0, LINESIZE);
+                //センターラインの印刷チェック
+                for (int j = 0; j < barcodeAreaControlWidth; j++)
+                {
+                    int bindex = j / 8;
+                    int hindex = j % 8;
+                    // The first 32 dots are solid, so bytes 0 to 3 become 0xFF.
+                    line[bindex] += (byte)(0x80 >> hindex);
+                }
+                //バーコードエリアがない印刷設定への比率調整はバーコードエリアの性質上片側部から行う
+                for (int j = 0; j < barcodeAreaControlWidth; j++)
+                {
+                    // The second bar starts at 702 + 32 - 104 = 630. It covers dots 630 to 661,
+                    // which are bytes 78 to 82.
+                    int bindex = (contentWidth + barcodeAreaControlWidth + j - wNOMAL_SQUARE / 2) / 8;
+                    int hindex = (contentWidth + barcodeAreaControlWidth + j - wNOMAL_SQUARE / 2) % 8;
+                    line[bindex] += (byte)(0x80 >> hindex);
+                }
+
+                // Every 100th row gets short markers 32 dots wide. Every 500th row (i/100 % 5 ==
+                // 0) also gets the full 208-dot bars.
+                if (i % 100 == 0)
+                {
+                    //1mmおきにラインマーカー
+                    for (int j = 0; j < wMARKER_SQUARE / 2; j++)
+                    {
+                        int bindex = (barcodeAreaControlWidth + j) / 8;
+                        int hindex = (barcodeAreaControlWidth + j) % 8;
+                        line[bindex] += (byte)(0x80 >> hindex);
+                    }
+                    for (int j = 0; j < wMARKER_SQUARE / 2; j++)
+                    {
+                        int bindex = (contentWidth + barcodeAreaControlWidth + j - wMARKER_SQUARE / 2) / 8;
+                        int hindex = (contentWidth + barcodeAreaControlWidth + j - wMARKER_SQUARE / 2) % 8;
+                        line[bindex] += (byte)(0x80 >> hindex);
+                    }
+                    if (i / 100 % 5 == 0)
+                    {
+                        //偶数センチ：5mmおきにラインマーカー
+                        for (int j = 0; j < wNOMAL_SQUARE; j++)
+                        {
+                            int bindex = (barcodeAreaControlWidth + j) / 8;
+                            int hindex = (barcodeAreaControlWidth + j) % 8;
+                            line[bindex] += (byte)(0x80 >> hindex);
+                        }
+                        for (int j = 0; j < wNOMAL_SQUARE; j++)
+                        {
+                            int bindex = (contentWidth + barcodeAreaControlWidth + j - wNOMAL_SQUARE) / 8;
+                            int hindex = (contentWidth + barcodeAreaControlWidth + j - wNOMAL_SQUARE) % 8;
+                            line[bindex] += (byte)(0x80 >> hindex);
+                        }
+                    }
+                }
+
+                // r steps 0 to 79 within an 80-row band, and MarkerRow picks one of 8 bands. The
+                // whole cycle repeats every 640 rows.
+                int r = i % 80;
+                int MarkerRow = (i / 80) % 8;
+                switch (MarkerRow)
+                {
+                    case 0:
+                        if (r == 0) nomalSquare = square00;
+                        if (r == 40) nomalSquare = square10;
+                        if (r != 0)
+                        {
+                            // Clears bytes 52 to 103 (208/8*2 = 52, count 52) on every row of the
+                            // band except the one listed. LINESIZE must be at least 104.
+                            Array.Clear(line, (wNOMAL_SQUARE / 8 * 2), wNOMAL_SQUARE / 8 * 2); //　高速部ではどちらか片側にだけ描画する
+                        }
+                        break;
+                    case 1:
+                        if (r == 8) nomalSquare = square02;
+                        if (r == 48) nomalSquare = square12;
+                        if (r != 8)
+                        {
+                            Array.Clear(line, (wNOMAL_SQUARE / 8 * 2), wNOMAL_SQUARE / 8 * 2); //　高速部ではどちらか片側にだけ描画する
+                        }
+                        break;
+                    case 2:
+                        if (r == 16) nomalSquare = square01;
+                        if (r == 56) nomalSquare = square11;
+                        if (r != 16)
+                        {
+                            Array.Clear(line, (wNOMAL_SQUARE / 8 * 2), wNOMAL_SQUARE / 8 * 2); //　高速部ではどちらか片側にだけ描画する
+                        }
+                        break;
+                    case 3:
+                        if (r == 24) nomalSquare = square03;
+                        if (r == 64) nomalSquare = square03;
+                        if (r != 24)
+                        {
+                            Array.Clear(line, (wNOMAL_SQUARE / 8 * 2), wNOMAL_SQUARE / 8 * 2); //　高速部ではどちらか片側にだけ描画する
+                        }
+                        break;
+                    case 4:
+                        if (r == 8) nomalSquare = square11;
+                        if (r == 72) nomalSquare = square01;
+                        if (r != 8)
+                        {
+                            Array.Clear(line, (wNOMAL_SQUARE / 8 * 2), wNOMAL_SQUARE / 8 * 2); //　高速部ではどちらか片側にだけ描画する
+                        }
+                        break;
+                    case 5:
+                        if (r == 16) nomalSquare = square10;
+                        if (r == 40) nomalSquare = square00;
+                        if (r != 16)
+                        {
+                            Array.Clear(line, (wNOMAL_SQUARE / 8 * 2), wNOMAL_SQUARE / 8 * 2); //　高速部ではどちらか片側にだけ描画する
+                        }
+                        break;
+                    case 6:
+                        if (r == 0) nomalSquare = square12;
+                        if (r == 48) nomalSquare = square02;
+                        if (r != 0)
+                        {
+                            Array.Clear(line, (wNOMAL_SQUARE / 8 * 2), wNOMAL_SQUARE / 8 * 2); //　高速部ではどちらか片側にだけ描画する
+                        }
+                        break;
+                    case 7:
+                        if (r == 8) nomalSquare = square03;
+                        if (r == 64) nomalSquare = square03;
+                        if (r != 8)
+                        {
+                            Array.Clear(line, (wNOMAL_SQUARE / 8 * 2), wNOMAL_SQUARE / 8 * 2); //　高速部ではどちらか片側にだけ描画する
+                        }
+                        break;
+                    default:
+                        break;
+                }
+
+                for (int j = 0; j < LINESIZE; j++)
+                {
+                    // Each bar code row is the XOR of two neighbouring 8-row slices of a table.
+                    // For r = 8, square10 rows 1 and 2 are used.
+                    if (r == 0 || r == 8 || r == 16)
+                    {
+                        barCode[j] = (byte)(square10[j + (r / 8) * LINESIZE] ^ square10[j + ((r + 8) / 8) * LINESIZE]);
+                    }
+                    else
+                    {
+                        barCode[j] = (byte)(square01[j + ((r - 16) / 8) * LINESIZE] ^ square01[j + ((r - 8) / 8) * LINESIZE]);
+                    }
+                }
+                for (int j = 0; j < LINESIZE; j++)
+                {
+                    for (int b = 0; b < 8; b++)
+                    {
+                        // The square is centred in the content: 32 + (702 - 208)/2 = 279 dots from
+                        // the left edge.
+                        int index = (barcodeAreaControlWidth + (contentWidth - wNOMAL_SQUARE) / 2 + j * 8 + b) / 8;
+                        int hindex = (barcodeAreaControlWidth + (contentWidth - wNOMAL_SQUARE) / 2 + j * 8 + b) % 8;
+                        // The source bit is chosen by the destination bit position hindex, not by
+                        // b. The mask-and-add writes exactly that one destination bit.
+                        byte szdot = (byte)((nomalSquare[j + r * LINESIZE] << hindex) & 0x80);
+                        line[index] = (byte)((line[index] & (~(0x80 >> hindex))) + (szdot >> hindex));
+
+                        //高速部のマーカー1パターンは左右両方に描画される
+                        index = (contentWidth + barcodeAreaControlWidth + ((contentWidth - wMARKER_SQUARE) / 2) + j * 8 + b) / 8;
+                        hindex = (contentWidth + barcodeAreaControlWidth + ((contentWidth - wMARKER_SQUARE) / 2) + j * 8 + b) % 8;
+                        byte szdot2 = (byte)((markerSquare[j + r * LINESIZE] << hindex) & 0x80);
+                        line[index] = (byte)((line[index] & (~(0x80 >> hindex))) + (szdot2 >> hindex));
+
+                        // Reads row r + 32 of markerSquare, so the table must hold at least r + 33
+                        // rows for each r used.
+                        byte szdot3 = (byte)((markerSquare[j + (r + 32) * LINESIZE] << hindex) & 0x80);
+                        index = (barcodeAreaControlWidth + ((contentWidth - wMARKER_SQUARE) / 2) + j * 8 + b) / 8;
+                        hindex = (barcodeAreaControlWidth + ((contentWidth - wMARKER_SQUARE) / 2) + j * 8 + b) % 8;
+                        line[index] = (byte)((line[index] & (~(0x80 >> hindex))) + (szdot3 >> hindex));
+                    }
+                }
+                for (int j = 0; j < LINESIZE; j++)
+                {
+                    for (int b = 0; b < 8; b++)
+                    {
+                        int index = j * 8 + b;
+                        // Each zero byte in barCode sets one dot, 32 dots further along.
+                        if (barCode[index] == 0)
+                        {
+                            int index2 = (barcodeAreaControlWidth + j * 8 + b) / 8;
+                            int hindex2 = (barcodeAreaControlWidth + j * 8 + b) % 8;
+                            byte szdot2 = (byte)((0x80 >> hindex2) & 0x80);
+                            line[index2] = (byte)((line[index2] & (~(0x80 >> hindex2))) + (szdot2 >> hindex2));
+                        }
+                    }
+                }
+
+                WaitSendData.Reset();
+                SendData(line, 1);
+                // Flow control: only every 300th row waits for the receiver's signal, so up to 300
+                // rows are in flight.
+                if ((i + 1) % 300 == 0)
+                {
+                    WaitSendData.Wait(Constant.PrintDataRevWaitTimeout);
+                    WaitSendData.Reset(300);
+                }
+            }
+            // Sent once after all rows. Without it the printer is not told the job ended.
+            SendEndOfPrint();
+            Debug.WriteLine("EndOfPrint");
+        }
+
+        /// <summary>
+        /// Advances the paper by lineCount blank rows, using the same 300-row handshake as
+        /// printing. It runs on a worker thread so the caller is not blocked.
+        /// </summary>
+        public async Task Feed(int lineCount)
+        {
+            byte[] blank = new byte[LINESIZE];
+
+            await Task.Run(() =>
+            {
+                WaitSendData.Reset();
+                for (int i = 0; i < lineCount; i++)
+                {
+                    SendData(blank, 1);
+                    if ((i + 1) % 300 == 0)
+                    {
+                        WaitSendData.Wait(Constant.PrintDataRevWaitTimeout);
+                        WaitSendData.Reset(300);
+                    }
+                }
+                SendEndOfPrint();
+            });
+        }
+
+        public static CanvasImageBrush CreateGridPatternBrush(ICanvasResourceCreator resourceCreator, double scale, GridPatterTypeEnum gridPattern, GraphSetting graph, CanvasImageBrush imageBrush)
+        {
+            return CreateGridPatternBrush(resourceCreator, scale, gridPattern, graph, imageBrush, false);
+        }
+
+        /// <summary>
+        /// Returns a tiled brush of PrintYTChartWidth by round(scale*100) pixels. One tile holds
+        /// one 10 mm period at scale 1 (100 rows). A passed brush whose image is a
+        /// CanvasRenderTarget is reused, and its image is replaced only when the height differs.
+        /// Any other passed brush is disposed and a new one is returned.
+        /// </summary>
+        public static CanvasImageBrush CreateGridPatternBrush(ICanvasResourceCreator resourceCreator, double scale, GridPatterTypeEnum gridPattern, GraphSetting graph, CanvasImageBrush imageBrush, bool gray)
+        {
+            // 現状はグリッド座標の基本単位を1mm=8dotとして、補間することで様々な倍率あるグリッドを表示印刷している。
+            // 4dot間隔の細かいグリッド座標が必要になり、補間で対応できない場合はロジック含め設計を変更する必要あり。
+
+            int trunedScale = (int)Math.Round(scale * 100);
+            CanvasImageBrush newImageBrush;
+            CanvasRenderTarget target;
+
+            //以下はイメージを必要時に再生成し、2回のcreateを防ぐコード。
+            if (imageBrush != null && imageBrush.Image is CanvasRenderTarget)
+            {
+                target = imageBrush.Image as CanvasRenderTarget;
+                var sz = target.Size;
+                if (sz.Height != trunedScale)
+                {
+                    // The old image is disposed before the new one is assigned. The brush must not
+                    // be drawn with in between.
+                    target.Dispose();
+                    target = new CanvasRenderTarget(resourceCreator, (float)PrintYTChartWidth, trunedScale, (float)Dpi);
+                    imageBrush.Image = target;
+                }
+            }
+            else
+            {
+                if (imageBrush != null)
+                {
+                    imageBrush.Dispose();
+                    imageBrush = null;
+                }
+                target = new CanvasRenderTarget(resourceCreator, (float)PrintYTChartWidth, trunedScale, (float)Dpi);
+            }
+
+            // SetPixelBytesによって書き出しを行うのだが、これだとAPI署名上アルファチャネル対応するしかない模様。
+            byte[] lineMarker = new byte[PrintYTChartWidth * 4];          //線
+            byte[] spaceMarker = new byte[PrintYTChartWidth * 4];         //空白
+            byte[] gridMarker = new byte[PrintYTChartWidth * 4];          //1cm間隔
+            byte[] gridMarker5mm = new byte[PrintYTChartWidth * 4];
+            byte[] bufData = new byte[trunedScale * PrintYTChartWidth * 4];
+            // Pixels are 4 bytes, with alpha last at 0xff, so every marker is opaque. With gray
+            // set, black becomes mid grey.
+            byte[] blkByte = new byte[4] { 0x00, 0x00, 0x00, 0xff };
+            byte[] whtByte = new byte[4] { 0xff, 0xff, 0xff, 0xff };
+            if (gray)
+            {
+                blkByte[0] = 0x80;
+                blkByte[1] = 0x80;
+                blkByte[2] = 0x80;
+                blkByte[3] = 0xFF;
+            }
+
+            //線、空白の準備
+            for (int i = 0; i < PrintYTChartWidth; i++)
+            {
+                Array.Copy(whtByte, 0, lineMarker, i * 4, 4);
+                Array.Copy(whtByte, 0, spaceMarker, i * 4, 4);
+                Array.Copy(whtByte, 0, gridMarker, i * 4, 4);
+                Array.Copy(whtByte, 0, gridMarker5mm, i * 4, 4);
+            }
+
+            //マーカーの準備すべてのグラフ領域を調べて、グリッド表示エリアの場合マーカーを設定する。
+            //マーカー行の左右端には一番上と一番下にマーカー線を引く。(エリアの上下端にマーカーが見えるように)
+            int channelMarkerIndex = 0;
+            // Starts at 4 so the top edge marker at index 3 lies inside the row, before the first
+            // area.
+            channelMarkerIndex += 4;
+            // Areas are laid out from the last to the first along the width.
+            for (int i = graph.Areas.Count - 1; i >= 0; i--)
+            {
+                var area = graph.Areas[i];
+                if (area.GridView)
+                {
+                    Array.Copy(blkByte, 0, lineMarker, (channelMarkerIndex - 1) * 4, 4);
+                    Array.Copy(blkByte, 0, spaceMarker, (channelMarkerIndex - 1) * 4, 4);
+                    Array.Copy(blkByte, 0, gridMarker, (channelMarkerIndex - 1) * 4, 4);
+                    // Each area spans RowNumber * PrintLineHeight dots. Dots j%4 == 0 or 3 give
+                    // paired lines every 4 dots, and j%8 == 0 or 7 every 8 dots. The 10 mm and 5
+                    // mm grids use periods of 80 and 40 (8 dots per mm).
+                    for (int j = 0; j < area.RowNumber * PrintLineHeight; j++, channelMarkerIndex++)
+                    {
+                        if ((0 == j % 4) || (3 == j % 4))
+                        {
+                            Array.Copy(blkByte, 0, lineMarker, channelMarkerIndex * 4, 4);
+                        }
+                        if ((0 == j % 8) || (7 == j % 8))
+                        {
+                            Array.Copy(blkByte, 0, spaceMarker, channelMarkerIndex * 4, 4);
+                        }
+                        switch (gridPattern)
+                        {
+                            case GridPatterTypeEnum.OFF:
+                                break;
+                            case GridPatterTypeEnum.P10mmSTD:
+                            case GridPatterTypeEnum.P10mm:
+                                if ((0 == j % 80) || (79 == j % 80))
+                                {
+                                    Array.Copy(blkByte, 0, gridMarker, channelMarkerIndex * 4, 4);
+                                }
+                                break;
+                            case GridPatterTypeEnum.P5mmSTD:
+                            case GridPatterTypeEnum.P5mm:
+                                if ((0 == j % 40) || (39 == j % 40))
+                                {
+                                    Array.Copy(blkByte, 0, gridMarker, channelMarkerIndex * 4, 4);
+                                }
+                                break;
+                        }
+                    }
+                    // Closes the area with a mark on its last dot, so the area edges show even
+                    // where no grid period ends there.
+                    Array.Copy(blkByte, 0, lineMarker, channelMarkerIndex * 4, 4);
+                    Array.Copy(blkByte, 0, spaceMarker, (channelMarkerIndex - 1) * 4, 4);
+                    Array.Copy(blkByte, 0, spaceMarker, channelMarkerIndex * 4, 4);
+                    Array.Copy(blkByte, 0, gridMarker, (channelMarkerIndex - 1) * 4, 4);
+                    Array.Copy(blkByte, 0, gridMarker, channelMarkerIndex * 4, 4);
+                }
+                else
+                {
+                    // Areas with the grid off only advance the index, leaving their columns white.
+                    channelMarkerIndex += (area.RowNumber * PrintLineHeight);
+                }
+            }
+
+            //Y軸のマーカーラインの周期の拡大率によって、出力されないラインがあるためその対応。
+            //何mmごとのマーカーかを拡大率から検索する。
+            int mmDot = 0;
+            // This compares exact doubles. Any scale whose scale*10 is not exactly 10, 20, 40, 80
+            // or 8 falls to 1.
+            switch (scale * 10)            //この値はscaleの値から取られるためスムーズに値は増加するはず。
+            {
+                case 10d:
+                    mmDot = 1;
+                    break;
+                case 20d:
+                    mmDot = 2;
+                    break;
+                case 40d:
+                    mmDot = 3;
+                    break;
+                case 80d:
+                    mmDot = 4;
+                    break;
+                case 8d:
+                    mmDot = 1;
+                    break;
+                default:
+                    mmDot = 1;
+                    break;
+            }
+
+            // Every tile row must be filled, because SetPixelBytes writes the whole buffer.
+            // Round(5*scale) must not be 0, or the % throws.
+            for (int i = 0; i < trunedScale; i++)
+            {
+                switch (gridPattern)
+                {
+                    // gridMarker5mm is never marked, so with the grid OFF the tile is plain white.
+                    case GridPatterTypeEnum.OFF:
+                        Array.Copy(gridMarker5mm, 0, bufData, i * PrintYTChartWidth * 4, PrintYTChartWidth * 4);
+                        break;
+                    case GridPatterTypeEnum.P10mmSTD:
+                    case GridPatterTypeEnum.P5mmSTD:
+                        // At scale 1 with mmDot 1, rows 0 to 1 of 100 use the 1 cm marker, rows 0
+                        // to 1 of each 10 use the 1 mm marker, and rows 0 to 1 of each 5 use the
+                        // grid marker. The first match wins.
+                        if (((i % (int)Math.Round(100 * scale)) >= 0) && ((i % (int)Math.Round(100 * scale)) < mmDot * 2))
+                        {
+                            //Y軸1cmのライン
+                            Array.Copy(lineMarker, 0, bufData, i * PrintYTChartWidth * 4, PrintYTChartWidth * 4);
+                        }
+                        else if (((i % (int)Math.Round(10 * scale)) >= 0) && ((i % (int)Math.Round(10 * scale)) < mmDot * 2))
+                        {
+                            //Y軸1mmのライン
+                            Array.Copy(spaceMarker, 0, bufData, i * PrintYTChartWidth * 4, PrintYTChartWidth * 4);
+                        }
+                        else if (((i % (int)Math.Round(5 * scale)) >= 0) && ((i % (int)Math.Round(5 * scale)) < mmDot * 2))
+                        {
+                            //Y軸0.5mmのライン
+                            Array.Copy(gridMarker, 0, bufData, i * PrintYTChartWidth * 4, PrintYTChartWidth * 4);
+                        }
+                        else
+                        {
+                            Array.Copy(gridMarker5mm, 0, bufData, i * PrintYTChartWidth * 4, PrintYTChartWidth * 4);
+                        }
+                        break;
+                    case GridPatterTypeEnum.P10mm:
+                    case GridPatterTypeEnum.P5mm:
+                        if (((i % (int)Math.Round(100 * scale)) >= 0) && ((i % (int)Math.Round(100 * scale)) < mmDot * 2))
+                        {
+                            //Y軸1cmのライン
+                            Array.Copy(lineMarker, 0, bufData, i * PrintYTChartWidth * 4, PrintYTChartWidth * 4);
+                        }
+                        else if (((i % (int)Math.Round(5 * scale)) >= 0) && ((i % (int)Math.Round(5 * scale)) < mmDot * 2))
+                        {
+                            //Y軸0.5mmのライン
+                            Array.Copy(gridMarker, 0, bufData, i * PrintYTChartWidth * 4, PrintYTChartWidth * 4);
+                        }
+                        else
+                        {
+                            Array.Copy(gridMarker5mm, 0, bufData, i * PrintYTChartWidth * 4, PrintYTChartWidth * 4);
+                        }
+                        break;
+                }
+            }
+
+            target.SetPixelBytes(bufData);
+
+            if (imageBrush == null)
+            {
+                var newStyleImageBrush = new CanvasImageBrush(resourceCreator, target);
+                newStyleImageBrush.ExtendX = CanvasEdgeBehavior.Wrap;
+                newStyleImageBrush.ExtendY = CanvasEdgeBehavior.Wrap;
+                newStyleImageBrush.Interpolation = CanvasImageInterpolation.NearestNeighbor;
+                newImageBrush = newStyleImageBrush;
+            }
+            else
+            {
+                newImageBrush = imageBrush;
+            }
+
+            return newImageBrush;                      //ブラシが渡されていれば、CreateGridPatternBrush内部でブラシのImageは上書きされ
+                                                       //他に新たなブラシは返却されないため、渡されたブラシはそのまま返却されることになる。
+        }
+        
+        /// <summary>
+        /// Returns a 100x80 tile for XY charts. Rows i%8 == 0 or 7 carry opaque black dot pairs
+        /// every 10 columns, and every other pixel is fully transparent.
+        /// </summary>
+        public static CanvasImageBrush CreateGridPatternBrushForXy(ICanvasResourceCreator resourceCreator)
+        {
+            int height = 80;
+            int width = 100;
+
+            using (var target = new CanvasRenderTarget(resourceCreator, width, height, (float)Dpi))
+            {
+
+                // SetPixelBytesによって書き出しを行うのだが、これだとアルファチャネル必須。
+                byte[] lineLg = new byte[width * 4];     //Y軸1cmの線
+                byte[] lineSm = new byte[width * 4];     //Y軸1cmの空白
+                byte[] bufData = new byte[height * width * 4];
+
+                //Y軸用のラインの調整 1cmごと
+                for (int i = 0; i < width; i++)
+                {
+                    if ((i % 10 == 0) || (i % 10 == 9))
+                    {
+                        lineLg[i * 4] = 0x00;
+                        lineLg[i * 4 + 1] = 0x00;
+                        lineLg[i * 4 + 2] = 0x00;
+                        lineLg[i * 4 + 3] = 0xff;
+                    }
+                    else
+                    {
+                        lineLg[i * 4] = 0x00;
+                        lineLg[i * 4 + 1] = 0x00;
+                        lineLg[i * 4 + 2] = 0x00;
+                        lineLg[i * 4 + 3] = 0x00;
+                    }
+                    lineSm[i * 4] = 0x00;
+                    lineSm[i * 4 + 1] = 0x00;
+                    lineSm[i * 4 + 2] = 0x00;
+                    lineSm[i * 4 + 3] = 0x00;
+                }
+
+                for (int i = 0; i < height; i++)
+                {
+                    if (i % 8 == 0 || (i % 8 == 7))
+                    {
+                        System.Array.Copy(lineLg, 0, bufData, i * width * 4, width * 4);
+                    }
+                    else
+                    {
+                        System.Array.Copy(lineSm, 0, bufData, i * width * 4, width * 4);
+                    }
+                }
+                target.SetPixelBytes(bufData);
+                var imageBrush = new CanvasImageBrush(resourceCreator, target);
+                imageBrush.ExtendX = CanvasEdgeBehavior.Wrap;
+                imageBrush.ExtendY = CanvasEdgeBehavior.Wrap;
+                imageBrush.Interpolation = CanvasImageInterpolation.NearestNeighbor;
+
+                return imageBrush;
+            }
+        }
+
+        /// <summary>
+        /// Returns an 8x8 tile of opaque black with two cleared pixels per row. The cleared pixels
+        /// are offset row by row, so the tile repeats as a diagonal hatch.
+        /// </summary>
+        public static CanvasImageBrush CreateFillPatternBrush(ICanvasResourceCreator resourceCreator)
+        {
+            using (var target = new CanvasRenderTarget(resourceCreator, 8, 8, (float)Dpi))
+            {
+                // SetPixelBytesによって書き出しを行うのだが、これだとアルファチャネル必須。
+                byte[] ptn = new byte[8 * 8 * 4];     //斜め縦線
+                for (int i = 0; i < ptn.Length; i++)
+                {
+                    if (i % 4 == 3) {
+                        ptn[i] = 255;
+                    }
+                    else
+                    {
+                        ptn[i] = 0;
+                    }
+                }
+
+                FillPatternSetWhite(ptn, 0, 1, 8, 8);
+                FillPatternSetWhite(ptn, 0, 5, 8, 8);
+                FillPatternSetWhite(ptn, 1, 2, 8, 8);
+                FillPatternSetWhite(ptn, 1, 6, 8, 8);
+                FillPatternSetWhite(ptn, 2, 0, 8, 8);
+                FillPatternSetWhite(ptn, 2, 4, 8, 8);
+                FillPatternSetWhite(ptn, 3, 3, 8, 8);
+                FillPatternSetWhite(ptn, 3, 7, 8, 8);
+                FillPatternSetWhite(ptn, 4, 1, 8, 8);
+                FillPatternSetWhite(ptn, 4, 5, 8, 8);
+                FillPatternSetWhite(ptn, 5, 2, 8, 8);
+                FillPatternSetWhite(ptn, 5, 6, 8, 8);
+                FillPatternSetWhite(ptn, 6, 0, 8, 8);
+                FillPatternSetWhite(ptn, 6, 4, 8, 8);
+                FillPatternSetWhite(ptn, 7, 3, 8, 8);
+                FillPatternSetWhite(ptn, 7, 7, 8, 8);
+                target.SetPixelBytes(ptn);
+                var imageBrush = new CanvasImageBrush(resourceCreator, target);
+                imageBrush.ExtendX = CanvasEdgeBehavior.Wrap;
+                imageBrush.ExtendY = CanvasEdgeBehavior.Wrap;
+                imageBrush.Interpolation = CanvasImageInterpolation.NearestNeighbor;
+                return imageBrush;
+            }
+        }
+
+        /// <summary>
+        /// Writes four zero bytes, which makes the pixel fully transparent rather than white. xPos
+        /// and yPos must lie within width and height.
+        /// </summary>
+        private static void FillPatternSetWhite(byte[] tile, int xPos, int yPos, int width, int height)
+        {
+            byte[] whiteNumber = { 0x00,0x00,0x00,0x00};
+            int j = yPos * width * 4 + xPos * 4;
+            Array.Copy(whiteNumber, 0, tile, j, 4);
+        }
+
+        /// <summary>
+        /// Prints lineCount rows of image, reading one pixel row per printed line. imgData holds
+        /// LINESIZE*2 pixels at 4 bytes each, so width must fit in it.
+        /// </summary>
+        private async Task PrintImage(CanvasRenderTarget image, int lineCount)
+        {
+            const int barcodeAreaControlWidth = 32; //Normal printer 32dot    0.07952mm
+            const int contentWidth = PrintYTChartWidth;           //84mm 
+
+            var height = -1;
+            var width = image.SizeInPixels.Width;
+
+            byte[] line = new byte[LINESIZE];
+            byte[] imgData = new byte[LINESIZE * 8];
+
+            //画像サイズを縦横で決定する。アルファチャネルがあるので500x=4000
+            height = image.SizeInPixels.Height;
+
+            //画像のデータを取得する。lineCountは印字するライン数。これを一度ずつInvokeする。
+            for (int i = 0; i < lineCount; i++)
+            {
+                //LF毎に画像のデータを取得する。こうしないとグリッド間隔が、CreateGridPatternBrushに指定した数値の整数倍とならない。
+                image.GetPixelBytes(imgData.AsBuffer(), 0, i, width, 1);
+                Array.Clear(line, 0, LINESIZE);
+
+                //センターラインの印刷チェック
+                for (int j = 0; j < barcodeAreaControlWidth; j++)
+                {
+                    int bindex = j / 8;
+                    int hindex = j % 8;
+                    line[bindex] += (byte)(0x80 >> hindex);
+                }
+				//バーコードエリアがない印刷設定への比率調整はバーコードエリアの性質上片側部から行う
+                for (int j = 0; j < barcodeAreaControlWidth; j++)
+                {
+                    int bindex = (contentWidth + barcodeAreaControlWidth + j) / 8;
+                    int hindex = (contentWidth + barcodeAreaControlWidth + j) % 8;
+                    line[bindex] += (byte)(0x80 >> hindex);
+                }
+
+                for (int j = 0; j < LINESIZE; j++)
+                {
+                    for (int b = 0; b < 8; b++)
+                    {
+                        int index = (barcodeAreaControlWidth + j * 8 + b) / 8;
+                        int hindex = (barcodeAreaControlWidth + j * 8 + b) % 8;
+
+                        // ピクセルバイトデータから対象ピクセルにかかる情報を切り出し、シフトして左に集める。
+                        // RGBチャネルあるので、単純にドット位置(index)を4で乗じて4バイト毎になるように対応する。
+                        byte szdot = (byte)((imgData[index * 4] << hindex) & 0x80);
+                        line[j] = (byte)((line[j] & (~(0x80 >> hindex))) + (szdot >> hindex));
+                    }
+                }
+
+
+                int rowCount = 1;
+
+                if (DataAccessController.CurrentDataAccess != null)
+                {
+                    if (DataAccessController.CurrentDataAccess.GetType() == typeof(OffLineDataAccess))
+                    {
+                        // Each sent line is repeated PrintHigh / PrintLineHeight times, or once
+                        // when no data access is set. The offline value is truncated to an int.
+                        rowCount = (int)(((OffLineDataAccess)DataAccessController.CurrentDataAccess).PrintContent.PrintHigh/ PrintLineHeight);
+                    }
+                    else
+                    {
+                        rowCount = RAViewModel.Instance.MainPageViewModel.OnLineRecStatus.PrintContent.PrintHigh / PrintLineHeight;
+                    }
+                }
+
+
+
+                WaitSendData.Reset();
+                SendData(line, 1, rowCount);
+
+                // Same 300-row handshake as the other print loops.
+                if ((i + 1) % 300 == 0)
+                {
+                    WaitSendData.Wait(Constant.PrintDataRevWaitTimeout);
+                    WaitSendData.Reset(300);
+                }
+            }
+            SendEndOfPrint();
+        }
+
+        /// <summary>
+        /// Renders printText centred and sends it column by column from right to left. Each printed
+        /// line packs PRINTSIZE_ONE image columns.
+        /// </summary>
+        public async Task PrintAnotationPage(string printText,int feedLength)
+        {
+            const int barcodeAreaControlWidth = 32; //Normal printer 32dot    0.07952mm
+            const int contentWidth = PrintYTChartWidth;           //84mm 
+
+            
+
+            int height = -1;
+            int width = -1;
+            byte[] line = new byte[LINESIZE];
+
+
+
+
+
+            //バイトマッピングされたデータを展開して画像から180度回転したものをプリンターのバッファにイメージ転送する。
+            //一時的に書き込むバッファを用意
+            byte[] rotbufData = new byte[LINESIZE * 8];
+
+            using (var target = new CanvasRenderTarget(CanvasDevice.GetSharedDevice(), Constant.PrintYTChartWidth, Constant.PrintTextHeight * PRINTSIZE_ONE, (float)Constant.Dpi))
+            {
+                //あとで回転させるので、様々な値を削除。
+                using (CanvasTextFormat textFormat = new CanvasTextFormat()
+                {
+                    FontSize =100,
+                    FontFamily = Constant.PrintFontFamily,
+                    FontWeight = new FontWeight() { Weight = 250 },
+                    LineSpacing = (int)Constant.PrintFontSize,
+                    HorizontalAlignment = CanvasHorizontalAlignment.Center
+                })
+                {
+                    using (CanvasDrawingSession ds = target.CreateDrawingSession())
+                    {
+                        ds.Clear(Colors.White);
+                        ds.DrawText(printText, Constant.PrintYTChartWidth / 2, 0, Colors.Black, textFormat);
+                    }
+
+                    // The width and height names are swapped to match the rotated output.
+                    height = target.SizeInPixels.Width;
+                    width = target.SizeInPixels.Height;
+
+
+                    //180度回転して出力
+                    int j = 0; //最終出力行を形成するまでのライン
+                    int k = 0; //最終出力行数が1に達するまでのライン
+                    for (int i = 0; i < PrintYTChartWidth; i++, j++)
+                    {
+                        // A full line is sent every PRINTSIZE_ONE columns. Sending stops once more
+                        // than PrintTextHeight lines have gone out.
+                        if (j == PRINTSIZE_ONE)
+                        {
+                            WaitSendData.Reset();
+                            SendData(line, 1);
+                            Array.Clear(line, 0, LINESIZE);
+                            j = 0;
+                            k++;
+
+                            if ((k % 300) == 0)
+                            {
+                               WaitSendData.Wait(Constant.PrintDataRevWaitTimeout);
+                                WaitSendData.Reset(300);
+                            }
+                            if (k > PrintTextHeight)
+                            {
+                                break;
+                            }
+                        }
+                        // Reads one whole column, starting from the rightmost, so the output is
+                        // mirrored across the width.
+                        target.GetPixelBytes(rotbufData.AsBuffer(), PrintYTChartWidth - i - 1, 0, 1, Constant.PrintTextHeight * PRINTSIZE_ONE);
+
+                        for (int x = 0; x < LINESIZE; x++)
+                        {
+                            for (int b = 0; b < 8; b++)
+                            {
+                                int index = (barcodeAreaControlWidth + x * 8 + b) / 8;
+                                int hindex = (barcodeAreaControlWidth + x * 8 + b) % 8;
+                                byte szdot = (byte)((rotbufData[PRINTSIZE_ONE * x + j] << hindex) & 0x80);
+                                line[index] = (byte)((line[index] & (~(0x80 >> hindex))) + (szdot >> hindex));
+                            }
+                        }
+                    }
+
+                    //取りこぼしたラインがあれば出力
+                    if (j != 0)
+                    {
+                        Array.Clear(line, 0, LINESIZE);
+                        WaitSendData.Reset();
+                        SendData(line, 1, j);
+                        if ((k % 300) == 0)
+                        {
+                            WaitSendData.Wait(Constant.PrintDataRevWaitTimeout);
+                            WaitSendData.Reset(300);
+                        }
+
+                    }
+                }
+            }
+            SendEndOfPrint();
+        }
+
+        /// <summary>
+        /// Returns an 80 by scale*100 tile. Rows i%16 == 0 and 8 carry alternating dots offset from
+        /// each other by one column, and every other row is solid black.
+        /// </summary>
+        public static CanvasImageBrush CreateTestPatternBrush(ICanvasResourceCreator resourceCreator, int scale)
+        {
+            // 倍率を反映させるため実際利用されるグリッド倍率を算出
+            int trunedScale = scale * 100;
+
+            using (var target = new CanvasRenderTarget(resourceCreator, 80, trunedScale, (float)Dpi))
+            {
+
+                // SetPixelBytesによって書き出しを行うのだが、これだとアルファチャネル必須。
+                byte[] line16 = new byte[80 * 4];     //Y軸8mmの線
+                byte[] line8 = new byte[80 * 4];      //Y軸16mmの線
+                byte[] space = new byte[80 * 4];
+
+                byte[] bufData = new byte[trunedScale * 80 * 4];      //Yは1cmのラインのみ描くことになる。
+
+                //Y軸用のラインの調整 1mmごと
+                for (int i = 0; i < 80; i++)
+                {
+                    if (i % 2 == 0)
+                    {
+                        line16[i * 4] = 0x00; line16[i * 4 + 1] = 0x00; line16[i * 4 + 2] = 0x00; line16[i * 4 + 3] = 0xff;
+                        line8[i * 4] = 0xff; line8[i * 4 + 1] = 0xff; line8[i * 4 + 2] = 0xff; line8[i * 4 + 3] = 0xff;
+                    }
+                    else
+                    {
+                        line16[i * 4] = 0xff; line16[i * 4 + 1] = 0xff; line16[i * 4 + 2] = 0xff; line16[i * 4 + 3] = 0xff;
+                        line8[i * 4] = 0x00; line8[i * 4 + 1] = 0x00; line8[i * 4 + 2] = 0x00; line8[i * 4 + 3] = 0xff;
+                    }
+                    space[i * 4] = 0x00; space[i * 4 + 1] = 0x00; space[i * 4 + 2] = 0x00; space[i * 4 + 3] = 0xff;
+                }
+
+
+                for (int i = 0; i < trunedScale; i++)
+                {
+                    if (i % 16 == 0)
+                    { Array.Copy(line16, 0, bufData, i * 80 * 4, 80 * 4); }
+                    else if (i % 16 == 8)
+                    { Array.Copy(line8, 0, bufData, i * 80 * 4, 80 * 4); }
+                    else
+                    { Array.Copy(space, 0, bufData, i * 80 * 4, 80 * 4); }
+                }
+
+                target.SetPixelBytes(bufData);
+                var imageBrush = new CanvasImageBrush(resourceCreator, target);
+                imageBrush.ExtendX = CanvasEdgeBehavior.Wrap;
+                imageBrush.ExtendY = CanvasEdgeBehavior.Wrap;
+                imageBrush.Interpolation = CanvasImageInterpolation.NearestNeighbor;
+
+                return imageBrush;
+            }
+        }
+
+        /// <summary>
+        /// Builds PrintTextLineCount lines, each ending in a newline even when empty. The location
+        /// arguments count lines from 1, so 0 never prints.
+        /// </summary>
+        public static String GetNotIndepenteceText(bool printDateEnable, bool printRecordNameEnable,
+                               int printDateRecordNamePrintingLocation, int printDataSpeedPrintingLocation,
+                               string date, string recordName,
+                               PrintDataSpeedType printDataSpeedType, SamplingTime printSamplingTime,
+                               bool anySpeedActive, MainPageViewModel.SamplingDisplayModeEnum samplingDisplayMode,
+                               int xRateNum, int xRateDen)
+        {
+            String strTitle = String.Empty;
+
+            for (int i = 0; i < PrintTextLineCount; i++)
+            {
+                if ((printDateEnable == true) && (printDateRecordNamePrintingLocation == (i + 1)))
+                {
+                    strTitle = strTitle + date + " ";
+                }
+                if ((printRecordNameEnable == true) && (printDateRecordNamePrintingLocation == (i + 1)))
+                {
+                    strTitle = strTitle + recordName + " ";
+                }
+                if (printDataSpeedPrintingLocation == (i + 1))
+                {
+                    String xRateStr = String.Empty;
+                    // x1/1 prints nothing. When both values are above 1, only the multiplier is
+                    // shown.
+                    if (xRateNum > 1)  // x1/1表示は削除
+                    {
+                        xRateStr = " (X-axis = x" + xRateNum.ToString("N0") + ")";
+                    }
+                    else if (xRateDen > 1)
+                    {
+                        xRateStr = " (X-axis = x1/" + xRateDen.ToString("N0") + ")";
+                    }
+
+                    // This holds only for ON. The chart speed uses 2 as its format argument. The
+                    // sampling speed uses 0 for KILO_SPS and 1 otherwise.
+                    if (printDataSpeedType != PrintDataSpeedType.OFF && printDataSpeedType == PrintDataSpeedType.ON)
+                    {
+                        if (anySpeedActive)
+                        {
+                            strTitle = strTitle + "Chart speed = " + printSamplingTime.ToString(2) + " ";
+                        }
+                        else
+                        {
+                            strTitle = strTitle + "Sampling speed = " + printSamplingTime.ToString((samplingDisplayMode == MainPageViewModel.SamplingDisplayModeEnum.KILO_SPS) ? 0 : 1) + " ";
+                        }
+                    }
+                    strTitle += xRateStr;
+                }
+                strTitle += Environment.NewLine;
+            }
+            return strTitle;
+        }
+
+    }
+}

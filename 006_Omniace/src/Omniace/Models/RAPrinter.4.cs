@@ -1,0 +1,1277 @@
+using Microsoft.Graphics.Canvas;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Timers;
+using System.Collections.Concurrent;
+using static Omniace.Models.StatusEnum;
+using static Omniace.ViewModels.PrintConditionControlViewModel;
+using Timer = System.Timers.Timer;
+using Prism.Mvvm;
+using Windows.Foundation;
+using Windows.Graphics.Imaging;
+using Omniace.Resources;
+using Omniace.ViewModels;
+using Omniace.Modules;
+
+namespace Omniace.Models
+{
+    public partial class RAPrinter
+    {
+        public async Task SendPrintImage(CanvasRenderTarget image, int lineCount, bool enableMargin, int scale, int feedLength)
+        {
+           sendDataStatus = SendDataStatus.SendApp;
+
+            UIErrorFile.OutputText("1---SendPrintImage");
+            // This resets the printer and sends the whole parameter set. The parameters are in
+            // place before NS, NL and LENGTH are sent for this image.
+            await ReadySendPrintImage(scale);
+
+            ResPrinter.DataEmpty = false;
+            PrintingAddLine = 0;
+
+            int lengthCorrection = 0;
+
+            if(enableMargin)
+            {
+                if(scale == 0 || scale == 3)
+                {
+                    // Scales 0 and 3 add a fixed correction constant, with 0 treated as factor 1.
+                    // Other scales use the coefficient times the scale when a margin is used, and
+                    // no correction without one.
+                    lengthCorrection = (int)((Constant.RAPrintCoefficient * ((scale == 0) ? 1.0 : (double)scale)) + Constant.RAPrintLengthCorrectionConstant);
+                }
+                else
+                {
+                    lengthCorrection = (int)(Constant.RAPrintCoefficient * (double)scale);
+                }
+            }
+            else
+            {
+                
+                if (scale == 0 || scale == 3)
+                {
+                    lengthCorrection = (int)((Constant.RAPrintCoefficient * ((scale == 0) ? 1.0 : (double)scale)) + Constant.RAPrintLengthCorrectionConstant);
+                }
+                else
+                {
+                    lengthCorrection = 0;
+                }
+            }
+
+            // NS, NL and OW are only sent when there are lines to print. With a zero total the
+            // printer would be asked for an empty length.
+            if(lineCount + lengthCorrection != 0)
+            {
+                await SendCmd(CommandCode.NS, "");
+                await SendCmd(CommandCode.NL, (lineCount + lengthCorrection).ToString());
+                await SendCmd(CommandCode.OW, Constant.PrintTimeout.ToString());
+            }
+
+            var token = new CancellationTokenSource();
+
+            if (Constant.PrintTimeout != 0)
+            {
+                // This waits for the printer timeout that was just sent with OW before the paper
+                // length is read. The token is never cancelled, so the wait always runs in full.
+                await Task.Run(() => Thread.Sleep(Constant.PrintTimeout * 1000), token.Token);
+            }
+
+            if (paperLength == 0)
+            {
+                ErrorProc("paperLength==0 ", true);
+                WaitSendData.Reset();
+                return;
+            }
+            // A mismatch here means the paper count changed between two receive callbacks, so the
+            // length figures cannot be trusted for this print.
+            if ((paperLength + AddPaperLength) != PaperUsedLength)
+            {
+                ErrorProc("not paperLength+AddPaperLength==PaperUsedLength", true);
+                WaitSendData.Reset();
+                return;
+            }
+
+            //// LENGTH印字長さの設定（0-65535）
+            bool newInc = true;
+            int inc = 1;
+            
+            if(lineCount + lengthCorrection > 0)
+            {
+                if (newInc == true)
+                {
+                    // LENGTH takes values from 0 to 65535, so the step is chosen to keep the line
+                    // count within that range. For example, 70000 lines gives ceil(70000 / 65535)
+                    // = 2.
+                    inc = (int)Math.Ceiling((double)(lineCount+lengthCorrection) / (double)65535);
+                }
+            }
+
+            int pixCount = 0;
+            
+            await SendCmd(CommandCode.LENGTH, (lineCount + lengthCorrection).ToString());
+
+            int position = 0;
+
+
+            bool existsImgData = false;
+
+            if (enableMargin)
+            {
+                for (int i = position; i < Constant.RAPrintInitialFeedLength; i++)
+                {
+                    pixCount = await SendImageLine(null, pixCount, 0, ++position, Constant.RAPrintInitialFeedLength, inc);
+                    if(lineCount + lengthCorrection != 0)
+                        existsImgData = true;
+                }
+                UIErrorFile.OutputText("2---SendPrintImage");
+            }
+
+            if (image != null)
+            {
+
+                //// print data
+                if (lineCount + lengthCorrection != 0)
+                    existsImgData = true;
+
+
+                for (int i = 0; i < lineCount + lengthCorrection; i++)
+                {
+
+                    pixCount = await SendImageLine(image, pixCount, i, ++position, lineCount + lengthCorrection, inc);
+                }
+                UIErrorFile.OutputText("3---SendPrintImage");
+            }
+
+            if (enableMargin)
+            {
+                // The end feed starts at position when fewer than 96 lines have gone out so far,
+                // and at 0 otherwise. This lets a short print reuse the lines already sent toward
+                // the end feed length.
+                for (int i = (position < 96 ? position : 0); i < Constant.RAPrintEndFeedLength; i++)
+                {
+                    pixCount = await SendImageLine(null, pixCount, 0, ++position, Constant.RAPrintEndFeedLength, inc);
+                    if (lineCount + lengthCorrection != 0)
+                        existsImgData = true;
+                }
+            }
+            UIErrorFile.OutputText("4---SendPrintImage");
+            // The job counts as having data if any margin or image lines were sent for a nonzero
+            // length. If none were, the print process is reset without marking a system error.
+            if(existsImgData == false)
+            {
+                ErrorProc("Not exitst print data.", false);
+            }
+            UIErrorFile.OutputText("5---SendPrintImage");
+
+            // This blocks until the receive callback signals that the printer has taken the data
+            // or has reported a buffer error. A timeout is treated as a system error.
+            if (WaitSendData.Wait(Constant.WaitSendDataTimeout) == false)
+            {
+                ErrorProc("WaitSendData.WaitOne(Constant.WaitSendDataTimeout) == false", true);
+
+                return;
+            }
+            UIErrorFile.OutputText("6---SendPrintImage");
+            // On overflow the print process is reset and the method returns before the paper
+            // checks that follow.
+            if (ResPrinter.DataOverflow == true)
+            {
+                ErrorProc("ResPrinter.DataOverflow == true. no use  error", false);
+                return;
+            }
+
+            // The paper checks are run again under Lock, because the receive callback updates
+            // paperLength and AddPaperLength on another thread while the image is being sent.
+            lock (Lock)
+            {
+                if (paperLength == 0)
+                {
+                    ErrorProc("Lock---> paperLength==0 ", true);
+                    WaitSendData.Reset();
+                    return;
+                }
+                if ((paperLength + AddPaperLength) != PaperUsedLength)
+                {
+                    ErrorProc("Lock---> not paperLength+AddPaperLength==PaperUsedLength", true);
+                    WaitSendData.Reset();
+                    return;
+                }
+            }
+        }
+
+        private async Task ReadySendPrintImage(int scale)
+        {
+
+            // These counters are cleared before the reset so that counts left over from the last
+            // job cannot release WaitSendData early.
+            NextPhyLength = 0;
+            RevSendLength = 0;
+
+            await ResetPrinter();
+
+
+
+            UIErrorFile.OutputText("----------SendCmd Sttart--------");
+            // AP internal buffer flush
+            await SendCmd(CommandCode.BF, "");
+
+            //// PH パラメータ格納
+            await SendCmd(CommandCode.SC, "0"); // A-080
+            await SendCmd(CommandCode.SC, "17"); // A-017
+            await SendCmd(CommandCode.SC, "1"); // A-001
+            await SendCmd(CommandCode.SC, "0"); // A-000
+
+            //// PH パラメータ格納有効化
+            await SendCmd(CommandCode.PH, "");
+
+            //// Print Origin
+            await SendCmd(CommandCode.PO, string.Empty); // 製品版 
+
+         
+            //// Print Scale
+            await SendCmd(CommandCode.PR, scale.ToString() + ",1000");
+
+            //// Printaxisscale (0, 1)
+            await SendCmd(CommandCode.AS, "1");
+            ////
+
+            //// Print Settings
+            await SendCmd(CommandCode.ST, "0");
+
+
+            //// RecordStatus (0, 1)
+            await SendCmd(CommandCode.RV, "0");
+
+            //// EnableDataEmpty
+            await SendCmd(CommandCode.EN, "7");
+
+            await SendCmd(CommandCode.IU, "1");
+
+            UIErrorFile.OutputText("----------End--------");
+            // A-MODE印字ビット深度の設定（0:1bit,非対応:1 ビット多値印字 変更済み;
+            if (Program_RA3100.Util.Convert.ConvertLinearityColor2DotMap)
+            {
+                await SendCmd(CommandCode.MODE, "3");
+            }
+            else
+            {
+                await SendCmd(CommandCode.MODE, "2");
+            }
+        }
+
+
+        public async Task ResetPrinter()
+        {
+            await SendCmd(CommandCode.RESET, "");
+        }
+
+        public void ResetPaperLength()
+        {
+            Status = PrinterFuncStatus.RecordClosing;
+            // This runs in the background and is not awaited. Status is set to RecordClosing at
+            // once, but the commands go out over about 1.5 s with pauses between them.
+            Task.Run(async () =>
+            {
+                Thread.Sleep(500);
+
+                //// A - PO印字原点の設定（0:Nomal,1:Reverse）
+                await SendCmd(CommandCode.PO, string.Empty);
+
+                await SendCmd(CommandCode.LPL, "0");
+
+                //// ST印刷設定（0:ストップモードでStandby ON、1:Sliceモードで高速CHARTモードON」
+                await SendCmd(CommandCode.ST, "0");
+
+                Thread.Sleep(500);
+
+                //// RV印刷スイッチのオン／オフ（0:OFF、1:ON）
+                await SendCmd(CommandCode.RV, "0");
+
+                //// EN(0～31:イネーブル項目・0:ALLOFF　1:DataEmpty　2:DataOverflow　4:CMDError)
+                await SendCmd(CommandCode.EN, "7");
+
+                Thread.Sleep(500);
+
+                //// A – IUリボン巻取り同期の設定（0:巻き取りOFF  1:巻き取りON)
+                await SendCmd(CommandCode.IU, "0");
+            });
+        }
+
+
+        public async Task TestPrintStart(string headerText)
+        {
+            await ResetPrinter();
+
+            // AP internal buffer flush
+            await SendCmd(CommandCode.BF, "");
+
+            await SendCmd(CommandCode.MODE, "1");
+
+            //// PH パラメータ格納
+            await SendCmd(CommandCode.SC, "0"); // A-080
+            await SendCmd(CommandCode.SC, "17"); // A-017
+            await SendCmd(CommandCode.SC, "1"); // A-001
+            await SendCmd(CommandCode.SC, "0"); // A-000
+
+            //// PH パラメータ格納有効化
+            await SendCmd(CommandCode.PH, "");
+
+            //// 印刷原点座標のセット
+            await SendCmd(CommandCode.PO, "0,0");
+
+            //// 進退エンコーダのパルス幅
+            await SendCmd(CommandCode.AS, "0");
+
+            Thread.Sleep(100);
+            //// RV印刷スイッチのオン／オフ
+            await SendCmd(CommandCode.RV, "1");
+
+            //// NL印字長さの設定
+            await SendCmd(CommandCode.NL, "16");
+
+            //// 印刷モード
+            await SendCmd(CommandCode.ST, "0");
+        }
+
+
+
+        public async Task FeedStart(bool enableBuf)
+        {
+            await ResetPrinter();
+
+            if (enableBuf)
+            {
+                // AP internal buffer flush
+                await SendCmd(CommandCode.BF, "");
+            }
+
+            //// PH パラメータ格納
+            await SendCmd(CommandCode.SC, "0"); // A-080
+            await SendCmd(CommandCode.SC, "17"); // A-017
+            await SendCmd(CommandCode.SC, "0"); // A-001
+            await SendCmd(CommandCode.SC, "0"); // A-000
+
+            //// PH パラメータ格納有効化
+            await SendCmd(CommandCode.PH, "");
+
+            await SendCmd(CommandCode.IU, "1");
+
+            //// 印刷原点座標のセット
+            await SendCmd(CommandCode.PO, "0,0");
+
+            //// 進退エンコーダのパルス幅
+            await SendCmd(CommandCode.AS, "0");
+
+            //// RV印刷スイッチのオン／オフ
+            await SendCmd(CommandCode.RV, "1");
+
+            //// NL印字長さの設定
+            await SendCmd(CommandCode.NL, "100");
+
+            //// スピード設定
+            await SendCmd(CommandCode.ST, "2");
+
+            //// スキップ時間
+            await SendCmd(CommandCode.SKIP, "0");
+        }
+
+        public async Task FeedStop()
+        {
+            // RV印刷スイッチのオン／オフ
+            await SendCmd(CommandCode.RV, "0");
+        }
+
+        public async Task SendCmd(CommandCode cmd, string parameter)
+        {
+            await SendCmd(cmd, parameter, 0);
+        }
+
+
+        /// <summary>
+        /// A fault in any one of these flags counts as a printer error. Buffer and command flags
+        /// are not included.
+        /// </summary>
+        public static bool CheckError(ResPrinterStatus resPrinter)
+        {
+            return (resPrinter.SystemError || resPrinter.HeadLockStatus || resPrinter.HeadTempError || resPrinter.MotorDriverErr || resPrinter.ChartStatus);
+        }
+
+
+        private async Task PrintYAxsisForGraph(Sheet sheet)
+        {
+           
+            var list = MakeChannelSetForGraph(sheet);
+            var channels = list.channelSet;
+            var maxCount = list.channelCount;
+
+            await SendCmd(CommandCode.NS, "");
+            await SendCmd(CommandCode.NL, Constant.PrintYaxisLength.ToString());
+            await SendCmd(CommandCode.OW, "30");
+
+            Thread.Sleep(500);
+
+            var items = new List<PrintChNameItem>();
+            for (int i = 1; i < channels.Length; i++)
+            {
+                // Channel groups are read from the end of the array backwards, and
+                // VerticalValue[i-1] gives the scale for each group in turn.
+                var ch = channels[(Constant.MAX_GRAPH_DIVISION - 1)-i];
+                foreach (var item in ch)
+                {
+                    if (item == null)
+                        continue;
+
+                    var sensorET = item.SensorConfiguration.DeviceType;
+                    if (sensorET == SensorE.NV2000W || sensorET == SensorE.NV2000MHOS || sensorET == SensorE.NV1000WAS || sensorET == SensorE.NV1000WAID)
+                    {
+                        if (item.SensorConfiguration.MeasuringRangeMax == 1 &&
+                            item.SensorConfiguration.MeasuringRangeMin == -1)
+                        {
+                            // For these sensor types, the default division value is widened once,
+                            // when the range is ±1 or ±0.1. Because this changes the shared
+                            // Constant.VerticalValue array, the change stays in place for later
+                            // prints.
+                            if (Constant.VerticalValue[0] == 0.5f)
+                            {
+                                Constant.VerticalValue[0] = 2.5f;
+                            }
+                        }
+                        else if (item.SensorConfiguration.MeasuringRangeMax == 0.1 &&
+                                 item.SensorConfiguration.MeasuringRangeMin == -0.1)
+                        {
+                            if (Constant.VerticalValue[1] == 0.05f)
+                            {
+                                Constant.VerticalValue[1] = 0.25f;
+                            }
+                        }
+                    }
+
+                    if (sensorET == SensorE.NV8000 || sensorET == SensorE.FD3300)
+                    {
+                        Constant.VerticalValue[0] = 1;
+                    }
+
+                    // Start and end are the channel range, offset by CalculatorMax and expressed
+                    // in vertical divisions.
+                    var start = (item.SensorConfiguration.MeasuringRangeMin - CalculatorMax(item))  / Constant.VerticalValue[i-1];
+                    var end = (item.SensorConfiguration.MeasuringRangeMax - CalculatorMax(item))  / Constant.VerticalValue[i - 1];
+                    var name = item.Name.Value;
+                    items.Add(new PrintChNameItem((float)start, (float)end, name));
+                }
+
+                int lineCount = 0;
+                // Labels are only drawn for the first group. After that, items is cleared so the
+                // next group starts empty.
+                if (i - 1 == 0)
+                {
+                    int preLineCount = 0;
+                    foreach (var item in items)
+                    {
+                        var name = item.Name.Split(new[] { "{w:" }, StringSplitOptions.None);
+
+                        int lineBottom = (int)-item.Start;
+                        int lineUp = 0;
+                        lineCount = lineCount + lineBottom - lineUp;
+
+                        await SendCmd(CommandCode.LENGTH, lineCount.ToString());
+
+                        int inPrintLineCount = GetPrintLineToVolt(item.Start, lineCount, Constant.VerticalValue[0]);
+                        int outPrintLineCount = GetPrintLineToVolt(item.End, lineCount, Constant.VerticalValue[0]);
+                        
+                        preLineCount = await SendYAxisImage(null, preLineCount, 0, lineCount);
+
+                        var length = await DrawData(name[0], lineCount);
+
+                        // The column tone work is started and not awaited, so it can still be
+                        // running while the printer is reset below.
+                        new Task(() =>
+                        {
+                            for (int j = 0; j <= length; j++)
+                            {
+                                Parallel.Invoke(
+                                    () => RAPrinter_ChartColoumTone(0, inPrintLineCount - j, sheet, 0),
+                                    () => RAPrinter_ChartColoumTone(0, outPrintLineCount - j, sheet, 0)
+                                );
+                            }
+                        }).Start();
+                    }
+
+                    // This assumes items is not empty. When the first group has no channels,
+                    // items[items.Count - 1] throws.
+                    lineCount = lineCount + (int)items[items.Count-1].End;
+
+                    await SendCmd(CommandCode.LENGTH, lineCount.ToString());
+                    preLineCount = await SendYAxisImage(null, preLineCount, 1, lineCount);
+                                        
+                    preLineCount = 0;
+                    items.Clear();
+                }
+
+
+                // After the axis labels, the printer is reset and set up again for graph printing,
+                // using the sheet's speed and the print resolution.
+                await ResetPrinter();
+                await Task.Run(() => Thread.Sleep(500));
+                await SendCmd(CommandCode.LENGTH, Constant.PrintYaxisLength.ToString());
+                await Task.Run(() => Thread.Sleep(500));
+
+                await ResetPrinter();
+                Thread.Sleep(500);
+
+                //// A - SC パラメータ格納
+                await SendCmd(CommandCode.SC, "0"); // A - 080
+                await SendCmd(CommandCode.SC, "17"); // A - 017
+                await SendCmd(CommandCode.SC, "1"); // A-001
+                await SendCmd(CommandCode.SC, "0"); // A-000
+
+                //// A - PH パラメータ格納有効化
+                await SendCmd(CommandCode.PH, "");
+
+                //// A - インクジェットヘッドのドライブ周波数の上昇キャパシタ
+                await SendCmd(CommandCode.PW, "0");
+
+                //// A – スピードモードの切り替え
+                await SendCmd(CommandCode.ST, GraphSetting.ChangeWave(sheet.CycleOfGraph));
+
+                //// A – 印字解像度の設定（0:400dpi、1:200cpi）
+                await SendCmd(CommandCode.LPL, GetPrintResolution().ToString());
+
+                //// A – AS印字位置の原点移動用のパルス発振器（進退エンコーダ）の設定（0:進退オシレータ、1:進退エンコーダ）
+                await SendCmd(CommandCode.AS, "1");
+
+                //// A – PO印字原点の設定（0:Nomal,1:Reverse）
+                await SendCmd(CommandCode.PO, "0,0");
+
+                // A - MODE印字ビット深度の設定（0:1bit）非対応:1ビット多値印字
+                if (Program_RA3100.Util.Convert.ConvertLinearityColor2DotMap == true)
+                {
+                    await SendCmd(CommandCode.MODE, "3");
+                }
+                else
+                {
+                    await SendCmd(CommandCode.MODE, "2");
+                }
+                
+                //// A – RV印刷スイッチのオン／オフ（0:OFF、1:ON）
+                await SendCmd(CommandCode.RV, "1");
+
+                //// A - EN(0～31:イネーブル項目・0:ALLOFF　1:DataEmpty　2:DataOverflow　4:CMDError)
+                await SendCmd(CommandCode.EN, "7");
+
+                //// A - IU紙巻取り同期の設定（0:巻取り OFF 1:巻取り ON）
+                await SendCmd(CommandCode.IU, "1");
+            }
+        }
+
+        /// <summary>
+        /// This returns null and 0 for a null sheet. Output, inactive, hidden and unassigned
+        /// channels are skipped, as are areas that do not map to a graph slot within range.
+        /// channelCount is the size of the largest slot.
+        /// </summary>
+        public static (List<Channel>[] channelSet, int channelCount) MakeChannelSetForGraph(Sheet sheet)
+        {
+            if (sheet == null)
+            {
+                return (null, 0);
+            }
+
+            var channels = new List<Channel>[Constant.MAX_GRAPH_DIVISION];
+            var maxCount = 0;
+
+            for (int j = 0; j < channels.Length; j++)
+            {
+                channels[j] = new List<Channel>();
+            }
+
+            for (int i = 0; i < sheet.ChannelCount; i++)
+            {
+                var C = sheet.DisplayChannels[i];
+ 
+                if (C.Type == Channel.ChannelType.Op_Volt || C.Type == Channel.ChannelType.Op_Current || !C.Active || !C.ChannelVisibility || C.AssignedArea == null)
+                {
+                    continue;
+                }
+
+                var area = GraphSetting.GetAreaName(C.AssignedArea.Name, GraphSetting.AreaName.G1);
+                GraphSetting.GraphName graphName;
+                int chIDX = 0;
+
+                if (!GraphSetting.ConvertAreaName2GraphName(area, out graphName))
+                {
+                    continue;
+                }
+
+                chIDX = (int)graphName;
+
+                if (chIDX >= channels.Length)
+                {
+                    continue;
+                }
+
+                channels[chIDX].Add(C);
+
+                if (maxCount < channels[chIDX].Count)
+                {
+                    maxCount = channels[chIDX].Count;
+                }
+            }
+
+            return (channels, maxCount);
+        }
+
+
+
+        private async void ProcCheckTimer_Elapsed(object sender, ElapsedEventArgs e)
+        {
+            await ResetPrintProcess();
+        }
+
+        /// <summary>
+        /// The check timer is stopped first so it cannot start a second reset while this one runs.
+        /// Recording is then switched off, the stream is stopped and the status is reset, waiting
+        /// for the print process to end both before and after.
+        /// </summary>
+        public async Task ResetPrintProcess()
+        {
+            ProcCheckTimer?.Stop();
+            ResetPrintProcessStatus(Constant.ResetPrintProcessTimeout);
+            var startProcTime = DateTime.Now;
+
+
+            UIErrorFile.OutputText("1");
+            bufferAnalysisCount = 0;
+
+            await WaitPrintProcEnd(Constant.MaxWaitPrintProcTime * 1000, startProcTime);
+
+            await SendCmd(CommandCode.RV, "0");
+
+            await SendCmd(CommandCode.NS, "");
+
+            // F-STステータスリセット
+            await SendCmd(CommandCode.RESET, "");
+
+            await WaitPrintProcEnd(5000, startProcTime);
+
+            await ResetPrintProcReturnToNormal();
+            // The timer is disposed, so ProcCheckTimer cannot be restarted after a reset.
+            ProcCheckTimer?.Dispose();
+
+            UIErrorFile.OutputText("ResetPrintProcess-End");
+        }
+
+        /// <summary>
+        /// Do ErrorProc.
+        /// </summary>
+        public async Task ErrorProc(string message, bool setSystemErr)
+        {
+            UIErrorFile.OutputText($"Printer Error Message: {message}");
+
+            // Do SystemError Proc.
+            if (setSystemErr)
+            {
+                ResPrinter.SetSystemError(true);
+                UIErrorFile.OutputText($"Printer SystemError: {message}");
+                await ResetPrintProcess();
+            }
+            else // Do ResetPrintProcess.
+            {
+                UIErrorFile.OutputText($"Printer Error: {message}");
+                await ResetPrintProcess();
+            }
+        }
+
+        private async Task RecordStart()
+        {
+            await SendCmd(CommandCode.RV, "1");
+        }
+        #region ResPrinterStatus
+
+        /// <summary>
+        /// These fields are filled in from each status packet. The error flags can only be set
+        /// through the Set methods, which raise change notifications.
+        /// </summary>
+        public class ResPrinterStatus : BindableBase
+        {
+            /// <summary>
+            /// アプリケーションが送信したデータバッファ内の コマンドエラー発生時点のコマンドポインタ
+            /// </summary>
+            public int Status;
+
+            /// <summary>
+            ///RAプリンタAppアプリケーションが使用するバッファサイズ
+            /// </summary>
+            public int AppBufferSize;
+
+            /// <summary>
+            /// アプリケーションがバッファ内の空いている容量
+            /// </summary>
+            public uint AppBufferFreeSpace;
+
+            /// <summary>
+            /// RAプリンタAppアプリケーションが使用するバッファ内の使用中の容量を計算した結果
+            /// </summary>
+            public int AppBufferUsageSize;
+
+            /// <summary>
+            /// Do Subtraction
+            /// </summary>
+            public int AppBufferFreeSpaceSub;
+
+            // 対象バッファ(ビット1:app/0:FPGA)、印刷中不使用(ビット4)
+            /// <summary>
+            /// データバッファ取得完了
+            /// </summary>
+            public bool DataEmpty;
+
+            // 対象バッファ(ビット1:app/0:FPGA)、印刷中不使用(ビット4)
+            /// <summary>
+            /// データのオーバーフロー検出
+            /// </summary>
+            public bool DataOverflow;
+
+            // 対象バッファ(ビット1:app/0:FPGA)
+            /// <summary>
+            /// コマンドエラー検出
+            /// </summary>
+            public bool CommandError;
+
+
+            // Status1～4
+            /// <summary>
+            /// モータドライバエラー
+            /// </summary>
+            private bool _MotorDriverErr;
+
+            public bool MotorDriverErr
+            {
+                get
+                {
+                    return _MotorDriverErr;
+
+
+                }
+
+                private set
+                {
+
+                    SetProperty(ref _MotorDriverErr, value);
+                }
+            }
+
+            // Status1~4
+            /// <summary>
+            /// ヘッド温度計測エラー
+            /// </summary>
+            private bool _HeadTempError;
+
+            public bool HeadTempError
+            {
+                get
+                {
+                    return _HeadTempError;
+
+
+                }
+
+                private set
+                {
+
+                    SetProperty(ref _HeadTempError, value);
+                }
+            }
+
+            // Status1~4
+            /// <summary>
+            /// ヘッドロックエラー
+            /// </summary>
+            private bool _HeadLockStatus;
+
+            public bool HeadLockStatus
+            {
+                get
+                {
+                    return _HeadLockStatus;
+
+
+                }
+
+                private set
+                {
+
+                    SetProperty(ref _HeadLockStatus, value);
+                }
+            }
+
+            // Status1~4
+            /// <summary>
+            /// チャートストレージエラー
+            /// </summary>
+            private bool _ChartStatus;
+
+            public bool ChartStatus
+            {
+                get
+                {
+                    return _ChartStatus;
+
+
+                }
+
+                private set
+                {
+
+                    SetProperty(ref _ChartStatus, value);
+                }
+            }
+
+            /// <summary>
+            /// 記録状態
+            /// </summary>
+            public bool RecordStatus;
+
+            /// <summary>
+            /// FPGA内バッファ空き容量、低画素プリンタの場合サーマルヘッドのデータバッファサイズ
+            /// </summary>
+            public int FPGABufferSize;
+
+            public int FPGABufferFreeSpace;
+
+            /// <summary>
+            /// 記録紙長さ
+            /// </summary>
+            public double PaperLength;
+
+            /// <summary>
+            /// RAプリンタIF受信数データバッファ
+            /// </summary>
+            public int RaPrinterIFRxSize;
+
+            /// <summary>
+            /// RAプリンタIFステップ単位
+            /// </summary>
+            public int RaPrinterStep;
+
+            // Status1~4
+            /// <summary>
+            /// システムエラー
+            /// </summary>
+            private bool _SystemError;
+
+            public bool SystemError
+            {
+                get
+                {
+                    return _SystemError;
+
+
+                }
+
+                private set
+                {
+
+                    SetProperty(ref _SystemError, value);
+                }
+            }
+
+
+
+            /// <summary>
+            /// RAプリンタ情報
+            /// </summary>
+            internal object resPrinter;
+
+            public void SetMotorDriverErr(bool inValue)
+            {
+                this.MotorDriverErr = inValue;
+            }
+            public void SetHeadTempError(bool inValue)
+            {
+                this.HeadTempError = inValue;
+            }
+            public void SetHeadLockStatus(bool inValue)
+            {
+                this.HeadLockStatus = inValue;
+            }
+            public void SetChartStatus(bool inValue)
+            {
+                this.ChartStatus = inValue;
+            }
+            public void SetSystemError(bool inValue)
+            {
+                this.SystemError = inValue;
+            }
+
+        }
+
+        #endregion ResPrinterStatus
+        #region PrintChNameItem
+
+        public class PrintChNameItem
+        {
+            public float Start
+            {
+                get;
+                set;
+            }
+            public float End
+            {
+                get;
+                set;
+            }
+            public string Name
+            {
+                get;
+                set;
+            }
+
+            public PrintChNameItem(float start, float end, string name)
+            {
+                Start = start;
+                End = end;
+                Name = name;
+            }
+        }
+
+
+        #endregion PrintChNameItem
+
+
+
+        #region PrinterInfo
+        public class PrinterInfo
+        {
+            public string SerialNumber { get; set; }
+            public int DeviceID { get; set; }
+        }
+        #endregion
+
+
+
+        #region RecieveCmdResponseEventArgs
+        public class RecieveCmdResponseEventArgs : EventArgs
+        {
+
+            public enum Result
+            {
+                ACK = 0,
+                NAK = 1,
+            }
+
+            public Result Ret
+            {
+                get;
+                private set;
+            }
+
+            public string Param
+            {
+                get;
+                private set;
+            }
+
+            public int ID
+            {
+                get;
+                private set;
+            }
+
+            public RecieveCmdResponseEventArgs(int id, Result ret)
+            {
+                ID = id;
+                Ret = ret;
+            }
+            public RecieveCmdResponseEventArgs(int id, Result ret, string param)
+            {
+                ID = id;
+                Ret = ret;
+                Param = param;
+            }
+        }
+        #endregion
+        public class DataSpeed
+        {
+            public DataSpeedEnum SelectedDataSpeed { get; set; }
+            public AnySpeed AnySpeedSetting { get; set; }
+        }
+        public async Task<int> ConnectPrinter(string hostName, int dataPort, int commandPort, DataSpeed printDataSpeed)
+        {
+            int connectStatus = 0;
+
+            // Each port is tried up to RetryTimes times. connectStatus counts the ports that
+            // connected, so 2 means both the data port and the command port are open.
+            Status = PrinterFuncStatus.Unconnect;
+
+            // retry
+            for (int i = 0; i < Constant.RetryTimes; i++)
+            {
+                try
+                {
+                    DataPortConnect(hostName, dataPort);
+                    connectStatus += 1;
+                    break;
+                }
+                catch (Exception)
+                {
+                }
+                Thread.Sleep(Constant.RetryInterval);
+            }
+
+            if (connectStatus == 0)
+            {
+                ResPrinter.SetSystemError(true);
+
+                UIErrorFile.OutputText("Printer SystemError: Connect connectStatus==0");
+                return -1;
+            }
+
+            // retry
+            for (int i = 0; i < Constant.RetryTimes; i++)
+            {
+                try
+                {
+                    CommandPortConnect(hostName, commandPort);
+                    connectStatus += 1;
+                    break;
+                }
+                catch (Exception)
+                {
+                }
+                Thread.Sleep(Constant.RetryInterval);
+            }
+
+            if (connectStatus != 2)
+            {
+                ResPrinter.SetSystemError(true);
+                UIErrorFile.OutputText("Printer SystemError: Connect connectStatus==1");
+                return -1;
+            }
+            else
+            {
+                HostName = hostName;
+                CommandPort = commandPort;
+                DataPort = dataPort;
+
+                Status = PrinterFuncStatus.Connect;
+            }
+
+
+
+
+            // Check MessageDestinationinPhone
+            await SendCmd(CommandCode.P10, "");
+            // Each command is paired with its own wait event, which is reset before the next
+            // command. This keeps the handshake strictly in order and blocks without a timeout.
+            WaitRevCmdP10.Wait();
+
+            // Reset Flag
+            WaitRevCmdP10.Reset();
+
+          
+            // Connect TCP PORT
+            await SendCmd(CommandCode.P00, $"{(dataSocket.LocalEndPoint).ToString().Replace(":", ",")}");
+            WaitRevCmdP00.Wait();
+
+            // Reset Flag
+            WaitRevCmdP00.Reset();
+
+            // This continues only when the P00 reply found a device. Otherwise the connection is
+            // marked a system error and -1 is returned.
+            if (PrinterList.Count > 0 && Status == PrinterFuncStatus.DeviceFound)
+            {
+                // ClearPort
+                await SendCmd(CommandCode.P01, $"{1},{this.PrinterList[0].SerialNumber}");
+                WaitRevCmdP01.Wait();
+
+                // Reset Flag
+                WaitRevCmdP01.Reset();
+
+                // Clear TCP Port
+                if (Status == PrinterFuncStatus.NoneDevice) // Excuted ClearPort command
+                {
+                    await SendCmd(CommandCode.P01, $"{0},{this.PrinterList[0].SerialNumber}");
+                    WaitRevCmdP01.Wait();
+
+                    // Reset Flag
+                    WaitRevCmdP01.Reset();
+
+                    // Excute ClearPort command
+                    await SendCmd(CommandCode.P01, $"{1},{this.PrinterList[0].SerialNumber}");
+                    WaitRevCmdP01.Wait();
+
+                    // Reset Flag
+                    WaitRevCmdP01.Reset();
+                }
+
+                // Open Stream
+                await SendCmd(CommandCode.P02, $"{1},{1}");
+                WaitRevCmdP02.Wait();
+
+                // Reset Flag
+                WaitRevCmdP02.Reset();
+
+                // Select PringerDevice
+                await SendCmd(CommandCode.P09, $"{1},{1},{0},{0}");
+                WaitRevCmdP09.Wait();
+
+                // Reset Flag
+                WaitRevCmdP09.Reset();
+
+                // DataSpeedSetting///////////////////////////////////////////
+                PrintDataSpeed = printDataSpeed;
+                await SendCmd(CommandCode.P03,
+                              $"{GetPrintResolution()},{GetChartSpeed()}");
+                WaitRevCmdP03.Wait();
+
+                // Reset Flag
+                WaitRevCmdP03.Reset();
+
+                await SendCmd(CommandCode.P06, $"{0}");
+                WaitRevCmdP06.Wait();
+
+                // Reset Flag
+                WaitRevCmdP06.Reset();
+
+                // Release P11
+                await SendCmd(CommandCode.P04, "");
+                WaitRevCmdP04.Wait();
+
+                // Reset Flag
+                WaitRevCmdP04.Reset();
+
+                // Enabling of fluctuation of printer status
+                await SendCmd(CommandCode.P11, "");
+                WaitRevCmdP11.Wait();
+
+                // Reset Flag
+                WaitRevCmdP11.Reset();
+
+                // code 17 data Underflow  on
+                await SendCmd(CommandCode.P17, "");
+                WaitRevCmdP17.Wait();
+
+                // Reset Flag
+                WaitRevCmdP17.Reset();
+
+                // Printer Init completed
+                App.InitializeSequence |= App.InitializeSequenceFlag.RAPrinter;
+            }
+            else
+            {
+                // Error case of device notfound or other
+                ResPrinter.SetSystemError(true);
+
+                UIErrorFile.OutputText("Printer SystemError: Connect DeviceNotFound");
+                return -1;
+            }
+
+            return 0;
+        }
+
+
+
+        private async void DataReceiveCallback(IAsyncResult asyncResult)
+        {
+            var client = asyncResult.AsyncState as Socket;
+            int ret = 0;
+            try
+            {
+                ret = client.EndReceive(asyncResult);
+            }
+            catch (Exception)
+            {
+
+                // When EndReceive fails, no further receive is posted, so status updates stop from
+                // this point.
+                return;
+            }
+
+            // The first 21 bytes of each status packet are read at fixed offsets: a signed status
+            // code at 0, app buffer free space at 4, interface receive count at 8, a flag byte at
+            // 12, FPGA buffer free space at 13 and the paper counter at 17. Changing one offset
+            // shifts the meaning of every field after it.
+            ResPrinter.Status = BitConverter.ToInt32(RevDataBuffer, 0);
+            switch (ResPrinter.Status)
+            {
+                // These four negative status codes count as buffer errors. They raise SystemError
+                // and release any send loop that is waiting, so it does not have to run out its
+                // timeout first. Every other code falls through and only stores the status.
+                case -119: //// A - アプリケーション側バッファの空き容量計算エラー [FD FF FF F9]
+                case -118:
+                case -116: //// A – アプリバッファ使用量オーバーエラー  [FD FF FF FC]
+                case -115:
+       
+                    ResPrinter.SetSystemError(true);
+
+                    UIErrorFile.OutputText("Printer SystemError: DataReciveCallback:Status = " + ResPrinter.Status.ToString());
+
+                    // Signal is only called while CurrentCount is above zero, because signalling
+                    // an event that is already at zero would throw.
+                    if (WaitSendData.CurrentCount > 0)
+                    {
+                        WaitSendData.Signal();
+                    }
+                    break;
+
+                default:
+                    break;
+            }
+            ResPrinter.AppBufferFreeSpace = BitConverter.ToUInt32(RevDataBuffer, 4);
+            ResPrinter.AppBufferUsageSize = ResPrinter.AppBufferSize - (int)ResPrinter.AppBufferFreeSpace;
+            // This is the headroom left under the margin fraction of the app buffer, with a floor
+            // of 0. For example, a buffer of 1000 with a margin of 0.8 and 900 bytes in use gives
+            // max(800 - 900, 0) = 0.
+            ResPrinter.AppBufferFreeSpaceSub = Math.Max(((int)(ResPrinter.AppBufferSize * Constant.RAPrintBufferMargin)) - ResPrinter.AppBufferUsageSize, 0);
+            ResPrinter.RaPrinterIFRxSize = BitConverter.ToInt32(RevDataBuffer, 8);
+            // Bit 64 of the flag byte is DataEmpty, 32 is DataOverflow, 16 is CommandError, 8 is
+            // head temperature, 4 is head lock, 2 is chart status and 1 is record status.
+            ResPrinter.DataEmpty = ((RevDataBuffer[12] & 64) != 0);
+            ResPrinter.DataOverflow = ((RevDataBuffer[12] & 32) != 0);
+            ResPrinter.CommandError = ((RevDataBuffer[12] & 16) != 0);
+            ResPrinter.SetHeadTempError((RevDataBuffer[12] & 8) != 0);
+            ResPrinter.SetHeadLockStatus((RevDataBuffer[12] & 4) != 0);
+            ResPrinter.SetChartStatus((RevDataBuffer[12] & 2) != 0);
+            ResPrinter.RecordStatus = ((RevDataBuffer[12] & 1) != 0);
+            ResPrinter.FPGABufferFreeSpace = BitConverter.ToInt32(RevDataBuffer, 13);
+            RevSendLength += ResPrinter.RaPrinterIFRxSize;
+            preLength = paperLength;
+            paperLength = BitConverter.ToInt32(RevDataBuffer, 17);
+
+            // The printer's paper counter wraps. When a new reading is lower than the previous
+            // one, one wrap span is added to AddPaperLength, so the running total keeps rising
+            // across wraps.
+            if (preLength > paperLength)
+            {
+                AddPaperLength += Constant.PaperLenghtFFFF;
+            }
+
+            // PaperUsedLength is set to the same total here. SendPrintImage checks that
+            // paperLength + AddPaperLength still equals PaperUsedLength to detect a count that
+            // changed underneath it.
+            ResPrinter.PaperLength = AddPaperLength + paperLength;
+            PaperUsedLength = ResPrinter.PaperLength;
+
+            // The next receive is posted only after this packet has been fully parsed.
+            // RevDataBuffer is shared, so an earlier BeginReceive could overwrite it while it is
+            // still being read.
+            client.BeginReceive(RevDataBuffer, 0, RevDataBuffer.Length, SocketFlags.None, new AsyncCallback(DataReceiveCallback), client);
+
+            // Once the printer reports that it has taken in at least ReservedSendDataCount bytes
+            // since the last release, the counter is cleared and the waiting send loop is
+            // released.
+            if (RevSendLength >= ReservedSendDataCount)
+            {
+                sendDataStatus = SendDataStatus.Sending;
+                RevSendLength = 0;
+                if (WaitSendData.CurrentCount > 0)
+                {
+                    WaitSendData.Signal();
+                }
+            }
+        }
+
+    }
+}

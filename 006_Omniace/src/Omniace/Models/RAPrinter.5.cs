@@ -1,0 +1,180 @@
+using Microsoft.Graphics.Canvas;
+using Microsoft.Toolkit.Uwp.UI;
+using Omniace.ViewModels;
+using RA3100FileConverterWPF;
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using Windows.Storage.Streams;
+
+namespace Omniace.Models
+{
+    public partial class RAPrinter
+    {
+        /// <summary>
+        /// Queues one command and hands it to the id-based overload; the caller does not wait for
+        /// the device reply here.
+        /// </summary>
+        private async Task TcpSendCmd(CommandCode cmd, string parameter, int pos = 0)
+        {
+            int i = 0;
+
+            resStatus = 0;
+
+            if (Status == PrinterFuncStatus.UnConnected)
+            {
+                ResPrinter.SetSystemError(true);
+                _ = UIErrorFile.OutputText("Printer SystemError: SendCmd Unceonnect");
+                return;
+            }
+
+            // Serializes senders so only one command is added to SendList at a time.
+            using (await SendCmdLock.LockAsync())
+            {
+                // Polls up to about one second (101 tries of 10 ms) for the previous command to
+                // leave SendList.
+                while (i <= 100)
+                {
+                    if (SendList.Count <= 0)
+                    { break; }
+
+                    await Task.Delay(10);
+
+                    i++;
+                }
+
+                // On timeout only a warning is logged; the new command is still queued.
+                if (i > 100)
+                {
+                    await UIErrorFile.OutputText("Printer NoResponse Err: ");
+                }
+
+                lastId++;
+
+                // info is a shared field, so its fields are overwritten for every command while
+                // the lock is held.
+                info.commandCode = cmd;
+                info.param = parameter;
+                info.id = lastId;
+                info.prc = false;
+                info.pos = pos;
+
+                SendList.Add(info);
+                TcpSendCmd(info.id);
+            }
+        }
+        private async void SendCmdExecute(int length)
+        {
+            if (length != 0)
+            {
+
+                // sendlock guards sendBuffer and SendDataCount against concurrent producers.
+                lock (sendlock)
+                {
+                    SendDataLength = length;
+
+                    if (SendDataLength == 0)
+                    {
+                        sendDataStatus = SendDataStatus.Sending;
+                        return;
+                    }
+
+                    byte[] cmdData = new byte[SendDataLength];
+                    Array.Copy(sendBuffer, cmdData, SendDataLength);
+
+                    try
+                    {
+                        dataSocket.Send(cmdData);
+                    }
+                    catch(Exception ex)
+                    {
+                        ResPrinter.SetSystemError(true);
+                        _ = UIErrorFile.OutputText("Printer SystemError: "+ ex.Message + Environment.NewLine + ex.StackTrace);
+                    }
+
+                    sendDataStatus = SendDataStatus.Sending;
+
+                    // Shifts the unsent tail to the front, e.g. count 100 and length 40 leaves 60
+                    // bytes at offset 0.
+                    Array.Copy(sendBuffer, SendDataLength, sendBuffer, 0, SendDataCount - SendDataLength);
+                    SendDataCount -= SendDataLength;
+                    SendDataLength = 0;
+                }
+            }
+
+        }
+        public async Task printChart(DataSpeed dataSpeed)
+        {
+            WaitRevCmdCTS = new CancellationTokenSource();
+
+            try
+            {
+                // seqflg lets only one print sequence run; a second caller waits in 100 ms steps.
+                while (seqflg) { await Task.Delay(100); }
+                seqflg = true;
+                // Waits until buffered data has been pushed before reconfiguring the device.
+                while (SendDataCount > 0) { await Task.Delay(100); }
+
+                if (PrintSpeed < Constant.PrintSpeedAtEnd)
+                {
+                    await SendCmd(CommandCode.P03, "3," + Constant.PrintSpeedAtEnd);
+                    // Each Wait blocks the thread until the device answers the matching command,
+                    // then Reset re-arms it.
+                    WaitRevCmdP03.Wait();
+                    WaitRevCmdP03.Reset();
+                }
+
+                await StopRecord();
+
+                //P05
+                {
+                    PrintDataSpeed = dataSpeed;
+
+                    // P05 parameter 1 selects the external data speed, 0 any other.
+                    if (PrintDataSpeed.SelectedDataSpeed != DataSpeedEnum.Ext)
+                    {
+                        await SendCmd(CommandCode.P05, "0");
+                        WaitRevCmdP05.Wait();
+                        WaitRevCmdP05.Reset();
+                    }
+                    else
+                    {
+                        await SendCmd(CommandCode.P05, "1");
+                        WaitRevCmdP05.Wait();
+                        WaitRevCmdP05.Reset();
+                    }
+                }
+
+
+                //3. P09
+                await SendCmd(CommandCode.P09, "1,1,0,0");
+                WaitRevCmdP09.Wait();
+                WaitRevCmdP09.Reset();
+
+                //4. P03
+                {
+                    var mes = GetPrintResolution().ToString() + "," + (GetChartSpeed()).ToString();
+
+                    await SendCmd(CommandCode.P03, GetPrintResolution().ToString() + "," + (GetChartSpeed()).ToString());
+                    WaitRevCmdP03.Wait();
+                    WaitRevCmdP03.Reset();
+                }
+
+                //5. P08
+                await StartRecord(PrintDataSpeed.SelectedDataSpeed == DataSpeedEnum.Ext);
+                Status = PrinterFuncStatus.Recording;
+            }
+            finally
+            {
+                // Runs even on failure so later sequences are not locked out.
+                seqflg = false;
+                stu_ChangePrintSpeed = false;
+                WaitRevCmdCTS.Dispose();
+                WaitRevCmdCTS = null;
+            }
+        }
+    }
+}

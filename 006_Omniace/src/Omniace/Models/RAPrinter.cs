@@ -1,0 +1,1537 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Omniace.Models.TimeChart;
+using Omniace.ViewModels;
+using Omniace.Views;
+using Windows.UI.Popups;
+
+namespace Omniace.Models
+{
+    public partial class RAPrinter
+    {
+        private bool readyseqflg;
+        private bool closeseqflg;
+        private int printCnt;
+        private DataSpeed _PrintDataSpeed;
+
+        public string HostName { get; set; }
+
+        public int DataPort { get; set; }
+
+        public int CommandPort { get; set; }
+
+        public string Delimiter { get; set; } = "\r\n";
+
+        public PrinterFuncStatus Status { get; set; }
+
+        public DataSpeed PrintDataSpeed { get => _PrintDataSpeed; set => _PrintDataSpeed = value; }
+
+        public int TransferRate { get; set; }
+
+        public int RaPrinterBufferSize { get; set; }
+
+        public int SendThreshold { get; set; } = 1000;
+
+        public double PaperUsedLength { get;  set; }
+
+        public int PrintSpeed { get; set; }
+
+        public int PrintResolution { get; set; }
+        public string FPGAMajorVer { get; set; }
+        public string FPGAMinorVer { get; set; }
+        public string FPGARevision { get; set; }
+        public bool ResetStatus { get; set; }
+
+        Socket dataSocket;
+
+        Socket commandSocket;
+
+        const int BufferSize = 1024;
+        int bufWritePoint;
+
+        int lastId;
+
+        int resStatus;
+
+        private byte[] RevCommandBuffer { get; } = new byte[BufferSize];
+
+        private byte[] RevDataBuffer { get; } = new byte[BufferSize];
+
+        private byte[] Buffer { get; } = new byte[BufferSize];
+
+        public List<CommandInfo> SendList = new List<CommandInfo> { };
+
+        private readonly CountdownEvent WaitRevCmdP00 = new CountdownEvent(1);
+        private readonly CountdownEvent WaitRevCmdP01 = new CountdownEvent(1);
+        private readonly CountdownEvent WaitRevCmdP02 = new CountdownEvent(1);
+        private readonly CountdownEvent WaitRevCmdP03 = new CountdownEvent(1);
+        private readonly CountdownEvent WaitRevCmdP04 = new CountdownEvent(1);
+        private readonly CountdownEvent WaitRevCmdP05 = new CountdownEvent(1);
+        private readonly CountdownEvent WaitRevCmdP06 = new CountdownEvent(1);
+        private readonly CountdownEvent WaitRevCmdP09 = new CountdownEvent(1);
+        private readonly CountdownEvent WaitRevCmdP10 = new CountdownEvent(1);
+        private readonly CountdownEvent WaitRevCmdP11 = new CountdownEvent(1);
+        private readonly CountdownEvent WaitRevCmdP17 = new CountdownEvent(1);
+        private readonly CountdownEvent WaitSendData = new CountdownEvent(1);
+        public CancellationTokenSource WaitRevCmdCTS;
+
+        public ResPrinterStatus ResPrinter = new ResPrinterStatus();
+
+        private System.Timers.Timer procCheckTimer = new System.Timers.Timer();
+
+        public List<PrinterInfo> PrinterList = new List<PrinterInfo>();
+
+        private object comLock = new Object();
+        private AsyncLock SendCmdLock = new AsyncLock();
+
+        byte[] sendBuffer = new byte[4320000];
+        private int SendDataLength;
+        object sendlock = new object();
+        System.Timers.Timer sendTimer = new System.Timers.Timer();
+        System.Diagnostics.Stopwatch sendStopWatch = new System.Diagnostics.Stopwatch();
+        int tmpPrintSpeed;
+        int tmpPrintResolution;
+        bool stu_ChangePrintSpeed;
+        bool stu_SetYTScrollPrintReady;
+        bool stu_SetPrintClose;
+        bool _seqflg;
+        double preLength = 0;
+        double paperLength;
+        public int SendDataCount;
+        double AddPaperLength;
+        public Omniace.ViewModels.MainPageViewModel MainViewModel { get; set; }
+        int recFlg = 0;
+
+        byte[] outputdata = new byte[8856000];
+        int RevSendLength = 0;
+        private CommandInfo info;
+        private SendDataStatus sendDataStatus;
+        const int LINESIZE = 216;
+
+        int ReservedSendDataCount;
+        public bool flag;
+        private int index;
+        private int printFileNum;
+        private bool reqForceStop;
+        private int sendRowNo;
+
+        public bool seqflg { get => _seqflg; set => _seqflg = value; }
+
+        /// <summary>
+        /// The send timer runs from construction and drains queued raster data every 30 ms. The
+        /// process check timer fires once (AutoReset false) after 60 s; WaitPrinterBufferEmpty
+        /// treats it as stopped when Enabled is false.
+        /// </summary>
+        public RAPrinter()
+        {
+            sendTimer.Elapsed += SendTimer_Elapsed;
+            sendTimer.Interval = 30;
+            sendTimer.Start();
+
+            procCheckTimer.AutoReset = false;
+            procCheckTimer.Elapsed += ProcCheckTimer_Elapsed;
+            procCheckTimer.
+                Interval = 60000;
+        }
+
+
+        /// <summary>
+        /// Runs the connection sequence P00, P01, P03, P04, P11, P05, P06 "1", P09 "0", then feeds
+        /// blank lines. Each step waits for its reply. On failure it returns the negated sum of
+        /// that step's error status and resStatus, so a NAK (resStatus -1) returns -(Error - 1). It
+        /// returns 0 only after paper length reaches the head position.
+        /// </summary>
+        public async Task<int> Connect(string hostName, int dataPort, int commandPort, DataSpeed printDataSpeed)
+        {
+            HostName = hostName;
+            DataPort = dataPort;
+            CommandPort = commandPort;
+            PrintDataSpeed = printDataSpeed;
+
+            // Both sockets connect synchronously and start receiving before any command is queued,
+            // so the first reply cannot arrive with no receive posted.
+            DataPortConnect(hostName, dataPort);
+            CommandPortConnect(hostName, commandPort);
+
+            Status = PrinterFuncStatus.ConnectionComCheck;
+            Status = PrinterFuncStatus.ConnectionDataCheck;
+            await SendCmd(CommandCode.P00, "");
+            if (is_wait_response_cmd(CommandCode.P00))
+            {
+                return -((int)PrinterFuncStatus.ConnectionComError + resStatus);
+            }
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.ConnectionComError + resStatus);
+            }
+
+            Status = PrinterFuncStatus.AllocDevice;
+            await SendCmd(CommandCode.P01, "");
+            if (is_wait_response_cmd(CommandCode.P01))
+            {
+                return -((int)PrinterFuncStatus.AllocDeviceError + resStatus);
+            }
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.AllocDeviceError + resStatus);
+            }
+
+            Status = PrinterFuncStatus.DLLChecking;
+
+            Status = PrinterFuncStatus.ChangeRecord;
+            // The second P03 field is the speed code: the enum value for fixed speeds, 100 plus
+            // the unit for AnySpeed, and 200 for Ext. The first field is the resolution from
+            // GetPrintResolution, e.g. "2,200" for Ext, whose chart speed is 3000.
+            var index = (uint)PrintDataSpeed.SelectedDataSpeed;
+            if (PrintDataSpeed.SelectedDataSpeed == RAPrinter.DataSpeedEnum.AnySpeed)
+            {
+                index = 100 + (uint)PrintDataSpeed.AnySpeedSetting.SpeedUnit;
+            }
+            if (PrintDataSpeed.SelectedDataSpeed == RAPrinter.DataSpeedEnum.Ext)
+            {
+                index = 200;
+            }
+            await SendCmd(CommandCode.P03, $"{GetPrintResolution()},{index}");
+            if (is_wait_response_cmd(CommandCode.P03))
+            {
+                return -((int)PrinterFuncStatus.ChangeRecordError + resStatus);
+            }
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.ChangeRecordError + resStatus);
+            }
+            // paperLength is reset only after the printer accepts the new record settings.
+            paperLength = 0;
+
+            Status = PrinterFuncStatus.GetBufferFreeSpace;
+            await SendCmd(CommandCode.P04, "");
+            if (is_wait_response_cmd(CommandCode.P04))
+            {
+                return -((int)PrinterFuncStatus.GetBufferFreeSpaceError + resStatus);
+            }
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.GetBufferFreeSpaceError + resStatus);
+            }
+
+            Status = PrinterFuncStatus.GetPrintableTargetStatus;
+            await SendCmd(CommandCode.P11, "");
+            if (is_wait_response_cmd(CommandCode.P11))
+            {
+                return -((int)PrinterFuncStatus.GetPrintableTargetStatusError + resStatus);
+            }
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.GetPrintableTargetStatusError + resStatus);
+            }
+            // The paper length from this first P11 is kept as an offset. The P11 handler adds it
+            // to every later reading, so ResPrinter.PaperLength counts on from this value instead
+            // of from zero.
+            AddPaperLength = ResPrinter.PaperLength;
+            ResPrinter.PaperLength = 0;
+
+            Status = PrinterFuncStatus.PrintCommandCheck;
+
+            Status = PrinterFuncStatus.CancelAtFpgaAbnormal;
+            await SendCmd(CommandCode.P05, "");
+            if (is_wait_response_cmd(CommandCode.P05))
+            {
+                return -((int)PrinterFuncStatus.CancelAtFpgaAbnormalError + resStatus);
+            }
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.CancelAtFpgaAbnormalError + resStatus);
+            }
+
+            Status = PrinterFuncStatus.ReRecordStandby;
+            await SendCmd(CommandCode.P06, "1"); //Print 16lines
+            if (is_wait_response_cmd(CommandCode.P06))
+            {
+                return -((int)PrinterFuncStatus.ReRecordStandbyError + resStatus);
+            }
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.ReRecordStandbyError + resStatus);
+            }
+
+            Status = PrinterFuncStatus.RecordClosing;
+            await SendCmd(CommandCode.P09, "0");
+            if (is_wait_response_cmd(CommandCode.P09))
+            {
+                return -((int)PrinterFuncStatus.RecordClosingError + resStatus);
+            }
+            Status = PrinterFuncStatus.Operating;
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.RecordClosingError + resStatus);
+            }
+
+            Status = PrinterFuncStatus.Standby;
+
+            // The first feed is as many blank lines as the chart speed value, e.g. 600 lines for
+            // S100Hz.
+            double printLength = this.GetChartSpeed();
+            double lastLen;
+            int setlen;
+            uint intPrintLength = (uint)printLength;
+            // Record start without the 16 printed lines, so the feed below leaves no marks.
+            await SendCmd(CommandCode.P06, "0"); //No print 16lines
+            do
+            {
+                await SendCmd(CommandCode.P11, "");
+                lastLen = printLength;
+
+                // Each chunk is the smallest of three limits: the per-send cap, the app buffer
+                // free space with margin (in 216-byte lines), and the remaining length. Example:
+                // 600 lines left and 40,000 bytes free gives 185 lines when the per-send cap is
+                // larger.
+                setlen = Math.Min(Constant.MaxSendDataSize/216, Math.Min((int)ResPrinter.AppBufferFreeSpaceSub / 216, (int)intPrintLength));
+                FeedMarginNoCeck(setlen);
+
+                printLength -= setlen;
+                intPrintLength = (uint)printLength;
+                // Busy-waits until the P11 reply arrives and the state bits differ from exactly
+                // 0x6 (chart and head-lock bits both set, record bit clear).
+                while ((is_wait_response_cmd(CommandCode.P11)) || (ResPrinter.StateBits == 0x6))
+                {
+                }
+            } while (lastLen > printLength);
+            // Sends whatever whole lines remain after the loop, with no free-space check.
+            FeedMarginNoCeck((int)intPrintLength); //1pattern 1ms 200Pattern 200msec 200Pattern = 12000 pixel 12000/216 = 55.55 line
+
+            do
+            {
+                await SendCmd(CommandCode.P11, "");
+                lastLen = printLength;
+                while ((is_wait_response_cmd(CommandCode.P11)) || ((ResPrinter.StateBits & 0x7) != 0))
+                {
+                };
+            } while ((ResPrinter.PaperLength < ResPrinter.HeadPosition));
+
+            UIInformationFile.OutputText(">>> ResPrinter.PaperLength "+ResPrinter.PaperLength);
+            UIInformationFile.OutputText(">>> ResPrinter.HeadPosition " + ResPrinter.HeadPosition);
+
+
+            UIInformationFile.OutputText($"Printer connection succeeded.({hostName}:{dataPort}/{hostName}:{commandPort})");
+            return 0;
+        }
+
+        private void DataPortConnect(string hostName, int port)
+        {
+            dataSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            dataSocket.Connect(hostName, port);
+            dataSocket.BeginReceive(RevDataBuffer, 0, BufferSize, 0, new AsyncCallback(this.DataReceiveCallback), dataSocket);
+        }
+
+        private void CommandPortConnect(string hostName, int port)
+        {
+            commandSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            commandSocket.Connect(hostName, port);
+            commandSocket.BeginReceive(RevCommandBuffer, 0, BufferSize, 0, new AsyncCallback(this.CommandReceiveCallback), commandSocket);
+        }
+
+        /// <summary>
+        /// Data port replies are only drained. The receive is re-armed while bytes keep coming; a
+        /// zero-length read (peer closed) ends the chain.
+        /// </summary>
+        private async void DataReceiveCallback(IAsyncResult asyncResult)
+        {
+            int RecvSize= 0;
+            RecvSize = dataSocket.EndReceive(asyncResult);
+            if (RecvSize>0)
+            {
+                dataSocket.BeginReceive(RevDataBuffer, 0, BufferSize, 0, new AsyncCallback(this.DataReceiveCallback), dataSocket);
+            }
+        }
+
+        /// <summary>
+        /// Handles command port replies of the form "ACK Pnn payload\r\n" or "NAK Pnn ...": status
+        /// in chars 0-2, code in chars 4-6, payload from char 8. A reply is matched to the first
+        /// pending SendList entry with the same code. A match removes that entry, sets resStatus to
+        /// 1 or -1, and releases the waiter for that code.
+        /// </summary>
+        private void CommandReceiveCallback(IAsyncResult asyncResult)
+        {
+            var id = -1;
+
+            var commandSocket = asyncResult.AsyncState as Socket;
+            var size = -1;
+            try
+            {
+                Debug.WriteLine("C:CommandReceiveCallback Enter");
+                // If EndReceive throws (socket closed or reset), the receive chain stops here and
+                // no further replies are read.
+                size = commandSocket.EndReceive(asyncResult);
+            }
+            catch (Exception e)
+            {
+                Debug.WriteLine("CommandReceiveCallback() : ", e);
+                return;
+            }
+            Debug.WriteLine("RecvCommand");
+            // The delimiter test reads the whole 1024-byte receive buffer, including bytes left
+            // from earlier reads, not just the `size` bytes received now.
+            string buf = Encoding.ASCII.GetString(RevCommandBuffer);
+            Debug.Write("<<< " + buf);
+            // Fragments build up in Buffer until a delimiter is seen. bufWritePoint plus size must
+            // stay within 1024, or Array.Copy throws.
+            Array.Copy(RevCommandBuffer, 0, Buffer, bufWritePoint, size);
+            bufWritePoint += size;
+
+            if (buf.IndexOf(Delimiter) >= 0)
+            {
+                // The receive is re-armed before parsing so the next reply is not missed while
+                // this one is handled.
+                bufWritePoint = 0;
+                commandSocket.BeginReceive(RevCommandBuffer, 0, RevCommandBuffer.Length, 0, new AsyncCallback(this.CommandReceiveCallback), commandSocket);
+
+                string rst = Encoding.ASCII.GetString(Buffer);
+
+                try
+                {
+                    // Enum.Parse throws on an unknown code or a reply shorter than 7 chars. The
+                    // catch below then drops every pending command and flags a system error.
+                    CommandCode cmd = (CommandCode)Enum.Parse(typeof(CommandCode), rst.Substring(4, 3));
+                    switch (cmd)
+                    {
+                        case CommandCode.P00:
+                            id = SendCmdCheckId(CommandCode.P00);
+                            if (id > 0)
+                            {
+                                SendCmdDeleteId(id);
+                                switch (rst.Substring(0, 3))
+                                {
+                                    case "ACK":
+                                        resStatus = 1;
+                                        break;
+                                    case "NAK":
+                                        resStatus = -1;
+                                        break;
+                                }
+                                // Signal throws once the count is zero, so a second reply for the
+                                // same code must not signal again.
+                                if (WaitRevCmdP00.CurrentCount > 0)
+                                {
+                                    WaitRevCmdP00.Signal();
+                                }
+                            }
+                            break;
+                        case CommandCode.P01:
+                            id = SendCmdCheckId(CommandCode.P01);
+                            if (id > 0)
+                            {
+                                SendCmdDeleteId(id);
+                                switch (rst.Substring(0, 3))
+                                {
+                                    case "ACK":
+                                        resStatus = 1;
+                                        Status = PrinterFuncStatus.DeviceFound;
+                                        break;
+                                    case "NAK":
+                                        resStatus = -1;
+                                        Status = PrinterFuncStatus.NoneDevice;
+                                        break;
+                                }
+                                if (WaitRevCmdP01.CurrentCount > 0)
+                                {
+                                    WaitRevCmdP01.Signal();
+                                }
+                            }
+                            break;
+                        case CommandCode.P02:
+                            id = SendCmdCheckId(CommandCode.P02);
+                            if (id > 0)
+                            {
+                                SendCmdDeleteId(id);
+                                switch (rst.Substring(0, 3))
+                                {
+                                    case "ACK":
+                                        resStatus = 1;
+                                        break;
+                                    case "NAK":
+                                        resStatus = -1;
+                                        break;
+                                }
+                            }
+                            if (WaitRevCmdP02.CurrentCount > 0)
+                            {
+                                WaitRevCmdP02.Signal();
+                            }
+                            break;
+                        case CommandCode.P03:
+                            id = SendCmdCheckId(CommandCode.P03);
+                            if (id > 0)
+                            {
+                                SendCmdDeleteId(id);
+                                switch (rst.Substring(0, 3))
+                                {
+                                    case "ACK":
+                                        resStatus = 1;
+                                        // The P03 ACK payload is the transfer rate up to the CRLF.
+                                        // The speed and resolution parsed when the command was
+                                        // sent only become current on ACK.
+                                        var index = rst.IndexOf("\r\n", 8);
+                                        TransferRate = Convert.ToInt32(rst.Substring(8, index - 8));
+                                        PrintSpeed = tmpPrintSpeed;
+                                        PrintResolution = tmpPrintResolution;
+                                        break;
+                                    case "NAK":
+                                        resStatus = -1;
+                                        break;
+                                }
+                            }
+                            if (WaitRevCmdP03.CurrentCount > 0)
+                            {
+                                WaitRevCmdP03.Signal();
+                            }
+                            break;
+                        case CommandCode.P04:
+                            id = SendCmdCheckId(CommandCode.P04);
+                            if (id > 0)
+                            {
+                                SendCmdDeleteId(id);
+                                switch (rst.Substring(0, 3))
+                                {
+                                    case "ACK":
+                                        resStatus = 1;
+                                        // P04 payload is "FPGA buffer size,app buffer size,app
+                                        // usage,step". AppBufferFreeSpaceSub applies
+                                        // RAPrintBufferMargin to the size before subtracting
+                                        // usage. Example: size 100000, margin 0.8, usage 50000
+                                        // gives 30000.
+                                        var index = rst.IndexOf(",", 8);
+                                        ResPrinter.FPGABufferSize = Convert.ToInt32(rst.Substring(8, index - 8));
+                                        index++;
+                                        var index2 = rst.IndexOf(",", index);
+                                        ResPrinter.AppBufferSize = Convert.ToInt32(rst.Substring(index, index2 - index));
+                                        index = index2 + 1;
+                                        index2 = rst.IndexOf(",", index);
+                                        ResPrinter.AppBufferUsageSize = Convert.ToInt32(rst.Substring(index, index2 - index));
+                                        ResPrinter.AppBufferFreeSpace = (uint)(ResPrinter.AppBufferSize - ResPrinter.AppBufferUsageSize);
+                                        ResPrinter.AppBufferFreeSpaceSub = (int)(ResPrinter.AppBufferSize * Constant.RAPrintBufferMargin - ResPrinter.AppBufferUsageSize);
+
+                                       index = index2 + 1;
+                                        index2 = rst.IndexOf("\r\n", index);
+                                        ResPrinter.RaPrinterStep = Convert.ToInt32(rst.Substring(index, index2 - index));
+
+                                        break;
+                                    case "NAK":
+                                        resStatus = -1;
+                                        break;
+                                }
+                            }
+                            if (WaitRevCmdP04.CurrentCount > 0)
+                            {
+                                WaitRevCmdP04.Signal();
+                            }
+                            break;
+                        case CommandCode.P05:
+                            id = SendCmdCheckId(CommandCode.P05);
+                            if (id > 0)
+                            {
+                                SendCmdDeleteId(id);
+                                switch (rst.Substring(0, 3))
+                                {
+                                    case "ACK":
+                                        resStatus = 1;
+                                        break;
+                                    case "NAK":
+                                        resStatus = -1;
+                                        break;
+                                }
+                            }
+                            if (WaitRevCmdP05.CurrentCount > 0)
+                            {
+                                WaitRevCmdP05.Signal();
+                            }
+                            break;
+                        case CommandCode.P06:
+                            id = SendCmdCheckId(CommandCode.P06);
+                            if (id > 0)
+                            {
+                                // P06 sets recFlg on any matched reply, ACK or NAK.
+                                recFlg = 1;
+                                switch (rst.Substring(0, 3))
+                                {
+                                    case "ACK":
+                                        resStatus = 1;
+                                        break;
+                                    case "NAK":
+                                        resStatus = -1;
+                                        break;
+                                }
+                                SendCmdDeleteId(id);
+                            }
+                            if (WaitRevCmdP06.CurrentCount > 0)
+                            {
+                                WaitRevCmdP06.Signal();
+                            }
+                            break;
+                        case CommandCode.P09:
+                            id = SendCmdCheckId(CommandCode.P09);
+                            if (id > 0)
+                            {
+                                switch (rst.Substring(0, 3))
+                                {
+                                    case "ACK":
+                                        resStatus = 1;
+                                        break;
+                                    case "NAK":
+                                        resStatus = -1;
+                                        break;
+                                }
+                                SendCmdDeleteId(id);
+                            }
+                            if (WaitRevCmdP09.CurrentCount > 0)
+                            {
+                                WaitRevCmdP09.Signal();
+                            }
+                            break;
+                        case CommandCode.P10:
+                            id = SendCmdCheckId(CommandCode.P10);
+                            if (id > 0)
+                            {
+                                SendCmdDeleteId(id);
+                                switch (rst.Substring(0, 3))
+                                {
+                                    case "ACK":
+                                        resStatus = 1;
+                                        // P10 payload is a device count, then optionally
+                                        // "serial,deviceId". A count of 0 has no comma, so the
+                                        // count ends at the CRLF instead.
+                                        var index = rst.IndexOf(",", 8);
+                                        if (index < 0)
+                                        {
+                                            index = rst.IndexOf("\r\n", 8);
+                                        }
+                                        var cnt = Convert.ToInt32(rst.Substring(8, index - 8));
+                                        if (cnt == 0)
+                                        {
+                                            Status = PrinterFuncStatus.NoneDevice;
+                                        }
+                                        else
+                                        {
+                                            index++;
+                                            var info = new PrinterInfo();
+                                            var index2 = rst.IndexOf(",", index);
+                                            info.SerialNumber = rst.Substring(index, index2 - index);
+
+                                            index = index2 + 1;
+                                            index2 = rst.IndexOf("\r\n", index);
+                                            var strtmp = rst.Substring(index, index2 - index);
+                                            info.DeviceID = int.Parse(strtmp);
+
+                                            PrinterList.Add(info);
+
+                                            Status = PrinterFuncStatus.DeviceFound;
+                                        }
+
+                                        break;
+                                    case "NAK":
+                                        resStatus = -1;
+                                        Status = PrinterFuncStatus.NoneDevice;
+                                        break;
+                                }
+                                if (WaitRevCmdP10.CurrentCount > 0)
+                                {
+                                    WaitRevCmdP10.Signal();
+                                }
+                            }
+                            break;
+                        case CommandCode.P11:
+                            id = SendCmdCheckId(CommandCode.P11);
+                            // Entries queued with pos 1 are periodic polls. Their replies update
+                            // status but must not release a caller waiting in
+                            // is_wait_response_cmd.
+                            var isPeriodic = false;
+                            for(var i=0; i < SendList.Count; i++)
+                            {
+                                var cmdInfo = SendList[i];
+                                if (cmdInfo.id == id)
+                                {
+                                    isPeriodic = cmdInfo.pos == 1;
+                                }
+                            }
+                            if (id > 0)
+                            {
+                                SendCmdDeleteId(id);
+                                switch (rst.Substring(0, 3))
+                                {
+                                    case "ACK":
+                                        resStatus = 1;
+                                        {
+                                            var index = rst.IndexOf(",", 8);
+                                            // P11 payload is "state,FPGA free space,paper length".
+                                            // State bits from 0x80 down are: motor driver error,
+                                            // data empty, data overflow, command error, head
+                                            // temperature error, head lock, chart, record.
+                                            var state = Convert.ToInt16(rst.Substring(8, index - 8));
+
+                                            ResPrinter.SetMotorDriverErr((state & 0x80) == 0x80);
+                                            ResPrinter.DataEmpty = (state & 0x40) == 0x40;
+                                            ResPrinter.DataOverflow = (state & 0x20) == 0x20;
+                                            ResPrinter.CommandError = (state & 0x10) == 0x10;
+                                            ResPrinter.SetHeadTempError((state & 0x08) == 0x08);
+                                            ResPrinter.SetHeadLockStatus((state & 0x04) == 0x04);
+                                            ResPrinter.SetChartStatus((state & 0x02) == 0x02);
+                                            ResPrinter.RecordStatus = (state & 0x01) == 0x01;
+
+                                            index++;
+                                            var index2 = rst.IndexOf(",", index);
+                                            ResPrinter.FPGABufferFreeSpace = Convert.ToInt32(rst.Substring(index, index2 - index));
+                                            index = index2 + 1;
+
+                                            index2 = rst.IndexOf("\r\n", index);
+                                            // The raw paper length is offset by AddPaperLength,
+                                            // captured once during Connect.
+                                            ResPrinter.PaperLength = Convert.ToInt32(rst.Substring(index, index2 - index)) + AddPaperLength;
+                                            break;
+                                        }
+                                    case "NAK":
+                                        resStatus = -1;
+                                        break;
+                                }
+                            }
+                            if (WaitRevCmdP11.CurrentCount > 0  && !isPeriodic)
+                            {
+                                WaitRevCmdP11.Signal();
+                            }
+                            break;
+                        case CommandCode.P17:
+                            id = SendCmdCheckId(CommandCode.P17);
+                            if (id > 0)
+                            {
+                                SendCmdDeleteId(id);
+                                switch (rst.Substring(0, 3))
+                                {
+                                    case "ACK":
+                                        // P17 payload fields 1 to 3 are decimal numbers, stored as
+                                        // hexadecimal strings. Example: "1,16,2,5" gives major
+                                        // "10", minor "2", revision "5".
+                                        var arrVer = rst.Substring(8, rst.IndexOf(Delimiter) - 8).Split(",");
+                                        FPGAMajorVer = Convert.ToUInt16(arrVer[1]).ToString("X");
+                                        FPGAMinorVer = Convert.ToUInt16(arrVer[2]).ToString("X");
+                                        FPGARevision = Convert.ToUInt16(arrVer[3]).ToString("X");                   
+                                        break;
+                                    case "NAK":
+                                        resStatus = -1;
+                                        break;
+                                }
+                            }
+                            if (WaitRevCmdP17.CurrentCount > 0)
+                            {
+                                WaitRevCmdP17.Signal();
+                            }
+                            break;
+                    }
+                }
+                catch (Exception e)
+                {
+                    // Any parse failure drops all pending commands, so waiters for them get no
+                    // reply for those entries.
+                    SendList.Clear();
+                    ResPrinter.SetSystemError(true);
+                    UIErrorFile.OutputText($"Printer SystemError: {e.Message}{Environment.NewLine}{e.StackTrace}");
+                }
+            }
+            else
+            {
+                commandSocket.BeginReceive(RevCommandBuffer, 0, RevCommandBuffer.Length, 0, new AsyncCallback(this.CommandReceiveCallback), commandSocket);
+            }
+        }
+
+
+        /// <summary>
+        /// Removes only the first entry with this id.
+        /// </summary>
+        private void SendCmdDeleteId(int id)
+        {
+            for (var i = 0; i < SendList.Count; i++)
+            {
+                if (SendList[i].id == id)
+                {
+                    SendList.RemoveAt(i);
+                    break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns the id of the oldest pending entry for the code, or -1 if none is pending.
+        /// </summary>
+        private int SendCmdCheckId(CommandCode cmd)
+        {
+            var id = -1;
+            for (var i = 0; i < SendList.Count; i++)
+            {
+                if (SendList[i].commandCode == cmd)
+                {
+                    id = SendList[i].id;
+                    break;
+                }
+            }
+            return id;
+        }
+
+
+        /// <summary>
+        /// Queues the command on the thread pool and returns at once, so the await does not wait
+        /// for queuing or sending. If an entry with the same code is already pending, that entry is
+        /// transmitted again with its stored parameter and the new parameter is dropped. Otherwise
+        /// a new entry is appended with the last id plus one, starting from 0 on an empty list.
+        /// </summary>
+        public async Task SendCmd(CommandCode cmd, string parameter)
+        {
+            ThreadPool.QueueUserWorkItem(val =>
+            {
+                lock (comLock)
+                {
+                    int lastId;
+                    lastId = SendList.Count - 1;
+                    if (lastId >= 0)
+                        lastId = SendList[lastId].id;
+
+                    // maxCmd is computed but not read.
+                    var maxCmd = CommandCode.P99;
+                    for (var c = 0; c < SendList.Count; c++)
+                    {
+                        if (maxCmd < (CommandCode)Enum.Parse(typeof(CommandCode), SendList[c].commandCode.ToString()))
+                            maxCmd = (CommandCode)Enum.Parse(typeof(CommandCode), SendList[c].commandCode.ToString());
+
+                        if (cmd == (CommandCode)Enum.Parse(typeof(CommandCode), SendList[c].commandCode.ToString()))
+                        {
+                            TcpSendCmd(SendList[c].id);
+                            return;
+                        }
+                    }
+
+                    var rc = new CommandInfo
+                    {
+                        commandCode = cmd,
+                        param = parameter,
+                        id = (lastId + 1)
+                    };
+                    SendList.Add(rc);
+                }
+            });
+            // printCnt counts P06 requests, whether or not they are queued or answered.
+            // FeedAtPrintClosed uses it to pick the 15-line or 35-line feed.
+            if(cmd == CommandCode.P06)
+            { 
+                printCnt++;
+            }
+        }
+
+        /// <summary>
+        /// Same as SendCmd, but stores pos on a new entry. pos 1 marks a periodic poll, whose P11
+        /// reply does not signal the waiter.
+        /// </summary>
+        public async Task SendCmd(CommandCode cmd, string parameter, int pos)
+        {
+            ThreadPool.QueueUserWorkItem(val =>
+            {
+                lock (comLock)
+                {
+                    int lastId;
+                    lastId = SendList.Count - 1;
+                    if (lastId >= 0)
+                        lastId = SendList[lastId].id;
+
+                    for (var c = 0; c < SendList.Count; c++)
+                    {
+                        if (cmd == (CommandCode)Enum.Parse(typeof(CommandCode), SendList[c].commandCode.ToString()))
+                        {
+                            TcpSendCmd(SendList[c].id);
+                            return;
+                        }
+                    }
+
+                    var rc = new CommandInfo
+                    {
+                        commandCode = cmd,
+                        param = parameter,
+                        id = (lastId + 1),
+                        pos = pos
+                    };
+                    SendList.Add(rc);
+                }
+            });
+            if (cmd == CommandCode.P06)
+            {
+                printCnt++;
+            }
+        }
+
+        /// <summary>
+        /// Sends the pending entry with this id as "code param" plus the delimiter. Unknown ids
+        /// send nothing.
+        /// </summary>
+        private void TcpSendCmd(int cmdID)
+        {
+            for (var c = 0; c < SendList.Count; c++)
+            {
+                if (SendList[c].id == cmdID)
+                {
+                    var info = SendList[c];
+                    try
+                    {
+                        info.prc = true;
+                        // Records the P03 resolution and speed being requested so the ACK handler
+                        // can apply them. A malformed parameter records 0 for both.
+                        if (info.commandCode == CommandCode.P03)
+                        {
+                            try
+                            {
+                                var arrParam = info.param.Split(',');
+                                tmpPrintResolution = int.Parse(arrParam[0]);
+                                tmpPrintSpeed = int.Parse(arrParam[1]);
+                            }
+                            catch
+                            {
+                                tmpPrintSpeed = 0;
+                                tmpPrintResolution = 0;
+                            }
+                        }
+                        // データ送信 varで文字列をbyte型の配列に変換
+                        byte[] sendBytes = new UTF8Encoding().GetBytes(info.commandCode + " " + info.param + this.Delimiter);
+
+                        Debug.Write($"cmd= {info.commandCode}. >>> {Encoding.ASCII.GetString(sendBytes)}");
+
+                        commandSocket.Send(sendBytes);
+                    }
+                    catch (Exception e)
+                    {
+                        // A send failure drops all pending commands and flags a system error, as a
+                        // reply parse failure does.
+                        SendList.Clear();
+                        ResPrinter.SetSystemError(true);
+                        UIErrorFile.OutputText($"Printer SystemError: {e.Message}{Environment.NewLine}{e.StackTrace}");
+                    }
+                    break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Appends whole 216-byte lines to the send buffer. The limit of 20000 lines matches the
+        /// buffer: 20000 × 216 = 4,320,000 bytes. data must hold at least lineCount × 216 bytes.
+        /// The limit check reads SendDataCount outside the lock.
+        /// </summary>
+        public void SendData(byte[] data, int lineCount)
+        {
+            if ((SendDataCount / LINESIZE) + lineCount > 20000)
+            {
+                throw new ArgumentOutOfRangeException();
+            }
+            lock (sendlock)
+            {
+                Array.Copy(data, 0, sendBuffer, SendDataCount, lineCount * LINESIZE);
+                SendDataCount += lineCount * LINESIZE;
+                // Holds only the size of the latest call, not a running total.
+                ReservedSendDataCount = lineCount * LINESIZE;
+            }
+        }
+
+
+        /// <summary>
+        /// Drains the buffer under sendlock in chunks of at most 216000 bytes (1000 lines). The
+        /// timer is stopped around each chunk so ticks do not pile up during a send.
+        /// </summary>
+        private void SendTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+        {
+            lock(sendlock)
+            { 
+                while (SendDataCount > 0)
+                {
+                    sendTimer.Stop();
+                    TcpSendData(Math.Min(SendDataCount, 216000));
+                    sendTimer.Start();
+                }
+                // A forced stop discards whatever is still counted as queued.
+                if(reqForceStop)
+                {
+                    SendDataCount = 0;
+                    reqForceStop = false;
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Each chunk is copied from the start of sendBuffer. SendDataCount drops by the chunk
+        /// length only after the awaited send finishes, or after it fails and is logged.
+        /// </summary>
+        private async void TcpSendData(int length)
+        {
+            if (length == 0)
+                return;
+
+            lock(sendlock)
+            { 
+                SendDataLength = length;
+            }
+            byte[] local = new byte[length];
+            Array.Copy(sendBuffer, local, length);
+            try
+            {
+                Debug.WriteLine($"send start:"+length);
+                await dataSocket.SendAsync(new ArraySegment<byte>(local, 0, length), SocketFlags.None);
+                Debug.WriteLine($"send end");
+            }
+            catch (Exception e)
+            {
+                UIErrorFile.OutputText(e.ToString());
+            }
+
+            SendDataCount -= (int)length;
+        }
+
+        public int GetChartSpeed()
+        {
+            return GetChartSpeed(PrintDataSpeed);
+        }
+
+        /// <summary>
+        /// The value is per minute: AnySpeed in mm/s is multiplied by 60, so 10 mm/s gives 600, the
+        /// same as S100Hz. Other units are used as given. Unknown speeds give 1.
+        /// </summary>
+        public static int GetChartSpeed(DataSpeed dataSpeed)
+        {
+            switch (dataSpeed.SelectedDataSpeed)
+            {
+                case DataSpeedEnum.S0_167Hz:
+                    return 1;
+                case DataSpeedEnum.S0_333Hz:
+                    return 2;
+                case DataSpeedEnum.S0_833Hz:
+                    return 5;
+                case DataSpeedEnum.S1Hz:
+                    return 6;
+                case DataSpeedEnum.S2Hz:
+                    return 12;
+                case DataSpeedEnum.S5Hz:
+                    return 60 / 2;
+                case DataSpeedEnum.S10Hz:
+                    return 60;
+                case DataSpeedEnum.S20Hz:
+                    return 120;
+                case DataSpeedEnum.S50Hz:
+                    return 300;
+                case DataSpeedEnum.S100Hz:
+                    return 600;
+                case DataSpeedEnum.S200Hz:
+                    return 1200;
+                case DataSpeedEnum.S500Hz:
+                    return 3000;
+                case DataSpeedEnum.S1kHz:
+                    return 6000;
+                case DataSpeedEnum.Ext:
+                    return 3000;
+                case DataSpeedEnum.AnySpeed:
+                    var v = dataSpeed.AnySpeedSetting.SpeedValue * (dataSpeed.AnySpeedSetting.SpeedUnit == AnySpeedUnit.MM_S ? 60 : 1);
+                    return v;
+                default:
+                    return 1;
+            }
+        }
+
+        /// <summary>
+        /// 3001-6000 gives resolution 1, 1501-3000 gives 2, everything else (including above 6000)
+        /// gives 3. This is the first P03 field.
+        /// </summary>
+        public int GetPrintResolution()
+        {
+            var chartSpeed = GetChartSpeed();
+            if (chartSpeed > 3000 && chartSpeed <= 6000)
+            {
+                return 1;
+            }
+            if (chartSpeed > 1500 && chartSpeed <= 3000)
+            {
+                return 2;
+            }
+            return 3;
+        }
+
+        /// <summary>
+        /// Uses the same bands as GetPrintResolution: 2, 4 and 8 for resolutions 1, 2 and 3.
+        /// </summary>
+        public int GetPrintScale()
+        {
+            var chartSpeed = GetChartSpeed();
+            if (chartSpeed > 3000 && chartSpeed <= 6000)
+            {
+                return 2; 
+            }
+            if (chartSpeed > 1500 && chartSpeed <= 3000)
+            {
+                return 4;
+            }
+            return 8;
+        }
+
+        /// <summary>
+        /// Reruns P02, P11, P03, P04 and P06 "1" on a background task. The flag blocks overlapping
+        /// runs and is cleared on every failure. On success it stays set, so later calls return at
+        /// once.
+        /// </summary>
+        public void ChangePrinterSpeed(DataSpeed dataSpeed)
+        {
+            if (stu_ChangePrintSpeed)
+                return;
+
+            stu_ChangePrintSpeed = true;
+            Status = PrinterFuncStatus.ReRecordStandby;
+
+            var task = Task.Run(async () =>
+            {
+                await SendCmd(CommandCode.P02, "");
+                if (is_wait_response_cmd(CommandCode.P02))
+                {
+                    Status = PrinterFuncStatus.ReRecordStandbyError;
+                    stu_ChangePrintSpeed = false;
+                    return;
+                }
+                if (resStatus < 0)
+                {
+                    Status = PrinterFuncStatus.ReRecordStandbyError;
+                    stu_ChangePrintSpeed = false;
+                    return;
+                }
+
+                await SendCmd(CommandCode.P11, "");
+                if (is_wait_response_cmd(CommandCode.P11))
+                {
+                    Status = PrinterFuncStatus.ReRecordStandbyError;
+                    stu_ChangePrintSpeed = false;
+                    return;
+                }
+                if (resStatus < 0)
+                {
+                    Status = PrinterFuncStatus.ReRecordStandbyError;
+                    stu_ChangePrintSpeed = false;
+                    return;
+                }
+
+                var index = (uint)dataSpeed.SelectedDataSpeed;
+                if (dataSpeed.SelectedDataSpeed == RAPrinter.DataSpeedEnum.AnySpeed)
+                {
+                    index = 100 + (uint)dataSpeed.AnySpeedSetting.SpeedUnit;
+                }
+                if (dataSpeed.SelectedDataSpeed == RAPrinter.DataSpeedEnum.Ext)
+                {
+                    index = 200;
+                }
+                await SendCmd(CommandCode.P03, $"{GetPrintResolution()},{index}");
+                if (is_wait_response_cmd(CommandCode.P03))
+                {
+                    Status = PrinterFuncStatus.ReRecordStandbyError;
+                    stu_ChangePrintSpeed = false;
+                    return;
+                }
+                if (resStatus < 0)
+                {
+                    Status = PrinterFuncStatus.ReRecordStandbyError;
+                    stu_ChangePrintSpeed = false;
+                    return;
+                }
+                UIInformationFile.OutputText(">>>paperlenth" + ResPrinter.PaperLength);
+
+
+                await SendCmd(CommandCode.P04, "");
+                if (is_wait_response_cmd(CommandCode.P04))
+                {
+                    Status = PrinterFuncStatus.ReRecordStandbyError;
+                    stu_ChangePrintSpeed = false;
+                    return;
+                }
+                if (resStatus < 0)
+                {
+                    Status = PrinterFuncStatus.ReRecordStandbyError;
+                    stu_ChangePrintSpeed = false;
+                    return;
+                }
+
+                await SendCmd(CommandCode.P06, "1"); //Print 16lines
+                if (is_wait_response_cmd(CommandCode.P06))
+                {
+                    Status = PrinterFuncStatus.ReRecordStandbyError;
+                    stu_ChangePrintSpeed = false;
+                    return;
+                }
+                if (resStatus < 0)
+                {
+                    Status = PrinterFuncStatus.ReRecordStandbyError;
+                    stu_ChangePrintSpeed = false;
+                    return;
+                }
+            });
+
+            task.ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Starts a YT scroll record with P06. Option 1 prints the 16 lines when setFinishYtScroll
+        /// is set. It returns at once while any printer error is set or a previous start is still
+        /// flagged; the flag stays set after success.
+        /// </summary>
+        public void SetYTScrollPrintReady(AnnotationInfo info, DataSpeed dataSpeed)
+        {
+            if (CheckError(ResPrinter))
+                return;
+
+            if (stu_SetYTScrollPrintReady)
+                return;
+
+            stu_SetYTScrollPrintReady = true;
+
+            var task = Task.Run(async () =>
+            {
+                var option = info.ApplicableConditionInfo.setFinishYtScroll ? 1 : 0;
+                await SendCmd(CommandCode.P06, $"{option}");
+                if (is_wait_response_cmd(CommandCode.P06))
+                {
+                    stu_SetYTScrollPrintReady = false;
+                    return;
+                }
+                if (resStatus < 0)
+                {
+                    stu_SetYTScrollPrintReady = false;
+                    return;
+                }
+            });
+
+            task.ConfigureAwait(false);
+        }
+
+        public void SetPrintClose(AnnotationInfo info, int feedLength)
+        {
+            SetPrintClose(info, feedLength, 0);
+        }
+
+        //stopMode(プリント停止モード)
+        //0:印字完了後、自動確定(デフォルト)
+        //1:印字完了後、自動確定（デフォルト）：FPGAに溜まったプリントを破棄
+        //500:アラーム待受状態で停止
+        //501:アラーム待受状態で停止：FPGAに溜まったプリントを破棄
+        public void SetPrintClose(AnnotationInfo info, int feedLength, int stopMode)
+        {
+            if (stu_SetPrintClose || ResetStatus)
+                return;
+
+            stu_SetPrintClose = true;
+            Status = PrinterFuncStatus.RecordClosing;
+            var task = Task.Run(async () =>
+            {
+                var option = 0;
+                // At 225050 or more nothing is sent, and the record is left to finish by itself.
+                // Below that, P06 and then P09 are sent with stopMode. The flag stays set after
+                // success, so later close calls return at once.
+                if(225050 <= feedLength)//memo l:3700mm以上なら確定させる(品質結果で決まった仕様)
+                {
+                    option = 0; //正常終了
+                }
+                else
+                {
+                    option = stopMode; //強制終了
+                    await SendCmd(CommandCode.P06, $"{option}");
+                    if (is_wait_response_cmd(CommandCode.P06))
+                    {
+                        Status = PrinterFuncStatus.RecordClosingError;
+                        stu_SetPrintClose = false;
+                        return;
+                    }
+                    if (resStatus < 0)
+                    {
+                        Status = PrinterFuncStatus.RecordClosingError;
+                        stu_SetPrintClose = false;
+                        return;
+                    }
+
+                    await SendCmd(CommandCode.P09, $"{option}");
+                    if (is_wait_response_cmd(CommandCode.P09))
+                    {
+                        Status = PrinterFuncStatus.RecordClosingError;
+                        stu_SetPrintClose = false;
+                        return;
+                    }
+                    if (resStatus < 0)
+                    {
+                        Status = PrinterFuncStatus.RecordClosingError;
+                        stu_SetPrintClose = false;
+                        return;
+                    }
+                }
+            });
+            task.ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Polls P11 until app buffer usage falls below the margin-scaled buffer size. It also
+        /// stops on a missing reply, a NAK, or once procCheckTimer has stopped, which the one-shot
+        /// timer does after its interval.
+        /// </summary>
+        private async Task WaitPrinterBufferEmpty()
+        {
+            var brotherCnt = 0;
+            while (true)
+            {
+                var checkInterval = Constant.RAPrintCheckPrintInterval;
+                if (brotherCnt >= 2)
+                {
+                    checkInterval = Constant.RAPrintCheckPrintInterval2;
+                    brotherCnt = 0;
+                }
+                if (procCheckTimer.Enabled == false)
+                {
+                    UIErrorFile.OutputText($"WaitPrinterBufferEmpty.Timeout");
+                    break;
+                }
+                else
+                {
+                    // Restarting the one-shot timer on each pass lets it elapse only if a single
+                    // poll plus its delay runs longer than the interval.
+                    procCheckTimer.Interval = checkInterval;
+                    procCheckTimer.Enabled = true;
+                    procCheckTimer.Stop();
+                    procCheckTimer.Start();
+                }
+
+                await SendCmd(CommandCode.P11, "");
+                if (is_wait_response_cmd(CommandCode.P11))
+                {
+                    UIErrorFile.OutputText($"WaitPrinterBufferEmpty.P11 Error");
+                    break;
+                }
+                else if (resStatus < 0)
+                {
+                    UIErrorFile.OutputText($"WaitPrinterBufferEmpty.P11 No Response");
+                    break;
+                }
+
+                var appBufCheckSize = ResPrinter.AppBufferSize * Constant.RAPrintBufferMargin;
+                if (ResPrinter.AppBufferUsageSize < appBufCheckSize)
+                {
+                    UIErrorFile.OutputText($"Finished WaitPrinterBufferEmpty.P11 {ResPrinter.AppBufferUsageSize} <= {appBufCheckSize}");
+                    break;
+                }
+                else
+                {
+                    UIErrorFile.OutputText($"Wait WaitPrinterBufferEmpty.P11 {ResPrinter.AppBufferUsageSize} > {appBufCheckSize} interval({checkInterval})");
+                }
+                await Task.Delay((int)checkInterval);
+            }
+            procCheckTimer.Stop();
+        }
+
+        /// <summary>
+        /// Waits for the app buffer to drain before ending the record with P02.
+        /// </summary>
+        private async Task StopRecord()
+        {
+            await WaitPrinterBufferEmpty();
+
+            await SendCmd(CommandCode.P02, "");
+            if (is_wait_response_cmd(CommandCode.P02))
+            {
+                Status = PrinterFuncStatus.RecordClosingError;
+                stu_SetPrintClose = false;
+                return;
+            }
+            if (resStatus < 0)
+            {
+                Status = PrinterFuncStatus.RecordClosingError;
+                stu_SetPrintClose = false;
+                return;
+            }
+        }
+
+        /// <summary>
+        /// Sends P05 first to cancel, then waits for the buffer to drain.
+        /// </summary>
+        private async Task StopRecordForce()
+        {
+            await SendCmd(CommandCode.P05, "");
+            if (is_wait_response_cmd(CommandCode.P05))
+            {
+                Status = PrinterFuncStatus.RecordClosingError;
+                stu_SetPrintClose = false;
+                return;
+            }
+            if (resStatus < 0)
+            {
+                Status = PrinterFuncStatus.RecordClosingError;
+                stu_SetPrintClose = false;
+                return;
+            }
+
+            await WaitPrinterBufferEmpty();
+        }
+
+        /// <summary>
+        /// A record still running is stopped first, so P06 starts a new record.
+        /// </summary>
+        private async Task StartRecord(bool print16Lines)
+        {
+            if (ResPrinter.RecordStatus)
+                await StopRecord();
+
+            var option = print16Lines ? 1 : 0;
+            await SendCmd(CommandCode.P06, $"{option}");
+            if (is_wait_response_cmd(CommandCode.P06))
+            {
+                Status = PrinterFuncStatus.RecordStartError;
+                return;
+            }
+            if (resStatus < 0)
+            {
+                Status = PrinterFuncStatus.RecordStartError;
+                return;
+            }
+        }
+
+        /// <summary>
+        /// Returns the FPGA buffer size in bytes (216 per line) only when the P11 wait reports no
+        /// reply, and 0 otherwise.
+        /// </summary>
+        private async Task<int> CheckPrinting()
+        {
+            await SendCmd(CommandCode.P11, "");
+            if (is_wait_response_cmd(CommandCode.P11))
+            {
+                var printinglen = ResPrinter.FPGABufferSize * 216;
+                return printinglen;
+            }
+            else
+            {
+                return 0;
+            }
+
+        }
+
+        /// <summary>
+        /// Feeds blank lines (all-zero raster) in chunks no larger than the per-send cap. Each
+        /// chunk waits until the margin-scaled free space covers it. A wait longer than
+        /// RAPrintRecvTimeout raises a popup but keeps waiting.
+        /// </summary>
+        private async Task FeedMargin(int lineCount)
+        {
+            if (lineCount > 0)
+            {
+                var appBufferSize = ResPrinter.AppBufferSize;
+                var appBufCheckSize = appBufferSize * Constant.RAPrintBufferMargin;
+
+                var offset = 0;
+                var maxLine = Constant.MaxSendDataSize/ LINESIZE;
+                while (lineCount > 0)
+                {
+                    var setLine = Math.Min(lineCount, maxLine);
+
+
+
+                    // setLine is in lines but AppBufferFreeSpaceSub is in bytes, so this waits for
+                    // at least setLine bytes of free space.
+                    while (ResPrinter.AppBufferFreeSpaceSub < setLine)
+                    {
+                        await SendCmd(CommandCode.P11, "");
+                        using var ctsTimeout = new CancellationTokenSource(Constant.RAPrintRecvTimeout);
+                        await Task.Delay(Constant.RAPrintFeedPollingInterval);
+                        if (ctsTimeout.IsCancellationRequested)
+                        {
+                            UIPopupFile.AddMessageString($"{Constant.Printer.ErrorFeatureStatus.CommandTransmission.RecvNGAfterTenSeconds}");
+                        }
+                        UIInformationFile.OutputText($"Feed wait append buffer appBuffer({appBufferSize}) {appBufCheckSize} > ({ResPrinter.AppBufferUsageSize}) setLine({setLine})");
+                    }
+                    SendData(new byte[LINESIZE * setLine], setLine);
+                    UIInformationFile.OutputText($"Feed Margin FPGAUsageSize({ResPrinter.AppBufferUsageSize}) setFeedLength({setLine})");
+                    lineCount -= setLine;
+                    await Task.Delay((int)Constant.RAPrintMarginFeedInterval);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Queues blank lines with no free-space check. Zero or negative counts send nothing.
+        /// </summary>
+        private void FeedMarginNoCeck(int lineCount)
+        {
+            if (lineCount > 0)
+            {
+                byte[] feedData = new byte[216 * lineCount];
+                SendData(feedData, lineCount);
+            }
+        }
+
+        /// <summary>
+        /// Starts the closing feed on a background task and returns at once. It waits for queued
+        /// data to drain and for the record bit, then 2 s more. It then polls until FPGA free space
+        /// exceeds 30000, ends the record with P02, and feeds blank lines.
+        /// </summary>
+        public async Task FeedAtPrintClosed()
+        {
+            _ = Task.Run(async () =>
+            {
+                while (SendDataCount > 0)
+                {
+                    await Task.Delay(1);
+                }
+                while (!ResPrinter.RecordStatus)
+                {
+                    await Task.Delay(1);
+                }
+                await Task.Delay(2000);
+                while (true)
+                {
+                    await SendCmd(CommandCode.P11, ""); 
+                    if (is_wait_response_cmd(CommandCode.P11))
+                    { }
+                    else if (resStatus < 0)
+                    { }
+                    else if (ResPrinter.FPGABufferFreeSpace > 30000 )
+                    {
+                        await SendCmd(CommandCode.P02, "");
+                        if (is_wait_response_cmd(CommandCode.P02))
+                        {
+                            Status = PrinterFuncStatus.RecordClosingError;
+                            stu_SetPrintClose = false;
+                            return;
+                        }
+                        if (resStatus < 0)
+                        {
+                            Status = PrinterFuncStatus.RecordClosingError;
+                            stu_SetPrintClose = false;
+                            return;
+                        }
+
+                        break;
+                    }
+                    else
+                    {
+                        Debug.WriteLine($"Wait WaitPrinterBufferEmpty.P11");
+                    }
+                    await Task.Delay((int)(Constant.RAPrintFeedPolling2Interval / 2));
+                }
+                // Only the first P06 since construction gets the shorter 15-line feed; later
+                // records get 35.
+                if (printCnt == 1)//Test For Start piece
+                {
+                    UIInformationFile.OutputText($">>>>FeedNoPrint 15mm");
+                    FeedMargin(15);
+                }
+                else
+                {
+                    UIInformationFile.OutputText($">>>>FeedNoPrint 35mm");
+                    FeedMargin(35);//35.82
+                }
+            });
+        }
+    }
+}

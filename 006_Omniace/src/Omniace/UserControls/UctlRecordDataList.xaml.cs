@@ -1,0 +1,1056 @@
+using Microsoft.Toolkit.Uwp.UI.Controls;
+using Omniace.Models;
+using Omniace.ViewModels;
+using Prism.Mvvm;
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Windows.Foundation;
+using Windows.Foundation.Collections;
+using Windows.Storage;
+using Windows.UI;
+using Windows.UI.Core;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Controls;
+using Windows.UI.Xaml.Controls.Primitives;
+using Windows.UI.Xaml.Data;
+using Windows.UI.Xaml.Input;
+using Windows.UI.Xaml.Media;
+using Windows.UI.Xaml.Media.Animation;
+using Windows.UI.Xaml.Media.Imaging;
+using Windows.UI.Xaml.Navigation;
+
+// ユーザー コントロールのアイテム テンプレートについては、https://go.microsoft.com/fwlink/?LinkId=234236 を参照してください
+
+namespace Omniace.UserControls
+{
+	public sealed partial class UctlRecordDataList : UserControl
+	{
+		public event EventHandler StartUpdateList;
+		public event EventHandler EndUpdateList;
+		public event UctlDataGrid.LoadedDataGridRowHandler LoadedListRow;
+		public event UctlDataGrid.DataGridAfterLoadedHandler AfterLoaded;
+
+		public ObservableCollection<SimpleRecordDataInfoForList> RecordDataInfos
+		{
+			get { return (ObservableCollection<SimpleRecordDataInfoForList>)GetValue(RecordDataInfosProperty); }
+			set { SetValue(RecordDataInfosProperty, value); }
+		}
+		public ObservableCollection<SimpleRecordDataInfoForList> MediaRecordDataInfos
+		{
+			get { return (ObservableCollection<SimpleRecordDataInfoForList>)GetValue(MediaRecordDataInfosProperty); }
+			set { SetValue(MediaRecordDataInfosProperty, value); }
+		}
+
+		private int _PageNo = 1;
+		public int PageNo
+		{
+			get
+			{
+				return _PageNo;
+			}
+			set
+			{
+				// MovePageProc runs only when the page actually changes, and the backing field is
+				// already updated when it runs.
+				if (_PageNo != value)
+				{
+					_PageNo = value;
+					MovePageProc(value);
+				}
+			}
+		}
+		private int _MediaPageNo = 1;
+		public int MediaPageNo
+		{
+			get
+			{
+				return _MediaPageNo;
+			}
+			set
+			{
+				if (_MediaPageNo != value)
+				{
+					_MediaPageNo = value;
+					MoveMediaPageProc(value);
+				}
+			}
+		}
+		private int _MediaRecordDataCount;
+		public int MediaRecordDataCount
+		{
+			get { return _MediaRecordDataCount; }
+			set
+			{
+				// This count is mirrored into the view model only on change, so the two values
+				// stay equal.
+				if (_MediaRecordDataCount != value)
+				{
+					_MediaRecordDataCount = value;
+					MainViewModel.MediaRecordDataCount = value;
+				}
+			}
+		}
+
+		public DataGridSelectionMode SelectionMode
+		{
+			get { return (DataGridSelectionMode)GetValue(SelectionModeProperty); }
+			set { SetValue(SelectionModeProperty, value); }
+		}
+		public object SelectedItem
+		{
+			get { return (object)GetValue(SelectedItemProperty); }
+			set { SetValue(SelectedItemProperty, value); }
+		}
+		public Visibility CheckBoxColVisibility
+		{
+			get { return (Visibility)GetValue(CheckBoxColVisibilityProperty); }
+			set { SetValue(CheckBoxColVisibilityProperty, value); }
+		}
+		public int ListWidth
+		{
+			get { return (int)GetValue(ListWidthProperty); }
+			set { SetValue(ListWidthProperty, value); }
+		}
+		public double ScrollMaxHeight
+		{
+			get { return (double)GetValue(ScrollMaxHeightProperty); }
+			set { SetValue(ScrollMaxHeightProperty, value); }
+		}
+		public double ScrollHeight
+		{
+			get { return (double)GetValue(ScrollHeightProperty); }
+			set { SetValue(ScrollHeightProperty, value); }
+		}
+		public double MaskHeight
+		{
+			get { return (double)GetValue(MaskHeightProperty); }
+			set { SetValue(MaskHeightProperty, value); }
+		}
+		public double MaskWidth
+		{
+			get { return (double)GetValue(MaskWidthProperty); }
+			set { SetValue(MaskWidthProperty, value); }
+		}
+		public Visibility MaskVisibility
+		{
+			get { return (Visibility)GetValue(MaskVisibilityProperty); }
+			set { SetValue(MaskVisibilityProperty, value); }
+		}
+
+		public string RecordDataInfoName
+		{
+			get { return (string)GetValue(RecordDataInfoNameProperty); }
+			set { SetValue(RecordDataInfoNameProperty, value); }
+		}
+		public string RecordDataInfoStartDateTime
+		{
+			get { return (string)GetValue(RecordDataInfoStartDateTimeProperty); }
+			set { SetValue(RecordDataInfoStartDateTimeProperty, value); }
+		}
+		public string RecordDataInfoEndDateTime
+		{
+			get { return (string)GetValue(RecordDataInfoEndDateTimeProperty); }
+			set { SetValue(RecordDataInfoEndDateTimeProperty, value); }
+		}
+		public string RecordDataInfoComputerName
+		{
+			get { return (string)GetValue(RecordDataInfoComputerNameProperty); }
+			set { SetValue(RecordDataInfoComputerNameProperty, value); }
+		}
+		public string RecordDataInfoVersion
+		{
+			get { return (string)GetValue(RecordDataInfoVersionProperty); }
+			set { SetValue(RecordDataInfoVersionProperty, value); }
+		}
+		public string RecordDataInfoFolderSize
+		{
+			get { return (string)GetValue(RecordDataInfoFolderSizeProperty); }
+			set { SetValue(RecordDataInfoFolderSizeProperty, value); }
+		}
+		public string RecordDataInfoControlMode
+		{
+			get { return (string)GetValue(RecordDataInfoControlModeProperty); }
+			set { SetValue(RecordDataInfoControlModeProperty, value); }
+		}
+		public string RecordDataInfoPrinterSamplingTime
+		{
+			get { return (string)GetValue(RecordDataInfoPrinterSamplingTimeProperty); }
+			set { SetValue(RecordDataInfoPrinterSamplingTimeProperty, value); }
+		}
+		public string RecordDataInfoPrinterDataType
+		{
+			get { return (string)GetValue(RecordDataInfoPrinterDataTypeProperty); }
+			set { SetValue(RecordDataInfoPrinterDataTypeProperty, value); }
+		}
+		public string RecordDataInfoPrinterRealTime
+		{
+			get { return (string)GetValue(RecordDataInfoPrinterRealTimeProperty); }
+			set { SetValue(RecordDataInfoPrinterRealTimeProperty, value); }
+		}
+		public string RecordDataInfoSSDSamplingTime
+		{
+			get { return (string)GetValue(RecordDataInfoSSDSamplingTimeProperty); }
+			set { SetValue(RecordDataInfoSSDSamplingTimeProperty, value); }
+		}
+		public string RecordDataInfoSSDDataType
+		{
+			get { return (string)GetValue(RecordDataInfoSSDDataTypeProperty); }
+			set { SetValue(RecordDataInfoSSDDataTypeProperty, value); }
+		}
+		public string RecordDataInfoMemorySamplingTime
+		{
+			get { return (string)GetValue(RecordDataInfoMemorySamplingTimeProperty); }
+			set { SetValue(RecordDataInfoMemorySamplingTimeProperty, value); }
+		}
+		public string RecordDataInfoMemoryDataType
+		{
+			get { return (string)GetValue(RecordDataInfoMemoryDataTypeProperty); }
+			set { SetValue(RecordDataInfoMemoryDataTypeProperty, value); }
+		}
+		public string RecordDataInfoMemorySize
+		{
+			get { return (string)GetValue(RecordDataInfoMemorySizeProperty); }
+			set { SetValue(RecordDataInfoMemorySizeProperty, value); }
+		}
+		public string RecordDataInfoMemoryBlockCount
+		{
+			get { return (string)GetValue(RecordDataInfoMemoryBlockCountProperty); }
+			set { SetValue(RecordDataInfoMemoryBlockCountProperty, value); }
+		}
+		public string RecordDataInfoMemoryPreTrigger
+		{
+			get { return (string)GetValue(RecordDataInfoMemoryPreTriggerProperty); }
+			set { SetValue(RecordDataInfoMemoryPreTriggerProperty, value); }
+		}
+		public string RecordDataInfoSlot1Module
+		{
+			get { return (string)GetValue(RecordDataInfoSlot1ModuleProperty); }
+			set { SetValue(RecordDataInfoSlot1ModuleProperty, value); }
+		}
+		public string RecordDataInfoSlot2Module
+		{
+			get { return (string)GetValue(RecordDataInfoSlot2ModuleProperty); }
+			set { SetValue(RecordDataInfoSlot2ModuleProperty, value); }
+		}
+		public string RecordDataInfoSlot3Module
+		{
+			get { return (string)GetValue(RecordDataInfoSlot3ModuleProperty); }
+			set { SetValue(RecordDataInfoSlot3ModuleProperty, value); }
+		}
+		public string RecordDataInfoSlot4Module
+		{
+			get { return (string)GetValue(RecordDataInfoSlot4ModuleProperty); }
+			set { SetValue(RecordDataInfoSlot4ModuleProperty, value); }
+		}
+		public string RecordDataInfoSlot5Module
+		{
+			get { return (string)GetValue(RecordDataInfoSlot5ModuleProperty); }
+			set { SetValue(RecordDataInfoSlot5ModuleProperty, value); }
+		}
+		public string RecordDataInfoSlot6Module
+		{
+			get { return (string)GetValue(RecordDataInfoSlot6ModuleProperty); }
+			set { SetValue(RecordDataInfoSlot6ModuleProperty, value); }
+		}
+		public string RecordDataInfoSlot7Module
+		{
+			get { return (string)GetValue(RecordDataInfoSlot7ModuleProperty); }
+			set { SetValue(RecordDataInfoSlot7ModuleProperty, value); }
+		}
+		public string RecordDataInfoSlot8Module
+		{
+			get { return (string)GetValue(RecordDataInfoSlot8ModuleProperty); }
+			set { SetValue(RecordDataInfoSlot8ModuleProperty, value); }
+		}
+		public string RecordDataInfoSlot9Module
+		{
+			get { return (string)GetValue(RecordDataInfoSlot9ModuleProperty); }
+			set { SetValue(RecordDataInfoSlot9ModuleProperty, value); }
+		}
+		public string RecordDataInfoSlot1ModuleVersion
+		{
+			get { return (string)GetValue(RecordDataInfoSlot1ModuleVersionProperty); }
+			set { SetValue(RecordDataInfoSlot1ModuleVersionProperty, value); }
+		}
+		public string RecordDataInfoSlot2ModuleVersion
+		{
+			get { return (string)GetValue(RecordDataInfoSlot2ModuleVersionProperty); }
+			set { SetValue(RecordDataInfoSlot2ModuleVersionProperty, value); }
+		}
+		public string RecordDataInfoSlot3ModuleVersion
+		{
+			get { return (string)GetValue(RecordDataInfoSlot3ModuleVersionProperty); }
+			set { SetValue(RecordDataInfoSlot3ModuleVersionProperty, value); }
+		}
+		public string RecordDataInfoSlot4ModuleVersion
+		{
+			get { return (string)GetValue(RecordDataInfoSlot4ModuleVersionProperty); }
+			set { SetValue(RecordDataInfoSlot4ModuleVersionProperty, value); }
+		}
+		public string RecordDataInfoSlot5ModuleVersion
+		{
+			get { return (string)GetValue(RecordDataInfoSlot5ModuleVersionProperty); }
+			set { SetValue(RecordDataInfoSlot5ModuleVersionProperty, value); }
+		}
+		public string RecordDataInfoSlot6ModuleVersion
+		{
+			get { return (string)GetValue(RecordDataInfoSlot6ModuleVersionProperty); }
+			set { SetValue(RecordDataInfoSlot6ModuleVersionProperty, value); }
+		}
+		public string RecordDataInfoSlot7ModuleVersion
+		{
+			get { return (string)GetValue(RecordDataInfoSlot7ModuleVersionProperty); }
+			set { SetValue(RecordDataInfoSlot7ModuleVersionProperty, value); }
+		}
+		public string RecordDataInfoSlot8ModuleVersion
+		{
+			get { return (string)GetValue(RecordDataInfoSlot8ModuleVersionProperty); }
+			set { SetValue(RecordDataInfoSlot8ModuleVersionProperty, value); }
+		}
+		public string RecordDataInfoSlot9ModuleVersion
+		{
+			get { return (string)GetValue(RecordDataInfoSlot9ModuleVersionProperty); }
+			set { SetValue(RecordDataInfoSlot9ModuleVersionProperty, value); }
+		}
+
+		public string MediaSelect
+		{
+			get { return (string)GetValue(MediaSelectProperty); }
+			set { SetValue(MediaSelectProperty, value); }
+		}
+		public bool AllSelect
+		{
+			get { return (bool)GetValue(AllSelectProperty); }
+			set { SetValue(AllSelectProperty, value); }
+		}
+
+		public bool MediaAllSelect
+		{
+			get { return (bool)GetValue(MediaAllSelectProperty); }
+			set { SetValue(MediaAllSelectProperty, value); }
+		}
+
+		/// <summary>
+		/// -1 means no row is highlighted. UctlDataGrid_SelectedClear checks this value, together
+		/// with rowCells.Count, before it touches any cell.
+		/// </summary>
+		private int selectedIndex = -1;
+		private List<ReadOnlyCollection<UctlDataGridCell>> rowCells = new List<ReadOnlyCollection<UctlDataGridCell>>();
+
+		private object updateViewData = new object();
+
+		private MainPageViewModel MainViewModel;
+		private TextBlock prevTextBlock;
+		private UctlDataGridCell prevCell;
+
+		private bool updatingMediaRecordDataInfos = false;
+		private bool StopUpdateMediaRecordDataInfos = false;
+		private bool WaitingUpdateMediaRecordDataInfos = false;
+
+		private UctlMessageDialogBox mdb;
+
+		private bool doingSelectedItemcChanged = false;
+		private bool waiteingSelectedItemcChanged = false;
+		private int LoadedRecordDataCount;
+
+		public UctlRecordDataList()
+		{
+			this.InitializeComponent();
+		}
+
+		public void Initialize(MainPageViewModel mainViewModel)
+		{
+			MainViewModel = mainViewModel;
+			MainViewModel.PropertyChanged += MainViewModel_PropertyChanged;
+			MainViewModel.StartUpdateRecordDataInfos += MainViewModel_StartUpdateRecordDataInfos;
+			MainViewModel.EndUpdateRecordDataInfos += MainViewModel_EndUpdateRecordDataInfos;
+			MainViewModel.FTPListUpdateEvent.GetEvent<Prism.Events.PubSubEvent>().Subscribe(
+				() =>
+				{
+					// FTPでのリスト更新リクエストがあったとき
+
+					// データ取得処理
+					ListUpdateEvent();
+				}, true);
+		}
+
+		/// <summary>
+		/// MainViewModel内のプロパティの変更を監視
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void MainViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+		{
+			// 設定画面のOthers画面からファイル管理画面へ移動したとき
+			if ("SettingOthersPivotSelectedIndex" == e.PropertyName)
+			{
+				// 前回の画面がファイル管理画面じゃなかったら
+				if (MainViewModel.SettingOthersPivotSelectedIndexPre != Constant.SettingOthersPivotIndex_FileManagement)
+				{
+					return;
+				}
+
+				// 選択状態をクリア
+				UctlDataGrid_SelectedClear();
+				return;
+			}
+
+			// データ管理画面に戻ってきたとき
+			if ("VisibilityRecordDataSelect" == e.PropertyName)
+			{
+				// 非表示時
+				if (MainViewModel.VisibilityRecordDataSelect != Visibility.Visible)
+				{
+					return;
+				}
+				// 文字列のフォーマットは違うがこの程度なら文字列比較で良しとする
+				foreach (var item in MainViewModel.RecordDataInfos)
+				{
+					if (Path.GetFileName(item.Path) == MainViewModel.RecDataSelectedFolderName)
+					{
+						SelectedItem = item;
+						foreach (var itemCell in rowCells)
+						{
+							// item.Pathはメディア取り込み時にしか利用しないのでnullチェックしない
+							if (itemCell[(int)Constant.SDFileColumns.RecordDataFolderName].Children == null || itemCell[(int)Constant.SDFileColumns.RecordDataFolderName].Children[1] == null || ((TextBlock)itemCell[(int)Constant.SDFileColumns.RecordDataFolderName].Children[1]).Text != item.Path)
+							{
+								continue;
+							}
+							selectedIndex = itemCell[0].RowIndex;
+							break;
+						}
+						break;
+					}
+				}
+
+				return;
+			}
+
+			if ("MediaCopyMode" == e.PropertyName)
+			{
+				// メディア取り込み→レコードデータリストに戻ってきたとき
+				if (MainViewModel.MediaCopyMode == Constant.MediaCopyMode.Copied)
+				{
+					// Writing the backing field directly resets to the first page without going
+					// through MoveMediaPageProc. Clearing the list and scroll offset leaves the
+					// grid empty until UpdateMediaList fills it again.
+					MediaRecordDataInfos = null;
+					_MediaPageNo = 1;
+					MediaListDataGrid.VerticalOffset = 0;
+				}
+			}
+		}
+
+		/// <summary>
+		/// レコードデータリスト読み込み開始
+		/// </summary>
+		private async void MainViewModel_StartUpdateRecordDataInfos(object sender, EventArgs e)
+		{
+			// メディア取り込みが終了したとき
+			if (MainViewModel.MediaCopyMode == Constant.MediaCopyMode.Copied)
+			{
+				// レコードデータの更新を再開
+				if (WaitingUpdateMediaRecordDataInfos)
+				{
+					UpdateMediaList(MainViewModel.CopyDestination, true);
+				}
+
+				return;
+			}
+
+			// メディア取り込みが中止されたとき
+			if (MainViewModel.MediaCopyMode == Constant.MediaCopyMode.Aborted)
+			{
+				return;
+			}
+
+			// ファイル管理画面以外の場合
+			if (MainViewModel.SettingOthersPivotSelectedIndex != Constant.SettingOthersPivotIndex_FileManagement)
+			{
+				return;
+			}
+
+			// ファイル個別削除以外の場合はメイン画面の更新
+			if (!(MainViewModel.FileDeleteMode == Constant.FileDeleteMode.DeleteOneFile && MainViewModel.FileDeleteResult == Constant.DownloadResults.Deleted) &&
+				!(MainViewModel.FileDeleteMode == Constant.FileDeleteMode.DeleteAllFile && MainViewModel.FileDeleteResult == Constant.DownloadResults.Deleted))
+			{
+				if (!(MainViewModel.FileDeleteMode == Constant.FileDeleteMode.DeleteOneFile && MainViewModel.FileDeleteResult == Constant.DownloadResults.Canceled))
+				{
+					UpdateEnabledPageBtn();
+					return;
+				}
+			}
+
+			// ここからファイル個別削除した場合の処理
+			// 特に何もしない
+		}
+
+		/// <summary>
+		/// ファイル管理終了処理
+		/// </summary>
+		private async void MainViewModel_EndUpdateRecordDataInfos(object sender, EventArgs e)
+		{
+			// メディア取り込みが終了したときで、メインがレコードデータの場合
+			if (MainViewModel.MediaCopyMode == Constant.MediaCopyMode.Copied)
+			{
+				return;
+			}
+
+			// ファイル管理画面以外の場合はメイン画面の更新
+			if (MainViewModel.SettingOthersPivotSelectedIndex != Constant.SettingOthersPivotIndex_FileManagement)
+			{
+				return;
+			}
+
+			// ファイル個別削除以外の場合はメイン画面の更新
+			if (!(MainViewModel.FileDeleteMode == Constant.FileDeleteMode.DeleteOneFile && MainViewModel.FileDeleteResult == Constant.DownloadResults.Deleted) &&
+				!(MainViewModel.FileDeleteMode == Constant.FileDeleteMode.DeleteAllFile && MainViewModel.FileDeleteResult == Constant.DownloadResults.Deleted))
+			{
+				UpdateEnabledPageBtn();
+				OnEndUpdateList();
+				return;
+			}
+
+			// ここからファイル個別削除した場合の処理
+			OnEndUpdateList();
+			MainViewModel.OnUpdateRecordDataCommand(null);
+		}
+
+		/// <summary>
+		/// メディア取り込み後リストを更新
+		/// </summary>
+		/// <param name="SaveDestination"></param>
+		/// <returns></returns>
+		public async Task UpdateMediaList(StorageDevice SaveDestination, bool readTotalCount)
+		{
+			// The method only runs after a media copy has set the waiting flag. The flag is
+			// cleared at the end, so a second call does nothing until the flag is set again.
+			if (!WaitingUpdateMediaRecordDataInfos)
+			{
+				return;
+			}
+
+			MainViewModel.FolderListSaved.Clear();
+			// The total count is read before the list is rebuilt, so the page count is already set
+			// when the grid receives the new items.
+			MediaRecordDataCount = await MediaListDataGrid.GetTotalRowCount(MainViewModel.CopyDestination);
+
+			MediaRecordDataInfos = new ObservableCollection<SimpleRecordDataInfoForList>((await UctlRecordDataList.GetAllMediaList(SaveDestination, MainViewModel)).OfType<SimpleRecordDataInfoForList>());
+			MediaListDataGrid.MediaRecordDataInfos = MediaRecordDataInfos;
+
+			WaitingUpdateMediaRecordDataInfos = false;
+		}
+
+		/// <summary>
+		/// FTPで取得したレコードデータ情報を読み込む
+		/// </summary>
+		/// <param name="itemIndex"></param>
+		/// <returns></returns>
+		public async Task<int> GetFTPRecordInfoTask(int itemIndex)
+		{
+			var (taskInfos, taskSuccessesInfos) = await MainViewModel.FtpClient.GetFTPRecordInfo(MainViewModel.RecordDataInfos, itemIndex);
+
+			int no;
+			bool result;
+			Constant.processCounter = 0;
+
+			int taskCount = taskInfos.Count;
+			int taskSuccesseCount = taskSuccessesInfos.Count;
+			int taskMin = 0;
+			if (taskCount > taskSuccesseCount)
+			{
+				taskMin = taskSuccesseCount;
+			}
+			if (taskCount < taskSuccesseCount)
+			{
+				taskMin = taskCount;
+			}
+			int itemCount = ListDataGrid.RowCount;
+
+			// taskMin is set only when the two counts differ. When both lists have the same
+			// length, taskMin stays 0, so this loop does nothing and the later loop starts at
+			// index 0 and handles every entry. For example, with 5 and 5 entries, the first loop
+			// runs zero times and the second runs for indices 0 to 4.
+			for (int i = 0; i < taskMin; i++)
+			{
+				// Stopping partway returns the row count without waiting for the tasks already
+				// queued.
+				if (StopUpdateMediaRecordDataInfos)
+				{
+					return itemCount;
+				}
+
+				no = await taskInfos[i];
+				result = await taskSuccessesInfos[i];
+				if (result == false)
+				{
+					continue;
+				}
+				Constant.processCounter++;
+				// 進捗を更新
+				var prog = ((double)Constant.processCounter / (double)(itemCount)) * 100;
+				MainViewModel.FTPBackGroundEvent.Publish(prog);
+				// Copy the awaited number into a local so the background task reads this
+				// iteration's row index and not a later one.
+				var index = no;
+				// This work is queued on IListStart rather than awaited here. The await
+				// Task.WhenAll at the end is what holds the method until every row has been
+				// replaced.
+				MainViewModel.IListStart?.Add(Task.Factory.StartNew(() =>
+				{
+					ListDataGrid.RecordDataInfos[index] = RecordDataInfoController.GetRecordInGroupByFileKind_SimpleRecordDataInfoForList_BD(MainViewModel.FtpClient.TempPath + "/" + ListDataGrid.RecordDataInfos[index].Path, Path.GetFileNameWithoutExtension(MainViewModel.FtpClient.TempPath + "/" + ListDataGrid.RecordDataInfos[index].Path));
+					MainViewModel.FTPBackGroundEvent.Publish(prog);
+				}));
+			}
+
+			// When there are more success flags than info tasks, the remaining flags are awaited
+			// only up to the first true one, and no rows are loaded from them.
+			if (taskCount < taskSuccesseCount)
+			{
+				for (int i = taskCount; i < taskSuccesseCount; i++)
+				{
+					// 読み込み途中で中断したら
+					if (StopUpdateMediaRecordDataInfos)
+					{
+						break;
+					}
+
+					result = await taskSuccessesInfos[i];
+
+					if (result)
+					{
+						// 全部成功した場合はここに大量に来る
+						break;
+					}
+				}
+			}
+			else
+			{
+				for (int i = taskCount - taskMin; i < taskCount; i++)
+				{
+					// 読み込み途中で中断したら
+					if (StopUpdateMediaRecordDataInfos)
+					{
+						break;
+					}
+
+					no = await taskInfos[i];
+					result = await taskSuccessesInfos[i];
+
+					if (result == false)
+					{
+						continue;
+					}
+					Constant.processCounter++;
+					// 進捗を更新
+					var prog = ((double)Constant.processCounter / (double)(itemCount)) * 100;
+					MainViewModel.FTPBackGroundEvent.Publish(prog);
+
+					var index = no;
+					MainViewModel.IListStart?.Add(Task.Factory.StartNew(() =>
+					{
+						ListDataGrid.RecordDataInfos[index] = RecordDataInfoController.GetRecordInGroupByFileKind_SimpleRecordDataInfoForList_BD(MainViewModel.FtpClient.TempPath + "/" + ListDataGrid.RecordDataInfos[index].Path, Path.GetFileNameWithoutExtension(MainViewModel.FtpClient.TempPath + "/" + ListDataGrid.RecordDataInfos[index].Path));
+						MainViewModel.FTPBackGroundEvent.Publish(prog);
+					}));
+				}
+			}
+			await Task.WhenAll(MainViewModel.IListStart);
+			return itemCount;
+		}
+
+
+		/// <summary>
+		/// メディア読み込みリスト更新
+		/// </summary>
+		/// <param name="pageNo"></param>
+		/// <returns></returns>
+		public async Task UpdateFTPMediaList(int pageNo)
+		{
+			var MediaRecordDataInfos2 = new ObservableCollection<SimpleRecordDataInfoForList>();
+			var TempPath = MainViewModel.FtpClient.TempPath;
+			var FileList = MainViewModel.FtpClient.GetFTPFileList();
+			if (FileList == null)
+			{
+				FileList = new List<GigaMediaFileInfo>();
+			}
+			var originalItem = FileList;
+			foreach (var item in originalItem)
+			{
+				var f = TempPath + "\\" + item.FileName;
+				// Folders are shown only when the waybill log info lists them and their name
+				// carries one of the record data prefixes. All other folders are skipped.
+				if (Directory.Exists(f))
+				{
+					// フォルダの場合は基本的には除外
+					if (MainViewModel.FolderListSaved.Contains(item.FileName))
+					{
+						// WaybillLogInfoに保存されてる場合のみ表示する
+						if (item.FileName.Contains(Constant.RecordDataDefaultPrefix) ||
+							item.FileName.Contains(Constant.RecordDataPrintPrefix))
+						{
+							MainViewModel.IListQueue?.Add(Task.Factory.StartNew(() =>
+							{
+								MediaRecordDataInfos2.Add(RecordDataInfoController.GetRecordInGroupByFileKind_SimpleRecordDataInfoForList_BD(f, item.FileName));
+							}));
+						}
+					}
+				}
+				else
+				{
+					// ファイルの場合
+					// ファイル名が"_waybill_log_info"の場合
+					if (item.FileName == Constant.RecordDataWaybillLogInfoFileName)
+					{
+						// 帳票作成履歴情報の読込と一時ファイルの削除
+						MainViewModel.IList2Queue?.Add(Task.Factory.StartNew(() =>
+						{
+							MainViewModel.GetWaybillLogInfoListAndDeleteTempFile(true);
+						}));
+						continue;
+					}
+				}
+			}
+
+			// 並べ替えとフィルタリングするため一旦リストに保持する
+			foreach (var item in MediaRecordDataInfos2.ToList())
+			{
+				RecordDataInfosTemp.Add(item);
+			}
+			MediaRecordDataInfos2.Clear();
+			// The start and waybill tasks are awaited before sorting, so waybill history and row
+			// data read by those tasks are in place first.
+			await Task.WhenAll(MainViewModel.IListStart);
+			MainViewModel.IListStart.Clear();
+
+			await Task.WhenAll(MainViewModel.IList2Queue);
+			MainViewModel.IList2Queue.Clear();
+
+			// The sort key comes from the underscore-separated parts of the path. With four or
+			// more parts, the third and fourth parts are joined and parsed as yyyyMMdd_HHmmss.
+			// Otherwise the third part alone is parsed. A path with fewer than three parts cannot
+			// be indexed here.
+			foreach (var item in RecordDataInfosTemp.ToList()
+				.Select(a => (a, a.Path.Split('_')))
+				.Select(a => (a.a, a.Item2.Length >= 4 ? DateTime.ParseExact((string.Join("_", a.Item2[2], a.Item2[3])), "yyyyMMdd_HHmmss", null) : DateTime.Parse(a.Item2[2])))
+				.OrderBy(a => a.Item2)
+				.Reverse()
+				.Select(a => a.Item1))
+			{
+				MediaRecordDataInfos2.Add(item);
+			}
+
+			MediaRecordDataInfos = MediaRecordDataInfos2;
+			RecordDataInfosTemp.Clear();
+			return;
+		}
+
+		/// <summary>
+		/// ＦＴＰ通信から全体のメディアデータの取得
+		/// </summary>
+		/// <returns></returns>
+		public static async Task<ObservableCollection<IFileControlDialogsFileInfo>> GetAllMediaList(StorageDevice SaveDestination, MainPageViewModel mainViewModel)
+		{
+			// Listeners are told the media list is being refreshed before the file list is read. A
+			// missing list becomes an empty one, so the result is never null.
+			mainViewModel.FTPUpdateEvent.Publish(Constant.FTPUpdateViewList.MediaList);
+			var FileList = mainViewModel.FtpClient.GetFTPFileList();
+			if (FileList == null)
+			{
+				FileList = new List<GigaMediaFileInfo>();
+			}
+
+			ObservableCollection<IFileControlDialogsFileInfo> mdList = IFileControlDialogsFileInfo.MockObservable(FileList);
+			return mdList;
+		}
+
+		/// <summary>
+		/// レコードデータ取得処理を開始
+		/// </summary>
+		private async void OnStartUpdateList()
+		{
+			MainViewModel.ListBackgroundImage = null;
+			MainViewModel.ListBackgroundVisibility = Visibility.Collapsed;
+
+			CheckBoxColVisibility = Visibility.Visible;
+
+			if (MainViewModel.FTPisUse == false)
+			{
+				// A null URI list, or a non-empty one, starts an update. An empty list starts
+				// nothing.
+				if (MainViewModel.UpdateRecordDataInfoURIs == null || MainViewModel.UpdateRecordDataInfoURIs.Count() != 0)
+				{
+					StartUpdateList?.Invoke(this, new EventArgs());
+				}
+			}
+			else
+			{
+				ListUpdateEvent();
+			}
+
+			ListDataGrid.PageNo = MainViewModel.RecordDataPageNo;
+			ListDataGrid.ItemTotalCount = MainViewModel.RecordDataCount;
+
+			// ProgressRingを非表示
+			MainViewModel.ProgressRingIsActive = false;
+
+			// Fresh task lists are handed to the view model on every start, so work queued by an
+			// earlier run is not awaited again.
+			var IList = new List<Task>();
+			MainViewModel.IListQueue = IList;
+			var IListStart = new List<Task>();
+			MainViewModel.IListStart = IListStart;
+			var IListQueue = new List<Task>();
+
+			if (MainViewModel.FTPisUse)
+			{
+				int i = 0;
+				UpdateEnabledPageBtn();
+				// When FTP is used, the list is polled up to 10 times, one second apart. A full
+				// record reload is started only on even passes, and the other passes only signal
+				// the FTP start.
+				while (i < 10)
+				{
+					MainViewModel.FolderListSaved = RecordDataInfoController.GetWaybillLogInfoList();
+
+					bool pingResult = MainViewModel.FtpClient.Check();
+					bool pingResult2 = MainViewModel.FtpClient.CheckListAsync(0);
+
+					// ProgressRingを非表示
+					MainViewModel.ProgressRingIsActive = false;
+
+					if (i == 0)
+					{
+						MainViewModel.ListBackgroundImage = null;
+					}
+					// A failed first check shows the no-connection image and marks the login as
+					// failed, but the loop still waits for the list check below.
+					if (!pingResult)
+					{
+						// ダメでしたので
+						MainViewModel.ListBackgroundImage = AppCommon.IconImageNoConnect;
+						MainViewModel.ListBackgroundVisibility = Visibility.Visible;
+						MainViewModel.IsLoginSuccessed = false;
+					}
+					// This inner loop blocks the pass until the list check succeeds, retrying
+					// every second. Only the first check result can end the outer loop through the
+					// break below.
+					while (!pingResult2)
+					{
+						pingResult = MainViewModel.FtpClient.CheckPingAsync();
+						pingResult2 = MainViewModel.FtpClient.CheckListAsync(0);
+						await Task.Delay(1000);
+					}
+
+					if (pingResult && pingResult2)
+					{
+						if ((MainViewModel.UpdateRecordDataInfoURIs == null || MainViewModel.UpdateRecordDataInfoURIs.Count() != 0) && (MainViewModel.ListUpdateCancel != true) && i % 2 == 0)
+						{
+							// The reload is started without awaiting it. The bindings are set
+							// right after so the grid follows RecordDataInfos and its read path
+							// and index as they change.
+							Task.Run(() => MainViewModel.UpdateRecordDataInfos(MainViewModel.UpdateRecordDataInfoURIs));
+							BindingOperations.SetBinding(ListDataGrid, UctlDataGrid.RecordDataInfosProperty, new Binding() { Path = new PropertyPath("RecordDataInfos"), Source = MainViewModel });
+							BindingOperations.SetBinding(ListDataGrid, UctlDataGrid.RecordDataInfosReadPathProperty, new Binding() { Path = new PropertyPath("RecordDataInfosReadPath"), Source = MainViewModel });
+							BindingOperations.SetBinding(ListDataGrid, UctlDataGrid.RecordDataInfosReadIndexProperty, new Binding() { Path = new PropertyPath("RecordDataInfosReadIndex"), Source = MainViewModel });
+						}
+						else
+						{
+							if ((MainViewModel.UpdateRecordDataInfoURIs == null || MainViewModel.UpdateRecordDataInfoURIs.Count() != 0) && (MainViewModel.ListUpCancel == false))
+							{
+								MainViewModel.FTPUpdateEvent.Publish(Constant.FTPUpdateViewList.FTPStart);
+							}
+						}
+					}
+					else
+					{
+						break;
+					}
+
+					// Either cancel flag ends the polling loop. The queued tasks are only observed
+					// here and are not waited on before the method continues.
+					if (MainViewModel.ListUpdateCancel == true)
+					{
+						IList.ForEach(async (item) => await item);
+						IListStart.ForEach(async (item) => await item);
+						break;
+					}
+
+					if (MainViewModel.ListUpCancel == true)
+					{
+						IListQueue.ForEach(async (item) => await item);
+						MainViewModel.IListQueue.ForEach(async (item) => await item);
+						i = 0;
+						break;
+					}
+
+					IListQueue = MainViewModel.IListQueue;
+					i++;
+					progress = 1; // 見栄え用
+					MainViewModel.FTPUpdateEvent.Publish(Constant.FTPUpdateViewList.RecordCount);
+
+					await Task.Delay(1000);
+				}
+			}
+			else
+			{
+				if ((MainViewModel.UpdateRecordDataInfoURIs == null || MainViewModel.UpdateRecordDataInfoURIs.Count() != 0) && (MainViewModel.ListUpdateCancel != true))
+				{
+					await Task.Run(() => MainViewModel.UpdateRecordDataInfos(MainViewModel.UpdateRecordDataInfoURIs));
+				}
+				else
+				{
+					if ((MainViewModel.UpdateRecordDataInfoURIs == null || MainViewModel.UpdateRecordDataInfoURIs.Count() != 0) && !MainViewModel.ListCancle)
+					{
+						MainViewModel.FTPUpdateEvent.Publish(Constant.FTPUpdateViewList.FTPStart);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// レコードデータ取得処理を終了
+		/// </summary>
+		private void OnEndUpdateList()
+		{
+			// 読み込み用のメッセージダイアログを非表示
+			mdb?.CloseDialogCustom(Mask);
+			mdb = null;
+
+			// 非表示にしないとレコードデータ一覧を更新する前にクリックできてしまう
+			MaskVisibility = Visibility.Collapsed;
+
+			// 更新結果を反映
+			ListDataGrid.PageNo = MainViewModel.RecordDataPageNo;
+			ListDataGrid.ItemTotalCount = MainViewModel.RecordDataCount;
+
+			MainViewModel.ListUpdateEnable = true; // フォルダー選択モード終了時のリスト更新終了
+			MediaListDataGrid.PageNo = MediaPageNo;
+			MediaListDataGrid.ItemTotalCount = MediaRecordDataCount;
+			EndUpdateList?.Invoke(this, new EventArgs());
+			UpdateEnabledPageBtn();
+		}
+
+		/// <summary>
+		/// SelectedItemプロパティが変更されたとき
+		/// </summary>
+		/// <param name="d"></param>
+		/// <param name="e"></param>
+		private async void OnSelectedItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+		{
+		}
+
+		/// <summary>
+		/// レコードデータリストのチェックボックスの表示状態が変化したとき
+		/// </summary>
+		/// <param name="d"></param>
+		/// <param name="e"></param>
+		private void OnCheckBoxColVisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+		{
+			// The checkbox column takes space, so the mask is shorter and the name column is
+			// narrower while it is shown: 450 and 150 here, against 475 and 200 without it.
+			if (CheckBoxColVisibility == Visibility.Visible)
+			{
+				MaskHeight = 450;
+				recordDataNameColumn.Width = new DataGridLength(150);
+
+				return;
+			}
+
+			MaskHeight = 475;
+			recordDataNameColumn.Width = new DataGridLength(200);
+		}
+
+		#region レコードデータ一覧・メディアUSBコピー一覧共通
+		private void Grid_Loaded(object sender, RoutedEventArgs e)
+		{
+		}
+
+		/// <summary>
+		/// DataGridの行データが読み込まれたとき
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void UctlDataGrid_LoadedRow(object sender, UctlDataGridRowEventArgs e)
+		{
+			LoadedListRow?.Invoke(sender, e);
+
+			if (e.Row.Cells[0].RowIndex == 0)
+			{
+				rowCells.Clear();
+			}
+			rowCells.Add(e.Row.Cells);
+
+		}
+
+		private async void UctlDataGrid_SelectedCellChanged(object sender, UctlDataGridCellEventArgs e)
+		{
+		}
+
+		/// <summary>
+		/// データ取得後に呼ばれるイベント
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private async Task UctlDataGrid_AfterLoaded(object sender, UctlDataGridAfterLoadedEventArgs e)
+		{
+			// 呼び出し元もの呼ぶ
+			IsLockChangeSelected = false;
+			AfterLoaded?.Invoke(sender, e);
+
+		}
+
+		/// <summary>
+		/// 選択状態をクリア
+		/// </summary>
+		private void UctlDataGrid_SelectedClear()
+		{
+			int i = 0;
+
+			// The highlight covers two adjacent columns. They start at the name column when
+			// checkboxes are shown and at column 0 otherwise.
+			if (CheckBoxColVisibility == Visibility.Visible)
+			{
+				i = (int)Constant.SDFileColumns.RecordDataName;
+			}
+			else
+			{
+				i = 0;
+			}
+
+			for (int j = i; j < i + 2; j++)
+			{
+				// 行選択時の背景色をクリア
+
+				if (selectedIndex != -1)
+				{
+					// Cells are touched only when the stored index still exists in rowCells. The
+					// selection itself is always cleared afterwards.
+					if (selectedIndex < rowCells.Count)
+					{
+						((TextBlock)rowCells[selectedIndex][j].Children[(int)Constant.SDFileColumnParts.DataText]).Foreground = new SolidColorBrush(Color.FromArgb(255, 153, 226, 255));
+						rowCells[selectedIndex][j].Background = new SolidColorBrush(Color.FromArgb(0, 41, 151, 195));
+					}
+
+				}
+			}
+			SelectedItem = null;
+			selectedIndex = -1;
+		}
+		#endregion
+
+		#region メディアUSBコピー
+		private async Task MediaListDataGrid_AfterLoaded(object sender, UctlDataGridAfterLoadedEventArgs e)
+		{
+			// Each time the media grid finishes loading, the list reload is requested, and it runs
+			// only while the waiting flag is set.
+			await UpdateMediaList(MainViewModel.CopyDestination, true);
+		}
+		#endregion
+	}
+}

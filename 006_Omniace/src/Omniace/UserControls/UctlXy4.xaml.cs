@@ -1,0 +1,133 @@
+using UctlData = Omniace.Custom.Xy4InfoType;
+using UctlDataMov = Omniace.Custom.Xy4MovType;
+using UctlDataPen = Omniace.Custom.Xy4PenType;
+using DataCtlData = SybelorMgrTouch.Xy4InfoDataType;
+
+using Windows.Foundation;
+using Windows.Foundation.Collections;
+using Windows.UI;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Controls;
+using Windows.UI.Xaml.Controls.Primitives;
+using Windows.UI.Xaml.Data;
+using Windows.UI.Xaml.Input;
+using Windows.UI.Xaml.Media;
+using Windows.UI.Xaml.Navigation;
+using Windows.Storage;
+using Windows.Storage.Pickers;
+using Windows.Storage.Streams;
+using Microsoft.Graphics.Canvas.UI.Xaml;
+
+
+namespace Omniace.UserControls
+{
+    public sealed partial class UctlXy4 : Windows.UI.Xaml.Controls.UserControl
+    {
+        public void UpdataBinding()
+        {
+          
+        }
+
+        // Hooks the layout's elements, by their connection id, to the view model's handlers.
+        private void ConnectViewModelEvents(int connectionId, object target)
+        {
+            // Each channel's button and switch appear under two connection ids, and both ids are
+            // wired to the same handler, so either element clears or raises the same channel. Ids
+            // not listed here are ignored and get no handlers.
+            switch (connectionId)
+            {
+                // The channel number falls as the first id rises: ids 4, 12, 20 and 28 map to
+                // channels 4, 3, 2 and 1. The ids must match the layout's element order, or a
+                // button will clear the wrong trace.
+                case 4:
+                case 43:
+                    ((Button)target).Click += (s, e) => ViewModel.Clear4_Click(s, e);
+                    break;
+                case 12:
+                case 41:
+                    ((Button)target).Click += (s, e) => ViewModel.Clear3_Click(s, e);
+                    break;
+                case 20:
+                case 39:
+                    ((Button)target).Click += (s, e) => ViewModel.Clear2_Click(s, e);
+                    break;
+                case 28:
+                case 37:
+                    ((Button)target).Click += (s, e) => ViewModel.Clear1_Click(s, e);
+                    break;
+                case 5:
+                case 42:
+                    {
+                        // The cast throws InvalidCastException if this id ever belongs to an
+                        // element of another type.
+                        var pen = (ToggleButton)target;
+                        // Both states must be hooked, because the switch raises Checked to raise
+                        // the pen and Unchecked to lower it. Handlers are only ever added, so a
+                        // second call for the same id runs each handler twice.
+                        pen.Checked += (s, e) => ViewModel.PenUp4_Checked(s, e);
+                        pen.Unchecked += (s, e) => ViewModel.PenUp4_Unchecked(s, e);
+                    }
+                    break;
+                case 13:
+                case 40:
+                    {
+                        var pen = (ToggleButton)target;
+                        pen.Checked += (s, e) => ViewModel.PenUp3_Checked(s, e);
+                        pen.Unchecked += (s, e) => ViewModel.PenUp3_Unchecked(s, e);
+                    }
+                    break;
+                case 21:
+                case 38:
+                    {
+                        var pen = (ToggleButton)target;
+                        pen.Checked += (s, e) => ViewModel.PenUp2_Checked(s, e);
+                        pen.Unchecked += (s, e) => ViewModel.PenUp2_Unchecked(s, e);
+                    }
+                    break;
+                case 29:
+                case 36:
+                    {
+                        var pen = (ToggleButton)target;
+                        pen.Checked += (s, e) => ViewModel.PenUp1_Checked(s, e);
+                        pen.Unchecked += (s, e) => ViewModel.PenUp1_Unchecked(s, e);
+                    }
+                    break;
+                case 7:
+                    ((CanvasControl)target).Draw += (s, e) => ViewModel.Grid4_Draw(s, e);
+                    break;
+                case 15:
+                    ((CanvasControl)target).Draw += (s, e) => ViewModel.Grid3_Draw(s, e);
+                    break;
+                case 23:
+                    ((CanvasControl)target).Draw += (s, e) => ViewModel.Grid2_Draw(s, e);
+                    break;
+                case 31:
+                    ((CanvasControl)target).Draw += (s, e) => ViewModel.Grid1_Draw(s, e);
+                    break;
+                case 46:
+                    {
+                        // Scroll changes and all pointer phases go to the view model, which tracks
+                        // drags across the enlarged view. PointerExited is hooked as well as
+                        // PointerReleased, so a drag that leaves the view can still be ended.
+                        var zoom = (ScrollViewer)target;
+                        zoom.ViewChanged += (s, e) => ViewModel.XyZoomCtl_ViewChanged(s, e);
+                        zoom.PointerPressed += (s, e) => ViewModel.XyZoomCtl_PointerPressed(s, e);
+                        zoom.PointerMoved += (s, e) => ViewModel.XyZoomCtl_PointerMoved(s, e);
+                        zoom.PointerReleased += (s, e) => ViewModel.XyZoomCtl_PointerReleased(s, e);
+                        zoom.PointerExited += (s, e) => ViewModel.XyZoomCtl_PointerExited(s, e);
+                    }
+                    break;
+                case 48:
+                    {
+                        var grid5 = (CanvasControl)target;
+                        grid5.Draw += (s, e) => ViewModel.Grid5_Draw(s, e);
+                        grid5.Loaded += (s, e) => ViewModel.Grid5_Loaded(s, e);
+                    }
+                    break;
+                case 49:
+                    ((CanvasControl)target).Draw += (s, e) => ViewModel.Xy1_grid_Draw(s, e);
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,1299 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.WindowsRuntime;
+using System.Threading.Tasks;
+using System.Timers;
+using Windows.Devices.Enumeration;
+using Windows.Foundation.Collections;
+using Windows.Storage;
+using Windows.UI.Popups;
+using Windows.UI.Xaml;
+using Prism.Windows.Mvvm;
+using UwpGBMDeclaration;
+using Omniace.Models;
+using Omniace.Modules;
+using Omniace.UserControls;
+using System.Text;
+using Windows.UI.Xaml.Media.Imaging;
+using System.Threading;
+using Windows.UI.Xaml.Media.Animation;
+using Windows.UI;
+using Windows.UI.ViewManagement;
+using Windows.Storage.FileProperties;
+using Windows.Storage.Streams;
+using Windows.System;
+
+namespace Omniace.ViewModels
+{
+    public partial class MainPageViewModel : ViewModelBase
+    {
+        public bool PrinterAviable
+        {
+            get
+            {
+                return _PrinterAviable;
+            }
+
+            set
+            {
+                SetProperty(ref _PrinterAviable, value);
+            }
+        }
+        public bool PrintScreenShotEnable
+        {
+            get
+            {
+                return _PrintScreenShotEnable;
+            }
+
+            set
+            {
+                SetProperty(ref _PrintScreenShotEnable, value);
+            }
+        }
+
+        public PrintKeyStatusEnum PrintStatus { get; set; }
+        public ReservedPenRecFeedEnum ReservedPenRecFeed { get; set; }
+
+        public bool PrintFeedingEnabled
+        {
+            get
+            {
+                return _PrintFeedingEnabled;
+            }
+
+            set
+            {
+                SetProperty(ref _PrintFeedingEnabled, value);
+            }
+        }
+
+        
+        public bool TestPrintStartIsChecked
+        {
+            get
+            {
+                return _TestPrintStartIsChecked;
+            }
+
+            set
+            {
+                SetProperty(ref _TestPrintStartIsChecked, value);
+                // Checking start always unchecks stop. Setting stop directly leaves start as it
+                // is, so the pair stays complementary only when changes go through this setter.
+                TestPrintStopIsChecked = !value;
+            }
+        }
+
+        public bool TestPrintStopIsChecked
+        {
+            get
+            {
+                return _TestPrintStopIsChecked;
+            }
+
+            set
+            {
+                SetProperty(ref _TestPrintStopIsChecked, value);
+            }
+        }
+
+        public bool TestPrintStartEnable
+        {
+            get
+            {
+                return _TestPrintStartEnable;
+            }
+
+            set
+            {
+                SetProperty(ref _TestPrintStartEnable, value);
+            }
+        }
+
+        // テキスト印刷有効/無効（再生中は再生側、それ以外はモニタ側の値）
+        public bool TextPrintingEnabled
+        {
+            get
+            {
+                // In Replay the replay-side value is shown. Every other state uses the
+                // monitor-side value.
+                if (GUIDisplayState == GUIDisplayStateEnum.Replay)
+                {
+                    return TextPrintingEnabledSaisei;
+                }
+                return TextPrintingEnabledMonitor;
+            }
+        }
+
+        public bool TextPrintingEnabledMonitor
+        {
+            get
+            {
+                return _TextPrintingEnabledMonitor;
+            }
+
+            set
+            {
+                // The guard raises the change for TextPrintingEnabled only on a real change.
+                // TextPrintingEnabled has no backing field and must be re-read by bindings.
+                if (_TextPrintingEnabledMonitor != value)
+                {
+                    SetProperty(ref _TextPrintingEnabledMonitor, value);
+                    RaisePropertyChanged(nameof(TextPrintingEnabled));
+                }
+            }
+        }
+
+        public bool TextPrintingEnabledSaisei
+        {
+            get
+            {
+                return _TextPrintingEnabledSaisei;
+            }
+
+            set
+            {
+                if (_TextPrintingEnabledSaisei != value)
+                {
+                    SetProperty(ref _TextPrintingEnabledSaisei, value);
+                    RaisePropertyChanged(nameof(TextPrintingEnabled));
+                }
+            }
+        }
+
+        //外部データ収録時のプリント押下動作有効/無効 プロパティ
+        public bool PrintByPrintBtnClickEnable { get; set; } = true;
+
+        //外部データ収録時のプリント押下動作有効/無効 プロパティ
+        public bool PrintByExtPrintInEnable { get; set; } = true;
+
+        //外部データ収録時のプリント押下動作有効/無効 プロパティ
+        public bool PrintStopByExtPrintInEnable { get; set; } = true;
+
+        //スクリーンショットのダイアログ開始のVoid有効/無効 プロパティ
+        public bool OpenScreenShotDialogEnable { get; set; } = true;
+
+        #region [Status] 
+
+        public void UpdateUIFsParameter_Status()
+        {
+            // Record status is tested first. The print-key state is reported only when the
+            // recorder is in none of the listed record states, so an active recording always wins
+            // over printing.
+            if (MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Idle ||
+                MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Shutdown ||
+                MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Maintenance ||
+                MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.MainFPGAUnSupport ||
+                MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.SystemVerUnSupport ||
+                MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Update)
+            {
+                MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordStatus,
+                    (int)Constant.GBMKind.GBMSTATE_RECORD_STATE.GBM_STS_IDLE_MEASUREMENT);
+            }
+            else if (MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.MonitorClosing ||
+                     MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.HeaderPrinting ||
+                     MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.RecordTimeWait ||
+                     MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.RecortTriggerWait ||
+                     MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.RecordStundby ||
+                     MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Record)
+            {
+                MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordStatus,
+                   (int)Constant.GBMKind.GBMSTATE_RECORD_STATE.GBM_STS_BUSY_STATUS);
+            }
+            else if (MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.RecordClosing ||
+                     MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.WaitRecordProhibite)
+            {
+                MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordStatus,
+                (int)Constant.GBMKind.GBMSTATE_RECORD_STATE.GBM_STS_CLOSEING_STATUS);
+            }
+            else if (PrintStatus != PrintKeyStatusEnum.None && PrintStatus != PrintKeyStatusEnum.JudgingLongShortPress &&
+                     PrintStatus != PrintKeyStatusEnum.LongPressed && PrintStatus != PrintKeyStatusEnum.ShortPressed)
+            {
+                MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordStatus,
+                (int)Constant.GBMKind.GBMSTATE_RECORD_STATE.GBM_STS_RECORDING_STATUS);
+            }
+            else if (MainControl.ComRACentral.GetUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive) == (int)UwpGBMKind.enEnableKind.EnableOn)
+            {
+                MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordStatus,
+                    (int)Constant.GBMKind.GBMSTATE_RECORD_STATE.GBM_STS_IDLE_MEASUREMENT);
+            }
+            else
+            {
+                MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordStatus,
+                (int)Constant.GBMKind.GBMSTATE_RECORD_STATE.GBM_STS_MEASURING_STATUS);
+            }
+        }
+        #endregion
+
+        #region [UpdateUIFsParameter]
+
+        private void UpdateUIFsParameter()
+        {
+            if (MeasureState == MeasureStateEnum.MonitoringPP ||
+                MeasureState == MeasureStateEnum.MonitoringSSD ||
+                MeasureState == MeasureStateEnum.MonitoringMemory ||
+                MeasureState == MeasureStateEnum.Adjuster)
+            {
+                // Names are sent as UTF-8 bytes. Monitoring, adjuster and record states send the
+                // same fields, while other states send no names and only flush.
+                Encoding MyEncoding = Encoding.GetEncoding("UTF-8");
+                MainControl.ComRACentral.SetUIFChar(Constant.GBMStructure.GBMUIFChar.RecordName,
+                    MyEncoding.GetBytes(MainControl.RA3100.RecordDataInfo.Name));
+                MainControl.ComRACentral.SetUIFChar(Constant.GBMStructure.GBMUIFChar.RecordFolderName,
+                    MyEncoding.GetBytes(MainControl.RA3100.RA3100Status.RecordFolderName));
+            }
+            else if (MeasureState == MeasureStateEnum.Record)
+            {
+                Encoding MyEncoding = Encoding.GetEncoding("UTF-8");
+                MainControl.ComRACentral.SetUIFChar(Constant.GBMStructure.GBMUIFChar.RecordName,
+                    MyEncoding.GetBytes(MainControl.RA3100.RecordDataInfo.Name));
+                MainControl.ComRACentral.SetUIFChar(Constant.GBMStructure.GBMUIFChar.RecordFolderName,
+                    MyEncoding.GetBytes(MainControl.RA3100.RA3100Status.RecordFolderName));
+            }
+
+            // The flush happens in every state, even when nothing was set above.
+            MainControl.ComRACentral.WriteUIFChar();
+        }
+
+        private void UpdateUIFsParameter(string recordFolderName)
+        {
+            Encoding MyEncoding = Encoding.GetEncoding("UTF-8");
+            MainControl.ComRACentral.SetUIFChar(Constant.GBMStructure.GBMUIFChar.RecordFolderName,
+                MyEncoding.GetBytes(recordFolderName));
+
+            MainControl.ComRACentral.WriteUIFChar();
+        }
+        #endregion
+
+        private void UpdateXyFftBtnIsEnabled()
+        {
+            // Because && binds tighter than ||, this reads as: Saisei, or Record without a Window
+            // preset, or Replay with a non-empty selected folder.
+            if ((GUIDisplayState == GUIDisplayStateEnum.Saisei) ||
+                (GUIDisplayState == GUIDisplayStateEnum.Record) &&
+                (MainControl.RA3100.RA3100RecordParameter.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window) == false) ||
+                (GUIDisplayState == GUIDisplayStateEnum.Replay) &&
+                ((RecDataSelectedFolderName != null) && (RecDataSelectedFolderName != String.Empty)))
+            {
+                // XY and FFT are offered only for normal SSD data, outside search and in Normal
+                // control mode. Whenever they are disabled, the view is forced back to YT, so it
+                // never stays on a mode that was just switched off.
+                if ((SelectedRecordType == RecordType.SSD) &&
+                    (InputDataType == MainPageViewModel.DataType.Normal) &&
+                    (DisplaySearchControl == false) &&
+                    (MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.Normal))
+                {
+                    XyBtnIsEnabled = true;
+                    FftBtnIsEnabled = true;
+                }
+                else
+                {
+                    XyBtnIsEnabled = false;
+                    FftBtnIsEnabled = false;
+                    YtBtnChecked = true;
+                }
+            }
+            else
+            {
+                XyBtnIsEnabled = false;
+                FftBtnIsEnabled = false;
+                YtBtnChecked = true;
+            }
+        }
+
+        private void UpdateFooterWaveButtonEnabled()
+        {
+            // In Replay with no selected folder there is no waveform to show, so the wave button
+            // is off. In every other case it is on.
+            if ((GUIDisplayState == GUIDisplayStateEnum.Replay) &&
+                    ((RecDataSelectedFolderName == null) || (RecDataSelectedFolderName == string.Empty)))
+            {
+                FooterMenuWaveButtonEnabled = false;
+            }
+            else
+            {
+                FooterMenuWaveButtonEnabled = true;
+            }
+        }
+
+        private void UpdateRecordDataInfo()
+        {
+            RecordDataInfo data = MainControl.RA3100.RecordDataInfo;
+
+            if ((MeasureState == MeasureStateEnum.MonitoringPP) ||
+                (MeasureState == MeasureStateEnum.MonitoringSSD) ||
+                (MeasureState == MeasureStateEnum.MonitoringMemory) ||
+                (MeasureState == MeasureStateEnum.Adjuster))
+            {
+                data.DateTime = string.Empty;
+                data.DateTimeForView = string.Empty;
+            }
+            else if (MeasureState == MeasureStateEnum.Record)
+            {
+                ulong timeValue = MainControl.RA3100.RA3100Status.RecordStartTimeStampValue;
+                // RecordStartTimeStampValue packs the start time as the decimal digits
+                // YYYYMMDDhhmmss. Each field is cut out with a divide and a modulo. For example,
+                // 12345678901234 gives year 1234, month 56, day 78, hour 90, minute 12 and second
+                // 34.
+                ulong year = timeValue / 10000000000;
+                // Each modulo drops the digits above the field and each divide drops the digits
+                // below it, so the divisors have to stay in step with the 14-digit layout.
+                ulong month = (timeValue % 10000000000) / 100000000;
+                ulong day = (timeValue % 100000000) / 1000000;
+                ulong hour = (timeValue % 1000000) / 10000;
+                ulong minute = (timeValue % 10000) / 100;
+                ulong second = (timeValue % 100);
+
+                data.RecordTarget = RecordDataInfo.GetRecordTarget(MainControl.RA3100);
+                data.RecordTerm = TimeSpan.FromMilliseconds((double)MainControl.RA3100.RA3100RecordParameter.RecordTerm);
+                // Only DateTime is filled here. DateTimeForView is cleared in the monitoring
+                // branch but never set in this branch.
+                data.DateTime = string.Format("{0:0000}/{1:00}/{2:00} {3:00}:{4:00}:{5:00}", year, month, day, hour, minute, second);
+
+                // UpdateCount goes up only on the record branch, so a monitoring pass leaves the
+                // count unchanged.
+                data.UpdateCount++;
+            }
+            return;
+        }
+
+        public async Task GoToSaiseiFromKiroku(bool force)
+        {
+            //波形をすべて消去する
+            Sheet ActiveSheet = SheetSettingArrayReplay[MainControl.RA3100ForSaisei.RA3100Status.ActiveGUISheet];
+            // Only the waveforms on the active replay sheet are cleared.
+            for (int i = 0; i < ActiveSheet.ChannelCount; i++)
+            {
+                ActiveSheet.DisplayChannels[i].Clear();
+            }
+
+            // A high-temperature replay record triggers ZCal on the live unit before its files are
+            // deleted.
+            if (MainControl.RA3100ForSaisei.MemoryInfo.IsHighTemperatureRecord == true)
+            { 
+                await MainControl.RA3100.ZCal();
+            }
+
+            await MainControl.RA3100ForSaisei.MemoryInfo.DeleteRecorDataAndMemoryInfoFiles();
+        }
+
+
+        public int GetAddingSheetNumber(int chType, bool SheetSelect)
+        {
+            int WaveCount;
+            ObservableCollection<Sheet> _SheetSettingArray;
+            if (GUIDisplayState == GUIDisplayStateEnum.Replay)
+            {
+                _SheetSettingArray = SheetSettingArrayReplay;
+            }
+            else
+            {
+                _SheetSettingArray = SheetSettingArray;
+            }
+
+            if (chType == 5)
+            {
+                // DIVはSheet1つにつき8つまで
+                WaveCount = 8;
+            }
+            else
+            {
+                WaveCount = 1;
+            }
+            int SheetNumber = 0;
+            if (SheetSelect)
+            {
+                SheetNumber = SelectedSheetNumber;
+            }
+            // At most SheetCount sheets are tried. The search starts at the selected sheet (or
+            // sheet 0) and wraps back to 0, so every sheet is checked once.
+            for (int i = 0; i < Constant.SheetCount; i++)
+            {
+                // A sheet holds at most 48 waves. A type-5 channel counts as 8 waves and any other
+                // channel as 1. For example, a sheet holding 41 waves still takes a single wave
+                // (42) but not a type-5 channel (49).
+                if (_SheetSettingArray[SheetNumber].WaveCount + WaveCount <= 48)
+                {
+                    // The result is 1-based to match Channel.SheetNo.
+                    return SheetNumber + 1;
+                }
+                else
+                {
+                    SheetNumber++;
+                    if (SheetNumber == Constant.SheetCount)
+                    {
+                        SheetNumber = 0;
+                    }
+                }
+            }
+            // Zero means no sheet has room. Callers must treat 0 as "not placed", because a valid
+            // sheet is never 0.
+            return 0;
+        }
+
+        private async Task RecordDataLoadForKirokuToSaisei()
+        {
+            // Sheetに搭載するChannel数を初期化する。
+            for (int i = 0; i < SheetSettingArrayReplay.Count; i++)
+            {
+                //  ChannelCountとWaveCountをクリア
+                SheetSettingArrayReplay[i].ChannelCount = 0;
+                SheetSettingArrayReplay[i].WaveCount = 0;
+                SheetSettingArrayReplay[i].ChannelIndex = 0;
+
+            }
+            int currentSheetNo = 0;
+            Slot[] slotArray = MainControl.RA3100ForSaisei.Slot;
+            for (int i = 0; i < Constant.SlotNum; i++)
+            {
+                if (slotArray[i].Status == Slot.SlotStatus.Inserted || slotArray[i].Status == Slot.SlotStatus.NewInserted)
+                {
+                    Module mod = slotArray[i].Module;
+                    for (int j = 0; j < slotArray[i].Module.ChannelNum; j++)
+                    {
+                        Channel chn = mod.Channels[j];
+                        if (chn.Active)
+                        {
+                            // SheetNo is 1-based, and a value of 0 or less leaves the channel off
+                            // every sheet.
+                            currentSheetNo = chn.SheetNo - 1;
+                            if (currentSheetNo >= 0)
+                            {
+                                // The channel goes into the slot at the current ChannelCount.
+                                // DisplayChannels must therefore be large enough for every active
+                                // channel assigned to this sheet, or this index goes out of range.
+                                SheetSettingArrayReplay[currentSheetNo].DisplayChannels[SheetSettingArrayReplay[currentSheetNo].ChannelCount] = chn;
+                                SheetSettingArrayReplay[currentSheetNo].ChannelCount++;
+                                // This uses the same weighting as GetAddingSheetNumber (type 5 = 8
+                                // waves), so both places agree on how full a sheet is.
+                                SheetSettingArrayReplay[currentSheetNo].WaveCount += (chn.Type == 5 ? 8 : 1);
+                            }
+                        }
+                    }
+
+                }
+            }
+        }
+
+
+        #region [記録前UI状態準備処理]
+
+        private async Task RecordPreProc()
+        {
+            IReadOnlyList<StorageFolder> folderList = await KnownFolders.VideosLibrary.GetFoldersAsync();
+            // The folder list is read once up front and reused by both trigger branches below.
+            int nCount = folderList.Count;
+
+            // トリガタイプを取得する。
+            int triggerType = MainControl.RA3100.RA3100RecordParameter.Trigger.TriggerType;
+            string recordName = "";
+            // Trigger 0x00181000 (Start Stop Start) keeps the current path and record name only
+            // when recording starts from monitor or adjuster.
+            if ((triggerType == 0X00181000)   // Start Stop Start
+                && ((GUIDisplayState == GUIDisplayStateEnum.Monitor) || (GUIDisplayState == GUIDisplayStateEnum.Adjuster))
+               )
+            {
+                // 2回連続の記録時のパスとレコード名を保持（中断などで元のグラフ波形描画先が分かるように）
+                MainControl.RA3100.RA3100Status.StartStopStartSavedPath = MainControl.RA3100RecordDataIO.NowPath;
+                foreach (StorageFolder folder in folderList)
+                {
+                    // The match is a case-insensitive substring test of the full path, and the
+                    // first matching folder in the list wins.
+                    if (Path.Combine(KnownFolders.VideosLibrary.Path, MainControl.RA3100RecordDataIO.NowPath).ToLower().Contains(folder.Path.ToString().ToLower()))
+                    {
+                        MainControl.RA3100.RA3100Status.StartStopStartSavedRecName = folder.DisplayName;
+                        break;
+                    }
+                }
+            }
+            if ((GUIDisplayState == GUIDisplayStateEnum.Monitor) || (GUIDisplayState == GUIDisplayStateEnum.Adjuster))
+            {
+                // モニタらアジャスタから記録時は現在モニタでの表示対象をZCALに
+                MainControl.RA3100.RA3100Status.ActiveGUISheetRecordBeforeMonitor = MainControl.RA3100.RA3100Status.ActiveGUISheet;
+                // In R&D control mode ZCal is skipped and the monitor lock flag is set instead.
+                if (MainControl.RA3100.RA3100RecordParameter.ControlMode != RA3100RecordParameter.ControlModeEnum.RandD)
+                {
+                    await MainControl.RA3100.ZCal();
+                }
+                else
+                {
+                    MainControl.RA3100.RA3100Status.IsLock_RAndDMonitor = true;
+                }
+
+                MainControl.RA3100SubProc.OperationStatus = RA3100SubProc.OperationStatusEnum.Recording;
+                MainControl.RA3100.RA3100Status.ViewStatus = Constant.ViewStatus.viewStartUp;
+            }
+            else if ((GUIDisplayState == GUIDisplayStateEnum.Record) && (triggerType == 0X00201002))   //  single-repeat double
+            {
+                recordName = MainControl.RA3100.RecordDataInfo.Name;
+                // The record name is left-padded with zeros to 10 characters to match the folder
+                // display names, so "123" becomes "0000000123".
+                recordName = recordName.PadLeft(10, '0');
+                foreach (StorageFolder folder in folderList)
+                {
+                    if (folder.DisplayName == recordName)
+                    {
+                        // 2回連続の記録時のパスとレコード名を保持（中断などで元のグラフ波形描画先が分かるように）
+                        MainControl.RA3100.RA3100Status.RecordDoubleRecordingSavedRecName = recordName;
+                        MainControl.RA3100.RA3100Status.RecordDoubleRecordingSavedPath = folder.Path;
+                        break;
+                    }
+                }
+
+                // シングル一回目トリガ待ちのデータを残す
+                MainControl.RA3100SubProc.UpdateMenu = true;
+                //処理を中断
+                MainControl.RA3100SubProc.RecordDataSave();
+
+                MainControl.RA3100.RA3100Status.ViewStatus = Constant.ViewStatus.viewRecord;
+            }
+            // Glitch lock and glitch seconds are cleared on every path, whatever the display state
+            // or trigger type.
+            MainControl.RA3100.RA3100Status.IsLockTriggerGlitch = false;
+            MainControl.RA3100.RA3100Status.GlitchCySec = 0;
+        }
+
+        #endregion
+
+        private async void UpdateThumbnailCursorString()
+        {
+            FormatThumbnailCursorString(MainControl.RA3100.RecordDataInfo.Thumbnail);
+        }
+
+        public async void OpenSelectRecordFolder()
+        {
+            string errText;
+            string PreselectPath = MainControl.RA3100RecordDataIO.NowPath;
+            // The root folder is searched first, and its failure ends the call after the error
+            // dialog. Only then is the current path searched.
+            if (await RecordDataFilenames.SearchDirectory("") == false)
+            {
+                errText = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ErrSelRecForderSearch");
+                await OpenErrSelRecFolderDialog(errText);
+                return;
+            }
+            else
+            {
+                if (await RecordDataFilenames.SearchDirectory(PreselectPath) == false)
+                {
+                    errText = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ErrSelRecForderSearch");
+                    await OpenErrSelRecFolderDialog(errText);
+
+                }
+
+               
+            }
+        }
+
+        public async void OpenSelectCreateFolder()
+        {
+            string PreselectPath = MainControl.RA3100RecordDataIO.NowPath;
+            bool result = await CommonCreateDirectory(PreselectPath);
+            if (result == false)
+            {
+                string errText = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ErrSelRecForderCreate");
+                await OpenErrSelRecFolderDialog(errText);
+                return;
+            }
+        }
+
+        private async Task OpenErrSelRecFolderDialog(string text)
+        {
+            Windows.ApplicationModel.Resources.ResourceLoader _rscLoader = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse();
+            string title = _rscLoader.GetString("ErrSelRecForderTitle");
+            await Messages.CommonMessageDialog.ShowAsync(title, text);
+
+            // After the error dialog, the storage folder is fetched again and the root is searched
+            // again. A failure to get the folder is swallowed.
+            await GetStorageFolder();
+
+            await RecordDataFilenames.SearchDirectory("");
+        }
+
+        private async Task GetStorageFolder()
+        {
+            try
+            {
+                await MainControl.RA3100.GetStorageFolder();
+
+            }
+            catch (Exception e)
+            {
+                return;
+            }
+        }
+        public void OpenSettingConnectionTarget()
+        {
+            try
+            {
+                UctlConnectionTarget uctlConnectionTarget = new UctlConnectionTarget();
+                uctlConnectionTarget.Initialize(this);
+                this.AddControl(uctlConnectionTarget);
+            }
+            catch
+            { }
+        }
+
+        public void OpenVerInfo()
+        {
+            try
+            {
+                UctlMessageDialogBox uctlMessageDialogBox = new UctlMessageDialogBox();
+                uctlMessageDialogBox.Initialize(this);
+                uctlMessageDialogBox.OpenDialog(Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("Version_"), App.UIFSystemVer, true, UctlMessageDialogBox.enRMessageDialogMode.OK);
+            }
+            catch (Exception ex)
+            { }
+        }
+
+        public async void CloseApplication()
+        {
+            // Receive Exit event
+            if (MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Record)
+            {
+                // After stopping a recording or a print, a fixed 5-second wait gives the device
+                // time before the next step.
+                await MainControl.RA3100.RecordStop();
+                await Task.Delay(5000);
+            }
+            if (MainControl.RA3100.RA3100Status.PrintStart == true)
+            {
+                MainControl.RA3100.RA3100Status.PrintStart = false;
+                await MainControl.RA3100SubProc.PrintEndProc();
+                await Task.Delay(5000);
+            }
+            // The replay-side print is ended only while in Replay.
+            if (GUIDisplayState == GUIDisplayStateEnum.Replay)
+            {
+                if (MainControl.RA3100ForSaisei.RA3100Status.PrintStart == true)
+                {
+                    MainControl.RA3100ForSaisei.RA3100Status.PrintStart = false;
+                    await MainControl.RA3100SubProc.PrintEndProc();
+                    await Task.Delay(5000);
+                }
+            }
+
+            Messages.CommonMessage.Instance.InputMessage("MSVM024");
+
+            // LastData is recreated and then saved as JSON in UTF-8 without a byte order mark
+            // before the app exits.
+            MainControl.LastData = new LastData();
+#pragma warning disable CA1416 // 'Encoding.Preamble' が 'windows' で認識されないことを検証します
+            Encoding enc = new UTF8Encoding(false);
+#pragma warning restore CA1416 // 'Encoding.Preamble' が 'windows' で認識されないことを検証します
+            string json = MainControl.LastData.ToJson();
+            File.WriteAllText(Constant.LastDataFileName, json, enc);
+
+            // Exit comes last, so the file write above must finish first.
+            Application.Current.Exit();
+        }
+
+        /// <summary>
+        /// 記録時、モニタ操作状況のチェック(記録条件設定時)
+        /// </summary>
+        /// <returns>Task(戻り値はint型)　0:設定可能 1:ランダムモニタ中 2:引出操作中 5:モニタ応答エラー 6:モジュールランダムモニタ中</returns>
+        public async Task<int> SetCheckRecParam()
+        {
+            int retVal = 0;
+
+            //Measureチェック
+            if (MainControl.RA3100.RA3100Status.ViewStatus >= Constant.ViewStatus.viewStartUp)
+            {
+                //SSD機能演算中(ランダムモニタ)
+                if (MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.Monitor ||
+                    MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.ReMonitor ||
+                    MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.ReMonitorEnd)
+                {
+                    retVal = 1;
+                    return retVal;
+                }
+                //引き出し操作中
+                if (MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.Action)
+                {
+                    retVal = 2;
+                    return retVal;
+                }
+                return retVal;
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// 記録時、モニタ操作状況のチェック(記録条件設定時)【遅延版】
+        /// </summary>
+        /// <returns>Task(戻り値はint型)　0:設定可能 1:ランダムモニタ中 2:引出操作中 5:モニタ応答エラー 6:モジュールランダムモニタ中</returns>
+        public async Task<int> SetCheckRecParam(int delayTime)
+        {
+            int i = 0;
+            int retVal = 5;
+
+            //Measureチェック
+            if (MainControl.RA3100.RA3100Status.ViewStatus >= Constant.ViewStatus.viewStartUp)
+            {
+                // The loop polls every 100 ms, and i counts the elapsed milliseconds. It leaves
+                // only through the return 0 once no operation is active, so it keeps waiting for
+                // as long as an operation stays active.
+                while (true)
+                {
+                    bool bOperationFlg = false;
+
+                    //SSD機能演算中(ランダムモニタ)
+                    if (MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.Monitor ||
+                        MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.ReMonitor ||
+                        MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.ReMonitorEnd)
+                    {
+                        bOperationFlg = true;
+                        retVal = 1;
+                    }
+                    //引き出し操作中
+                    if (MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.Action)
+                    {
+                        bOperationFlg = true;
+                        retVal = 2;
+                    }
+                    //モジュールランダムモニタ中
+                    if (MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.ModuleMoni)
+                    {
+                        bOperationFlg = true;
+                        retVal = 6;
+                        // Once more than delayTime ms have passed in module random monitor while
+                        // still Monitoring, the status is switched to Record and the displays are
+                        // refreshed. Polling then continues.
+                        if (i > delayTime && MainControl.RA3100SubProc.OperationStatus == RA3100SubProc.OperationStatusEnum.Monitoring)
+                        {
+                            MainControl.RA3100.RA3100Status.ViewStatus = Constant.ViewStatus.viewRecord;
+                            MainControl.RA3100SubProc.OperationStatus = RA3100SubProc.OperationStatusEnum.Record;
+                            returnOfMonitorsMonitor2Aa(MainControl.RA3100);
+                            await updateModData(MainControl.RA3100.Module);
+                        }
+                    }
+
+                    if (bOperationFlg)
+                    {
+                        await Task.Delay(100);
+                        i = i + 100;
+                    }
+                    else
+                    {
+                        return 0;
+                    }
+                }
+            }
+            // Five is returned only when ViewStatus is below viewStartUp, because the loop above
+            // never falls through to this line.
+            return retVal;
+        }
+        #region[イベントハンドラ]
+
+        private async void MainControl_FinishedInitialization(object sender, EventArgs e)
+        {
+            // 波形描画を開始する。
+
+            MainControl.RA3100.RA3100Status.ViewStatus = Constant.ViewStatus.viewStartUp;
+            MainControl.ViewGraph(MainControl.RA3100, MainControl.RA3100.RA3100Status.ActiveGUISheet);
+
+            // 波形描画のタイマー作動指示フラグを立てる。
+            MainControl.RA3100SubProc.IsUpdateViewGraph = true;
+
+            //ケーブル断線
+            MainControl.RA3100.RA3100Status.SingleCableDiscStatus = MainControl.RA3100dll.GetCableD2DetectResult(0);
+
+            int i = MainControl.ComRACentral.GetUIFParameter(Constant.GBMStructure.GBMUIFParameter.RadthUpdateKind);
+            //ケーブル版数不一致
+            if (MainControl.RA3100.RA3100Status.SingleCableDiscStatus == true)
+            {
+                MainControl.RA3100.CableDiscStatus = true;
+            }
+            //ケーブル未接続（強度・断線）
+            if (i == (int)I_GFWI.FirmUpdateKind.GFWI_UPDATE_KIND_MAINBODY)
+            {
+                MainControl.RA3100.CableDiscStatus = true;
+            }
+            PreCableDiscStatus = MainControl.RA3100.CableDiscStatus;
+
+
+            //メモリ自動保存チェック
+            DelAUTOsaveData();
+            int n = 0;
+            // m runs from 1 to PresetNum+8. The first PresetNum values query memory slots
+            // 1..PresetNum, and the last eight query slots 1..8 a second time. For example, with
+            // PresetNum 10, m 11..18 maps to n 1..8. TresholdBtnMemoryNotExits is indexed by m-1,
+            // so it needs at least PresetNum+8 entries.
+            for (int m = 1; m < (Constant.PresetNum + 9); m++)
+            {
+                if (m >= (Constant.PresetNum + 1))
+                {
+                    n = m - Constant.PresetNum;
+                }
+                else
+                {
+                    n = m;
+                }
+                TresholdBtnMemoryNotExits[m - 1] = MainControl.RA3100.RecordDataIO.MemoryExistance(n);
+            }
+        }
+
+        /// <summary>
+        /// 印刷する関数
+        /// </summary>
+        private async void PrinterRecordParameter_PropertyChanged1(object sender, PropertyChangedEventArgs e)
+        {
+            if (PrinterAviable == true)
+            {
+                if ((System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(OSPlatform.Windows)) &&
+                    ((App.PrintAviableByChkUserFile == true) || (App.PrintAviableByPrinterName == true)))
+                {
+
+                    // Printing is handled only when a printer is available, on Windows, and when
+                    // printing is allowed by the user file or the printer name.
+                    if (e.PropertyName == "PrintStart")
+                    {
+                        //印字中に他の印字ボタンを押せないように
+                        MainControl.RA3100.RA3100Status.PrintStart = true;
+                        PrinterClass classObject = new PrinterClass();
+                        classObject.PrintReceipt();
+                        //papersize send to printer
+                        await MainControl.RA3100SubProc.PrinterUnit1Dot1ClockWrite((byte)MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.PaperSize.Value);
+                        //開始かける
+                        if (MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Idle)
+                        {
+                            await MainControl.RA3100.RecordStart();
+                        }
+                        Mouse.SouceMouse = e.PropertyName;
+
+                        this.WriteUIFsParameter();
+
+                        //中破タイマ起動
+                        MainControl.ComRACentral.StartTimer(Constant.GBMKind.TIMERKIND.GBM_TIMER_PRINTSTART);
+                     }
+
+                    if (e.PropertyName == "PrintStop")
+                    {
+                        PrinterClass classObject = new PrinterClass();
+                        await classObject.PrintStop();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 任意速度の設定を画面に伝播する関数
+        /// </summary>
+        private async void AnySpeedSetting_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "WriteAnySpeed")
+            {
+                await MainControl.RA3100.SettingDataIO.WriteAnySpeedDataAsync(MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed);
+            }
+        }
+
+        private void GraphSetting_Saisei_GraphSettingChanged(object sender, EventArgs e)
+        {
+            UpdateChannelView(MainControl.RA3100ForSaisei);
+
+        }
+        private void GraphSetting_Monitor_GraphSettingChanged(object sender, EventArgs e)
+        {
+            UpdateChannelView(MainControl.RA3100);
+        }
+
+        /// <summary>
+        /// デジタルメモリの機能選択変更した際に波形の取り扱いを変更する関数
+        /// </summary>
+        private async void MemRecordParameter_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "PrintStart")
+            {
+                // Close_Transition_flg is held true while the record data is saved and the state
+                // is set to Idle. It is cleared before the memory parameters are reloaded.
+                MainControl.RA3100.RA3100Status.Close_Transition_flg = true;
+                MainControl.RA3100SubProc.UpdateMenu = true;
+                //処理を中断
+                MainControl.RA3100SubProc.RecordDataSave();
+#pragma warning disable CS0612 // 'RA3100SubProc.OperationStatus' は推奨されていません
+                //サブコントロールで現状の状態を保持、終了、終了完了
+                MainControl.RA3100SubProc.OperationStatus = RA3100SubProc.OperationStatusEnum.Idle;
+#pragma warning restore CS0612 // 'RA3100SubProc.OperationStatus' は推奨されていません
+                MainControl.RA3100SubProc.IsUpdateViewGraph = false;
+                MainControl.Output(eOutputDeviceScope.Display);
+
+                MainControl.RA3100.RA3100Status.ViewStatus = Constant.ViewStatus.viewRecord;
+                //ReMonitor -> Idle	再初期化へ
+                MainControl.RA3100.RA3100Status.MonOperationSSD = MonitorModeKind.MonitorMeasureModesys.Idle;
+                MainControl.RA3100.RA3100Status.MonOperationPrint = MonitorModeKind.MonitorMeasureModesys.Idle;
+#pragma warning disable CS0612 // 'RA3100SubProc.FonitorZkeiHandle' は推奨されていません
+                MainControl.RA3100SubProc.FonitorZkeiHandle = 0;
+#pragma warning restore CS0612 // 'RA3100SubProc.FonitorZkeiHandle' は推奨されていません
+                MainControl.RA3100SubProc.OperationStatus = RA3100SubProc.OperationStatusEnum.Record;
+
+                //メイン側で演算終了に伴い設定の再読み込み関係
+
+                MainControl.RA3100.RA3100Status.Close_Transition_flg = false;
+                // 収録条件を更新
+                await MainControl.RA3100.RecordDataIO.RecordParameterReadSelected(RA3100Config.RecordTypeEnum.Memory);
+
+                //画面更新
+                updateMonitorsRecivedDataSet(MainControl.RA3100);
+                returnOfRecordsMonitor2Aa(MainControl.RA3100);
+                await updateModData(MainControl.RA3100.Module);
+#pragma warning disable CS0612 // 'RA3100SubProc.FonitorZkeiHandle' は推奨されていません
+                MainControl.RA3100SubProc.FonitorZkeiHandle |= RA3100SubProc.MODULE_MONI_CH;
+#pragma warning restore CS0612 // 'RA3100SubProc.FonitorZkeiHandle' は推奨されていません
+                // ZCal runs only for high-temperature memory records, and then the record data and
+                // memory info files are deleted.
+                if (MainControl.RA3100.MemoryInfo.IsHighTemperatureRecord == true)
+                {
+                    await MainControl.RA3100.ZCal();
+                }
+                await MainControl.RA3100.MemoryInfo.DeleteRecorDataAndMemoryInfoFiles();
+                MainControl.RA3100SubProc.IsUpdateViewGraph = true;
+                MainControl.RA3100.RA3100Status.ViewStatus = Constant.ViewStatus.viewMonitor;
+                MainControl.RA3100SubProc.OperationStatus = RA3100SubProc.OperationStatusEnum.Monitoring;
+                MainControl.RA3100.RA3100Status.MonOperationSSD = MonitorModeKind.MonitorMeasureModesys.Monitor;
+                MainControl.RA3100.RA3100Status.MonOperationPrint = MonitorModeKind.MonitorMeasureModesys.Monitor;
+#pragma warning disable CS0612 // 'RA3100SubProc.FonitorZkeiHandle' は推奨されていません
+                MainControl.RA3100SubProc.FonitorZkeiHandle |= RA3100SubProc.MODULE_MONI_CH;
+#pragma warning restore CS0612 // 'RA3100SubProc.FonitorZkeiHandle' は推奨されていません
+
+                //表示用データセット変更
+                updateMonitorsRecivedDataSet(MainControl.RA3100);
+                returnOfMonitorsMonitor2Aa(MainControl.RA3100);
+                await updateModData(MainControl.RA3100.Module);
+                // Graph updates are paused around Output and the module monitor switch, then
+                // resumed.
+                MainControl.RA3100SubProc.IsUpdateViewGraph = false;
+                MainControl.Output(eOutputDeviceScope.Display);
+
+                //モジュールランダムモニタのOn／Off
+                await MainControl.RA3100.ModuleMonitorOnOff(MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.
+                    ModuleRandumMonitor.Value, false);
+
+                MainControl.RA3100SubProc.IsUpdateViewGraph = true;
+
+                //画面反映
+                this.UpdateUI();
+                this.UpdateTrigger();
+                this.UpdateRecordDataInfo();
+                // シート情報を更新する。
+                MakeSheetSettingForKiroku();
+                this.UpdateRecordFolderName();
+                //SheetのUPDATEイベント発火
+                MainControl.RA3100.RA3100Status.ActiveGUISheet = 0;
+                MainControl.RA3100.RA3100Status.RequestInfo.HeaderUpdate = true;
+            }
+        }
+
+        /// <summary>
+        /// SSD機能選択が変更された場合に、波形の取り扱いを変更する
+        /// </summary>
+        private async void MemorySamplingTime_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "PrintStart")
+            {
+                // SSDサンプリングタイムを再設定
+                MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime.AnySpeed =
+                    MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.SelectedSamplingTime.AnySpeed;
+                // The chosen any-speed value is copied into SamplingTime before saving, so the
+                // stored value matches the selection.
+                await MainControl.RA3100.SettingDataIO.WriteMemorySamplingTimeDataAsync(MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime.Value);
+
+                UpdateParameterFromGBM();
+                updateMonitorsRecivedDataSet(MainControl.RA3100);
+                returnOfRecordsMonitor2Aa(MainControl.RA3100);
+                await updateModData(MainControl.RA3100.Module);
+            }
+        }
+
+
+        /// <summary>
+        /// プリンタの機能選択が変更された場合に、波形の取り扱いを変更する
+        /// </summary>
+        private async void PrinterSamplingTime_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "PrintStart")
+            {
+                MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed =
+                    MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SelectedSamplingTime.AnySpeed;
+                await MainControl.RA3100.SettingDataIO.WritePrinterSamplingTimeDataAsync(
+                    MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.Value);
+                
+                UpdateParameterFromGBM();
+                updateMonitorsRecivedDataSet(MainControl.RA3100);
+                returnOfRecordsMonitor2Aa(MainControl.RA3100);
+                await updateModData(MainControl.RA3100.Module);
+            }
+        }
+
+        /// <summary>  
+        /// 記録時保存
+        /// </summary>
+        private async void SSDRecordParameter_ParameterUpdateEvent(object sender, EventArgs e)
+        {
+            MainControl.RA3100.ExStsWrite();
+        }
+
+
+        /// <summary>
+        /// SSD機能選択が変更された場合に、波形の取り扱いを変更する
+        /// </summary>
+        private async void SSDSamplingTime_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "PrintStart")
+            {
+                MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.AnySpeed =
+                    MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SelectedSamplingTime.AnySpeed;
+                await MainControl.RA3100.SettingDataIO.WriteSSDSamplingTimeDataAsync(MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value);
+
+                UpdateParameterFromGBM();
+                updateMonitorsRecivedDataSet(MainControl.RA3100);
+                returnOfRecordsMonitor2Aa(MainControl.RA3100);
+                await updateModData(MainControl.RA3100.Module);
+            }
+        }
+
+
+
+        #endregion
+
+        public void UpdateParameterFromGBM()
+        {
+            SamplingTime.SamplingTimeSelect samplingInPrinter =
+                MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.Value;
+            int PrinterDsmpPeriod = (int)samplingInPrinter;
+            int SsdDsmpPeriod = (int)MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value;
+
+            PrinterBtnIsEnabled = true;
+            SsdBtnIsEnabled = true;
+            // The memory button is enabled by default only in R&D control mode.
+            MemoryBtnIsEnabled = (MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD);
+
+            // A printer sampling value of 63 shows list index 13 and leaves only the printer
+            // button enabled and checked. A value of 48 also maps to index 13 but keeps the
+            // buttons as they are.
+            if (PrinterDsmpPeriod == 63)
+            {
+                PrinterDsmpPeriod = 13;
+                PrinterBtnIsEnabled = true;
+                SsdBtnIsEnabled = false;
+                MemoryBtnIsEnabled = false;
+                PrinterBtnChecked = true;
+            }
+            if (PrinterDsmpPeriod == 48)
+            {
+                PrinterDsmpPeriod = 13;
+            }
+            // This step runs after the printer step, so if both values are 63, the SSD-only button
+            // state is the one that stays.
+            if (SsdDsmpPeriod == 63)
+            {
+                SsdDsmpPeriod = 22;
+                PrinterBtnIsEnabled = false;
+                SsdBtnIsEnabled = true;
+                MemoryBtnIsEnabled = false;
+                SsdBtnChecked = true;
+            }
+            PrinterDivSecSelectedIndex = PrinterDsmpPeriod;
+            SsdDivSecSelectedIndex = SsdDsmpPeriod;
+            MemoryDivSecSelectedIndex = (int)MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime.Value;
+
+            // The flag stays false while the selected indices are rewritten and is set back to
+            // true at the end, so these index changes happen with it off.
+            SendCmdSamplingTimeEnable = false;
+            switch (SelectedRecordType)
+            {
+                case RecordType.Printer:
+                    // External and user sampling both show index 13. User sampling also shows its
+                    // any-speed value as text.
+                    if (samplingInPrinter == SamplingTime.SamplingTimeSelect.EXTERNAL ||
+                        samplingInPrinter == SamplingTime.SamplingTimeSelect.USER)
+                    {
+                        DivSecSelectedIndex = 13;
+                    }
+                    else
+                    {
+                        DivSecSelectedIndex = PrinterDivSecSelectedIndex;
+                    }
+                    if (samplingInPrinter == SamplingTime.SamplingTimeSelect.USER)
+                    {
+                        DivText = MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.ToString(Environment.NewLine);
+                        PenRecDivText = DivText;
+                    }
+                    InputDataType = MainPageViewModel.DataType.PP;
+                    break;
+                case RecordType.SSD:
+                    DivSecSelectedIndex = SsdDivSecSelectedIndex;
+                    InputDataType = (MainPageViewModel.DataType)MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.DataType;
+                    break;
+                case RecordType.Memory:
+                    DivSecSelectedIndex = MemoryDivSecSelectedIndex;
+                    InputDataType = MainPageViewModel.DataType.Normal;
+                    break;
+            }
+            SendCmdSamplingTimeEnable = true;
+        }
+
+        #region [StorageRemainingUpdateTimer]
+
+        private async void StorageRemainingUpdateTimer_Elapsed(object sender, ElapsedEventArgs e)
+        {
+            try
+            {
+                StorageFolder item = KnownFolders.VideosLibrary;
+                var propertiesAll = await item.Properties.RetrievePropertiesAsync(
+                    new string[] { "System.FreeSpace", "System.Capacity" });
+                // Null property values are dropped. If either key is then missing, or a cast
+                // fails, the catch stores cUnknownSpaceValue for both capacity and free space.
+                var propertiesNeeded = propertiesAll.Where(pair => pair.Value != null).
+                    ToDictionary(pair => pair.Key, pair => pair.Value);
+
+                MainControl.RA3100.RA3100Status.CapacityOfRecordStorage =
+                    (ulong)(propertiesNeeded["System.Capacity"]);
+                MainControl.RA3100.RA3100Status.FreeSpaceOfRecordStorage =
+                    (ulong)(propertiesNeeded["System.FreeSpace"]);
+            }
+            catch
+            {
+                // The sentinel for unknown space is written to both values together, so neither
+                // keeps an old reading after a failure.
+                MainControl.RA3100.RA3100Status.CapacityOfRecordStorage = cUnknownSpaceValue;
+                MainControl.RA3100.RA3100Status.FreeSpaceOfRecordStorage = cUnknownSpaceValue;
+            }
+
+        }
+        #endregion
+
+        private void InitializeTriggerSetting()
+        {
+        }
+
+
+        #region [RA3100Event]
+
+        private async void RA3100Event_PowerKeyChanged(object sender, EventArgs e)
+        {
+            MainControl.Output(eOutputDeviceScope.Display);
+
+            // The power key shuts down only on a high fan temperature. The closing transition runs
+            // first, then the driver, cyclic processing and device are finished before the app
+            // exits.
+            if (MainControl.RA3100.RA3100Status.FanHighTemperature == true)
+            {
+                await MainControl.RA3100SubProc.ClosingActionTransition();
+
+                MainControl.ComRACentral.FinishRA3100Driver();
+                MainControl.ComRACentral.StopCyclicProc();
+                MainControl.RA3100.FinishRA3100();
+                Application.Current.Exit();
+            }
+        }
+
+        public async void OpenResetPaperRemainingDlg()
+        {
+            string Message = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ResetPaperRemainingConfirmation");
+            bool isOK = false;
+            isOK = await UctlMessageDialogBox.OpenDialog(Message, "",
+                    UctlMessageDialogBox.enRMessageDialogMode.OK_CANCEL);
+            // The reset runs only after the user confirms with OK.
+            if (isOK)
+            {
+                await ResetPaperRemaining();
+            }
+        }
+
+        public async Task ResetPaperRemaining()
+        {
+            // Every paper-remaining counter is zeroed locally before the device reset command is
+            // sent.
+            MainControl.PaperRemaining = 0;
+            MainControl.PaperMonitorRemaining = 0;
+            MainControl.PaperMonitoringTime = TimeSpan.Zero;
+            MainControl.RA3100.RA3100RecordParameter.RecordData.PaperRemaining = 0;
+            // The device status returned by the command is not checked here.
+            int OutputStatus = await MainControl.RA3100.ExecuteProc(RA3100Receive.CommandReceive.cResetPaperRemaining, false);
+        }
+
+        #endregion
+
+        // 再生用のシート設定を作成する
+        public void MakeSheetSettingForSaisei()
+        {
+            Slot[] slotArray = MainControl.RA3100ForSaisei.Slot;
+            int currentSheetNo = 0;
+
+            // ChannelCountとWaveCountをクリア
+            for (int sheetIndex = 0; sheetIndex < SheetSettingArrayReplay.Count; sheetIndex++)
+            {
+                Sheet sheet = SheetSettingArrayReplay[sheetIndex];
+                sheet.ChannelCount = 0;
+                sheet.WaveCount = 0;
+                sheet.ChannelIndex = 0;
+            }
+
+            for (int slotIndex = 0; slotIndex < Constant.SlotNum; slotIndex++)
+            {
+                Slot slot = slotArray[slotIndex];
+                if (slot.Status != Slot.SlotStatus.Inserted && slot.Status != Slot.SlotStatus.NewInserted)
+                {
+                    continue;
+                }
+
+                for (int channelIndex = 0; channelIndex < slot.Module.ChannelNum; channelIndex++)
+                {
+                    Channel chn = slot.Module.Channels[channelIndex];
+                    if (!chn.Active)
+                    {
+                        continue;
+                    }
+
+                    // Sheet numbers are 1-based, so the result of this step is the array index.
+                    // Channels with SheetNo 0 or below are skipped.
+                    currentSheetNo = chn.SheetNo - 1;
+                    if (currentSheetNo < 0)
+                    {
+                        continue;
+                    }
+
+                    Sheet targetSheet = SheetSettingArrayReplay[currentSheetNo];
+                    // ChannelCount doubles as the next free slot in DisplayChannels, so the
+                    // counter must go up only after the channel has been stored.
+                    targetSheet.DisplayChannels[targetSheet.ChannelCount] = chn;
+                    targetSheet.ChannelCount++;
+                    targetSheet.WaveCount += (chn.Type == 5 ? 8 : 1);
+                }
+            }
+        }
+
+        #region [RA3100Event]
+
+        private async void RA3100Event_PrintKeyOffChanged(object sender, EventArgs e)
+        {
+            // The queued message is read before the view check, so it is taken even when the event
+            // is then ignored.
+            MainControl.QueueMessage.GetMessage(Constant.QueueMessage);
+            // A print-key release is ignored in search, replay, XY, FFT, send and print-test
+            // views.
+            if (MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewSearch ||
+                MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewSaisei ||
+                MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewXY ||
+                MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewFFTAmp ||
+                MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewFFTPhase ||
+                MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewSend2SSD ||
+                MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewSend2DM ||
+                MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewPrintBoardPrintTest)
+            {
+                return;
+            }
+
+            // Commands that override after online access (Also commands with ExSigIF enabled)
+            await MainControl.RA3100SubProc.ConMenuCmdReceive();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,897 @@
+using Omniace.Models;
+using Prism.Windows.Mvvm;
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+using Windows.Devices.Enumeration;
+using Windows.Storage;
+using Windows.Storage.AccessCache;
+using Windows.UI;
+using Windows.UI.Core;
+using Windows.UI.Notifications;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Controls;
+using Windows.UI.Xaml.Media;
+using Windows.UI.Xaml.Media.Imaging;
+using UICommandMode = Omniace.Models.ComRACentral.UICommandMode;
+using UICommandErr = Omniace.Models.ComRACentral.UICommandErr;
+
+namespace Omniace.ViewModels
+{
+    public partial class MainPageViewModel : ViewModelBase
+    {
+        //-----Variable-----
+        //記録色(RGB)
+        public static Color RecordBackgroundColor = Color.FromArgb(255, 150, 0, 0);
+        //再生色(RGB)
+        public static Color ReplayBackgroundColor = Color.FromArgb(255, 0, 64, 0);
+        //ファイルコピー用ロック
+        private static Models.AsyncLock SaveFileLock = new Models.AsyncLock();
+        //レコード前処理用ロック
+        private static Models.AsyncLock recordPreProcLock = new Models.AsyncLock();
+        //-----Variable-----
+
+        //録ファイルコピー状態表示更新
+        private async Task DisplayRecFileCopyState()
+        {
+            // The " - Copying..." suffix is appended on every call, so repeated calls in
+            // RecFileCopy state stack it.
+            if (MeasureState == MeasureStateEnum.RecFileCopy && FooterInfos.Count > 0)
+            {
+                foreach (FooterInfo footer in FooterInfos)
+                {
+                    footer.FooterRecFileName = footer.FooterRecFileName + " - Copying...";
+                }
+                await confirmRecordDataEditPermission();
+            }
+        }
+
+        /// <summary>
+        /// フォルダ変更中に計測状態が変わる時があるのでプロパティに切り出す
+        /// </summary>
+        private void setFolderchanged()
+        {
+            switch (MeasureState)
+            {
+                case MeasureStateEnum.Monitor:
+                    MonitorPauseChecked = false;
+                    // Monitor always reloads the record list. The wait states reload only when
+                    // entered from another phase and at least one record exists.
+                    folderchanged = true;
+                    UpdateRecordDataInfos(false);
+                    break;
+                case MeasureStateEnum.HeaderPrinting:
+                case MeasureStateEnum.RecordWait:
+                    // This condition is true only when entering from outside the
+                    // Monitor/HeaderPrinting/RecordWait group, so moving between those states does
+                    // not reload.
+                    if (preMeasureState != MeasureStateEnum.Monitor && preMeasureState != MeasureStateEnum.HeaderPrinting && preMeasureState != MeasureStateEnum.RecordWait)
+                    {
+                        MonitorPauseChecked = false;
+                        if (MainControl.RA3100.RA3100Status.RecordEndNumber > 0)
+                        {
+                            folderchanged = true;
+                            UpdateRecordDataInfos(false);
+                        }
+                    }
+                    break;
+                case MeasureStateEnum.Saving:
+                case MeasureStateEnum.FooterPrinting:
+                    // Saving and FooterPrinting reset the monitored SSD sample count.
+                    ThumbnailSSDCurrentSamplingCountMonitor = 0;
+                    break;
+            }
+            UpdateGUIDisplayState();
+            // The XY and FFT views get the new state before the record and footer info are
+            // refreshed.
+            XyBase.MeasureState = MeasureState;
+            FFT.MeasureState = MeasureState;
+            UpdateRecordDataInfo();
+            UpdateFooterRecordInfo();
+            UpdateUIFsParameter();
+        }
+
+        //GUI表示状態更新
+        private void updateGUIDisplay()
+        {
+            UpdateStateFrameColor();
+            UpdateReplayBackgroundColorBrush();
+            UpdateSettingBtnEnabled();
+            UpdateSaiseiBtnEnabled();
+            UpdatePauseBtnEnabled();
+            NormalPPBtnEnableControl();
+            UpdateXyFftBtnIsEnabled();
+            UpdateFooterWaveButtonEnabled();
+            UpdateDivsecPresetVisibility();
+            // The six preset texts are raised by name, so renaming those properties silently
+            // breaks the binding refresh.
+            RaisePropertyChanged("DivsecPresetText1");
+            RaisePropertyChanged("DivsecPresetText2");
+            RaisePropertyChanged("DivsecPresetText3");
+            RaisePropertyChanged("DivsecPresetText4");
+            RaisePropertyChanged("DivsecPresetText5");
+            RaisePropertyChanged("DivsecPresetText6");
+            DivSecPresetBtnControl();
+            UpdateThumbnailChBtnIsEnable();
+            UpdateNoReplayDisableBtn();
+            UpdateSheetChangeBtnIsEnable();
+            UpdateFooterRecordInfo();
+            RaisePropertyChanged("TextPrintingEnabled");
+        }
+
+        //XY・FFTボタン有効状態更新
+        private void refreshXyFftBtnIsEnabled()
+        {
+            UpdateXyFftBtnIsEnabled();
+        }
+
+        //状態枠色更新
+        private void updateStateFrame()
+        {
+            switch (GUIDisplayState)
+            {
+                case GUIDisplayStateEnum.Monitor:
+                    // Only Visibility changes for Monitor; the old brush is kept.
+                    StateFrameVisibile = Visibility.Collapsed;
+                    break;
+                case GUIDisplayStateEnum.Record:
+                    StateFrameBrush = new SolidColorBrush(Color.FromArgb(255, 255, 0, 0));
+                    StateFrameVisibile = Visibility.Visible;
+                    break;
+                case GUIDisplayStateEnum.Replay:
+                    StateFrameBrush = new SolidColorBrush(Color.FromArgb(255, 0, 255, 0));
+                    StateFrameVisibile = Visibility.Visible;
+                    break;
+            }
+        }
+
+        //リムーバブルメディア枠表示設定
+        private void updateRemovableMediaVisibility()
+        {
+            // Counts of zero or below count as no media. Both counts together give "SD / USB".
+            if (PortableStorageManager.USBStorageCount <= 0 && PortableStorageManager.SDStorageCount <= 0)
+            {
+                RemovableMediaVisibility = Visibility.Collapsed;
+                RemovableMediaText = string.Empty;
+                return;
+            }
+            RemovableMediaVisibility = Visibility.Visible;
+            if (PortableStorageManager.SDStorageCount > 0)
+            {
+                if (PortableStorageManager.USBStorageCount > 0)
+                {
+                    RemovableMediaText = "SD / USB";
+                    return;
+                }
+                RemovableMediaText = "SD";
+                return;
+            }
+            if (PortableStorageManager.USBStorageCount > 0)
+            {
+                RemovableMediaText = "USB";
+            }
+        }
+
+        //実際値テキストパラメータ更新
+        private void updateRealValuesParameterValue()
+        {
+            UpdateParameterFromGBM();
+        }
+
+
+
+        //共通プリント系入力可否チェック関数
+        public static (bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum) UICommandPrintControlCheck(string[] paramArray, MainPageViewModel viewModel)
+        {
+            int paramNum = 0;
+            int defaultParamNum = 0;
+
+            // 1
+            paramNum = defaultParamNum;
+            // paramArray[0] is indexed with no length check, so an empty array throws instead of
+            // returning ParamDefect.
+            if (!(paramArray[paramNum] == string.Empty))
+            {
+                switch (paramArray[paramNum])
+                {
+                    case "0":
+                        // Before cancel ("0") and resume ("1"), a printer error is checked first.
+                        // It returns FailExe with errParamNum -3, which is a whole-command error
+                        // code, not a parameter index.
+                        if (RAPrinter.CheckError(viewModel.MainControl.BuiltInPrinter.ResPrinter))
+                        {
+                            return (false, UICommandMode.NAK, UICommandErr.FailExe, string.Empty, -3);
+                        }
+                        if (viewModel.PrintStopByExtPrintInEnable == false)
+                        {
+                            return (false, UICommandMode.NAK, UICommandErr.Busy, string.Empty, 0);
+                        }
+                        break;
+                    case "1":
+                        if (RAPrinter.CheckError(viewModel.MainControl.BuiltInPrinter.ResPrinter))
+                        {
+                            return (false, UICommandMode.NAK, UICommandErr.FailExe, string.Empty, -3);
+                        }
+                        if (viewModel.PrintByExtPrintInEnable == false)
+                        {
+                            return (false, UICommandMode.NAK, UICommandErr.Busy, string.Empty, 0);
+                        }
+                        break;
+                    case "2":
+                        if (viewModel.PrintByPrintBtnClickEnable == false)
+                        {
+                            return (false, UICommandMode.NAK, UICommandErr.Busy, string.Empty, 0);
+                        }
+                        break;
+                    case "3":
+                        if (viewModel.OpenScreenShotDialogEnable == false)
+                        {
+                            return (false, UICommandMode.NAK, UICommandErr.Busy, string.Empty, 0);
+                        }
+                        break;
+                    default:
+                        return (false, UICommandMode.NAK, UICommandErr.RangeOver, string.Empty, paramNum);
+                }
+            }
+            else
+            {
+                return (false, UICommandMode.NAK, UICommandErr.ParamDefect, string.Empty, paramNum);
+            }
+
+            return (true, UICommandMode.ACK, UICommandErr.None, string.Empty, 0);
+        }
+
+        //共通プリント系入力関数
+        public static async Task<int> UICommandPrintControl(string[] paramArray, MainPageViewModel viewModel)
+        {
+            // Every early exit returns 0, the same as success, so callers can't tell from the
+            // return value whether the command ran. The NAK result from the check is dropped.
+            var result_value = UICommandPrintControlCheck(paramArray, viewModel);
+            if (!result_value.boolResult)
+            {
+                return 0;
+            }
+            // The check accepts only "0" to "3", so cases "4" and "5" are never reached through
+            // this path. An empty first element is already rejected as ParamDefect.
+            switch (paramArray[0])
+            {
+                case "0":
+                    viewModel.MainControl.BuiltInPrinter.PrintCancel(viewModel.MainControl.RA3100);
+                    break;
+                case "1":
+                    viewModel.MainControl.BuiltInPrinter.PrintResume(viewModel.MainControl.RA3100);
+                    break;
+                case "2":
+                    // The matching enable flag is cleared before the print starts, so a repeated
+                    // "2" command fails the check with Busy until something sets the flag again.
+                    viewModel.PrintByPrintBtnClickEnable = false;
+                    // ReleaseProcRequest is raised before each print action. Case "5" does not
+                    // raise it.
+                    viewModel.MainControl.RA3100.RA3100Server.ReleaseProcRequest = true;
+                    // RecordEndNumber is treated as a count, so the last record's index is one
+                    // less. With a count of 0 this passes -1.
+                    viewModel.MainControl.Print(viewModel.MainControl.RA3100.RA3100Status.RecordEndNumber - 1);
+                    break;
+                case "3":
+                    viewModel.PrintByExtPrintInEnable = false;
+                    viewModel.MainControl.RA3100.RA3100Server.ReleaseProcRequest = true;
+                    viewModel.MainControl.PrintStart();
+                    break;
+                case "4":
+                    viewModel.PrintStopByExtPrintInEnable = false;
+                    viewModel.MainControl.RA3100.RA3100Server.ReleaseProcRequest = true;
+                    viewModel.MainControl.PrintStop();
+                    break;
+                case "5":
+                    // This is the only case that awaits its work. The other cases start the action
+                    // and return at once.
+                    await viewModel.MainControl.RA3100.RA3100Server.ProxyOpenScreenShotDialog(null);
+                    break;
+            }
+
+            return 0;
+        }
+
+        //ftpサーバ設定入力可否チェック関数
+        public static (bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum) UICommandFtpServerSettingCheck(string[] paramArray)
+        {
+            int paramNum = 0;
+            int defaultParamNum = 0;
+
+            //ftp server active
+            {
+                paramNum = defaultParamNum;
+                // Missing or empty parameters are allowed and mean "leave unchanged". Only a value
+                // that is present must be 0 or 1.
+                if ((paramArray.Length > paramNum))
+                {
+                    if (paramArray[paramNum] != string.Empty)
+                    {
+                        int intParam;
+                        if (!int.TryParse(paramArray[paramNum], out intParam) || 0 > intParam || intParam > 1)
+                        {
+                            return (false, UICommandMode.NAK, UICommandErr.RangeOver, string.Empty, paramNum);
+                        }
+                    }
+                }
+            }
+
+            //ftp server authentication
+            {
+                paramNum = defaultParamNum + 1;
+                if ((paramArray.Length > paramNum))
+                {
+                    if (paramArray[paramNum] != string.Empty)
+                    {
+                        int intParam;
+                        if (!int.TryParse(paramArray[paramNum], out intParam) || 0 > intParam || intParam > 1)
+                        {
+                            return (false, UICommandMode.NAK, UICommandErr.RangeOver, string.Empty, paramNum);
+                        }
+                    }
+                }
+            }
+
+            return (true, UICommandMode.ACK, UICommandErr.None, string.Empty, 0);
+        }
+
+        /// <summary>
+        /// ftpサーバ設定入力 AVJ未定義 rp0
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <param name="dispatcher"></param>
+        /// <param name="viewModel"></param>
+        /// <returns></returns>
+        public static async Task<int> UICommandFtpServerSetting(string[] paramArray, CoreDispatcher dispatcher, MainPageViewModel viewModel)
+        {
+            var result_value = UICommandFtpServerSettingCheck(paramArray);
+            if (!result_value.boolResult)
+            {
+                return 0;
+            }
+
+            // The current values are copied first, so an empty or missing parameter leaves that
+            // setting as it is. For example, ",1" keeps Active and sets only Authentication.
+            Data ftpServerParam = new Data()
+            {
+                Active = viewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Active,
+                Authentication = viewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Authentication,
+            };
+
+            if (paramArray.Length > 0)
+            {
+                if (!(paramArray[0] == string.Empty))
+                {
+                    // int.Parse is safe here only because the check has already limited this value
+                    // to "0" or "1". If the check changes, this line can throw.
+                    ftpServerParam.Active = (FtpServerActive)Enum.ToObject(typeof(FtpServerActive), int.Parse(paramArray[0]));
+                }
+            }
+
+            if (paramArray.Length > 1)
+            {
+                if (!(paramArray[1] == string.Empty))
+                {
+                    ftpServerParam.Authentication = (FtpServerAuthentication)Enum.ToObject(typeof(FtpServerAuthentication), int.Parse(paramArray[1]));
+                }
+            }
+
+            viewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Active = ftpServerParam.Active;
+            viewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Authentication = ftpServerParam.Authentication;
+
+            // The settings are written only after both fields are assigned, so a single write
+            // covers both changes.
+            viewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Write(dispatcher);
+            return 0;
+        }
+
+        //共通ftpサーバ設定取得関数
+        public static (UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum) UICommandGetFtpServerSetting(string[] paramArray, MainPageViewModel viewModel)
+        {
+            string receiveString = string.Empty;
+            try
+            {
+                // The enum values are sent as their integer values, for example "1,0" for Active=1
+                // and Authentication=0. If the conversion throws, the reply is NAK with an empty
+                // string.
+                var ftpServerActive = Convert.ToInt32(viewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Active);
+                var ftpServerAuthentication = Convert.ToInt32(viewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Authentication);
+
+                receiveString = ftpServerActive + "," + ftpServerAuthentication;
+
+                // errParamNum is -1 in both outcomes because this query takes no parameters.
+                return (UICommandMode.ACK, UICommandErr.None, receiveString, -1);
+            }
+            catch
+            {
+                return (UICommandMode.NAK, UICommandErr.FailExe, receiveString, -1);
+            }
+        }
+
+        //記録データ削除入力可否チェック関数
+        public static async Task<(bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum)> UICommandDeleteRecordDataCheck(string[] paramArray, MainPageViewModel viewModel)
+        {
+            // ファイル削除前処理
+            await viewModel.MainControl.RA3100.RA3100Server.ProxyFileDeletePreProcess();
+            return (true, UICommandMode.ACK, UICommandErr.None, string.Empty, 0);
+        }
+
+        //記録データ削除入力
+        public static async Task UICommandDeleteRecordData(string[] paramArray, MainPageViewModel viewModel)
+        {
+            var result_value = await UICommandDeleteRecordDataCheck(paramArray, viewModel);
+            if (!result_value.boolResult)
+            {
+                return;
+            }
+
+            // This only raises a request flag. The deletion itself is carried out wherever
+            // RequestDeleteFile is read.
+            viewModel.MainControl.RA3100.RA3100Server.RequestDeleteFile = true;
+        }
+
+        //削除系入力可否チェック関数 AVJ未定義
+        public static async Task<(bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum)> UICommandDeleteDataCheck(string[] paramArray, MainPageViewModel viewModel)
+        {
+            // ファイル削除前処理
+            await viewModel.MainControl.RA3100.RA3100Server.ProxyFileDeletePreProcess();
+            return (true, UICommandMode.ACK, UICommandErr.None, string.Empty, 0);
+        }
+
+        //削除系入力 AVJ未定義
+        public static async Task UICommandDeleteData(string[] paramArray, MainPageViewModel viewModel)
+        {
+            var result_value = await UICommandDeleteDataCheck(paramArray, viewModel);
+            if (!result_value.boolResult)
+            {
+                return;
+            }
+
+            viewModel.MainControl.RA3100.RA3100Server.RequestDeleteFile = true;
+        }
+
+        /// <summary>
+        /// データ転送手動コントロール入力可否チェック関数
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <param name="viewModel"></param>
+        /// <returns></returns>
+        public static (bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum) UICommandDataTransferManualControlCheck(string[] paramArray, MainPageViewModel viewModel)
+        {
+            // 記録
+            if (viewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == ControlMode.Thumbnail)
+            {
+                return (false, UICommandMode.NAK, UICommandErr.FailExe, string.Empty, -3);
+            }
+
+            int paramNum = 0;
+            if (!(paramArray.Length > paramNum) || paramArray[paramNum] == string.Empty)
+            {
+                // パラメータ異常
+                return (false, UICommandMode.NAK, UICommandErr.ParamDefect, string.Empty, paramNum);
+            }
+
+            // This is always true here, because the empty case has already returned above.
+            if (paramArray[paramNum] != string.Empty)
+            {
+                int intParam;
+                if (!int.TryParse(paramArray[paramNum], out intParam) || 0 > intParam || intParam > 1)
+                {
+                    return (false, UICommandMode.NAK, UICommandErr.RangeOver, string.Empty, paramNum);
+                }
+                // A valid 0 or 1 still fails unless data transfer is active and in manual mode. In
+                // that case errParamNum points at parameter 0.
+                if (!viewModel.DataTransferActive || viewModel.DataTransferMode != DataTransferModeEnum.Manual)
+                {
+                    return (false, UICommandMode.NAK, UICommandErr.FailExe, string.Empty, paramNum);
+                }
+            }
+
+            return (true, UICommandMode.ACK, UICommandErr.None, string.Empty, 0);
+        }
+
+        /// <summary>
+        /// データ転送手動コントロール入力
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <param name="dispatcher"></param>
+        /// <param name="viewModel"></param>
+        /// <returns></returns>
+        public static async Task UICommandDataTransferManualControl(string[] paramArray, MainPageViewModel viewModel, CoreDispatcher dispatcher)
+        {
+            var result_value = UICommandDataTransferManualControlCheck(paramArray, viewModel);
+            if (result_value.boolResult)
+            {
+                // ボタン関係のUIは全て無効にする
+                await UiUpdateHelpers.UpdateUIFromMainThreadAsync(dispatcher, () =>
+                {
+                    // The manual transfer action runs on the UI thread through the dispatcher. The
+                    // parameter value itself is not passed on.
+                    viewModel.MainControl.RA3100.RA3100ModelIf.dataTransfer_Manual_UICommand.DoAction();
+                });
+            }
+
+            return;
+        }
+
+        /// <summary>
+        /// DMAフォーマット変更入力可否チェック関数 AVJ未定義
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <returns></returns>
+        public static (bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum) UICommandChangedDataFormatCheck(string[] paramArray)
+        {
+            // At least 3 elements are needed (indexes 0 to 2). Any fewer returns ParamNumOver with
+            // errParamNum -1.
+            if (paramArray.Length < 1 + 2) // Command+Param3num
+            {
+                return (false, UICommandMode.NAK, UICommandErr.ParamNumOver, string.Empty, -1);
+            }
+
+            int paramNum = 0;
+
+            // 波形データ
+            if (paramArray[paramNum] != string.Empty)
+            {
+                int intParam;
+                if (!int.TryParse(paramArray[paramNum], out intParam) || 0 > intParam || intParam > 1)
+                {
+                    return (false, UICommandMode.NAK, UICommandErr.RangeOver, string.Empty, paramNum);
+                }
+            }
+
+            // トリガ発出位置～終了まで間引き
+            paramNum = 1;
+            if (paramArray[paramNum] != string.Empty)
+            {
+                int intParam;
+                if (!int.TryParse(paramArray[paramNum], out intParam) || 0 > intParam || intParam > 1)
+                {
+                    return (false, UICommandMode.NAK, UICommandErr.RangeOver, string.Empty, paramNum);
+                }
+            }
+
+            // プリンタ
+            paramNum = 2;
+            if (paramArray[paramNum] != string.Empty)
+            {
+                int intParam;
+                if (!int.TryParse(paramArray[paramNum], out intParam) || 0 > intParam || intParam > 1)
+                {
+                    return (false, UICommandMode.NAK, UICommandErr.RangeOver, string.Empty, paramNum);
+                }
+            }
+
+            return (true, UICommandMode.ACK, UICommandErr.None, string.Empty, 0);
+        }
+
+        /// <summary>
+        /// DMAフォーマット変更入力 AVJ未定義
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <param name="viewModel"></param>
+        /// <returns></returns>
+        public static DMADataFormatChangedStatus UICommandChangedDataFormat(string[] paramArray, MainPageViewModel viewModel)
+        {
+            // All flags start false, so an empty parameter leaves its flag off, and any invalid
+            // value turns all three off.
+            DMADataFormatChangedStatus dataFormatStatus = new DMADataFormatChangedStatus()
+            {
+                Memory = false,
+                SSD = false,
+                Printer = false
+            };
+
+            // This repeats the check's length test, so this method never indexes past the array
+            // even when it is called without the check.
+            if (paramArray.Length < 1 + 2) // Command+Param3num
+            {
+                return dataFormatStatus;
+            }
+
+            int paramNum = 0;
+
+            // 波形データ
+            if (paramArray[paramNum] != string.Empty)
+            {
+                int intParam;
+                if (!int.TryParse(paramArray[paramNum], out intParam) || 0 > intParam || intParam > 1)
+                {
+                    dataFormatStatus.Memory = false;
+                    dataFormatStatus.SSD = false;
+                    dataFormatStatus.Printer = false;
+                    return dataFormatStatus;
+                }
+                // Only "1" turns a flag on. Index 0 maps to Memory, 1 to SSD and 2 to Printer.
+                dataFormatStatus.Memory = intParam == 1;
+            }
+
+            // トリガ発出位置～終了まで間引き
+            paramNum = 1;
+            if (paramArray[paramNum] != string.Empty)
+            {
+                int intParam;
+                if (!int.TryParse(paramArray[paramNum], out intParam) || 0 > intParam || intParam > 1)
+                {
+                    dataFormatStatus.Memory = false;
+                    dataFormatStatus.SSD = false;
+                    dataFormatStatus.Printer = false;
+                    return dataFormatStatus;
+                }
+                dataFormatStatus.SSD = intParam == 1;
+            }
+
+            // プリンタ
+            paramNum = 2;
+            if (paramArray[paramNum] != string.Empty)
+            {
+                int intParam;
+                if (!int.TryParse(paramArray[paramNum], out intParam) || 0 > intParam || intParam > 1)
+                {
+                    dataFormatStatus.Memory = false;
+                    dataFormatStatus.SSD = false;
+                    dataFormatStatus.Printer = false;
+                    return dataFormatStatus;
+                }
+                dataFormatStatus.Printer = intParam == 1;
+            }
+
+            return dataFormatStatus;
+        }
+
+        /// <summary>
+        /// ユーザーフォルダ保存 AVJ未定義 rp2
+        /// </summary>
+        /// <param name="viewModel"></param>
+        /// <param name="dispatcher"></param>
+        /// <returns></returns>
+        public static async Task UICommandSaveUserFolder(MainPageViewModel viewModel, CoreDispatcher dispatcher)
+        {
+            // The save runs only in the Monitor, HeaderPrinting, RecordWait and Replay states. In
+            // any other state it returns silently, with no error.
+            if (viewModel.MeasureState == MeasureStateEnum.Monitor ||
+                viewModel.MeasureState == MeasureStateEnum.HeaderPrinting ||
+                viewModel.MeasureState == MeasureStateEnum.RecordWait ||
+                viewModel.MeasureState == MeasureStateEnum.Replay
+                )
+            {
+                // ユーザーUSB・SDフォルダへ記録データを書き込む
+                await UiUpdateHelpers.UpdateUIFromMainThreadAsync(dispatcher, () =>
+                {
+                    viewModel.MainControl.RA3100.RA3100ModelIf.saveUserFolder_UICommand.DoAction();
+                });
+            }
+        }
+
+        /// <summary>
+        /// 再生波形の修成＆CSV出力を入力するための入力可否チェック関数
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <param name="mainViewModel"></param>
+        /// <returns></returns>
+        public static async Task<(bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum)> UICommandLoadSaiseiAndCsvOutputCheck(string[] paramArray, MainPageViewModel mainViewModel)
+        {
+            int paramNum = 0;
+
+            // アッセンブリチェック
+            // 次EX
+            if (mainViewModel.MeasureState != MeasureStateEnum.Replay)
+            {
+                return (false, UICommandMode.NAK, UICommandErr.FailExe, string.Empty, 0);
+            }
+
+            // Replay
+            if (mainViewModel.Sweep_X_GBM == null)
+            {
+                return (false, UICommandMode.NAK, UICommandErr.FailExe, string.Empty, 0);
+            }
+            if (mainViewModel.Sweep_X_GBM.ElementCount <= 0)
+            {
+                return (false, UICommandMode.NAK, UICommandErr.FailExe, string.Empty, 0);
+            }
+
+            // A missing or empty mode defaults to "LOAD", so CSV validation is skipped.
+            string mode = "LOAD";
+
+            // 1
+            paramNum = 0;
+            if (paramArray.Length > paramNum)
+            { // Mode
+                if (!(paramArray[paramNum] == string.Empty))
+                {
+                    mode = paramArray[paramNum];
+
+                    // Modes are matched case-sensitively against this list.
+                    string[] modeArray = new string[] { "LOAD", "LOADRULER", "LOADBOTH", "LOADALL", "SAVECSV", "SAVECSVRULER", "SAVECSVBOTH", "SAVECSVALL", "OPENREPLAY", "STOPREPLAY" };
+
+                    bool notFindFlag = true;
+                    foreach (var check_mode in modeArray)
+                    {
+                        if (mode == check_mode)
+                        {
+                            notFindFlag = false;
+                            break;
+                        }
+                    }
+
+                    if (notFindFlag)
+                    {
+                        return (false, default(UICommandMode), UICommandErr.RangeOver, string.Empty, paramNum);
+                    }
+                }
+            }
+
+            FileInfo fileInfoCsv = null;
+            if (mode.StartsWith("SAVECSV"))
+            {
+                // paramErr is set to 2 and then stays fixed. Every CSV failure below reports
+                // parameter 2, even when the file name parameter (index 1) caused it.
+                int paramErr = paramNum = 2;
+                // 変数初期化
+                int constructorNumNext = RA3100Server.CONSTRUCTOR_NUM_ERR;
+                int constructorNumNow = RA3100Server.CONSTRUCTOR_NUM_ERR;
+                int eventCount = RA3100Server.EVENTCOUNT_ERR;
+                long sizeData = RA3100Server.SIZEDATA_ERR;
+                int sampledataFirstPosition = RA3100Server.SAMPLEDATA_FIRST_POSITION_ERR;
+
+                // 2
+                paramNum = 1;
+                if (paramArray.Length > paramNum)
+                { // FileName
+                    if (!(paramArray[paramNum] == string.Empty))
+                    {
+                        // 拡張子判定
+                        string extension = Path.GetExtension(paramArray[paramNum]);
+                        // The path is accepted if it ends in ".csv" (in any letter case) or starts
+                        // with "~". Substring(0, 1) is safe here because the string is not empty.
+                        if (!(!extension.ToLower().EndsWith(".csv") && paramArray[paramNum].Substring(0, 1) != "~"))
+                        {
+                            fileInfoCsv = new FileInfo(paramArray[paramNum]);
+                        }
+                        else
+                        {
+                            constructorNumNext = -3; // 出力元ファイルパス確認エラー
+                        }
+                    }
+                    else
+                    {
+                        constructorNumNext = -1; // 出力元指定パラメータ確認エラー
+                    }
+                }
+                else
+                {
+                    constructorNumNext = -1;
+                }
+
+                MeasModule MEAS_SOURCE = new MeasModule();
+                // A failed Read returns default, whose boolResult is false, so the caller exits
+                // with a default mode and error.
+                if (!mainViewModel.Sweep_X_MEAS.Read(mainViewModel.Sweep_X_GBM.X, mainViewModel.Sweep_X_GBM.XScale, mainViewModel.Sweep_X_GBM.XOffset, ref constructorNumNext))
+                {
+                    return default((bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum));
+                }
+                if (!MEAS_SOURCE.Read(mainViewModel.Y_GBM.X, mainViewModel.Y_GBM.XScale, mainViewModel.Y_GBM.XOffset, ref constructorNumNext))
+                {
+                    return default((bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum));
+                }
+
+                if (fileInfoCsv != null)
+                {
+                    // If the directory exists, this also returns default (false), so a CSV save
+                    // reaches the final ACK only when neither code was changed from
+                    // CONSTRUCTOR_NUM_ERR.
+                    if (await RA3100Server.CheckForDirectroyExist(fileInfoCsv))
+                    {
+                        return default((bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum));
+                    }
+                    else
+                    {
+                        constructorNumNow = -2; // 出力先ファイルパスフォルダ確認エラー
+                    }
+                }
+                else
+                {
+                    constructorNumNow = -1;
+                }
+                // Any code moved away from CONSTRUCTOR_NUM_ERR, such as -1, -2 or -3, means a
+                // failure.
+                if (constructorNumNext != RA3100Server.CONSTRUCTOR_NUM_ERR || constructorNumNow != RA3100Server.CONSTRUCTOR_NUM_ERR)
+                {
+                    return (false, default(UICommandMode), UICommandErr.FailExe, string.Empty, paramErr);
+                }
+            }
+
+            return (true, UICommandMode.ACK, UICommandErr.None, string.Empty, 0);
+        }
+
+        /// <summary>
+        /// 再生波形の修成＆CSV出力、再生表示画面起動を入力 AVJ未定義 rp3
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <param name="mainViewModel"></param>
+        /// <param name="dispatcher"></param>
+        /// <returns></returns>
+        public static async Task<(bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum)> UICommandLoadSaiseiAndCsvOutput(string[] paramArray, MainPageViewModel mainViewModel, CoreDispatcher dispatcher)
+        {
+            var result_value = await UICommandLoadSaiseiAndCsvOutputCheck(paramArray, mainViewModel);
+            if (!result_value.boolResult)
+            {
+                // The check's result is passed back unchanged, so the caller sees the real NAK
+                // reason.
+                return result_value;
+            }
+
+            // ボタン関係のUIは全て無効にする
+            await UiUpdateHelpers.UpdateUIFromMainThreadAsync(dispatcher, () =>
+            {
+                // 再生＊Tiffイメージファイルの生成
+                // とCSV
+                mainViewModel.MainControl.RA3100.RA3100ModelIf.FunctionSaiseiAndCsvOutputSub_UICommand.DoAction();
+            });
+
+            return (true, UICommandMode.ACK, UICommandErr.None, string.Empty, 0);
+        }
+
+        /// <summary>
+        /// プリント状態更新
+        /// </summary>
+        private async Task printingState()
+        {
+            bool finish_gbm;
+            var events = RA3100Server.CommandAccess(RA3100Server.eventNameKindsPrinting, MainControl.RA3100.RA3100Status.CommandStatus, out finish_gbm);
+            // Statuses "" and "01" count as normal. Any other status on any event is treated as a
+            // printing error.
+            bool isError = events.Any(x => x.Status != string.Empty && x.Status != "01");
+            if (isError)
+            {
+                // Only thumbnail channel 0's footer is updated. RecordDataInfosByThumbnailCh must
+                // hold at least one entry.
+                RecordDataInfosByThumbnailCh[0].FooterInfo.PrintingVisibility = Visibility.Collapsed;
+                EDSMessageBoxPopup ShowText1Popup = new EDSMessageBoxPopup();
+                await ShowText1Popup.ShowText1DialogAsync("プリント中にエラーが発生しました。");
+            }
+            else
+            {
+                if (!finish_gbm)
+                {
+                    RecordDataInfosByThumbnailCh[0].FooterInfo.PrintingVisibility = Visibility.Visible;
+                    RecordDataInfosByThumbnailCh[0].FooterInfo.PrintingEnableVisibility = Visibility.Visible;
+                    // A single popup is reused across calls. If it is already showing, its close
+                    // timer is extended instead of opening a second dialog.
+                    if (PrintStopPopup2 == null)
+                    {
+                        PrintStopPopup2 = new EDSMessageBoxPopup();
+                    }
+                    if (PrintStopPopup2.GetModalMode)
+                    {
+                        PrintStopPopup2.UpdateCloseTimer();
+                    }
+                    else
+                    {
+                        if (RecordDataInfosByThumbnailCh[0].PrintableState == PrintableStateEnum.OPENED)
+                        {
+                            // Not awaited, so this state refresh does not block while the dialog
+                            // is open. The last argument gives the auto-close timeout.
+                            _ = PrintStopPopup2.ShowTextButtonDialogAsync("プリント処理中に更新を停止しました。\n完了を待ってから再開してください。", "OK", null, null, null, 10000);
+                        }
+                        else
+                        {
+                            PrintStopPopup2.CloseDialog();
+                        }
+                    }
+                }
+                else
+                {
+                    RecordDataInfosByThumbnailCh[0].FooterInfo.PrintingVisibility = Visibility.Collapsed;
+                    RecordDataInfosByThumbnailCh[0].FooterInfo.PrintStopButtonEnableVisibility = Visibility.Visible;
+                    RecordDataInfosByThumbnailCh[0].FooterInfo.PrintingEnableVisibility = Visibility.Collapsed;
+                    // The null-conditional is needed because the popup is created only on the
+                    // in-progress branch.
+                    PrintStopPopup2?.CloseDialog();
+                }
+            }
+        }
+    }
+}

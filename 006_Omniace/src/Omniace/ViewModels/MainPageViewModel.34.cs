@@ -1,0 +1,257 @@
+using System;
+using System.ComponentModel;
+using System.Threading.Tasks;
+using Windows.ApplicationModel.Resources;
+using Windows.Storage;
+using Windows.UI.Core;
+using Windows.UI.Xaml;
+using Omniace.UserControls;
+
+namespace Omniace.ViewModels
+{
+    public partial class MainPageViewModel : Prism.Windows.Mvvm.ViewModelBase
+    {
+        /// <summary>
+        /// 指定時間待機後、I07コマンドがNAK以外を返すまで再送する
+        /// </summary>
+        private async Task<int> WaitForCentralReady(int delayTime)
+        {
+            // The count starts at 0 and the check is "<= 10", so the command is sent at most 11
+            // times with a 1 second pause after each NAK. The result is not reported: 0 comes back
+            // whether the device answered or the retries ran out.
+            int retryCount = 0;
+            // The initial delay is always paid, even when the device is already ready.
+            await Task.Delay(delayTime);
+            do
+            {
+                // Only NAK leads to a retry. Any other result, ACK or a failure, ends the wait at
+                // once.
+                Models.ComRACentral.CmdResult result = await MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.I07, "");
+                if (result.Ret != Models.ComRACentral.CmdResult.Result.NAK)
+                {
+                    break;
+                }
+                await Task.Delay(1000);
+                retryCount++;
+            } while (retryCount <= 10);
+            return 0;
+        }
+
+        /// <summary>
+        /// 初期化完了時の処理
+        /// </summary>
+        private async void MainControl_FinishedInitialization(object sender, EventArgs e)
+        {
+            // In Viewer mode the replay button starts checked. The network, timer and version
+            // steps below only run in Normal mode.
+            if (App.UIFMode.Mode == UIFMode.mode.Viewer)
+            {
+                SaiseiBtnChecked = true;
+            }
+            UpdateRecordDataCount();
+            CsvFileManage.UpdateCsvCount();
+            PdfFileManage.UpdatePdfCount();
+            MainControl.ComRACentral.WriteUIFParameter(Models.Constant.GBMStructure.GBMUIFParameter.CSVSize, (long)CsvOutput.GetCsvFileSizeForAfterRecord());
+            // The arguments are built before the long awaited sequence below, so they hold the
+            // RA3100 instance as it was here. The event itself is raised only at the very end.
+            RA3100FinishedInitializationEventArgs args = new RA3100FinishedInitializationEventArgs(MainControl.RA3100);
+            MainControl.ComRACentral.SendCmd(Models.ComRACentral.CommandCode.E05, ",,,,0");
+            MainControl.ComRACentral.WriteUIFParameter(Models.Constant.GBMStructure.GBMUIFParameter.PrintLED, Convert.ToInt64(0));
+
+            if (App.UIFMode.Mode == UIFMode.mode.Normal)
+            {
+                // A missing folder or RASystem.txt throws here. This is an async void handler, so
+                // the exception cannot reach a caller, and the remaining setup does not run.
+                StorageFolder folder = await StorageFolder.GetFolderFromPathAsync(Models.Constant.ParameterFolder);
+                StorageFile file = await folder.GetFileAsync("RASystem.txt");
+                Models.Profile profile = new Models.Profile();
+                await profile.Open(file);
+                App.UIFSystemVerMajor = profile.GetProfileStringValue("Version", "Major", "0");
+                App.UIFSystemVerMinor = profile.GetProfileStringValue("Version", "Minor", "0");
+                App.UIFSystemVerRevision = profile.GetProfileStringValue("Version", "Revision", "0");
+                // Beta defaults to empty and is appended with no separator. Example: Major 1,
+                // Minor 2, Revision 3, Beta "b" gives "Ver.1.2.3b".
+                App.UIFSystemVerBeta = profile.GetProfileStringValue("Version", "Beta", "");
+                App.UIFSystemVer = "Ver." + App.UIFSystemVerMajor + "." + App.UIFSystemVerMinor + "." + App.UIFSystemVerRevision + App.UIFSystemVerBeta;
+
+                // These handlers are attached with +=. If this handler ran a second time, each
+                // notification would be handled twice.
+                MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.PropertyChanged += PrinterSamplingTime_PropertyChanged;
+                MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.PropertyChanged += AnySpeedSetting_PropertyChanged;
+                MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.PropertyChanged += PrinterRecordParameter_PropertyChanged1;
+                MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.ParameterUpdateEvent += SSDRecordParameter_ParameterUpdateEvent;
+                MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.PropertyChanged += SSDSamplingTime_PropertyChanged;
+                MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime.PropertyChanged += MemorySamplingTime_PropertyChanged;
+                MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.PropertyChanged += MemRecordParameter_PropertyChanged;
+                // The parameters are read after the handlers are attached, so changes made during
+                // the read also go through the handlers.
+                UpdateParameterFromGBM();
+                UpdateUIFsParameter_Status();
+            }
+
+            InitializeTriggerSetting();
+            MainControl.RA3100.RA3100Event.PowerKeyChanged += RA3100Event_PowerKeyChanged;
+            TrigSyncBtnChecked = MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.MonitorTriggerSyncActive;
+            ZeroCancel.Initialize(this, MainControl, Dispatcher);
+            TEDSReading.Initialize(this, Dispatcher);
+            BAL.Initialize(this, Dispatcher);
+            Bridge.Initialize(this, Dispatcher);
+            PrintErrorDialog.Initialize(this, Dispatcher);
+            // The interval is 100 ms in every mode, but the timers only get handlers and start in
+            // Normal mode.
+            PrintLoopTimer.Interval = 100d;
+            ErrorCheckLoopTimer.Interval = 100d;
+            if (App.UIFMode.Mode == UIFMode.mode.Normal)
+            {
+                PrintLoopTimer.Elapsed += PrintLoopTimer_Elapsed;
+                PrintLoopTimer.Start();
+                ErrorCheckLoopTimer.Elapsed += ErrorCheckLoopTimer_Elapsed;
+                ErrorCheckLoopTimer.Start();
+            }
+            FFT.Initialize(this, MainControl, Dispatcher);
+            if (MainControl.RA3100.RA3100Event.OverRange != 0)
+            {
+                OverRangeVisibility = Visibility.Visible;
+            }
+            else
+            {
+                OverRangeVisibility = Visibility.Collapsed;
+            }
+            if (App.UIFMode.Mode == UIFMode.mode.Normal)
+            {
+                StorageRemainingUpdateTimer.Elapsed += StorageRemainingUpdateTimer_Elapsed;
+                StorageRemainingUpdateTimer.Start();
+            }
+            // This sets the flag for this view model in the shared initialization bitmask. The
+            // graph and server setup below still runs after it.
+            App.InitializeSequence |= App.InitializeSequenceFlag.MainPageViewModel;
+
+            GraphSetting_Monitor.GraphSettingChanged += GraphSetting_Monitor_GraphSettingChanged;
+            GraphSetting_Saisei.GraphSettingChanged += GraphSetting_Saisei_GraphSettingChanged;
+            MainControl.RA3100.SetViewModelGraphSetting2Channel(this, GraphSetting_Monitor);
+            // The graph settings load between the channel mapping and the RA3100 assignments. Do
+            // not move the Saisei InitializeAreas call ahead of its RA3100 assignment.
+            await Models.GraphSetting.Initialize(ParameterFolder);
+            GraphSetting_Monitor.RA3100 = MainControl.RA3100;
+            GraphSetting_Saisei.RA3100 = MainControl.RA3100ForSaisei;
+            GraphSetting_Saisei.InitializeAreas();
+            ScaleSetting_Monitor.Initialize();
+            ScaleSetting_Saisei.Initialize();
+            ScaleSetting_Comp.Initialize();
+
+            MainControl.RA3100.RA3100Server.InitializeParameter();
+            if (App.UIFMode.Mode == UIFMode.mode.Normal)
+            {
+                await MainControl.RA3100.RA3100Server.LoadSettingFile(SettingFolder, ParameterFolder);
+                // Port 0 is treated as no server connection. In that case all three services are
+                // reported as failed, and Web and FTP are turned off.
+                if (MainControl.RA3100.RA3100Server.Port != 0)
+                {
+                    Models.RA3100Server.CmdResult result = null;
+
+                    // 認証設定
+                    result = await MainControl.RA3100.RA3100Server.SetCmdAuthenticationParameter(MainControl.RA3100.RA3100Server.AuthenticationParam);
+                    // A failed authentication is logged and shown, but it does not turn anything
+                    // off. The Web and FTP setup still continues.
+                    if (result.Ret != Models.RA3100Server.CmdResult.Result.ACK)
+                    {
+                        await Models.UIErrorFile.OutputText("MainControl_FinishedInitialization_FailedToSetUpNetwork_Authentication " + result.Ret + " " + result.CmdCode + " " + result.Param);
+                        using (UctlDialogBox dialog = new UctlDialogBox(this))
+                        {
+                            // ShowDialogAsync is not awaited, and the using block disposes the
+                            // dialog as soon as the call returns. Further dialogs can then be
+                            // started while this one is still showing.
+                            dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Authentication_"), ResourceLoader.GetForViewIndependentUse().GetString("FailedToSetUpNetwork"), UctlDialogBox.Buttons.OK, false);
+                        }
+                    }
+                    // This is a fixed 200 ms pause between the authentication command and the Web
+                    // server command.
+                    await Task.Delay(200);
+
+                    // Webサーバー設定
+                    result = await MainControl.RA3100.RA3100Server.SetCmdWebServerParameter(MainControl.RA3100.RA3100Server.WebServerParam);
+                    if (result.Ret != Models.RA3100Server.CmdResult.Result.ACK)
+                    {
+                        await Models.UIErrorFile.OutputText("MainControl_FinishedInitialization_FailedToSetUpNetwork_WebServer " + result.Ret + " " + result.CmdCode + " " + result.Param);
+                        // On failure the service is marked inactive, so the settings show it as
+                        // off.
+                        MainControl.RA3100.RA3100Server.WebServerParam.Active = false;
+                        using (UctlDialogBox dialog = new UctlDialogBox(this))
+                        {
+                            dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("WebServer_"), ResourceLoader.GetForViewIndependentUse().GetString("FailedToSetUpNetwork"), UctlDialogBox.Buttons.OK, false);
+                        }
+                    }
+
+                    // FTPサーバー設定
+                    result = await MainControl.RA3100.RA3100Server.SetCmdFtpServerParameter(MainControl.RA3100.RA3100Server.FtpServerParam, null);
+                    if (result.Ret != Models.RA3100Server.CmdResult.Result.ACK)
+                    {
+                        await Models.UIErrorFile.OutputText("MainControl_FinishedInitialization_FailedToSetUpNetwork_FtpServer " + result.Ret + " " + result.CmdCode + " " + result.Param);
+                        MainControl.RA3100.RA3100Server.FtpServerParam.Active = false;
+                        using (UctlDialogBox dialog = new UctlDialogBox(this))
+                        {
+                            dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("FtpServer_"), ResourceLoader.GetForViewIndependentUse().GetString("FailedToSetUpNetwork"), UctlDialogBox.Buttons.OK, false);
+                        }
+                    }
+                }
+                else
+                {
+                    await Models.UIErrorFile.OutputText("MainControl_FinishedInitialization_FailedToSetUpNetwork_Server_Unconnect Port:" + MainControl.RA3100.RA3100Server.Port);
+                    using (UctlDialogBox dialog = new UctlDialogBox(this))
+                    {
+                        dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Authentication_"), ResourceLoader.GetForViewIndependentUse().GetString("FailedToSetUpNetwork"), UctlDialogBox.Buttons.OK, false);
+                    }
+                    MainControl.RA3100.RA3100Server.WebServerParam.Active = false;
+                    using (UctlDialogBox dialog = new UctlDialogBox(this))
+                    {
+                        dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("WebServer_"), ResourceLoader.GetForViewIndependentUse().GetString("FailedToSetUpNetwork"), UctlDialogBox.Buttons.OK, false);
+                    }
+                    MainControl.RA3100.RA3100Server.FtpServerParam.Active = false;
+                    using (UctlDialogBox dialog = new UctlDialogBox(this))
+                    {
+                        dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("FtpServer_"), ResourceLoader.GetForViewIndependentUse().GetString("FailedToSetUpNetwork"), UctlDialogBox.Buttons.OK, false);
+                    }
+                }
+            }
+
+            // Subscribers only hear about this after the network setup is done. In Normal mode
+            // that includes the server command round trips above.
+            RA3100FinishedInitialization?.Invoke(this, args);
+            RaisePropertyChanged("GUIDisplayState");
+        }
+
+        /// <summary>
+        /// 任意速度設定の変更通知
+        /// </summary>
+        private async void AnySpeedSetting_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            // The property change may come from a non-UI thread. The button state is updated on
+            // the dispatcher.
+            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
+            {
+                switch (e.PropertyName)
+                {
+                    // Only a change to AnySpeedActive affects the preset buttons. Other property
+                    // names are ignored.
+                    case "AnySpeedActive":
+                        DivSecPresetBtnControl();
+                        break;
+                }
+            });
+        }
+
+        /// <summary>
+        /// UIスレッド上でパラメータを更新する
+        /// </summary>
+        private async void UpdateParameterFromGBMOnDispatcher()
+        {
+            // This is the same as calling UpdateParameterFromGBM directly, but safe to call from
+            // other threads. It is async void, so callers cannot wait for it to finish or see its
+            // errors.
+            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
+            {
+                UpdateParameterFromGBM();
+            });
+        }
+    }
+}

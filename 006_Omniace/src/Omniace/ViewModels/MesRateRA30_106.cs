@@ -1,0 +1,15 @@
+using Omniace.Modules;
+using Omniace.Modules.ModuleRA30_106Channel;
+using Omniace.Properties;
+
+namespace Omniace.ViewModels
+{
+    /// <summary>
+    /// Pairs a measurement-rate value with the text a configuration screen shows for it.
+    /// </summary>
+    public class MesRateRA30_106
+    {
+        public MesRateEnum MesRate { get; set; }
+        public string MesRateText { get; set; }
+    }
+}

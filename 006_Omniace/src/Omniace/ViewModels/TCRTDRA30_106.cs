@@ -1,0 +1,15 @@
+using Omniace.Modules;
+using Omniace.Modules.ModuleRA30_106Channel;
+using Omniace.Properties;
+
+namespace Omniace.ViewModels
+{
+    /// <summary>
+    /// Pairs the thermocouple-or-RTD choice with its display text.
+    /// </summary>
+    public class TCRTDRA30_106
+    {
+        public TCRTDEnum TCRTD { get; set; }
+        public string TCRTDText { get; set; }
+    }
+}

@@ -1,0 +1,646 @@
+using Omniace.Modules;
+using Omniace.Models;
+using Omniace.UserControls;
+using System.Threading.Tasks;
+using Windows.ApplicationModel.Resources;
+using Windows.UI.Core;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Media;
+using Microsoft.Practices.Unity;
+using Microsoft.Toolkit.Uwp.UI.Controls;
+using Omniace.ViewModels;
+
+namespace Omniace.ViewModels
+{
+    /// <summary>
+    /// RA30-108の設定画面用ViewModelクラス
+    /// </summary>
+    public partial class UctlChSettingRA30_108ViewModel : UctlChSettingCommonViewModel, IRA30_108AveragesSetting
+    {
+        #region コマンド
+
+        #region パルス傾斜コマンド
+
+        /// <summary>
+        /// パルス傾斜GotFocusイベントのコマンド
+        /// </summary>
+        public void SlopePulseCount_Click(object sender, RoutedEventArgs e)
+        {
+            //操作禁止状態なら抜ける
+            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            {
+                // While the GUI is not in Normal state, no dial handler is added and the border
+                // keeps its colour.
+                return;
+            }
+
+            //状態変化イベントがあったときのイベントを登録
+            mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(SlopePulseCount_JogdialRotationChanged);
+
+            //外枠を有効化にする
+            SlopeBorderBrush = Constant.ForcusBorderColorBrush;
+        }
+
+        /// <summary>
+        /// パルス傾斜のRightTappedのコマンド
+        /// </summary>
+        public async void SlopePulseCount_RightTapped(object sender, RoutedEventArgs e)
+        {
+            //操作禁止状態なら抜ける
+            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            {
+                return;
+            }
+
+            //選択肢パネルからの選択結果を取得
+            var result = await new UctlChSettingSelectItem(mainVM).ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_108Channel.InputEnum), (int)Input);
+            // Only an OK result sends a command, so a cancelled panel leaves Input unchanged. The
+            // list is built from InputEnum with the current Input preselected, so SelectIndex is
+            // cast back to InputEnum.
+            if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            {
+                //選択項目が変更されていればCIBにコマンド送信
+                SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
+            }
+        }
+
+        /// <summary>
+        /// パルス傾斜のLostFocusのコマンド
+        /// </summary>
+        public void SlopePulseCount_LostFocus(object sender, RoutedEventArgs e)
+        {
+            //状態変化イベントがあったときのイベントを削除
+            mainVM.MainControl.RA3100.RA3100Event.RemoveJogdialRotationChanged(SlopePulseCount_JogdialRotationChanged);
+
+            //色に応じてブラシを切り替える
+            SlopeBorderBrush = Constant.UnForcusBorderColorBrush;
+        }
+
+        /// <summary>
+        /// パルス傾斜でマウスカーソルが上に来た時発生する
+        /// </summary>
+        public void SlopePulseCount_PointerEntered(object sender, RoutedEventArgs e)
+        {
+            //フォーカスされていなければ外枠の色を変更
+            if (SlopeBorderBrush != Constant.ForcusBorderColorBrush)
+            {
+                // The hover colour is applied only when the border is not showing focus, so
+                // hovering does not clear the focus highlight set by Click.
+                SlopeBorderBrush = Constant.PointerOverBorderColorBrush;
+            }
+        }
+
+        /// <summary>
+        /// パルス傾斜でマウスカーソルが外れた時発生する
+        /// </summary>
+        public void SlopePulseCount_PointerExited(object sender, RoutedEventArgs e)
+        {
+            //フォーカスされていなければ外枠の色を変更
+            if (SlopeBorderBrush != Constant.ForcusBorderColorBrush)
+            {
+                // Leaving the area restores the unfocused colour only when the border is not
+                // focused. A focused border keeps its focus colour until LostFocus.
+                SlopeBorderBrush = Constant.UnForcusBorderColorBrush;
+            }
+        }
+
+        /// <summary>
+        /// パルス傾斜で状態が変化した時発生
+        /// </summary>
+        private async void SlopePulseCount_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        {
+            // The jog dial event may be raised off the UI thread, so the handler moves onto the
+            // dispatcher before it reads Input and sends the command. Because the method is async
+            // void, an exception inside the lambda is not returned to the code that raised the
+            // event.
+            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
+            {
+                //レンジを1つ選択
+                var nowNo = (int)Input + 1;
+                // Input is shifted up by one and a value of 3 or more wraps to 0. After adding
+                // Delta the result is clamped to 0..2, shifted back down, and a negative result
+                // wraps to 2. Worked numbers: Input 0 with Delta +1 gives 1, 2, 2, then 1. Input 2
+                // with Delta -1 gives 3, 0, -1, 0, then -1, which wraps to 2. Input 1 with Delta
+                // +1 gives 2, 3, clamped to 2, then 1, so it stays at 1.
+                if (nowNo >= 3)
+                {
+                    nowNo = 0;    //一番上へ
+                }
+                nowNo += e.Delta;
+                if (nowNo < 0)
+                {
+                    nowNo = 0;
+                }
+                else if (nowNo >= 2)
+                {
+                    nowNo = 2;
+                }
+                nowNo -= 1;
+                if (nowNo < 0)
+                {
+                    nowNo = 2;    //一番下へ
+                }
+
+                //CIBにコマンド送信
+                SendCmdInput((ModuleRA30_108Channel.InputEnum)nowNo);
+            });
+        }
+
+        /// <summary>
+        /// パルス積算・パルスカウントで入力対象を変更するコマンド
+        /// </summary>
+        public async void SendCmdSlopePulseIntegration(ModuleRA30_108Channel.PulsePolarityEnum polarity)
+        {
+            // The command is sent only when Input is pulse integration or pulse count. For every
+            // other input nothing is sent.
+            if (Input == ModuleRA30_108Channel.InputEnum.PulseIntegration || Input == ModuleRA30_108Channel.InputEnum.PulseCount)
+            {
+                //入力対象がパルス積算・パルスカウントならコマンド送信
+                var ret = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,,,,,,,,,,{(int)polarity}");
+                // A reply other than ACK returns here, and no further step follows in either case.
+                if (ret.Ret != ComRACentral.CmdResult.RetCode.ACK)
+                {
+                    return;
+                }
+            }
+        }
+
+        #endregion パルス傾斜コマンド
+
+        #region パルスインテグレーション時間コマンド
+
+        /// <summary>
+        /// パルスインテグレーション時間GetFocusイベントのコマンド
+        /// </summary>
+        public void SlopePulseIntegration_Click(object sender, RoutedEventArgs e)
+        {
+            //操作禁止状態なら抜ける
+            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            {
+                // While the GUI is not Normal, no handler is registered. This handler sets
+                // SlopeBorderBrush, the same brush the pulse slope selector uses.
+                return;
+            }
+
+            //状態変化イベントがあったときのイベントを登録
+            mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(SlopePulseIntegration_JogdialRotationChanged);
+
+            //外枠を有効化にする
+            SlopeBorderBrush = Constant.ForcusBorderColorBrush;
+        }
+
+        /// <summary>
+        /// パルスインテグレーション時間のRightTappedのコマンド
+        /// </summary>
+        public async void SlopePulseIntegration_RightTapped(object sender, RoutedEventArgs e)
+        {
+            //操作禁止状態なら抜ける
+            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            {
+                return;
+            }
+
+            //選択肢パネルからの選択結果を取得
+            var result = await new UctlChSettingSelectItem(mainVM).ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_108Channel.InputEnum), (int)Input);
+            // Only an OK result sends a command. The panel shows InputEnum values with the current
+            // Input preselected.
+            if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            {
+                //選択項目が変更されていればCIBにコマンド送信
+                SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
+            }
+        }
+
+        /// <summary>
+        /// パルスインテグレーション時間のLostFocusのコマンド
+        /// </summary>
+        public void SlopePulseIntegration_LostFocus(object sender, RoutedEventArgs e)
+        {
+            //状態変化イベントがあったときのイベントを削除
+            mainVM.MainControl.RA3100.RA3100Event.RemoveJogdialRotationChanged(SlopePulseIntegration_JogdialRotationChanged);
+
+            //色に応じてブラシを切り替える
+            SlopeBorderBrush = Constant.UnForcusBorderColorBrush;
+        }
+
+        /// <summary>
+        /// パルスインテグレーション時間でマウスカーソルが上に来た時発生する
+        /// </summary>
+        public void SlopePulseIntegration_PointerEntered(object sender, RoutedEventArgs e)
+        {
+            //フォーカスされていなければ外枠の色を変更
+            if (SlopeBorderBrush != Constant.ForcusBorderColorBrush)
+            {
+                // The pulse integration selector shares SlopeBorderBrush with the pulse slope
+                // selector, so hovering over either one changes the same border.
+                SlopeBorderBrush = Constant.PointerOverBorderColorBrush;
+            }
+        }
+
+        /// <summary>
+        /// パルスインテグレーション時間でマウスカーソルが外れた時発生する
+        /// </summary>
+        public void SlopePulseIntegration_PointerExited(object sender, RoutedEventArgs e)
+        {
+            //フォーカスされていなければ外枠の色を変更
+            if (SlopeBorderBrush != Constant.ForcusBorderColorBrush)
+            {
+                // The focus colour is kept here as well. The brush is compared by reference to
+                // Constant.ForcusBorderColorBrush.
+                SlopeBorderBrush = Constant.UnForcusBorderColorBrush;
+            }
+        }
+
+        /// <summary>
+        /// パルスインテグレーション時間で状態が変化した時発生
+        /// </summary>
+        private async void SlopePulseIntegration_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        {
+            // This uses the same dispatcher step and the same Input stepping as the pulse slope
+            // dial handler. Worked numbers: Input 0 with Delta +1 sends 1.
+            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
+            {
+                //レンジを1つ選択
+                var nowNo = (int)Input + 1;
+                // The wrap, clamp and shift steps run in this order. Input 2 with Delta -1 ends at
+                // 2.
+                if (nowNo >= 3)
+                {
+                    nowNo = 0;    //一番上へ
+                }
+                nowNo += e.Delta;
+                if (nowNo < 0)
+                {
+                    nowNo = 0;
+                }
+                else if (nowNo >= 2)
+                {
+                    nowNo = 2;
+                }
+                nowNo -= 1;
+                if (nowNo < 0)
+                {
+                    nowNo = 2;    //一番下へ
+                }
+
+                //CIBにコマンド送信
+                SendCmdInput((ModuleRA30_108Channel.InputEnum)nowNo);
+            });
+        }
+
+        #endregion パルスインテグレーション時間コマンド
+
+        #region インテグレーション時間リセットコマンド
+
+        /// <summary>
+        /// オートリセット設定のコマンド
+        /// </summary>
+        public async void SendCmdAutoReset(ModuleRA30_108Channel.AutoResetEnum autoReset)
+        {
+            //コマンド送信
+            var ret = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,,,,,,,,,,,{(int)autoReset}");
+            if (ret.Ret != ComRACentral.CmdResult.RetCode.ACK)
+            {
+                return;
+            }
+        }
+
+        /// <summary>
+        /// オートリセットGotFocusイベントのコマンド
+        /// </summary>
+        public void AutoReset_Click(object sender, RoutedEventArgs e)
+        {
+            //操作禁止状態なら抜ける
+            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            {
+                // While the GUI is not Normal, the auto-reset dial handler is not registered.
+                return;
+            }
+
+            //状態変化イベントがあったときのイベントを登録
+            mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(AutoReset_JogdialRotationChanged);
+
+            //外枠を有効化にする
+            AutoResetBorderBrush = Constant.ForcusBorderColorBrush;
+        }
+
+        /// <summary>
+        /// オートリセットのRightTappedのコマンド
+        /// </summary>
+        public async void AutoReset_RightTapped(object sender, RoutedEventArgs e)
+        {
+            //操作禁止状態なら抜ける
+            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            {
+                return;
+            }
+
+            //選択肢パネルからの選択結果を取得
+            var result = await new UctlChSettingSelectItem(mainVM).ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_108Channel.InputEnum), (int)Input);
+            // The auto-reset panel lists InputEnum values and sends the choice through
+            // SendCmdInput. A result other than OK sends nothing.
+            if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            {
+                //選択項目が変更されていればCIBにコマンド送信
+                SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
+            }
+        }
+
+        /// <summary>
+        /// オートリセットのLostFocusのコマンド
+        /// </summary>
+        public void AutoReset_LostFocus(object sender, RoutedEventArgs e)
+        {
+            //状態変化イベントがあったときのイベントを削除
+            mainVM.MainControl.RA3100.RA3100Event.RemoveJogdialRotationChanged(AutoReset_JogdialRotationChanged);
+
+            //色に応じてブラシを切り替える
+            AutoResetBorderBrush = Constant.UnForcusBorderColorBrush;
+        }
+
+        /// <summary>
+        /// オートリセットでマウスカーソルが上に来た時発生する
+        /// </summary>
+        public void AutoReset_PointerEntered(object sender, RoutedEventArgs e)
+        {
+            //フォーカスされていなければ外枠の色を変更
+            if (AutoResetBorderBrush != Constant.ForcusBorderColorBrush)
+            {
+                // The hover colour replaces only the unfocused or hover state of the auto-reset
+                // border.
+                AutoResetBorderBrush = Constant.PointerOverBorderColorBrush;
+            }
+        }
+
+        /// <summary>
+        /// オートリセットでマウスカーソルが外れた時発生する
+        /// </summary>
+        public void AutoReset_PointerExited(object sender, RoutedEventArgs e)
+        {
+            //フォーカスされていなければ外枠の色を変更
+            if (AutoResetBorderBrush != Constant.ForcusBorderColorBrush)
+            {
+                // The auto-reset border returns to the unfocused colour only when it is not
+                // focused.
+                AutoResetBorderBrush = Constant.UnForcusBorderColorBrush;
+            }
+        }
+
+        /// <summary>
+        /// オートリセットで状態が変化した時発生
+        /// </summary>
+        private async void AutoReset_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        {
+            // The auto-reset dial also steps Input, not an auto-reset value. It shares the 0..2
+            // arithmetic with the other dial handlers.
+            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
+            {
+                //レンジを1つ選択
+                var nowNo = (int)Input + 1;
+                // Input 1 with Delta +1 clamps at 2 and then drops to 1, so Input stays at 1.
+                if (nowNo >= 3)
+                {
+                    nowNo = 0;    //一番上へ
+                }
+                nowNo += e.Delta;
+                if (nowNo < 0)
+                {
+                    nowNo = 0;
+                }
+                else if (nowNo >= 2)
+                {
+                    nowNo = 2;
+                }
+                nowNo -= 1;
+                if (nowNo < 0)
+                {
+                    nowNo = 2;    //一番下へ
+                }
+
+                //CIBにコマンド送信
+                SendCmdInput((ModuleRA30_108Channel.InputEnum)nowNo);
+            });
+        }
+
+        #endregion インテグレーション時間リセットコマンド
+
+        #region 実行スイッチオフコマンド
+
+        /// <summary>
+        /// 実行スイッチオフを実行
+        /// </summary>
+        public async void ExecuteReset()
+        {
+            //コマンド送信
+            var ret = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,,,,,,,,,,,,0");
+        }
+
+        /// <summary>
+        /// 実行スイッチオフを実行
+        /// </summary>
+        public async Task SendCmdExecReset()
+        {
+            //コマンド送信
+            var ret = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,,,,,,,,,,,,0");
+        }
+
+        #endregion 実行スイッチオフコマンド
+
+        #region ゲートタイムコマンド
+
+        /// <summary>
+        /// ゲートタイムを変更するコマンド
+        /// </summary>
+        /// <param name="gateTime">ゲートタイム設定</param>
+        public async void SendCmdGateTime(ModuleRA30_108Channel.GateTimeEnum gateTime)
+        {
+            //CIBにコマンド送信
+            var ret = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,,,,,,,,,,,,,{(int)gateTime}");
+            if (ret.Ret != ComRACentral.CmdResult.RetCode.ACK)
+            {
+                return;
+            }
+        }
+
+        /// <summary>
+        /// ゲートタイムGotFocusイベントのコマンド
+        /// </summary>
+        public void GateTime_Click(object sender, RoutedEventArgs e)
+        {
+            //操作禁止状態なら抜ける
+            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            {
+                // While the GUI is not Normal, the gate-time dial handler is not registered.
+                return;
+            }
+
+            //状態変化イベントがあったときのイベントを登録
+            mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(GateTime_JogdialRotationChanged);
+
+            //外枠を有効化にする
+            GateTimeBorderBrush = Constant.ForcusBorderColorBrush;
+        }
+
+        /// <summary>
+        /// ゲートタイムのRightTappedのコマンド
+        /// </summary>
+        public async void GateTime_RightTapped(object sender, RoutedEventArgs e)
+        {
+            //操作禁止状態なら抜ける
+            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            {
+                return;
+            }
+
+            //選択肢パネルからの選択結果を取得
+            var result = await new UctlChSettingSelectItem(mainVM).ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_108Channel.InputEnum), (int)Input);
+            // The gate-time panel also lists InputEnum values and sends the choice through
+            // SendCmdInput. A result other than OK sends nothing.
+            if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            {
+                //選択項目が変更されていればCIBにコマンド送信
+                SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
+            }
+        }
+
+        /// <summary>
+        /// ゲートタイムのLostFocusのコマンド
+        /// </summary>
+        public void GateTime_LostFocus(object sender, RoutedEventArgs e)
+        {
+            //状態変化イベントがあったときのイベントを削除
+            mainVM.MainControl.RA3100.RA3100Event.RemoveJogdialRotationChanged(GateTime_JogdialRotationChanged);
+
+            //色に応じてブラシを切り替える
+            GateTimeBorderBrush = Constant.UnForcusBorderColorBrush;
+        }
+
+        /// <summary>
+        /// ゲートタイムでマウスカーソルが上に来た時発生する
+        /// </summary>
+        public void GateTime_PointerEntered(object sender, RoutedEventArgs e)
+        {
+            //フォーカスされていなければ外枠の色を変更
+            if (GateTimeBorderBrush != Constant.ForcusBorderColorBrush)
+            {
+                // The hover colour replaces only the unfocused or hover state of the gate-time
+                // border.
+                GateTimeBorderBrush = Constant.PointerOverBorderColorBrush;
+            }
+        }
+
+        /// <summary>
+        /// ゲートタイムでマウスカーソルが外れた時発生する
+        /// </summary>
+        public void GateTime_PointerExited(object sender, RoutedEventArgs e)
+        {
+            //フォーカスされていなければ外枠の色を変更
+            if (GateTimeBorderBrush != Constant.ForcusBorderColorBrush)
+            {
+                // The gate-time border returns to the unfocused colour only when it is not
+                // focused.
+                GateTimeBorderBrush = Constant.UnForcusBorderColorBrush;
+            }
+        }
+
+        /// <summary>
+        /// ゲートタイムで状態が変化した時発生
+        /// </summary>
+        private async void GateTime_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        {
+            // The gate-time dial also steps Input with the same 0..2 arithmetic and sends the
+            // result through SendCmdInput.
+            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
+            {
+                //レンジを1つ選択
+                var nowNo = (int)Input + 1;
+                // Input 0 with Delta +1 sends 1. Input 2 with Delta -1 sends 2.
+                if (nowNo >= 3)
+                {
+                    nowNo = 0;    //一番上へ
+                }
+                nowNo += e.Delta;
+                if (nowNo < 0)
+                {
+                    nowNo = 0;
+                }
+                else if (nowNo >= 2)
+                {
+                    nowNo = 2;
+                }
+                nowNo -= 1;
+                if (nowNo < 0)
+                {
+                    nowNo = 2;    //一番下へ
+                }
+
+                //CIBにコマンド送信
+                SendCmdInput((ModuleRA30_108Channel.InputEnum)nowNo);
+            });
+        }
+
+        #endregion ゲートタイムコマンド
+
+        #endregion コマンド
+
+        #region private
+
+        /// <summary>
+        /// アベレージ回数のテキストの背景色と文字列色を更新
+        /// </summary>
+        private void UpdateEnabled_Uniqe()
+        {
+            //アベレージ回数
+            NumberOfAveragesTitleForeground = PulseAverages == ModuleRA30_108Channel.AveragingEnum.OFF ? Constant.DisabledTitleTextColor : Constant.ActiveTitleTextColor;
+            // When PulseAverages is OFF, both the averages title and its value use the disabled
+            // colours. Any other averaging value makes both active.
+            NumberOfAveragesForeground = PulseAverages == ModuleRA30_108Channel.AveragingEnum.OFF ? Constant.DisabledTextColor : Constant.ActiveTextColor;
+        }
+
+        /// <summary>
+        /// 入力対象波形によって表示を切り替える
+        /// </summary>
+        private void UpdateVisibility()
+        {
+            // Each InputMode maps one-to-one to the VisibilitySwitch member of the same name,
+            // except AD, which shows InputMonitor. An InputMode not listed here leaves
+            // VisibilitySwitch unchanged.
+            switch(InputMode)
+            {
+                // AD is the only mode whose panel name differs from its enum name.
+                case ModuleRA30_108Channel.InputModeEnum.AD:
+                    VisibilitySwitch = VisibilitySwitchEnum.InputMonitor;
+                    break;
+                case ModuleRA30_108Channel.InputModeEnum.Period:
+                    VisibilitySwitch = VisibilitySwitchEnum.Period;
+                    break;
+                case ModuleRA30_108Channel.InputModeEnum.Frequency:
+                    VisibilitySwitch = VisibilitySwitchEnum.Frequency;
+                    break;
+                case ModuleRA30_108Channel.InputModeEnum.RotationSpeed:
+                    VisibilitySwitch = VisibilitySwitchEnum.RotationSpeed;
+                    break;
+                case ModuleRA30_108Channel.InputModeEnum.PulseWidth:
+                    VisibilitySwitch = VisibilitySwitchEnum.PulseWidth;
+                    break;
+                case ModuleRA30_108Channel.InputModeEnum.DutyRatio:
+                    VisibilitySwitch = VisibilitySwitchEnum.DutyRatio;
+                    break;
+                case ModuleRA30_108Channel.InputModeEnum.PowerFrequency:
+                    VisibilitySwitch = VisibilitySwitchEnum.PowerFrequency;
+                    break;
+                case ModuleRA30_108Channel.InputModeEnum.FrequencyDeviation:
+                    VisibilitySwitch = VisibilitySwitchEnum.FrequencyDeviation;
+                    break;
+                case ModuleRA30_108Channel.InputModeEnum.PulseIntegration:
+                    VisibilitySwitch = VisibilitySwitchEnum.PulseIntegration;
+                    break;
+                case ModuleRA30_108Channel.InputModeEnum.PulseCount:
+                    VisibilitySwitch = VisibilitySwitchEnum.PulseCount;
+                    break;
+            }
+        }
+
+        #endregion private
+    }
+}

@@ -1,0 +1,199 @@
+using MathNet.Numerics;
+using Microsoft.Toolkit.Uwp.UI;
+using Omniace.Models;
+using Prism.Windows.Validation;
+using RA3100FileConverterWPF;
+using System;
+using System.Collections.Concurrent;
+using System.ComponentModel;
+using System.Runtime.InteropServices.WindowsRuntime;
+using Windows.ApplicationModel.AppService;
+using Windows.ApplicationModel.Core;
+using Windows.Foundation;
+using Windows.Security.Authentication.Web;
+using Windows.Storage;
+using Windows.UI;
+using Windows.UI.Core;
+using Windows.UI.ViewManagement;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Controls;
+using Windows.UI.Xaml.Data;
+using Windows.UI.Xaml.Input;
+using Windows.UI.Xaml.Media;
+using Windows.UI.Xaml.Navigation;
+using static Omniace.Models.Constant;
+using static Omniace.Models.RA3100RecordParameter;
+using static UwpGBM.BitmapLib;
+
+namespace Omniace.ViewModels
+{
+    public partial class UctlSettingKirokuViewModel : ValidatableBindableBase
+    {
+        /// <summary>
+        /// Handles changes raised by ViewModel. Several cases await device commands or UI
+        /// refreshes, so this is async void and exceptions are not observed by the caller.
+        /// </summary>
+        async void OnSettingKirokuPropertyChangedAsync(object sender, PropertyChangedEventArgs e)
+        {
+            switch (e.PropertyName)
+            {
+                case nameof(ViewModel.KirokuPivotSelectedIndex):
+                    UpdatePivotHeaderTextColor();
+                    // The record check and full refresh run only when the settings page is visible
+                    // and the Kiroku pivot is selected. Switching to any other pivot only
+                    // recolours the headers.
+                    if (ViewModel.VisibilitySettingKiroku == Visibility.Visible && ViewModel.KirokuPivotSelectedIndex == SettingKirokuPivotIndex_Kiroku)
+                    {
+                        ViewModel.SetCheckRecParam(0);
+                        await UpdateView();
+                        UpdateEnable();
+                        UpdateExtMode();
+                    }
+                    break;
+                case nameof(ViewModel.VisibilitySettingKiroku):
+                    // Also requires the preset view to be collapsed, so becoming visible while
+                    // presets are shown does not trigger a refresh.
+                    if (ViewModel.VisibilitySettingKiroku == Visibility.Visible && ViewModel.KirokuPivotSelectedIndex == SettingKirokuPivotIndex_Kiroku && ViewModel.VisibilitySettingPriset == Visibility.Collapsed)
+                    {
+                        ViewModel.SetCheckRecParam(0);
+                        await UpdateView();
+                        UpdateEnable();
+                        UpdateExtMode();
+                    }
+                    break;
+                case nameof(ViewModel.RecDataSelectedFolderName):
+                case nameof(ViewModel.GUIDisplayState):
+                    // The return leaves the whole handler, not just the switch. Preset selection
+                    // only happens in local control mode.
+                    if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus != ContorolStatus.LocalMode) return;
+                    // SelectPresetAsync runs on the UI dispatcher because it touches page state.
+                    await Dispatcher.RunTaskAsync(async () =>
+                    {
+                        if (ViewModel.RecDataSelectedFolderName == "PRESET")
+                        {
+                            await SelectPresetAsync(this);
+                        }
+                    });
+                    break;
+                case nameof(ViewModel.ThumbnailSelectScaleIndex):
+                    UpdateThumbnail();
+                    break;
+                case nameof(ViewModel.ThumbnailSelectScaleIndexForSaisei):
+                    UpdateThumbnail();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Handles this view model's own property changes. Each device command is sent only when
+        /// the UI value differs from the stored record parameter, so echoing a device value back
+        /// does not resend it.
+        /// </summary>
+        async void OnSettingKirokuPropertyChangedAsync(PropertyChangedEventArgs e)
+        {
+            switch (e.PropertyName)
+            {
+                case "SettingKirokuTimeIsMaxMode":
+                    UpdateEnable();
+                    break;
+                case "SettingKirokuMemorySamplingFreq":
+                    UpdateMemoryRecordTerm();
+                    break;
+                case "SettingKirokuPrinterIsActive":
+                    UpdateExtMode();
+                    break;
+                case "SettingKirokuPrinterSheetNo":
+                    // The UI sheet index is zero-based and the device SheetNumber is one-based.
+                    // For example, index 2 matches SheetNumber 3 and sends nothing.
+                    if ((int)SettingKirokuPrinterSheetNo != RA3100.RA3100RecordParameter.PrinterRecordParameter.SheetNumber - 1)
+                        await SendCmdPrinterSheetNo();
+                    break;
+                case "SettingKirokuSsdIsActive":
+                    UpdateExtMode();
+                    break;
+                case "SettingKirokuMemoryIsActive":
+                    UpdateExtMode();
+                    break;
+                case "SettingKirokuMemorySize":
+                    if (SettingKirokuMemorySize != RA3100.RA3100RecordParameter.MemRecordParameter.BlockSampleSize)
+                        await SendCmdMemoryBlockSize();
+                    // The record term depends on block size, so it is recomputed even when no
+                    // command was sent.
+                    UpdateMemoryRecordTerm();
+                    break;
+                case "SettingKirokuSamplingCount":
+                    if (SettingKirokuSamplingCount != RA3100.RA3100RecordParameter.RecordSampleCount)
+                        await SendCmdKirokuSamplingCount();
+                    break;
+            }
+        }
+
+        async void OnSettingKirokuMemoryBlockNumChanged()
+        {
+            await SendCmdMemoryBlockNum();
+        }
+
+        async void OnSettingKirokuPreTriggerChanged()
+        {
+            await SendCmdPreTrigger();
+        }
+
+        async void OnSettingKirokuCsvOutputRangeChanged()
+        {
+            await SendCmdCsvOutputRange();
+        }
+
+        async void OnSettingKirokuPropertyItemChanged(string SettingType)
+        {
+            switch (SettingType)
+            {
+                case nameof(ViewModel.PrinterRealTime):
+                    await SendCmdPrinterPrintActive();
+                    break;
+
+                case nameof(ViewModel.SSDActive):
+                    // While the Window record mode is in the preset, SSD cannot be turned off. The
+                    // flag is forced back on instead of sending a command.
+                    if (ContainsPreset(RecordModeItemEnum.Window, this) && !SettingKirokuSsdIsActive)
+                    {
+                        SettingKirokuSsdIsActive = true;
+                    }
+                    else
+                    {
+                        await SendCmdSSDActive();
+                    }
+                    break;
+
+                case nameof(ViewModel.MemoryActive):
+                    // Turning memory on restores the endless-mode choice last kept in
+                    // RecordDataInfo, before the memory command is sent.
+                    if (SettingKirokuMemoryIsActive)
+                    {
+                        SettingKirokuMemoryIsEndlessMode = RA3100.RecordDataInfo.MemoryIsEndlessModeUI;
+                    }
+                    await SendCmdMemoryActive();
+                    break;
+
+                case nameof(ViewModel.MemoryEndlessMode):
+                    // Stores the endless choice so it can be restored when memory is turned on
+                    // again. The memory-active command carries the new mode.
+                    RA3100.RecordDataInfo.MemoryIsEndlessModeUI = SettingKirokuMemoryIsEndlessMode;
+                    await SendCmdMemoryActive();
+                    break;
+
+                case nameof(ViewModel.CSVOutput):
+                    await SendCmdCsvOutput();
+                    break;
+
+                case nameof(ViewModel.KirokuTimeMaxMode):
+                    // This call is not awaited, so it may finish after the handler returns.
+                    SendCmdMaxKirokuMode();
+                    break;
+
+                case nameof(ViewModel.PrinterActive):
+                    await SendCmdPrinterActive();
+                    break;
+            }
+        }
+    }
+}
