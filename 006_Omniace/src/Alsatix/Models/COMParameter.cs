@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using UwpGBM;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     /// <summary>
     /// Serial port settings as last read from the device; every property is set only through

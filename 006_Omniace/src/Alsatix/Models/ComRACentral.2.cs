@@ -1,9 +1,9 @@
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     public partial class ComRACentral
     {

@@ -5,7 +5,7 @@ using System.Text;
 using UwpGBM;
 using Windows.Storage;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     public partial class ComRACentral
     {

@@ -7,16 +7,16 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.ComponentModel.DataAnnotations;
-using Alsatix.Modules;
-using Alsatix.UserControls;
-using Alsatix.ViewModels;
+using Omniace.Modules;
+using Omniace.UserControls;
+using Omniace.ViewModels;
 using RA3100FileConverterWPF;
 using Windows.ApplicationModel.Resources;
 using Windows.Storage;
 using Windows.Storage.Pickers;
 using Windows.UI.ViewManagement;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
 	/// <summary>
 	/// Builds the CSV text for interval statistics and for the two spectrum analyses. Every value

@@ -6,7 +6,7 @@ using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Media;
 
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     /// <summary>
     /// Holds TextBlocks at one shared font size: the largest size at which every added block's text

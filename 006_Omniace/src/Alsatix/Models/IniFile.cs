@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Reflection;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     /// <summary>
     /// Reads Windows settings files through the kernel32 private-profile API; path is passed

@@ -1,7 +1,7 @@
 using Prism.Mvvm;
 using UwpGBM;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     /// <summary>
     /// Raw key, jog dial and fan values for bindable display; SetProperty raises change

@@ -2,7 +2,7 @@ using Prism.Mvvm;
 using System;
 using UwpGBM;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     /// <summary>
     /// Per-slot error channel masks and the result type of the last module operation, as read from

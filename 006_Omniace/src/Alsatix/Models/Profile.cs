@@ -1,4 +1,4 @@
-using Alsatix.Views;
+using Omniace.Views;
 using System;
 using System.Collections;
 using System.IO;
@@ -11,7 +11,7 @@ using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Navigation;
 
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     /// <summary>
     /// Holds one parsed settings file as section name -&gt; (key -&gt; raw value) tables, plus the

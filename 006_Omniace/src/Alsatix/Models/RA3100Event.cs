@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using UwpGBM;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     /// <summary>
     /// Turns one status sample per Update call into key, jog dial, external input and over-range

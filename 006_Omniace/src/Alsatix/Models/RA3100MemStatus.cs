@@ -2,7 +2,7 @@ using Prism.Commands;
 using Prism.Mvvm;
 using UwpGBM;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     /// <summary>
     /// Tracks which memory block is recording and which has finished, from live samples or from a

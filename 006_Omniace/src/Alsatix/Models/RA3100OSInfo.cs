@@ -7,7 +7,7 @@ using System.Net;
 using System.Text;
 using System.Resources;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     /// <summary>
     /// Holds the settings decoded from one recorder status block. Properties are set only by

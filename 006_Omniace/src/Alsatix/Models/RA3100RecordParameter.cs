@@ -8,7 +8,7 @@ using System.Text;
 using System.Threading.Tasks;
 using UwpGBM;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     /// <summary>
     /// Recording settings decoded from the device parameter block, together with the printer, SSD

@@ -13,7 +13,7 @@ using System.Diagnostics;
 using System.ComponentModel;
 using Windows.UI.Core;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     /// <summary>
     /// RA3100サーバー

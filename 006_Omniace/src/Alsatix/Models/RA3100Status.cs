@@ -3,7 +3,7 @@ using Prism.Mvvm;
 using Prism.Windows;
 using UwpGBM;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     public class RA3100Status : BindableBase
     {

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using UwpGBM;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     public class RA3100System
     {

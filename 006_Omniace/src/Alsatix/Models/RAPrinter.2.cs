@@ -1,8 +1,8 @@
-using Alsatix.Data;
+using Omniace.Data;
 using System;
 using System.Threading.Tasks;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     public partial class RAPrinter
     {

@@ -12,7 +12,7 @@ using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Geometry;
 using Microsoft.Graphics.Canvas.Text;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     public partial class RAPrinter
     {

@@ -1,7 +1,7 @@
 using Prism.Mvvm;
 using UwpGBM;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     /// <summary>
     /// Holds one flag per bit of the record-start error word, so a view can bind to each reason a

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Windows.Storage;
 using RA3100FileConverterWPF;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     /// <summary>
     /// Appends timestamped error messages to a pair of rotating files, UiError1.txt and

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Windows.Storage;
 using RA3100FileConverterWPF;
 
-namespace Alsatix.Models
+namespace Omniace.Models
 {
     /// <summary>
     /// Appends data log lines to UiDataLog1.csv and UiDataLog2.csv under a fixed folder, rotating

@@ -1,10 +1,10 @@
-using Alsatix.Helpers.Interface;
-using Alsatix.UserControls;
+using Omniace.Helpers.Interface;
+using Omniace.UserControls;
 using System.ComponentModel;
 using Windows.ApplicationModel.Core;
 using Windows.UI.Core;
 
-namespace Alsatix.Modules
+namespace Omniace.Modules
 {
     /// <summary>
     /// RA30-103 チャネル情報

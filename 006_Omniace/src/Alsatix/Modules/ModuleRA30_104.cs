@@ -1,7 +1,7 @@
 using System;
 using UwpGBM;
 
-namespace Alsatix.Modules
+namespace Omniace.Modules
 {
     internal class ModuleRA30_104 : Module
     {

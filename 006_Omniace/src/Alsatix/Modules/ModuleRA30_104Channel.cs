@@ -1,9 +1,9 @@
-using Alsatix.UserControls;
+using Omniace.UserControls;
 using System;
 using System.ComponentModel;
 using UwpGBM;
 
-namespace Alsatix.Modules
+namespace Omniace.Modules
 {
     /// <summary>
     /// RA30-104 チャネル情報
@@ -669,7 +669,7 @@ namespace Alsatix.Modules
             else
             {
                 // With conversion, the value is cut to four decimals and not rounded.
-                return (Alsatix.Models.Utility.Truncate((decimal)RFine * (decimal)(this.WaveInversion ? -1 : 1) * (decimal)this.ConversionSetting.ConversionGain, "F4")).ToString("F4");
+                return (Omniace.Models.Utility.Truncate((decimal)RFine * (decimal)(this.WaveInversion ? -1 : 1) * (decimal)this.ConversionSetting.ConversionGain, "F4")).ToString("F4");
             }
         }
 
@@ -746,7 +746,7 @@ namespace Alsatix.Modules
             }
             else
             {
-                return (Alsatix.Models.Utility.Truncate((decimal)CALValue * (decimal)this.ConversionSetting.ConversionGain, "F4")).ToString("F4");
+                return (Omniace.Models.Utility.Truncate((decimal)CALValue * (decimal)this.ConversionSetting.ConversionGain, "F4")).ToString("F4");
             }
         }
 

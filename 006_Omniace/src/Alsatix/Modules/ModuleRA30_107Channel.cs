@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Numerics;
 
-namespace Alsatix.Modules
+namespace Omniace.Modules
 {
     public class ModuleRA30_107Channel : Channel
     {

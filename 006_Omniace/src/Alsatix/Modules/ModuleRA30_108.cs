@@ -1,6 +1,6 @@
 using System;
 
-namespace Alsatix.Modules
+namespace Omniace.Modules
 {
     public class ModuleRA30_108 : Module
     {

@@ -1,4 +1,4 @@
-namespace Alsatix.Modules
+namespace Omniace.Modules
 {
     /// <summary>
     /// RA30_108 moduleの変換設定を記録する。

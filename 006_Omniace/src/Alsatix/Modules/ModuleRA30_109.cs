@@ -2,7 +2,7 @@ using System;
 using ICSharpCode.SharpZipLib.Zip;
 using Windows.Storage;
 
-namespace Alsatix.Modules
+namespace Omniace.Modules
 {
     class ModuleRA30_109 : Module
     {

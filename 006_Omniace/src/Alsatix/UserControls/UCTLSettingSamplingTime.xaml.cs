@@ -8,13 +8,13 @@ using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
-using Alsatix;
+using Omniace;
 using Windows.Storage.Pickers;
 using Windows.Storage;
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 using Prism.Commands;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlSettingSamplingTime : UserControl
     {

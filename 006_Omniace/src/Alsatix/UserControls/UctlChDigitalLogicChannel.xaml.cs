@@ -1,6 +1,6 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Alsatix.Models.DigitalView;
-using Alsatix.ViewModels;
+using Omniace.Models.DigitalView;
+using Omniace.ViewModels;
 using System;
 using System.Timers;
 using Windows.Foundation;
@@ -10,7 +10,7 @@ using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Animation;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlChDigitalLogicChannel : UserControl, IDisposable
     {

@@ -1,4 +1,4 @@
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.ObjectModel;
@@ -15,7 +15,7 @@ using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlChMultiSelect : UserControl, IDisposable
     {

@@ -1,4 +1,4 @@
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 using System;
 using System.Threading.Tasks;
 using Windows.UI.Core;
@@ -8,7 +8,7 @@ using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlChMultiSelect : UserControl
     {

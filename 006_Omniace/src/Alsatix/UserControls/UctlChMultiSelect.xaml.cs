@@ -6,13 +6,13 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Markup;
 using Windows.UI.Xaml.Media;
-using Alsatix.Modules;
-using Alsatix.ViewModels;
+using Omniace.Modules;
+using Omniace.ViewModels;
 using Prism.Commands;
 
 // https://go.microsoft.com/fwlink/?LinkId=234236 上介紹了使用者控制項項目範本
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlChMultiSelect : UserControl, IDisposable
     {
@@ -166,7 +166,7 @@ namespace Alsatix.UserControls
                     break;
             }
         }
-        private async Task ControlModeChange(Alsatix.Models.RA3100RecordParameter.ControlModeEnum controlMode)
+        private async Task ControlModeChange(Omniace.Models.RA3100RecordParameter.ControlModeEnum controlMode)
         {
             await MainViewModel.AddLog("RA3100 ControlMode Change");
             await MainViewModel.AddLog($" controlMode = {controlMode}");

@@ -1,8 +1,8 @@
 using RA3100FileConverter.Exchange;
-using Alsatix.Controls;
-using Alsatix.Events;
-using Alsatix.Models;
-using Alsatix.ViewModels;
+using Omniace.Controls;
+using Omniace.Events;
+using Omniace.Models;
+using Omniace.ViewModels;
 using Numbers;
 using Prism.Events;
 using System;
@@ -16,16 +16,16 @@ using System.Runtime.InteropServices.WindowsRuntime;
 using Windows.Media.SpeechSynthesis;
 using Windows.Media.Playback;
 using Windows.Media.Core;
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlChSettingRA30_102 : UserControl, IDisposable
     {
 
-        public Alsatix.ViewModels.UctlChSettingRA30_102ViewModel ViewModel;
-        public Alsatix.ViewModels.MainPageViewModel mainVM;
-        public Alsatix.Models.RA3100Event rA3100Event;
+        public Omniace.ViewModels.UctlChSettingRA30_102ViewModel ViewModel;
+        public Omniace.ViewModels.MainPageViewModel mainVM;
+        public Omniace.Models.RA3100Event rA3100Event;
         private bool disposed = false;
-        Alsatix.Models.FontSizeAdjustmentGroup fontSizeGroup = new Alsatix.Models.FontSizeAdjustmentGroup();
+        Omniace.Models.FontSizeAdjustmentGroup fontSizeGroup = new Omniace.Models.FontSizeAdjustmentGroup();
 
         public UctlChSettingRA30_102(MainPageViewModel mainPageView, int slotNo)
         {
@@ -33,8 +33,8 @@ namespace Alsatix.UserControls
             // DataContext is set before ViewModel is read back from it, so ViewModel and the
             // x:Bind target are the same instance; the Dispatcher must be given to it before
             // anything on it updates the UI.
-            this.mainContainer.DataContext = new Alsatix.ViewModels.UctlChSettingRA30_102ViewModel(mainPageView, slotNo);
-            this.ViewModel = this.mainContainer.DataContext as Alsatix.ViewModels.UctlChSettingRA30_102ViewModel;
+            this.mainContainer.DataContext = new Omniace.ViewModels.UctlChSettingRA30_102ViewModel(mainPageView, slotNo);
+            this.ViewModel = this.mainContainer.DataContext as Omniace.ViewModels.UctlChSettingRA30_102ViewModel;
             this.ViewModel.Dispatcher = this.Dispatcher;
 
             // Each control uses its slot number as the radio group name, so panels for different

@@ -1,15 +1,15 @@
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 using Windows.UI;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Controls.Primitives;
 using Windows.UI.Core;
 using System;
-using Alsatix.Models;
+using Omniace.Models;
 using Windows.ApplicationModel.Core;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlChSettingRA30_106 : UserControl, IDisposable
     {

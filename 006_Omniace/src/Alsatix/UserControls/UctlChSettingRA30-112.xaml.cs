@@ -10,9 +10,9 @@ using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Navigation;
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlChSettingRA30_112 : UserControl, IDisposable
     {

@@ -1,12 +1,12 @@
 using System.Threading.Tasks;
 using Microsoft.Graphics.Canvas.UI.Xaml;
-using Alsatix.Models;
-using Alsatix.ViewModels;
+using Omniace.Models;
+using Omniace.ViewModels;
 using Windows.ApplicationModel.Resources;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlChSettingRA30_112Ext : UserControl
     {

@@ -1,11 +1,11 @@
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 using System;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Input;
 using Windows.System;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlChSettingRA30_242 : UserControl,IDisposable
     {

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     /// <summary>
     /// UctlChSettingSelectItem

@@ -1,4 +1,4 @@
-using Alsatix.Arese;
+using Omniace.Arese;
 using System;
 using System.Threading.Tasks;
 using Windows.Foundation;
@@ -7,7 +7,7 @@ using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlChSettingSelectItem : UserControl
     {

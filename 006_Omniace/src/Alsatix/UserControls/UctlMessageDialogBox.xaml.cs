@@ -1,4 +1,4 @@
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 using Prism.Windows.Mvvm;
 using System.Runtime.CompilerServices;
 using Windows.UI.Xaml;
@@ -7,7 +7,7 @@ using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Markup;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlMessageDialogBox : UserControl
     {

@@ -1,12 +1,12 @@
-using Alsatix.UserControls;
-using Alsatix.ViewModels;
+using Omniace.UserControls;
+using Omniace.ViewModels;
 using System;
 using System.Threading.Tasks;
 using Windows.UI.Core;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlPaperRemainingResetDialog : UserControl
     {

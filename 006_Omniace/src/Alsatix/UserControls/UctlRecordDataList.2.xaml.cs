@@ -1,4 +1,4 @@
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     using System;
     using System.Collections;
@@ -13,8 +13,8 @@ namespace Alsatix.UserControls
     using Windows.UI.Xaml.Controls;
     using Windows.UI.Xaml.Media;
     using global::UwpGBM;
-    using Alsatix.Models;
-    using Alsatix.ViewModels;
+    using Omniace.Models;
+    using Omniace.ViewModels;
     using Windows.Storage;
     using Windows.Storage.FileProperties;
     using Windows.Storage.Pickers;

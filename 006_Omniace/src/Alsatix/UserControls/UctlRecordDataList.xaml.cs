@@ -4,7 +4,7 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using System.Threading.Tasks;
 using Windows.UI.Xaml.Markup;
-using Alsatix.Models;
+using Omniace.Models;
 using Prism.Events;
 using Windows.Storage;
 using System;
@@ -12,17 +12,17 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Windows.UI;
 using Windows.UI.Xaml.Media;
-using Alsatix.Events;
+using Omniace.Events;
 using System.Runtime.InteropServices.WindowsRuntime;
 using Windows.ApplicationModel.Resources;
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 using Windows.Media.Core;
 using Windows.Media.Playback;
 using ICSharpCode.SharpZipLib.Zip;
 
 // https://go.microsoft.com/fwlink/?LinkId=234236 を参照してユーザー コントロール項目テンプレートを実行する方法について学んでください
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     /// <summary>
     /// 計測データ一覧のユーザー コントロール。

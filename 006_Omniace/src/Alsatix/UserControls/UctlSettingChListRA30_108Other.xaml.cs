@@ -1,6 +1,6 @@
-using Alsatix.Models;
-using Alsatix.Modules;
-using Alsatix.ViewModels;
+using Omniace.Models;
+using Omniace.Modules;
+using Omniace.ViewModels;
 using System;
 using System.Diagnostics;
 using System.Threading.Tasks;
@@ -10,7 +10,7 @@ using Windows.UI.Xaml.Controls;
 
 // ユーザー コントロールのアイテム テンプレートについては、http://go.microsoft.com/fwlink/?LinkId=234236 を参照してください
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlSettingChListRA30_108Other : UserControl
     {

@@ -1,7 +1,7 @@
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 using Windows.UI.Xaml.Controls;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlSettingComment : UserControl
     {

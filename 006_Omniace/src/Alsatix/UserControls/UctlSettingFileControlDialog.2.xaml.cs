@@ -1,4 +1,4 @@
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     using System;
     using System.Collections.Generic;
@@ -15,14 +15,14 @@ namespace Alsatix.UserControls
     using Windows.UI.Core;
     using Windows.UI.Xaml;
     using Windows.UI.Xaml.Controls;
-    using Alsatix.Models;
-    using Alsatix.Models.ComRACentral;
-    using static Alsatix.Models.Constant.GBMStructure;
-    using Alsatix.ViewModels;
+    using Omniace.Models;
+    using Omniace.Models.ComRACentral;
+    using static Omniace.Models.Constant.GBMStructure;
+    using Omniace.ViewModels;
     using ViewModels.Pages;
     using static ViewModels.MainPageViewModel;
     using Windows.Management.Deployment;
-    using static Alsatix.ViewModels.SettingFileControlDialogViewModel;
+    using static Omniace.ViewModels.SettingFileControlDialogViewModel;
     using Microsoft.Graphics.Canvas;
     using Windows.Graphics.Display.Core;
 

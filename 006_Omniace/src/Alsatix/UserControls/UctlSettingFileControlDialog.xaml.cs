@@ -3,13 +3,13 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using Alsatix.Models;
-using Alsatix.ViewModels;
+using Omniace.Models;
+using Omniace.ViewModels;
 using Windows.Storage;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
   public sealed partial class UctlSettingFileControlDialog : UserControl, IDisposable
   {
@@ -78,19 +78,19 @@ namespace Alsatix.UserControls
               {
                 case 0:
                   printinfo.PrintSelect =
-                    Alsatix.UserControls
+                    Omniace.UserControls
                     .UctlSettingPrintDet.enPrintSelect
                     .Header;
                   break;
                 case 1:
                   printinfo.PrintSelect =
-                    Alsatix.UserControls
+                    Omniace.UserControls
                     .UctlSettingPrintDet.enPrintSelect
                     .Annotation;
                   break;
                 case 2:
                   printinfo.PrintSelect =
-                    Alsatix.UserControls
+                    Omniace.UserControls
                     .UctlSettingPrintDet.enPrintSelect
                     .Footer;
                   break;

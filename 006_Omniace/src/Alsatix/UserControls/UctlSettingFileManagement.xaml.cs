@@ -1,9 +1,9 @@
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Navigation;
 
-namespace Alsatix.UserControls {
+namespace Omniace.UserControls {
     public sealed partial class UctlSettingFileManagement : UserControl {
         public UctlSettingFileManagement() {
             this.InitializeComponent();

@@ -4,12 +4,12 @@ using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls.Primitives;
 using UctlDialogBox;
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 using Prism.Mvvm;
 using System.ComponentModel;
-using Alsatix.Models;
+using Omniace.Models;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlSettingGraphRA30_105 : UserControl
     {

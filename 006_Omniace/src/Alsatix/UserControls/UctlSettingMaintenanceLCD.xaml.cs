@@ -1,4 +1,4 @@
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 using Prism.Windows.Mvvm;
 using System.Runtime.CompilerServices;
 using Windows.Foundation;
@@ -13,7 +13,7 @@ using Windows.UI.Xaml.Navigation;
 
 // ユーザー コントロールの項目テンプレートについては、https://go.microsoft.com/fwlink/?LinkId=234236 を参照してください
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlSettingMaintenanceLCD : UserControl
     {

@@ -1,5 +1,5 @@
-using Alsatix.Models.RAPrinter;
-using Alsatix.ViewModels;
+using Omniace.Models.RAPrinter;
+using Omniace.ViewModels;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI;
@@ -10,7 +10,7 @@ using Microsoft.Graphics.Canvas;
 using Windows.UI.Xaml.Shapes;
 using Windows.UI.Xaml.Media;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlSettingPrintInfo : UserControl
     {

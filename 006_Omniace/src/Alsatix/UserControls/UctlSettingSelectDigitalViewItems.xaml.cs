@@ -12,13 +12,13 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Controls.Primitives;
 using Windows.UI.Xaml.Input;
-using Alsatix.Models;
-using Alsatix.Models.DigitalView;
-using Alsatix.ViewModels;
+using Omniace.Models;
+using Omniace.Models.DigitalView;
+using Omniace.ViewModels;
 
 #pragma warning disable 1591
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlSettingSelectDigitalViewItems : UserControl
     {

@@ -1,4 +1,4 @@
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     partial class UctlSettingSheetDet
     {

@@ -12,7 +12,7 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 // 使用者控制項項目範本的文件在 https://go.microsoft.com/fwlink/?LinkId=234236
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlSettingSheetDet : UserControl
     {

@@ -17,7 +17,7 @@ using Windows.Storage;
 using MathNet.Numerics.LinearAlgebra.Double.Solvers;
 using System.Runtime.CompilerServices;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlSettingSheetDet : UserControl,
         Windows.UI.Xaml.Markup.IComponentConnector,
@@ -445,219 +445,219 @@ namespace Alsatix.UserControls
                         // Ids 88 to 123 are 36 detail controls, one per channel position. Each
                         // gets a two-way listener so that edits made inside the control flow back
                         // to the source.
-                        this.obj88 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj88 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_88((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj88);
+                        this.bindingsTracking.RegisterTwoWayListener_88((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj88);
 
                     break;
                     case 89:
-                        this.obj89 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj89 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_89((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj89);
+                        this.bindingsTracking.RegisterTwoWayListener_89((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj89);
 
                     break;
                     case 90:
-                        this.obj90 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj90 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_90((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj90);
+                        this.bindingsTracking.RegisterTwoWayListener_90((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj90);
 
                     break;
                     case 91:
-                        this.obj91 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj91 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_91((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj91);
+                        this.bindingsTracking.RegisterTwoWayListener_91((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj91);
 
                     break;
                     case 92:
-                        this.obj92 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj92 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_92((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj92);
+                        this.bindingsTracking.RegisterTwoWayListener_92((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj92);
 
                     break;
                     case 93:
-                        this.obj93 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj93 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_93((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj93);
+                        this.bindingsTracking.RegisterTwoWayListener_93((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj93);
 
                     break;
                     case 94:
-                        this.obj94 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj94 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_94((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj94);
+                        this.bindingsTracking.RegisterTwoWayListener_94((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj94);
 
                     break;
                     case 95:
-                        this.obj95 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj95 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_95((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj95);
+                        this.bindingsTracking.RegisterTwoWayListener_95((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj95);
 
                     break;
                     case 96:
-                        this.obj96 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj96 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_96((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj96);
+                        this.bindingsTracking.RegisterTwoWayListener_96((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj96);
 
                     break;
                     case 97:
-                        this.obj97 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj97 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_97((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj97);
+                        this.bindingsTracking.RegisterTwoWayListener_97((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj97);
 
                     break;
                     case 98:
-                        this.obj98 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj98 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_98((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj98);
+                        this.bindingsTracking.RegisterTwoWayListener_98((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj98);
 
                     break;
                     case 99:
-                        this.obj99 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj99 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_99((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj99);
+                        this.bindingsTracking.RegisterTwoWayListener_99((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj99);
 
                     break;
                     case 100:
-                        this.obj100 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj100 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_100((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj100);
+                        this.bindingsTracking.RegisterTwoWayListener_100((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj100);
 
                     break;
                     case 101:
-                        this.obj101 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj101 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_101((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj101);
+                        this.bindingsTracking.RegisterTwoWayListener_101((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj101);
 
                     break;
                     case 102:
-                        this.obj102 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj102 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_102((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj102);
+                        this.bindingsTracking.RegisterTwoWayListener_102((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj102);
 
                     break;
                     case 103:
-                        this.obj103 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj103 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_103((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj103);
+                        this.bindingsTracking.RegisterTwoWayListener_103((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj103);
 
                     break;
                     case 104:
-                        this.obj104 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj104 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_104((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj104);
+                        this.bindingsTracking.RegisterTwoWayListener_104((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj104);
 
                     break;
                     case 105:
-                        this.obj105 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj105 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_105((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj105);
+                        this.bindingsTracking.RegisterTwoWayListener_105((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj105);
 
                     break;
                     case 106:
-                        this.obj106 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj106 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_106((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj106);
+                        this.bindingsTracking.RegisterTwoWayListener_106((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj106);
 
                     break;
                     case 107:
-                        this.obj107 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj107 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_107((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj107);
+                        this.bindingsTracking.RegisterTwoWayListener_107((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj107);
 
                     break;
                     case 108:
-                        this.obj108 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj108 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_108((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj108);
+                        this.bindingsTracking.RegisterTwoWayListener_108((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj108);
 
                     break;
                     case 109:
-                        this.obj109 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj109 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_109((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj109);
+                        this.bindingsTracking.RegisterTwoWayListener_109((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj109);
 
                     break;
                     case 110:
-                        this.obj110 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj110 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_110((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj110);
+                        this.bindingsTracking.RegisterTwoWayListener_110((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj110);
 
                     break;
                     case 111:
-                        this.obj111 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj111 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_111((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj111);
+                        this.bindingsTracking.RegisterTwoWayListener_111((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj111);
 
                     break;
                     case 112:
-                        this.obj112 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj112 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_112((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj112);
+                        this.bindingsTracking.RegisterTwoWayListener_112((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj112);
 
                     break;
                     case 113:
-                        this.obj113 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj113 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_113((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj113);
+                        this.bindingsTracking.RegisterTwoWayListener_113((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj113);
 
                     break;
                     case 114:
-                        this.obj114 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj114 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_114((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj114);
+                        this.bindingsTracking.RegisterTwoWayListener_114((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj114);
 
                     break;
                     case 115:
-                        this.obj115 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj115 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_115((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj115);
+                        this.bindingsTracking.RegisterTwoWayListener_115((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj115);
 
                     break;
                     case 116:
-                        this.obj116 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj116 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_116((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj116);
+                        this.bindingsTracking.RegisterTwoWayListener_116((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj116);
 
                     break;
                     case 117:
-                        this.obj117 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj117 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_117((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj117);
+                        this.bindingsTracking.RegisterTwoWayListener_117((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj117);
 
                     break;
                     case 118:
-                        this.obj118 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj118 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_118((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj118);
+                        this.bindingsTracking.RegisterTwoWayListener_118((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj118);
 
                     break;
                     case 119:
-                        this.obj119 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj119 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_119((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj119);
+                        this.bindingsTracking.RegisterTwoWayListener_119((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj119);
 
                     break;
                     case 120:
-                        this.obj120 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj120 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_120((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj120);
+                        this.bindingsTracking.RegisterTwoWayListener_120((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj120);
 
                     break;
                     case 121:
-                        this.obj121 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj121 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_121((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj121);
+                        this.bindingsTracking.RegisterTwoWayListener_121((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj121);
 
                     break;
                     case 122:
-                        this.obj122 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj122 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_122((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj122);
+                        this.bindingsTracking.RegisterTwoWayListener_122((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj122);
 
                     break;
                     case 123:
-                        this.obj123 = (global::Alsatix.UserControls.UctlSettingSheetDetRA30_105)target;
+                        this.obj123 = (global::Omniace.UserControls.UctlSettingSheetDetRA30_105)target;
 
-                        this.bindingsTracking.RegisterTwoWayListener_123((global::Alsatix.UserControls.UctlSettingSheetDetRA30_105) this.obj123);
+                        this.bindingsTracking.RegisterTwoWayListener_123((global::Omniace.UserControls.UctlSettingSheetDetRA30_105) this.obj123);
 
                     break;
                     // Id 124 is a text block. The shown code never writes to it, while the
@@ -737,7 +737,7 @@ namespace Alsatix.UserControls
                 {
                     // The root must be this control type. Any other object throws
                     // InvalidCastException here, after listeners were already released.
-                    this.dataRoot = (global::Alsatix.UserControls.UctlSettingSheetDet)newDataRoot;
+                    this.dataRoot = (global::Omniace.UserControls.UctlSettingSheetDet)newDataRoot;
                     return true;
                 }
                 return false;
@@ -788,7 +788,7 @@ namespace Alsatix.UserControls
 
 
             // Update methods for each path node used in binding steps.
-            private void Update_(global::Alsatix.UserControls.UctlSettingSheetDet obj, int phase)
+            private void Update_(global::Omniace.UserControls.UctlSettingSheetDet obj, int phase)
             {
                 // A null data root makes the whole update a no-op, and the controls keep whatever
                 // they showed before.
@@ -815,7 +815,7 @@ namespace Alsatix.UserControls
                     }
                 }
             }
-            private void Update_ViewModel(global::Alsatix.UserControls.UctlSettingSheetDet.UctlSettingSheetDetViewModel obj, int phase)
+            private void Update_ViewModel(global::Omniace.UserControls.UctlSettingSheetDet.UctlSettingSheetDetViewModel obj, int phase)
             {
                 // Child listeners are updated before the null check, so a null view model still
                 // detaches the handlers from the previous one.

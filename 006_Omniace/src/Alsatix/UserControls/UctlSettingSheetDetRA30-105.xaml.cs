@@ -6,9 +6,9 @@ using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
-using Alsatix.Services;
+using Omniace.Services;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     /// <summary>
     /// ( D2C - 製品 - 数値入力 - 共有 - ビット表示 )

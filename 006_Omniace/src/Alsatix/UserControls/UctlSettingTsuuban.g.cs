@@ -4,7 +4,7 @@
 
 #pragma warning disable 1591
 
-namespace Alsatix.UserControls {
+namespace Omniace.UserControls {
     public sealed partial class UctlSettingKiroku : 
         global::Windows.UI.Xaml.Controls.UserControl, 
         global::Windows.UI.Xaml.Markup.IComponentConnector,
@@ -17,7 +17,7 @@ namespace Alsatix.UserControls {
             global::Windows.UI.Xaml.Markup.IComponentConnector,
             IUctlSettingKiroku_Bindings
         {
-            private global::Alsatix.UserControls.UctlSettingKiroku dataRoot;
+            private global::Omniace.UserControls.UctlSettingKiroku dataRoot;
             
             private bool initialized = false;
             private const int NOT_PHASED = (1 << 31);
@@ -38,8 +38,8 @@ namespace Alsatix.UserControls {
             private global::Windows.UI.Xaml.Controls.Button obj10;
             private global::Windows.UI.Xaml.Controls.Button obj11;
             private global::Windows.UI.Xaml.Controls.Button obj12;
-            private global::Alsatix.UserControls.UctlSettingChList obj16;
-            private global::Alsatix.UserControls.UctlSettingChList obj17;
+            private global::Omniace.UserControls.UctlSettingChList obj16;
+            private global::Omniace.UserControls.UctlSettingChList obj17;
             private global::Windows.UI.Xaml.Controls.TextBlock obj18;
             private global::Windows.UI.Xaml.Controls.Grid obj19;
             private global::Windows.UI.Xaml.Controls.Button obj20;
@@ -61,16 +61,16 @@ namespace Alsatix.UserControls {
             private global::Windows.UI.Xaml.Controls.TextBlock obj36;
             private global::Windows.UI.Xaml.Controls.Primitives.ToggleButton obj37;
             private global::Windows.UI.Xaml.Controls.TextBlock obj38;
-            private global::Alsatix.UserControls.UctlInputValueBox obj39;
+            private global::Omniace.UserControls.UctlInputValueBox obj39;
             private global::Windows.UI.Xaml.Controls.TextBlock obj40;
             private global::Windows.UI.Xaml.Controls.TextBlock obj41;
             private global::Windows.UI.Xaml.Controls.TextBlock obj42;
             private global::Windows.UI.Xaml.Controls.TextBlock obj43;
-            private global::Alsatix.UserControls.UctlInputValueBox obj44;
+            private global::Omniace.UserControls.UctlInputValueBox obj44;
             private global::Windows.UI.Xaml.Controls.TextBlock obj45;
             private global::Windows.UI.Xaml.Controls.Primitives.ToggleButton obj46;
             private global::Windows.UI.Xaml.Controls.TextBlock obj47;
-            private global::Alsatix.UserControls.UctlInputValueBox obj48;
+            private global::Omniace.UserControls.UctlInputValueBox obj48;
             private global::Windows.UI.Xaml.Controls.TextBlock obj49;
             private global::Windows.UI.Xaml.Controls.TextBlock obj50;
             private global::Windows.UI.Xaml.Controls.Primitives.ToggleButton obj51;
@@ -90,24 +90,24 @@ namespace Alsatix.UserControls {
             private global::Windows.UI.Xaml.Controls.ComboBox obj65;
             private global::Windows.UI.Xaml.Controls.Primitives.ToggleButton obj66;
             private global::Windows.UI.Xaml.Controls.TextBlock obj67;
-            private global::Alsatix.UserControls.UctlInputValueBox obj69;
-            private global::Alsatix.UserControls.UctlInputValueBox obj70;
-            private global::Alsatix.UserControls.UctlInputValueBox obj71;
-            private global::Alsatix.UserControls.UctlInputValueBox obj72;
-            private global::Alsatix.UserControls.UctlInputValueBox obj73;
+            private global::Omniace.UserControls.UctlInputValueBox obj69;
+            private global::Omniace.UserControls.UctlInputValueBox obj70;
+            private global::Omniace.UserControls.UctlInputValueBox obj71;
+            private global::Omniace.UserControls.UctlInputValueBox obj72;
+            private global::Omniace.UserControls.UctlInputValueBox obj73;
             private global::Windows.UI.Xaml.Controls.Button obj74;
             private global::Windows.UI.Xaml.Controls.Grid obj75;
             private global::Windows.UI.Xaml.Controls.StackPanel obj76;
             private global::Windows.UI.Xaml.Controls.Primitives.ToggleButton obj77;
             private global::Windows.UI.Xaml.Controls.ComboBox obj78;
-            private global::Alsatix.UserControls.UctlInputValueBox obj79;
-            private global::Alsatix.UserControls.UctlInputValueBox obj80;
-            private global::Alsatix.UserControls.UctlInputValueBox obj81;
-            private global::Alsatix.UserControls.UctlInputValueBox obj82;
-            private global::Alsatix.UserControls.UctlInputValueBox obj83;
+            private global::Omniace.UserControls.UctlInputValueBox obj79;
+            private global::Omniace.UserControls.UctlInputValueBox obj80;
+            private global::Omniace.UserControls.UctlInputValueBox obj81;
+            private global::Omniace.UserControls.UctlInputValueBox obj82;
+            private global::Omniace.UserControls.UctlInputValueBox obj83;
             private global::Windows.UI.Xaml.Controls.TextBox obj84;
             private global::Windows.UI.Xaml.Controls.Primitives.ToggleButton obj85;
-            private global::Alsatix.UserControls.UctlInputValueBox obj86;
+            private global::Omniace.UserControls.UctlInputValueBox obj86;
             private global::Windows.UI.Xaml.Documents.Run obj87;
             private global::Windows.UI.Xaml.Controls.TextBlock obj88;
             private global::Windows.UI.Xaml.RoutedEventHandler obj4Click;

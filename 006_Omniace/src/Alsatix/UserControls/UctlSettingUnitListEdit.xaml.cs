@@ -1,8 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
-using Alsatix.Models;
-using Alsatix.ViewModels;
+using Omniace.Models;
+using Omniace.ViewModels;
 using Prism.Mvvm;
 using Windows.UI.Core;
 using Windows.UI.Xaml;
@@ -10,7 +10,7 @@ using Windows.UI.Xaml.Controls;
 
 // 使用者控制項的範本項目已記錄在 https://go.microsoft.com/fwlink/?LinkId=234236
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlSettingUnitListEdit : UserControl
     {

@@ -2,12 +2,12 @@ using Prism.Commands;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Navigation;
-using Alsatix.ViewModels;
-using Alsatix.Utilities;
+using Omniace.ViewModels;
+using Omniace.Utilities;
 
 // https://go.microsoft.com/fwlink/?LinkId=234236 上介绍了“用户控件”项模板
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlSettingVer : UserControl
     {

@@ -1,9 +1,9 @@
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlXyBase : UserControl
     {

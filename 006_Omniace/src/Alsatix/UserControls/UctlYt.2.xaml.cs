@@ -16,19 +16,19 @@ using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
-using Alsatix.Models;
-using Alsatix.Models.Tools;
-using Alsatix.ViewModels;
+using Omniace.Models;
+using Omniace.Models.Tools;
+using Omniace.ViewModels;
 using Microsoft.Graphics.Canvas.Brushes;
 using Prism.Windows.AppModel;
 using Windows.ApplicationModel.Core;
 using UwpGBM;
-using static Alsatix.Models.RA3100RecordParameter;
-using static Alsatix.ViewModels.MainPageViewModel;
+using static Omniace.Models.RA3100RecordParameter;
+using static Omniace.ViewModels.MainPageViewModel;
 
 // ユーザー コントロールの項目テンプレートについては、https://go.microsoft.com/fwlink/?LinkId=234236 を参照してください
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlYt : UserControl
     {

@@ -4,9 +4,9 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Markup;
 using Windows.UI.Xaml.Navigation;
-using Alsatix.Models;
+using Omniace.Models;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     /// <summary>
     /// YTファイル印字チャートコントロールを表示&制御する。

@@ -1,7 +1,7 @@
 #define ENABLE_TXL_DRAW
 
 
-using Alsatix.Modules;
+using Omniace.Modules;
 using System;
 using System.Linq;
 using System.Numerics;
@@ -17,19 +17,19 @@ using Windows.UI.Xaml.Media;
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.UI.Xaml;
 using Microsoft.Graphics.Canvas.Text;
-using Alsatix.Models;
+using Omniace.Models;
 using populus = System.Collections.ObjectModel;
 using Windows.UI.Xaml.Controls;
 using Prism.Mvvm;
 using Point = Windows.Foundation.Point;
 using System.Runtime.CompilerServices;
-using Alsatix.Winui;
+using Omniace.Winui;
 
 
 
 // ユーザー コントロールの項目テンプレートについては、https://go.microsoft.com/fwlink/?LinkId=234236 を参照してください
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     /// <summary>
     /// Y-Tグラフの描画を実装したユーザー コントロールです。
@@ -224,7 +224,7 @@ namespace Alsatix.UserControls
 
             RA3100Structure ra3100;
             //リプレイ表示の時は運転データのRA3100
-            if (ViewModel.GUIDisplayState == Alsatix.ViewModels.MainPageViewModel.GUIDisplayStateEnum.Replay)
+            if (ViewModel.GUIDisplayState == Omniace.ViewModels.MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
                 ra3100 = ViewModel.MainControl.RA3100ForSaisei;
             }
@@ -513,9 +513,9 @@ namespace Alsatix.UserControls
         /// グラフウィンドウ 原点固定X軸目盛
         /// </summary>
         /// <param name="ds">描画セッション</param>
-        private void DrawFrameXAxisScale(CanvasDrawingSession ds, long viewSamplingCount, SamplingTime samplingTime, Alsatix.ViewModels.MainPageViewModel.XAxisNotationEnum xAxisNotation)
+        private void DrawFrameXAxisScale(CanvasDrawingSession ds, long viewSamplingCount, SamplingTime samplingTime, Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum xAxisNotation)
         {
-            float xScaleMarginLeft = Constant.YTChartLeftMargin + ViewModel.YTRightSideSpace * Convert.ToInt32(ViewModel.GUIDisplayState == Alsatix.ViewModels.MainPageViewModel.GUIDisplayStateEnum.Monitor);
+            float xScaleMarginLeft = Constant.YTChartLeftMargin + ViewModel.YTRightSideSpace * Convert.ToInt32(ViewModel.GUIDisplayState == Omniace.ViewModels.MainPageViewModel.GUIDisplayStateEnum.Monitor);
 
             float startPositionY = Constant.YTChartHeight + Constant.YTChartCursorHeight + (float)scaleTextFormat.LineSpacing;
 
@@ -533,16 +533,16 @@ namespace Alsatix.UserControls
             {
                 switch (xAxisNotation)
                 {
-                    case Alsatix.ViewModels.MainPageViewModel.XAxisNotationEnum.Time:
-                        xScale = Alsatix.ViewModels.MainPageViewModel.GetXAxisScaleString(samplingTime, dispTime, 1, 1);
+                    case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Time:
+                        xScale = Omniace.ViewModels.MainPageViewModel.GetXAxisScaleString(samplingTime, dispTime, 1, 1);
                         ds.DrawText(xScale, xScaleMarginLeft, startPositionY, Colors.White, this.scaleTextFormat);
                         break;
-                    case Alsatix.ViewModels.MainPageViewModel.XAxisNotationEnum.Date:
-                        xScale = Alsatix.ViewModels.MainPageViewModel.GetXAxisScaleString(samplingTime, dispTime + this.dateTimeOffsetSamplePoints, 1, true, this.RecordStartDateTime);
+                    case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Date:
+                        xScale = Omniace.ViewModels.MainPageViewModel.GetXAxisScaleString(samplingTime, dispTime + this.dateTimeOffsetSamplePoints, 1, true, this.RecordStartDateTime);
                         ds.DrawText(xScale, xScaleMarginLeft, startPositionY - 3, Colors.White, this.scaleTextFormat);
                         break;
-                    case Alsatix.ViewModels.MainPageViewModel.XAxisNotationEnum.Point:
-                        xScale = Alsatix.ViewModels.MainPageViewModel.GetXAxisScaleString(dispTime);
+                    case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Point:
+                        xScale = Omniace.ViewModels.MainPageViewModel.GetXAxisScaleString(dispTime);
                         ds.DrawText(xScale, xScaleMarginLeft, startPositionY, Colors.White, this.scaleTextFormat);
                         break;
                 }
@@ -556,7 +556,7 @@ namespace Alsatix.UserControls
         /// グラフウィンドウX軸目盛(左位置が現行表示区画に対して移動する)
         /// </summary>
         /// <param name="ds">描画セッション</param>
-        private void DrawFrameXAxisScale2(CanvasDrawingSession ds, long viewSamplingCount, SamplingTime samplingTime, Alsatix.ViewModels.MainPageViewModel.XAxisNotationEnum xAxisNotation)
+        private void DrawFrameXAxisScale2(CanvasDrawingSession ds, long viewSamplingCount, SamplingTime samplingTime, Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum xAxisNotation)
         {
             float startPositionY = Constant.YTChartHeight + Constant.YTChartCursorHeight + (float)scaleTextFormat.LineSpacing;
 
@@ -585,16 +585,16 @@ namespace Alsatix.UserControls
             {
                 switch (xAxisNotation)
                 {
-                    case Alsatix.ViewModels.MainPageViewModel.XAxisNotationEnum.Time:
-                        xScale = Alsatix.ViewModels.MainPageViewModel.GetXAxisScaleString(samplingTime, valueOffset, 1, this.ViewModel.DisplayRateX_Den);
+                    case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Time:
+                        xScale = Omniace.ViewModels.MainPageViewModel.GetXAxisScaleString(samplingTime, valueOffset, 1, this.ViewModel.DisplayRateX_Den);
                         ds.DrawText(xScale, (i * 500 + moveMx.M31) * ((float)Constant.YTChartWidth / (float)Constant.YTChartHztPoint), startPositionY, Colors.White, this.scaleTextFormat);
                         break;
-                    case Alsatix.ViewModels.MainPageViewModel.XAxisNotationEnum.Date:
-                        xScale = Alsatix.ViewModels.MainPageViewModel.GetXAxisScaleString(samplingTime, valueOffset + this.dateTimeOffsetSamplePoints, 1, true, this.RecordStartDateTime);
+                    case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Date:
+                        xScale = Omniace.ViewModels.MainPageViewModel.GetXAxisScaleString(samplingTime, valueOffset + this.dateTimeOffsetSamplePoints, 1, true, this.RecordStartDateTime);
                         ds.DrawText(xScale, (i * 500 + moveMx.M31) * ((float)Constant.YTChartWidth / (float)Constant.YTChartHztPoint), startPositionY - 3, Colors.White, this.scaleTextFormat);
                         break;
-                    case Alsatix.ViewModels.MainPageViewModel.XAxisNotationEnum.Point:
-                        xScale = Alsatix.ViewModels.MainPageViewModel.GetXAxisScaleString(valueOffset);
+                    case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Point:
+                        xScale = Omniace.ViewModels.MainPageViewModel.GetXAxisScaleString(valueOffset);
                         ds.DrawText(xScale, (i * 500 + moveMx.M31) * ((float)Constant.YTChartWidth / (float)Constant.YTChartHztPoint), startPositionY, Colors.White, this.scaleTextFormat);
                         break;
                 }
@@ -607,7 +607,7 @@ namespace Alsatix.UserControls
         //拡大縮小時X軸目盛を描画
         //ds:グラフ表示
         //mx:拡大縮小の割合表示
-        private void DrawManualXAxisScale(CanvasDrawingSession ds, long viewSamplingCount, SamplingTime samplingTime, Matrix3x2 mx, Alsatix.ViewModels.MainPageViewModel.XAxisNotationEnum xAxisNotation)
+        private void DrawManualXAxisScale(CanvasDrawingSession ds, long viewSamplingCount, SamplingTime samplingTime, Matrix3x2 mx, Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum xAxisNotation)
         {
             float currentXPostion = 0;
 
@@ -675,16 +675,16 @@ namespace Alsatix.UserControls
             {
                 switch (xAxisNotation)
                 {
-                    case Alsatix.ViewModels.MainPageViewModel.XAxisNotationEnum.Time:
-                        xScale = Alsatix.ViewModels.MainPageViewModel.GetXAxisScaleString(samplingTime, valueOffset, (long)gridXScale, this.ViewModel.DisplayRateX_Den);
+                    case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Time:
+                        xScale = Omniace.ViewModels.MainPageViewModel.GetXAxisScaleString(samplingTime, valueOffset, (long)gridXScale, this.ViewModel.DisplayRateX_Den);
                         ds.DrawText(xScale, i * 500 * mXAxisScale.M11 + mXAxisScale.M31, startPositionY, Colors.White, this.scaleTextFormat);
                         break;
-                    case Alsatix.ViewModels.MainPageViewModel.XAxisNotationEnum.Date:
-                        xScale = Alsatix.ViewModels.MainPageViewModel.GetXAxisScaleString(samplingTime, valueOffset + this.dateTimeOffsetSamplePoints, (long)gridXScale, true, this.RecordStartDateTime, this.ViewModel.DisplayRateX_Den);
+                    case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Date:
+                        xScale = Omniace.ViewModels.MainPageViewModel.GetXAxisScaleString(samplingTime, valueOffset + this.dateTimeOffsetSamplePoints, (long)gridXScale, true, this.RecordStartDateTime, this.ViewModel.DisplayRateX_Den);
                         ds.DrawText(xScale, i * 500 * mXAxisScale.M11 + mXAxisScale.M31, startPositionY - 3, Colors.White, this.scaleTextFormat);
                         break;
-                    case Alsatix.ViewModels.MainPageViewModel.XAxisNotationEnum.Point:
-                        xScale = Alsatix.ViewModels.MainPageViewModel.GetXAxisScaleString(valueOffset);
+                    case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Point:
+                        xScale = Omniace.ViewModels.MainPageViewModel.GetXAxisScaleString(valueOffset);
                         ds.DrawText(xScale, i * 500 * mXAxisScale.M11 + mXAxisScale.M31, startPositionY, Colors.White, this.scaleTextFormat);
                         break;
                 }

@@ -12,15 +12,15 @@ using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Text;
 using Microsoft.Graphics.Canvas.UI.Xaml;
 using Windows.Foundation.Diagnostics;
-using Alsatix.Models;
-using static Alsatix.Models.Constant;
-using static Alsatix.Models.PrintStatus;
-using static Alsatix.Models.RA3100RecordParameter;
-using static Alsatix.Models.RA3100Status;
-using static Alsatix.ViewModels.MainPageViewModel;
+using Omniace.Models;
+using static Omniace.Models.Constant;
+using static Omniace.Models.PrintStatus;
+using static Omniace.Models.RA3100RecordParameter;
+using static Omniace.Models.RA3100Status;
+using static Omniace.ViewModels.MainPageViewModel;
 using static System.Convert;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlYt : UserControl
     {

@@ -2,13 +2,13 @@ using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Brushes;
 using Microsoft.Graphics.Canvas.Geometry;
 using Microsoft.Graphics.Canvas.UI.Xaml;
-using Alsatix.Models;
-using Alsatix.Models.FileLoad;
-using Alsatix.Models.RA3100MonitorRecordFileLoad;
-using Alsatix.Models.RecordHeader;
-using Alsatix.Systems.Logs;
-using Alsatix.ViewModels;
-using Alsatix.Views;
+using Omniace.Models;
+using Omniace.Models.FileLoad;
+using Omniace.Models.RA3100MonitorRecordFileLoad;
+using Omniace.Models.RecordHeader;
+using Omniace.Systems.Logs;
+using Omniace.ViewModels;
+using Omniace.Views;
 using System;
 using System.Linq;
 using System.Numerics;
@@ -30,7 +30,7 @@ using Windows.UI.Xaml.Shapes;
 
 // ユーザー コントロールの項目テンプレートについては、https://go.microsoft.com/fwlink/?LinkId=234236 を参照してください
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public sealed partial class UctlYt : UserControl
     {

@@ -9,13 +9,13 @@ using RA3100FileConverterWPF;
 using Windows.UI;
 using Windows.System.Threading;
 using Prism.Mvvm;
-using Alsatix.Models;
-using Alsatix.ViewModels;
+using Omniace.Models;
+using Omniace.ViewModels;
 using Microsoft.Graphics.Canvas.Text;
 using Microsoft.Graphics.Canvas.Brushes;
-using static Alsatix.Models.RAPrinter;
+using static Omniace.Models.RAPrinter;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public partial class YTCursorManager : BindableBase
     {
@@ -602,7 +602,7 @@ namespace Alsatix.UserControls
 
                 // This blocks the calling thread, polling every 100 ms, until the printer leaves
                 // RecordClosing.
-                while (ViewModel.MainControl.BuiltInPrinter.Status == Alsatix.Models.RAPrinter.PrinterFuncStatus.RecordClosing)
+                while (ViewModel.MainControl.BuiltInPrinter.Status == Omniace.Models.RAPrinter.PrinterFuncStatus.RecordClosing)
                 {
                     System.Threading.Thread.Sleep(100);
                 }

@@ -2,14 +2,14 @@ using System;
 using System.Runtime;
 using System.Threading.Tasks;
 using Microsoft.Graphics.Canvas.UI.Xaml;
-using Alsatix.Models;
-using Alsatix.Models.RAPrinter;
-using Alsatix.ViewModels;
+using Omniace.Models;
+using Omniace.Models.RAPrinter;
+using Omniace.ViewModels;
 using Prism.Mvvm;
 using Windows.UI;
 using Windows.UI.Core;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public partial class YTCursorManager : BindableBase
     {

@@ -1,12 +1,12 @@
-using Alsatix.Models;
-using Alsatix.Models.RA3100RecordParameter;
-using Alsatix.Modules;
-using Alsatix.ViewModels;
+using Omniace.Models;
+using Omniace.Models.RA3100RecordParameter;
+using Omniace.Modules;
+using Omniace.ViewModels;
 using Prism.Mvvm;
 using System;
 using System.Linq;
 using System.Timers;
-using static Alsatix.ViewModels.MainPageViewModel;
+using static Omniace.ViewModels.MainPageViewModel;
 using Windows.UI;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
@@ -16,7 +16,7 @@ using System.Numerics;
 using Microsoft.Graphics.Canvas.Geometry;
 using Windows.UI.Xaml.Media;
 
-namespace Alsatix.UserControls
+namespace Omniace.UserControls
 {
     public partial class YTCursorManager : BindableBase
     {

@@ -1,4 +1,4 @@
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// Pairs an on/off state number with its label for filling a choice list.

@@ -1,6 +1,6 @@
-using Alsatix.Modules;
+using Omniace.Modules;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// Pairs the anti-aliasing on/off state with its display text for a selection list.

@@ -1,8 +1,8 @@
 using System.ComponentModel;
-using Alsatix.Converters;
+using Omniace.Converters;
 using Prism.Mvvm;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     ///     BitState Bindable Model

@@ -1,6 +1,6 @@
-using Alsatix.Modules;
+using Omniace.Modules;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// Pairs a calculation mode with the text shown for it in a selection list.

@@ -1,4 +1,4 @@
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// Pairs a channel colour index with its display label for a choice list.

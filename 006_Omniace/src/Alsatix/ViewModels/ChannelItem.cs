@@ -1,6 +1,6 @@
-using Alsatix.Modules;
+using Omniace.Modules;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// Plain holder with no change notification, so edits after binding do not refresh the view.

@@ -2,11 +2,11 @@ using System;
 using Windows.System;
 using Prism.Commands;
 using Prism.Mvvm;
-using Alsatix.Models;
-using Alsatix.ViewModels;
+using Omniace.Models;
+using Omniace.ViewModels;
 using Windows.UI.Core;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// Row of the RA30-113 channel list. Setters push edits to the instrument unless Suspended is

@@ -1,11 +1,11 @@
-using Alsatix.Modules;
-using Alsatix.Models;
+using Omniace.Modules;
+using Omniace.Models;
 using System;
-using Alsatix.ViewModels;
+using Omniace.ViewModels;
 using Windows.UI.Core;
-using static Alsatix.ViewModels.UctlSettingChListRA30_105ViewModel;
+using static Omniace.ViewModels.UctlSettingChListRA30_105ViewModel;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// One channel's settings row for a module in one slot; edits are sent to the device or written

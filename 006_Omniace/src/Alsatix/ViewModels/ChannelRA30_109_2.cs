@@ -1,10 +1,10 @@
 using System;
-using Alsatix.Modules;
-using Alsatix.Models;
+using Omniace.Modules;
+using Omniace.Models;
 using Prism.Mvvm;
 using Windows.UI.Core;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// Row view model for one channel of the input module. Setters push operator edits to the

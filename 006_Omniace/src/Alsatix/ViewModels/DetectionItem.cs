@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using Alsatix.Converters;
+using Omniace.Converters;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public class DetectionItem
     {

@@ -12,7 +12,7 @@ using Prism.Commands;
 using Windows.Media.Audio;
 using Prism.Windows.Mvvm;
 using Prism.Windows.Navigation;
-using Alsatix.Models;
+using Omniace.Models;
 using Windows.UI.Xaml.Media;
 using Prism.Events;
 using Windows.UI.ViewManagement;
@@ -23,18 +23,18 @@ using Windows.Graphics.Display;
 using System.Threading;
 using Windows.Storage;
 using System.Collections.Concurrent;
-using Alsatix.Serial;
+using Omniace.Serial;
 using RA3100FileConverter;
 using RA3100FileConverterWPF;
-using Alsatix.UserControls;
+using Omniace.UserControls;
 using Windows.Storage.Pickers;
 using BinaryDataHeader;
 using MathNet.Numerics;
 using Microsoft.Graphics.Canvas;
 using Windows.UI.Core;
-using static Alsatix.Models.SamplingTime;
+using static Omniace.Models.SamplingTime;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public partial class MainPageViewModel : ViewModelBase
     {
@@ -427,25 +427,25 @@ namespace Alsatix.ViewModels
             // 状態更新
             if (GUIDisplayState == GUIDisplayStateEnum.Replay)
             {
-                if (FFT.CursorManagerSaisei.MoveMode != Alsatix.Models.FftCursorManager.CursorMoveMode.None)
+                if (FFT.CursorManagerSaisei.MoveMode != Omniace.Models.FftCursorManager.CursorMoveMode.None)
                     FftCursorMode = FFT.CursorManagerSaisei.MoveMode;
             }
             else
             {
-                if (FFT.CursorManagerMonitor.MoveMode != Alsatix.Models.FftCursorManager.CursorMoveMode.None)
+                if (FFT.CursorManagerMonitor.MoveMode != Omniace.Models.FftCursorManager.CursorMoveMode.None)
                     FftCursorMode = FFT.CursorManagerMonitor.MoveMode;
             }
 
             // 状態を表示に反映
             switch (FftCursorMode)
             {
-                case Alsatix.Models.FftCursorManager.CursorMoveMode.A:
+                case Omniace.Models.FftCursorManager.CursorMoveMode.A:
                     FftCursorImg = new BitmapImage(new Uri("ms-appx:///image/cursor-a-off.png"));
                     break;
-                case Alsatix.Models.FftCursorManager.CursorMoveMode.B:
+                case Omniace.Models.FftCursorManager.CursorMoveMode.B:
                     FftCursorImg = new BitmapImage(new Uri("ms-appx:///image/cursor-b-off.png"));
                     break;
-                case Alsatix.Models.FftCursorManager.CursorMoveMode.AB:
+                case Omniace.Models.FftCursorManager.CursorMoveMode.AB:
                     FftCursorImg = new BitmapImage(new Uri("ms-appx:///image/cursor-a-b-off.png"));
                     break;
                 default:
@@ -970,7 +970,7 @@ namespace Alsatix.ViewModels
                 if (MainControl.RA3100ForSaisei.RecordDataInfo.PPChannelInformation != null)
                 {
                     // 子チャネルの処理
-                    Alsatix.Models.PPChannelList pp = new Alsatix.Models.PPChannelList(MainControl.RA3100ForSaisei.RecordDataInfo.PPChannelInformation);
+                    Omniace.Models.PPChannelList pp = new Omniace.Models.PPChannelList(MainControl.RA3100ForSaisei.RecordDataInfo.PPChannelInformation);
                     pp.Print();
 
                     // ペン数の表示方法はRecordDataInfo.PPChannelInformationから取得する
@@ -1022,7 +1022,7 @@ namespace Alsatix.ViewModels
                 if (MainControl.RA3100ForSaisei.RecordDataInfo.PPChannelInformation != null)
                 {
                     // 子チャネルの処理
-                    Alsatix.Models.PPChannelList pp = new Alsatix.Models.PPChannelList(MainControl.RA3100ForSaisei.RecordDataInfo.PPChannelInformation);
+                    Omniace.Models.PPChannelList pp = new Omniace.Models.PPChannelList(MainControl.RA3100ForSaisei.RecordDataInfo.PPChannelInformation);
                     pp.Print();
 
                     // ペン数の表示方法はRecordDataInfo.PPChannelInformationから取得する
@@ -1075,7 +1075,7 @@ namespace Alsatix.ViewModels
                 if (MainControl.RA3100ForSaisei.RecordDataInfo.PPChannelInformation != null)
                 {
                     // 子チャネルの処理
-                    Alsatix.Models.PPChannelList pp = new Alsatix.Models.PPChannelList(MainControl.RA3100ForSaisei.RecordDataInfo.PPChannelInformation);
+                    Omniace.Models.PPChannelList pp = new Omniace.Models.PPChannelList(MainControl.RA3100ForSaisei.RecordDataInfo.PPChannelInformation);
                     pp.Print();
 
                     // ペン数の表示方法はRecordDataInfo.PPChannelInformationから取得する

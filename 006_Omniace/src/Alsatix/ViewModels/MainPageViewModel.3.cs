@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
 using System.Threading.Tasks;
-using Alsatix.Models;
+using Omniace.Models;
 using Windows.Storage;
 using Windows.UI.Core;
 #endregion
@@ -12,12 +12,12 @@ using Windows.UI.Core;
 using ViewModelBase = Prism.Windows.Mvvm.ViewModelBase;
 #endregion
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public partial class MainPageViewModel : ViewModelBase
     {
         // パラメータファイル取得、反映処理
-        private async Task<Alsatix.Models.ComRACentral.CmdResult> GetSettingParameterAndReflect(SimpleRecordDataInfoForList info)
+        private async Task<Omniace.Models.ComRACentral.CmdResult> GetSettingParameterAndReflect(SimpleRecordDataInfoForList info)
         {
             // Any exception from a load, apply or save step is caught and reported as NAK with
             // CommandCode.NON, so a failure partway can leave some files already rewritten.
@@ -72,11 +72,11 @@ namespace Alsatix.ViewModels
                 // 記録データのベース情報をロードする
                 await info.LoadBaseInfo();
 
-                return new Alsatix.Models.ComRACentral.CmdResult(Alsatix.Models.ComRACentral.CmdResult.Result.ACK, Alsatix.Models.ComRACentral.CommandCode.NON);
+                return new Omniace.Models.ComRACentral.CmdResult(Omniace.Models.ComRACentral.CmdResult.Result.ACK, Omniace.Models.ComRACentral.CommandCode.NON);
             }
             catch
             {
-                return  new Alsatix.Models.ComRACentral.CmdResult(Alsatix.Models.ComRACentral.CmdResult.Result.NAK, Alsatix.Models.ComRACentral.CommandCode.NON);
+                return  new Omniace.Models.ComRACentral.CmdResult(Omniace.Models.ComRACentral.CmdResult.Result.NAK, Omniace.Models.ComRACentral.CommandCode.NON);
             }
         }
 

@@ -1,26 +1,26 @@
 using Prism.Windows.Mvvm;
 using System;
 using Prism.Windows.AppModel;
-using Alsatix.Models;
+using Omniace.Models;
 using System.Threading.Tasks;
 using Windows.Storage;
 using Windows.UI.Xaml;
 using System.Threading;
 using System.Runtime.InteropServices.WindowsRuntime;
 using Windows.UI.Popups;
-using Alsatix.Models.MeasureValueUC.DisplayFormats;
-using Alsatix.Models.MeasureValueUC.DisplayValueFormats;
+using Omniace.Models.MeasureValueUC.DisplayFormats;
+using Omniace.Models.MeasureValueUC.DisplayValueFormats;
 using Windows.ApplicationModel.Core;
 using Windows.UI.Core;
 using Windows.UI.Xaml.Media;
 using Windows.Media.Devices;
 using Windows.UI.Xaml.Shapes;
 using Windows.System;
-using Alsatix.Reports;
+using Omniace.Reports;
 using Windows.UI.ViewManagement;
 
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public partial class MainPageViewModel : ViewModelBase
     {

@@ -2,16 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Alsatix.Models;
-using Alsatix.Models.ComRACentral;
-using Alsatix.UserControls;
+using Omniace.Models;
+using Omniace.Models.ComRACentral;
+using Omniace.UserControls;
 using Prism.Windows.Mvvm;
 using Windows.Storage.Streams;
 using Windows.UI.Xaml;
 using Microsoft.Graphics.Canvas;
 using Windows.ApplicationModel.DataTransfer;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// main-page-view-model

@@ -1,9 +1,9 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using MultimonLib;
-using Alsatix.Models;
-using Alsatix.Models.RAPrinter;
-using Alsatix.Models.TouchScreen;
-using Alsatix.Models.YTRecorder;
+using Omniace.Models;
+using Omniace.Models.RAPrinter;
+using Omniace.Models.TouchScreen;
+using Omniace.Models.YTRecorder;
 using Prism.Commands;
 using Prism.Unity.Windows;
 using RA3100FileConverterWPF;
@@ -17,7 +17,7 @@ using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Imaging;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public partial class MainPageViewModel : Prism.Windows.Mvvm.ViewModelBase
     {

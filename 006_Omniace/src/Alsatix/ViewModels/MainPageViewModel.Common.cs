@@ -1,9 +1,9 @@
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     using System;
     using System.Threading.Tasks;
-    using Alsatix.Modules;
-    using Alsatix.Models;
+    using Omniace.Modules;
+    using Omniace.Models;
     using UwpException;
     using System.Diagnostics;
     using Windows.Storage;

@@ -1,8 +1,8 @@
 using MathNet.Numerics;
-using Alsatix.Models;
-using Alsatix.Modules;
-using Alsatix.UserControls;
-using Alsatix.Views;
+using Omniace.Models;
+using Omniace.Modules;
+using Omniace.UserControls;
+using Omniace.Views;
 using Prism.Commands;
 using Prism.Windows.Mvvm;
 using Prism.Windows.Navigation;
@@ -26,21 +26,21 @@ using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Imaging;
-using static Alsatix.Models.Constant;
-using static Alsatix.Models.DiskInfo;
-using static Alsatix.Models.EnumFeedLengthList;
-using static Alsatix.Models.RA3100Def;
-using static Alsatix.Models.SupportUnit;
-using static Alsatix.UserControls.UctlRestorSelectionDialog;
+using static Omniace.Models.Constant;
+using static Omniace.Models.DiskInfo;
+using static Omniace.Models.EnumFeedLengthList;
+using static Omniace.Models.RA3100Def;
+using static Omniace.Models.SupportUnit;
+using static Omniace.UserControls.UctlRestorSelectionDialog;
 using UwpGBM;
 using Windows.Foundation.Metadata;
 using Windows.UI.Xaml.Controls.Primitives;
 using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Media.Animation;
 using Windows.UI.Xaml.Navigation;
-using static Alsatix.Models.ResolutionClass;
+using static Omniace.Models.ResolutionClass;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
 	public partial class MainPageViewModel : ViewModelBase
 	{

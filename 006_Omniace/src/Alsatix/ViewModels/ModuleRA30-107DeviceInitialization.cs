@@ -1,7 +1,7 @@
 using FileConvert;
-using Alsatix.Controllers;
-using Alsatix.Helpers;
-using Alsatix.ViewModels;
+using Omniace.Controllers;
+using Omniace.Helpers;
+using Omniace.ViewModels;
 using Prism.Mvvm;
 using Prism.Windows.Mvvm;
 using Prism.Windows.Navigation;
@@ -11,9 +11,9 @@ using Windows.UI.Xaml.Controls;
 using MathNet.Numerics;
 using MathNet.Numerics.LinearAlgebra.Double.Solvers;
 using MathNet.Numerics.LinearAlgebra.Double.Factorization;
-using Alsatix.Views;
+using Omniace.Views;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// Pairs one input range setting with the text shown for it, so the choices can be listed and

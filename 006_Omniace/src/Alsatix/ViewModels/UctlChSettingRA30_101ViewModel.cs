@@ -6,17 +6,17 @@ using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Microsoft.Toolkit.Uwp.UI;
-using Alsatix.Models;
+using Omniace.Models;
 using System.Timers;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Resources;
 using Windows.ApplicationModel.Resources;
-using Alsatix.UserControls;
-using Alsatix.Modules;
-using static Alsatix.Modules.ModuleRA30_101Channel;
+using Omniace.UserControls;
+using Omniace.Modules;
+using static Omniace.Modules.ModuleRA30_101Channel;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public class UctlChSettingRA30_101ViewModel : UctlChSettingCommonViewModel
     {
@@ -255,7 +255,7 @@ namespace Alsatix.ViewModels
                 // The current value is passed as the preselected index. Only a Left response sends
                 // the chosen index as the new value.
                 var result = await itemSelect.ShowSelectItemPanelAsync( ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), typeof(InputRangeEnum), (int)InputRange);
-                if (result.ResultType == Alsatix.UserControls.UctlSettingSelectItem.ResponseType.Left)
+                if (result.ResultType == Omniace.UserControls.UctlSettingSelectItem.ResponseType.Left)
                 {
                     SendCmdInputRangeChange((InputRangeEnum)result.SelectIndex);
                 }
@@ -358,7 +358,7 @@ namespace Alsatix.ViewModels
             {
 
                 var result = await itemSelect.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(InputEnum),(int)Input);
-                if (result.ResultType == Alsatix.UserControls.UctlSettingSelectItem.ResponseType.Left)
+                if (result.ResultType == Omniace.UserControls.UctlSettingSelectItem.ResponseType.Left)
                 {
                     SendCmdInput((InputEnum)result.SelectIndex);
                 }
@@ -472,7 +472,7 @@ namespace Alsatix.ViewModels
             {
 
                 var result = await itemSelect.ShowSelectItemPanelAsync( ResourceLoader.GetForViewIndependentUse().GetString("LPF_"), typeof(LowpassFilterEnum), (int)LowpassFilter);
-                if (result.ResultType == Alsatix.UserControls.UctlSettingSelectItem.ResponseType.Left)
+                if (result.ResultType == Omniace.UserControls.UctlSettingSelectItem.ResponseType.Left)
                 {
                     SendCmdLowpassFilterChange((LowpassFilterEnum)result.SelectIndex);
                 }

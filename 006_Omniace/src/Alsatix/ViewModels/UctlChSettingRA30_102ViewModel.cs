@@ -11,11 +11,11 @@ using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Animation;
 using Windows.UI.Xaml.Shapes;
-using Alsatix.Models;
-using Alsatix.UserControls;
-using static Alsatix.Modules.ModuleRA30_102Channel;
+using Omniace.Models;
+using Omniace.UserControls;
+using static Omniace.Modules.ModuleRA30_102Channel;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public class UctlChSettingRA30_102ViewModel : UctlChSettingCommonViewModel
     {

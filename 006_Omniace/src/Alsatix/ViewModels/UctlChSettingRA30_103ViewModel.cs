@@ -1,10 +1,10 @@
-using Alsatix.Models;
-using Alsatix.Models.ComRACentral;
-using Alsatix.Modules;
-using Alsatix.Modules.ConversionSetting;
-using static Alsatix.Modules.ModuleRA30_103Channel;
-using Alsatix.UserControls;
-using Alsatix.Views;
+using Omniace.Models;
+using Omniace.Models.ComRACentral;
+using Omniace.Modules;
+using Omniace.Modules.ConversionSetting;
+using static Omniace.Modules.ModuleRA30_103Channel;
+using Omniace.UserControls;
+using Omniace.Views;
 using System;
 using System.Runtime.InteropServices.WindowsRuntime;
 using System.Text;
@@ -22,7 +22,7 @@ using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public class UctlChSettingRA30_103ViewModel : UctlChSettingCommonViewModel
     {

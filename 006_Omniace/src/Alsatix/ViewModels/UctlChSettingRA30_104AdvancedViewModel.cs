@@ -6,15 +6,15 @@ using Windows.UI.Core;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Media;
-using Alsatix.Models;
-using Alsatix.Modules;
-using Alsatix.Models.ComRACentral;
-using Alsatix.UserControls;
+using Omniace.Models;
+using Omniace.Modules;
+using Omniace.Models.ComRACentral;
+using Omniace.UserControls;
 using Prism.Commands;
 using Prism.Windows.Mvvm;
 using System.Threading.Tasks;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// Panel model for one channel of the bridge-input amplifier module, picked by zero-based slot

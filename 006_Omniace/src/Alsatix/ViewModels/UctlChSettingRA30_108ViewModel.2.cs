@@ -1,13 +1,13 @@
-using Alsatix.Models;
-using Alsatix.Modules;
+using Omniace.Models;
+using Omniace.Modules;
 using System;
 using System.Threading.Tasks;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Imaging;
-using static Alsatix.Modules.ModuleRA30_108Channel;
+using static Omniace.Modules.ModuleRA30_108Channel;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public partial class UctlChSettingRA30_108ViewModel : UctlChSettingCommonViewModel, IRA30_108AveragesSetting
     {

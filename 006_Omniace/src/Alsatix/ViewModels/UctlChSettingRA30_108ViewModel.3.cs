@@ -11,12 +11,12 @@ using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
-using Alsatix.Models;
-using Alsatix.Modules;
-using Alsatix.UserControls;
+using Omniace.Models;
+using Omniace.Modules;
+using Omniace.UserControls;
 using Windows.ApplicationModel.Resources;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// RA30-108モジュールのチャンネル設定コントロールのビューモデルです。

@@ -1,12 +1,12 @@
 using System;
 using Windows.ApplicationModel.Resources;
 using Windows.UI.Core;
-using Alsatix.Models;
-using Alsatix.Models.ComRACentral;
-using Alsatix.Modules;
-using Alsatix.UserControls;
+using Omniace.Models;
+using Omniace.Models.ComRACentral;
+using Omniace.Modules;
+using Omniace.UserControls;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public partial class UctlChSettingRA30_108ViewModel : UctlChSettingCommonViewModel, IRA30_108AveragesSetting
     {

@@ -1,15 +1,15 @@
-using Alsatix.Models;
-using Alsatix.Models.ComRACentral;
-using Alsatix.Modules;
-using Alsatix.UserControls;
+using Omniace.Models;
+using Omniace.Models.ComRACentral;
+using Omniace.Modules;
+using Omniace.UserControls;
 using System;
 using System.Text;
 using Windows.ApplicationModel.Resources;
 using Windows.Foundation.Collections;
 using Windows.UI.Core;
-using static Alsatix.Modules.ModuleRA30_108Channel;
+using static Omniace.Modules.ModuleRA30_108Channel;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public partial class UctlChSettingRA30_108ViewModel : UctlChSettingCommonViewModel, IRA30_108AveragesSetting
     {

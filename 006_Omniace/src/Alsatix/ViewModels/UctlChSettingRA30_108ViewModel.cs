@@ -7,8 +7,8 @@ using Windows.UI.Xaml;
 using Windows.UI;
 using Windows.UI.Xaml.Media;
 #endif
-using Alsatix.Models;
-using Alsatix.Modules;
+using Omniace.Models;
+using Omniace.Modules;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -17,7 +17,7 @@ using Windows.UI.Popups;
 using System.Timers;
 using Windows.ApplicationModel.Resources;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     //--inherit base viewmodel class
     public partial class UctlChSettingRA30_108ViewModel : UctlChSettingCommonViewModel, IRA30_108AveragesSetting
@@ -815,7 +815,7 @@ namespace Alsatix.ViewModels
         public void Input_Click(object sender, RoutedEventArgs e)
         {
             //--試験動作状態が動作停止中以外であれば何もしない
-            if (mainVM.GUIDisplayState != Alsatix.Constant.eGUIDisplayState.Stopped) return;
+            if (mainVM.GUIDisplayState != Omniace.Constant.eGUIDisplayState.Stopped) return;
 
             //--外部からのイベントを登録
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(Input_JogdialRotationChanged);
@@ -826,7 +826,7 @@ namespace Alsatix.ViewModels
 
         public async void Input_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Alsatix.Constant.eGUIDisplayState.Stopped) return;
+            if (mainVM.GUIDisplayState != Omniace.Constant.eGUIDisplayState.Stopped) return;
             //--ポップアップメッセージで、メッセージを表示
             ModuleRA30_108Channel ch = new ModuleRA30_108Channel();
             if (Utility.GetValueFromEnumDescription<ModuleRA30_108Channel.InputEnum>(ch.ExplanationOfOperation[(int)Input]).Replace(" ","").Length < 5)
@@ -1008,7 +1008,7 @@ namespace Alsatix.ViewModels
         public void InputVolt_Click(object sender, RoutedEventArgs e)
         {
             //--試験動作状態が動作停止中以外であれば何もしない
-            if (mainVM.GUIDisplayState != Alsatix.Constant.eGUIDisplayState.Stopped) return;
+            if (mainVM.GUIDisplayState != Omniace.Constant.eGUIDisplayState.Stopped) return;
 
             //--外部からのイベントを登録
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(InputVolt_JogdialRotationChanged);
@@ -1019,7 +1019,7 @@ namespace Alsatix.ViewModels
 
         public async void InputVolt_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Alsatix.Constant.eGUIDisplayState.Stopped) return;
+            if (mainVM.GUIDisplayState != Omniace.Constant.eGUIDisplayState.Stopped) return;
             //--ポップアップメッセージで、メッセージを表示
             ModuleRA30_108Channel ch = new ModuleRA30_108Channel();
             if (Utility.GetValueFromEnumDescription<ModuleRA30_108Channel.InputVoltEnum>(ch.ExplanationOfOperation[(int)InputVolt + (int)ModuleRA30_108Channel.InputEnum.FrequencyDeviation + 1]).Replace(" ", "").Length < 5)

@@ -1,7 +1,7 @@
-using Alsatix.Models;
-using Alsatix.Models.ComRACentral;
-using Alsatix.Modules;
-using Alsatix.UserControls;
+using Omniace.Models;
+using Omniace.Models.ComRACentral;
+using Omniace.Modules;
+using Omniace.UserControls;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -12,7 +12,7 @@ using Windows.ApplicationModel.Resources;
 using Windows.UI.Core;
 using Windows.UI.Xaml.Media;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public class UctlChSettingRA30_241ViewModel : Prism.Windows.Mvvm.ViewModelBase
     {
@@ -832,13 +832,13 @@ namespace Alsatix.ViewModels
 
             // The jog dial steers the sheet only between this click and the loss of focus.
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(Sheet_JogdialRotationChanged);
-            SheetBorderBrush = Alsatix.Models.Constant.ForcusBorderColorBrush;
+            SheetBorderBrush = Omniace.Models.Constant.ForcusBorderColorBrush;
         }
 
         public void Sheet_LostFocus(object sender, Windows.UI.Xaml.RoutedEventArgs e)
         {
             mainVM.MainControl.RA3100.RA3100Event.RemoveJogdialRotationChanged(Sheet_JogdialRotationChanged);
-            SheetBorderBrush = Alsatix.Models.Constant.UnForcusBorderColorBrush;
+            SheetBorderBrush = Omniace.Models.Constant.UnForcusBorderColorBrush;
         }
 
         private async void Sheet_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
@@ -875,7 +875,7 @@ namespace Alsatix.ViewModels
             if (mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record) { return; }
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(Graph_JogdialRotationChanged);
-            GraphBorderBrush = Alsatix.Models.Constant.ForcusBorderColorBrush;
+            GraphBorderBrush = Omniace.Models.Constant.ForcusBorderColorBrush;
         }
 
         public async void Graph_RightTapped(object sender, Windows.UI.Xaml.RoutedEventArgs e)
@@ -899,23 +899,23 @@ namespace Alsatix.ViewModels
         public void Graph_LostFocus(object sender, Windows.UI.Xaml.RoutedEventArgs e)
         {
             mainVM.MainControl.RA3100.RA3100Event.RemoveJogdialRotationChanged(Graph_JogdialRotationChanged);
-            GraphBorderBrush = Alsatix.Models.Constant.UnForcusBorderColorBrush;
+            GraphBorderBrush = Omniace.Models.Constant.UnForcusBorderColorBrush;
         }
 
         public void Graph_PointerEntered(object sender, Windows.UI.Xaml.RoutedEventArgs e)
         {
             // Hover colouring never overrides the focus border.
-            if (GraphBorderBrush != Alsatix.Models.Constant.ForcusBorderColorBrush)
+            if (GraphBorderBrush != Omniace.Models.Constant.ForcusBorderColorBrush)
             {
-                GraphBorderBrush = Alsatix.Models.Constant.PointerOverBorderColorBrush;
+                GraphBorderBrush = Omniace.Models.Constant.PointerOverBorderColorBrush;
             }
         }
 
         public void Graph_PointerExited(object sender, Windows.UI.Xaml.RoutedEventArgs e)
         {
-            if (GraphBorderBrush != Alsatix.Models.Constant.ForcusBorderColorBrush)
+            if (GraphBorderBrush != Omniace.Models.Constant.ForcusBorderColorBrush)
             {
-                GraphBorderBrush = Alsatix.Models.Constant.UnForcusBorderColorBrush;
+                GraphBorderBrush = Omniace.Models.Constant.UnForcusBorderColorBrush;
             }
         }
 
@@ -965,9 +965,9 @@ namespace Alsatix.ViewModels
 
             SheetNoEnabled = RA3100.Slot[slotNo].Module.Channels[(int)SelectedChNo].Active;
 
-            SheetNoTitleForeground = SheetNoEnabled ? Alsatix.Models.Constant.ActiveTitleTextColor : Alsatix.Models.Constant.DisabledTitleTextColor;
+            SheetNoTitleForeground = SheetNoEnabled ? Omniace.Models.Constant.ActiveTitleTextColor : Omniace.Models.Constant.DisabledTitleTextColor;
 
-            SheetNoForeground = SheetNoEnabled ? Alsatix.Models.Constant.ActiveTextColor : Alsatix.Models.Constant.DisabledTextColor;
+            SheetNoForeground = SheetNoEnabled ? Omniace.Models.Constant.ActiveTextColor : Omniace.Models.Constant.DisabledTextColor;
 
             WaveformDisplayIsHitTest = (RA3100.Slot[slotNo].Module.Channels[(int)SelectedChNo].Active && !(mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record));
         }

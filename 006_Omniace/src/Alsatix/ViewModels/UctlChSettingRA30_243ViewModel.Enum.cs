@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public partial class UctlChSettingRA30_243ViewModel
     {

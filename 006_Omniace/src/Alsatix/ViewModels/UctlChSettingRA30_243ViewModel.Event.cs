@@ -1,7 +1,7 @@
-using Alsatix.Models;
-using Alsatix.Models.ComRACentral;
-using Alsatix.Module.StorageMod;
-using Alsatix.Modules;
+using Omniace.Models;
+using Omniace.Models.ComRACentral;
+using Omniace.Module.StorageMod;
+using Omniace.Modules;
 using Prism.Mvvm;
 using System;
 using System.Threading;
@@ -10,7 +10,7 @@ using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public partial class UctlChSettingRA30_243ViewModel
     {

@@ -1,11 +1,11 @@
-using Alsatix.Models;
+using Omniace.Models;
 using Prism.Mvvm;
-using Alsatix.Module.StorageMod;
-using Alsatix.Models.ComRACentral;
-using Alsatix.Modules;
+using Omniace.Module.StorageMod;
+using Omniace.Models.ComRACentral;
+using Omniace.Modules;
 using Windows.UI.Xaml.Media;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public partial class UctlChSettingRA30_243ViewModel
     {

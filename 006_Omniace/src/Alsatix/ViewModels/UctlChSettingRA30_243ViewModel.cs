@@ -6,18 +6,18 @@ using Prism.Windows.Navigation;
 using Prism.Windows.Mvvm;
 using Windows.UI.Xaml.Navigation;
 using Windows.UI.Core;
-using Alsatix.Models;
-using Alsatix.Models.ComRACentral;
-using Alsatix.Module.StorageMod;
-using static Alsatix.Models.ComRACentral.ComRACentral;
+using Omniace.Models;
+using Omniace.Models.ComRACentral;
+using Omniace.Module.StorageMod;
+using static Omniace.Models.ComRACentral.ComRACentral;
 using Windows.UI.Xaml.Media;
 using Windows.ApplicationModel.Resources;
-using Alsatix.Modules;
+using Omniace.Modules;
 using Windows.UI.Popups;
 using Windows.UI;
-using static Alsatix.ViewModels.MainPageViewModel;
+using static Omniace.ViewModels.MainPageViewModel;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public partial class UctlChSettingRA30_243ViewModel : ViewModelBase
     {

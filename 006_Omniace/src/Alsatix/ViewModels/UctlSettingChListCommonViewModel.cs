@@ -14,11 +14,11 @@ using Prism.Mvvm;
 using Prism.Windows.Mvvm;
 using Windows.UI.Xaml.Controls.Primitives;
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Alsatix.Models;
-using Alsatix.UserControls;
-using Alsatix.Modules;
+using Omniace.Models;
+using Omniace.UserControls;
+using Omniace.Modules;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// View model for the common-settings channel grid of one slot. One instance serves either the

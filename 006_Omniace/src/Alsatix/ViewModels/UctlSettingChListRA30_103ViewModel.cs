@@ -4,18 +4,18 @@ using System.Runtime.InteropServices.WindowsRuntime;
 using System.Threading.Tasks;
 using Windows.Storage;
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Alsatix.Models;
-using Alsatix.Modules;
-using Alsatix.UserControls;
+using Omniace.Models;
+using Omniace.Modules;
+using Omniace.UserControls;
 using Prism.Windows.Mvvm;
 using Windows.ApplicationModel.Resources;
 using Windows.UI.Core;
-using static Alsatix.Models.Constant;
-using static Alsatix.Models.ComRACentral;
-using static Alsatix.Modules.ModuleRA30_103Channel;
-using static Alsatix.ViewModels.MainPageViewModel;
+using static Omniace.Models.Constant;
+using static Omniace.Models.ComRACentral;
+using static Omniace.Modules.ModuleRA30_103Channel;
+using static Omniace.ViewModels.MainPageViewModel;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public class UctlSettingChListRA30_103ViewModel : ViewModelBase
     {

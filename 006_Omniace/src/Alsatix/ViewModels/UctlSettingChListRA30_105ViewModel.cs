@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Alsatix.Models;
-using Alsatix.Modules;
+using Omniace.Models;
+using Omniace.Modules;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// Pairs an input mode with the text shown for it in a selection list.

@@ -1,6 +1,6 @@
-using Alsatix.Models;
-using Alsatix.Modules;
-using Alsatix.UserControls;
+using Omniace.Models;
+using Omniace.Modules;
+using Omniace.UserControls;
 using Prism.Windows.Mvvm;
 using System;
 using System.Text;
@@ -12,7 +12,7 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     /// <summary>
     /// UctlSettingChListRA30_108_Other用の ViewModel

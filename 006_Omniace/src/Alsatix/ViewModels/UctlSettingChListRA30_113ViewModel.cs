@@ -1,6 +1,6 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Alsatix.Models;
-using Alsatix.UserControls;
+using Omniace.Models;
+using Omniace.UserControls;
 using Prism.Windows.Mvvm;
 using System;
 using System.Collections.Generic;
@@ -14,9 +14,9 @@ using Windows.UI.Text;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Media;
-using static Alsatix.Modules.ModuleRA30_113Channel;
+using static Omniace.Modules.ModuleRA30_113Channel;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public class UctlSettingChListRA30_113ViewModel : ViewModelBase
     {

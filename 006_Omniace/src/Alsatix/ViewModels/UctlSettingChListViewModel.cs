@@ -10,11 +10,11 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Input;
 
-using Alsatix.Models;
-using Alsatix.UserControls;
-using Alsatix.Modules;
+using Omniace.Models;
+using Omniace.UserControls;
+using Omniace.Modules;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public class UctlSettingChListViewModel : ViewModelBase
     {
@@ -893,62 +893,62 @@ namespace Alsatix.ViewModels
             if (moduleType == 0)
             {
                 //DG
-                container.Children.Add(new Alsatix.UserControls.UctlSettingChListCommon(ViewModel, slots, slotNo, IsSaisei));
+                container.Children.Add(new Omniace.UserControls.UctlSettingChListCommon(ViewModel, slots, slotNo, IsSaisei));
             }
             //換算値
             else if (moduleType == -1)
             {
                 //DG
-                container.Children.Add(new Alsatix.UserControls.UctlSettingChListConvertValue(ViewModel, slots, slotNo, IsSaisei));
+                container.Children.Add(new Omniace.UserControls.UctlSettingChListConvertValue(ViewModel, slots, slotNo, IsSaisei));
             }
             //シート＆ｸﾞﾗﾌ
             else if (moduleType == -2)
             {
                 //DG
-                container.Children.Add(new Alsatix.UserControls.UctlSettingChListGraph(ViewModel, slots, slotNo, IsSaisei));
+                container.Children.Add(new Omniace.UserControls.UctlSettingChListGraph(ViewModel, slots, slotNo, IsSaisei));
             }
             //モジュールの種類によってDGを作る
             //RA30-101
             else if (moduleType == 1)
             {
                 //DG
-                container.Children.Add(new Alsatix.UserControls.UctlSettingChListRA30_101(ViewModel, slots, slotNo, IsSaisei));
+                container.Children.Add(new Omniace.UserControls.UctlSettingChListRA30_101(ViewModel, slots, slotNo, IsSaisei));
             }
             //RA30-102
             else if (moduleType == 2)
             {
                 //DG
-                container.Children.Add(new Alsatix.UserControls.UctlSettingChListRA30_102(ViewModel, slots, slotNo, IsSaisei));
+                container.Children.Add(new Omniace.UserControls.UctlSettingChListRA30_102(ViewModel, slots, slotNo, IsSaisei));
             }
             //RA30-103
             else if (moduleType == 3)
             {
                 //DG
-                container.Children.Add(new Alsatix.UserControls.UctlSettingChListRA30_103(ViewModel, slots, slotNo, IsSaisei));
+                container.Children.Add(new Omniace.UserControls.UctlSettingChListRA30_103(ViewModel, slots, slotNo, IsSaisei));
             }
             //RA30-104
             else if (moduleType == 4)
             {
                 //DG
-                container.Children.Add(new Alsatix.UserControls.UctlSettingChListRA30_104(ViewModel, slots, slotNo, IsSaisei));
+                container.Children.Add(new Omniace.UserControls.UctlSettingChListRA30_104(ViewModel, slots, slotNo, IsSaisei));
             }
             //RA30-105
             else if (moduleType == 5)
             {
                 //DG
-                container.Children.Add(new Alsatix.UserControls.UctlSettingChListRA30_105(ViewModel, slots, slotNo, IsSaisei));
+                container.Children.Add(new Omniace.UserControls.UctlSettingChListRA30_105(ViewModel, slots, slotNo, IsSaisei));
             }
             //RA30-106
             else if (moduleType == 6)
             {
                 //DG
-                container.Children.Add(new Alsatix.UserControls.UctlSettingChListRA30_106(ViewModel, slots, slotNo, IsSaisei));
+                container.Children.Add(new Omniace.UserControls.UctlSettingChListRA30_106(ViewModel, slots, slotNo, IsSaisei));
             }
             //RA30-107
             else if (moduleType == 7)
             {
                 //DG
-                container.Children.Add(new Alsatix.UserControls.UctlSettingChListRA30_107(ViewModel, slots, slotNo, IsSaisei));
+                container.Children.Add(new Omniace.UserControls.UctlSettingChListRA30_107(ViewModel, slots, slotNo, IsSaisei));
             }
             //RA30-108
             else if (moduleType == 81)
@@ -979,7 +979,7 @@ namespace Alsatix.ViewModels
 
                 if (meas)
                 {
-                    container.Children.Add(new Alsatix.UserControls.UctlSettingChListRA30_108Measure(ViewModel, slots, slotNo, IsSaisei));
+                    container.Children.Add(new Omniace.UserControls.UctlSettingChListRA30_108Measure(ViewModel, slots, slotNo, IsSaisei));
                 }
             }   //RA30-108
             else if (moduleType == 82)
@@ -1011,32 +1011,32 @@ namespace Alsatix.ViewModels
 
                 if (input)
                 {
-                    container.Children.Add(new Alsatix.UserControls.UctlSettingChListRA30_108Input(ViewModel, slots, slotNo, IsSaisei));
+                    container.Children.Add(new Omniace.UserControls.UctlSettingChListRA30_108Input(ViewModel, slots, slotNo, IsSaisei));
                 }
             }
             //RA30-109
             else if (moduleType == 91)
             {
                 //DG
-                container.Children.Add(new Alsatix.UserControls.UctlSettingChListRA30_109_1(ViewModel, slots, slotNo, IsSaisei));
+                container.Children.Add(new Omniace.UserControls.UctlSettingChListRA30_109_1(ViewModel, slots, slotNo, IsSaisei));
             }
             //RA30-109
             else if (moduleType == 92)
             {
                 //DG
-                container.Children.Add(new Alsatix.UserControls.UctlSettingChListRA30_109_2(ViewModel, slots, slotNo, IsSaisei));
+                container.Children.Add(new Omniace.UserControls.UctlSettingChListRA30_109_2(ViewModel, slots, slotNo, IsSaisei));
             }
             //デジタル入出力
             else if (moduleType == 12)
             {
                 //DG
-                container.Children.Add(new Alsatix.UserControls.UctlSettingChListRA30_112(ViewModel, slots, slotNo, IsSaisei));
+                container.Children.Add(new Omniace.UserControls.UctlSettingChListRA30_112(ViewModel, slots, slotNo, IsSaisei));
             }
             //イベント入力
             else if (moduleType == 13)
             {
                 //DG
-                container.Children.Add(new Alsatix.UserControls.UctlSettingChListRA30_113(ViewModel, slots, slotNo, IsSaisei));
+                container.Children.Add(new Omniace.UserControls.UctlSettingChListRA30_113(ViewModel, slots, slotNo, IsSaisei));
             }
 
         }

@@ -1,11 +1,11 @@
 using Microsoft.Practices.Unity.Utility;
-using Alsatix.Events;
-using Alsatix.Models;
-using Alsatix.Models.ComRACentral;
-using Alsatix.Models.RA3100RecordParameter;
-using Alsatix.Models.SequenceController;
-using Alsatix.Properties;
-using Alsatix.UserControls;
+using Omniace.Events;
+using Omniace.Models;
+using Omniace.Models.ComRACentral;
+using Omniace.Models.RA3100RecordParameter;
+using Omniace.Models.SequenceController;
+using Omniace.Properties;
+using Omniace.UserControls;
 using Prism.Events;
 using Prism.Windows.Validation;
 using System;
@@ -13,7 +13,7 @@ using System.Text;
 using Utility;
 using Windows.ApplicationModel.Resources;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public partial class UctlSettingKirokuViewModel : ValidatableBindableBase
     {

@@ -6,15 +6,15 @@ using Windows.UI.Core;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Imaging;
-using Alsatix.Converters;
-using Alsatix.Models;
-using Alsatix.UserControls;
+using Omniace.Converters;
+using Omniace.Models;
+using Omniace.UserControls;
 using Prism.Mvvm;
-using static Alsatix.Models.RA3100Event;
-using static Alsatix.Models.StatisticalCalculation;
-using static Alsatix.ViewModels.MainPageViewModel;
+using static Omniace.Models.RA3100Event;
+using static Omniace.Models.StatisticalCalculation;
+using static Omniace.ViewModels.MainPageViewModel;
 
-namespace Alsatix.ViewModels
+namespace Omniace.ViewModels
 {
     public class UctlSideMenuToolsStatisticalViewModel : Prism.Windows.Mvvm.ViewModelBase
     {

@@ -34,7 +34,7 @@ using static RA3100.Constant.FileSystemData;
 using static RA3100.RA3100Structure.Define;
 using RA3100;
 using Prism.Unity.Windows;
-using Microsoft.Practices.Unity;
+using Unity;
 using MathNet.Numerics.LinearAlgebra.Double;
 using Windows.UI.StartScreen;
 using Windows.Web.Http;

@@ -14,7 +14,7 @@ using System.Text;
 using System.Threading.Tasks;
 using UwpGBM;
 using Microsoft.Graphics.Canvas.UI.Xaml;
-using Microsoft.Practices.Unity;
+using Unity;
 using Omniace.Models;
 using Omniace.UserControls;
 using Omniace.ViewModels;

@@ -1,5 +1,5 @@
 using CustomMessageBox;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Numbers;
 using Omniace.Utils;

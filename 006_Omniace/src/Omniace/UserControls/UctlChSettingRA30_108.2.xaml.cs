@@ -11,7 +11,7 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 using Windows.UI.Xaml.Shapes;
 using Prism.Unity;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism;
 using Omniace.ViewModels;
 using Microsoft.Toolkit.Uwp.UI.Controls;

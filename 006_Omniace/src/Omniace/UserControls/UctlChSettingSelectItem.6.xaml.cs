@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Omniace.ViewModels;
 using System;
 using System.Threading.Tasks;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Omniace.Common;
 using Omniace.Models;
 using Omniace.Models.ComRACentral;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Numbers;
 using OmniaceClasses;
 using Prism.Commands;

@@ -1,5 +1,5 @@
 using Microsoft.Graphics.Canvas;
-using Microsoft.Practices.Unity;
+using Unity;
 using Omniace.Models;
 using Omniace.Models.ComRACentral;
 using static Omniace.Models.RAPrinter;

@@ -1,7 +1,7 @@
 using PELLETIX.RecordedDataLib;
 using PELLETIX.ThermalDataReadLib;
 using ExcelLibrary;
-using Microsoft.Practices.Unity;
+using Unity;
 using Numbers;
 using Omniace.Dialog;
 using Omniace.Modules;

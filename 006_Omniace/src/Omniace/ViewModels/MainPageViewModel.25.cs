@@ -2,7 +2,7 @@ using System;
 using System.IO.Compression;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using MathNet.Numerics.IntegralTransforms;
 using Windows.Devices.Enumeration;

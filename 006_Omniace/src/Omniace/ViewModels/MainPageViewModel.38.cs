@@ -14,7 +14,7 @@ using Windows.Storage.Streams;
 using Windows.UI;
 using Windows.UI.Core;
 using Windows.UI.Popups;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Windows.Mvvm;
 using UwpGBM.File;
 using UwpGBM.Printer;

@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using Windows.Storage;
 using Windows.UI.Xaml;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Windows.Mvvm;
 using Omniace.Models;
 using ICSharpCode.SharpZipLib.Zip;

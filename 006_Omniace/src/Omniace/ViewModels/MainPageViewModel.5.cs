@@ -5,7 +5,7 @@ using ComSSProtocol;
 using ItoldMess;
 using Microsoft.Graphics.Canvas;
 using Microsoft.Practices.ObjectBuilder2;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Numbers;
 using Omniace.Methods;

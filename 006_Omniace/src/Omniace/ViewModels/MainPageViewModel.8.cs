@@ -1,6 +1,6 @@
 using MathNet.Numerics;
 using MediaPlayerElementController;
-using Microsoft.Practices.Unity;
+using Unity;
 using Numbers;
 using Omniace.Models;
 using Omniace.Models.Constant;

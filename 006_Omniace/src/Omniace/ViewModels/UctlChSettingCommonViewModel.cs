@@ -1,5 +1,5 @@
 using Windows.UI.Core;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Windows.Mvvm;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using Prism.Windows.Mvvm;
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Windows.UI.Xaml.Controls;
 using Windows.ApplicationModel.Resources;

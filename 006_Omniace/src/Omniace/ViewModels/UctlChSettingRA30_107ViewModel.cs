@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Omniace.Models;
 using Omniace.Modules;
 using Omniace.Utils;

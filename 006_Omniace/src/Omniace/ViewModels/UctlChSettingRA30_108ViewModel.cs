@@ -6,7 +6,7 @@ using Windows.ApplicationModel.Resources;
 using Windows.UI.Core;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Media;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Omniace.ViewModels;
 

@@ -1,7 +1,7 @@
 #define TRACE
 #define DEBUG
 #define TRACE
-using Microsoft.Practices.Unity;
+using Unity;
 using Omniace.Models;
 using Omniace.Models.ComRACentral;
 using Omniace.Modules;

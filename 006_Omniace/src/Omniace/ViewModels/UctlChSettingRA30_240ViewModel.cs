@@ -7,7 +7,7 @@ using Windows.UI.Core;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Media;
 
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Events;
 using Prism.Windows.Mvvm;
 

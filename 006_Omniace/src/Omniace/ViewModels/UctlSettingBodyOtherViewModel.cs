@@ -5,7 +5,7 @@ using Prism.Windows.Validation;
 using Prism.Windows.Navigation;
 using Prism.Commands;
 using Prism.Events;
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Omniace.Models;
 using Omniace.Models.ComRACentral;

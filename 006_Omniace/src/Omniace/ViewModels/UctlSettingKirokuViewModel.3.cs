@@ -14,7 +14,7 @@ using Windows.Storage;
 using Windows.Storage.Pickers;
 using Windows.Storage.Provider;
 using Windows.ApplicationModel.Resources;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Windows.Mvvm;
 using Prism.Windows.Navigation;
 using Omniace.Models;

@@ -1,6 +1,6 @@
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Text;
-using Microsoft.Practices.Unity;
+using Unity;
 using Omniace.Models;
 using Omniace.Modules;
 using Omniace.UserControls;
