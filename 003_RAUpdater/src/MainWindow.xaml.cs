@@ -341,10 +341,11 @@ namespace RAUpdater
                                 if (fileName.Length > 1)
                                 {
                                     // A file belongs to a slot when the text before its first
-                                    // underscore equals "RA30-1" followed by the module ID as two
-                                    // digits. For example, ID 5 gives "RA30-105" and ID 12 gives
-                                    // "RA30-112". An empty slot has ID 0, giving "RA30-100".
-                                    string currextModuleType = "RA30-1" + gtModuleInfo[i].uiID.ToString("D2");
+                                    // underscore equals "RA30-" followed by 100 + the module ID,
+                                    // or the ID itself from 100 up. For example, ID 5 gives
+                                    // "RA30-105", ID 12 gives "RA30-112" and ID 240 gives
+                                    // "RA30-240". An empty slot has ID 0, giving "RA30-100".
+                                    string currextModuleType = "RA30-" + (gtModuleInfo[i].uiID < 100 ? gtModuleInfo[i].uiID + 100 : gtModuleInfo[i].uiID);
                                     if (fileName[0] == currextModuleType)
                                     {
                                         vrbfPath[i] = arrRbfPath[index];
@@ -445,6 +446,7 @@ namespace RAUpdater
                         if (inSocket.DevelopFPGAUpdate(i + 1, vrbfPath[i]) == false)
                         {
                             DisplayMsg("Slot" + (i + 1) + " " + "FPGA cannot be updated.");
+                            bResult = false;
                         }
                         else
                         {
@@ -942,7 +944,7 @@ namespace RAUpdater
                 }
 
             }
-            arrRbfPath = Directory.GetFiles(instDir, "*", SearchOption.AllDirectories);
+            arrRbfPath = Directory.GetFiles(instDir, "*", SearchOption.TopDirectoryOnly);
             for (i = 0; i < arrRbfPath.Length; i++)
             {
                 arrRbfPath[i] = Path.GetFullPath(arrRbfPath[i]);
@@ -961,7 +963,7 @@ namespace RAUpdater
                     }
                 }
             }
-            arrRbfPath = Directory.GetFiles(instDir, "*", SearchOption.AllDirectories);
+            arrRbfPath = Directory.GetFiles(instDir, "*", SearchOption.TopDirectoryOnly);
             for (i = 0; i < arrRbfPath.Length; i++)
             {
                 arrRbfPath[i] = Path.GetFullPath(arrRbfPath[i]);
@@ -969,8 +971,8 @@ namespace RAUpdater
 
                 if (Path.GetExtension(arrRbfPath[i]) == ".exe" || Path.GetExtension(arrRbfPath[i]) == ".dll")
                 {
-                    // The renamed file is placed directly in instDir, whatever subfolder it came
-                    // from.
+                    // Subfolders were handled by the recursion above, so only the files of
+                    // instDir itself are renamed here.
                     fileName = instDir + ("\\radlt_") + fileInfo.Name;
                     try
                     {
@@ -1075,7 +1077,7 @@ namespace RAUpdater
             {
                 // Each top-level folder under Sys replaces the folder of the same name in the RA
                 // folder. For example, Sys\Application is copied to <RAFolder>Application.
-                vstrFolder = Path.GetFileNameWithoutExtension(arrDir[i]);
+                vstrFolder = Path.GetFileName(arrDir[i]);
                 vstrFolder = gtUpdaterParameters.stRAFolder + vstrFolder;
 
                 iRetry = 0;
