@@ -172,6 +172,18 @@ namespace UwpGBM
 
         public List<GBMChannelElement> ChannelList { get; set; }
 
+        public GlobalBufferManagerEx() { }
+
+        /// <summary>
+        /// A manager whose layout (channels, elements per channel) is known before any connect;
+        /// holders made from it take this layout. GBMConnect replaces it with the server's.
+        /// </summary>
+        public GlobalBufferManagerEx(int iNumberChannels, int iNumberChannelElements)
+        {
+            this.iNumberChannels = iNumberChannels;
+            this.iNumberChannelElements = iNumberChannelElements;
+        }
+
 
         /// <summary>
         /// Connects to the buffer, records the server, port and name, and then loads the buffer
@@ -515,6 +527,13 @@ namespace UwpGBM
             {
                 Marshal.FreeCoTaskMem(pVal);
                 throw new GBMFailedReadBufferException();
+            }
+
+            // With no new sample, the holder keeps its previous data and timestamp.
+            if (ret == -5)
+            {
+                Marshal.FreeCoTaskMem(pTest);
+                return;
             }
 
             /* タイムスタンプデータを抽出 */
@@ -998,27 +1017,27 @@ namespace UwpGBM
                     switch (gBMSampleData[i + startIndex].dVal)
                     {
                         case byte[] variable:
-                            Marshal.Copy(pBackup, variable, 0, readSize/1);
+                            Marshal.Copy(pBackup, variable, 0, readSize);
                             pBackup = IntPtr.Add(pBackup, iNumberChannels * iNumberChannelElements);
                             break;
                         case short[] variable:
-                            Marshal.Copy(pBackup, variable, 0, readSize / 1);
+                            Marshal.Copy(pBackup, variable, 0, readSize / 2);
                             pBackup = IntPtr.Add(pBackup, 2 * iNumberChannels * iNumberChannelElements);
                             break;
                         case int[] variable:
-                            Marshal.Copy(pBackup, variable, 0, readSize / 1);
+                            Marshal.Copy(pBackup, variable, 0, readSize / 4);
                             pBackup = IntPtr.Add(pBackup, 4 * iNumberChannels * iNumberChannelElements);
                             break;
                         case long[] variable:
-                            Marshal.Copy(pBackup, variable, 0, readSize / 1);
+                            Marshal.Copy(pBackup, variable, 0, readSize / 8);
                             pBackup = IntPtr.Add(pBackup, 8 * iNumberChannels * iNumberChannelElements);
                             break;
                         case float[] variable:
-                            Marshal.Copy(pBackup, variable, 0, readSize / 1);
+                            Marshal.Copy(pBackup, variable, 0, readSize / 4);
                             pBackup = IntPtr.Add(pBackup, 4 * iNumberChannels * iNumberChannelElements);
                             break;
                         case double[] variable:
-                            Marshal.Copy(pBackup, variable, 0, readSize / 1);
+                            Marshal.Copy(pBackup, variable, 0, readSize / 8);
                             pBackup = IntPtr.Add(pBackup, 8 * iNumberChannels * iNumberChannelElements);
                             break;
                     }
