@@ -32,28 +32,13 @@ namespace Omniace.UserControls
 {
     public sealed partial class UctlYt : UserControl
     {
-        public MainPageViewModel ViewModel;
 
-        private CanvasRenderTarget ytCurrentChart;
-        private CanvasRenderTarget ytgridCanvas;
 
-        private CanvasRenderTarget ytTmpChart;
-        private CanvasRenderTarget ytTmpChartSub;
 
-        private long ytXPos;
 
-        private GBMSampleDataArray<byte> gBMSSDFrameSampleData;
-        private GlobalBufferManagerEx gBMSSDScrollBuffer;
-        private GBMSampleDataArray<byte> gBMSSDScrollSampleData;
 
-        private YTCursorManager CursorManagerMonitor;
-        private YTCursorManager CursorManagerReplay;
 
-        private long prtpt;
-        private long ssdpt;
-        private Object renderLock;
 
-        private bool frameRenderStatus = false;
 
         private ulong ssdStartTimeSec = 0;
         private ulong ssdStartTimeNSec = 0;
@@ -65,30 +50,16 @@ namespace Omniace.UserControls
 
         //レコード種別
         //record情報のストア用。停止中などに再描画が必要なときはStatusが無効の場合もあるため記憶しておく
-        RecordType currentRecType;
 
         //停止中の書き込み完了バイト数
-        uint pausePrtReadCnt = 0;
-        uint pauseSsdReadCnt = 0;
 
-        byte[] readBuf = null;
         uint readcnt = 0;
-        byte[] ssdData = null;
 
         //(前プロジェクト継承)ビューの開始点　＋２がビュー中央
-        long prtViewSamplePos = 0;
-        long ssdViewSamplePos = 0;
-        long memViewSamplePos = 0;
 
-        public long RecMemViewSamplePos { get; set; }
 
-        bool pauseDrawInitFlgReplay = false;
 
-        long prtViewSamplePosReplay = 0;
-        long ssdViewSamplePosReplay = 0;
-        long memViewSamplePosReplay = 0;
 
-        Matrix3x2 moveMx = Matrix3x2.Identity;
 
 
         #region 一般的なイベントハンドラー

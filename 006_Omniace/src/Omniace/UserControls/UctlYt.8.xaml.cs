@@ -27,14 +27,7 @@ namespace Omniace.UserControls
 
   public sealed partial class UctlYt : UserControl
   {
-    public MainPageViewModel ViewModel;
 
-    /// <summary>
-    /// カーソル測定管理インスタンス
-    /// </summary>
-    private YTCursorManager CursorManagerReplay;
-    private DateTime RecordStartDateTimeReplay;
-    private long dateTimeOffsetSamplePoints;
     /// <summary>
     /// プリンタレコードクラス
     /// </summary>
@@ -48,57 +41,9 @@ namespace Omniace.UserControls
     /// </summary>
     private MainPageViewModel.RecDataPointRead memRecPointDataReadReplay;
     /// <summary>
-    /// プリンタデータ
-    /// </summary>
-    private LargeDataReadFromRecordData prtYTData;
-    /// <summary>
-    /// SSDデータ
-    /// </summary>
-    private LargeDataReadFromRecordData ssdYTData;
-    /// <summary>
-    /// メモリデータ
-    /// </summary>
-    private LargeDataReadFromRecordData memYTData;
-    /// <summary>
     /// 前回のレコードの種類
     /// </summary>
     private MainPageViewModel.RecordType preRecordType;
-    /// <summary>
-    /// フレームレンダリング状態
-    /// </summary>
-    private bool frameRenderStatus = false;
-    /// <summary>
-    /// 現在の行列（再生用）
-    /// </summary>
-    private Matrix3x2 currentMx = new Matrix3x2();
-    /// <summary>
-    /// 直前の行列（再生用）
-    /// </summary>
-    private Matrix3x2 preMx = new Matrix3x2();
-    /// <summary>
-    /// プリンタ用の拡大行列（再生用）
-    /// </summary>
-    private Matrix3x2 prtCurrentMxReplay = new Matrix3x2();
-    /// <summary>
-    /// プリンタ用の直前の拡大行列（再生用）
-    /// </summary>
-    private Matrix3x2 prtPreMxReplay = new Matrix3x2();
-    /// <summary>
-    /// SSD用の拡大行列（再生用）
-    /// </summary>
-    private Matrix3x2 ssdCurrentMxReplay = new Matrix3x2();
-    /// <summary>
-    /// SSD用の直前の拡大行列（再生用）
-    /// </summary>
-    private Matrix3x2 ssdPreMxReplay = new Matrix3x2();
-    /// <summary>
-    /// メモリ用の拡大行列（再生用）
-    /// </summary>
-    private Matrix3x2 memCurrentMxReplay = new Matrix3x2();
-    /// <summary>
-    /// メモリ用の直前の拡大行列（再生用）
-    /// </summary>
-    private Matrix3x2 memPreMxReplay = new Matrix3x2();
     /// <summary>
     /// マニュアルモード更新フラグ
     /// </summary>
@@ -111,114 +56,10 @@ namespace Omniace.UserControls
     /// 直近のレコードの種類
     /// </summary>
     private MainPageViewModel.RecordType currentRecType;
-    /// <summary>
-    /// フレーム更新フラグ
-    /// </summary>
-    private bool frameUpdateFlg = false;
-    /// <summary>
-    /// プリンターY-Tチャートデータ（再生用）
-    /// </summary>
-    private ReplayYTChartData prtReplayYTChart;
-    /// <summary>
-    /// SSD Y-Tチャートデータ（再生用）
-    /// </summary>
-    private ReplayYTChartData ssdReplayYTChart;
-    /// <summary>
-    /// メモリY-Tチャートデータ（再生用）
-    /// </summary>
-    private ReplayYTChartData memReplayYTChart;
-    /// <summary>
-    /// 表示中のY-Tチャートデータ（再生用）
-    /// </summary>
-    private ReplayYTChartData viewReplayYTCHart;
-    /// <summary>
-    /// 一時停止描画の初期化フラグ
-    /// </summary>
-    private bool pauseDrawInitFlg = true;
-    /// <summary>
-    /// 一時停止描画の初期化フラグ
-    /// </summary>
-    private bool pauseDrawInitFlgReplay = true;
-    /// <summary>
-    /// プリンターの再生データ読み込み開始サンプル
-    /// </summary>
-    private long prtViewSamplePosReplay;
-    /// <summary>
-    /// SSDの再生データ読み込み開始サンプル
-    /// </summary>
-    private long ssdViewSamplePosReplay;
-    /// <summary>
-    /// メモリの再生データ読み込み開始サンプル
-    /// </summary>
-    private long memViewSamplePosReplay;
-    /// <summary>
-    /// 縮小処理中
-    /// </summary>
-    private bool reducing;
-    /// <summary>
-    /// キャンセル指示
-    /// </summary>
-    private bool cancelReducing;
     #region 縮小データパラメータ ----------------------------------------
-    /// <summary>
-    /// 縮小表示データ開始サンプル
-    /// </summary>
-    private ulong displayStartPoint;
-    /// <summary>
-    /// 表示出力データポイントサイズ
-    /// </summary>
-    private int displaySampleSize;
-    /// <summary>
-    /// 読み出しデータオリジナルポイントサイズ
-    /// </summary>
-    private int originalSampleSize;
-    /// <summary>
-    /// 読み出し対象記録データ種
-    /// </summary>
-    private SampleDataType displayDataType;
-    /// <summary>
-    /// 縮小処理の残件数
-    /// </summary>
-    private int readSampleCntForReduce;
-    /// <summary>
-    /// 縮小表示データ出力開始ポイントNo
-    /// </summary>
-    private int readDataStartCount;
-    /// <summary>
-    /// 縮小表示データ出力ポイントNo
-    /// </summary>
-    private int reduceCnt;
-    /// <summary>
-    /// 読み込み番地
-    /// </summary>
-    private int pos;
 
-    /// <summary>
-    /// 縮小中のポイントカウント更新可否
-    /// </summary>
-    private bool reducingUpdateDataCountEnable;
-    /// <summary>
-    /// 縮小中のデータ処理状態更新可否
-    /// </summary>
-    private bool reduceDataStatusEnable;
     #endregion
 
-    /// <summary>
-    /// Y軸THのサンプル間引き比
-    /// </summary>
-    private int viewDisplayYDen;
-    /// <summary>
-    /// 現在の行列
-    /// </summary>
-    private Matrix3x2 moveMx;
-    /// <summary>
-    /// 次回のY-Tチャート初期化時のサンプル間引き比（分母）
-    /// </summary>
-    private int nextInitReplayYTChartDen;
-    /// <summary>
-    /// 次回のY-Tチャート初期化時のサンプル間引き比（分子）
-    /// </summary>
-    private int nextInitReplayYTChartNum;
     /// <summary>
     /// Y-Tチャートの描画を行います。
     /// </summary>

@@ -162,9 +162,6 @@ namespace Omniace.UserControls
         private ulong readSampleCnt;
         private ulong totalreadSampleCnt;
         private RecordType replayPrintRecType;         // 再レコードプリンターから，グラフ作成のときに解析するレコードタイプを判定する
-        private RecDataPointRead prtRecPointDataReadReplay;
-        private RecDataPointRead ssdRecPointDataReadReplay;
-        private RecDataPointRead memRecPointDataReadReplay;
 
         private LargeDataReadFromRecordData prtYTData;
         private LargeDataReadFromRecordData ssdYTData;
@@ -191,7 +188,6 @@ namespace Omniace.UserControls
         /// compared against it.
         /// </summary>
         private SamplingTimeSelect preSamplingTime = SamplingTimeSelect.EXTERNALPRT;
-        private RecordType preRecordType;
 
         // プリント機能用
         private object renderLock = new object();
@@ -227,8 +223,6 @@ namespace Omniace.UserControls
         private SamplingDataCollectingStatus memStopFlg = SamplingDataCollectingStatus.CollectStop;
         private ulong prtStartTimeSec;
         private ulong prtStartTimeNSec;
-        private ulong ssdStartTimeSec;
-        private ulong ssdStartTimeNSec;
         private ulong memStartTimeSec;
         private ulong memStartTimeNSec;
 
@@ -243,8 +237,6 @@ namespace Omniace.UserControls
         private int axel_mem;
         private ulong preCt_mem;
         private bool pflg = false;
-        private Matrix3x2 currentMx;
-        private Matrix3x2 preMx;
 
         /// <summary>
         /// Identity matrices, so each stream starts unzoomed and unpanned until a gesture sets a
@@ -276,7 +268,6 @@ namespace Omniace.UserControls
 
         private float tx;
         private float ty;
-        private bool manualModeUpdateFlg;
         private long totalSampleCount;
         private long printTotalSampleCount;
         private long printStartSamplePos;
@@ -341,9 +332,7 @@ namespace Omniace.UserControls
         private int recStopNum;
         private int preRecStartNum;
         private int preRecStopNum;
-        private bool pauseStatus;
         private long frameReadCnt;
-        private RecordType currentRecType;
 
         #region gbm object
 
@@ -551,7 +540,6 @@ namespace Omniace.UserControls
         /// same per-point size, for three widths.
         /// </summary>
         private byte[] readBuf = new byte[146 * Constant.YTChartHztPoint];
-        private uint readcnt;
 
         private CanvasGeometry[] PauseYTGeometries = new CanvasGeometry[Constant.YTChartWaveNum];
         private CanvasGeometry[] PauseYToverGeometries = new CanvasGeometry[Constant.YTChartWaveNum];
