@@ -485,15 +485,8 @@ namespace Omniace.UserControls
                 set { SetProperty(ref this._ItemStr, value); }
             }
 
-            /// <summary>
-            /// True while the dialog shows channel colours instead of text items, and
-            /// CheckSelectItem switches on it.
-            /// </summary>
-            bool _ChannelColorMode;
 
-            bool _GraphMode;
 
-            bool _PresetMode;
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Omniace.UserControls
 		/// through SetProperty so bound XAML updates when a value or a whole collection is
 		/// replaced.
 		/// </summary>
-		public class UctlChSettingSelectItemViewModel : ViewModelBase
+		public partial class UctlChSettingSelectItemViewModel : ViewModelBase
 		{
 			/// <summary>
 			/// フォントサイズ

@@ -25,11 +25,6 @@ namespace Omniace.UserControls
         /// </summary>
         public UctlChSettingSelectItemViewModel ViewModel { get; } = new UctlChSettingSelectItemViewModel();
 
-        /// <summary>
-        /// Must be set by the host before any panel or dialog is tapped, because the tap handlers
-        /// call Execute without a null check.
-        /// </summary>
-        public ICommand ClickCommand { get; set; }
 
         #endregion
 
@@ -42,36 +37,15 @@ namespace Omniace.UserControls
 
         #region イベント
 
-        private void Panel_Tapped(object sender, TappedRoutedEventArgs e)
-        {
-            // The handler is only valid on Grid elements whose Tag holds a string; any other
-            // sender or Tag type throws an invalid cast.
-            Grid element =(Grid)sender;
-            string parameter = (string)element.Tag;
-            
-            // The Grid's Tag string is passed as the command parameter, so the host tells items
-            // apart by tag alone.
-            ClickCommand.Execute(parameter);
-        }
 
 
-        private void Dialog_Tapped(object sender, TappedRoutedEventArgs e)
-        {
-            Grid element = (Grid)sender;
-            string parameter = (string)element.Tag;
-
-            // Same routing as Panel_Tapped: dialog taps and panel taps reach the host through the
-            // one command.
-            ClickCommand.Execute(parameter);
-
-        }
         #endregion
 
         /// <summary>
         /// Bindable state for the control; every setter goes through SetProperty, which raises
         /// change notification only when the value differs.
         /// </summary>
-        public class UctlChSettingSelectItemViewModel : BindableBase
+        public partial class UctlChSettingSelectItemViewModel
         {
             #region メンバー変数
 
@@ -105,75 +79,15 @@ namespace Omniace.UserControls
 
             #region プロパティ
 
-            public string Title
-            {
-                get => _title;
-                set => SetProperty(ref _title, value);
-            }
 
-            public bool ChannelColorMode
-            {
-                get => channelColorMode;
-                set => SetProperty(ref channelColorMode, value);
-            }
 
-            public bool GraphMode
-            {
-                get => graphMode;
-                set => SetProperty(ref graphMode, value);
-            }
 
-            public bool PresetMode
-            {
-                get => presetMode;
-                set => SetProperty(ref presetMode, value);
-            }
 
-            public bool DefaultMode
-            {
-                get => defaultMode;
-                set => SetProperty(ref defaultMode, value);
-            }
-            public bool DefaultMode13_16
-            {
-                get => defaultMode13_16;
-                set => SetProperty(ref defaultMode13_16, value);
-            }
 
-            public ObservableCollection<bool> ItemIsChecked
-            {
-                get => _itemIsChecked;
-                set => SetProperty(ref _itemIsChecked, value);
-            }
 
-            public ObservableCollection<bool> ItemIsEnabled
-            {
-                get => _itemIsEnabled;
-                set => SetProperty(ref _itemIsEnabled, value);
-            }
-            public double FontSize
-            {
-                get => fontSize;
-                set => SetProperty(ref fontSize, value);
-            }
 
-            public ObservableCollection<string> ItemStr
-            {
-                get => _itemStr;
-                set => SetProperty(ref _itemStr, value);
-            }
 
-            public Visibility ChannelColorSelectVisibility
-            {
-                get => channelColorSelectVisibility;
-                set => SetProperty(ref channelColorSelectVisibility, value);
-            }
 
-            public Brush ChannelColor
-            {
-                get => channelColor;
-                set => SetProperty(ref channelColor, value);
-            }
 
             public bool IsActive
             {

@@ -19,7 +19,6 @@ namespace Omniace.UserControls
     {
         #region public 變數
         public MainPageViewModel MainViewModel;
-        public UctlChSettingSelectItemViewModel ViewModel;
         #endregion
 
         #region private 變數
@@ -33,10 +32,6 @@ namespace Omniace.UserControls
 #endregion
 
         #region public 結構
-        public struct Result
-        {
-            public int SelectIndex;
-        }
         /// <summary>
         /// This one instance is returned by every Show method. ShowSelectItemPanelAsync and
         /// ShowCustomSelectItemPanelAsync do not reset it, so they hand back whatever SelectIndex
