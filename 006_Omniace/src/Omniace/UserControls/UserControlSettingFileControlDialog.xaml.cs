@@ -29,11 +29,11 @@ namespace Omniace.UserControls
 		{
 			await DispatcherTaskExtensions.RunTaskAsync(Dispatcher, async () =>
 			{
-				await FileControlSequence();
+				await ExportSequence();
 			}, CoreDispatcherPriority.Normal);
 		}
 
-		private async Task FileControlSequence()
+		private async Task ExportSequence()
 		{
 			// Record prohibition is raised before any export work and lowered in the finally
 			// block, so every return path (cancel, error, finish) or exception releases it.
