@@ -212,33 +212,6 @@ namespace Omniace.UserControls
     #endregion
 
     #region 保存先の処理
-    /// <summary>
-    /// フォルダサイズ算出
-    /// </summary>
-    /// <param name="folder"></param>
-    /// <returns></returns>
-    private async Task<ulong> GetFolderSize(Windows.Storage.StorageFolder folder)
-    {
-      // Sums file sizes recursively through all subfolders; an empty folder gives 0.
-      ulong size = 0;
-
-      var files = await folder.GetFilesAsync();
-      Debugging.Assert(files != null, "ファイルの取得に失敗しました。原因対処してください。");
-      foreach (Windows.Storage.StorageFile file in files)
-      {
-        var temp = await file.GetBasicPropertiesAsync();
-        size += temp.Size;
-      }
-
-      var folders = await folder.GetFoldersAsync();
-      Debugging.Assert(folders != null, "フォルダの取得に失敗しました。原因対処してください。");
-      foreach (Windows.Storage.StorageFolder childFolder in folders)
-      {
-        size += await GetFolderSize(childFolder);
-      }
-
-      return size;
-    }
 
     /// <summary>
     /// 標準ストレージデバイスの更新処理

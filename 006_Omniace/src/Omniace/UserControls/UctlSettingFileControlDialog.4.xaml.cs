@@ -16,21 +16,10 @@ namespace Omniace.UserControls
 
         DialogManager dm;
 
-        public UctlSettingFileControlDialog()
-        {
-            this.InitializeComponent();
-            dm = new DialogManager();
-        }
-
         protected override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
 
-        }
-
-        public void Dispose()
-        {
-            dm?.Dispose();
         }
 
         // 保存先・接続先・ファイル名・選択・各チェックボックスをバインドする

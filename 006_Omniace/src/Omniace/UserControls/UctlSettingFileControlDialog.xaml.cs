@@ -24,7 +24,6 @@ namespace Omniace.UserControls
         private bool _disposed;
 
         public MainPageViewModel MainViewModel;
-        public UctlSettingFileControlDialogViewModel ViewModel;
         public FileControlSequence FileControl;
         public ObservableCollection<StorageDevice> SaveDestinationList {
             get { return (ObservableCollection<StorageDevice>)GetValue(SaveDestinationListProperty); }
@@ -997,24 +996,6 @@ namespace Omniace.UserControls
             }
             return (int)enUserResponse.OK;
         }
-        public async Task<(int, bool)> FTPTargetCheckTask()
-        {
-            SetCancelIsEnabled(true);
-
-            CloseDialog();
-
-            // The bool in the result is always true in this method.
-            bool ret = await MainViewModel.MediaSelectDialog.OpenExternalDialog();
-            if (ret == true)
-            {
-                SaveDestination = MainViewModel.MediaSelectDialog.SaveDestination;
-            }
-            else
-            {
-                return ((int)enUserResponse.Cancel, true);
-            }
-            return ((int)enUserResponse.OK, true);
-        }
         public async Task<int> FTPDataExclusion(string type, List<FTPItemInfo> itemList)
         {
             bool ret = await MainViewModel.MediaSelectDialog.OpenExternalFTPListConfirmationDialog(type, itemList);
@@ -1185,125 +1166,6 @@ namespace Omniace.UserControls
                     }
                 }
                 // The folder helper is disposed on every path through this block.
-                msf.Dispose();
-            }
-
-            return ret;
-        }
-
-        private async Task<int> ImportCheckExistenceTask(string importItemName, string importFolder)
-        {
-            int ret = (int)enUserResponse.OK;
-            MediaSelectFolder msf = null;
-            switch (SaveDestination.Type)
-            {
-                case enStorageDeviceType.HDD:
-                    msf = new MediaSelectHDDFolder();
-                    break;
-                case enStorageDeviceType.USB:
-                    msf = new MediaSelectUSBFolder();
-                    break;
-            }
-            // USB and HDD are the only import sources checked. Other types return OK unchecked.
-            if (msf != null)
-            {
-                msf.Device = SaveDestination;
-                await msf.SetContentsAsync();
-                string[] nameList = msf.GetItemNames();
-                string item;
-                if (importFolder != String.Empty)
-                {
-                    // Sound imports and record imports share this code. Which one it is follows
-                    // only from whether Event is SoundImportEvent.
-                    FileControl.Sequence = Event == MainViewModel.SoundImportEvent ? (uint)FileControlSequence.enFileControlSequence.Sound_Import_ContentsExistence : (uint)FileControlSequence.enFileControlSequence.Import_ContentsExistence;
-                    await msf.SetContentsAsync(importFolder);
-                    item = MainViewModel.SoundList.SearchDirectory(importItemName);
-                    if (msf.Device.Type == enStorageDeviceType.HDD)
-                    {
-                        // HDD paths are compared with backslashes, so '/' from the list lookup is
-                        // converted first.
-                        item = item.Replace('/', '\\');
-                    }
-                    item = item + importFolder;
-                    var isExists = msf.IsExists(item);
-
-                    // When a folder is given and the item is absent from it, the item is skipped
-                    // rather than prompted.
-                    if (isExists == false)
-                    {
-                        ret = (int)enUserResponse.Item_Skip;
-                    }
-                }
-                else
-                {
-                    if (Event == MainViewModel.SoundImportEvent)
-                    {
-                        FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Sound_Import_ContentsExistence;
-                        item = MainViewModel.SoundList.SearchDirectory(importItemName);
-                        FileControl.Sequence = Event == MainViewModel.SoundImportEvent ? (uint)FileControlSequence.enFileControlSequence.Sound_Import_ContentsExistence : (uint)FileControlSequence.enFileControlSequence.Import_ContentsExistence;
-                    }
-                    else
-                    {
-                        FileControl.Sequence = Event == MainViewModel.SoundImportEvent ? (uint)FileControlSequence.enFileControlSequence.Sound_Import_ContentsExistence : (uint)FileControlSequence.enFileControlSequence.Import_ContentsExistence;
-                        item = MainViewModel.RecordList.SearchDirectory(importItemName);
-                    }
-                    var isExists = msf.IsExists(item);
-                    if (isExists == true)
-                    {
-                        //同名ファイルある
-                        if (SaveDestination.Type == enStorageDeviceType.HDD)
-                        {
-                            item = item.Replace('/', '\\');
-                        }
-
-                        if (ExistenceMode == enExistenceMode.SkipAll || ExistenceMode == enExistenceMode.Skip)
-                        {
-                            ret = (int)enUserResponse.Item_Skip;
-                        }
-                        else if (ExistenceMode != enExistenceMode.OverwriteAll && ExistenceMode != enExistenceMode.Overwrite)
-                        {
-                            SetExistenceModeVisibility(Visibility.Visible);
-                            if (RecordDataInfos.Count == 1)
-                            {
-                                ExistenceName = item;
-                            }
-                            else
-                            {
-                                ExistenceName = Path.GetFileName(importItemName);
-                            }
-                            SetDialogText(ExistenceName);
-                            SetCancelIsEnabled(true);
-                            MainViewModel.PlaySoundFileRequest(MainViewModel.ConfirmationSound);
-
-                            // This moves to the overwrite prompt matching the import kind.
-                            // OK_Click then waits on ExistenceMode for that step.
-                            FileControl.Sequence = Event == MainViewModel.SoundImportEvent ? (uint)FileControlSequence.enFileControlSequence.Sound_Import_DestinationFolder_Overwrite : (uint)FileControlSequence.enFileControlSequence.Import_DestinationFolder_Overwrite;
-                        }
-                        if (ExistenceMode == enExistenceMode.SkipAll || ExistenceMode == enExistenceMode.OverwriteAll)
-                        {
-                            if (nameList != null)
-                            {
-                                nameList = null;
-                            }
-                        }
-                    }
-                    else
-                    {
-                        //同名ファイルない
-                        if (SaveDestination.Type == enStorageDeviceType.HDD)
-                        {
-                            item = item.Replace('/', '\\');
-                        }
-                        if (RecordDataInfos.Count == 1)
-                        {
-                            ExistenceName = item;
-                        }
-                        else
-                        {
-                            ExistenceName = Path.GetFileName(importItemName);
-                        }
-                    }
-                }
                 msf.Dispose();
             }
 
