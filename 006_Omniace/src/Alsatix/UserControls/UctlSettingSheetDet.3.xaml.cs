@@ -89,22 +89,5 @@ namespace Omniace.UserControls
             return binding;
         }
 
-        /// <summary>
-        /// Local resources win over application resources. A missing key, or a resource that is not
-        /// an IValueConverter, yields null, which leaves the binding with no converter.
-        /// </summary>
-        private IValueConverter FindConverter(string key)
-        {
-            object converter;
-            if (this.Resources.TryGetValue(key, out converter))
-            {
-                return converter as IValueConverter;
-            }
-            if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out converter))
-            {
-                return converter as IValueConverter;
-            }
-            return null;
-        }
     }
 }

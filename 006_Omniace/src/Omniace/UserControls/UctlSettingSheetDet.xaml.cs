@@ -28,11 +28,6 @@ namespace Omniace.UserControls
         public UctlSettingSheetSlotViewModel SheetSlotViewModel;
 
         /// <summary>
-        /// 뷰모델
-        /// </summary>
-        public UctlSettingSheetDetViewModel ViewModel;
-
-        /// <summary>
         /// uctlSheetSetting뷰모델
         /// </summary>
         public UctlSheetSettingViewModel SheetSettingViewModel;
@@ -51,14 +46,6 @@ namespace Omniace.UserControls
         /// 실행 방지 플래그
         /// </summary>
         private bool ExeFlag = false;
-
-        /// <summary>
-        /// 생성자
-        /// </summary>
-        public UctlSettingSheetDet()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Initialize
