@@ -14,10 +14,6 @@ namespace Omniace.UserControls
 {
     public sealed partial class UctlSettingKiroku
     {
-        public UctlSettingKiroku()
-        {
-            this.InitializeComponent();
-        }
 
         public void PivotButton_Click(object sender, RoutedEventArgs e)
         {
