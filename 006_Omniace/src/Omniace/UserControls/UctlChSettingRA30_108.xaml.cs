@@ -11,13 +11,5 @@ namespace Omniace.UserControls
 {
     public sealed partial class UctlChSettingRA30_108 : UserControl
     {
-        /// <summary>
-        /// Code-behind only builds the XAML tree; channel settings come from the host page.
-        /// </summary>
-        public UctlChSettingRA30_108()
-        {
-            // Must run first, or the named XAML elements stay null.
-            InitializeComponent();
-        }
     }
 }
