@@ -104,16 +104,12 @@ namespace Omniace.UserControls
                 }
             }
 
-            [GeneratedCode("Microsoft.Windows.UI.Xaml.Build.Tasks", " 10.0.17.0")]
-            [DebuggerNonUserCode]
             private partial class UctlChMultiSelect_obj1_BindingsTracking
             {
                 private WeakReference<UctlChMultiSelect_obj1_Bindings> weakRefToBindingObj;
                 private UctlChMultiSelectViewModel cache_ViewModel;
                 private ObservableCollection<string> cache_ViewModel_SlotText;
                 private ObservableCollection<bool> cache_ViewModel_SlotIsEnabled;
-                private ObservableCollection<string> cache_ViewModel_ChText;
-                private ObservableCollection<bool> cache_ViewModel_ChIsChecked;
                 private ObservableCollection<bool> cache_ViewModel_ChIsEnabled;
 
                 public UctlChMultiSelect_obj1_BindingsTracking(UctlChMultiSelect_obj1_Bindings obj)

@@ -7,7 +7,6 @@ namespace Omniace.UserControls
     public sealed partial class UctlChMultiSelect
     {
         private const int ChannelCount = 36;
-        private const int ChannelsPerSlot = 4;
         private const string NullableBooleanConverterKey = "NullableBooleanToBooleanConverter";
 
         // Each slot control is followed by the channels that belong to that slot.
