@@ -515,34 +515,6 @@ namespace Omniace.UserControls
             return ResourceLoader.GetForViewIndependentUse().GetString("UnspecifiedDatetimeString");  // 記録の開始時刻を読み取れない時
         }
 
-        private async Task<ulong> GetFlderSize(StorageFolder folder)
-        {
-            // 10000 is returned whenever the basic or extra properties cannot be read, so a caller
-            // cannot tell it apart from a folder that really is 10000 bytes.
-            ulong result = 10000;
-            var info = await folder.GetBasicPropertiesAsync();  // 記録のフォルダーサイズを取得する。
-            if (info == null)
-            {
-                return result;  // 記録のフォルダーサイズを取得できない時
-            }
-
-            var extraInfo = await info.RetrievePropertiesAsync(new[] { "System.TotalFileSize" });
-            if (extraInfo == null)
-            {
-                return result;   // 記録のフォルダーサイズを取得できない時
-            }
-
-            if (Convert.IsDBNull(extraInfo) || extraInfo == null)
-            {
-                return result;  // 記録のフォルダーサイズを取得できない時
-            }
-
-            // A missing System.TotalFileSize entry gives 0, so a caller sees 0 for "no size" and
-            // 10000 for "properties not obtained".
-            result = extraInfo["System.TotalFileSize"] != null ? (ulong)extraInfo["System.TotalFileSize"] : 0;
-            return result;
-        }
-
         /// <summary>
         /// コンボボックスのデータを変化させた時に変化したデータのインデックスだけを描画を変更する関数。
         /// </summary>

@@ -15,7 +15,6 @@ namespace Omniace.UserControls
 {
     public sealed partial class UctlRecordDataList : UserControl
     {
-        private bool WaitingUpdateMediaRecordDataInfos = false;
 
         private async Task UpdateMediaRecordDataInfos(StorageDevice SaveDestination, bool readTotalCount)
         {
@@ -128,31 +127,6 @@ namespace Omniace.UserControls
                 }
                 StopUpdateMediaRecordDataInfos = false;
             }
-        }
-
-        private async void OnStartUpdateList()
-        {
-            try
-            {
-                await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
-                {
-                    Mask.Height = MaskHeight;
-                    Mask.Width = MaskWidth;
-                    OnStartUpdateList();
-                    SelectedItem = null;
-                    InitializeData();
-                });
-            }
-            catch { }
-        }
-
-        private async void OnEndUpdateList()
-        {
-            try
-            {
-                await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () => OnEndUpdateList());
-            }
-            catch { }
         }
 
         private async Task<int> GetFTPRecordInfo(int itemIndex)

@@ -993,19 +993,6 @@ namespace Omniace.UserControls
 		}
 
 		/// <summary>
-		/// データ取得後に呼ばれるイベント
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private async Task UctlDataGrid_AfterLoaded(object sender, UctlDataGridAfterLoadedEventArgs e)
-		{
-			// 呼び出し元もの呼ぶ
-			IsLockChangeSelected = false;
-			AfterLoaded?.Invoke(sender, e);
-
-		}
-
-		/// <summary>
 		/// 選択状態をクリア
 		/// </summary>
 		private void UctlDataGrid_SelectedClear()
