@@ -485,8 +485,6 @@ namespace Omniace.UserControls
                 set { SetProperty(ref this._ItemStr, value); }
             }
 
-
-
         }
     }
 }

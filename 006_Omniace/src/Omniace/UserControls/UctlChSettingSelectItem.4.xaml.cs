@@ -25,7 +25,6 @@ namespace Omniace.UserControls
         /// </summary>
         public UctlChSettingSelectItemViewModel ViewModel { get; } = new UctlChSettingSelectItemViewModel();
 
-
         #endregion
 
         #region コンストラクタ
@@ -36,8 +35,6 @@ namespace Omniace.UserControls
         #endregion
 
         #region イベント
-
-
 
         #endregion
 
@@ -78,16 +75,6 @@ namespace Omniace.UserControls
             #endregion
 
             #region プロパティ
-
-
-
-
-
-
-
-
-
-
 
             public bool IsActive
             {
