@@ -15,7 +15,7 @@ namespace RA3100FileConverterWPF
         /// updated active-channel value and settings come back in the tuple because an async method
         /// cannot take ref parameters.
         /// </summary>
-        private async Task<(string[] strChannelAry, int intActiveChVal, SettingInfo setInfo)> GetChannelInfo_AC_INPUT_RMS_2Ch(int intActiveCh, int intActiveChVal, SettingInfo setInfo, string strDataFolderPath, int intSlotNum, string strModuleType)
+        private static async Task<(string[] strChannelAry, int intActiveChVal, SettingInfo setInfo)> GetChannelInfo_AC_INPUT_RMS_2Ch(int intActiveCh, int intActiveChVal, SettingInfo setInfo, string strDataFolderPath, int intSlotNum, string strModuleType)
         {
             List<string> strChannelAry = new List<string>();
 

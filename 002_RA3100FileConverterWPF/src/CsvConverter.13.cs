@@ -5,8 +5,6 @@ using System.Text;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Win32;
-using System.Windows;
-using System.Windows.Controls;
 
 namespace RA3100FileConverterWPF
 {

@@ -13,7 +13,7 @@ namespace RA3100FileConverterWPF
         /// <summary>
         /// Slot分のモジュールパラメータを変換
         /// </summary>
-        static public async Task<(string[] dataReleaseFile, int intActiveChVal, SettingInfo setInfo)> GetSlotPara(string[] intActiveCh, int intSlotNum, string strModuleType, int intActiveChVal, SettingInfo setInfo)
+        static public async Task<(string[] dataReleaseFile, int intActiveChVal, SettingInfo setInfo)> GetSlotPara(int intActiveCh, int intActiveChVal, SettingInfo setInfo, string strDataFolderPath, int intSlotNum, string strModuleType)
         {
             List<string> strOutputBuf = new List<string>(); // My150同様に、実際のファイルに出力するバッファ
 

@@ -1,6 +1,4 @@
 using System.Resources;
-using System.Windows;
-using System.Windows.Controls;
 
 namespace RA3100FileConverterWPF
 {

@@ -15,7 +15,7 @@ namespace RA3100FileConverterWPF
         // ------------------------------
 
         // 設定情報構造体
-        public struct SettingInfo
+        public partial struct SettingInfo
         {
             public bool[] bolChActiveFlagAry;           // CHの表示非表示設定
             public int intChModuleType;                 // モジュール種類

@@ -7,6 +7,7 @@ using System.Threading;
 using System.IO;
 using System.Threading.Tasks;
 using Windows.Storage.Streams;
+using static RA3100FileConverterWPF.MDF4WriterAPI;
 
 namespace RA3100FileConverterWPF
 {
@@ -18,7 +19,7 @@ namespace RA3100FileConverterWPF
         /// thins by glngPrinterThinning, and returns the read/write flags at the moment of return
         /// so the caller can tell which side was active on cancel or failure.
         /// </summary>
-        public static async Task<(bool bolReadFlag, bool bolWriteFlag, Int32 intActiveChVal)> SeparateCsvFileData_PrinterAsync(DataRow dtRow, CancellationToken cToken, string strOutputFolderPath, ProgressBarValView pbvvViewData, bool bolReadFlag, bool bolWriteFlag, Int32 intActiveChVal)
+        public static async Task<(bool bolReadFlag, bool bolWriteFlag, Int32 intActiveChVal)> SeparateCsvFileData_PrinterAsync(DataSetTestData.TestDataTableRow dtRow, CancellationToken cToken, string strOutputFolderPath, ProgressBarValView pbvvViewData, bool bolReadFlag, bool bolWriteFlag, Int32 intActiveChVal)
         {
             (bool bolReadFlag, bool bolWriteFlag, Int32 intActiveChVal) TupleReturnValue = (false, false, 0);
 
@@ -65,7 +66,7 @@ namespace RA3100FileConverterWPF
             List<Int32[]> lstPrinterRawBinaryValue = new List<Int32[]>();
 
             Boolean bolAdconvertFlag = false;
-            Byte[] bytAdconvertData = null;
+            stChannelInfo[] bytAdconvertData = null;
             List<Byte> lstbReportAdconvertData = new List<Byte>();
 
             UInt64 ulCounter = 0;
@@ -90,11 +91,11 @@ namespace RA3100FileConverterWPF
 
             GetSamplingCycleVal(dblRecCycle: dtRow.PrinterCycle, dblRecUserCycle: dtRow.PrinterUserCycle, intSamplingType: gintExtSamplingType, dblSampllingCycleValue: ref dblSampllingCycle, strIntervalValue: ref strIntervalValue, strUnitString: ref test, dblUnit: ref dblUnit);
 
-            (strOutputHeader, strTestStartTime) = await GetRecordInfoHeader(dtRow.TestFolderPath, DEF_REC_DATA_FOLDER_NAME_PRINTER, dtRow.TestName, dtRow.TestDate, test, strTestStartTime);
+            (strOutputHeader, strTestStartTime) = await CreateParamatersHeaderListAsync(dtRow.TestFolderPath, dtRow.TestName, dtRow.TestDate, DEF_REC_DATA_FOLDER_NAME_PRINTER, test, strTestStartTime);
 
 
-            (strOutputUnit, intActiveChVal, sibAdConverterChSetting) = await GetChInfoHeader(dtRow.TestFolderPath, DEF_REC_DATA_FOLDER_NAME_PRINTER, intActiveChVal, sibAdConverterChSetting);
-            (strOutputDataHeader, bolAdconvertActiveFlag, bolGotCdFlag, intAnalogChCountVal, intDataInfoCountVal, lstPrinterCycle, lstPrinterHeader, lstPrinterRawBinaryValue) = await GetDataInfoHeader(dtRow.TestFolderPath, DEF_REC_DATA_FOLDER_NAME_PRINTER, sibAdConverterChSetting, dtRow.PrinterCycle, strIntervalValue, bolAdconvertActiveFlag, bolGotCdFlag, intAnalogChCountVal, intDataInfoCountVal, lstPrinterCycle, lstPrinterHeader, lstPrinterRawBinaryValue);
+            (strOutputUnit, intActiveChVal, sibAdConverterChSetting) = await GetChInfoHeaderAsync(dtRow.TestFolderPath, sibAdConverterChSetting, intActiveChVal);
+            (strOutputDataHeader, bolAdconvertActiveFlag, bolGotCdFlag, intAnalogChCountVal, intDataInfoCountVal, lstPrinterCycle, lstPrinterHeader, lstPrinterRawBinaryValue) = await RecParamSortCsvConverter(DEF_REC_DATA_FOLDER_NAME_PRINTER, bolAdconvertActiveFlag, bolGotCdFlag, dtRow.TestFolderPath, dtRow.PrinterCycle, strIntervalValue, sibAdConverterChSetting, lstPrinterHeader, intAnalogChCountVal, intDataInfoCountVal, lstPrinterCycle, lstPrinterRawBinaryValue);
 
             strUseFile = DEF_REC_DATA_INFO_FILE_NAME;
             lngOneSampleSize = CsvConverterWrapper.PrinterRemordStatus.intOneSampleSize;
@@ -276,7 +277,7 @@ namespace RA3100FileConverterWPF
                         {
                             // The next kept sample lies beyond this whole block, so the block is
                             // counted as loaded and no rows are produced from it.
-                            if (lngLoadCount + lngPrinterRemain < lngSkipCount)
+                            if (lngLoadCount + lngPrinterRemain <= lngSkipCount)
                             {
                                 lngLoadCount += lngPrinterRemain;
                                 continue;

@@ -4,15 +4,14 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading.Tasks;
 using System.IO;
+using System.Threading;
 
 // Library reference
 using Windows.Storage;
 using Windows.Storage.Search;
 using Windows.Storage.Streams;
 using System.Runtime.InteropServices.WindowsRuntime;
-using Reilias;
 using System.IO.MemoryMappedFiles;
-using BinAnaTaskPack;
 
 
 namespace RA3100FileConverterWPF
@@ -24,7 +23,7 @@ namespace RA3100FileConverterWPF
         /// read/write flags and the active channel value. The .bin files are read in name order,
         /// and sample indexes run on across files through PointerPos.
         /// </summary>
-        private async Task<(bool, bool, int)> OutputCsvBinaryTrendOrDataAsync(ParameterIO.CsvUtil.RecordDataInfo dtRow, StorageFolder dataFolder, string strOutputFolderPath)
+        public static async Task<(bool, bool, int)> OutputCsvBinaryTrendOrDataAsync(DataSetTestData.TestDataTableRow dtRow, CancellationToken cToken, string strOutputFolderPath, ProgressBarValView pbvvViewData, bool bolReadFlag, bool bolWriteFlag, int intActiveChVal)
         {
             SettingInfo[] CsvInfoArray = new SettingInfo[9];
             double SamplingAllTimeVal = 0.0;
@@ -56,7 +55,7 @@ namespace RA3100FileConverterWPF
             List<int> RawCountList = new List<int>();
             List<string[]> ShiftChannelInfoList = new List<string[]>();
             List<int[]> ShiftChannelCount = new List<int[]>();
-            List<string[]> RawChannelInfoList = null;
+            MDF4WriterAPI.stChannelInfo[] RawChannelInfoList = null;
             List<byte> tempByteArray = new List<byte>();
             StorageFolder outputFolder = null;
             StorageFile outFile = null;
@@ -80,18 +79,17 @@ namespace RA3100FileConverterWPF
             strUseFolder = System.IO.Path.GetFileName(dtRow.TestFolderPath) + "\\" + DEF_REC_DATA_FOLDER_NAME_STORAGE;
             GetSamplingCycleVal(dtRow.StorageCycle, 0, gintExtSamplingType, ref SamplingAllTimeVal, ref strSamplingTimeFmt, ref strUnit, ref SamplingCycleVal);
 
-            (string[] newCsvInfo, string newUpdateDate) = await GetRecordInfoHeader(dtRow.TestFolderPath,
-                DEF_REC_DATA_FOLDER_NAME_STORAGE,
+            (string[] newCsvInfo, string newUpdateDate) = await CreateParamatersHeaderListAsync(dtRow.TestFolderPath,
                 dtRow.TestName,
                 dtRow.TestDate,
+                DEF_REC_DATA_FOLDER_NAME_STORAGE,
                 strUnit,
                 strUpdateDate);
             CsvInfo = newCsvInfo;
             strUpdateDate = newUpdateDate;
 
-            (string[] newCsvChInfo, int iActiveChannel, SettingInfo[] SettingVal) = await GetChInfoHeader(dtRow.TestFolderPath,
-                DEF_REC_DATA_FOLDER_NAME_STORAGE,
-                intActiveChVal, CsvInfoArray);
+            (string[] newCsvChInfo, int iActiveChannel, SettingInfo[] SettingVal) = await GetChInfoHeaderAsync(dtRow.TestFolderPath,
+                CsvInfoArray, intActiveChVal);
             CsvChInfo = newCsvChInfo;
             intActiveChVal = iActiveChannel;
             CsvInfoArray = SettingVal;
@@ -99,10 +97,10 @@ namespace RA3100FileConverterWPF
             (string[] CsvInfo2, bool CalculatedDataFlag, bool CalculatedData_ModeOfOperationFlag,
                 int BlockSampleNum, int newChannelHeaderCount, List<int> NewRawCountList,
                 List<string[]> newShiftChannelInfoList, List<int[]> newShiftChannelCount) =
-                await GetDataInfoHeader(dtRow.TestFolderPath, DEF_REC_DATA_FOLDER_NAME_STORAGE,
-                CsvInfoArray, dtRow.StorageCycle, strSamplingTimeFmt, bolCalculatedDataFlag,
-                bolCalculatedData_ModeOfOperationFlag, intBlockSampleNum, ChannelHeaderCount,
-                RawCountList, ShiftChannelInfoList, ShiftChannelCount);
+                await RecParamSortCsvConverter(DEF_REC_DATA_FOLDER_NAME_STORAGE, bolCalculatedDataFlag,
+                bolCalculatedData_ModeOfOperationFlag, dtRow.TestFolderPath, dtRow.StorageCycle, strSamplingTimeFmt,
+                CsvInfoArray, ShiftChannelInfoList, intBlockSampleNum, ChannelHeaderCount,
+                RawCountList, ShiftChannelCount);
             CsvDataInfo = CsvInfo2;
             bolCalculatedDataFlag = CalculatedDataFlag;
             bolCalculatedData_ModeOfOperationFlag = CalculatedData_ModeOfOperationFlag;
@@ -284,7 +282,7 @@ namespace RA3100FileConverterWPF
                             {
                                 // The next kept sample lies beyond this chunk, so the whole chunk
                                 // is skipped without writing a line.
-                                if (PointerPos + SizeofData < DataStartPosTemp)
+                                if (PointerPos + SizeofData <= DataStartPosTemp)
                                 {
                                     PointerPos += SizeofData;
                                     continue;

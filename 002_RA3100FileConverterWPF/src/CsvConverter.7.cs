@@ -17,7 +17,7 @@ namespace RA3100FileConverterWPF
         /// setInfoAry are threaded through each module helper and returned, so callers must use the
         /// returned values rather than assume the arguments were updated in place.
         /// </summary>
-        private async static Task<(string[] arrystrChInfo, int intActiveChVal, SettingInfo[] setInfoAry)> GetChInfoHeaderAsync(string strDataFolderPath, SettingInfo[] setInfoAry, int intActiveChVal)
+        internal async static Task<(string[] arrystrChInfo, int intActiveChVal, SettingInfo[] setInfoAry)> GetChInfoHeaderAsync(string strDataFolderPath, SettingInfo[] setInfoAry, int intActiveChVal)
         {
             List<String> lststrInfo = new List<string>();
 
@@ -53,14 +53,14 @@ namespace RA3100FileConverterWPF
 
                 switch (intChModuleType)
                 {
-                    case (int)enumModuleID.RA30_101:
+                    case (int)enumModuleNameID.RA30_101:
 
                         // The active-channel value is read only once a known module is installed;
                         // if it fails to parse, the helper receives 0.
                         int.TryParse(await Utility.GetIniValueString(System.IO.Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + intSlot.ToString(), DEF_REC_MODULE_PARAM_INFO_KEY_ACTIVECH, new UTF8Encoding(false)), out intActiveCh);
                         // The module name passed on is the enum name with underscores turned into
                         // hyphens, e.g. RA30_101 becomes "RA30-101".
-                        var (ra30_101, intActiveChVal_RA30_101, setInfoAry_RA30_101) = await GetChInfoHeaderRA30_101(strDataFolderPath, intSlot, enumModuleNameID.RA30_101.ToString().Replace("_", "-"), intActiveCh, intActiveChVal, setInfoAry[intSlot - 1]);
+                        var (ra30_101, intActiveChVal_RA30_101, setInfoAry_RA30_101) = await GetChConfigInfoforRA30_101(intActiveCh, intActiveChVal, setInfoAry[intSlot - 1], strDataFolderPath, intSlot, enumModuleNameID.RA30_101.ToString().Replace("_", "-"));
 
                         // The running value comes back from the helper and must be stored before
                         // the next slot, which passes it on again.
@@ -72,10 +72,10 @@ namespace RA3100FileConverterWPF
 
                         break;
 
-                    case (int)enumModuleID.RA30_102:
+                    case (int)enumModuleNameID.RA30_102:
 
                         int.TryParse(await Utility.GetIniValueString(System.IO.Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + intSlot.ToString(), DEF_REC_MODULE_PARAM_INFO_KEY_ACTIVECH, new UTF8Encoding(false)), out intActiveCh);
-                        var (ra30_102, intActiveChVal_RA30_102, setInfoAry_RA30_102) = await GetChInfoHeaderRA30_102(strDataFolderPath, intSlot, enumModuleNameID.RA30_102.ToString().Replace("_", "-"), intActiveCh, intActiveChVal, setInfoAry[intSlot - 1]);
+                        var (ra30_102, intActiveChVal_RA30_102, setInfoAry_RA30_102) = await GetChannelInfo_AC_INPUT_RMS_2Ch(intActiveCh, intActiveChVal, setInfoAry[intSlot - 1], strDataFolderPath, intSlot, enumModuleNameID.RA30_102.ToString().Replace("_", "-"));
 
                         intActiveChVal = intActiveChVal_RA30_102;
                         setInfoAry[intSlot - 1] = setInfoAry_RA30_102;
@@ -85,10 +85,10 @@ namespace RA3100FileConverterWPF
 
                         break;
 
-                    case (int)enumModuleID.RA30_103:
+                    case (int)enumModuleNameID.RA30_103:
 
                         int.TryParse(await Utility.GetIniValueString(System.IO.Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + intSlot.ToString(), DEF_REC_MODULE_PARAM_INFO_KEY_ACTIVECH, new UTF8Encoding(false)), out intActiveCh);
-                        var (ra30_103, intActiveChVal_RA30_103, setInfoAry_RA30_103) = await GetChInfoHeaderRA30_103(strDataFolderPath, intSlot, enumModuleNameID.RA30_103.ToString().Replace("_", "-"), intActiveCh, intActiveChVal, setInfoAry[intSlot - 1]);
+                        var (ra30_103, intActiveChVal_RA30_103, setInfoAry_RA30_103) = await GetModuleInfoRA30_103(intActiveCh, intActiveChVal, setInfoAry[intSlot - 1], strDataFolderPath, intSlot, enumModuleNameID.RA30_103.ToString().Replace("_", "-"));
 
                         intActiveChVal = intActiveChVal_RA30_103;
                         setInfoAry[intSlot - 1] = setInfoAry_RA30_103;
@@ -98,10 +98,10 @@ namespace RA3100FileConverterWPF
 
                         break;
 
-                    case (int)enumModuleID.RA30_104:
+                    case (int)enumModuleNameID.RA30_104:
 
                         int.TryParse(await Utility.GetIniValueString(System.IO.Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + intSlot.ToString(), DEF_REC_MODULE_PARAM_INFO_KEY_ACTIVECH, new UTF8Encoding(false)), out intActiveCh);
-                        var (ra30_104, intActiveChVal_RA30_104, setInfoAry_RA30_104) = await GetChInfoHeaderRA30_104(strDataFolderPath, intSlot, enumModuleNameID.RA30_104.ToString().Replace("_", "-"), intActiveCh, intActiveChVal, setInfoAry[intSlot - 1]);
+                        var (ra30_104, intActiveChVal_RA30_104, setInfoAry_RA30_104) = await GetMpm1600addOutputItemAsync(intActiveCh, intActiveChVal, setInfoAry[intSlot - 1], strDataFolderPath, intSlot, enumModuleNameID.RA30_104.ToString().Replace("_", "-"));
 
                         intActiveChVal = intActiveChVal_RA30_104;
                         setInfoAry[intSlot - 1] = setInfoAry_RA30_104;
@@ -111,10 +111,10 @@ namespace RA3100FileConverterWPF
 
                         break;
 
-                    case (int)enumModuleID.RA30_105:
+                    case (int)enumModuleNameID.RA30_105:
 
                         int.TryParse(await Utility.GetIniValueString(System.IO.Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + intSlot.ToString(), DEF_REC_MODULE_PARAM_INFO_KEY_ACTIVECH, new UTF8Encoding(false)), out intActiveCh);
-                        var (ra30_105, intActiveChVal_RA30_105, setInfoAry_RA30_105) = await GetChInfoHeaderRA30_105(strDataFolderPath, intSlot, enumModuleNameID.RA30_105.ToString().Replace("_", "-"), intActiveCh, intActiveChVal, setInfoAry[intSlot - 1]);
+                        var (ra30_105, intActiveChVal_RA30_105, setInfoAry_RA30_105) = await GetDC2chAOutputItemAsync(intActiveCh, intActiveChVal, setInfoAry[intSlot - 1], strDataFolderPath, intSlot, enumModuleNameID.RA30_105.ToString().Replace("_", "-"));
 
                         intActiveChVal = intActiveChVal_RA30_105;
                         setInfoAry[intSlot - 1] = setInfoAry_RA30_105;
@@ -124,10 +124,10 @@ namespace RA3100FileConverterWPF
 
                         break;
 
-                    case (int)enumModuleID.RA30_106:
+                    case (int)enumModuleNameID.RA30_106:
 
                         int.TryParse(await Utility.GetIniValueString(System.IO.Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + intSlot.ToString(), DEF_REC_MODULE_PARAM_INFO_KEY_ACTIVECH, new UTF8Encoding(false)), out intActiveCh);
-                        var (ra30_106, intActiveChVal_RA30_106, setInfoAry_RA30_106) = await GetChInfoHeaderRA30_106(strDataFolderPath, intSlot, enumModuleNameID.RA30_106.ToString().Replace("_", "-"), intActiveCh, intActiveChVal, setInfoAry[intSlot - 1]);
+                        var (ra30_106, intActiveChVal_RA30_106, setInfoAry_RA30_106) = await GetTargetSettingStr2(intActiveCh, intActiveChVal, setInfoAry[intSlot - 1], strDataFolderPath, intSlot, enumModuleNameID.RA30_106.ToString().Replace("_", "-"));
 
                         intActiveChVal = intActiveChVal_RA30_106;
                         setInfoAry[intSlot - 1] = setInfoAry_RA30_106;
@@ -137,10 +137,10 @@ namespace RA3100FileConverterWPF
 
                         break;
 
-                    case (int)enumModuleID.RA30_107:
+                    case (int)enumModuleNameID.RA30_107:
 
                         int.TryParse(await Utility.GetIniValueString(System.IO.Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + intSlot.ToString(), DEF_REC_MODULE_PARAM_INFO_KEY_ACTIVECH, new UTF8Encoding(false)), out intActiveCh);
-                        var (ra30_107, intActiveChVal_RA30_107, setInfoAry_RA30_107) = await GetChInfoHeaderRA30_107(strDataFolderPath, intSlot, enumModuleNameID.RA30_107.ToString().Replace("_", "-"), intActiveCh, intActiveChVal, setInfoAry[intSlot - 1]);
+                        var (ra30_107, intActiveChVal_RA30_107, setInfoAry_RA30_107) = await GetChannelInfoAry(intActiveCh, intActiveChVal, setInfoAry[intSlot - 1], strDataFolderPath, intSlot, enumModuleNameID.RA30_107.ToString().Replace("_", "-"));
 
                         intActiveChVal = intActiveChVal_RA30_107;
                         setInfoAry[intSlot - 1] = setInfoAry_RA30_107;
@@ -150,10 +150,10 @@ namespace RA3100FileConverterWPF
 
                         break;
 
-                    case (int)enumModuleID.RA30_108:
+                    case (int)enumModuleNameID.RA30_108:
 
                         int.TryParse(await Utility.GetIniValueString(System.IO.Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + intSlot.ToString(), DEF_REC_MODULE_PARAM_INFO_KEY_ACTIVECH, new UTF8Encoding(false)), out intActiveCh);
-                        var (ra30_108, intActiveChVal_RA30_108, setInfoAry_RA30_108) = await GetChInfoHeaderRA30_108(strDataFolderPath, intSlot, enumModuleNameID.RA30_108.ToString().Replace("_", "-"), intActiveCh, intActiveChVal, setInfoAry[intSlot - 1]);
+                        var (ra30_108, intActiveChVal_RA30_108, setInfoAry_RA30_108) = await GetSlotPara(intActiveCh, intActiveChVal, setInfoAry[intSlot - 1], strDataFolderPath, intSlot, enumModuleNameID.RA30_108.ToString().Replace("_", "-"));
 
                         intActiveChVal = intActiveChVal_RA30_108;
                         setInfoAry[intSlot - 1] = setInfoAry_RA30_108;
@@ -163,10 +163,10 @@ namespace RA3100FileConverterWPF
 
                         break;
 
-                    case (int)enumModuleID.RA30_109:
+                    case (int)enumModuleNameID.RA30_109:
 
                         int.TryParse(await Utility.GetIniValueString(System.IO.Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + intSlot.ToString(), DEF_REC_MODULE_PARAM_INFO_KEY_ACTIVECH, new UTF8Encoding(false)), out intActiveCh);
-                        var (ra30_109, intActiveChVal_RA30_109, setInfoAry_RA30_109) = await GetChInfoHeaderRA30_109(strDataFolderPath, intSlot, enumModuleNameID.RA30_109.ToString().Replace("_", "-"), intActiveCh, intActiveChVal, setInfoAry[intSlot - 1]);
+                        var (ra30_109, intActiveChVal_RA30_109, setInfoAry_RA30_109) = await GetCsvDataSetting(strDataFolderPath, enumModuleNameID.RA30_109.ToString().Replace("_", "-"), intSlot, intActiveCh, intActiveChVal, setInfoAry[intSlot - 1]);
 
                         intActiveChVal = intActiveChVal_RA30_109;
                         setInfoAry[intSlot - 1] = setInfoAry_RA30_109;
@@ -176,10 +176,10 @@ namespace RA3100FileConverterWPF
 
                         break;
 
-                    case (int)enumModuleID.RA30_112:
+                    case (int)enumModuleNameID.RA30_112:
 
                         int.TryParse(await Utility.GetIniValueString(System.IO.Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + intSlot.ToString(), DEF_REC_MODULE_PARAM_INFO_KEY_ACTIVECH, new UTF8Encoding(false)), out intActiveCh);
-                        var (ra30_112, intActiveChVal_RA30_112, setInfoAry_RA30_112) = await GetChInfoHeaderRA30_112(strDataFolderPath, intSlot, enumModuleNameID.RA30_112.ToString().Replace("_", "-"), intActiveCh, intActiveChVal, setInfoAry[intSlot - 1]);
+                        var (ra30_112, intActiveChVal_RA30_112, setInfoAry_RA30_112) = await CvtFormatFileToCsvAry2(intActiveCh, intActiveChVal, setInfoAry[intSlot - 1], strDataFolderPath, intSlot, enumModuleNameID.RA30_112.ToString().Replace("_", "-"));
 
                         intActiveChVal = intActiveChVal_RA30_112;
                         setInfoAry[intSlot - 1] = setInfoAry_RA30_112;
@@ -189,10 +189,10 @@ namespace RA3100FileConverterWPF
 
                         break;
 
-                    case (int)enumModuleID.RA30_113:
+                    case (int)enumModuleNameID.RA30_113:
 
                         int.TryParse(await Utility.GetIniValueString(System.IO.Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + intSlot.ToString(), DEF_REC_MODULE_PARAM_INFO_KEY_ACTIVECH, new UTF8Encoding(false)), out intActiveCh);
-                        var (ra30_113, intActiveChVal_RA30_113, setInfoAry_RA30_113) = await GetChInfoHeaderRA30_113(strDataFolderPath, intSlot, enumModuleNameID.RA30_113.ToString().Replace("_", "-"), intActiveCh, intActiveChVal, setInfoAry[intSlot - 1]);
+                        var (ra30_113, intActiveChVal_RA30_113, setInfoAry_RA30_113) = await GetConvert4IntToOnOff(intActiveCh, intActiveChVal, setInfoAry[intSlot - 1], strDataFolderPath, intSlot, enumModuleNameID.RA30_113.ToString().Replace("_", "-"));
 
                         intActiveChVal = intActiveChVal_RA30_113;
                         setInfoAry[intSlot - 1] = setInfoAry_RA30_113;

@@ -11,7 +11,7 @@ namespace RA3100FileConverterWPF
     internal partial class CsvConverter
     {
         /// <summary>csvファイル収録パラメータ設定</summary>
-        internal async Task<(string[], bool, bool, int, int, List<int>, List<string[]>, List<int[]>)> RecParamSortCsvConverter(string strDataFolderKey,
+        internal static async Task<(string[], bool, bool, int, int, List<int>, List<string[]>, List<int[]>)> RecParamSortCsvConverter(string strDataFolderKey,
                                                                                                                             bool bolStatusFlag,
                                                                                                                             bool bolPPFlag,
                                                                                                                             string strDataFolderPath,
@@ -52,11 +52,11 @@ namespace RA3100FileConverterWPF
                     bolStatusFlag = true;
                     // For storage data, DataType "1" turns on peak hold. "0", any other value, or
                     // a missing value turns it off.
-                    if (await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_PARAM_FILE_NAME), DEF_REC_PARAM_SECSION_STORAGEPARAMETERS, DEF_REC_PARAM_KEY_DATATYPE, new UTF8Encoding(false)).Equals("0"))
+                    if ((await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_PARAM_FILE_NAME), DEF_REC_PARAM_SECSION_STORAGEPARAMETERS, DEF_REC_PARAM_KEY_DATATYPE, new UTF8Encoding(false))).Equals("0"))
                     {
                         bolPPFlag = false;
                     }
-                    else if (await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_PARAM_FILE_NAME), DEF_REC_PARAM_SECSION_STORAGEPARAMETERS, DEF_REC_PARAM_KEY_DATATYPE, new UTF8Encoding(false)).Equals("1"))
+                    else if ((await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_PARAM_FILE_NAME), DEF_REC_PARAM_SECSION_STORAGEPARAMETERS, DEF_REC_PARAM_KEY_DATATYPE, new UTF8Encoding(false))).Equals("1"))
                     {
                         bolPPFlag = true;
                     }

@@ -3,108 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Resources;
 using System.Threading.Tasks;
-using MDF4WriterAPI;
+using static RA3100FileConverterWPF.MDF4WriterAPI;
 
 
 namespace RA3100FileConverterWPF
 {
 	partial class CsvConverter
 	{
-		/// <summary>
-		/// Each of these returns a fresh array of null entries sized for the module, and passes
-		/// intActiveChVal and setInfo through unchanged.
-		/// </summary>
-		private static async Task<(string[], int, SettingInfo)> 
-			GetChInfoHeaderRA30_103( string strDataFolderPath,int intSlotNum, string strModuleType,
-									int intActiveCh,int intActiveChVal, SettingInfo setInfo)
-		{
-			// 指定ユニットのチャネル情報格納DBファイルからアクティブチャネル情報を取得
-
-			string[] strReadCsvInfoAry = new string[8];
-
-			return (strReadCsvInfoAry, intActiveChVal, setInfo);
-		}
-
-		private static async Task<(string[], int, SettingInfo)>
-			GetChInfoHeaderRA30_104(string strDataFolderPath, int intSlotNum, string strModuleType,
-									int intActiveCh, int intActiveChVal, SettingInfo setInfo)
-		{
-
-			string[] strReadCsvInfoAry = new string[36];
-
-			return (strReadCsvInfoAry, intActiveChVal, setInfo);
-		}
-
-		private static async Task<(string[], int, SettingInfo)>
-			GetChInfoHeaderRA30_105(string strDataFolderPath, int intSlotNum, string strModuleType,
-									int intActiveCh, int intActiveChVal, SettingInfo setInfo)
-		{
-			string[] strReadCsvInfoAry = new string[24];
-
-			return (strReadCsvInfoAry, intActiveChVal, setInfo);
-		}
-
-		private static async Task<(string[], int, SettingInfo)>
-			GetChInfoHeaderRA30_106(string strDataFolderPath, int intSlotNum, string strModuleType,
-									int intActiveCh, int intActiveChVal, SettingInfo setInfo)
-		{
-
-			string[] strReadCsvInfoAry = new string[20];
-
-			return (strReadCsvInfoAry, intActiveChVal, setInfo);
-		}
-
-		private static async Task<(string[], int, SettingInfo)>
-			GetChInfoHeaderRA30_107(string strDataFolderPath, int intSlotNum, string strModuleType,
-									int intActiveCh, int intActiveChVal, SettingInfo setInfo)
-		{
-			string[] strReadCsvInfoAry = new string[20];
-
-			return (strReadCsvInfoAry, intActiveChVal, setInfo);
-		}
-
-		private static async Task<(string[], int, SettingInfo)>
-			GetChInfoHeaderRA30_108(string strDataFolderPath, int intSlotNum, string strModuleType,
-									int intActiveCh, int intActiveChVal, SettingInfo setInfo)
-		{
-			// 指定ユニットのチャネル情報格納DBファイルからアクティブチャネル情報を取得
-
-			string[] strReadCsvInfoAry = new string[20];
-
-			return (strReadCsvInfoAry, intActiveChVal, setInfo);
-		}
-
-		private static async Task<(string[], int, SettingInfo)>
-			GetChInfoHeaderRA30_109(string strDataFolderPath, int intSlotNum, string strModuleType,
-									int intActiveCh, int intActiveChVal, SettingInfo setInfo)
-		{
-			// 指定ユニットのチャネル情報格納DBファイルからアクティブチャネル情報を取得
-
-			string[] strReadCsvInfoAry = new string[30];
-
-			return (strReadCsvInfoAry, intActiveChVal, setInfo);
-		}
-
-		private static async Task<(string[], int, SettingInfo)>
-			GetChInfoHeaderRA30_112(string strDataFolderPath, int intSlotNum, string strModuleType,
-									int intActiveCh, int intActiveChVal, SettingInfo setInfo)
-		{
-			// 指定ユニットのチャネル情報格納DBファイルからアクティブチャネル情報を取得
-
-			string[] strReadCsvInfoAry = new string[8];
-
-			return (strReadCsvInfoAry, intActiveChVal, setInfo);
-		}
-
-		private static async Task<(string[], int, SettingInfo)>
-			GetChInfoHeaderRA30_113(string strDataFolderPath, int intSlotNum, string strModuleType, 
-									int intActiveCh, int intActiveChVal, SettingInfo setInfo)
-		{
-			string[] strReadCsvInfoAry = new string[48];
-
-			return (strReadCsvInfoAry, intActiveChVal, setInfo);
-		}
-
 		/// <summary>
 		/// 指定ユニットのチャネル有効ビット情報をハイ×紙の配列に変換
 		/// </summary>
@@ -143,7 +48,7 @@ namespace RA3100FileConverterWPF
 			return strChActiveFlagAry;
 		}
 
-		private static void SetAdConvertData(string strDataFolderPath, string strDataFolderKey, int intActiveChVal, 
+		internal static void SetAdConvertData(string strDataFolderPath, string strDataFolderKey, int intActiveChVal, 
 											 SettingInfo[] setInfoAry, bool bolStatusFlag, bool bolPPFlag,
 											 byte[] bytData, ref List<string> lstData, int intTriggerInfoOpt, 
 											 bool bolMemoryMergeFlag, int intMemoryTriggerVal, ref List<byte> lstM4Data,

@@ -3,8 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Windows.Storage;
 using DataSetTestData;
-using DataSetTestData.TestDataTableDataTableAdapters;
-using static DataSetTestData.TestDataTableDataTableAdapters.RecordModuleParamTableAdapter;
 using System;
 
 namespace RA3100FileConverterWPF
@@ -23,10 +21,9 @@ namespace RA3100FileConverterWPF
         /// </summary>
         public static async Task<(bool fileResult, string strCsvFilePath, string strDebugString)> ExeFileConvert(StorageFolder recordFolder, ProgressBarValView pbvvViewData, CancellationToken cToken)
         {
-            TestDataTableDataTable dataTableRecordProfileData = new TestDataTableDataTable();
-            TestDataTableRow recordProfInfoTestDataRow = dataTableRecordProfileData.NewTestDataTableRow();
+            TestDataTableRow recordProfInfoTestDataRow = new TestDataTableRow();
 
-            var valueResult = await CsvConverter.GetRecordDataInfo(recordFolder, recordProfInfoTestDataRow); 
+            var valueResult = await CsvConverter.GetRecTestData(recordFolder, recordProfInfoTestDataRow); 
             if (valueResult)
             {
                 recordProfInfoTestDataRow.Target = true;

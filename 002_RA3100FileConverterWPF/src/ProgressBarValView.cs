@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using System.Windows.Input;
 
 namespace RA3100FileConverterWPF
 {
@@ -28,7 +27,7 @@ namespace RA3100FileConverterWPF
 
         private bool _ButtonCancel;
 
-        private Cursor _WindowCursor;
+        private object _WindowCursor;
 
         private bool _Result;
 
@@ -101,7 +100,7 @@ namespace RA3100FileConverterWPF
             set { _ButtonCancel = value; OnPropertyChanged("ButtonCancel"); }
         }
 
-        public Cursor WindowCursor
+        public object WindowCursor
         {
             get { return _WindowCursor; }
             set { _WindowCursor = value; OnPropertyChanged("WindowCursor"); }
@@ -116,7 +115,7 @@ namespace RA3100FileConverterWPF
         public bool Suspnded
         {
             get { return _Suspended; }
-            set { _Suspended = value; OnPropertyChanged("Suspended"); }
+            set { _Suspended = value; OnPropertyChanged("Suspnded"); }
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
-namespace RA3100FileConverterWPF.Properties.Settings {
+namespace RA3100FileConverterWPF.Properties {
     
+    public static class Settings {
     
     public static class Default {
         
@@ -65,4 +66,5 @@ namespace RA3100FileConverterWPF.Properties.Settings {
         
         public static string FOLDER_NAME = "";
     }
+}
 }
