@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using System.Windows;
 
 namespace RA3100FileConverterWPF
 {
@@ -224,19 +224,10 @@ namespace RA3100FileConverterWPF
             // The list separator is swapped before the decimal symbol, so the two replacements
             // must keep this order or the second could rewrite characters produced by the first.
             strDataAry = strDataAry.Select(s => s.Replace(estrListSeparator[0], estrListSeparator[gintListSeparator])).ToArray();
-            // "L.P.F." and "A.A.F." are masked before the decimal-symbol swap so their dots
-            // survive when the decimal symbol is changed; e.g. with a comma chosen, "L.P.F." would
-            // otherwise become "L,P,F,". The placeholders must not appear anywhere else in the
-            // rows.
-            strDataAry = strDataAry.Select(s => s.Replace("L.P.F.", "######")).ToArray();
-            strDataAry = strDataAry.Select(s => s.Replace("A.A.F.", "$$$$$$")).ToArray();
-
-            strDataAry = strDataAry.Select(s => s.Replace(estrDecimalSymbol[0], estrDecimalSymbol[gintDecimalSymbol])).ToArray();
-
-            // Restores the masked labels once the decimal symbol has been applied; this must
-            // follow the swap and use the same placeholders as the masking step.
-            strDataAry = strDataAry.Select(s => s.Replace("######", "L.P.F.")).ToArray();
-            strDataAry = strDataAry.Select(s => s.Replace("$$$$$$", "A.A.F.")).ToArray();
+            // Only a dot between two digits is a decimal point, so only those take the chosen
+            // decimal symbol; the dots of labels such as "L.P.F.", "A.A.F.", "B.V." or "Power freq."
+            // stay as they are.
+            strDataAry = strDataAry.Select(s => Regex.Replace(s, @"(?<=\d)\.(?=\d)", estrDecimalSymbol[gintDecimalSymbol])).ToArray();
 
             return (strDataAry, intActiveChVal, setInfoAry);
         }
