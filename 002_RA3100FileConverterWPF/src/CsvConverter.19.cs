@@ -253,7 +253,7 @@ namespace RA3100FileConverterWPF
         /// 1 秒当たりの単位数（TIME 列の値 / dblUnit = 秒）を求める。
         /// ユーザ設定周期 (48) は ns のまま返し、呼び出し側が整数で µs に直す。
         /// </summary>
-        private static void GetSamplingCycleVal(int dblRecCycle, long dblRecUserCycle, int intSamplingType, ref double dblSampllingCycleValue, ref string strIntervalValue, ref string strUnitString, ref double dblUnit)
+        internal static void GetSamplingCycleVal(int dblRecCycle, long dblRecUserCycle, int intSamplingType, ref double dblSampllingCycleValue, ref string strIntervalValue, ref string strUnitString, ref double dblUnit)
         {
             if (63 <= dblRecCycle)
             {

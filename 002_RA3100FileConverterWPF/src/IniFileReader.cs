@@ -43,6 +43,12 @@ namespace RA3100FileConverterWPF
 		/// </summary>
 		/// <param name="path">Iniファイルのパス</param>
 		/// <param name="encoding">環境依存のエンコーディングを指定する場合は null を指定する</param>
+		/// <summary>
+		/// Opens the file for reading through Windows.Storage (the file access a UWP caller has).
+		/// Tests that run without WinRT point it at System.IO.
+		/// </summary>
+		internal static Func<string, Task<Stream>> OpenReadAsync = async path => (await (await StorageFile.GetFileFromPathAsync(path)).OpenReadAsync()).AsStreamForRead();
+
 		public async Task Read(string path, Encoding encoding = null)
 		{
 			if (encoding == null)
@@ -53,12 +59,9 @@ namespace RA3100FileConverterWPF
 
 			// If the file cannot be opened, this await throws, so callers get an exception instead
 			// of the default value.
-			StorageFile file = await StorageFile.GetFileFromPathAsync(path);
-
-			var stream = await file.OpenReadAsync();
 			// BOM detection is off, so the given encoding decides how the bytes are decoded. 81920
 			// is the read buffer size.
-			using (var reader = new StreamReader(stream.AsStreamForRead(), encoding, false, 81920))
+			using (var reader = new StreamReader(await OpenReadAsync(path), encoding, false, 81920))
 			{
 				string line;
 				while ((line = reader.ReadLine()) != null)
