@@ -357,14 +357,16 @@ namespace RA3100FileConverterWPF
             // 記録ブロック: [Block{n}] → M{n+1}.bin、古い順（トリガ点までの総サンプル数の小さい順）
             strUseFile = DEF_REC_DATA_INFO_FILE_NAME;
             string strHeaderPath = Path.Combine(strMemoryFolderPath, DEF_REC_DATA_INFO_FILE_NAME);
+            IniFileReader iniHeader = new IniFileReader(strHeaderPath, new UTF8Encoding(false));
+            await iniHeader.Read(strHeaderPath, new UTF8Encoding(false));
             var lstBlocks = new List<(int intFileNo, long lngSampleCount, long lngOneSampleSize, long lngTotalAtTrigger)>();
             for (int i = 0; i <= Math.Max(dtRow.MemoryBlockNum, dtRow.MemoryRecBlockNum); i++)
             {
-                string strSection = DEF_REC_DATA_INFO_MEMORY_SECSION_BLOCK + i.ToString();
-                if (long.TryParse(await Utility.GetIniValueString(strHeaderPath, strSection, DEF_REC_DATA_INFO_MEMORY_KEY_SAMPLINGCOUNT, new UTF8Encoding(false)), out long lngCount))
+                if (iniHeader.SetSection(DEF_REC_DATA_INFO_MEMORY_SECSION_BLOCK + i.ToString()))
                 {
-                    long.TryParse(await Utility.GetIniValueString(strHeaderPath, strSection, DEF_REC_DATA_INFO_MEMORY_KEY_ONESAMPLESIZE, new UTF8Encoding(false)), out long lngSize);
-                    long.TryParse(await Utility.GetIniValueString(strHeaderPath, strSection, DEF_REC_DATA_INFO_MEMORY_KEY_TOTALSAMPLECOUNTATTRIGGERPOINT, new UTF8Encoding(false)), out long lngTotal);
+                    long.TryParse(iniHeader.GetValue(DEF_REC_DATA_INFO_MEMORY_KEY_SAMPLINGCOUNT, "0"), out long lngCount);
+                    long.TryParse(iniHeader.GetValue(DEF_REC_DATA_INFO_MEMORY_KEY_ONESAMPLESIZE, "0"), out long lngSize);
+                    long.TryParse(iniHeader.GetValue(DEF_REC_DATA_INFO_MEMORY_KEY_TOTALSAMPLECOUNTATTRIGGERPOINT, "0"), out long lngTotal);
                     lstBlocks.Add((i + 1, lngCount, lngSize, lngTotal));
                 }
             }
