@@ -24,7 +24,7 @@ namespace RA3100FileConverterWPF
             (bool bolReadFlag, bool bolWriteFlag, Int32 intActiveChVal) TupleReturnValue = (false, false, 0);
 
             // Nine per-channel settings are created here and then replaced by the result of
-            // GetChInfoHeader.
+            // GetChInfoHeaderAsync.
             SettingInfo[] sibAdConverterChSetting = new SettingInfo[9];
 
             for (Int32 ii = 0; ii < 9; ii++)

@@ -63,7 +63,7 @@ namespace RA3100FileConverterWPF
             IOutputStream outputStreamAt = null;
             DataWriter outputCsvLineBuffer = null;
 
-            // Nine SettingInfo entries are created, each built with 4. GetChInfoHeader receives
+            // Nine SettingInfo entries are created, each built with 4. GetChInfoHeaderAsync receives
             // them and may replace the array.
             for (int i = 0; i < 9; ++i)
             {
