@@ -11,7 +11,7 @@ namespace RA3100FileConverterWPF
     internal partial class CsvConverter
     {
         /// <summary>csvファイル収録パラメータ設定</summary>
-        internal async Task<(string[], bool, bool, int, int, List<int>, List<string[]>, List<int[]>)> RecParamSortCsvConverter(string strDataFolderKey,
+        internal static async Task<(string[], bool, bool, int, int, List<int>, List<string[]>, List<int[]>)> RecParamSortCsvConverter(string strDataFolderKey,
                                                                                                                             bool bolStatusFlag,
                                                                                                                             bool bolPPFlag,
                                                                                                                             string strDataFolderPath,
@@ -52,11 +52,11 @@ namespace RA3100FileConverterWPF
                     bolStatusFlag = true;
                     // For storage data, DataType "1" turns on peak hold. "0", any other value, or
                     // a missing value turns it off.
-                    if (await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_PARAM_FILE_NAME), DEF_REC_PARAM_SECSION_STORAGEPARAMETERS, DEF_REC_PARAM_KEY_DATATYPE, new UTF8Encoding(false)).Equals("0"))
+                    if ((await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_PARAM_FILE_NAME), DEF_REC_PARAM_SECSION_STORAGEPARAMETERS, DEF_REC_PARAM_KEY_DATATYPE, new UTF8Encoding(false))).Equals("0"))
                     {
                         bolPPFlag = false;
                     }
-                    else if (await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_PARAM_FILE_NAME), DEF_REC_PARAM_SECSION_STORAGEPARAMETERS, DEF_REC_PARAM_KEY_DATATYPE, new UTF8Encoding(false)).Equals("1"))
+                    else if ((await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_PARAM_FILE_NAME), DEF_REC_PARAM_SECSION_STORAGEPARAMETERS, DEF_REC_PARAM_KEY_DATATYPE, new UTF8Encoding(false))).Equals("1"))
                     {
                         bolPPFlag = true;
                     }
@@ -285,96 +285,6 @@ namespace RA3100FileConverterWPF
                     lstM4BitCount,
                     lstM4NameUnit,
                     lstM4ChCommentNum);
-        }
-
-        /// <summary>モジュール設定内容csv作成( フロントパネル液晶 表示名 変更分 )</summary>
-        private async Task<(string[], int, SettingInfo)> ModuleParamSortCsvConverter(int intActiveCh, int intActiveChVal, SettingInfo setInfo, string strDataFolderPath, int intSlotNum, string strModuleType)
-        {
-            List<string> strList = new List<string>() { };
-            string[] strArray = new string[1]{ "" };
-
-            // For RA30-101, the parameter value picks a range from the range table, and its digits
-            // are removed so only the unit text remains.
-            if (setInfo.intChModuleType == 1) // RA30-101
-            {
-                string strRange = estrRA30_101RangeInfo[int.Parse(await Utility.GetIniValueString(Path.Combine(strDataFolderPath, strUseFile), "Slot" + intSlotNum, "Parameter" + (intActiveCh + 1).ToString(), new UTF8Encoding(false)))];
-
-                strList.Add(await Utility.GetIniValueString(Path.Combine(strDataFolderPath, strUseFile), "Slot" + (intSlotNum + 1), strModuleType, new UTF8Encoding(true)) + " : " + Regex.Replace(strRange, @"\d", ""));  // 226800:225410のように文字列交換 0.000mV/div～2.000V/div
-            }
-            else
-            {
-                // The key has the form "Parameter{ch+1}-{value}". For example, channel 0 with
-                // value 2 gives "Parameter1-2".
-                string key = "Parameter" + (intActiveCh + 1).ToString() + "-" + intActiveChVal.ToString();
-                string dataFolderPath = Path.Combine(strDataFolderPath, strUseFile);
-                string slotKey = "Slot" + (intSlotNum + 1).ToString();
-                UTF8Encoding utf8EncodingNoBom = new UTF8Encoding(false);
-
-                if (setInfo.intChModuleType == 3) // RA30-103
-                {
-                    // If the range text is already in the list, nothing more is added for this
-                    // channel.
-                    if (strList.Contains(strRangeInfo[await Utility.GetIniValueString(dataFolderPath, slotKey, key, utf8EncodingNoBom)]))
-                    {
-                        ;
-                    }
-                    else
-                    {
-                        string strRange = estrRA30_103RangeInfo[int.Parse(await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), slotKey, "Parameter" + (intActiveCh + 1).ToString(), utf8EncodingNoBom))];
-                        strList.Add(await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + (intSlotNum + 1), strModuleType, new UTF8Encoding(true)) + " : " + Regex.Replace(strRange, @"\d", ""));  // 226800:225410のように文字列交換 0.000mV/div～2.000V/div
-                    }
-                }
-                else if (setInfo.intChModuleType == 4) // RA30-104
-                {
-                    int intUnitIndex = setInfo.intUnitIndexAry[intActiveCh];
-
-                    // For RA30-104 the key also carries the unit index, as
-                    // "Parameter{ch+1}-{value}-{unit}". For example, channel 1, value 3, unit 0
-                    // gives "Parameter2-3-0".
-                    string key2 = "Parameter" + (intActiveCh + 1).ToString() + "-" + intActiveChVal.ToString() + "-" + intUnitIndex.ToString();
-                    string unit;
-
-                    unit = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + (intSlotNum + 1).ToString(), key2, new UTF8Encoding(false));
-
-                    strList.Add(await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + (intSlotNum + 1).ToString(), strModuleType, new UTF8Encoding(true)) + " : " + Regex.Replace(unit, @"\d", ""));  // 226800:225410のように文字列交換 0.000mV/div～2.000V/div
-                    // The branch and priority markers and the bare unit are added only when the
-                    // raw unit string is not already in the list.
-                    if (strList.Contains(unit))
-                    {
-                        ;
-                    }
-                    else
-                    {
-                        strList.Add(DEF_VALUE_STRING_BRANCH);
-                        strList.Add(DEF_VALUE_STRING_PRIORITY);
-                        strList.Add(Regex.Replace(unit, @"\d", "")); // 226800:225410のように文字列交換 0.000mV/div～2.000V/div
-                    }
-                }
-                else if (setInfo.intChModuleType == 6) // RA30-106
-                {
-                    // RA30-106 adds no lines, so its array comes back empty.
-                    ;
-                }
-                else if (setInfo.intChModuleType == 7) // RA30-107
-                {
-                    // For RA30-107, a channel value of 0 adds nothing, and no ini read is made for
-                    // it.
-                    if (intActiveChVal != 0)
-                    {
-                        string key2 = "Parameter" + (intActiveCh + 1).ToString() + "-" + intActiveChVal.ToString() + "-" + setInfo.intUnitIndexAry[intActiveCh].ToString();
-                        string unit = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + (intSlotNum + 1).ToString(), key2, new UTF8Encoding(false));
-
-                        strList.Add(await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_MODULE_PARAM_INFO_FILE_NAME), "Slot" + (intSlotNum + 1), strModuleType, new UTF8Encoding(true)) + " : " + Regex.Replace(unit, @"\d", "")); // 226800:225410のように文字列交換 0.000mV/div～2.000V
-                    }
-                }
-                else if (setInfo.intChModuleType == 13)
-                {
-
-                }
-            }
-            // The channel index and setting are passed back unchanged alongside the lines, so the
-            // caller can pair them.
-            return (strList.ToArray(), intActiveCh, setInfo);
         }
     }
 }
