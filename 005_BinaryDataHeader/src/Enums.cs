@@ -23,7 +23,7 @@ namespace BinaryDataHeader{
 	//-----------------------------------------------------------------------
 	[Serializable]
 	public enum MemoryTriggerMode{
-		OFF,
+		[XmlEnum(Name="OFF")]Off,
 		OR,
 		AND,
 	}
@@ -40,9 +40,9 @@ namespace BinaryDataHeader{
 	[Serializable]
 	public enum BitPatternState{
 		/// <summary>
-		/// The XML text of OFF is a single hyphen, not the member name.
+		/// The XML text of Don is a single hyphen, not the member name.
 		/// </summary>
-		[XmlEnum(Name="-")]OFF,
+		[XmlEnum(Name="-")]Don,
 		[XmlEnum(Name="H")]High,
 		[XmlEnum(Name="L")]Low,
 	}
@@ -53,9 +53,9 @@ namespace BinaryDataHeader{
 	//-----------------------------------------------------------------------
 	[Serializable]
 	public enum DataType{
-		Int16,
-		Int32,
-		BitFlag,
+		Analog,
+		Integer,
+		Logic,
 	}
 	
 
@@ -137,8 +137,8 @@ namespace BinaryDataHeader{
 
 	[Serializable]
 	public enum TriggerAnalogDetection{
-		UP,
-		DOWN,
+		[XmlEnum(Name="UP")]Up,
+		[XmlEnum(Name="DOWN")]Down,
 		[XmlEnum(Name="INTO WIN")]IntoWin,
 		[XmlEnum(Name="OUT WIN")]OutWin,
 	}
@@ -150,13 +150,13 @@ namespace BinaryDataHeader{
 	//-----------------------------------------------------------------------
 	public enum RecordDataType{
 		[XmlEnum(Name="Normal")] Normal,
-		[XmlEnum(Name="P-P")] PP,
+		[XmlEnum(Name="P-P")] NormalAndPP,
 	}
 
 	[Serializable]
 	public enum RecordTimeWhen{
-		Start,
-		End,
+		AfterTrig,
+		BeforeTrig,
 	}
 
 	[Serializable]
@@ -180,8 +180,8 @@ namespace BinaryDataHeader{
 
 	[Serializable]
 	public enum InEx{
-		Internal,
-		External,
+		[XmlEnum(Name="Internal")]Inter,
+		[XmlEnum(Name="External")]Exter,
 	}
 
 	[Serializable]
