@@ -14,6 +14,8 @@ using static Omniace.ViewModels.MainPageViewModel;
 
 namespace Omniace.Models
 {
+    using BinaryDataHeader = global::BinaryDataHeader;  // Omniace.BinaryDataHeader (ModuleCode) would hide it here
+
     public class BinaryDataHeaderFile
     {
         private int oneSampleSize_withoutStatus_Normal;
@@ -281,8 +283,8 @@ namespace Omniace.Models
             {
                 Range = range,
                 MeasurableRange = measurableRange,
-                Coupling = channel.Input,
-                Lpf = channel.LowpassFilter,
+                Coupling = (BinaryDataHeader.Coupling)channel.Input,
+                Lpf = (BinaryDataHeader.RA30_101ModuleSpecific.RA30_101LowPassFilter)channel.LowpassFilter,
                 Aaf = (BinaryDataHeader.OnOff)Convert.ToInt16(channel.AntialiasingFilter),
                 WaveInversion = (BinaryDataHeader.OnOff)Convert.ToInt16(channel.WaveInversion),
                 Conversion = conversion
@@ -296,8 +298,8 @@ namespace Omniace.Models
             {
                 Range = range,
                 MeasurableRange = measurableRange,
-                Coupling = channel.Input,
-                Lpf = channel.LowpassFilter,
+                Coupling = (BinaryDataHeader.Coupling)channel.Input,
+                Lpf = (BinaryDataHeader.RA30_102ModuleSpecific.RA30_102LowPassFilter)channel.LowpassFilter,
                 WaveInversion = (BinaryDataHeader.OnOff)Convert.ToInt16(channel.WaveInversion),
                 Conversion = conversion
             };
@@ -310,8 +312,8 @@ namespace Omniace.Models
             {
                 Range = range,
                 MeasurableRange = measurableRange,
-                Coupling = channel.Input,
-                Lpf = channel.LowpassFilter,
+                Coupling = (BinaryDataHeader.Coupling)channel.Input,
+                Lpf = (BinaryDataHeader.RA30_103ModuleSpecific.RA30_103LowPassFilter)channel.LowpassFilter,
                 WaveInversion = (BinaryDataHeader.OnOff)Convert.ToInt16(channel.WaveInversion),
                 Conversion = conversion
             };
@@ -332,8 +334,8 @@ namespace Omniace.Models
             };
             BinaryDataHeader.RA30_104CalAffectedByConversion cal = new BinaryDataHeader.RA30_104CalAffectedByConversion()
             {
-                Electrisity = channel.GetCAL(Modules.ConversionSetting.ValueTypeEnum.Electricity),
-                Physical = channel.GetCAL()
+                Electrisity = (BinaryDataHeader.RA30_104ModuleSpecific.RA30_104Cal)channel.GetCAL(Modules.ConversionSetting.ValueTypeEnum.Electricity),
+                Physical = (BinaryDataHeader.RA30_104ModuleSpecific.RA30_104Cal)channel.GetCAL()
             };
             return new BinaryDataHeader.RA30_104ModuleSpecific()
             {
@@ -341,10 +343,10 @@ namespace Omniace.Models
                 MeasurableRange = measurableRange,
                 Coupling = (BinaryDataHeader.Coupling)((int)channel.Input * 3),
                 RFine = rFine,
-                Lpf = channel.LowpassFilter,
+                Lpf = (BinaryDataHeader.RA30_104ModuleSpecific.RA30_104LowPassFilter)channel.LowpassFilter,
                 CalValue = calValue,
                 Cal = cal,
-                BV = channel.BV,
+                BV = (BinaryDataHeader.RA30_104ModuleSpecific.RA30_104BV)channel.BV,
                 WaveInversion = (BinaryDataHeader.OnOff)Convert.ToInt16(channel.WaveInversion),
                 Conversion = conversion
             };
@@ -353,11 +355,11 @@ namespace Omniace.Models
         private BinaryDataHeader.RA30_105ModuleSpecific RA30_105ModuleSpecificConstaraction(Modules.ModuleRA30_105Channel channel)
         {
             BinaryDataHeader.RA30_105ModuleSpecific ra30_105ModuleSpecific = new BinaryDataHeader.RA30_105ModuleSpecific();
-            ra30_105ModuleSpecific.InputSignal = channel.InputMode;
+            ra30_105ModuleSpecific.InputSignal = (BinaryDataHeader.RA30_105ModuleSpecific.RA30_105InputSignal)channel.InputMode;
             switch (channel.InputMode)
             {
                 case Modules.ModuleRA30_105Channel.InputModeEnum.Voltage:
-                    ra30_105ModuleSpecific.Threshold = channel.VolteMode;
+                    ra30_105ModuleSpecific.Threshold = (BinaryDataHeader.RA30_105ModuleSpecific.RA30_105Threshold)channel.VolteMode;
                     break;
                 case Modules.ModuleRA30_105Channel.InputModeEnum.Contact:
                     // Contact thresholds come after the voltage thresholds in the shared enum, so
@@ -379,15 +381,15 @@ namespace Omniace.Models
                 case Modules.ModuleRA30_106Channel.TCRTDEnum.TC:
                     sensor = new BinaryDataHeader.TC()
                     {
-                        Type = channel.TCSensorType,
+                        Type = (BinaryDataHeader.TC.TcType)channel.TCSensorType,
                         Rjc = channel.TCReferenceType == Modules.ModuleRA30_106Channel.TCReferenceTypeEnum.InternalPT100 ? BinaryDataHeader.InEx.Inter : BinaryDataHeader.InEx.Exter,
-                        Lfd = channel.TCDisconDict
+                        Lfd = (BinaryDataHeader.OnOff)channel.TCDisconDict
                     };
                     break;
                 case Modules.ModuleRA30_106Channel.TCRTDEnum.RTD:
                     sensor = new BinaryDataHeader.RTD()
                     {
-                        Type = channel.RTDSensorType
+                        Type = (BinaryDataHeader.RTD.RtdType)channel.RTDSensorType
                     };
                     break;
             }
@@ -410,9 +412,9 @@ namespace Omniace.Models
             {
                 Range = range,
                 MeasurableRange = measurableRange,
-                Coupling = channel.Input,
-                Lpf = channel.LowpassFilter,
-                Mode = channel.InputMode,
+                Coupling = (BinaryDataHeader.Coupling)channel.Input,
+                Lpf = (BinaryDataHeader.RA30_107ModuleSpecific.RA30_107LowPassFilter)channel.LowpassFilter,
+                Mode = (BinaryDataHeader.RA30_107ModuleSpecific.RA30_107Mode)channel.InputMode,
                 WaveInversion = (BinaryDataHeader.OnOff)Convert.ToInt16(channel.WaveInversion),
                 Conversion = conversion
             };
@@ -450,10 +452,10 @@ namespace Omniace.Models
             {
                 Range = range,
                 MeasurableRange = measurableRange,
-                Coupling = channel.Input,
+                Coupling = (BinaryDataHeader.Coupling)channel.Input,
                 Threshold = threshold,
                 Hysterisys = hysterisys,
-                Lpf = channel.LowpassFilter,
+                Lpf = (BinaryDataHeader.RA30_108_InputVoltModuleSpecific.RA30_108LowPassFilter)channel.LowpassFilter,
 
                 Conversion = conversion
             };
@@ -507,15 +509,15 @@ namespace Omniace.Models
                 case Modules.ModuleRA30_108Channel.InputModeEnum.PulseCount:
                     ra30_108ModeSpecific = new BinaryDataHeader.PulseCount()
                     {
-                        PulsePolarity = channel.Polarity_PulseCount,
-                        GateTime = channel.GateTime
+                        PulsePolarity = (BinaryDataHeader.RA30_108ModeSpecific.RA30_108PulsePolarity)channel.Polarity_PulseCount,
+                        GateTime = (BinaryDataHeader.PulseCount.RA30_108GateTime)channel.GateTime
                     };
                     break;
                 case Modules.ModuleRA30_108Channel.InputModeEnum.PulseIntegration:
                     ra30_108ModeSpecific = new BinaryDataHeader.PulseIntegration()
                     {
-                        PulsePolarity = channel.Polarity_PulseIntegration,
-                        AutoReset = channel.AutoReset
+                        PulsePolarity = (BinaryDataHeader.RA30_108ModeSpecific.RA30_108PulsePolarity)channel.Polarity_PulseIntegration,
+                        AutoReset = (BinaryDataHeader.PulseIntegration.RA30_108AutoReset)channel.AutoReset
                     };
                     break;
             }
@@ -534,12 +536,12 @@ namespace Omniace.Models
                 case Modules.ModuleRA30_108Channel.InputModeEnum.PulseIntegration:
                     ((BinaryDataHeader.RA30_108ModeSpecificWithAveraging)ra30_108ModeSpecific).Smoothing = new BinaryDataHeader.Averaging()
                     {
-                        Active = channel.Smoothing,
+                        Active = (BinaryDataHeader.OnOff)channel.Smoothing,
                         Num = channel.NumberOfSmoothing
                     };
                     ((BinaryDataHeader.RA30_108ModeSpecificWithAveraging)ra30_108ModeSpecific).PulseAVG = new BinaryDataHeader.Averaging()
                     {
-                        Active = channel.PulseAverages,
+                        Active = (BinaryDataHeader.OnOff)channel.PulseAverages,
                         Num = channel.NumberOfPulseAverages
                     };
                     break;
@@ -553,10 +555,10 @@ namespace Omniace.Models
                     ((BinaryDataHeader.RotationSpeed)ra30_108ModeSpecific).PulsePerRev = channel.PulsePerRevolution;
                     break;
                 case Modules.ModuleRA30_108Channel.InputModeEnum.DutyRatio:
-                    ((BinaryDataHeader.DutyCycle)ra30_108ModeSpecific).PulsePolarity = channel.Polarity_DutyRatio;
+                    ((BinaryDataHeader.DutyCycle)ra30_108ModeSpecific).PulsePolarity = (BinaryDataHeader.RA30_108ModeSpecific.RA30_108PulsePolarity)channel.Polarity_DutyRatio;
                     break;
                 case Modules.ModuleRA30_108Channel.InputModeEnum.PulseWidth:
-                    ((BinaryDataHeader.PulseWidth)ra30_108ModeSpecific).PulsePolarity = channel.Polarity_PulseWidth;
+                    ((BinaryDataHeader.PulseWidth)ra30_108ModeSpecific).PulsePolarity = (BinaryDataHeader.RA30_108ModeSpecific.RA30_108PulsePolarity)channel.Polarity_PulseWidth;
                     break;
                 case Modules.ModuleRA30_108Channel.InputModeEnum.FrequencyDeviation:
                     ((BinaryDataHeader.FrequencyDeviation)ra30_108ModeSpecific).CenterFrequency = new BinaryDataHeader.ValueType()
@@ -593,7 +595,7 @@ namespace Omniace.Models
                     sensor = new BinaryDataHeader.ChargeConv
                     {
                         Sensitivity = chargeConvSensitivity,
-                        Gain = channel.ChargeConverterGain
+                        Gain = (BinaryDataHeader.ChargeConv.GainType)channel.ChargeConverterGain
                     };
                     break;
             }
@@ -602,9 +604,9 @@ namespace Omniace.Models
                 Range = range,
                 MeasurableRange = measurableRange,
                 Sensor = sensor,
-                Mode = channel.InputMode,
-                CalcMode = channel.CalculationMode,
-                Lpf = channel.LowpassFilter,
+                Mode = (BinaryDataHeader.RA30_109ModuleSpecific.RA30_109Mode)channel.InputMode,
+                CalcMode = (BinaryDataHeader.RA30_109ModuleSpecific.RA30_109CalcMode)channel.CalculationMode,
+                Lpf = (BinaryDataHeader.RA30_109ModuleSpecific.RA30_109LowPassFilter)channel.LowpassFilter,
                 Aaf = (BinaryDataHeader.OnOff)Convert.ToInt16(channel.AntialiasingFilter),
                 WaveInversion = (BinaryDataHeader.OnOff)Convert.ToInt16(channel.WaveInversion),
                 Conversion = conversion
@@ -820,8 +822,8 @@ namespace Omniace.Models
                 BinaryDataHeader.SSDInfo ssdInfo = new BinaryDataHeader.SSDInfo()
                 {
                     SamplingCycle = GetSamplingCycle(ra3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime),
-                    RecordDataType = ra3100.RA3100RecordParameter.SSDRecordParameter.DataType,
-                    OneSampleSize = ra3100.RA3100RecordParameter.SSDRecordParameter.DataType == BinaryDataHeader.RecordDataType.Normal
+                    RecordDataType = (BinaryDataHeader.RecordDataType)ra3100.RA3100RecordParameter.SSDRecordParameter.DataType,
+                    OneSampleSize = (BinaryDataHeader.RecordDataType)ra3100.RA3100RecordParameter.SSDRecordParameter.DataType == BinaryDataHeader.RecordDataType.Normal
                                     ? oneSampleSize_withoutStatus_Normal + 0x02
                                     : oneSampleSize_withoutStatus_Normal * 2 + 0x02
                 };
@@ -935,7 +937,7 @@ namespace Omniace.Models
                 case RecordType.Printer:
                     return MakeOneSampleFormat(ra3100, BinaryDataHeader.RecordDataType.NormalAndPP, true);
                 case RecordType.SSD:
-                    return MakeOneSampleFormat(ra3100, ra3100.RA3100RecordParameter.SSDRecordParameter.DataType, true);
+                    return MakeOneSampleFormat(ra3100, (BinaryDataHeader.RecordDataType)ra3100.RA3100RecordParameter.SSDRecordParameter.DataType, true);
                 case RecordType.Memory:
                     return MakeOneSampleFormat(ra3100, BinaryDataHeader.RecordDataType.Normal, false);
             }
@@ -1015,7 +1017,7 @@ namespace Omniace.Models
             BinaryDataHeader.TriggerSetting triggerSetting = new BinaryDataHeader.TriggerSetting();
             BinaryDataHeader.MemoryTrigger memoryTrigger = new BinaryDataHeader.MemoryTrigger();
             triggerSetting.MemoryTrigger = memoryTrigger;
-            memoryTrigger.MemoryTriggerMode = ra3100.RA3100TriggerParameter.MemoryTrigger.Mode;
+            memoryTrigger.MemoryTriggerMode = (BinaryDataHeader.MemoryTriggerMode)ra3100.RA3100TriggerParameter.MemoryTrigger.Mode;
             // Trigger entries are written only when the memory trigger is not Off.
             if (memoryTrigger.MemoryTriggerMode != BinaryDataHeader.MemoryTriggerMode.Off)
             {
@@ -1069,7 +1071,7 @@ namespace Omniace.Models
                                 channelRef.Name = logicCh.Name;
                                 BinaryDataHeader.ModuleTypeSpecificLogic modelSpecific = new BinaryDataHeader.ModuleTypeSpecificLogic();
                                 trigger.ModuleTypeSpecific = modelSpecific;
-                                modelSpecific.Detection = memoryTriggerCh.LogicMode;
+                                modelSpecific.Detection = (BinaryDataHeader.TriggerLogicDetection)memoryTriggerCh.LogicMode;
                                 modelSpecific.BitPattern = BitPatternConstaraction(memoryTriggerCh.LogicBitActive, memoryTriggerCh.LogicBitPattern);
                                 break;
                             default:
@@ -1078,7 +1080,7 @@ namespace Omniace.Models
                                 channelRef.Name = analogCh.Name;
                                 BinaryDataHeader.ModuleTypeSpecificAnalog analogModelSpecific = new BinaryDataHeader.ModuleTypeSpecificAnalog();
                                 trigger.ModuleTypeSpecific = analogModelSpecific;
-                                analogModelSpecific.Detection = GetMemoryTriggerChAnalogType(memoryTriggerCh, analogCh);
+                                analogModelSpecific.Detection = (BinaryDataHeader.TriggerAnalogDetection)GetMemoryTriggerChAnalogType(memoryTriggerCh, analogCh);
                                 BinaryDataHeader.Threshold threshold = new BinaryDataHeader.Threshold()
                                 {
                                     Unit = analogCh.UnitText,

@@ -1,4 +1,3 @@
-using BinaryDataHeader;
 using ComDialog;
 using ComRACentral;
 using ComSSProtocol;

@@ -1,5 +1,4 @@
 using System;
-using BinaryDataHeader;
 using Omniace.Models;
 using Omniace.Views;
 using Windows.ApplicationModel.Resources;
