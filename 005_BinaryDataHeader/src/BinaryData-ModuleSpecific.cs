@@ -336,7 +336,7 @@ namespace BinaryDataHeader
     /// パルスカウント計測の専用設定のクラスです。
     /// </summary>
     [Serializable]
-    public class PulseCount : RA30_108ModeSpecific
+    public class PulseCount : RA30_108ModeSpecificWithAveraging
     {
         /// <summary>
         /// 計測ゲートタイムの規定を規定する列挙型です。
@@ -419,7 +419,7 @@ namespace BinaryDataHeader
     /// パルス積算計測の専用設定のクラスです。
     /// </summary>
     [Serializable]
-    public class PulseIntegration : RA30_108ModeSpecific
+    public class PulseIntegration : RA30_108ModeSpecificWithAveraging
     {
         /// <summary>
         /// オートリセットの規定を規定する列挙型です。
