@@ -28,7 +28,6 @@ using RA3100FileConverter;
 using RA3100FileConverterWPF;
 using Omniace.UserControls;
 using Windows.Storage.Pickers;
-using BinaryDataHeader;
 using MathNet.Numerics;
 using Microsoft.Graphics.Canvas;
 using Windows.UI.Core;

@@ -855,7 +855,7 @@ namespace Omniace.Models
                     RecordDataType = BinaryDataHeader.RecordDataType.Normal,
                     OneSampleSize = oneSampleSize_withoutStatus_Normal,
                     NumOfBlocks = ra3100.RA3100RecordParameter.MemRecordParameter.BlockNum,
-                    BlockSamplePoints = ra3100.RA3100RecordParameter.MemRecordParameter.BlockSampleSize,
+                    BlockSamplePoints = (BinaryDataHeader.MemoryBlockSamplePoints)ra3100.RA3100RecordParameter.MemRecordParameter.BlockSampleSize,
                     EndlessMode = ra3100.RA3100RecordParameter.MemRecordParameter.RecordActive == (uint)Omniace.CommonData.RecordActive.Endless ? BinaryDataHeader.OnOff.ON : BinaryDataHeader.OnOff.OFF
                 };
 

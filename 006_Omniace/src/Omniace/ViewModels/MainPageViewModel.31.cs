@@ -12,7 +12,6 @@ using Windows.Storage;
 
 using DataGridDataContext;
 using SectionByte;
-using BinaryDataHeader;
 using System.IO.Compression;
 using Windows.System.Display;
 using Windows.UI.Xaml.Media.Imaging;
