@@ -12,7 +12,6 @@ using Omniace.Extensions;
 using Omniace.Models;
 using Omniace.Modules;
 using Omniace.ViewModels;
-using static BinaryDataHeader.BinaryDataHeader;
 using Windows.ApplicationModel.Resources;
 using System.Linq;
 using Omniace.Converters;

@@ -28,7 +28,6 @@ using static Omniace.Models.Constant;
 using Omniace.Models.Devices;
 using UwpGBM;
 using MathNet.Numerics;
-using static BinaryDataHeader.HeaderDefine;
 
 namespace Omniace.ViewModels
 {
