@@ -1,0 +1,49 @@
+// Stand-in for Prism.Windows.Navigation (Prism.Windows 6.3): INavigationService and a frame-based
+// implementation that finds pages by token and tells their view models of navigation.
+using System;
+using System.Collections.Generic;
+using Prism.Windows.Mvvm;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Controls;
+
+namespace Prism.Windows.Navigation
+{
+    public interface INavigationService
+    {
+        bool Navigate(string pageToken, object parameter);
+    }
+
+    public class NavigatedToEventArgs
+    {
+    }
+
+    public class NavigatingFromEventArgs
+    {
+    }
+
+    internal sealed class FrameNavigationService : INavigationService
+    {
+        private readonly Frame frame;
+        private readonly Func<string, Type> getPageType;
+        // One state dictionary per back-stack depth, as each page on the stack has its own.
+        private readonly Dictionary<int, Dictionary<string, object>> viewModelStates = new Dictionary<int, Dictionary<string, object>>();
+
+        public FrameNavigationService(Frame frame, Func<string, Type> getPageType)
+        {
+            this.frame = frame;
+            this.getPageType = getPageType;
+            frame.Navigating += (sender, e) => ViewModelOf(frame.Content)?.OnNavigatingFrom(new NavigatingFromEventArgs(), StateAt(frame.BackStackDepth), false);
+            frame.Navigated += (sender, e) => ViewModelOf(e.Content)?.OnNavigatedTo(new NavigatedToEventArgs(), StateAt(frame.BackStackDepth));
+        }
+
+        public bool Navigate(string pageToken, object parameter) => frame.Navigate(getPageType(pageToken), parameter);
+
+        private static ViewModelBase ViewModelOf(object page) => (page as FrameworkElement)?.DataContext as ViewModelBase;
+
+        private Dictionary<string, object> StateAt(int depth)
+        {
+            if (!viewModelStates.TryGetValue(depth, out var state)) viewModelStates[depth] = state = new Dictionary<string, object>();
+            return state;
+        }
+    }
+}
