@@ -1,0 +1,33 @@
+// Stand-in for Win2D's Microsoft.Graphics.Canvas.Brushes (Win2D.uwp 1.x): brushes that hold their
+// settings; the stand-in's drawing session paints nothing with them.
+using System;
+using Windows.UI;
+
+namespace Microsoft.Graphics.Canvas.Brushes
+{
+    public interface ICanvasBrush : IDisposable
+    {
+    }
+
+    public sealed class CanvasSolidColorBrush : ICanvasBrush
+    {
+        public CanvasSolidColorBrush(ICanvasResourceCreator resourceCreator, Color color) { }
+
+        public void Dispose() { }
+    }
+
+    public sealed class CanvasImageBrush : ICanvasBrush
+    {
+        public CanvasImageBrush(ICanvasResourceCreator resourceCreator, ICanvasImage image) => Image = image;
+
+        public ICanvasImage Image { get; set; }
+
+        public CanvasEdgeBehavior ExtendX { get; set; }
+
+        public CanvasEdgeBehavior ExtendY { get; set; }
+
+        public CanvasImageInterpolation Interpolation { get; set; }
+
+        public void Dispose() => Image = null;
+    }
+}

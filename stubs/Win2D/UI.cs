@@ -1,0 +1,65 @@
+// Stand-in for Win2D's XAML controls (Microsoft.Graphics.Canvas.UI and .UI.Xaml, Win2D.uwp 1.x).
+// CanvasControl raises CreateResources once it is loaded, and Draw then and on each Invalidate,
+// with a drawing session that draws nothing.
+using System;
+using Windows.Foundation;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Controls;
+
+namespace Microsoft.Graphics.Canvas.UI
+{
+    public sealed class CanvasCreateResourcesEventArgs
+    {
+    }
+}
+
+namespace Microsoft.Graphics.Canvas.UI.Xaml
+{
+    public interface ICanvasAnimatedControl : ICanvasResourceCreator
+    {
+    }
+
+    public sealed class CanvasAnimatedUpdateEventArgs
+    {
+    }
+
+    public sealed class CanvasAnimatedControl : UserControl, ICanvasAnimatedControl
+    {
+    }
+
+    public sealed class CanvasDrawEventArgs
+    {
+        internal CanvasDrawEventArgs(CanvasDrawingSession drawingSession) => DrawingSession = drawingSession;
+
+        public CanvasDrawingSession DrawingSession { get; }
+    }
+
+    public sealed class CanvasControl : UserControl, ICanvasResourceCreator
+    {
+        private bool loaded;
+
+        public CanvasControl()
+        {
+            Loaded += (sender, e) =>
+            {
+                loaded = true;
+                CreateResources?.Invoke(this, new CanvasCreateResourcesEventArgs());
+                Invalidate();
+            };
+        }
+
+        public event TypedEventHandler<CanvasControl, CanvasDrawEventArgs> Draw;
+
+        public event TypedEventHandler<CanvasControl, CanvasCreateResourcesEventArgs> CreateResources;
+
+        public Size Size => new Size(ActualWidth, ActualHeight);
+
+        /// <summary>Redraws now; before the control is loaded there is nothing to draw on.</summary>
+        public void Invalidate()
+        {
+            if (!loaded) return;
+            using (var session = new CanvasDrawingSession(null))
+                Draw?.Invoke(this, new CanvasDrawEventArgs(session));
+        }
+    }
+}
