@@ -20,7 +20,6 @@ using Omniace.Models;
 using Omniace.Models.Tools;
 using Omniace.ViewModels;
 using Microsoft.Graphics.Canvas.Brushes;
-using Prism.Windows.AppModel;
 using Windows.ApplicationModel.Core;
 using UwpGBM;
 using static Omniace.Models.RA3100RecordParameter;

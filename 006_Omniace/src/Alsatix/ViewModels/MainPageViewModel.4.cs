@@ -1,6 +1,5 @@
 using Prism.Windows.Mvvm;
 using System;
-using Prism.Windows.AppModel;
 using Omniace.Models;
 using System.Threading.Tasks;
 using Windows.Storage;

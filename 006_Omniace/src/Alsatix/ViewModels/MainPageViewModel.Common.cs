@@ -13,7 +13,6 @@ namespace Omniace.ViewModels
     using Windows.UI.Core;
     using System.Runtime.InteropServices.WindowsRuntime;
     using Windows.Storage.Streams;
-    using Microsoft.Toolkit.Uwp.UI.Controls.TextToolbarSymbols;
     using Prism.Windows.Mvvm;
     using static Common.Core.Common;
     using Windows.UI.Input.Inking;

@@ -640,7 +640,7 @@ namespace Omniace.ViewModels
                 result = await panel.ShowInputValuePanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModulePulsePerRevolution_"), ResourceLoader.GetForViewIndependentUse().GetString("PulsePerRevolutionDescription"), PulsePerRevolution, 100, 1);
             }
             // Cancelling leaves the value as it was.
-            if (result.ResultType == Prism.Windows.AppModel.ResultType.OK)
+            if (result.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 SendCmdPulsePerRevolution((int)result.InputValue);
             }
@@ -757,7 +757,7 @@ namespace Omniace.ViewModels
             {
                 result = await panel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModulePulsePolarity_"), typeof(ModuleRA30_108Channel.PulsePolarityEnum), (int)PulsePolarity);
             }
-            if (result.ResultType == Prism.Windows.AppModel.ResultType.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdPulsePolarity((ModuleRA30_108Channel.PulsePolarityEnum)result.SelectIndex);
             }
@@ -872,7 +872,7 @@ namespace Omniace.ViewModels
                 // the jog dial's tenths.
                 result = await panel.ShowInputValuePanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleCenterFrequency_"), ResourceLoader.GetForViewIndependentUse().GetString("CenterFrequencyDescription"), CenterFrequency, 13200d, 6.6);
             }
-            if (result.ResultType == Prism.Windows.AppModel.ResultType.OK)
+            if (result.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 SendCmdCenterFrequency((double)result.InputValue);
             }
@@ -988,7 +988,7 @@ namespace Omniace.ViewModels
                 // PulsePolarityEnum, so the two enums map by position.
                 result = await panel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModulePulsePolarity_"), typeof(ModuleRA30_108Channel.SlopeEnum), (int)Slope);
             }
-            if (result.ResultType == Prism.Windows.AppModel.ResultType.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdSlope((ModuleRA30_108Channel.PulsePolarityEnum)result.SelectIndex);
             }
@@ -1097,7 +1097,7 @@ namespace Omniace.ViewModels
             {
                 result = await panel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleAutoReset_"), typeof(ModuleRA30_108Channel.AutoResetEnum), (int)AutoReset);
             }
-            if (result.ResultType == Prism.Windows.AppModel.ResultType.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdAutoReset((ModuleRA30_108Channel.AutoResetEnum)result.SelectIndex);
             }
@@ -1205,7 +1205,7 @@ namespace Omniace.ViewModels
             {
                 result = await panel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleGateTime_"), typeof(ModuleRA30_108Channel.GateTimeEnum), (int)GateTime);
             }
-            if (result.ResultType == Prism.Windows.AppModel.ResultType.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdGateTime((ModuleRA30_108Channel.GateTimeEnum)result.SelectIndex);
             }

@@ -1,4 +1,3 @@
-using Microsoft.Practices.Unity.Utility;
 using Omniace.Events;
 using Omniace.Models;
 using Omniace.Models.ComRACentral;

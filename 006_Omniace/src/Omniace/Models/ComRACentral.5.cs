@@ -27,7 +27,6 @@ using Omniace.Modules;
 using System.Threading.Tasks;
 using Windows.Web.AtomPub;
 using Windows.System.Threading;
-using Microsoft.Toolkit.Uwp.UI.Extensions;
 using static RA3100.Constant.GBMStructure;
 using static RA3100.RA3100Structure;
 using static RA3100.Constant.FileSystemData;

@@ -13,7 +13,6 @@ using Windows.UI.Xaml.Navigation;
 using Omniace.Modules;
 using Omniace.ViewModels;
 using static Omniace.ViewModels.BlockDiagramViewModel;
-using Microsoft.Toolkit.Uwp.UI.Controls.TextToolbarSymbols;
 using Windows.UI.Xaml.Documents;
 
 

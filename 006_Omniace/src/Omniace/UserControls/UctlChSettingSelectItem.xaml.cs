@@ -11,7 +11,6 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls.Primitives;
 using static Omniace.ViewModels.MainPageViewModel;
 using Windows.UI.Xaml.Input;
-using Microsoft.Practices.ObjectBuilder2;
 
 namespace Omniace.UserControls
 {

@@ -1,4 +1,3 @@
-using Microsoft.Toolkit.Uwp.UI.Extensions;
 using Omniace.Models;
 using Omniace.ViewModels;
 using System;

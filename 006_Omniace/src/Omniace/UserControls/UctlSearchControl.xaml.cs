@@ -1,5 +1,4 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Microsoft.Toolkit.Uwp.UI.Controls.DataGridInternals;
 using Omniace.ViewModels;
 using System.Runtime.InteropServices.WindowsRuntime;
 using Windows.Foundation;

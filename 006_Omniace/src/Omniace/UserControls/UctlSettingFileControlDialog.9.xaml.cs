@@ -5,7 +5,6 @@ using Omniace.Models.ComRACentral;
 using Omniace.Models.FTPClient;
 using Omniace.Utilitys.All;
 using Omniace.Views.UIParts.RecDataSubPage;
-using Prism.Windows.AppModel;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

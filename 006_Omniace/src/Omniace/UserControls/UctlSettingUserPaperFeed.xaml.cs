@@ -1,4 +1,3 @@
-using Microsoft.Practices.ObjectBuilder2;
 using Omniace.Models;
 using Omniace.ViewModels;
 using System.ComponentModel;

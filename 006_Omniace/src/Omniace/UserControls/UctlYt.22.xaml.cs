@@ -30,7 +30,6 @@ using System.Runtime.CompilerServices;
 using Windows.Media.Capture;
 using static Omniace.ViewModels.EditPageViewModel;
 using Windows.Storage;
-using Microsoft.Toolkit.Uwp.UI.Controls.TextToolbarSymbols;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 
 namespace Omniace.UserControls

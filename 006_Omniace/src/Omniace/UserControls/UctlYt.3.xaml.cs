@@ -16,7 +16,7 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 using static Omniace.Models.Constant;
 using static Omniace.ViewModels.MainPageViewModel;
-using Canvas = Microsoft.Graphics.Canvas.CanvasControl;
+using Canvas = Microsoft.Graphics.Canvas.UI.Xaml.CanvasControl;
 using ICanvasImage = Microsoft.Graphics.Canvas.ICanvasImage;
 using CanvasCommandList = Microsoft.Graphics.Canvas.CanvasCommandList;
 using CanvasBitmap = Microsoft.Graphics.Canvas.CanvasBitmap;

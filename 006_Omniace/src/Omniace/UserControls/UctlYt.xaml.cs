@@ -704,7 +704,7 @@ namespace Omniace.UserControls
         /// </summary>
         private Status preRecordStatus = Status.Monitoring;
 
-        private CanvasAnimatedControl brushResource;
+        private CanvasControl brushResource;
 
         private Matrix3x2 yAxisMx = new Matrix3x2(1, 0, 0, 1, 0, 0);
         #endregion

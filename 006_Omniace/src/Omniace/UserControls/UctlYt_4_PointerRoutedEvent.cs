@@ -25,7 +25,6 @@ using Windows.UI.Xaml.Documents;
 
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Microsoft.Graphics.Canvas.Text;
-using Microsoft.Toolkit.Uwp.UI.Controls.DataGridUtilities;
 using System.Threading;
 using System.Reflection;
 

@@ -1,4 +1,3 @@
-using Microsoft.Toolkit.Uwp.Helpers;
 using Omniace.CustomExceptions; // AbortByErrorException
 using Omniace.Models;
 using Omniace.Models.ComRACentral;

@@ -10,7 +10,6 @@ using Windows.UI.Popups;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Input;
-using Microsoft.Graphics.Canvas.Input;
 using Omniace.Helpers;
 using Prism.Commands;
 using Prism.Unity.Windows;

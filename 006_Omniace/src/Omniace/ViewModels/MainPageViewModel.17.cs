@@ -27,7 +27,6 @@ using Windows.UI.Xaml.Documents;
 using Windows.UI.Xaml.Printing;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Windows.UI.Popups;
-using Microsoft.Toolkit.Uwp.UI.Animations;
 using Windows.Foundation;
 using static Microsoft.VisualBasic.FileSystem;
 using System.Data.SqlTypes;

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using Omniace.Models;
 using Prism.Windows.Navigation;
-using Prism.Windows.AppModel;
 using Prism.Commands;
 using System.Net.Sockets;
 

@@ -13,7 +13,6 @@ using Windows.Media.Capture;
 using Windows.Storage;
 using Windows.UI;
 using Windows.UI.Popups;
-using Prism.Windows.AppModel;
 using Windows.UI.Notifications;
 using Windows.UI.StartScreen;
 using Omniace.Log;

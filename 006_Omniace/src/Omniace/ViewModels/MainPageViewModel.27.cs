@@ -7,7 +7,6 @@ using Omniace.Models;
 using Omniace.Models.AnySpeed;
 using Omniace.Models.SamplingTime;
 using Prism.Commands;
-using Prism.Windows.AppModel;
 using Prism.Windows.Mvvm;
 using RA3100FileConverter;
 using RA3100FileConverterWPF.Models;

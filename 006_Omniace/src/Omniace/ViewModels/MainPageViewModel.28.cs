@@ -1,5 +1,3 @@
-using Microsoft.Toolkit.Uwp.UI.Controls.TextToolbarSymbols;
-using Microsoft.Toolkit.Uwp.UI.Extensions;
 using Omniace.Common.Constants;
 using Omniace.Control;
 using Omniace.Dialogs;

@@ -1,4 +1,3 @@
-using Microsoft.Toolkit.Uwp.Helpers;
 using Omniace.Models;
 using Omniace.Models.ComRACentral;
 using Microsoft.Toolkit.Uwp.UI.Controls;

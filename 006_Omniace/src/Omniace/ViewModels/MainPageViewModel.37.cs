@@ -23,7 +23,6 @@ using System.Linq.Expressions;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using Windows.ApplicationModel.Core;
-using Prism.Windows.AppModel;
 using Omniace.Views;
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Effects;

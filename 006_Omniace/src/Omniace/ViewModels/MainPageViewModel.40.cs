@@ -1,5 +1,4 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Microsoft.Toolkit.Uwp.UI.Controls.Primitives;
 using Omniace.Common;
 using Omniace.Models;
 using Omniace.Models.Constant;

@@ -9,7 +9,6 @@ using Omniace.Views;
 using Prism.Events;
 using Prism.Windows.Mvvm;
 using Prism.Windows.Navigation;
-using Prism.Windows.ViewModels;
 using System;
 using System.Net;
 using System.Net.NetworkInformation;

@@ -10,7 +10,6 @@ using Omniace.Models.Constant;
 using Windows.ApplicationModel.Resources;
 using Windows.UI.Core;
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Microsoft.Toolkit.Uwp.Helpers;
 using Windows.UI.Xaml;
 using Windows.Storage.Streams;
 using Microsoft.Graphics.Canvas;

@@ -2,7 +2,6 @@ using Omniace.Models;
 using Omniace.Models.AnnAlarm;
 using Omniace.Models.DigitalView;
 using Omniace.Models.LogView;
-using Prism.Windows.AppModel;
 using Prism.Windows.Mvvm;
 using System;
 using System.Threading.Tasks;

@@ -1,5 +1,4 @@
 using Omniace.Models.DigitalView;
-using Prism.Windows.AppModel;
 using Prism.Windows.Mvvm;
 
 namespace Omniace.ViewModels

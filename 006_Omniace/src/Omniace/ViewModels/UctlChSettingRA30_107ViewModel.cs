@@ -25,7 +25,6 @@ using Windows.System;
 using Windows.UI;
 using Windows.UI.Xaml.Media.Imaging;
 using System.Xml.Serialization;
-using Prism.Windows.AppModel;
 
 namespace Omniace.ViewModels
 {

@@ -1,4 +1,3 @@
-using Microsoft.Toolkit.Uwp.UI.Controls.DataGridHelpers;
 using Omniace.Converters;
 using Omniace.Helpers;
 using Omniace.Models;

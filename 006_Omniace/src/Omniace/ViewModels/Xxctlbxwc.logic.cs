@@ -25,7 +25,6 @@ using Windows.UI.Xaml;
 using Omniace.Views;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Windows.UI.Popups;
-using Prism.Ioc;
 using System.Runtime.InteropServices.WindowsRuntime;
 using Windows.Graphics.Imaging;
 
