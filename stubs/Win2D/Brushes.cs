@@ -1,6 +1,7 @@
 // Stand-in for Win2D's Microsoft.Graphics.Canvas.Brushes (Win2D.uwp 1.x): brushes that hold their
 // settings; the stand-in's drawing session paints nothing with them.
 using System;
+using System.Numerics;
 using Windows.UI;
 
 namespace Microsoft.Graphics.Canvas.Brushes
@@ -27,6 +28,8 @@ namespace Microsoft.Graphics.Canvas.Brushes
         public CanvasEdgeBehavior ExtendY { get; set; }
 
         public CanvasImageInterpolation Interpolation { get; set; }
+
+        public Matrix3x2 Transform { get; set; } = Matrix3x2.Identity;
 
         public void Dispose() => Image = null;
     }
