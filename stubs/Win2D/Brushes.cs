@@ -6,18 +6,18 @@ using Windows.UI;
 
 namespace Microsoft.Graphics.Canvas.Brushes
 {
-    public interface ICanvasBrush : IDisposable
+    public interface ICanvasBrush
     {
     }
 
-    public sealed class CanvasSolidColorBrush : ICanvasBrush
+    public sealed class CanvasSolidColorBrush : ICanvasBrush, IDisposable
     {
         public CanvasSolidColorBrush(ICanvasResourceCreator resourceCreator, Color color) { }
 
         public void Dispose() { }
     }
 
-    public sealed class CanvasImageBrush : ICanvasBrush
+    public sealed class CanvasImageBrush : ICanvasBrush, IDisposable
     {
         public CanvasImageBrush(ICanvasResourceCreator resourceCreator, ICanvasImage image) => Image = image;
 

@@ -35,19 +35,15 @@ namespace Microsoft.Graphics.Canvas.Geometry
         public void Dispose() { }
     }
 
-    public sealed class CanvasCachedGeometry : IDisposable
+    public sealed class CanvasCachedGeometry
     {
         private CanvasCachedGeometry() { }
 
         public static CanvasCachedGeometry CreateFill(CanvasGeometry geometry) => new CanvasCachedGeometry();
-
-        public void Dispose() { }
     }
 
-    public sealed class CanvasStrokeStyle : IDisposable
+    public sealed class CanvasStrokeStyle
     {
         public CanvasLineJoin LineJoin { get; set; }
-
-        public void Dispose() { }
     }
 }
