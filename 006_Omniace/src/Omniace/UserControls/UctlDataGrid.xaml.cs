@@ -1,0 +1,218 @@
+using Microsoft.Toolkit.Uwp.UI.Controls;
+using Omniace.Models;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Threading.Tasks;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Controls;
+using Windows.UI.Xaml.Controls.Primitives;
+using Windows.UI.Xaml.Data;
+
+namespace Omniace.UserControls
+{
+    /// <summary>
+    /// What the grid asks of each of its columns (the column classes are in UctlDataGrid.xaml.Helper.cs).
+    /// </summary>
+    public interface IUctlDataGridColumn
+    {
+        int ColumnIndex { get; set; }
+        bool IsEnabled { get; set; }
+    }
+
+    /// <summary>
+    /// A list grid: one row of cells per item of ItemsSource, one cell per column. Each cell holds a Border
+    /// (Children[0]) and the column's element (Children[1]) with the item as DataContext; LoadedRow hands each
+    /// row to its users, who fill and restyle the cells, and edits raise CellValueChanged.
+    /// </summary>
+    public sealed partial class UctlDataGrid : UserControl
+    {
+        public delegate void LoadedDataGridRowHandler(object sender, UctlDataGridRowEventArgs e);
+        public delegate Task DataGridAfterLoadedHandler(object sender, UctlDataGridAfterLoadedEventArgs e);
+
+        public event LoadedDataGridRowHandler LoadedRow;
+        public event DataGridAfterLoadedHandler AfterLoaded;
+        public event EventHandler<UctlDataGridCellEventArgs> CellValueChanged;
+        public event EventHandler<UctlDataGridCellEventArgs> SelectedCellChanged;
+
+        public ObservableCollection<IUctlDataGridColumn> Columns { get; } = new ObservableCollection<IUctlDataGridColumn>();
+        public List<UctlDataGridRow> Rows { get; } = new List<UctlDataGridRow>();
+        public int RowCount => Rows.Count;
+
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(nameof(ItemsSource), typeof(object), typeof(UctlDataGrid),
+            new PropertyMetadata(null, (d, e) => ((UctlDataGrid)d).OnItemsSourceChanged(e.OldValue, e.NewValue)));
+        public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
+
+        public static readonly DependencyProperty HeadersVisibilityProperty = DependencyProperty.Register(nameof(HeadersVisibility), typeof(DataGridHeadersVisibility), typeof(UctlDataGrid), new PropertyMetadata(DataGridHeadersVisibility.Column));
+        public DataGridHeadersVisibility HeadersVisibility { get => (DataGridHeadersVisibility)GetValue(HeadersVisibilityProperty); set => SetValue(HeadersVisibilityProperty, value); }
+
+        public static readonly DependencyProperty ShowHeadersProperty = DependencyProperty.Register(nameof(ShowHeaders), typeof(bool), typeof(UctlDataGrid), new PropertyMetadata(true));
+        public bool ShowHeaders { get => (bool)GetValue(ShowHeadersProperty); set => SetValue(ShowHeadersProperty, value); }
+
+        public static readonly DependencyProperty GridHeaderHeightProperty = DependencyProperty.Register(nameof(GridHeaderHeight), typeof(double), typeof(UctlDataGrid), new PropertyMetadata(double.NaN));
+        public double GridHeaderHeight { get => (double)GetValue(GridHeaderHeightProperty); set => SetValue(GridHeaderHeightProperty, value); }
+
+        public static readonly DependencyProperty HasRowHeightProperty = DependencyProperty.Register(nameof(HasRowHeight), typeof(double), typeof(UctlDataGrid),
+            new PropertyMetadata(double.NaN, (d, e) => ((UctlDataGrid)d).Refresh()));
+        public double HasRowHeight { get => (double)GetValue(HasRowHeightProperty); set => SetValue(HasRowHeightProperty, value); }
+
+        public static readonly DependencyProperty ScrollMaxHeightProperty = DependencyProperty.Register(nameof(ScrollMaxHeight), typeof(double), typeof(UctlDataGrid),
+            new PropertyMetadata(double.PositiveInfinity, (d, e) => ((UctlDataGrid)d).scrollViewer.MaxHeight = (double)e.NewValue));
+        public double ScrollMaxHeight { get => (double)GetValue(ScrollMaxHeightProperty); set => SetValue(ScrollMaxHeightProperty, value); }
+
+        /// <summary>Checks or clears every check box cell.</summary>
+        public static readonly DependencyProperty AllSelectProperty = DependencyProperty.Register(nameof(AllSelect), typeof(bool), typeof(UctlDataGrid),
+            new PropertyMetadata(false, (d, e) => ((UctlDataGrid)d).SetAllChecked((bool)e.NewValue)));
+        public bool AllSelect { get => (bool)GetValue(AllSelectProperty); set => SetValue(AllSelectProperty, value); }
+
+        // Paging: the owner keeps the page number and the total, and turns page moves off while it reads.
+        public static readonly DependencyProperty PageNoProperty = DependencyProperty.Register(nameof(PageNo), typeof(int), typeof(UctlDataGrid), new PropertyMetadata(0));
+        public int PageNo { get => (int)GetValue(PageNoProperty); set => SetValue(PageNoProperty, value); }
+        public int ItemTotalCount { get; set; }
+        public bool MovePageIsEnabled { get; set; } = true;
+
+        public double VerticalOffset
+        {
+            get => scrollViewer.VerticalOffset;
+            set => scrollViewer.ChangeView(null, value, null, true);
+        }
+
+        // The record data list of the owner, bound to the main view model.
+        public static readonly DependencyProperty RecordDataInfosProperty = DependencyProperty.Register(nameof(RecordDataInfos), typeof(ObservableCollection<SimpleRecordDataInfoForList>), typeof(UctlDataGrid),
+            new PropertyMetadata(null, (d, e) => ((UctlDataGrid)d).ItemsSource = e.NewValue));
+        public ObservableCollection<SimpleRecordDataInfoForList> RecordDataInfos { get => (ObservableCollection<SimpleRecordDataInfoForList>)GetValue(RecordDataInfosProperty); set => SetValue(RecordDataInfosProperty, value); }
+        public static readonly DependencyProperty RecordDataInfosReadPathProperty = DependencyProperty.Register(nameof(RecordDataInfosReadPath), typeof(string), typeof(UctlDataGrid), new PropertyMetadata(null));
+        public string RecordDataInfosReadPath { get => (string)GetValue(RecordDataInfosReadPathProperty); set => SetValue(RecordDataInfosReadPathProperty, value); }
+        public static readonly DependencyProperty RecordDataInfosReadIndexProperty = DependencyProperty.Register(nameof(RecordDataInfosReadIndex), typeof(int), typeof(UctlDataGrid), new PropertyMetadata(0));
+        public int RecordDataInfosReadIndex { get => (int)GetValue(RecordDataInfosReadIndexProperty); set => SetValue(RecordDataInfosReadIndexProperty, value); }
+
+        public ObservableCollection<SimpleRecordDataInfoForList> MediaRecordDataInfos
+        {
+            get => ItemsSource as ObservableCollection<SimpleRecordDataInfoForList>;
+            set => ItemsSource = value;
+        }
+
+        public UctlDataGrid()
+        {
+            this.InitializeComponent();
+            Columns.CollectionChanged += (s, e) => Refresh();
+        }
+
+        /// <summary>The number of record data folders on a device (one row each).</summary>
+        public async Task<int> GetTotalRowCount(StorageDevice device)
+        {
+            if (device?.Folder == null) return 0;
+            return (await device.Folder.GetFoldersAsync()).Count;
+        }
+
+        private void OnItemsSourceChanged(object oldValue, object newValue)
+        {
+            if (oldValue is INotifyCollectionChanged oldList) oldList.CollectionChanged -= ItemsCollectionChanged;
+            if (newValue is INotifyCollectionChanged newList) newList.CollectionChanged += ItemsCollectionChanged;
+            Refresh();
+        }
+
+        private void ItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => Refresh();
+
+        /// <summary>Rebuilds every row from ItemsSource and Columns, then raises LoadedRow per row and AfterLoaded.</summary>
+        private async void Refresh()
+        {
+            rowsPanel.Children.Clear();
+            Rows.Clear();
+            for (int col = 0; col < Columns.Count; col++) Columns[col].ColumnIndex = col;
+            if (!(ItemsSource is IEnumerable items)) return;
+            int rowIndex = 0;
+            foreach (object item in items)
+            {
+                var rowGrid = new Grid();
+                if (!double.IsNaN(HasRowHeight)) rowGrid.Height = HasRowHeight;
+                var cells = new List<UctlDataGridCell>();
+                for (int col = 0; col < Columns.Count; col++)
+                {
+                    rowGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                    var cell = CreateCell(Columns[col], item, rowIndex, col);
+                    Grid.SetColumn(cell, col);
+                    rowGrid.Children.Add(cell);
+                    cells.Add(cell);
+                }
+                rowsPanel.Children.Add(rowGrid);
+                var row = new UctlDataGridRow(cells);
+                Rows.Add(row);
+                LoadedRow?.Invoke(this, new UctlDataGridRowEventArgs(row));
+                rowIndex++;
+            }
+            if (AfterLoaded != null) await AfterLoaded(this, new UctlDataGridAfterLoadedEventArgs(Rows, 0));
+        }
+
+        private UctlDataGridCell CreateCell(IUctlDataGridColumn column, object item, int rowIndex, int colIndex)
+        {
+            var cell = new UctlDataGridCell(rowIndex, colIndex) { DataContext = item };
+            cell.Border = new Border();
+            cell.Children.Add(cell.Border);
+            FrameworkElement element;
+            switch (column)
+            {
+                case UctlDataGridComboBoxColumn combo:
+                    var comboBox = new ComboBox();
+                    if (combo.SelectedItemBinding != null) comboBox.SetBinding(Selector.SelectedItemProperty, combo.SelectedItemBinding);
+                    comboBox.SelectionChanged += (s, e) => RaiseCellValueChanged(cell, comboBox);
+                    element = comboBox;
+                    break;
+                case UctlDataGridInputValueBoxColumn valueColumn:
+                    var valueBox = new UctlInputValueBox();
+                    Bind(valueBox, UctlInputValueBox.InputValueTypeProperty, valueColumn.InputValueTypeBinding);
+                    Bind(valueBox, UctlInputValueBox.InputValueMaxProperty, valueColumn.InputValueMaxBinding);
+                    Bind(valueBox, UctlInputValueBox.InputValueMinProperty, valueColumn.InputValueMinBinding);
+                    Bind(valueBox, UctlInputValueBox.UnitProperty, valueColumn.UnitBinding);
+                    Bind(valueBox, UctlInputValueBox.FineAdjustValueProperty, valueColumn.FineAdjustValueBinding);
+                    Bind(valueBox, UctlInputValueBox.CoarseAdjustValueProperty, valueColumn.CoarseAdjustValueBinding);
+                    Bind(valueBox, UctlInputValueBox.FormatProperty, valueColumn.FormatBinding);
+                    Bind(valueBox, UctlInputValueBox.DecimalPlaceProperty, valueColumn.DecimalPlaceBinding);
+                    Bind(valueBox, UctlInputValueBox.SIPrefixesProperty, valueColumn.SIPrefixesBinding);
+                    valueBox.InputValueChangedFromUI += (s, e) => RaiseCellValueChanged(cell, valueBox);
+                    element = valueBox;
+                    break;
+                case UctlDataGridCheckBoxColumn _:
+                    var checkBox = new CheckBox();
+                    checkBox.Click += (s, e) => RaiseCellValueChanged(cell, checkBox);
+                    element = checkBox;
+                    break;
+                case UctlDataGridTextColumn textColumn:
+                    var textBox = new TextBox { MaxLength = textColumn.MaxLength };
+                    textBox.LostFocus += (s, e) => RaiseCellValueChanged(cell, textBox);
+                    element = textBox;
+                    break;
+                case UctlDataGridTextBlockColumn textBlockColumn:
+                    element = new TextBlock { TextAlignment = textBlockColumn.TextAlignment, TextWrapping = textBlockColumn.TextWrapping };
+                    if (textBlockColumn.Background != null) cell.Background = textBlockColumn.Background;
+                    break;
+                default:
+                    element = new TextBlock();
+                    break;
+            }
+            if (element is Control control) control.IsEnabled = column.IsEnabled;
+            cell.Children.Add(element);
+            cell.Tapped += (s, e) => SelectedCellChanged?.Invoke(this, new UctlDataGridCellEventArgs(cell, element, false));
+            return cell;
+        }
+
+        private static void Bind(FrameworkElement element, DependencyProperty property, Binding binding)
+        {
+            if (binding != null) element.SetBinding(property, binding);
+        }
+
+        private void RaiseCellValueChanged(UctlDataGridCell cell, FrameworkElement editingElement)
+        {
+            CellValueChanged?.Invoke(this, new UctlDataGridCellEventArgs(cell, editingElement, false));
+        }
+
+        private void SetAllChecked(bool isChecked)
+        {
+            foreach (var row in Rows)
+                foreach (var cell in row.Cells)
+                    if (cell.Children.Count > 1 && cell.Children[1] is CheckBox checkBox) checkBox.IsChecked = isChecked;
+        }
+    }
+}
