@@ -1,4 +1,4 @@
-using Constant.GBMStructure;
+using static Omniace.Models.Constant.GBMStructure;
 using Prism.Events;
 using Prism.Mvvm;
 using System;

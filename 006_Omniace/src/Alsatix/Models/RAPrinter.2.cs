@@ -1,4 +1,3 @@
-using Omniace.Data;
 using System;
 using System.Threading.Tasks;
 

@@ -1,4 +1,3 @@
-using Omniace.Helpers.Interface;
 using Omniace.UserControls;
 using System.ComponentModel;
 using Windows.ApplicationModel.Core;

@@ -1,5 +1,5 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Omniace.Models.DigitalView;
+using static Omniace.Models.DigitalView;
 using Omniace.ViewModels;
 using System;
 using System.Timers;

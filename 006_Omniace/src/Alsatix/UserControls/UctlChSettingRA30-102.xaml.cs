@@ -1,9 +1,5 @@
-using RA3100FileConverter.Exchange;
-using Omniace.Controls;
-using Omniace.Events;
 using Omniace.Models;
 using Omniace.ViewModels;
-using Numbers;
 using Prism.Events;
 using System;
 using Windows.Foundation;

@@ -1,4 +1,3 @@
-using Omniace.Arese;
 using System;
 using System.Threading.Tasks;
 using Windows.Foundation;

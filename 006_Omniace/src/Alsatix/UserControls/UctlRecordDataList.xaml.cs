@@ -12,7 +12,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Windows.UI;
 using Windows.UI.Xaml.Media;
-using Omniace.Events;
 using System.Runtime.InteropServices.WindowsRuntime;
 using Windows.ApplicationModel.Resources;
 using Omniace.ViewModels;

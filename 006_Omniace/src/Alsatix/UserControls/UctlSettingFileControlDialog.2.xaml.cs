@@ -16,10 +16,9 @@ namespace Omniace.UserControls
     using Windows.UI.Xaml;
     using Windows.UI.Xaml.Controls;
     using Omniace.Models;
-    using Omniace.Models.ComRACentral;
+    using static Omniace.Models.ComRACentral;
     using static Omniace.Models.Constant.GBMStructure;
     using Omniace.ViewModels;
-    using ViewModels.Pages;
     using static ViewModels.MainPageViewModel;
     using Windows.Management.Deployment;
     using static Omniace.ViewModels.SettingFileControlDialogViewModel;

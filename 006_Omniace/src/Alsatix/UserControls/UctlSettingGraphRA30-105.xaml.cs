@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls.Primitives;
-using UctlDialogBox;
+using static Omniace.UserControls.UctlDialogBox;
 using Omniace.ViewModels;
 using Prism.Mvvm;
 using System.ComponentModel;

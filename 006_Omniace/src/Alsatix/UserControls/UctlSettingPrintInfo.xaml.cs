@@ -1,4 +1,4 @@
-using Omniace.Models.RAPrinter;
+using static Omniace.Models.RAPrinter;
 using Omniace.ViewModels;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;

@@ -13,7 +13,7 @@ using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Controls.Primitives;
 using Windows.UI.Xaml.Input;
 using Omniace.Models;
-using Omniace.Models.DigitalView;
+using static Omniace.Models.DigitalView;
 using Omniace.ViewModels;
 
 #pragma warning disable 1591

@@ -6,7 +6,6 @@ using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
-using Omniace.Services;
 
 namespace Omniace.UserControls
 {

@@ -3,7 +3,6 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Navigation;
 using Omniace.ViewModels;
-using Omniace.Utilities;
 
 // https://go.microsoft.com/fwlink/?LinkId=234236 上介绍了“用户控件”项模板
 

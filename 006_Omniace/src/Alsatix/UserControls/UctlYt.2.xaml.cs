@@ -17,7 +17,6 @@ using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 using Omniace.Models;
-using Omniace.Models.Tools;
 using Omniace.ViewModels;
 using Microsoft.Graphics.Canvas.Brushes;
 using Prism.Windows.AppModel;

@@ -23,7 +23,6 @@ using Windows.UI.Xaml.Controls;
 using Prism.Mvvm;
 using Point = Windows.Foundation.Point;
 using System.Runtime.CompilerServices;
-using Omniace.Winui;
 
 
 

@@ -3,7 +3,7 @@ using System.Runtime;
 using System.Threading.Tasks;
 using Microsoft.Graphics.Canvas.UI.Xaml;
 using Omniace.Models;
-using Omniace.Models.RAPrinter;
+using static Omniace.Models.RAPrinter;
 using Omniace.ViewModels;
 using Prism.Mvvm;
 using Windows.UI;

@@ -1,5 +1,5 @@
 using Omniace.Models;
-using Omniace.Models.RA3100RecordParameter;
+using static Omniace.Models.RA3100RecordParameter;
 using Omniace.Modules;
 using Omniace.ViewModels;
 using Prism.Mvvm;

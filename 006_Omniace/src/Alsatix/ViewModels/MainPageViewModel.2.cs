@@ -23,8 +23,6 @@ using Windows.Graphics.Display;
 using System.Threading;
 using Windows.Storage;
 using System.Collections.Concurrent;
-using Omniace.Serial;
-using RA3100FileConverter;
 using RA3100FileConverterWPF;
 using Omniace.UserControls;
 using Windows.Storage.Pickers;

@@ -8,15 +8,12 @@ using Windows.UI.Xaml;
 using System.Threading;
 using System.Runtime.InteropServices.WindowsRuntime;
 using Windows.UI.Popups;
-using Omniace.Models.MeasureValueUC.DisplayFormats;
-using Omniace.Models.MeasureValueUC.DisplayValueFormats;
 using Windows.ApplicationModel.Core;
 using Windows.UI.Core;
 using Windows.UI.Xaml.Media;
 using Windows.Media.Devices;
 using Windows.UI.Xaml.Shapes;
 using Windows.System;
-using Omniace.Reports;
 using Windows.UI.ViewManagement;
 
 

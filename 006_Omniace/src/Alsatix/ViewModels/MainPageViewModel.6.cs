@@ -1,9 +1,6 @@
 using Unity;
-using MultimonLib;
 using Omniace.Models;
-using Omniace.Models.RAPrinter;
-using Omniace.Models.TouchScreen;
-using Omniace.Models.YTRecorder;
+using static Omniace.Models.RAPrinter;
 using Prism.Commands;
 using Prism.Unity.Windows;
 using RA3100FileConverterWPF;

@@ -4,7 +4,6 @@ namespace Omniace.ViewModels
     using System.Threading.Tasks;
     using Omniace.Modules;
     using Omniace.Models;
-    using UwpException;
     using System.Diagnostics;
     using Windows.Storage;
     using Windows.Foundation;

@@ -1,6 +1,3 @@
-using FileConvert;
-using Omniace.Controllers;
-using Omniace.Helpers;
 using Omniace.ViewModels;
 using Prism.Mvvm;
 using Prism.Windows.Mvvm;

@@ -1,7 +1,7 @@
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.Modules;
-using Omniace.Modules.ConversionSetting;
+using static Omniace.Modules.ConversionSetting;
 using static Omniace.Modules.ModuleRA30_103Channel;
 using Omniace.UserControls;
 using Omniace.Views;

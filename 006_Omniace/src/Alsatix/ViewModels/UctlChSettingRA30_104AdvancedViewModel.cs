@@ -8,7 +8,7 @@ using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Media;
 using Omniace.Models;
 using Omniace.Modules;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.UserControls;
 using Prism.Commands;
 using Prism.Windows.Mvvm;

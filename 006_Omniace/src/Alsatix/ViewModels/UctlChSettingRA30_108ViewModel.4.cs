@@ -2,7 +2,7 @@ using System;
 using Windows.ApplicationModel.Resources;
 using Windows.UI.Core;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.Modules;
 using Omniace.UserControls;
 

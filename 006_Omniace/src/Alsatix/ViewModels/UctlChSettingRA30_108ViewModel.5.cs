@@ -1,5 +1,5 @@
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.Modules;
 using Omniace.UserControls;
 using System;

@@ -1,6 +1,5 @@
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
-using Omniace.Module.StorageMod;
+using static Omniace.Models.ComRACentral;
 using Omniace.Modules;
 using Prism.Mvvm;
 using System;

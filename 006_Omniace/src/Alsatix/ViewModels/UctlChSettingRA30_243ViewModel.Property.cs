@@ -1,7 +1,6 @@
 using Omniace.Models;
 using Prism.Mvvm;
-using Omniace.Module.StorageMod;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.Modules;
 using Windows.UI.Xaml.Media;
 

@@ -1,16 +1,13 @@
 using Microsoft.Practices.Unity.Utility;
-using Omniace.Events;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
-using Omniace.Models.RA3100RecordParameter;
-using Omniace.Models.SequenceController;
-using Omniace.Properties;
+using static Omniace.Models.ComRACentral;
+using static Omniace.Models.RA3100RecordParameter;
 using Omniace.UserControls;
 using Prism.Events;
 using Prism.Windows.Validation;
 using System;
 using System.Text;
-using Utility;
+using static Omniace.Models.Utility;
 using Windows.ApplicationModel.Resources;
 
 namespace Omniace.ViewModels

@@ -1,4 +1,3 @@
-using Omniace.Converter;
 using System;
 using System.Collections.Generic;
 using System.IO;

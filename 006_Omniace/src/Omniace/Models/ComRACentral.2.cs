@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Omniace.Properties;
 using UwpGBM;
 
 namespace Omniace.Models

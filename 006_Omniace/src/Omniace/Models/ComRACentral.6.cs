@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using static Omniace.Models.ComRACentral.CmdResult;
-using Util;
 
 namespace Omniace.Models
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Windows.Storage;
 using System.Collections.ObjectModel;
-using Omniace.Services;
 using Omniace.Models;
 using Omniace.ViewModels;
 using System.Threading.Tasks;

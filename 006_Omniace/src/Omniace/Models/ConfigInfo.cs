@@ -1,6 +1,6 @@
 using Omniace.Modules;
 using Omniace.UserControls;
-using Omniace.UserControls.UctlSettingFileControlDialog;
+using static Omniace.UserControls.UctlSettingFileControlDialog;
 using Omniace.ViewModels;
 using System;
 using System.Collections.Generic;

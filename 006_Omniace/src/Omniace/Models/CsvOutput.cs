@@ -10,7 +10,7 @@ using Prism.Mvvm;
 using RA3100FileConverterWPF;
 using RA3100FileConverterWPF.Properties;
 using Omniace.Views;
-using ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.ViewModels;
 using Prism.Commands;
 using Windows.UI.Core;

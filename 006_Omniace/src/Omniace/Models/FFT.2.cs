@@ -1,5 +1,4 @@
 using Microsoft.Graphics.Canvas;
-using Omniace.Common;
 using Omniace.ViewModels;
 using Omniace.Views;
 using Prism.Mvvm;

@@ -1,5 +1,4 @@
-using ComRACentral;
-using ComRAUtility;
+using static Omniace.Models.ComRACentral;
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;

@@ -1,6 +1,5 @@
 using BinaryDataHeader;
 using MathNet.Numerics;
-using Omniace.Models.Dialog;
 using Omniace.ViewModels;
 using Prism.Mvvm;
 using System;

@@ -1,5 +1,3 @@
-using FftSelection;
-using Numbers;
 using Prism.Mvvm;
 using System;
 using System.IO;

@@ -1,11 +1,8 @@
-using Omniace.Models.Messages;
 using Prism.Mvvm;
 using System;
 using System.Threading.Tasks;
 using Windows.Storage;
 using Windows.UI.Core;
-using Models;
-using Models.Messages;
 
 namespace Omniace.Models
 {

@@ -2,7 +2,6 @@ using Microsoft.Graphics.Canvas;
 using MathNet.Numerics;
 using MathNet.Numerics.IntegralTransforms;
 using Omniace.Models;
-using Numbers;
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Windows.Mvvm;

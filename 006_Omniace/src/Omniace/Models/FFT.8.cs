@@ -1,6 +1,5 @@
 using BinaryDataHeader;
-using ComRACentral;
-using HGM.Layout;
+using static Omniace.Models.ComRACentral;
 using Microsoft.Toolkit.Uwp.UI;
 using Prism.Commands;
 using Prism.Mvvm;

@@ -8,7 +8,6 @@ using Windows.UI;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Core;
 
-using Omniace.Extensions;
 using Omniace.Models;
 using Omniace.Modules;
 using Omniace.ViewModels;

@@ -7,7 +7,6 @@ using System.IO;
 using System.Net;
 using System.Threading.Tasks;
 using Windows.Storage;
-using ZipExtractor;
 
 namespace Omniace.Models
 {

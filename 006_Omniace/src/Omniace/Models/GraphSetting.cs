@@ -1,4 +1,4 @@
-using ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Brushes;
 using Omniace.ViewModels;

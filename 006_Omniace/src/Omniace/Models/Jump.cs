@@ -1,11 +1,9 @@
-using Omniace.Support;
 using Omniace.ViewModels;
 using Prism.Commands;
 using Prism.Mvvm;
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
-using UwpGBM.Device;
 using Windows.Devices.Enumeration;
 using Windows.UI.Core;
 using Windows.UI.Popups;

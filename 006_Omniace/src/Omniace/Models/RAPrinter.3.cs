@@ -3,8 +3,6 @@ using Microsoft.Graphics.Canvas.Brushes;
 using Microsoft.Graphics.Canvas.Text;
 using MathNet.Numerics.LinearAlgebra;
 using MathNet.Numerics.LinearAlgebra.Double;
-using Omniace.DataAccess;
-using Omniace.GBMDataAccess;
 using Omniace.Modules;
 using System;
 using System.Diagnostics;

@@ -13,7 +13,6 @@ using Timer = System.Timers.Timer;
 using Prism.Mvvm;
 using Windows.Foundation;
 using Windows.Graphics.Imaging;
-using Omniace.Resources;
 using Omniace.ViewModels;
 using Omniace.Modules;
 

@@ -1,6 +1,5 @@
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Text;
-using Omniace.Helpers;
 using Omniace.ViewModels;
 using System;
 using System.Runtime.CompilerServices;

@@ -1,5 +1,4 @@
 using MathNet.Numerics;
-using Numbers;
 using Omniace.ViewModels;
 using Prism.Events;
 using System;

@@ -10,7 +10,6 @@ using Windows.UI;
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Text;
 using RA3100FileConverterWPF;
-using Omniace.Common;
 using System.Runtime.InteropServices.WindowsRuntime;
 
 namespace Omniace.Models

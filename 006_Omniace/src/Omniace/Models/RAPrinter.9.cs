@@ -1,7 +1,3 @@
-using Omniace.Common;
-using Omniace.Dialogs;
-using Omniace.Interface;
-using Omniace.libUpdiClass;
 using Omniace.Models;
 using Omniace.Modules;
 using Omniace.ViewModels;
@@ -16,7 +12,6 @@ using static Omniace.Common.Constant;
 using static Omniace.Models.RAFileConverter;
 using static System.Math;
 using static Omniace.Interface.IUSB;
-using Firmware;
 using System.Runtime.CompilerServices;
 
 namespace Omniace.Models

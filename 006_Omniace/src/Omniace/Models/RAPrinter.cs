@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using Omniace.Models.TimeChart;
 using Omniace.ViewModels;
 using Omniace.Views;
 using Windows.UI.Popups;

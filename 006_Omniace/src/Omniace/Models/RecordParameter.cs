@@ -3,7 +3,6 @@ using Prism.Mvvm;
 using UwpGBM;
 using System.Text;
 using Omniace.ViewModels;
-using Omniace.Constant;
 using static Omniace.ViewModels.MessageManageViewModel;
 using System.Runtime.CompilerServices;
 

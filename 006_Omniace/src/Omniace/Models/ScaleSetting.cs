@@ -4,7 +4,6 @@ using System.Text;
 using System.Threading.Tasks;
 using Prism.Mvvm;
 using Windows.Storage;
-using Numbers;
 
 namespace Omniace.Models
 {

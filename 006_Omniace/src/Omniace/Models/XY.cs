@@ -1,10 +1,9 @@
-using ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Brushes;
 using Microsoft.Graphics.Canvas.Geometry;
 using Prism.Unity.Windows;
 using Prism.Windows.Mvvm;
-using RA3100FileConverter;
 using System;
 using System.Collections.ObjectModel;
 using System.IO;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using UwpGBM;
 using Omniace.Models;
-using Omniace.Utils.UI;
 using Omniace.UserControls;
 using System.Runtime.CompilerServices;
 using MathNet.Numerics.Distributions;

@@ -1,4 +1,4 @@
-using Omniace.Models.DigitalView;
+using static Omniace.Models.DigitalView;
 using Omniace.ViewModels;
 using System;
 using Windows.Foundation;

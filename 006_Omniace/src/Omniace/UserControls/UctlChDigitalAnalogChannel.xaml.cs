@@ -10,7 +10,7 @@ using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
-using Omniace.Models.DigitalView;
+using static Omniace.Models.DigitalView;
 using Omniace.ViewModels;
 
 namespace Omniace.UserControls

@@ -1,4 +1,3 @@
-using Omniace.ViewModel;
 using System;
 using Windows.Foundation;
 using Windows.Foundation.Collections;

@@ -1,4 +1,3 @@
-using Omniace.ShareClass;
 using Omniace.ViewModels;
 using Windows.Foundation;
 using Windows.Foundation.Collections;

@@ -1,8 +1,5 @@
 using System;
 using Omniace.Models;
-using Omniace.Modules.Enums;
-using Omniace.RestAPI;
-using Omniace.Utility.ExtensionMethods;
 using Omniace.ViewModels;
 using Windows.Foundation;
 using Windows.UI.Popups;

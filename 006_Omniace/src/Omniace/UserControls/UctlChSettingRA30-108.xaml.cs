@@ -1,11 +1,7 @@
-using CustomMessageBox;
 using Unity;
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Numbers;
-using Omniace.Utils;
 using Omniace.ViewModels;
 using Prism.Unity.Windows;
-using RA3100;
 using System;
 using System.Linq;
 using Windows.ApplicationModel;

@@ -5,7 +5,6 @@ using Windows.UI.Xaml.Controls;
 using Omniace.Converters;
 using Omniace.Models;
 using Omniace.ViewModels;
-using UwpGBM.ContentDialogs;
 using Prism.Commands;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls.Primitives;

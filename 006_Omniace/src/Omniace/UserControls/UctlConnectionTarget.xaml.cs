@@ -1,5 +1,4 @@
-using Omniace.Common;
-using Omniace.Models.FTPClient;
+using static Omniace.Models.FTPClient;
 using Omniace.ViewModels;
 using Prism.Commands;
 using Windows.UI.Xaml;

@@ -11,7 +11,6 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Animation;
 using Omniace.Models;
 using Omniace.ViewModels;
-using Omniace.ViewModels.DialogContents;
 using Prism.Mvvm;
 using System.ComponentModel;
 using Windows.UI.Core;

@@ -1,7 +1,5 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Omniace.Models;
-using Omniace.Models.NotSave;
-using Omniace.Models.PrismEvents;
 using Omniace.ViewModels;
 using Prism.Events;
 using System;

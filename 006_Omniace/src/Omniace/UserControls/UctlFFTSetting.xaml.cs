@@ -11,7 +11,6 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 
 using Omniace.Models;
-using Omniace.Utils;
 
 namespace Omniace.UserControls
 {

@@ -1,5 +1,4 @@
 using Omniace.Models;
-using Omniace.UserClass;
 using Omniace.ViewModels;
 using System;
 using System.Runtime.InteropServices.WindowsRuntime;

@@ -1,6 +1,5 @@
-using Omniace.Codes.Helpers;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.ViewModels;
 using Prism.Commands;
 using System;

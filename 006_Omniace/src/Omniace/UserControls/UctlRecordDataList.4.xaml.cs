@@ -4,7 +4,6 @@ using System.Linq;
 using System.IO;
 using System.Threading.Tasks;
 using System.Text;
-using Axiom.RA3100.Central;
 using ICSharpCode.SharpZipLib.Zip;
 using MathNet.Numerics;
 using Omniace.Models;
@@ -22,7 +21,6 @@ using Windows.Foundation;
 using Windows.UI.Core;
 using Windows.UI;
 using Windows.UI.Popups;
-using Axiom.System;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using System.Security.Cryptography;
 

@@ -1,5 +1,4 @@
 using Omniace.Models;
-using Omniace.Share.Helpers;
 using Omniace.ViewModels;
 using System;
 using Windows.UI.Xaml.Controls;

@@ -1,7 +1,5 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Omniace.Models;
-using Omniace.Resources;
-using Omniace.Services;
 using Omniace.ViewModels;
 using System;
 using Windows.UI.Xaml.Controls;

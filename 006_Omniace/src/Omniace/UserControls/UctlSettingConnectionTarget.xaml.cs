@@ -9,7 +9,7 @@ using Windows.UI.Xaml.Media;
 using Prism.Mvvm;
 using BinaryDataHeader;
 
-using Omniace.Models.FTPClient;
+using static Omniace.Models.FTPClient;
 using Omniace.ViewModels;
 
 namespace Omniace.UserControls

@@ -7,8 +7,6 @@ using Windows.UI.Popups;
 using Windows.UI.Xaml.Controls;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Omniace.Models;
-using Omniace.Scripts;
-using Omniace.Scripts.Csv;
 using Omniace.ViewModels;
 using System.Runtime;
 

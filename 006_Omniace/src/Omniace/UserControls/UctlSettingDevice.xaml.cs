@@ -1,4 +1,3 @@
-using Omniace.Dialogs;
 using Omniace.Models;
 using Omniace.ViewModels;
 using Prism.Windows.Validation;

@@ -1,4 +1,3 @@
-using Omniace.Commons;
 using Omniace.ViewModels;
 using Windows.Foundation;
 using Windows.UI.Xaml;

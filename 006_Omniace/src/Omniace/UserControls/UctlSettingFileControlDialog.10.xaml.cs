@@ -10,7 +10,7 @@ using Windows.UI.Xaml.Data;
 
 using Omniace.ViewModels;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Windows.UI.Xaml.Controls.Primitives;
 using System.Threading.Tasks;
 using System.Runtime.ExceptionServices;

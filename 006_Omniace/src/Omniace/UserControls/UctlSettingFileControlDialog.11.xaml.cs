@@ -1,9 +1,7 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
-using Omniace.Models.Constant;
-using Omniace.Models.RA3100;
-using Omniace.Utility.RA3100;
+using static Omniace.Models.ComRACentral;
+using static Omniace.Models.Constant;
 using Omniace.ViewModels;
 using System;
 using System.Net.NetworkInformation;

@@ -1,7 +1,6 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Omniace.Models;
-using Omniace.Models.FTPClient;
-using Omniace.UWPFileControl;
+using static Omniace.Models.FTPClient;
 using Omniace.ViewModels;
 using Prism.Windows.Mvvm;
 using System;

@@ -1,5 +1,4 @@
 using Omniace.Models;
-using Omniace.Util;
 using Prism.Mvvm;
 using Prism.Windows.Mvvm;
 using System;

@@ -1,8 +1,7 @@
 using Unity;
-using Omniace.Common;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
-using Omniace.Models.FTPClient;
+using static Omniace.Models.ComRACentral;
+using static Omniace.Models.FTPClient;
 using Omniace.Views;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using Omniace.Models;
-using Omniace.Models.Data;
-using Omniace.Models.FTPClient;
+using static Omniace.Models.FTPClient;
 using Prism.Events;
 using System;
 using System.IO;

@@ -6,17 +6,16 @@ using Omniace.ViewModels;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Omniace.Models;
-using Omniace.Models.FTPClient;
+using static Omniace.Models.FTPClient;
 using Windows.Storage;
 using Windows.Storage.Pickers;
 using Windows.Graphics.Imaging;
 using Windows.ApplicationModel.Resources;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using System.Net;
 using System.IO;
 using System.IO.Compression;
 using System.Reflection.Metadata;
-using Protocol;
 using WPFViewer = Omniace.ViewModels.ViewerViewModel;
 
 // https://go.microsoft.com/fwlink/?LinkId=234236 を参照して、ユーザー コントロールのアイテム テンプレートについて説明してください

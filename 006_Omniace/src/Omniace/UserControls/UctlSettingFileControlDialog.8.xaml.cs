@@ -1,10 +1,6 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
-using Omniace.Models.EventManage;
-using Omniace.Models.MainViewModels;
-using Omniace.Models.Numbers;
-using Omniace.Models.WaveInformations;
+using static Omniace.Models.ComRACentral;
 using System;
 using System.IO;
 using System.Threading.Tasks;

@@ -1,10 +1,8 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using MathNet.Numerics;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
-using Omniace.Models.FTPClient;
-using Omniace.Utilitys.All;
-using Omniace.Views.UIParts.RecDataSubPage;
+using static Omniace.Models.ComRACentral;
+using static Omniace.Models.FTPClient;
 using Prism.Windows.AppModel;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 using Microsoft.Graphics.Canvas;
 using Omniace.Models;
-using Omniace.Models.FTPClient;
-using Omniace.Utils;
+using static Omniace.Models.FTPClient;
 using Omniace.ViewModels;
-using Omniace.ViewModels.Modals;
 using Prism.Events;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-using Omniace.Models.Jump.JumpParameters;
+using static Omniace.Models.Jump.JumpParameters;
 using Omniace.ViewModels;
 using Prism.Windows.Mvvm;
 using System;

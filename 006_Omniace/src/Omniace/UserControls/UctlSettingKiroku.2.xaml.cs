@@ -1,6 +1,4 @@
 using Unity;
-using Numbers;
-using OmniaceClasses;
 using Prism.Commands;
 using System.Collections.Generic;        // List
 using System.IO;                         // StreamReader etc..

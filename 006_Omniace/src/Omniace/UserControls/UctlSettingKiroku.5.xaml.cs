@@ -1,7 +1,5 @@
-using Omniace.Controls;
 using Omniace.Models;
-using Omniace.Models.RA3100RecordParameter;
-using Omniace.Usb;
+using static Omniace.Models.RA3100RecordParameter;
 using Omniace.ViewModels;
 using System;
 using Windows.UI.Xaml;

@@ -1,6 +1,4 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Omniace.ClassPlus;
-using Omniace.Resources;
 using Omniace.ViewModels;
 using System.Linq;
 using Windows.Foundation;

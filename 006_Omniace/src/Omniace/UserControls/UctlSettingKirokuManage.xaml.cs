@@ -1,5 +1,4 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Omniace.Libraries;
 using Omniace.ViewModels;
 using System;
 using Windows.Foundation;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Omniace.Converters;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.ViewModels;
 using Prism.Windows.Mvvm;
 using Windows.UI.Xaml;

@@ -3,7 +3,6 @@ namespace Omniace.UserControls
     using static FloatExtension;
     using static Models.Constant;
 
-    using Achartengine;
     using Omniace.Modules;
     using Omniace.Models;
     using Omniace.ViewModels;

@@ -4,7 +4,7 @@ using Windows.ApplicationModel.Resources;
 using Windows.UI.Xaml;
 using Omniace.Models;
 using Omniace.ViewModels;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 
 namespace Omniace.UserControls
 {

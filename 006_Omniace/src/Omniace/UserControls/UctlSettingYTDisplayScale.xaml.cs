@@ -1,4 +1,3 @@
-using Omniace.Common;
 using Omniace.Models;
 using Omniace.ViewModels;
 using System;

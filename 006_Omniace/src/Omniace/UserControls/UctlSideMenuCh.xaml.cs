@@ -1,7 +1,6 @@
 using Omniace.Models;
 using Omniace.ViewModels;
 using Prism.Events;
-using RA3100;
 using System;
 using Windows.UI.Core;
 using Windows.UI.Popups;

@@ -1,8 +1,6 @@
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.UI.Xaml;
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Numbers;
-using Omniace.Dialogs;
 using Omniace.Models;
 using Omniace.ViewModels;
 using Prism.Mvvm;

@@ -11,9 +11,7 @@ using Windows.UI.Xaml.Navigation;
 
 using Omniace.UserControls;
 using Omniace.ViewModels;
-using Omniace.DataModels;
 using Omniace.Models;
-using Omniace.BusinessLogics;
 // ReSharper disable InconsistentNaming
 
 namespace Omniace.UserControls

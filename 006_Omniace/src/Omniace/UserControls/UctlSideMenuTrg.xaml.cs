@@ -1,6 +1,4 @@
 using Omniace.Models;
-using Omniace.Resources;
-using Omniace.Utils;
 using Omniace.ViewModels;
 using System;
 using Windows.Foundation;

@@ -1,13 +1,11 @@
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Effects;
 using Omniace.Models;
-using Omniace.Models.RAMemory;
-using Omniace.Models.RAPrinter;
-using Omniace.Models.SamplingTime;
+using static Omniace.Models.RAPrinter;
+using static Omniace.Models.SamplingTime;
 using Omniace.ViewModels;
 using System;
 using UwpGBM;
-using UwpGBM.Rsdef;
 using Windows.UI;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;

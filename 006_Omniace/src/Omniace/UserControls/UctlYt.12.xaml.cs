@@ -1,6 +1,5 @@
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Geometry;
-using Numbers;
 using Omniace.Models;
 using Omniace.Modules;
 using Omniace.ViewModels;

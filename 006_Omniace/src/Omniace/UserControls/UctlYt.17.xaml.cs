@@ -22,7 +22,6 @@ using Windows.UI.Xaml.Shapes;
 using Omniace.Models;
 using Omniace.Modules;
 using Omniace.ViewModels;
-using Omniace.Util;
 using Microsoft.Graphics.Canvas.Brushes;
 using Windows.Graphics.DirectX.Direct3D11;
 using static Omniace.Models.RA3100Structure;

@@ -1,6 +1,4 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Omniace.Common;
-using Omniace.Debug;
 using Omniace.Models;
 using Omniace.ViewModels;
 using System;

@@ -2,7 +2,6 @@ using MathNet.Numerics.Statistics;
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Geometry;
 using Omniace.Models;
-using Omniace.Services;
 using Omniace.ViewModels;
 using System;
 using System.Collections.Concurrent;

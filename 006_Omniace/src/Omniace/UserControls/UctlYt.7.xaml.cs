@@ -1,11 +1,6 @@
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Geometry;
-using Numbers;
-using Omniace.Helpers;
-using Omniace.Manager;
 using Omniace.Models;
-using Omniace.Partial;
-using Omniace.Printer;
 using Omniace.ViewModels;
 using System;
 using System.Numerics;

@@ -23,7 +23,7 @@ namespace Omniace.UserControls
   using Omniace.ViewModels;
   using static Omniace.Models.RA3100RecordParameter;
   using UnitType = Omniace.Models.SensorInfo.UnitType;
-  using Omniace.Models.RecordData;
+  using static Omniace.Models.RecordData;
 
   public sealed partial class UctlYt : UserControl
   {

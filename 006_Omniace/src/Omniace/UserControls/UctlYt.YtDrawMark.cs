@@ -6,13 +6,11 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Numerics;
 using System.Runtime.InteropServices.WindowsRuntime;
-using Numbers;
 using Windows.Foundation;
 using Windows.UI;
 
 using Windows.Foundation.Collections;
 using Microsoft.Graphics.Canvas.Geometry;
-using RA3100ProtocolWPF;
 using Omniace.Models;
 using Omniace.ViewModels;
 using Microsoft.Toolkit.Uwp.UI.Controls;

@@ -1,8 +1,6 @@
 using Microsoft.Toolkit.Uwp.Helpers;
-using Omniace.CustomExceptions; // AbortByErrorException
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
-using Omniace.Services;
+using static Omniace.Models.ComRACentral;
 using Omniace.ViewModels;
 using System;
 using System.Collections.Generic;

@@ -11,7 +11,6 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Input;
 using Microsoft.Graphics.Canvas.Input;
-using Omniace.Helpers;
 using Prism.Commands;
 using Prism.Unity.Windows;
 using Windows.UI;

@@ -1,5 +1,4 @@
 using Omniace.Models;
-using Omniace.Models.SerialObjects;
 using System;
 using System.Collections.Generic;
 using System.Numerics;
@@ -13,7 +12,6 @@ using Microsoft.Graphics.Canvas.Geometry;
 using Microsoft.Graphics.Canvas.Text;
 using WFS = Omniace.Models.RA3100FileConverterWPF.WaveformSerialization;
 using Omniace.ViewModels;
-using Omniace.Controls;
 
 namespace Omniace.UserControls
 {

@@ -1,4 +1,4 @@
-using Omniace.Modules.ConversionSetting;
+using static Omniace.Modules.ConversionSetting;
 using System;
 using System.ComponentModel;
 

@@ -1,5 +1,3 @@
-using Omniace.Common;
-using Omniace.Components;
 using Omniace.Models;
 using Omniace.Modules;
 using Prism.Mvvm;

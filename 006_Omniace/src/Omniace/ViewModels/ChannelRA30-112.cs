@@ -1,4 +1,4 @@
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Prism.Mvvm;
 using System;
 using static Omniace.Modules.ModuleRA30_112;

@@ -1,8 +1,6 @@
-using Omniace.CommonLibrary;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.Modules;
-using Omniace.Modules.Commands;
 using Prism.Commands;
 using Prism.Mvvm;
 using System.ComponentModel;

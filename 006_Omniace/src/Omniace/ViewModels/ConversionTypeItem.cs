@@ -1,6 +1,6 @@
 using System;
 
-using Omniace.Modules.ConversionSetting;
+using static Omniace.Modules.ConversionSetting;
 
 namespace Omniace.ViewModels
 {

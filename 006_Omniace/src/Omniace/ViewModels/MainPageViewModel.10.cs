@@ -1,9 +1,4 @@
-using Omniace.Communication;
-using Omniace.Enums;
-using Omniace.Interfaces;
 using Omniace.Models;
-using Omniace.Models.Binary;
-using Omniace.Models.Setting;
 using Prism.Events;
 using Prism.Unity;
 using Windows.UI.Xaml;
@@ -20,10 +15,8 @@ using System.Runtime.ExceptionServices;
 using static Omniace.Models.Setting.Channel;
 using Windows.Storage.Pickers;
 using Windows.UI.Popups;
-using Numbers;
 using ICSharpCode.SharpZipLib.Zip;
 using Windows.ApplicationModel.DataTransfer;
-using Omniace.Models.Professional;
 using static Omniace.Models.RAPrinter;
 
 namespace Omniace.ViewModels

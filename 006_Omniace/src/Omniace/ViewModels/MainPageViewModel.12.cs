@@ -15,7 +15,6 @@ using Windows.Storage;
 using Windows.UI.Popups;
 using Windows.UI.Xaml;
 using Prism.Windows.Mvvm;
-using UwpGBMDeclaration;
 using Omniace.Models;
 using Omniace.Modules;
 using Omniace.UserControls;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
-using Omniace.Controllers;
 using Omniace.Models;
 using Omniace.Modules;
 using Omniace.UserControls;

@@ -1,7 +1,7 @@
 using Microsoft.Graphics.Canvas;
 using Unity;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using static Omniace.Models.RAPrinter;
 using Prism.Commands;
 using Prism.Windows.Mvvm;

@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using Prism.Windows.Mvvm;
 using System.Collections.Concurrent;
 
-using Omniace.Commons;
 
 using MathNet.Numerics.IntegralTransforms;
 using MathNet.Numerics.LinearAlgebra;

@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
-using UwpGBM.Abstracts;
 using Windows.Storage;
 using Windows.Storage.Streams;
 using Windows.System.Threading;

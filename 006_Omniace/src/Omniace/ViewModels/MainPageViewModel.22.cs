@@ -23,15 +23,10 @@ using Windows.UI.Xaml;
 using Windows.UI.Core;
 using System.Threading;
 using Windows.System;
-using RAutils;
 using DataGrid = Microsoft.Toolkit.Uwp.UI.Controls.DataGrid;
 using Windows.ApplicationModel;
-using RA3100FileConverter;
-using RA3100FileConverter.Models;
 using System.Collections.Concurrent;
 using Prism.Windows.Navigation;
-using Omniace.CommonDefinitions;
-using Omniace.Common;
 using static Omniace.Views.Footer;
 using static Omniace.Common.Log;
 using Log = Omniace.Common.Log;
@@ -51,7 +46,6 @@ using Microsoft.Toolkit.Uwp.UI.Controls;
 using System.Diagnostics.Eventing.Reader;
 using Windows.UI.Text.Core;
 using Windows.UI.Xaml.Navigation;
-using Omniace.Parameters;
 
 namespace Omniace.ViewModels
 {

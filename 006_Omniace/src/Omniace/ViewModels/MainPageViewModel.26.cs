@@ -25,7 +25,6 @@ using Windows.UI.Xaml.Shapes;
 using Windows.Storage;
 using Omniace.Models;
 using static Omniace.Models.Constant;
-using Omniace.Models.Devices;
 using UwpGBM;
 using MathNet.Numerics;
 using static BinaryDataHeader.HeaderDefine;

@@ -1,8 +1,5 @@
 using Microsoft.Toolkit.Uwp.UI.Controls.TextToolbarSymbols;
 using Microsoft.Toolkit.Uwp.UI.Extensions;
-using Omniace.Common.Constants;
-using Omniace.Control;
-using Omniace.Dialogs;
 using Omniace.Models;
 using Omniace.Views;
 using Prism.Windows.Mvvm;

@@ -1,6 +1,6 @@
 using Microsoft.Toolkit.Uwp.Helpers;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Prism.Commands;
 using Prism.Windows.Mvvm;
@@ -13,7 +13,7 @@ using System.Text;
 using System.Threading.Tasks;
 using Windows.Storage;
 using System.Net;
-using Omniace.Models.FTPClient;
+using static Omniace.Models.FTPClient;
 using Omniace.Converters;
 using Windows.UI.Notifications;
 using static Omniace.Models.Constant.GBMStructure;

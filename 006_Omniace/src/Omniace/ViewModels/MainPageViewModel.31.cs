@@ -3,21 +3,16 @@ using System.Threading.Tasks;
 
 using Windows.UI.Core;
 
-using Omniace.Utils;
 using Omniace.Models;
 
-using RA3100FileConverter;
 
 using Windows.Storage;
 
-using DataGridDataContext;
-using SectionByte;
 using BinaryDataHeader;
 using System.IO.Compression;
 using Windows.System.Display;
 using Windows.UI.Xaml.Media.Imaging;
 using Windows.UI.Xaml;
-using GUIMonitor;
 using static Omniace.Utils.HtzManager;
 
 namespace Omniace.ViewModels

@@ -17,7 +17,6 @@ using System.IO;
 using System.Threading;
 using Windows.Storage;
 using Windows.Storage.Search;
-using Numbers;
 
 using Omniace.Models;
 using Omniace.Views;
@@ -34,14 +33,11 @@ using static Omniace.Models.CommandDefine;
 using static Omniace.ViewModels.PublicMethodClass;
 using static Omniace.Models.JadgewaveData;
 using static Omniace.Models.GetBuildVersion;
-using Omniace.Views.NetworkConfig;
 using Windows.Devices.Portable;
 using Windows.System.Threading.Core;
 using Windows.ApplicationModel.Resources;
 using Windows.Storage.AccessCache;
 using static Omniace.DataStructures;
-using FileConvert;
-using BinaryAccess;
 
 namespace Omniace.ViewModels
 {

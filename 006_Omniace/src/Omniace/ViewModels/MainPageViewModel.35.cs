@@ -1,5 +1,5 @@
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.UserControls;
 using Prism.Windows.Mvvm;
 using System.ComponentModel;

@@ -16,14 +16,12 @@ using Windows.UI.Core;
 using Windows.UI.Popups;
 using Unity;
 using Prism.Windows.Mvvm;
-using UwpGBM.File;
-using UwpGBM.Printer;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using static Omniace.GBM;
 using System.Collections.ObjectModel;
 using Windows.Storage.Search;
-using Omniace.Models.SamplingTime;
+using static Omniace.Models.SamplingTime;
 
 namespace Omniace.ViewModels
 {

@@ -1,15 +1,10 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Microsoft.Toolkit.Uwp.UI.Controls.Primitives;
-using Omniace.Common;
 using Omniace.Models;
-using Omniace.Models.Constant;
-using Omniace.Models.Constant.GBMStructure;
+using static Omniace.Models.Constant;
+using static Omniace.Models.Constant.GBMStructure;
 using Omniace.Modules;
-using Omniace.Services;
-using Omniace.Services.DataAccess;
-using Omniace.Services.UserControlService;
 using Omniace.UserControls;
-using Omniace.ViewModels.Action;
 using Omniace.Views;
 using Prism.Unity.Windows;
 using Prism.Windows.Mvvm;

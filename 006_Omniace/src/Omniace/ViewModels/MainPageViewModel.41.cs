@@ -1,10 +1,7 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
-using Omniace.Models.RA3100;
-using Omniace.Models.RAPrinter;
-using Omniace.Models.SaveData;
-using Omniace.Models.Useful_Tools;
+using static Omniace.Models.ComRACentral;
+using static Omniace.Models.RAPrinter;
 using Omniace.Views;
 using Prism.Events;
 using Prism.Windows.Mvvm;

@@ -18,15 +18,11 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Imaging;
 
 using Omniace.Models;
-using Omniace.ViewModels.Helpers;
 using Omniace.ViewModels;
-using Omniace.Controls;
 
 using static Omniace.Controls.CtrlPenRecConnector;
 
 using ICSharpCode.SharpZipLib.Zip;
-using RA3100_OmniDetector;
-using UWP_Serial_port;
 
 namespace Omniace.ViewModels
 {

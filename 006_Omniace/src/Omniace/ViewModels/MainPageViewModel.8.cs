@@ -1,15 +1,9 @@
 using MathNet.Numerics;
-using MediaPlayerElementController;
 using Unity;
-using Numbers;
 using Omniace.Models;
-using Omniace.Models.Constant;
-using Omniace.Models.Constant.GBMStructure;
-using Omniace.Models.Configure;
-using Omniace.Models.Constant.GBMStructure.SubStructure;
-using Omniace.Models.EventAggregatorEvent;
-using Omniace.Models.RAPrinter;
-using Omniace.UserControl;
+using static Omniace.Models.Constant;
+using static Omniace.Models.Constant.GBMStructure;
+using static Omniace.Models.RAPrinter;
 using Prism.Events;
 using Prism.Mvvm;
 using Prism.Unity.Windows;

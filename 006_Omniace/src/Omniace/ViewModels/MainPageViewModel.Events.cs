@@ -1,5 +1,5 @@
 using Omniace.Models;
-using Omniace.Models.RA3100Status;
+using static Omniace.Models.RA3100Status;
 using Prism.Windows.Mvvm;
 using System;
 using System.Threading.Tasks;

@@ -1,6 +1,5 @@
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
-using Omniace.Models.WelbetorTester;
+using static Omniace.Models.ComRACentral;
 using Omniace.Views;
 using System;
 using System.Net;

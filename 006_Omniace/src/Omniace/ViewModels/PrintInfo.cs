@@ -1,6 +1,5 @@
 using Omniace.Models;
-using Omniace.Models.AppMessages;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.UserControls;
 using System;
 using System.Threading.Tasks;

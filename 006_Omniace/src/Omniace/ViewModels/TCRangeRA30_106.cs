@@ -1,6 +1,5 @@
 using Omniace.Modules;
-using Omniace.Modules.ModuleRA30_106Channel;
-using Omniace.Properties;
+using static Omniace.Modules.ModuleRA30_106Channel;
 
 namespace Omniace.ViewModels
 {

@@ -1,5 +1,4 @@
 using Omniace.Converters;
-using Omniace.Helpers;
 using Omniace.Models;
 using Prism.Commands;
 using Prism.Windows.Navigation;

@@ -1,7 +1,5 @@
 using Omniace.Models;
-using Omniace.Models.AnnAlarm;
-using Omniace.Models.DigitalView;
-using Omniace.Models.LogView;
+using static Omniace.Models.DigitalView;
 using Prism.Windows.AppModel;
 using Prism.Windows.Mvvm;
 using System;

@@ -1,4 +1,4 @@
-using Omniace.Models.DigitalView;
+using static Omniace.Models.DigitalView;
 using Prism.Windows.AppModel;
 using Prism.Windows.Mvvm;
 

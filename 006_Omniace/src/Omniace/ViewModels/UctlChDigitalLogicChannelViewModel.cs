@@ -1,6 +1,6 @@
 using Omniace.Models;
 using Omniace.Modules;
-using PenPositionValue;
+using static Omniace.ViewModels.PenPositionValue;
 using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;

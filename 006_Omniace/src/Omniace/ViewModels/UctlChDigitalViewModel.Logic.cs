@@ -1,7 +1,7 @@
 using Omniace.Models;
-using Omniace.Models.DigitalView;
+using static Omniace.Models.DigitalView;
 using Omniace.Modules;
-using PenPositionValue;
+using static Omniace.ViewModels.PenPositionValue;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

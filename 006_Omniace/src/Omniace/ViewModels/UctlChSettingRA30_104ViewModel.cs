@@ -1,9 +1,7 @@
 using System;
 using System.Text;
-using Omniace.Models.Slot;
-using Omniace.Models.ComRACentral;
-using Omniace.ViewModels.Message;
-using Omniace.ViewModels.Common;
+using static Omniace.Models.Slot;
+using static Omniace.Models.ComRACentral;
 using Windows.UI.Xaml;
 using Windows.ApplicationModel.Resources;
 using static Omniace.Modules.ModuleRA30_104Channel;

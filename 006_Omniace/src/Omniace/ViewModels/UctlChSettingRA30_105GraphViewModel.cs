@@ -7,7 +7,7 @@ using Windows.UI.Xaml.Controls;
 using Windows.ApplicationModel.Resources;
 
 using Omniace.Models;
-using Omniace.Models.GraphSetting;
+using static Omniace.Models.GraphSetting;
 
 using Windows.UI;
 using Windows.UI.Xaml.Media;

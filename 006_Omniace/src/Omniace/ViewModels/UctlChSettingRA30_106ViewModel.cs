@@ -1,4 +1,3 @@
-using Omniace.Helpers;
 using Omniace.Models;
 using Omniace.Modules;
 using static Omniace.Modules.ModuleRA30_106Channel;

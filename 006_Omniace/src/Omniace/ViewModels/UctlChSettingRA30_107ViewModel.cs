@@ -1,7 +1,6 @@
 using Unity;
 using Omniace.Models;
 using Omniace.Modules;
-using Omniace.Utils;
 using Omniace.UserControls;
 using System;
 using System.Runtime.InteropServices.WindowsRuntime;

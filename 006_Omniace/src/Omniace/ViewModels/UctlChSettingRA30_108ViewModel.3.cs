@@ -1,5 +1,4 @@
 using MathNet.Numerics;
-using Numbers;
 using Omniace.Models;
 using Omniace.Modules;
 using Omniace.UserControls;

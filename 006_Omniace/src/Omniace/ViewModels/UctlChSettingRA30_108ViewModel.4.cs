@@ -1,6 +1,4 @@
 using Omniace.Modules;
-using RA310.ViewModels;
-using StudioCentralControl;
 using System;
 using Windows.ApplicationModel.Resources;
 using Windows.UI.Xaml;

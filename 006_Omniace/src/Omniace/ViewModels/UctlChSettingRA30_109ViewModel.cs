@@ -10,7 +10,6 @@ using Omniace.Converters;
 using static Omniace.Modules.ModuleRA30_109Channel;
 using Windows.UI.Core;
 using Prism.Misc;
-using Omniace.Resources;
 using System.Reflection;
 
 namespace Omniace.ViewModels

@@ -3,7 +3,7 @@
 #define TRACE
 using Unity;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.Modules;
 using Omniace.UserControls;
 using Omniace.Views;

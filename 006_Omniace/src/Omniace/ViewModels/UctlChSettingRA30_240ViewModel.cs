@@ -13,7 +13,7 @@ using Prism.Windows.Mvvm;
 
 using Omniace.Models;
 using Omniace.Modules;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.UserControls;
 
 namespace Omniace.ViewModels

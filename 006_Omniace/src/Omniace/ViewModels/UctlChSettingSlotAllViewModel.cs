@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using Windows.Foundation;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.UserControls;
 using System.Threading.Tasks;
 using Windows.UI.Core;

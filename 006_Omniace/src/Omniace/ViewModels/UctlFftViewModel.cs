@@ -1,11 +1,9 @@
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.UI;
 using Microsoft.Graphics.Canvas.UI.Xaml;
-using Numbers;
 using Prism.Events;
 using Prism.Windows.Mvvm;
 using Omniace.Models;
-using UwpGBM.AlertDialog;
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;

@@ -1,4 +1,3 @@
-using Omniace.Global;
 using System;
 
 namespace Omniace.ViewModels

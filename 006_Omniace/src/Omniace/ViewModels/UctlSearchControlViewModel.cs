@@ -8,8 +8,8 @@ using Windows.UI.Xaml.Media;
 using Prism.Windows.Mvvm;
 
 using Omniace.Models;
-using Omniace.Models.Search;
-using Omniace.Models.RA3100Event;
+using static Omniace.Models.Search;
+using static Omniace.Models.RA3100Event;
 
 using Omniace.UserControls;
 using Omniace.Converters;

@@ -1,5 +1,5 @@
 using Omniace.Models;
-using Omniace.Models.RA3100Server;
+using static Omniace.Models.RA3100Server;
 using Omniace.UserControls;
 using Prism.Commands;
 using Prism.Mvvm;

@@ -8,7 +8,7 @@ using Prism.Events;
 using Unity;
 
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using static Omniace.Models.RA3100System;
 
 

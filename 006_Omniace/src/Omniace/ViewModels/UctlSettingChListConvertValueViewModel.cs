@@ -1,7 +1,7 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Omniace.Models;
 using Omniace.Modules;
-using Omniace.Modules.ConversionSetting;
+using static Omniace.Modules.ConversionSetting;
 using Omniace.UserControls;
 using Prism.Windows.Mvvm;
 using System;

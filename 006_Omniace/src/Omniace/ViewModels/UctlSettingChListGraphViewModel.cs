@@ -8,10 +8,8 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Prism.Windows.Mvvm;
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Omniace.Controllers;
 using Omniace.Models;
 using Omniace.Modules;
-using Omniace.Tables;
 
 namespace Omniace.ViewModels
 {

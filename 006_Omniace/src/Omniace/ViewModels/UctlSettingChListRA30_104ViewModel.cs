@@ -1,7 +1,6 @@
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Numbers;
 using Omniace.Models;
-using Omniace.Models.RA3100Event;
+using static Omniace.Models.RA3100Event;
 using Omniace.Modules;
 using Omniace.UserControls;
 using Prism.Windows.Mvvm;

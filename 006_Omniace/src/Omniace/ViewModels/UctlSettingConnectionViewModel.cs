@@ -8,7 +8,6 @@ using System.ComponentModel;
 using Windows.ApplicationModel.Resources;
 using Prism.Commands;
 using Omniace.UserControls;
-using Omniace.Exceptions;
 using Omniace.Converters;
 
 namespace Omniace.ViewModels

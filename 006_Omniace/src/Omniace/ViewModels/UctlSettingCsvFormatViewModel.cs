@@ -3,8 +3,7 @@ using Prism.Mvvm;
 using System;
 using System.Threading.Tasks;
 using Windows.UI.Core;
-using Omniace.Exceptions;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 
 namespace Omniace.ViewModels
 {

@@ -8,7 +8,7 @@ using Windows.ApplicationModel.Resources;
 using Windows.UI.Core;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Media;
-using Omniace.Models.SamplingTime;
+using static Omniace.Models.SamplingTime;
 
 namespace Omniace.ViewModels
 {

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using Omniace.Models;
-using Omniace.Models.RA3100Server;
+using static Omniace.Models.RA3100Server;
 using  Windows.ApplicationModel.Resources;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Prism.Mvvm;

@@ -1,6 +1,4 @@
-using Omniace.Maintenance;
 using Omniace.Models;
-using Omniace.RA3100;
 using Prism.Events;
 using Prism.Windows.Mvvm;
 using System;

@@ -1,8 +1,6 @@
 using Omniace.Converters;
-using Omniace.Helpers;
-using Omniace.Logics;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Prism.Commands;
 using Prism.Windows.Validation;
 using System;

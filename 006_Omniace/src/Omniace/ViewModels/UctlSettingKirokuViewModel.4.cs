@@ -1,10 +1,6 @@
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
-using Omniace.Models.Logger;
-using Omniace.Properties;
-using Omniace.ViewModels.Logger;
+using static Omniace.Models.ComRACentral;
 using Omniace.Views;
-using Omniace.Views.ModalDialog;
 using Prism.Windows.Validation;
 using System;
 using System.Threading.Tasks;

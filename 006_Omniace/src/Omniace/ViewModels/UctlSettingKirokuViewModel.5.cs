@@ -3,7 +3,6 @@ using Windows.UI.Xaml;
 using Windows.Storage.Pickers;
 
 using Omniace.Models;
-using Omniace.ViewModels.ValidationRules;
 using Prism.Windows.Validation;
 
 namespace Omniace.ViewModels

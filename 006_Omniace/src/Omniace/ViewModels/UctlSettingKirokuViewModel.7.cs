@@ -1,6 +1,6 @@
 using MathNet.Numerics.LinearAlgebra;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.Modules;
 using Omniace.UserControls;
 using Prism.Commands;

@@ -1,18 +1,15 @@
 using System;
 using System.Threading.Tasks;
-using Omniace.DataBase;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.Views;
 using Prism.Unity.Windows;
 using Windows.UI.Xaml.Controls;
 using Prism.Logging;
-using Omniace.Models.IApp;
 using Prism.Windows.Mvvm;
 using Prism.Windows.Validation;
 using Windows.Storage;
 using Microsoft.Toolkit.Uwp.Helpers;
-using Omniace.Models.Dialog;
 using Windows.Storage.Pickers;
 using System.Threading;
 

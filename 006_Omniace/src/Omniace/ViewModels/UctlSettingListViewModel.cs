@@ -14,7 +14,7 @@ using Omniace.Converters;
 using System.ComponentModel.DataAnnotations;
 using Omniace.Models;
 using System.ComponentModel;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 
 namespace Omniace.ViewModels
 {

@@ -1,7 +1,7 @@
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
-using Omniace.Models.RA3100Status;
-using Omniace.Models.RAPrinter;
+using static Omniace.Models.ComRACentral;
+using static Omniace.Models.RA3100Status;
+using static Omniace.Models.RAPrinter;
 using Omniace.UserControls;
 using Prism.Windows.Mvvm;
 using System;

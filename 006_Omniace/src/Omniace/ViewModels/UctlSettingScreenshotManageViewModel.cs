@@ -1,7 +1,7 @@
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.UI.Xaml;
 using Omniace.Models;
-using Omniace.Models.FTPClient;
+using static Omniace.Models.FTPClient;
 using Omniace.UserControls;
 using Prism.Events;
 using Prism.Windows.Mvvm;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Omniace.Models;
-using Omniace.Models.DigitalView;
+using static Omniace.Models.DigitalView;
 using Omniace.UserControls;
 using Windows.UI.Core;
 using Windows.UI.Xaml;

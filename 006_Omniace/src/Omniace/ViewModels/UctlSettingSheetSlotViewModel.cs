@@ -10,7 +10,7 @@ using Windows.UI.Xaml.Media;
 using Windows.UI;
 using Windows.UI.Core;
 using Omniace.Models;
-using Omniace.Models.ScaleSetting;
+using static Omniace.Models.ScaleSetting;
 using Omniace.Modules;
 using Omniace.UserControls;
 using Windows.ApplicationModel.Resources;

@@ -6,8 +6,8 @@ using Windows.Storage;
 using Windows.UI.Core;
 using Windows.UI.Xaml;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
-using Omniace.Models.RA3100Status;
+using static Omniace.Models.ComRACentral;
+using static Omniace.Models.RA3100Status;
 using Omniace.UserControls;
 using static Omniace.UserControls.UctlDialogBox;
 

@@ -9,7 +9,7 @@ using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Omniace.Models;
-using Omniace.Models.RA3100Server;
+using static Omniace.Models.RA3100Server;
 using Omniace.UserControls;
 
 namespace Omniace.ViewModels

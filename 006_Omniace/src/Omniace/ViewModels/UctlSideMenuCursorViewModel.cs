@@ -1,8 +1,6 @@
-using Omniace.Extension;
 using Omniace.Models;
 using Omniace.UserControls;
-using Omniace.UserControls.YTCursorManager;
-using Omniace.Utilities;
+using static Omniace.UserControls.YTCursorManager;
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Windows.Mvvm;

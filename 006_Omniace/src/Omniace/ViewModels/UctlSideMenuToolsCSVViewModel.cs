@@ -1,8 +1,7 @@
 using Microsoft.Toolkit.Uwp.UI.Controls.DataGridHelpers;
 using Omniace.Converters;
-using Omniace.Helpers;
 using Omniace.Models;
-using Omniace.Models.Constant;
+using static Omniace.Models.Constant;
 using Omniace.UserControls;
 using Prism.Windows.Mvvm;
 using System;

@@ -4,8 +4,7 @@ using System.Text;
 using System.Windows.Input;
 
 using Omniace.Converters;
-using Omniace.Models.Compare;
-using Omniace.Models.Jump;
+using static Omniace.Models.Jump;
 using Omniace.UserControls;
 using Prism.Commands;
 using Prism.Windows.Mvvm;

@@ -1,6 +1,5 @@
 using Omniace.Models;
-using Omniace.Models.PdfWriter;
-using Omniace.Models.PdfWriter.ComponentsSettings;
+using static Omniace.Models.PdfWriter;
 using Omniace.UserControls;
 using Prism.Commands;
 using Prism.Windows.Mvvm;

@@ -11,8 +11,8 @@ using Windows.ApplicationModel.Resources;
 using Omniace.Models;
 using Omniace.Modules;
 using Omniace.Converters;
-using Omniace.Models.RA3100Event;
-using Omniace.Models.Search;
+using static Omniace.Models.RA3100Event;
+using static Omniace.Models.Search;
 using Omniace.UserControls;
 using static Omniace.ViewModels.UctlSideMenuToolsSearchViewModel;
 

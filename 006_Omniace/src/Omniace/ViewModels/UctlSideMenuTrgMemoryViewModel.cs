@@ -1,6 +1,6 @@
 using Omniace.Converters;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.Modules;
 using Prism.Windows.Mvvm;
 using System;

@@ -11,7 +11,7 @@ using Omniace.Modules;
 using Omniace.Converters;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Media.Imaging;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using ICSharpCode.SharpZipLib.Zip;
 using Windows.Storage;
 using static Omniace.Models.MainControl.ClientStateTypeEnum;

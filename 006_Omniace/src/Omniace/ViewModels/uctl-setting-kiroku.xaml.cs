@@ -1,5 +1,5 @@
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;

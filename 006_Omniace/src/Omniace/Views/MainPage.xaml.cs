@@ -1,11 +1,8 @@
-using DataAccess.CopyFile;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Omniace.Converters;
 using Omniace.Models;
-using Omniace.Models.Structure;
 using Omniace.UserControls;
 using Omniace.ViewModels;
-using RA3100FileConverter;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,7 +26,7 @@ using Prism.Events;
 using System.Threading;
 using System.Timers;
 using Prism.Commands;
-using Omniace.Models.Constant;
+using static Omniace.Models.Constant;
 using Windows.System;
 using System.Security;
 
