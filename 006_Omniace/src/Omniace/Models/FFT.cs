@@ -16,7 +16,7 @@ using System.Runtime;
 
 namespace Omniace.Models
 {
-    class FFTAnalyzeRange
+    partial class FFTAnalyzeRange
     {
         /// <summary>
         /// 解析対象開始時刻（Saisei では遅延補正済み）

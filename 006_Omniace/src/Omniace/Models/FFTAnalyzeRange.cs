@@ -7,7 +7,7 @@ namespace Omniace.Models
     /// <summary>
     /// FFT解析範囲
     /// </summary>
-    public class FFTAnalyzeRange
+    public partial class FFTAnalyzeRange
     {
         /// <summary>
         /// サンプリング終了回数
