@@ -169,10 +169,6 @@ namespace Omniace.ViewModels
 			}
 		}
 
-		public async Task Recovery(StorageFolder folderPath, RestorItemsEnum restorItems)
-		{
-		}
-
 		public async Task Recovery(StorageFolder folderPath)
 		{
 		}
@@ -391,12 +387,5 @@ namespace Omniace.ViewModels
 		{
 		}
 
-		public async Task LoadGUISettingPrintFile(StorageFolder folderPath, int target, StorageFolder secondFolderPath)
-		{
-		}
-
-		public async Task LoadGUISettingPrintFile(StorageFolder folderPath, int target, StorageFolder secondFolderPath, bool isPrintOnly)
-		{
-		}
 	}
 }

@@ -40,17 +40,6 @@ namespace Omniace.ViewModels
         #endregion
 
         #region 閾値
-        /// <summary>
-        /// The send runs on a worker thread so the module command does not block the UI thread;
-        /// being async void, failures are not returned to the caller.
-        /// </summary>
-        public async void SendCmdThreshold(int threshold)
-        {
-            await Task.Run(() =>
-            {
-                moduleRA30_108Channel.SendCmdThreshold(threshold);
-            });
-        }
 
         /// <summary>
         /// Ignored unless the GUI is in the Normal state, so dial events are only subscribed while
@@ -153,13 +142,6 @@ namespace Omniace.ViewModels
         #endregion
 
         #region ヒステリシス
-        public async void SendCmdHysteresis(int hysteresis)
-        {
-            await Task.Run(() =>
-            {
-                moduleRA30_108Channel.SendCmdHysteresis(hysteresis);
-            });
-        }
 
         public void Hysteresis_Click(object sender, RoutedEventArgs e)
         {
@@ -248,16 +230,6 @@ namespace Omniace.ViewModels
         #endregion
 
         #region ローパスフィルタ
-        /// <summary>
-        /// Sends run off the UI thread, the same as the other SendCmd methods.
-        /// </summary>
-        public async void SendCmdLowpassFilterChange(LowpassFilterEnum lowpassFilter)
-        {
-            await Task.Run(() =>
-            {
-                moduleRA30_108Channel.SendCmdLowpassFilterChange(lowpassFilter);
-            });
-        }
 
         public void LowpassFilter_Click(object sender, RoutedEventArgs e)
         {
@@ -412,13 +384,6 @@ namespace Omniace.ViewModels
         #endregion
 
         #region 入力モード
-        public async void SendCmdInputMode(InputModeEnum inputMode)
-        {
-            await Task.Run(() =>
-            {
-                moduleRA30_108Channel.SendCmdInputMode(inputMode);
-            });
-        }
 
         public void InputMode_Click(object sender, RoutedEventArgs e)
         {
@@ -515,13 +480,6 @@ namespace Omniace.ViewModels
         #endregion
 
         #region チャタリング除去
-        public async void SendCmdChatteringRemoval(int chatteringRemoval)
-        {
-            await Task.Run(() =>
-            {
-                moduleRA30_108Channel.SendCmdChatteringRemoval(chatteringRemoval);
-            });
-        }
 
         public void ChatteringRemoval_Click(object sender, RoutedEventArgs e)
         {
@@ -633,13 +591,6 @@ namespace Omniace.ViewModels
         #endregion
 
         #region 入力レンジ(周期)
-        public async void SendCmdInputRangePeriod(InputRangeEnum_Period inputRange)
-        {
-            await Task.Run(() =>
-            {
-                moduleRA30_108Channel.SendCmdInputRange(inputRange);
-            });
-        }
 
         /// <summary>
         /// Click, LostFocus and dial handling differ per variant only in which enum type is used;
@@ -742,13 +693,6 @@ namespace Omniace.ViewModels
         #endregion
 
         #region 入力レンジ(周波数)
-        public async void SendCmdInputRangeFrequency(InputRangeEnum_Frequency inputRange)
-        {
-            await Task.Run(() =>
-            {
-                moduleRA30_108Channel.SendCmdInputRange(inputRange);
-            });
-        }
 
         public void InputRangeFrequency_Click(object sender, RoutedEventArgs e)
         {
@@ -839,13 +783,6 @@ namespace Omniace.ViewModels
         #endregion
 
         #region 入力レンジ(回転数)
-        public async void SendCmdInputRangeRotationSpeed(InputRangeEnum_RotationSpeed inputRange)
-        {
-            await Task.Run(() =>
-            {
-                moduleRA30_108Channel.SendCmdInputRange(inputRange);
-            });
-        }
 
         public void InputRangeRotationSpeed_Click(object sender, RoutedEventArgs e)
         {
@@ -936,13 +873,6 @@ namespace Omniace.ViewModels
         #endregion
 
         #region 入力レンジ(パルス幅)
-        public async void SendCmdInputRangePulseWidth(InputRangeEnum_PulseWidth inputRange)
-        {
-            await Task.Run(() =>
-            {
-                moduleRA30_108Channel.SendCmdInputRange(inputRange);
-            });
-        }
 
         public void InputRangePulseWidth_Click(object sender, RoutedEventArgs e)
         {
@@ -1033,17 +963,6 @@ namespace Omniace.ViewModels
         #endregion
 
         #region 入力レンジ(duty比)
-        /// <summary>
-        /// The duty-ratio range only has a send method here; it has no click, dial or reset
-        /// handler.
-        /// </summary>
-        public async void SendCmdInputRangeDutyRatio(InputRangeEnum_DutyRatio inputRange)
-        {
-            await Task.Run(() =>
-            {
-                moduleRA30_108Channel.SendCmdInputRange(inputRange);
-            });
-        }
         #endregion
     }
 }

@@ -76,29 +76,6 @@ namespace Omniace.ViewModels
 
 
         #region Processing module function call method
-        //---------------------------------------------------------------------------------
-        //RA30_108の設定コマンドを連続して発行した場合、モジュール内を処理が完了する前に
-        //次の設定コマンドを受け取ることがある。
-        //そのため一定時間のディレイを設けて、遅延時間を短くしている。
-        //※一部、遅延時間を保っていないと正しく設定できないものがある。
-        async public void SendCmdInputRangePowerFrequency(ModuleRA30_108Channel.InputRangeEnum_PowerFrequency inputRange)
-        {
-            // The pooled unit view model is shared, so slot, channel and range must all be set
-            // before SetPropertiesGUI reads them; setting them after the call leaves the previous
-            // channel's values in use.
-            UnitSelectInputRangePowerFrequencyViewModel uctl_unitInputRange = unitPoolVM.UctlUnitInputRangePowerFrequencyVM;
-            uctl_unitInputRange.SelectedSlot = slotNo;
-            uctl_unitInputRange.SelectedCh = SelectedChNo;
-            uctl_unitInputRange.SelectedRange = inputRange;
-            // SetPropertiesGUI comes last because it works from the selected slot, channel and
-            // range assigned just above.
-            uctl_unitInputRange.SetPropertiesGUI();
-
-            // The delay keeps consecutive setting commands apart so the module finishes one before
-            // the next arrives; some settings are not applied correctly if this gap is shortened
-            // or removed.
-            await Task.Delay(Constant.DelayTimeRs232Command);
-        }
         #pragma warning restore CS1998
 
 
@@ -183,22 +160,6 @@ namespace Omniace.ViewModels
         #region Processing module function call method
 
         #pragma warning disable CS1998
-        /// <summary>
-        /// Hands the chosen pulse integration range to the pooled editor view model for the current
-        /// slot and channel.
-        /// </summary>
-        async public void SendCmdInputRangePulseIntegration(ModuleRA30_108Channel.InputRangeEnum_PulseIntegration inputRange)
-        {
-            //RA3100モーダルコントロールViewに渡す引数をビューモデルに設定する。
-            UnitSelectInputRangePulseIntegrationViewModel uctl_unitInputRange = unitPoolVM.UctlUnitInputRangePulseIntegrationVM;
-            // Slot, channel and range are written to the shared pooled view model before
-            // SetPropertiesGUI, which reads them; unlike the power frequency range, no delay
-            // follows here.
-            uctl_unitInputRange.SelectedSlot = slotNo;
-            uctl_unitInputRange.SelectedCh = SelectedChNo;
-            uctl_unitInputRange.SelectedRange = inputRange;
-            uctl_unitInputRange.SetPropertiesGUI();
-         }
         #pragma warning restore CS1998
 
 
@@ -280,24 +241,6 @@ namespace Omniace.ViewModels
         #region Processing module function call method
 
         #pragma warning disable CS1998
-        /// <summary>
-        /// Builds a dialog view model for smoothing with this view model as the averages-setting
-        /// source; the smoothing state and count are stored on it exactly as passed.
-        /// </summary>
-        async public void SendCmdSmoothing(ModuleRA30_108Channel.AveragingEnum smoothing, int numberOfSmoothing)
-        {
-            //RA3100モーダルコントロールViewに渡す引数をビューモデルに設定する。
-            UctlChSettingRA30_108ViewModel.DialogViewModel _DialogViewModel = new UctlChSettingRA30_108ViewModel.DialogViewModel();
-
-            _DialogViewModel.MainVM = mainVM;
-            // This instance is handed over as IRA30_108AveragesSetting, so the dialog reads and
-            // writes the averages through this view model.
-            _DialogViewModel.IGetRA30_108AveragesSetting = this;
-            _DialogViewModel.DialogTitle = ResourceLoader.GetForViewIndependentUse().GetString("Smoothing");
-            _DialogViewModel.IsOnSmoothing = smoothing;
-            _DialogViewModel.NumberOfSmoothing = numberOfSmoothing;
-         
-        }
         #pragma warning restore CS1998
 
 
@@ -369,23 +312,6 @@ namespace Omniace.ViewModels
         #region Processing module function call method
 
         #pragma warning disable CS1998
-        /// <summary>
-        /// Same shape as SendCmdSmoothing, but for pulse averages; the values go into the
-        /// IsOnSmoothing and NumberOfSmoothing fields because the dialog view model has one pair of
-        /// fields for both averaging modes.
-        /// </summary>
-        async public void SendCmdPulseAverages(ModuleRA30_108Channel.AveragingEnum pulseAverages, int numberOfPulseAverages)
-        {
-            //RA3100モーダルコントロールViewに渡す引数をビューモデルに設定する。
-            UctlChSettingRA30_108ViewModel.DialogViewModel _DialogViewModel = new UctlChSettingRA30_108ViewModel.DialogViewModel();
-
-            _DialogViewModel.MainVM = mainVM;
-            _DialogViewModel.IGetRA30_108AveragesSetting = this;
-            _DialogViewModel.DialogTitle = ResourceLoader.GetForViewIndependentUse().GetString("PulseAverages");
-            _DialogViewModel.IsOnSmoothing = pulseAverages;
-            _DialogViewModel.NumberOfSmoothing = numberOfPulseAverages;
- 
-        }
         #pragma warning restore CS1998
 
 
@@ -440,21 +366,6 @@ namespace Omniace.ViewModels
         #region Processing module function call method
 
         #pragma warning disable CS1998
-        /// <summary>
-        /// Passes the pulses per revolution count to the pooled editor; the count is stored as
-        /// given with no range check here.
-        /// </summary>
-        async public void SendCmdPulsePerRevolution(int num)
-        {
-            //RA3100モーダルコントロールViewに渡す引数をビューモデルに設定する。
-            UnitSelectPulsePerRevolutionViewModel uctl_unitPulsePerRevolution = unitPoolVM.UctlUnitPulsePerRevolutionVM;
-            uctl_unitPulsePerRevolution.SelectedSlot = slotNo;
-            uctl_unitPulsePerRevolution.SelectedCh = SelectedChNo;
-            // The count is assigned before SetPropertiesGUI so the editor shows this channel's
-            // value, not the last one.
-            uctl_unitPulsePerRevolution.SelectedNumberOfPulse_PPR = num;
-            uctl_unitPulsePerRevolution.SetPropertiesGUI();
-        }
         #pragma warning restore CS1998
 
 
@@ -526,19 +437,6 @@ namespace Omniace.ViewModels
         #region Processing module function call method
 
         #pragma warning disable CS1998
-        /// <summary>
-        /// Polarity for the pulse width measurement goes to its own pooled editor, separate from
-        /// duty ratio and slope.
-        /// </summary>
-        async public void SendCmdPolarityPulseWidth(ModuleRA30_108Channel.PulsePolarityEnum pulsePolarity)
-        {
-            //RA3100モーダルコントロールViewに渡す引数をビューモデルに設定する。
-            UnitSelectPolarityPulseWidthViewModel uctl_unitPolarityPulseWidth = unitPoolVM.UctlUnitPolarityPulseWidthVM;
-            uctl_unitPolarityPulseWidth.SelectedSlot = slotNo;
-            uctl_unitPolarityPulseWidth.SelectedCh = SelectedChNo;
-            uctl_unitPolarityPulseWidth.SelectedPolarity = pulsePolarity;
-            uctl_unitPolarityPulseWidth.SetPropertiesGUI();
-        }
         #pragma warning restore CS1998
 
 
@@ -613,18 +511,6 @@ namespace Omniace.ViewModels
 
         #region Processing module function call method
         #pragma warning disable CS1998
-        /// <summary>
-        /// Same sequence as the pulse width polarity, but using the duty ratio editor view model.
-        /// </summary>
-        async public void SendCmdPolarityDutyRatio(ModuleRA30_108Channel.PulsePolarityEnum pulsePolarity)
-        {
-            //RA3100モーダルコントロールViewに渡す引数をビューモデルに設定する。
-            UnitSelectPolarityDutyRatioViewModel uctl_unitPolarityDutyRatio = unitPoolVM.UctlUnitPolarityDutyRatioVM;
-            uctl_unitPolarityDutyRatio.SelectedSlot = slotNo;
-            uctl_unitPolarityDutyRatio.SelectedCh = SelectedChNo;
-            uctl_unitPolarityDutyRatio.SelectedPolarity = pulsePolarity;
-            uctl_unitPolarityDutyRatio.SetPropertiesGUI();
-        }
         #pragma warning restore CS1998
 
 
@@ -692,20 +578,6 @@ namespace Omniace.ViewModels
         #region Processing module function call method
 
         #pragma warning disable CS1998
-        /// <summary>
-        /// The value is in hertz, as the CenterFrequency_Hz property it is stored in shows.
-        /// </summary>
-        async public void SendCmdCenterFrequency(double centerFrequency)
-        {
-            //RA3100モーダルコントロールViewに渡す引数をビューモデルに設定する。
-            UnitSelectCenterFrequencyViewModel uctl_unitCenterFrequency = unitPoolVM.UctlUnitCenterFrequencyVM;
-            uctl_unitCenterFrequency.SelectedSlot = slotNo;
-            uctl_unitCenterFrequency.SelectedCh = SelectedChNo;
-            // Stored before SetPropertiesGUI so the editor opens with the requested center
-            // frequency.
-            uctl_unitCenterFrequency.CenterFrequency_Hz = centerFrequency;
-            uctl_unitCenterFrequency.SetPropertiesGUI();
-        }
         #pragma warning restore CS1998
 
 
@@ -773,19 +645,6 @@ namespace Omniace.ViewModels
 
         #region Processing module function call method
         #pragma warning disable CS1998
-        /// <summary>
-        /// Slope polarity for pulse counting uses its own pooled editor, set up in the same slot,
-        /// channel, value order.
-        /// </summary>
-        async public void SendCmdSlopePulseCount(ModuleRA30_108Channel.PulsePolarityEnum polarity)
-        {
-            //RA3100モーダルコントロールViewに渡す引数をビューモデルに設定する。
-            UnitSelectSlopePulseCountViewModel uctl_unitSlopePulseCount = unitPoolVM.UctlUnitSlopePulseCountVM;
-            uctl_unitSlopePulseCount.SelectedSlot = slotNo;
-            uctl_unitSlopePulseCount.SelectedCh = SelectedChNo;
-            uctl_unitSlopePulseCount.SelectedPolarity = polarity;
-            uctl_unitSlopePulseCount.SetPropertiesGUI();
-        }
         #pragma warning restore CS1998
 
         #endregion

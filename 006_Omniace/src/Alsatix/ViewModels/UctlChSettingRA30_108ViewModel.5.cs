@@ -187,7 +187,7 @@ namespace Omniace.ViewModels
         /// <summary>
         /// Send setting of the Smoothing to RA3100
         /// </summary>
-        private async void SendCmdSmoothing(AveragingEnum smoothing, int numberOfSmoothing)
+        public async void SendCmdSmoothing(AveragingEnum smoothing, int numberOfSmoothing)
         {
             // Sends only when the mode or the count differs; both travel in one command, so a
             // change to either resends the pair.
@@ -203,7 +203,7 @@ namespace Omniace.ViewModels
         /// <summary>
         /// Send setting of the Pulse averages to RA3100
         /// </summary>
-        private async void SendCmdPulseAverages(AveragingEnum pulseAverages, int numberOfPulseAverages)
+        public async void SendCmdPulseAverages(AveragingEnum pulseAverages, int numberOfPulseAverages)
         {
             // Same rule as smoothing: no command when both the averaging mode and the count
             // already match.

@@ -695,48 +695,6 @@ namespace Omniace.Models
             return 0;
         }
 
-        public async Task<int> MainUnitConnect(int port,IPAddress ipAddress)
-        {
-            int maxTryCount = Constant.RetryTimes;
-            int retryInterval = Constant.RetryInterval;
-
-            for (int i = 0; i < maxTryCount; i++)
-            {
-                try
-                {
-                    break;
-                }
-                catch (Exception e)
-                {
-                    if (i < maxTryCount - 1)
-                        System.Diagnostics.Debug.Print(e.Message);
-                    Thread.Sleep(retryInterval);
-                }
-            }
-
-
-            return 0;
-        }
-
-
-        /// <summary>
-        /// Closes the socket on a worker thread while holding the lock that is shared with connect,
-        /// and ignores any exception from the close.
-        /// </summary>
-        public async Task MainUnitClose()
-        {
-            await Task.Factory.StartNew(() =>
-            {
-                lock (lockObj)
-                {
-                    try
-                    {
-                        socket.Close();
-                    }
-                    catch { }
-                }
-            });
-        }
 
         /// <summary>
         /// Sends a command and sends it again while the reply is Busy, with up to

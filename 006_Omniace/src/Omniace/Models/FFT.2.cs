@@ -786,21 +786,6 @@ namespace Omniace.Models
             return elapsedCount;
         }
 
-        private async Task<bool> UpdateSamplingDataAsync(int mode, double elapsedCount)
-        {
-            try
-            {
-                await Task.Run(() => JudgeInterval(DateTime.Now, DateTime.Now, FftSetting1.SamplingPoints, 100000000D));
-                return true;
-            }
-            catch (Exception ex)
-            {
-                await FileManager.AddLogAsync("_updateTimerEvent() 3 失敗: " + ex.Message);
-                mainVM.StatusBarText = ex.Message;
-                return false;
-            }
-        }
-
         public (ComRACentral.UICommandMode mode, ComRACentral.UICommandErr err, string paramArrayCsv, int ackWaitTimeMs) UIGetCommandSetting(string[] paramArray)
         {
             int numGraph = (int)FftSetting1Monitor.NumGraphDisplay;

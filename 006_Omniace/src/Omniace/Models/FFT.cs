@@ -914,25 +914,6 @@ namespace Omniace.Models
         private bool RecordCloseEnd = false;
 
         /// <summary>
-        /// 解析設定ファイルを保存する
-        /// </summary>
-        /// <returns></returns>
-        public async Task SaveSettingFile(StorageFolder folderPath, int tartget)
-        {
-            if (tartget== 0)
-            {
-                System.Diagnostics.Trace.WriteLine("save: FftSetting1!1");
-                System.Diagnostics.Trace.WriteLine("this.FftSetting1!2=" + this.FftSetting1!=null);
-                System.Diagnostics.Trace.WriteLine("this.FftSetting1!2=" + this.FftSetting1.Mode);
-                await FFTSettingFileManager.WriteAsync(FftSetting1, folderPath);
-            }
-            else
-            {
-                await FFTSettingFileManager.WriteAsync(FftSetting2, folderPath);
-            }
-        }
-
-        /// <summary>
         /// 解析設定ファイルをロードする
         /// </summary>
         /// <returns></returns>

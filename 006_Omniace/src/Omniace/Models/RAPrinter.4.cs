@@ -384,11 +384,6 @@ namespace Omniace.Models
             await SendCmd(CommandCode.RV, "0");
         }
 
-        public async Task SendCmd(CommandCode cmd, string parameter)
-        {
-            await SendCmd(cmd, parameter, 0);
-        }
-
 
         /// <summary>
         /// A fault in any one of these flags counts as a printer error. Buffer and command flags

@@ -292,9 +292,5 @@ namespace Omniace.Models
             } while (true);
         }
 
-        private async Task ResetPrinter()
-        {
-            await SendCmd(CommandCode.P09, "0");
-        }
     }
 }

@@ -122,8 +122,6 @@ namespace Omniace.Models
         private bool reqForceStop;
         private int sendRowNo;
 
-        public bool seqflg { get => _seqflg; set => _seqflg = value; }
-
         /// <summary>
         /// The send timer runs from construction and drains queued raster data every 30 ms. The
         /// process check timer fires once (AutoReset false) after 60 s; WaitPrinterBufferEmpty
@@ -335,20 +333,6 @@ namespace Omniace.Models
             commandSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             commandSocket.Connect(hostName, port);
             commandSocket.BeginReceive(RevCommandBuffer, 0, BufferSize, 0, new AsyncCallback(this.CommandReceiveCallback), commandSocket);
-        }
-
-        /// <summary>
-        /// Data port replies are only drained. The receive is re-armed while bytes keep coming; a
-        /// zero-length read (peer closed) ends the chain.
-        /// </summary>
-        private async void DataReceiveCallback(IAsyncResult asyncResult)
-        {
-            int RecvSize= 0;
-            RecvSize = dataSocket.EndReceive(asyncResult);
-            if (RecvSize>0)
-            {
-                dataSocket.BeginReceive(RevDataBuffer, 0, BufferSize, 0, new AsyncCallback(this.DataReceiveCallback), dataSocket);
-            }
         }
 
         /// <summary>
@@ -1373,28 +1357,6 @@ namespace Omniace.Models
             }
 
             await WaitPrinterBufferEmpty();
-        }
-
-        /// <summary>
-        /// A record still running is stopped first, so P06 starts a new record.
-        /// </summary>
-        private async Task StartRecord(bool print16Lines)
-        {
-            if (ResPrinter.RecordStatus)
-                await StopRecord();
-
-            var option = print16Lines ? 1 : 0;
-            await SendCmd(CommandCode.P06, $"{option}");
-            if (is_wait_response_cmd(CommandCode.P06))
-            {
-                Status = PrinterFuncStatus.RecordStartError;
-                return;
-            }
-            if (resStatus < 0)
-            {
-                Status = PrinterFuncStatus.RecordStartError;
-                return;
-            }
         }
 
         /// <summary>

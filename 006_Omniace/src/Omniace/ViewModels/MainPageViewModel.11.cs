@@ -354,13 +354,6 @@ namespace Omniace.ViewModels
 
         #region SaveGUISettingOtherFile
 
-        /// <summary>
-        /// 「その他設定１」ファイルを書き込みます
-        /// </summary>
-        /// <param name="folderPath"></param>
-        public async Task SaveGUISettingOtherFile(StorageFolder folderPath, int tartget)
-        {
-        }
         #endregion
 
         #region LoadGUISettingFotherUnit
@@ -377,23 +370,10 @@ namespace Omniace.ViewModels
 
         #region SaveGUISettingCommunicationFile
 
-        /// <summary>
-        /// 通信設定ファイルを書き込みます
-        /// </summary>
-        /// <param name="folderPath"></param>
-        public async Task SaveGUISettingCommunicationFile(StorageFolder folderPath)
-        { }
         #endregion
 
         #region LoadGUISettingCommunicationFile
 
-        /// <summary>
-        /// 通信設定ファイルを開いて、現在の状態を反映します。
-        /// </summary>
-        /// <param name="folderPath"></param>
-        public async Task LoadGUISettingCommunicationFile(StorageFolder folderPath, StorageFolder secondFolderPath)
-        {
-        }
         #endregion
 
         #region SaveGUISettingViewerFile

@@ -484,81 +484,6 @@ namespace Omniace.ViewModels
 
         #region [記録前UI状態準備処理]
 
-        private async Task RecordPreProc()
-        {
-            IReadOnlyList<StorageFolder> folderList = await KnownFolders.VideosLibrary.GetFoldersAsync();
-            // The folder list is read once up front and reused by both trigger branches below.
-            int nCount = folderList.Count;
-
-            // トリガタイプを取得する。
-            int triggerType = MainControl.RA3100.RA3100RecordParameter.Trigger.TriggerType;
-            string recordName = "";
-            // Trigger 0x00181000 (Start Stop Start) keeps the current path and record name only
-            // when recording starts from monitor or adjuster.
-            if ((triggerType == 0X00181000)   // Start Stop Start
-                && ((GUIDisplayState == GUIDisplayStateEnum.Monitor) || (GUIDisplayState == GUIDisplayStateEnum.Adjuster))
-               )
-            {
-                // 2回連続の記録時のパスとレコード名を保持（中断などで元のグラフ波形描画先が分かるように）
-                MainControl.RA3100.RA3100Status.StartStopStartSavedPath = MainControl.RA3100RecordDataIO.NowPath;
-                foreach (StorageFolder folder in folderList)
-                {
-                    // The match is a case-insensitive substring test of the full path, and the
-                    // first matching folder in the list wins.
-                    if (Path.Combine(KnownFolders.VideosLibrary.Path, MainControl.RA3100RecordDataIO.NowPath).ToLower().Contains(folder.Path.ToString().ToLower()))
-                    {
-                        MainControl.RA3100.RA3100Status.StartStopStartSavedRecName = folder.DisplayName;
-                        break;
-                    }
-                }
-            }
-            if ((GUIDisplayState == GUIDisplayStateEnum.Monitor) || (GUIDisplayState == GUIDisplayStateEnum.Adjuster))
-            {
-                // モニタらアジャスタから記録時は現在モニタでの表示対象をZCALに
-                MainControl.RA3100.RA3100Status.ActiveGUISheetRecordBeforeMonitor = MainControl.RA3100.RA3100Status.ActiveGUISheet;
-                // In R&D control mode ZCal is skipped and the monitor lock flag is set instead.
-                if (MainControl.RA3100.RA3100RecordParameter.ControlMode != RA3100RecordParameter.ControlModeEnum.RandD)
-                {
-                    await MainControl.RA3100.ZCal();
-                }
-                else
-                {
-                    MainControl.RA3100.RA3100Status.IsLock_RAndDMonitor = true;
-                }
-
-                MainControl.RA3100SubProc.OperationStatus = RA3100SubProc.OperationStatusEnum.Recording;
-                MainControl.RA3100.RA3100Status.ViewStatus = Constant.ViewStatus.viewStartUp;
-            }
-            else if ((GUIDisplayState == GUIDisplayStateEnum.Record) && (triggerType == 0X00201002))   //  single-repeat double
-            {
-                recordName = MainControl.RA3100.RecordDataInfo.Name;
-                // The record name is left-padded with zeros to 10 characters to match the folder
-                // display names, so "123" becomes "0000000123".
-                recordName = recordName.PadLeft(10, '0');
-                foreach (StorageFolder folder in folderList)
-                {
-                    if (folder.DisplayName == recordName)
-                    {
-                        // 2回連続の記録時のパスとレコード名を保持（中断などで元のグラフ波形描画先が分かるように）
-                        MainControl.RA3100.RA3100Status.RecordDoubleRecordingSavedRecName = recordName;
-                        MainControl.RA3100.RA3100Status.RecordDoubleRecordingSavedPath = folder.Path;
-                        break;
-                    }
-                }
-
-                // シングル一回目トリガ待ちのデータを残す
-                MainControl.RA3100SubProc.UpdateMenu = true;
-                //処理を中断
-                MainControl.RA3100SubProc.RecordDataSave();
-
-                MainControl.RA3100.RA3100Status.ViewStatus = Constant.ViewStatus.viewRecord;
-            }
-            // Glitch lock and glitch seconds are cleared on every path, whatever the display state
-            // or trigger type.
-            MainControl.RA3100.RA3100Status.IsLockTriggerGlitch = false;
-            MainControl.RA3100.RA3100Status.GlitchCySec = 0;
-        }
-
         #endregion
 
         private async void UpdateThumbnailCursorString()
@@ -791,54 +716,6 @@ namespace Omniace.ViewModels
         }
         #region[イベントハンドラ]
 
-        private async void MainControl_FinishedInitialization(object sender, EventArgs e)
-        {
-            // 波形描画を開始する。
-
-            MainControl.RA3100.RA3100Status.ViewStatus = Constant.ViewStatus.viewStartUp;
-            MainControl.ViewGraph(MainControl.RA3100, MainControl.RA3100.RA3100Status.ActiveGUISheet);
-
-            // 波形描画のタイマー作動指示フラグを立てる。
-            MainControl.RA3100SubProc.IsUpdateViewGraph = true;
-
-            //ケーブル断線
-            MainControl.RA3100.RA3100Status.SingleCableDiscStatus = MainControl.RA3100dll.GetCableD2DetectResult(0);
-
-            int i = MainControl.ComRACentral.GetUIFParameter(Constant.GBMStructure.GBMUIFParameter.RadthUpdateKind);
-            //ケーブル版数不一致
-            if (MainControl.RA3100.RA3100Status.SingleCableDiscStatus == true)
-            {
-                MainControl.RA3100.CableDiscStatus = true;
-            }
-            //ケーブル未接続（強度・断線）
-            if (i == (int)I_GFWI.FirmUpdateKind.GFWI_UPDATE_KIND_MAINBODY)
-            {
-                MainControl.RA3100.CableDiscStatus = true;
-            }
-            PreCableDiscStatus = MainControl.RA3100.CableDiscStatus;
-
-
-            //メモリ自動保存チェック
-            DelAUTOsaveData();
-            int n = 0;
-            // m runs from 1 to PresetNum+8. The first PresetNum values query memory slots
-            // 1..PresetNum, and the last eight query slots 1..8 a second time. For example, with
-            // PresetNum 10, m 11..18 maps to n 1..8. TresholdBtnMemoryNotExits is indexed by m-1,
-            // so it needs at least PresetNum+8 entries.
-            for (int m = 1; m < (Constant.PresetNum + 9); m++)
-            {
-                if (m >= (Constant.PresetNum + 1))
-                {
-                    n = m - Constant.PresetNum;
-                }
-                else
-                {
-                    n = m;
-                }
-                TresholdBtnMemoryNotExits[m - 1] = MainControl.RA3100.RecordDataIO.MemoryExistance(n);
-            }
-        }
-
         /// <summary>
         /// 印刷する関数
         /// </summary>
@@ -879,17 +756,6 @@ namespace Omniace.ViewModels
                         await classObject.PrintStop();
                     }
                 }
-            }
-        }
-
-        /// <summary>
-        /// 任意速度の設定を画面に伝播する関数
-        /// </summary>
-        private async void AnySpeedSetting_PropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            if (e.PropertyName == "WriteAnySpeed")
-            {
-                await MainControl.RA3100.SettingDataIO.WriteAnySpeedDataAsync(MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed);
             }
         }
 

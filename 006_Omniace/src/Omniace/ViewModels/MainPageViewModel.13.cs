@@ -32,63 +32,6 @@ namespace Omniace.ViewModels
         /*
          * 記録データリストを取得
          */
-        public static async Task<(List<StorageFolder>, int, int, int, int)> GetRecordDataList
-            (
-            StorageFolder sourceFolder,             // 記録データフォルダ
-            int totalCount,                         // 同区画内での時系列の記録データの数
-            bool readTotalCount,                    // 同区画内での時系列の記録データの数を取得
-            int pageNo,
-            MainControl mainControl
-            )
-        {
-            // The pages hold Constant.RecordPageRecordNum folders, named record_ plus the absolute
-            // index padded to 10 digits. With 20 per page, page 2 reads record_0000000040 to
-            // record_0000000059.
-            List<StorageFolder> recordDataList = new List<StorageFolder>();
-            for (int i = 0; i < Constant.RecordPageRecordNum; i++)
-            {
-                string folderName = string.Format("record_{0:D10}", (pageNo * Constant.RecordPageRecordNum) + i);
-                try
-                {
-                    // 記録データフォルダ
-                    StorageFolder currentRecordFolder = await sourceFolder.GetFolderAsync(folderName);
-
-                    recordDataList.Add(currentRecordFolder);
-                }
-                catch (Exception e)
-                {
-                    Console.WriteLine(folderName);
-                    Console.WriteLine(e.ToString());
-                    // The first missing or unreadable folder ends the page, so a gap hides every
-                    // later record on that page.
-                    break;
-                }
-            }
-
-            // パソコンへの記録データのダウンロード予約結果
-            int dataCount = await mainControl.PrepareDataTransfer();
-
-            // When the header is not read, both counts are just the totalCount passed in.
-            int dateTimeControlCount = totalCount;
-            int dateTimeControlCountDetail = totalCount;
-
-            // 同区画内での時系列の記録データの数
-            // 取得したいときのみ取得
-            if (readTotalCount)
-            {
-                // The header is read at the page's start index counted in
-                // ReadingRecordKokanUVFNumMax units, a different constant from the folder paging.
-                // The detail count is DataLen2 minus DataLen1.
-                await mainControl.RA3100.ReadHeader(DataNo: pageNo * Constant.ReadingRecordKokanUVFNumMax);  // 同区画内での時系列の記録データの数
-                dateTimeControlCount = mainControl.RA3100.HeaderBlock.DataLen1;
-                dateTimeControlCountDetail = mainControl.RA3100.HeaderBlock.DataLen2 - mainControl.RA3100.HeaderBlock.DataLen1;
-            }
-
-            // ページ選択設定の保存
-            await mainControl.SettingSaveAsyncRecordList();
-
-            return (recordDataList, dataCount, dateTimeControlCount, totalCount, dateTimeControlCountDetail);
-        }
 
 
         // 記録データリストを取得

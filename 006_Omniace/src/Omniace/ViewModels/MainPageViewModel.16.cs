@@ -803,57 +803,6 @@ namespace Omniace.ViewModels
         #endregion
 
         #region private void UpdateRemainingStatus() // SDCardStatusTimer_Tick
-        private void UpdateRemainingStatus()
-        {
-            SSDRemaining = MainControl.RA3100.RA3100Status.SSDRemaining;
-            // Paper used adds the printer's current count to the length carried over in
-            // prePaperRemaining. OnTestPrintEnd zeroes both.
-            UsedPaperLength = MainControl.BuiltInPrinter.ResPrinter.PaperLength + prePaperRemaining;
-            PanelKeyLockStatus = MainControl.RA3100.RA3100Event.LockPanelKey;
-            TouchPanelLockStatus = MainControl.RA3100.RA3100Event.LockTouchpanel;
-
-            #region 残量表示色
-            //残量表示色の切り替え
-            if (SSDRemainingPercent > Constant.RemainingThreshold)
-            {
-                //白の文字色
-                SSDRemainingColor = new SolidColorBrush(Constant.RemainingOKColor);
-                //残量バーをグレーにして
-                SSDReaminingBarColor = new SolidColorBrush(Constant.RemainingOKBarColor);
-                //残量警告リセット
-                SSDremainingStatus = false;
-            }
-            else
-            {
-                //黄文字色
-                SSDRemainingColor = new SolidColorBrush(Constant.RemainingErrColor);
-                //残量バーを赤にして
-                SSDReaminingBarColor = new SolidColorBrush(Constant.RemainingErrBarColor);
-                //残量警告発生
-                SSDremainingStatus = true;
-            }
-            // At or below the threshold, the text and bar switch to warning colours and the
-            // warning flag is set; the same rule applies to SSD space above.
-            if (PaperRemainingPercent > Constant.RemainingThreshold)
-            {
-                //白の文字色
-                PaperRemainingColor = new SolidColorBrush(Constant.RemainingOKColor);
-                //残量バーをグレーにして
-                PaperRemainingBarColor = new SolidColorBrush(Constant.RemainingOKBarColor);
-                //残量警告リセット
-                PaperRemainingStatus = false;
-            }
-            else
-            {
-                //黄文字色
-                PaperRemainingColor = new SolidColorBrush(Constant.RemainingErrColor);
-                //残量バーを赤にして
-                PaperRemainingBarColor = new SolidColorBrush(Constant.RemainingErrBarColor);
-                //残量警告発生
-                PaperRemainingStatus = true;
-            }
-            #endregion
-        }
         #endregion
 
         #region private void OnTestPrintEnd() // TestPrintDialog_TestprintEnd
@@ -982,57 +931,9 @@ namespace Omniace.ViewModels
         #endregion
 
         #region private void UpdateTextPrintingEnabled() // PrintStatus/MeasureState/MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.RecordActive/MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.PrintActive/PrintProhibit
-        private void UpdateTextPrintingEnabled()
-        {
-            // The branches are tested in order. Idle with no printing enables both; a scroll print
-            // enables only the monitor text unless the printer is closing a record; a running
-            // record with no paper output enables both.
-            if (MeasureState == MeasureStateEnum.Waiting && PrintStatus == PrintKeyStatusEnum.Off && !PrintProhibit)
-            {
-                TextPrintingEnabledMonitor = true;
-                TextPrintingEnabledSaisei = true;
-            }
-            else if (PrintStatus == PrintKeyStatusEnum.YTScrollMonitorPrinting && MainControl.BuiltInPrinter.Status != RAPrinter.PrinterFuncStatus.RecordClosing)
-            {
-                TextPrintingEnabledMonitor = true;
-                TextPrintingEnabledSaisei = false;
-            }
-            else if (PrintStatus == PrintKeyStatusEnum.YTScrollRecordPrinting && MainControl.BuiltInPrinter.Status != RAPrinter.PrinterFuncStatus.RecordClosing)
-            {
-                TextPrintingEnabledMonitor = true;
-                TextPrintingEnabledSaisei = false;
-            }
-            else if (MeasureState != MeasureStateEnum.Waiting && (MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.RecordActive == 0 || !MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.PrintActive) && PrintStatus == PrintKeyStatusEnum.Off)
-            {
-                TextPrintingEnabledMonitor = true;
-                TextPrintingEnabledSaisei = true;
-            }
-            else
-            {
-                TextPrintingEnabledMonitor = false;
-                TextPrintingEnabledSaisei = false;
-            }
-        }
         #endregion
 
         #region private void UpdatePrintScreenShotEnable() // MeasureState/PrintStatus/PrintProhibit/MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.RecordActive/MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.PrintActive
-        private void UpdatePrintScreenShotEnable()
-        {
-
-            // When printing is prohibited in the idle state, PrintScreenShotEnable is left at its
-            // previous value rather than set to false.
-            if (MeasureState == MeasureStateEnum.Waiting && (PrintStatus == PrintKeyStatusEnum.Off || PrintStatus == PrintKeyStatusEnum.LongPressed))
-            {
-                if (!PrintProhibit)
-                {
-                    PrintScreenShotEnable = true;
-                }
-            }
-            else
-            {
-                PrintScreenShotEnable = false;
-            }
-        }
         #endregion
         #endregion
     }

@@ -267,11 +267,6 @@ namespace Omniace.ViewModels
 
 
 
-        private async Task ShutDown()
-        {
-            await ShutDownProc( );
-        }
-
 
 
         /// <summary>

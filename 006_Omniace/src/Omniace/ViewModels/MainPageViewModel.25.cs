@@ -79,7 +79,7 @@ namespace Omniace.ViewModels
 			await DigitalView_Monitor.LoadSettingFile(folderPath, ParameterFolder);
 		}
 
-		private async Task Recovery(StorageFolder folderPath, UctlRestorSelectionDialog.RestorItemsEnum restorItems)
+		public async Task Recovery(StorageFolder folderPath, UctlRestorSelectionDialog.RestorItemsEnum restorItems)
 		{
 			if (restorItems.HasFlag(UctlRestorSelectionDialog.RestorItemsEnum.Recording))
 				await Recovery(folderPath);

@@ -47,7 +47,7 @@ namespace Omniace.ViewModels
         /// Convenience overload that loads both screen and print settings by passing isPrintOnly as
         /// false.
         /// </summary>
-        async Task LoadGUISettingPrintFile(StorageFolder folderPath, int target, StorageFolder secondFolderPath)
+        public async Task LoadGUISettingPrintFile(StorageFolder folderPath, int target, StorageFolder secondFolderPath)
         {
             await LoadGUISettingPrintFile(folderPath, target, secondFolderPath, false);
         }
@@ -57,7 +57,7 @@ namespace Omniace.ViewModels
         /// applying the file is swallowed, so the caller cannot tell a failed load from a file that
         /// was simply absent.
         /// </summary>
-        async Task LoadGUISettingPrintFile(StorageFolder folderPath, int target, StorageFolder secondFolderPath, bool isPrintOnly)
+        public async Task LoadGUISettingPrintFile(StorageFolder folderPath, int target, StorageFolder secondFolderPath, bool isPrintOnly)
         {
             try
             {

@@ -11,40 +11,6 @@ namespace Omniace.ViewModels
 
     public partial class MainPageViewModel : ViewModelBase
     {
-        /// <summary>
-        /// 解析ウインドウ　レイアウト保存ファイルを保存する
-        /// </summary>
-        public async Task SaveGUISettingMonitorFile(StorageFolder folderPath)
-        {
-            // Every error is swallowed, so a caller cannot tell whether GUISettingDisplay.ini was
-            // written. Only the YT display section goes into this file.
-            try
-            {
-                StringBuilder str = new StringBuilder(256);
-                str
-                    .Append("[YTDisplay]\n")
-                    .Append($"YTGridColor={YTGridColorIndex}\n")
-                    .Append($"YTGridAuxiliaryLine={YTGridAuxiliaryLineEnable}\n")
-                    .Append($"YTTriggerLineEnable={YTTriggerLineEnable}\n")
-                    .Append($"YTMarkLineEnable={YTMarkLineEnable}\n")
-                    .Append($"YTSearchResultLineEnable={YTSearchResultLineEnable}\n")
-                ;
-
-                //保存するファイルを作成する
-                StorageFile file = await Models.Utility.CreateFileAsyncRetry(folderPath, "GUISettingDisplay.ini", CreationCollisionOption.ReplaceExisting);
-                //指定したファイル名で保存する
-                Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-                using (Stream stream = await file.OpenStreamForWriteAsync())
-                using (StreamWriter sw = new StreamWriter(stream, Encoding.UTF8)) {
-                    // The text already ends in "\n", so WriteLineAsync adds one more line break at
-                    // the end of the file.
-                    await sw.WriteLineAsync(str.ToString()); }
-            }
-            catch
-            {
-                //何もしない
-            }
-        }
 
         /// <summary>
         /// 再生ウインドウ　レイアウト保存ファイルを保存する

@@ -199,19 +199,6 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// エラーメッセージを表示する
-        /// </summary>
-        /// <param name="text"></param>
-        private async Task OpenErrSelRecFolderDialog(string text)
-        {
-            using (var dialog = new UserControls.UctlDialogBox(this))
-            {
-                // ダイアログを表示
-                await dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Error_"), text, UserControls.UctlDialogBox.Buttons.OK, false);
-            }
-        }
-
-        /// <summary>
         /// ウェイト付き設定
         /// </summary>
         /// <returns></returns>

@@ -75,16 +75,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        // UIスレッドでGBMからパラメータを更新
-        private async void UpdateParameterFromGBMOnDispatcher()
-        {
-            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal,
-                () =>
-                {
-                    UpdateParameterFromGBM();
-                });
-        }
-
         // SSD残量・紙残量・ロック状態の表示更新
         private async void UpdateRemainingStatus()
         {

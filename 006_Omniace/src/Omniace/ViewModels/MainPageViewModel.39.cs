@@ -183,7 +183,7 @@ namespace Omniace.ViewModels
         /// Returns the page's folders newest first, with the count kept, the total count, the page
         /// count and the page number actually used.
         /// </summary>
-        private static async Task<(List<StorageFolder>, int, int, int, int)> GetRecordDataList(StorageFolder sourceFolder, int totalCount, bool readTotalCount, int pageNo, MainControl mainControl)
+        public static async Task<(List<StorageFolder>, int, int, int, int)> GetRecordDataList(StorageFolder sourceFolder, int totalCount, bool readTotalCount, int pageNo, MainControl mainControl)
         {
             var folders = new List<StorageFolder>();
 

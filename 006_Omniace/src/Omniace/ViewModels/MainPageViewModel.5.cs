@@ -344,7 +344,6 @@ namespace Omniace.ViewModels {
             set { _ChSelectSlots = value; }
         }
 
-        int _ChSelectSelectedSlotNo;
         public int ChSelectSelectedSlotNo {
             get { return _ChSelectSelectedSlotNo; }
             set {
@@ -352,7 +351,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        Channel _ChSelectSelectedCh;
         public Channel ChSelectSelectedCh {
             get { return _ChSelectSelectedCh; }
             set {
@@ -517,7 +515,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorA_XText1;
         public string YtCursorA_XText1 {
             get { return _YtCursorA_XText1; }
             set {
@@ -525,7 +522,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorA_XText2;
         public string YtCursorA_XText2 {
             get { return _YtCursorA_XText2; }
             set {
@@ -533,7 +529,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorA_YText;
         public string YtCursorA_YText {
             get { return _YtCursorA_YText; }
             set {
@@ -541,7 +536,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        List<string> _YtCursorA_YTextList;
         public List<string> YtCursorA_YTextList {
             get { return _YtCursorA_YTextList; }
             set {
@@ -561,7 +555,6 @@ namespace Omniace.ViewModels {
         }
 
 
-        string _YtCursorB_XText1;
         public string YtCursorB_XText1 {
             get { return _YtCursorB_XText1; }
             set {
@@ -569,7 +562,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorB_XText2;
         public string YtCursorB_XText2 {
             get { return _YtCursorB_XText2; }
             set {
@@ -577,7 +569,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorB_YText;
         public string YtCursorB_YText {
             get { return _YtCursorB_YText; }
             set {
@@ -585,7 +576,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        List<string> _YtCursorB_YTextList;
         public List<string> YtCursorB_YTextList {
             get { return _YtCursorB_YTextList; }
             set {
@@ -593,7 +583,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorAB_XText1;
         public string YtCursorAB_XText1 {
             get { return _YtCursorAB_XText1; }
             set {
@@ -601,7 +590,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorAB_XText2;
         public string YtCursorAB_XText2 {
             get { return _YtCursorAB_XText2; }
             set {
@@ -609,7 +597,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorAB_YText;
         public string YtCursorAB_YText {
             get { return _YtCursorAB_YText; }
             set {
@@ -617,7 +604,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        List<string> _YtCursorAB_YTextList;
         public List<string> YtCursorAB_YTextList {
             get { return _YtCursorAB_YTextList; }
             set {

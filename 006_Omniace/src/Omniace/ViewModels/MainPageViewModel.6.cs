@@ -28,7 +28,6 @@ namespace Omniace.ViewModels
 {
     public partial class MainPageViewModel : Prism.Windows.Mvvm.ViewModelBase
     {
-        private string _DivsecPresetText3;
 
         /// <summary>
         /// モニタ用と再生用でのメインウィンドウGUI部を切り替えます。
@@ -65,8 +64,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DivsecPresetText4;
-
         /// <summary>
         /// モニタ用と再生用でのメインウィンドウGUI部を切り替えます。
         /// </summary>
@@ -97,8 +94,6 @@ namespace Omniace.ViewModels
                 SetProperty(ref _DivsecPresetText4, value);
             }
         }
-
-        private string _DivsecPresetText5;
 
         /// <summary>
         /// モニタ用と再生用でのメインウィンドウGUI部を切り替えます。
@@ -131,8 +126,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DivsecPresetText6;
-
         /// <summary>
         /// モニタ用と再生用でのメインウィンドウGUI部を切り替えます。
         /// </summary>
@@ -164,14 +157,12 @@ namespace Omniace.ViewModels
             }
         }
 
-        private Visibility _DivsecPresetVisibilityMonitor;
         public Visibility DivsecPresetVisibilityMonitor
         {
             get { return _DivsecPresetVisibilityMonitor; }
             set { SetProperty(ref _DivsecPresetVisibilityMonitor, value); }
         }
 
-        private Visibility _DivsecPresetVisibilitySaisei;
         public Visibility DivsecPresetVisibilitySaisei
         {
             get { return _DivsecPresetVisibilitySaisei; }
@@ -179,7 +170,6 @@ namespace Omniace.ViewModels
         }
 
 
-        private SamplingTime _DivsecPreset1Monitor;
         public SamplingTime DivsecPreset1Monitor
         {
             get { return _DivsecPreset1Monitor; }
@@ -198,8 +188,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DivsecPresetText1Monitor;
-
         public string DivsecPresetText1Monitor
         {
             get { return _DivsecPresetText1Monitor; }
@@ -212,7 +200,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private SamplingTime _DivsecPreset2Monitor;
         public SamplingTime DivsecPreset2Monitor
         {
             get { return _DivsecPreset2Monitor; }
@@ -230,8 +217,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DivsecPresetText2Monitor;
-
         public string DivsecPresetText2Monitor
         {
             get { return _DivsecPresetText2Monitor; }
@@ -242,7 +227,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private SamplingTime _DivsecPreset3Monitor;
         public SamplingTime DivsecPreset3Monitor
         {
             get { return _DivsecPreset3Monitor; }
@@ -259,8 +243,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DivsecPresetText3Monitor;
-
         public string DivsecPresetText3Monitor
         {
             get { return _DivsecPresetText3Monitor; }
@@ -270,7 +252,6 @@ namespace Omniace.ViewModels
                 RaisePropertyChanged("DivsecPresetText3");
             }
         }
-        private SamplingTime _DivsecPreset4Monitor;
         public SamplingTime DivsecPreset4Monitor
         {
             get { return _DivsecPreset4Monitor; }
@@ -287,8 +268,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DivsecPresetText4Monitor;
-
         public string DivsecPresetText4Monitor
         {
             get { return _DivsecPresetText4Monitor; }
@@ -298,7 +277,6 @@ namespace Omniace.ViewModels
                 RaisePropertyChanged("DivsecPresetText4");
             }
         }
-        private SamplingTime _DivsecPreset5Monitor;
         public SamplingTime DivsecPreset5Monitor
         {
             get { return _DivsecPreset5Monitor; }
@@ -315,8 +293,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DivsecPresetText5Monitor;
-
         public string DivsecPresetText5Monitor
         {
             get { return _DivsecPresetText5Monitor; }
@@ -329,7 +305,6 @@ namespace Omniace.ViewModels
 
 
 
-        private SamplingTime _DivsecPreset6Monitor;
         public SamplingTime DivsecPreset6Monitor
         {
             get { return _DivsecPreset6Monitor; }
@@ -346,8 +321,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DivsecPresetText6Monitor;
-
         public string DivsecPresetText6Monitor
         {
             get { return _DivsecPresetText6Monitor; }
@@ -359,7 +332,6 @@ namespace Omniace.ViewModels
         }
 
 
-        private SamplingTime _DivsecPreset1Saisei;
         public SamplingTime DivsecPreset1Saisei
         {
             get { return _DivsecPreset1Saisei; }
@@ -372,8 +344,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DivsecPresetText1Saisei;
-
         public string DivsecPresetText1Saisei
         {
             get { return _DivsecPresetText1Saisei; }
@@ -385,7 +355,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private SamplingTime _DivsecPreset2Saisei;
         public SamplingTime DivsecPreset2Saisei
         {
             get { return _DivsecPreset2Saisei; }
@@ -395,8 +364,6 @@ namespace Omniace.ViewModels
                 SetProperty(ref _DivsecPreset2Saisei, value);
             }
         }
-
-        private string _DivsecPresetText2Saisei;
 
         public string DivsecPresetText2Saisei
         {
@@ -408,7 +375,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private SamplingTime _DivsecPreset3Saisei;
         public SamplingTime DivsecPreset3Saisei
         {
             get { return _DivsecPreset3Saisei; }
@@ -420,8 +386,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DivsecPresetText3Saisei;
-
         public string DivsecPresetText3Saisei
         {
             get { return _DivsecPresetText3Saisei; }
@@ -431,7 +395,6 @@ namespace Omniace.ViewModels
                 RaisePropertyChanged("DivsecPresetText3");
             }
         }
-        private SamplingTime _DivsecPreset4Saisei;
         public SamplingTime DivsecPreset4Saisei
         {
             get { return _DivsecPreset4Saisei; }
@@ -442,8 +405,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DivsecPresetText4Saisei;
-
         public string DivsecPresetText4Saisei
         {
             get { return _DivsecPresetText4Saisei; }
@@ -453,7 +414,6 @@ namespace Omniace.ViewModels
                 RaisePropertyChanged("DivsecPresetText4");
             }
         }
-        private SamplingTime _DivsecPreset5Saisei;
         public SamplingTime DivsecPreset5Saisei
         {
             get { return _DivsecPreset5Saisei; }
@@ -463,8 +423,6 @@ namespace Omniace.ViewModels
                 SetProperty(ref _DivsecPreset5Saisei, value);
             }
         }
-
-        private string _DivsecPresetText5Saisei;
 
         public string DivsecPresetText5Saisei
         {
@@ -478,7 +436,6 @@ namespace Omniace.ViewModels
 
 
 
-        private SamplingTime _DivsecPreset6Saisei;
         public SamplingTime DivsecPreset6Saisei
         {
             get { return _DivsecPreset6Saisei; }
@@ -489,8 +446,6 @@ namespace Omniace.ViewModels
                 SetProperty(ref _DivsecPreset6Saisei, value);
             }
         }
-
-        private string _DivsecPresetText6Saisei;
 
         public string DivsecPresetText6Saisei
         {
@@ -512,8 +467,6 @@ namespace Omniace.ViewModels
         public int DivsecPresetOnBtnIndexSaisei { get; set; }
 
 
-        private bool _DivsecPresetBtnChecked1;
-
         public bool DivsecPresetBtnChecked1
         {
             get { return _DivsecPresetBtnChecked1; }
@@ -532,8 +485,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private bool _DivsecPresetBtnChecked2;
-
         public bool DivsecPresetBtnChecked2
         {
             get { return _DivsecPresetBtnChecked2; }
@@ -549,8 +500,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private bool _DivsecPresetBtnChecked3;
-
         public bool DivsecPresetBtnChecked3
         {
             get { return _DivsecPresetBtnChecked3; }
@@ -565,8 +514,6 @@ namespace Omniace.ViewModels
                 SetProperty(ref _DivsecPresetBtnChecked3, value);
             }
         }
-
-        private bool _DivsecPresetBtnChecked4;
 
         public bool DivsecPresetBtnChecked4
         {
@@ -584,8 +531,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private bool _DivsecPresetBtnChecked5;
-
         public bool DivsecPresetBtnChecked5
         {
             get { return _DivsecPresetBtnChecked5; }
@@ -600,8 +545,6 @@ namespace Omniace.ViewModels
                 SetProperty(ref _DivsecPresetBtnChecked5, value);
             }
         }
-
-        private bool _DivsecPresetBtnChecked6;
 
         public bool DivsecPresetBtnChecked6
         {
@@ -717,7 +660,6 @@ namespace Omniace.ViewModels
             return true;
 
         }
-        private ObservableCollection<SamplingTime> _PrinterSamplingFreqList;
         public ObservableCollection<SamplingTime> PrinterSamplingFreqList
         {
             get { return _PrinterSamplingFreqList; }
@@ -770,7 +712,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private bool _FeedBtnIsEnable;
         public bool FeedBtnIsEnable
         {
             get { return _FeedBtnIsEnable; }
@@ -837,7 +778,6 @@ namespace Omniace.ViewModels
                 }
             }
         }
-        private int _FeedLengthMonitor;
 
         public int FeedLengthMonitor
         {
@@ -850,8 +790,6 @@ namespace Omniace.ViewModels
                 SetProperty(ref _FeedLengthMonitor, value);
             }
         }
-
-        private int _FeedLengthSaisei;
 
         public int FeedLengthSaisei
         {
@@ -871,8 +809,6 @@ namespace Omniace.ViewModels
 
         public YTThumbnail FooterThumbnailforSaisei { get; set; }
 
-        private bool _FooterThumbnailChSelectBtnIsEnable;
-
         public bool FooterThumbnailChSelectBtnIsEnable
         {
             get { return _FooterThumbnailChSelectBtnIsEnable; }
@@ -883,8 +819,6 @@ namespace Omniace.ViewModels
         /// Plain auto-property with no notification.
         /// </summary>
         public long ReadMemSampleNum { get; set; }
-
-        private float _DisplayBorderPosition;
 
         public float DisplayBorderPosition
         {
@@ -925,7 +859,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private long _ThumbnailSSDWholeSamplingCountMonitor;
         /// <summary>
         /// SSD総測定サンプル数
         /// </summary>
@@ -941,7 +874,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private long _ThumbnailSSDWholeSamplingCountSaisei;
         /// <summary>
         /// SSD総測定サンプル数（再生用）
         /// </summary>
@@ -988,7 +920,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private long _ThumbnailSSDCurrentSamplingCountMonitor;
         /// <summary>
         /// SSD現在測定サンプル数
         /// </summary>
@@ -1013,7 +944,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private long _ThumbnailSSDCurrentSamplingCountSaisei;
         /// <summary>
         /// SSD現在測定サンプル数（再生用）
         /// </summary>
@@ -1075,7 +1005,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private long _ThumbnailSSDViewSamplingCountMonitor;
         /// <summary>
         /// SSD表示サンプル数
         /// </summary>
@@ -1123,7 +1052,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private long _ThumbnailSSDViewSamplingCountSaisei;
         /// <summary>
         /// SSD表示サンプル数（再生用）
         /// </summary>
@@ -1196,7 +1124,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private long _ThumbnailSSDFftSamplingCountMonitor;
         /// <summary>
         /// SSDFFTサンプル数
         /// </summary>
@@ -1226,7 +1153,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private long _ThumbnailSSDFftSamplingCountSaisei;
         /// <summary>
         /// SSDFFTサンプル数（再生用）
         /// </summary>
@@ -1288,7 +1214,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private long _ThumbnailPrtWholeSamplingCountMonitor;
         /// <summary>
         /// PRT総測定サンプル数
         /// </summary>
@@ -1304,7 +1229,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private long _ThumbnailPrtWholeSamplingCountSaisei;
         /// <summary>
         /// PRT総測定サンプル数（再生用）
         /// </summary>
@@ -1351,7 +1275,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private long _ThumbnailPrtCurrentSamplingCountMonitor;
         /// <summary>
         /// PRT現在測定サンプル数
         /// </summary>
@@ -1376,7 +1299,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        private long _ThumbnailPrtCurrentSamplingCountSaisei;
         /// <summary>
         /// PRT現在測定サンプル数（再生用）
         /// </summary>

@@ -921,36 +921,11 @@ namespace Omniace.ViewModels
         #endregion
         #region UCtrl
 
-        /// <summary>
-        /// FFT全体の表示可視化
-        /// </summary>
-        Visibility _VisibilityFFTSetting;
-
-        /// <summary>
-        /// チャネル選択可視化
-        /// </summary>
-        Visibility _VisibilityChSelect;
-
-        ChSelectModeEnum _ChSelectMode;
-        Slot[] _ChSelectSlots;
         int _ChSelectSelectedSlotNo;
 
         private Channel _ChSelectSelectedCh;
 
-        bool _CursorA_BtnChecked;
-        bool _CursorB_BtnChecked;
-        bool _CursorAB_BtnChecked;
 
-        BitmapImage _CursorA;
-        BitmapImage _CursorB;
-        BitmapImage _CursorC;
-        BitmapImage _FftCursorImg;
-        BitmapImage _YtCursorImg;
-
-        /// <summary>
-        /// カーソルOFF, XYモード 時非表示Footer表示
-        /// </summary>
-        Visibility _YtFooterCursor_XTextVisibilty;
 
         string _YtCursorA_XText1;
 
@@ -976,40 +951,10 @@ namespace Omniace.ViewModels
 
         List<string> _YtCursorAB_YTextList;
 
-        string _YtCursor_MaxText;
-
-        string _YtCursor_MinText;
-
-        string _YtCursor_AVGText;
-        string _DialogTitle;
-
-        string _DialogText;
-
-        string _DialogBoxCancelBtnText;
-
-        string _DialogBoxOKBtnText;
-
-        int _DialogBoxXyClearFlg;
-
-        bool _DialogBoxXyClearChecked;
-
-        /// <summary>
-        /// 印字項目 強調印字機能文字列
-        /// </summary>
-        bool _PrintKyoucyo;
-
-        int _PrintMaskMode;
 
         #endregion
 
-        /// <summary>
-        /// 分割秒：プリセット ボタン活性状態
-        /// </summary>
-        bool _DivsecPresetBtnEnable;
 
-
-        SamplingTime _DivsecPreset0;
-        string _DivsecPresetText0;
 
         string _DivsecPresetText1;
 

@@ -113,24 +113,6 @@ namespace Omniace.ViewModels
             }
         }
 
-
-        public async void SendCmdSlopePulseIntegration(ModuleRA30_108Channel.PulsePolarityEnum polarity)
-        {
-            if (this.PolarityPulseIntegration != polarity)
-            {
-                await this.mainVM.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M08, (this.slotNo + 1) + "," + (this.SelectedChNo + 1) + ",,,,," + (int)polarity + ",,,,");
-            }
-        }
-
-        public async void SendCmdAutoReset(ModuleRA30_108Channel.AutoResetEnum autoReset)
-        {
-            if (this.AutoReset != autoReset)
-            {
-                // Auto-reset takes a later field than polarity, so the number of commas sets which
-                // parameter changes.
-                await this.mainVM.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M08, (this.slotNo + 1) + "," + (this.SelectedChNo + 1) + ",,,,,," + (int)autoReset + ",");
-            }
-        }
         
         public async void ButtonClickAveragesPolarityPulseSelectItem(object sender, RoutedEventArgs e)
         {

@@ -81,22 +81,6 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// ゲートタイムの変更コマンドを送る
-        /// </summary>
-        /// <param name="gateTime">設定するゲートタイム</param>
-        public async void SendCmdGateTime(GateTimeEnum gateTime)
-        {
-            // Skipping an unchanged value avoids sending a command when the dial is already at a
-            // limit or the same item is chosen again.
-            if (GateTime == gateTime) return;
-
-            // Slot and channel are sent one-based while held zero-based, so slot 0, channel 2 goes
-            // out as "1,3"; the gate time code sits in the eighth field and the empty fields are
-            // left blank.
-            await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,,,,,{(int)gateTime},,,");
-        }
-
-        /// <summary>
         /// 選択パネルからゲートタイムを変更する
         /// </summary>
         public async void ChangeGT()

@@ -543,35 +543,6 @@ namespace Omniace.ViewModels
 
         private bool updateView;
 
-        public async Task UpdateViewKirokuTime()
-        {
-            // With no record parameter there is nothing to show. This also clears updateView, the
-            // flag UpdateView sets on entry. updateView is cleared only here, and only on this
-            // early return.
-            if (RA3100.RA3100RecordParameter == null)
-            {
-                updateView = false;
-                return;
-            }
-
-            // While recording is in progress, the duration and interval fields are forced to 0 h 0
-            // m 1 s instead of the stored values. The interval day field is left as it was.
-            if (RA3100.RA3100Status.IsRecord)
-            {
-                // Chained assignment: the duration field and the matching interval field both get
-                // the same value.
-                SettingKirokuTimeHour =
-                    SettingKirokuIntervalTimeHour = 0;
-                SettingKirokuTimeMinute =
-                    SettingKirokuIntervalTimeMinute = 0;
-                SettingKirokuTimeSecond =
-                    SettingKirokuIntervalTimeSecond = 1;
-                return;
-            }
-
-            await UpdateViewKirokuTimeToView(RA3100.RA3100RecordParameter.RecordTime);
-        }
-
         private void UpdateViewKirokuSamplingCount()
         {
             if (RA3100.RA3100RecordParameter == null)
@@ -730,15 +701,6 @@ namespace Omniace.ViewModels
             SettingKirokuSsdSamplingFreqText = ViewModel.DivSecList[ssdIndex == 22 ? 26 : ssdIndex];
         }
 
-        public void UpdateViewMemoryBlockNum()
-        {
-            if (RA3100.RA3100RecordParameter == null)
-            {
-                return;
-            }
-            SettingKirokuMemoryBlockNum = RA3100.RA3100RecordParameter.MemRecordParameter.BlockNum;
-        }
-
         public void UpdateViewMemorySize()
         {
             if (RA3100.RA3100RecordParameter == null)
@@ -748,27 +710,11 @@ namespace Omniace.ViewModels
             SettingKirokuMemorySize = RA3100.RA3100RecordParameter.MemRecordParameter.BlockSampleSize;
         }
 
-        public void UpdateViewPreTrigger()
-        {
-            if (RA3100.RA3100RecordParameter == null)
-            {
-                return;
-            }
-            // PreTriggerPosition is cast to int for the bound setting.
-            SettingKirokuPreTrigger = (int)RA3100.RA3100RecordParameter.MemRecordParameter.PreTriggerPosition;
-        }
-
         private void UpdateViewMemoryCsvOutput()
         {
             // Unlike its neighbours, this has no null check on the record parameter, so it needs
             // RA3100RecordParameter to be set.
             SettingKirokuMemoryIsCsvOutput = RA3100.RA3100RecordParameter.MemRecordParameter.CsvOutput;
-        }
-
-        private void UpdateViewTriggerPointCriteriaValue()
-        {
-            // No null check on the record parameter here either.
-            SettingKirokuTriggerPointCriteriaValue = RA3100.RA3100RecordParameter.MemRecordParameter.CsvOutputRange;
         }
 
         /// <summary>

@@ -160,34 +160,6 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// GUI設定－記録ファイルを保存
-        /// </summary>
-        /// <param name="folderPath"></param>
-        /// <param name="fileName"></param>
-        /// <param name="tartget"></param>
-        /// <returns></returns>
-        public async Task SaveGUISettingKirokuFile(StorageFolder folderPath, string fileName, int tartget)
-        {
-            // Same as the overload above, but the save goes to the given file name.
-            var guiSetting = (SettingKirokuInfo)ViewModel.GetSettingInfo(TargetList.GUI);
-
-            guiSetting.PresetType = (int)SettingKirokuPreset;
-            guiSetting.AutoNumbering = SettingKirokuAutoNumbering;
-            guiSetting.RecordInterval = (int)SettingKirokuIntervalNum;
-            guiSetting.PrinterRecord.IsActive = SettingKirokuPrinterIsActive;
-            guiSetting.PrinterRecord.SamplingFreq = SettingKirokuPrinterSamplingFreq.IDNo;
-            guiSetting.PrinterRecord.DataType = (int)RA3100.RA3100SettingInfo.PrinterRecord.DataType;
-            guiSetting.SSDRecord.IsActive = SettingKirokuSsdIsActive;
-            guiSetting.SSDRecord.SamplingFreq = SettingKirokuSsdSamplingFreq.IDNo;
-            guiSetting.SSDRecord.DataType = (int)RA3100.RA3100SettingInfo.SSDRecord.DataType;
-            guiSetting.MemoryRecord.IsActive = SettingKirokuMemoryIsActive;
-            guiSetting.MemoryRecord.MemoryRecordSize = (int)SettingKirokuMemorySize;
-            guiSetting.MemoryRecord.MemoryThumbRecBlock = SettingKirokuMemoryBlockNum;
-            guiSetting.MemoryRecord.MemoryCsvWriteSW = SettingKirokuMemoryIsCsvOutput;
-            await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI) as SettingKirokuInfo, folderPath, fileName);
-        }
-
-        /// <summary>
         /// GUI設定－記録ファイルを読込
         /// </summary>
         /// <param name="folderPath"></param>

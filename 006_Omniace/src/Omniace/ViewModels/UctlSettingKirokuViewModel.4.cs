@@ -983,25 +983,6 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// コマンドを送信する
-        /// </summary>
-        /// <param name="cmdCode">コマンドコード</param>
-        /// <param name="pram">パラメータ</param>
-        private async Task<CmdResult> SendCmd(CommandCode cmdCode, string pram)
-        {
-            // Wraps one command and its parameter string, and returns only the result code of the
-            // reply.
-            RA3100ComSendData data = new(cmdCode)
-            {
-                Parameter = pram
-            };
-
-            RA3100ComSendData retVal = await data.SendCommandAsync();
-
-            return retVal.Result;
-        }
-
-        /// <summary>
         /// ピボットヘッダーテキスト色の更新
         /// </summary>
         private void UpdatePivotHeaderTextColor()
