@@ -8,7 +8,6 @@ using Windows.UI.Xaml.Navigation;
 using Windows.UI.Core;
 using Omniace.Models;
 using static Omniace.Models.ComRACentral;
-using static Omniace.Models.ComRACentral.ComRACentral;
 using Windows.UI.Xaml.Media;
 using Windows.ApplicationModel.Resources;
 using Omniace.Modules;

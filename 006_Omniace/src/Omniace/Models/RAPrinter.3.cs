@@ -18,7 +18,7 @@ using Windows.Storage.Streams;
 using Windows.UI;
 using Windows.UI.Text;
 using Omniace.ViewModels;
-using static Omniace.Modules.Constant;
+using static Omniace.Models.Constant;
 using static System.Math;
 
 namespace Omniace.Models

@@ -8,7 +8,7 @@ using Windows.System;
 using Windows.UI.Popups;
 using Microsoft.Graphics.Canvas;
 using Windows.UI.Xaml;
-using static Omniace.Common.Constant;
+using static Omniace.Models.Constant;
 using static Omniace.Models.RAFileConverter;
 using static System.Math;
 using static Omniace.Interface.IUSB;

@@ -24,7 +24,7 @@ using Windows.System.Threading;
 using Windows.UI.Core;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
-using static RA3100RecordParameter;
+using static Omniace.Models.RA3100RecordParameter;
 using static Omniace.ViewModels.MainPageViewModel;
 using System.ComponentModel;
 using Windows.Data.Text;

@@ -5,7 +5,6 @@ using static Omniace.Models.ComRACentral;
 using Windows.UI.Xaml;
 using Windows.ApplicationModel.Resources;
 using static Omniace.Modules.ModuleRA30_104Channel;
-using static Omniace.Models.ComRACentral.ComRACentral;
 
 namespace Omniace.ViewModels
 {
