@@ -65,6 +65,39 @@ namespace Omniace.Models
 			}
 		}
 
+		private async Task<(int retCode, Exception ex, Socket socket, Windows.Networking.HostName validHost, int port)> MainUnitSocketConnect(string hostName, int TcpPort, byte[] Buffer, AsyncCallback ReceiveCallback)
+		{
+			int ret = 0;
+			Exception ex = null;
+
+			var validHost = new Windows.Networking.HostName(hostName);
+
+			Socket socket = null;
+
+			await Task.Run(() =>
+			{
+				try
+				{
+					socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+					// Receive timeout is 3000 ms; receiving then runs asynchronously into Buffer
+					// through ReceiveCallback.
+					socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 3000);
+					socket.Connect(hostName, TcpPort);
+					socket.BeginReceive(Buffer, 0, BufferSize, SocketFlags.None, ReceiveCallback.Invoke, socket);
+				}
+
+				catch (Exception exObj)
+				{
+					// Any failure in create, connect or begin-receive gives -1 with the exception;
+					// the socket may then be partly set up.
+					ret = -1;
+					ex = exObj;
+				}
+			});
+
+			return (ret, ex, socket, validHost, TcpPort);
+		}
+
 		/// <summary>
 		/// メインユニットとの通信を開始するメソッド
 		/// </summary>

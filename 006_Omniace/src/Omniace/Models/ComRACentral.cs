@@ -240,56 +240,6 @@ namespace Omniace.Models
         }
 
         /// <summary>
-        /// Does the same retry loop as SocketConnect but returns the socket, host name and port as
-        /// a tuple. On final failure the tuple still holds the socket from the last attempt
-        /// together with the exception, so callers must check ex before using the socket.
-        /// </summary>
-        private async Task<(int retryCount, Exception ex, Socket inSocket, HostName inHostName, int inPort)> MainUnitSocketConnect(string hostName, int TcpPort, byte[] Buffer, AsyncCallback ReceiveCallback)
-        {
-            int i = 0;
-            HostName hostName2 = new HostName(hostName);
-            Socket tempSocket = null;
-            long startMili = 0;
-            long endMili = 0;
-            while (true)
-            {
-                try
-                {
-                    endMili = stopwatch.ElapsedMilliseconds;
-                    tempSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                    tempSocket.Connect(hostName, TcpPort);
-                    tempSocket.BeginReceive(Buffer, 0, BufferSize, SocketFlags.None, new AsyncCallback(ReceiveCallback.Invoke), tempSocket);
-                    break;
-                }
-                catch (Exception ex)
-                {
-                    startMili = endMili - stopwatch.ElapsedMilliseconds;
-                    if (i < Constant.RetryTimes - 1)
-                        System.Diagnostics.Debug.Print(ex.Message);
-
-
-                    if (i < Constant.RetryTimes - 1)
-                    {
-                        i++;
-                        startMili = stopwatch.ElapsedMilliseconds - endMili;
-
-                        if (startMili < Constant.RetryInterval)
-                        {
-                            Thread.Sleep(Constant.RetryInterval - (int)startMili);
-                        }
-                    }
-                    else
-                    {
-                        startMili = endMili - stopwatch.ElapsedMilliseconds;
-                        return (i, ex, tempSocket, hostName2, TcpPort);
-                    }
-                }
-            }
-
-            return (i, null, tempSocket, hostName2, TcpPort);
-        }
-
-        /// <summary>
         /// Connects to the recorder in a fixed order: the power button port, then the command port,
         /// then every shared data buffer, and finally builds the model and screens. Returns 0 on
         /// success and -1 as soon as any step fails. Any step that succeeded before the failure is

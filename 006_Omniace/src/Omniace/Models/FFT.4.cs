@@ -553,43 +553,6 @@ namespace Omniace.Models
             }
         }
 
-        private async Task ChangeR02Command()
-        {
-            //切り替え
-            if (gBMFFTSampleDataArray == null)
-            {
-                samplingDataSize = CalcSamplingDataSize();  // サンプリングデータのサイズ取得
-                samplingData = new SamplingData();   //サンプリングデータ用インスタンス化
-                samplingData.Type = SamplingData.ContentDataType.AllOnNormal;    //サンプリングデータの種類の指定 常に全チャンネルが能動状態であるもの
-                samplingData.SizeOfOneSampling = samplingDataSize;  // サンプリングデータのサイズ（システム制約事項 #3をクリア）
-                gBMFFTSampleDataArray = new UwpGBM.GBMSampleDataArray<byte>(gBMFFTBuffer.iNumberChannels, gBMFFTBuffer.iNumberChannelElements * 2, 1);
-                MainControl.ComRACentral.ComResR02Recieved += ComRACentral_ComResR02Recieved;
-
-                switch (MainControl.RA3100.RA3100RecordParameter.ControlMode)
-                {
-                    case RA3100RecordParameter.TaskControlMode.Standby_EventEnd_Mode:
-                        MainControl.RA3100.RA3100Status.RecordStadbyEvent += RA3100Status_RecordStadbyEvent;
-                        MainControl.RA3100.RA3100Status.RecordClosingEvent += RA3100Status_RecordClosingEvent;
-                        MainControl.RA3100.RA3100Status.RecordEndEvent += RA3100Status_RecordEndEvent;
-                        MainControl.RA3100.RA3100Status.RecordClosingNotRecordEvent += RA3100Status_RecordClosingNotRecordEvent;
-                        MainControl.RA3100.RA3100Status.RecordClosedEvent += RA3100Status_RecordClosedEvent;
-                        break;
-                    case RA3100RecordParameter.TaskControlMode.Trigger_Mode:
-                        //★記録区間フラグ点灯のための呼出し
-                        MainControl.RA3100.RA3100Status.InterruptEventForNotification += RA3100Status_InterruptEventForNotification;
-                        break;
-                    case RA3100RecordParameter.TaskControlMode.Trigger_Endless_Mode:
-                        //★記録区間フラグ点灯のための呼出し
-                        MainControl.RA3100.RA3100Status.InterruptEventForNotification += RA3100Status_InterruptEventForNotification;
-                        break;
-                    case RA3100RecordParameter.TaskControlMode.Endless_Mode:
-                        //★記録区間フラグ点灯のための呼出し
-                        MainControl.RA3100.RA3100Status.InterruptEventForNotification += RA3100Status_InterruptEventForNotification;
-                        break;
-                }
-            }
-        }
-
         // クリックされた位置からドラッグするカーソルを選択する
         public void SelectCursorForClick(PointerPoint point, Matrix3x2 mx, FftCursorManager.CursorMoveMode mode, bool selectGraph2)
         {

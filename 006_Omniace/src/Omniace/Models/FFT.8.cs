@@ -196,6 +196,67 @@ namespace Omniace.Models
             }
         }
 
+        /// <summary>
+        /// R0/R2を計算して送信するコマンド
+        /// </summary>
+        /// <returns></returns>
+        private async Task ChangeR02Command()
+        {
+            long samplingTimeNs = GetSamplingTimeNs(1);
+            double R0time;
+            // Below 1000 ns, when not measuring, or with no Ch1 on either monitor setting, the
+            // window is sent as 0.
+            if ((samplingTimeNs >= 1000) && MeasureActiveMonitor && (FftSetting1Monitor.Ch1 != null || FftSetting2Monitor.Ch1 != null))
+            {
+                // SamplingTimeNs / 1,000,000 is milliseconds per sample, so this is the window
+                // length in ms. For example, 10,000 ns × 2048 points = 20.48, truncated to 20 and
+                // then raised to the 200 floor. 1,000,000 ns × 1024 points gives 1024.
+                R0time = samplingTimeNs / 1000000.0 * FftSetting1Monitor.SamplingPoints;
+                R0time = (int)R0time;
+                if (R0time < 200)
+                {
+                    R0time = 200;
+                }
+            }
+            else
+            {
+                R0time = 0;
+            }
+
+            // The command is skipped when neither the window nor the point count changed since the
+            // last accepted send.
+            if ((preTime == R0time) && (preSamplingPoints == FftSetting1Monitor.SamplingPoints))
+            {
+                return;
+            }
+
+            int count = 0;
+
+            // The command is tried at most 10 times, 100 ms apart, while the device answers busy.
+            // If all 10 replies are busy, preTime and preSamplingPoints stay unchanged, so the
+            // next call sends again.
+            while (count < 10)
+            {
+                ComRACentral.CmdResult crd = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.R02, FftSetting1Monitor.SamplingPoints.ToString() + "," + R0time);
+                // RA3100がBusy状態ならばwhileループを継続させる
+                if (crd.Ret == ComRACentral.CmdResult.Result.NAK && crd.CmdCode == ComRACentral.CommandCode.BSY)
+                {
+                    // RA3100がビジー状態なので周期を遅らせる
+                    ++count;
+                    await Task.Delay(100);
+                    continue;
+                }
+                else
+                {
+                    // Any reply other than busy, including other NAKs, is recorded as sent.
+                    preTime = R0time;
+                    preSamplingPoints = FftSetting1Monitor.SamplingPoints;
+                }
+
+                break;
+            }
+        }
+
         private delegate void AddAnalyzeRangeRingBufferDelegate(FFTAnalyzeRange ar);
     }
 }

@@ -387,46 +387,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        public async void UpdateViewMemoryBlockNum()
-        {
-            // Memory block number goes in the fourth S02 field; the other fields are left empty.
-            var result = await SendCmd(CommandCode.S02, ",,," + SettingKirokuMemoryBlockNum + ",,,,");
-
-            // The call inside this block has the same name and no arguments, so it resolves to
-            // this same method. Each non-zero result sends the command again.
-            if (result.Ret != 0)
-            {
-                // Update view
-                UpdateViewMemoryBlockNum();
-            }
-        }
-
-        public async void UpdateViewPreTrigger()
-        {
-            // Pre-trigger goes in the sixth S02 field.
-            var result = await SendCmd(CommandCode.S02, ",,,,," + SettingKirokuPreTrigger + ",,");
-
-            // The same-named call with no arguments re-enters this method and resends the command.
-            if (result.Ret != 0)
-            {
-                //コンボボックス更新
-                UpdateViewPreTrigger();
-            }
-        }
-
-        public async void UpdateViewTriggerPointCriteriaValue()
-        {
-            // Trigger point value goes in the tenth and last S02 field, so no trailing commas
-            // follow it.
-            var result = await SendCmd(CommandCode.S02, ",,,,,,,,," + SettingKirokuTriggerPointCriteriaValue);
-
-            // The same-named call with no arguments re-enters this method and resends the command.
-            if (result.Ret != 0)
-            {
-                //コンボボックス更新
-                UpdateViewTriggerPointCriteriaValue();
-            }
-        }
         #endregion
     }
 

@@ -701,6 +701,15 @@ namespace Omniace.ViewModels
             SettingKirokuSsdSamplingFreqText = ViewModel.DivSecList[ssdIndex == 22 ? 26 : ssdIndex];
         }
 
+        public void UpdateViewMemoryBlockNum()
+        {
+            if (RA3100.RA3100RecordParameter == null)
+            {
+                return;
+            }
+            SettingKirokuMemoryBlockNum = RA3100.RA3100RecordParameter.MemRecordParameter.BlockNum;
+        }
+
         public void UpdateViewMemorySize()
         {
             if (RA3100.RA3100RecordParameter == null)
@@ -710,11 +719,27 @@ namespace Omniace.ViewModels
             SettingKirokuMemorySize = RA3100.RA3100RecordParameter.MemRecordParameter.BlockSampleSize;
         }
 
+        public void UpdateViewPreTrigger()
+        {
+            if (RA3100.RA3100RecordParameter == null)
+            {
+                return;
+            }
+            // PreTriggerPosition is cast to int for the bound setting.
+            SettingKirokuPreTrigger = (int)RA3100.RA3100RecordParameter.MemRecordParameter.PreTriggerPosition;
+        }
+
         private void UpdateViewMemoryCsvOutput()
         {
             // Unlike its neighbours, this has no null check on the record parameter, so it needs
             // RA3100RecordParameter to be set.
             SettingKirokuMemoryIsCsvOutput = RA3100.RA3100RecordParameter.MemRecordParameter.CsvOutput;
+        }
+
+        private void UpdateViewTriggerPointCriteriaValue()
+        {
+            // No null check on the record parameter here either.
+            SettingKirokuTriggerPointCriteriaValue = RA3100.RA3100RecordParameter.MemRecordParameter.CsvOutputRange;
         }
 
         /// <summary>
