@@ -98,10 +98,6 @@ namespace Omniace.Models
 			return (ret, ex, socket, validHost, TcpPort);
 		}
 
-		private async void UICmdReceiveCallback(IAsyncResult asyncResult)
-		{
-		}
-
 		/// <summary>
 		/// メインユニットとの通信を開始するメソッド
 		/// </summary>

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using static Omniace.Models.ComRACentral.CmdResult;
-using Util;
 
 namespace Omniace.Models
 {
@@ -243,98 +242,6 @@ namespace Omniace.Models
             MemFull,		//Memory Full
             PCIBusFull,	    //PCIBUS busy (share when we use)
             FailExe		    //executin error(it might used the device automatically alalized)
-        }
-
-        /// <summary>
-        /// 送信リストに命令を追加する
-        /// </summary>
-        /// <param name="cmd">定義命令コード</param>
-        /// <param name="parameter">引数</param>
-        /// <returns>-1はエラー それ以外は命令の管理番号</returns>
-        public async Task<int> SendCmd(CommandCode cmd, string parameter)
-        {
-                //コマンド送信はHostNameがnullでないこと
-                if (HostName == null)
-                    return -1;
-
-
-                await Task.Run(()=>{
-                    CommandInfo ci;
-                    ci.commandCode = cmd;
-                    ci.param = parameter;
-                    ci.id = ++lastId;
-                    ci.prc = false;
-                    // The default wait is 60000 ms, one minute.
-                    ci.timeout = 60000;
-
-                    SendList.Add(ci);
-                    TcpSendCmd();
-                    return lastId;
-                });
-            // This returns lastId as read after the queued work finishes, not a value captured
-            // inside it.
-            return lastId;
-        }
-
-        /// <summary>
-        /// リザルト行に返答が来たらリザルトを返す
-        /// 返答の確認は管理番号を使用する
-        /// </summary>
-        /// <param name="cmd">定義命令コード</param>
-        /// <param name="parameter">引数</param>
-        /// <returns>命令の結果</returns>
-        public async Task<CmdResult> SendCmdRet(CommandCode cmd, string parameter)
-        {
-            // This stays null only if neither a result nor a timeout was set; every exit from the
-            // loop sets one of them.
-            CmdResult cmdResult = null;
-
-            if ( HostName == null )
-                return new CmdResult( Result.NonServer, CommandCode.NON );  // サーバが存在しない
-
-            await Task.Run(async () =>
-            {
-                CommandInfo ci;
-                ci.commandCode = cmd;
-                ci.param = parameter;
-                ci.id = ++lastId;					// 命令送信した時に管理番号として設定される
-                // The slot is registered with null before the command is queued, so a reply that
-                // arrives right after sending has a key to land in and the indexer reads below
-                // find it.
-                cmdResultDic.Add(ci.id, null);
-                ci.prc = false;
-                ci.timeout = 60000;
-                SendList.Add(ci);
-                TcpSendCmd();
-
-                //待ち
-                while (cmdResultDic[ci.id] == null)
-                {
-                    //タイムアウト対応
-                    //コマンド結果が取得できなかった場合の処理
-                    if (SendList.FindIndex(_ci => _ci.id == ci.id) < 0 // SendListにない
-                        && cmdResultDic[ci.id] == null)  // cmdResultDicにセットされていない
-                    {
-                        // A timeout is tagged with BSY. A missing host is tagged with NON instead,
-                        // so callers can tell the two apart.
-                        cmdResult = new CmdResult(Result.TimeOut, CommandCode.BSY);
-                        await UIErrorFile.OutputText("SendCmdRet Timeout:" + ci.commandCode + " " + ci.param);
-                        break;
-                    }
-                    // The wait polls every 10 ms.
-                    await Task.Delay(10);
-                }
-
-                if (cmdResultDic[ci.id] != null)
-                {
-                    cmdResult = cmdResultDic[ci.id];
-                }
-                // The slot is dropped on both success and timeout so finished ids do not pile up
-                // in cmdResultDic.
-                cmdResultDic.Remove(ci.id);
-            });
-
-            return cmdResult;
         }
 
         /// <summary>

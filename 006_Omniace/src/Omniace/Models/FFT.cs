@@ -16,7 +16,7 @@ using System.Runtime;
 
 namespace Omniace.Models
 {
-    class FFTAnalyzeRange
+    partial class FFTAnalyzeRange
     {
         /// <summary>
         /// 解析対象開始時刻（Saisei では遅延補正済み）
@@ -912,25 +912,6 @@ namespace Omniace.Models
 
         private bool recordPreProcEnd = false;
         private bool RecordCloseEnd = false;
-
-        /// <summary>
-        /// 解析設定ファイルを保存する
-        /// </summary>
-        /// <returns></returns>
-        public async Task SaveSettingFile(StorageFolder folderPath, int tartget)
-        {
-            if (tartget== 0)
-            {
-                System.Diagnostics.Trace.WriteLine("save: FftSetting1!1");
-                System.Diagnostics.Trace.WriteLine("this.FftSetting1!2=" + this.FftSetting1!=null);
-                System.Diagnostics.Trace.WriteLine("this.FftSetting1!2=" + this.FftSetting1.Mode);
-                await FFTSettingFileManager.WriteAsync(FftSetting1, folderPath);
-            }
-            else
-            {
-                await FFTSettingFileManager.WriteAsync(FftSetting2, folderPath);
-            }
-        }
 
         /// <summary>
         /// 解析設定ファイルをロードする

@@ -3,8 +3,6 @@ using Microsoft.Graphics.Canvas.Brushes;
 using Microsoft.Graphics.Canvas.Text;
 using MathNet.Numerics.LinearAlgebra;
 using MathNet.Numerics.LinearAlgebra.Double;
-using Omniace.DataAccess;
-using Omniace.GBMDataAccess;
 using Omniace.Modules;
 using System;
 using System.Diagnostics;
@@ -20,7 +18,7 @@ using Windows.Storage.Streams;
 using Windows.UI;
 using Windows.UI.Text;
 using Omniace.ViewModels;
-using static Omniace.Modules.Constant;
+using static Omniace.Models.Constant;
 using static System.Math;
 
 namespace Omniace.Models

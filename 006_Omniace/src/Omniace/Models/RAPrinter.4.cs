@@ -13,7 +13,6 @@ using Timer = System.Timers.Timer;
 using Prism.Mvvm;
 using Windows.Foundation;
 using Windows.Graphics.Imaging;
-using Omniace.Resources;
 using Omniace.ViewModels;
 using Omniace.Modules;
 
@@ -383,11 +382,6 @@ namespace Omniace.Models
         {
             // RV印刷スイッチのオン／オフ
             await SendCmd(CommandCode.RV, "0");
-        }
-
-        public async Task SendCmd(CommandCode cmd, string parameter)
-        {
-            await SendCmd(cmd, parameter, 0);
         }
 
 

@@ -1,6 +1,5 @@
 using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Text;
-using Omniace.Helpers;
 using Omniace.ViewModels;
 using System;
 using System.Runtime.CompilerServices;
@@ -293,9 +292,5 @@ namespace Omniace.Models
             } while (true);
         }
 
-        private async Task ResetPrinter()
-        {
-            await SendCmd(CommandCode.P09, "0");
-        }
     }
 }

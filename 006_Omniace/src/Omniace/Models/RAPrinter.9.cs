@@ -1,7 +1,3 @@
-using Omniace.Common;
-using Omniace.Dialogs;
-using Omniace.Interface;
-using Omniace.libUpdiClass;
 using Omniace.Models;
 using Omniace.Modules;
 using Omniace.ViewModels;
@@ -12,11 +8,10 @@ using Windows.System;
 using Windows.UI.Popups;
 using Microsoft.Graphics.Canvas;
 using Windows.UI.Xaml;
-using static Omniace.Common.Constant;
+using static Omniace.Models.Constant;
 using static Omniace.Models.RAFileConverter;
 using static System.Math;
 using static Omniace.Interface.IUSB;
-using Firmware;
 using System.Runtime.CompilerServices;
 
 namespace Omniace.Models
@@ -281,38 +276,6 @@ namespace Omniace.Models
                 await PrintImage(rt, (int)rt.Bounds.Height);
                 // The render target is disposed after each row because one is created per row.
                 rt?.Dispose();
-            }
-        }
-
-        /// <summary>
-        /// 明示的な印刷中断処理・・・
-        /// </summary>
-        /// <returns></returns>
-        public async Task ResetPrintProcess()
-        {
-            // A reset that is already in progress makes any further calls return at once; the
-            // finally block clears the flag even when the stop throws.
-            if (ResetStatus) { return; }
-
-            try
-            {
-                ResetStatus = true;
-                try
-                {
-                    await StopRecordForce();
-                    Status = PrinterFuncStatus.DeviceFound;
-                }
-                catch (Exception e)
-                {
-                    // Errors during the forced stop are logged rather than rethrown, so the caller
-                    // always gets normal completion.
-                    await UIErrorFile.OutputText("ResetPrintProcessで例外発生: " + e);
-                }
-            }
-            finally
-            {
-                //リセットしたよーフラグ解除
-                ResetStatus = false;
             }
         }
 

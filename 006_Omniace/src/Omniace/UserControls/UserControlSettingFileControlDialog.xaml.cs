@@ -1,7 +1,5 @@
-using Omniace.CustomExceptions; // AbortByErrorException
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
-using Omniace.Services;
+using static Omniace.Models.ComRACentral;
 using Omniace.ViewModels;
 using System;
 using System.Collections.Generic;

@@ -15,10 +15,7 @@ using Windows.UI;
 using Windows.UI.Popups;
 using Windows.UI.Notifications;
 using Windows.UI.StartScreen;
-using Omniace.Log;
 using Omniace.Models;
-using Omniace.Resources;
-using Omniace.ServiceInterfaces;
 using Omniace.UserControls;
 using Prism.Windows.Mvvm;
 using Prism.Windows.Navigation;
@@ -81,7 +78,7 @@ namespace Omniace.ViewModels
 			await DigitalView_Monitor.LoadSettingFile(folderPath, ParameterFolder);
 		}
 
-		private async Task Recovery(StorageFolder folderPath, UctlRestorSelectionDialog.RestorItemsEnum restorItems)
+		public async Task Recovery(StorageFolder folderPath, UctlRestorSelectionDialog.RestorItemsEnum restorItems)
 		{
 			if (restorItems.HasFlag(UctlRestorSelectionDialog.RestorItemsEnum.Recording))
 				await Recovery(folderPath);

@@ -1,6 +1,3 @@
-using Omniace.Common.Constants;
-using Omniace.Control;
-using Omniace.Dialogs;
 using Omniace.Models;
 using Omniace.Views;
 using Prism.Windows.Mvvm;
@@ -48,7 +45,7 @@ namespace Omniace.ViewModels
         /// Convenience overload that loads both screen and print settings by passing isPrintOnly as
         /// false.
         /// </summary>
-        async Task LoadGUISettingPrintFile(StorageFolder folderPath, int target, StorageFolder secondFolderPath)
+        public async Task LoadGUISettingPrintFile(StorageFolder folderPath, int target, StorageFolder secondFolderPath)
         {
             await LoadGUISettingPrintFile(folderPath, target, secondFolderPath, false);
         }
@@ -58,7 +55,7 @@ namespace Omniace.ViewModels
         /// applying the file is swallowed, so the caller cannot tell a failed load from a file that
         /// was simply absent.
         /// </summary>
-        async Task LoadGUISettingPrintFile(StorageFolder folderPath, int target, StorageFolder secondFolderPath, bool isPrintOnly)
+        public async Task LoadGUISettingPrintFile(StorageFolder folderPath, int target, StorageFolder secondFolderPath, bool isPrintOnly)
         {
             try
             {

@@ -1,5 +1,5 @@
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using Prism.Commands;
 using Prism.Windows.Mvvm;
@@ -12,7 +12,7 @@ using System.Text;
 using System.Threading.Tasks;
 using Windows.Storage;
 using System.Net;
-using Omniace.Models.FTPClient;
+using static Omniace.Models.FTPClient;
 using Omniace.Converters;
 using Windows.UI.Notifications;
 using static Omniace.Models.Constant.GBMStructure;

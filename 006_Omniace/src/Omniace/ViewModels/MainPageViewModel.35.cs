@@ -1,5 +1,5 @@
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.UserControls;
 using Prism.Windows.Mvvm;
 using System.ComponentModel;
@@ -73,16 +73,6 @@ namespace Omniace.ViewModels
                         UpdateParameterFromGBM();
                     });
             }
-        }
-
-        // UIスレッドでGBMからパラメータを更新
-        private async void UpdateParameterFromGBMOnDispatcher()
-        {
-            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal,
-                () =>
-                {
-                    UpdateParameterFromGBM();
-                });
         }
 
         // SSD残量・紙残量・ロック状態の表示更新

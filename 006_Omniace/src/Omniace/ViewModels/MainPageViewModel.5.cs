@@ -1,16 +1,9 @@
-using ComDialog;
-using ComRACentral;
-using ComSSProtocol;
-using ItoldMess;
+using static Omniace.Models.ComRACentral;
 using Microsoft.Graphics.Canvas;
 using Unity;
 using Microsoft.Toolkit.Uwp.UI.Controls;
-using Numbers;
-using Omniace.Methods;
 using Omniace.Models;
 using Omniace.Modules;
-using Omniace.Modules.Recording;
-using Omniace.Properties.Resources;
 using Prism.Mvvm;
 using Prism.Unity.Windows;
 using Prism.Windows.Navigation;
@@ -29,7 +22,6 @@ using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Imaging;
 using Windows.UI.Xaml.Navigation;
-using static Omniace.Models.ComRACentral;
 using static Omniace.Models.SetData;
 using UwpGBM;
 using path = System.IO.Path;
@@ -348,7 +340,6 @@ namespace Omniace.ViewModels {
             set { _ChSelectSlots = value; }
         }
 
-        int _ChSelectSelectedSlotNo;
         public int ChSelectSelectedSlotNo {
             get { return _ChSelectSelectedSlotNo; }
             set {
@@ -356,7 +347,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        Channel _ChSelectSelectedCh;
         public Channel ChSelectSelectedCh {
             get { return _ChSelectSelectedCh; }
             set {
@@ -521,7 +511,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorA_XText1;
         public string YtCursorA_XText1 {
             get { return _YtCursorA_XText1; }
             set {
@@ -529,7 +518,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorA_XText2;
         public string YtCursorA_XText2 {
             get { return _YtCursorA_XText2; }
             set {
@@ -537,7 +525,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorA_YText;
         public string YtCursorA_YText {
             get { return _YtCursorA_YText; }
             set {
@@ -545,7 +532,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        List<string> _YtCursorA_YTextList;
         public List<string> YtCursorA_YTextList {
             get { return _YtCursorA_YTextList; }
             set {
@@ -565,7 +551,6 @@ namespace Omniace.ViewModels {
         }
 
 
-        string _YtCursorB_XText1;
         public string YtCursorB_XText1 {
             get { return _YtCursorB_XText1; }
             set {
@@ -573,7 +558,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorB_XText2;
         public string YtCursorB_XText2 {
             get { return _YtCursorB_XText2; }
             set {
@@ -581,7 +565,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorB_YText;
         public string YtCursorB_YText {
             get { return _YtCursorB_YText; }
             set {
@@ -589,7 +572,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        List<string> _YtCursorB_YTextList;
         public List<string> YtCursorB_YTextList {
             get { return _YtCursorB_YTextList; }
             set {
@@ -597,7 +579,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorAB_XText1;
         public string YtCursorAB_XText1 {
             get { return _YtCursorAB_XText1; }
             set {
@@ -605,7 +586,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorAB_XText2;
         public string YtCursorAB_XText2 {
             get { return _YtCursorAB_XText2; }
             set {
@@ -613,7 +593,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        string _YtCursorAB_YText;
         public string YtCursorAB_YText {
             get { return _YtCursorAB_YText; }
             set {
@@ -621,7 +600,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        List<string> _YtCursorAB_YTextList;
         public List<string> YtCursorAB_YTextList {
             get { return _YtCursorAB_YTextList; }
             set {

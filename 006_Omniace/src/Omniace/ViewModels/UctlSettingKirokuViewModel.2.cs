@@ -543,35 +543,6 @@ namespace Omniace.ViewModels
 
         private bool updateView;
 
-        public async Task UpdateViewKirokuTime()
-        {
-            // With no record parameter there is nothing to show. This also clears updateView, the
-            // flag UpdateView sets on entry. updateView is cleared only here, and only on this
-            // early return.
-            if (RA3100.RA3100RecordParameter == null)
-            {
-                updateView = false;
-                return;
-            }
-
-            // While recording is in progress, the duration and interval fields are forced to 0 h 0
-            // m 1 s instead of the stored values. The interval day field is left as it was.
-            if (RA3100.RA3100Status.IsRecord)
-            {
-                // Chained assignment: the duration field and the matching interval field both get
-                // the same value.
-                SettingKirokuTimeHour =
-                    SettingKirokuIntervalTimeHour = 0;
-                SettingKirokuTimeMinute =
-                    SettingKirokuIntervalTimeMinute = 0;
-                SettingKirokuTimeSecond =
-                    SettingKirokuIntervalTimeSecond = 1;
-                return;
-            }
-
-            await UpdateViewKirokuTimeToView(RA3100.RA3100RecordParameter.RecordTime);
-        }
-
         private void UpdateViewKirokuSamplingCount()
         {
             if (RA3100.RA3100RecordParameter == null)

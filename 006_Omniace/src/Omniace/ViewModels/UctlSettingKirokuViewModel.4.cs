@@ -1,10 +1,6 @@
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
-using Omniace.Models.Logger;
-using Omniace.Properties;
-using Omniace.ViewModels.Logger;
+using static Omniace.Models.ComRACentral;
 using Omniace.Views;
-using Omniace.Views.ModalDialog;
 using Prism.Windows.Validation;
 using System;
 using System.Threading.Tasks;
@@ -984,25 +980,6 @@ namespace Omniace.ViewModels
                 default:
                     break;
             }
-        }
-
-        /// <summary>
-        /// コマンドを送信する
-        /// </summary>
-        /// <param name="cmdCode">コマンドコード</param>
-        /// <param name="pram">パラメータ</param>
-        private async Task<CmdResult> SendCmd(CommandCode cmdCode, string pram)
-        {
-            // Wraps one command and its parameter string, and returns only the result code of the
-            // reply.
-            RA3100ComSendData data = new(cmdCode)
-            {
-                Parameter = pram
-            };
-
-            RA3100ComSendData retVal = await data.SendCommandAsync();
-
-            return retVal.Result;
         }
 
         /// <summary>

@@ -1,16 +1,13 @@
 using System;
 using System.Threading.Tasks;
-using Omniace.DataBase;
 using Omniace.Models;
-using Omniace.Models.ComRACentral;
+using static Omniace.Models.ComRACentral;
 using Omniace.Views;
 using Prism.Unity.Windows;
 using Windows.UI.Xaml.Controls;
-using Omniace.Models.IApp;
 using Prism.Windows.Mvvm;
 using Prism.Windows.Validation;
 using Windows.Storage;
-using Omniace.Models.Dialog;
 using Windows.Storage.Pickers;
 using System.Threading;
 

@@ -1,7 +1,6 @@
 using Omniace.Converters;
-using Omniace.Helpers;
 using Omniace.Models;
-using Omniace.Models.Constant;
+using static Omniace.Models.Constant;
 using Omniace.UserControls;
 using Prism.Windows.Mvvm;
 using System;
