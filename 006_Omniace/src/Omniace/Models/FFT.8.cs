@@ -3,7 +3,6 @@ using static Omniace.Models.ComRACentral;
 using Microsoft.Toolkit.Uwp.UI;
 using Prism.Commands;
 using Prism.Mvvm;
-using RA3100FileConverterWPF.Data;
 using System;
 using System.Threading.Tasks;
 using UwpGBM;

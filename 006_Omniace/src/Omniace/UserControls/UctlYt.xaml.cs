@@ -25,7 +25,6 @@ using static RA3100FileConverterWPF.Converters.SmallDataConverter;
 using System.Numerics;
 using Windows.UI.Xaml.Shapes;
 using static Omniace.Models.TriggerSetting.CursorSettingInfo;
-using RA3100FileConverterWPF.Converters;
 using Windows.Storage;
 using Microsoft.Graphics.Canvas.Brushes;
 using Microsoft.Graphics.Canvas.Geometry;

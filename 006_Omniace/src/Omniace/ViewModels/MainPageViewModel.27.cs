@@ -7,7 +7,6 @@ using Omniace.Models;
 using static Omniace.Models.SamplingTime;
 using Prism.Commands;
 using Prism.Windows.Mvvm;
-using RA3100FileConverterWPF.Models;
 using Windows.ApplicationModel.DataTransfer;
 using Windows.Media.Devices;
 using Windows.Storage;

@@ -20,7 +20,6 @@ using Windows.Storage.Streams;
 using Windows.Storage.FileProperties;
 using Windows.Graphics.Display;
 using System.Numerics;
-using RA3100FileConverterWPF.Converters;
 using Windows.ApplicationModel.Resources;
 using MathNet.Numerics.LinearAlgebra;
 using System.Linq.Expressions;
