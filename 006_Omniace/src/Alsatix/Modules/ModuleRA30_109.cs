@@ -108,7 +108,7 @@ namespace Omniace.Modules
         /// The two trailing 2s are passed to the base constructor; ChannelNum drives the loop
         /// below, so channel objects are created for indices 0 and 1.
         /// </summary>
-        public ModuleRA30_109(string version, int slotNo) : base(ResourceUtil.SourceModuleType.A30_109, "RA30-109", version, 2, 2)
+        public ModuleRA30_109(string version, int slotNo) : base(9, "RA30-109", version, 2, 2)
         {
             #region
             for (int i = 0; i < ChannelNum; i++)

@@ -690,6 +690,46 @@ namespace Omniace.Models
         public static readonly int GBMCheckInterval = 100;
 
         /// <summary>
+        /// Module type codes as the recorder reports them in the slot module info (low byte) and as
+        /// Module.Type holds them. MeasureRA30108 is the RA30-108 in its measure mode, the same module.
+        /// </summary>
+        public enum ModuleType
+        {
+            NONE = 0,
+            None = NONE,
+            RA30_101 = 1,
+            RA30_102 = 2,
+            RA30_103 = 3,
+            RA30_104 = 4,
+            RA30_105 = 5,
+            RA30_106 = 6,
+            RA30_107 = 7,
+            RA30_108 = 8,
+            MeasureRA30108 = RA30_108,
+            RA30_109 = 9,
+            RA30_112 = 12,
+            RA30_113 = 13,
+            RA30_201 = 201,
+            RA30_240 = 240,
+            RA30_241 = 241,
+            RA30_242 = 242,
+            RA30_243 = 243,
+            RA30_244 = 244,
+            RA30_246 = 246,
+            RA30_248 = 248,
+            RA30_250 = 250,
+            RA30_256 = 256,
+            RA30_302 = 302,
+        }
+
+        /// <summary>
+        /// Values of the Mode property of the FFT and XY charts and settings: 0 for replay, 1 for
+        /// the monitor.
+        /// </summary>
+        public static readonly int ModeSaisei = 0;
+        public static readonly int ModeMonitor = 1;
+
+        /// <summary>
         /// Word offsets into the recorder's shared data blocks, one nested class per block. Most
         /// fields are chained from the previous field, so inserting or resizing one shifts every
         /// field after it. Jumps larger than 1 keep gaps for reserved or multi-word fields.

@@ -10,11 +10,11 @@ namespace Omniace.Modules
         /// data for it.
         /// </summary>
         public ModuleNone()
-            : base(enumid: 0,
+            : base(type: 0,
                name: "None",
                version: "---",
                channelNum: 0,
-               slotNum: 0)
+               byteWidth: 0)
         {
 
         }

@@ -7,11 +7,11 @@ namespace Omniace.Modules
     class ModuleRA30_101 : Module
     {
         public ModuleRA30_101(string version, int slotNo)
-            : base(enumid: 1,
+            : base(type: 1,
                name: "RA30-101",
                version: version,
                channelNum: 2,
-               slotNum: 2)
+               byteWidth: 2)
         {
             for (int i = 0; i < this.ChannelNum; ++i)
             {

@@ -7,11 +7,11 @@ namespace Omniace.Modules
     class ModuleRA30_102 : Module
     {
         public ModuleRA30_102(string version, int slotNo)
-            : base(enumid: 2,
+            : base(type: 2,
                name: "RA30-102",
                version: version,
                channelNum: 4,
-               slotNum: 2)
+               byteWidth: 2)
         {
             for (int i = 0; i < this.ChannelNum; ++i)
             {

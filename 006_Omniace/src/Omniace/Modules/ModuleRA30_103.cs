@@ -6,11 +6,11 @@ namespace Omniace.Modules
     class ModuleRA30_103 : Module
     {
         public ModuleRA30_103(string version, int slotNo)
-            : base(enumid: 3,
+            : base(type: 3,
                name: "RA30-103",
                version: version,
                channelNum: 2,
-               slotNum: 2)
+               byteWidth: 2)
         {
             for (int i = 0; i < this.ChannelNum; ++i)
             {

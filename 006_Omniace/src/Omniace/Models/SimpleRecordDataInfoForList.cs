@@ -1,0 +1,118 @@
+using System;
+using System.Threading.Tasks;
+using Prism.Mvvm;
+using Windows.Storage;
+
+namespace Omniace.Models
+{
+    /// <summary>
+    /// The few facts of one record folder that the record lists show: its path and name, start
+    /// time, versions and record name. RecordDataInfo adds the detailed ones.
+    /// </summary>
+    public class SimpleRecordDataInfoForList : BindableBase, IFileControlDialogsFileInfo
+    {
+        public string Path { get; set; }
+        public string FolderName { get; set; }
+        public string DateTime { get; set; }
+        public int Major { get; set; }
+        public int Minor { get; set; }
+        public int Revision { get; set; }
+        public string Beta { get; set; }
+        public string Version { get; set; }
+        public string RecordVersion { get; set; }
+        public string BaseName { get; set; }
+        public bool IsAutoNumbering { get; set; }
+        public uint AutoNumberingNo { get; set; }
+        public RA3100RecordParameter.ControlModeEnum ControlMode { get; set; }
+
+        private bool _Checked;
+        public bool Checked
+        {
+            get => _Checked;
+            set => SetProperty(ref _Checked, value);
+        }
+
+        public SimpleRecordDataInfoForList() { }
+
+        public SimpleRecordDataInfoForList(string path)
+        {
+            Path = path;
+            FolderName = System.IO.Path.GetFileName(path);
+        }
+
+        public void LoadBaseInfo(StorageFolder folder)
+        {
+            Path = folder.Path;
+            FolderName = folder.Name;
+        }
+
+        /// <summary>
+        /// Reads the versions as RA3100Structure does for a full record: the firmware version from
+        /// RASystem.txt when present, else from the record header, and the record version from the
+        /// header. Leaves the values unset when the header cannot be read.
+        /// </summary>
+        public async Task LoadVersionInfo()
+        {
+            try
+            {
+                var folder = await StorageFolder.GetFolderFromPathAsync(Path);
+                var profile = new Profile();
+                await profile.Open(await folder.GetFileAsync(Constant.RecordHeaderName));
+                var version = RecordDataInfo.GetVersion(profile);
+                if (await folder.TryGetItemAsync("RASystem.txt") is StorageFile systemFile)
+                {
+                    var systemProfile = new Profile();
+                    await systemProfile.Open(systemFile);
+                    version = RecordDataInfo.GetVersion(systemProfile);
+                }
+                (Major, Minor, Revision, Beta, Version) = version;
+                RecordVersion = RecordDataInfo.GetRecordVersion(profile);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Reads start time, versions, control mode and record name from the folder's header and
+        /// record-name files. Returns false when the record header cannot be read, so the folder
+        /// is no record.
+        /// </summary>
+        public bool ReadSimpleHeader()
+        {
+            Profile profile = OpenProfile(Constant.RecordHeaderName);
+            if (profile == null)
+            {
+                return false;
+            }
+            DateTime = RecordDataInfo.GetRecStartTime(profile);
+            (Major, Minor, Revision, Beta, Version) = RecordDataInfo.GetVersion(profile);
+            RecordVersion = Version;
+            Profile systemProfile = OpenProfile("RASystem.txt");
+            if (systemProfile != null)
+            {
+                (Major, Minor, Revision, Beta, Version) = RecordDataInfo.GetVersion(systemProfile);
+            }
+            ControlMode = RecordDataInfo.GetControlMode(profile);
+            (BaseName, IsAutoNumbering, AutoNumberingNo) = RecordDataInfo.GetRecordName(OpenProfile("GUISettingKirokuFile.ini"));
+            return true;
+        }
+
+        private Profile OpenProfile(string fileName)
+        {
+            try
+            {
+                using (var reader = new System.IO.StreamReader(System.IO.Path.Combine(Path, fileName)))
+                {
+                    var profile = new Profile();
+                    profile.Open(reader);
+                    return profile;
+                }
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+    }
+}
