@@ -566,17 +566,17 @@ namespace Omniace.Models
                 {
                     switch (rA3100.Slot[i].Module.Type)
                     {
-                        case (int)ModuleType.NOT_CONNECTED:
+                        case (int)Constant.ModuleType.NONE:
                             break;
-                        case (int)ModuleType.M12CHD:
-                        case (int)ModuleType.M6AD:
-                        case (int)ModuleType.M6CHDT:
-                        case (int)ModuleType.M4CHRTD:
-                        case (int)ModuleType.M6LVA:
-                        case (int)ModuleType.M6DA:
-                        case (int)ModuleType.M8DA:
-                        case (int)ModuleType.M8DA3:
-                        case (int)ModuleType.M5AGCD:
+                        case (int)Constant.ModuleType.RA30_101:
+                        case (int)Constant.ModuleType.RA30_102:
+                        case (int)Constant.ModuleType.RA30_103:
+                        case (int)Constant.ModuleType.RA30_104:
+                        case (int)Constant.ModuleType.RA30_106:
+                        case (int)Constant.ModuleType.RA30_107:
+                        case (int)Constant.ModuleType.RA30_108:
+                        case (int)Constant.ModuleType.RA30_109:
+                        case (int)Constant.ModuleType.RA30_113:
                             for (int ch = 0; ch < rA3100.Slot[i].Module.ChannelNum; ch++)
                             {
                                 // The analog-style modules all start with a fixed range of -32000
@@ -585,7 +585,7 @@ namespace Omniace.Models
                                 rA3100.Slot[i].Module.Channels[ch].ViewMin = -32000;
                             }
                             break;
-                        case (int)ModuleType.M16DIO:
+                        case (int)Constant.ModuleType.RA30_240:
                             for (int ch = 0; ch < rA3100.Slot[i].Module.ChannelNum; ch++)
                             {
                                 // The digital modules start with their own channel Max and Min,
@@ -595,7 +595,7 @@ namespace Omniace.Models
                                 tmpCH.ViewMin = (decimal)tmpCH.Min;
                             }
                             break;
-                        case (int)ModuleType.M16DX:
+                        case (int)Constant.ModuleType.RA30_241:
                             for (int ch = 0; ch < rA3100.Slot[i].Module.ChannelNum; ch++)
                             {
                                 ModuleRA30_241Channel tmpCH = rA3100.Slot[i].Module.Channels[ch] as ModuleRA30_241Channel;
@@ -603,7 +603,7 @@ namespace Omniace.Models
                                 tmpCH.ViewMin = (decimal)tmpCH.Min;
                             }
                             break;
-                        case (int)ModuleType.M16DY:
+                        case (int)Constant.ModuleType.RA30_242:
                             for (int ch = 0; ch < rA3100.Slot[i].Module.ChannelNum; ch++)
                             {
                                 ModuleRA30_242Channel tmpCH = rA3100.Slot[i].Module.Channels[ch] as ModuleRA30_242Channel;
@@ -611,7 +611,7 @@ namespace Omniace.Models
                                 tmpCH.ViewMin = (decimal)tmpCH.Min;
                             }
                             break;
-                        case (int)ModuleType.M32DX:
+                        case (int)Constant.ModuleType.RA30_243:
                             for (int ch = 0; ch < rA3100.Slot[i].Module.ChannelNum; ch++)
                             {
                                 ModuleRA30_243Channel tmpCH = rA3100.Slot[i].Module.Channels[ch] as ModuleRA30_243Channel;

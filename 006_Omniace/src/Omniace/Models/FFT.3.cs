@@ -596,7 +596,7 @@ namespace Omniace.Models
                 // parse is ignored silently rather than rejected.
                 if (Enum.TryParse(paramArray[0], out FFTSetting.NumGraphDisplayEnum numGraphDisplay))
                 {
-                    MainControl.FftSetting1.NumGraphDisplay = numGraphDisplay;
+                    FftSetting1.NumGraphDisplay = numGraphDisplay;
                 }
             }
 
@@ -604,7 +604,7 @@ namespace Omniace.Models
             {
                 if (Enum.TryParse(paramArray[1], out FFTSetting.GraphPlacementEnum graphPlacement))
                 {
-                    MainControl.FftSetting1.GraphPlacement = graphPlacement;
+                    FftSetting1.GraphPlacement = graphPlacement;
                 }
             }
 
@@ -612,7 +612,7 @@ namespace Omniace.Models
             {
                 if (Enum.TryParse(paramArray[2], out FFTSetting.AnalyzeSelectEnum analyzeSelect))
                 {
-                    MainControl.FftSetting1.AnalyzeSelect = analyzeSelect;
+                    FftSetting1.AnalyzeSelect = analyzeSelect;
                 }
             }
 
@@ -621,9 +621,9 @@ namespace Omniace.Models
                 if (Enum.TryParse(paramArray[3], out FFTSetting.SamplingPointsEnum samplingPoints))
                 {
                     // Sampling points only flag a range change when the value actually differs.
-                    if (MainControl.FftSetting1.SamplingPoints != samplingPoints)
+                    if (FftSetting1.SamplingPoints != samplingPoints)
                     {
-                        MainControl.FftSetting1.SamplingPoints = samplingPoints;
+                        FftSetting1.SamplingPoints = samplingPoints;
                         rangeChangeFlag = true;
                     }
                 }
@@ -633,19 +633,19 @@ namespace Omniace.Models
             {
                 if (Enum.TryParse(paramArray[4], out FFTSetting.NumAdditionsEnum numAdditions))
                 {
-                    MainControl.FftSetting1.NumAdditions = numAdditions;
+                    FftSetting1.NumAdditions = numAdditions;
                 }
             }
 
             // This branches on the number of graphs after the update above, so a command that
             // switches layout applies the field positions of the new layout.
-            if (MainControl.FftSetting1.NumGraphDisplay == FFTSetting.NumGraphDisplayEnum.One)
+            if (FftSetting1.NumGraphDisplay == FFTSetting.NumGraphDisplayEnum.One)
             {
                 if (paramArray[1] != string.Empty)
                 {
                     if (Enum.TryParse(paramArray[1], out FFTSetting.GraphPlacementEnum graphPlacement))
                     {
-                        MainControl.FftSetting1.GraphPlacement = graphPlacement;
+                        FftSetting1.GraphPlacement = graphPlacement;
                     }
                 }
 
@@ -653,9 +653,9 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[5], out FFTSetting.AnalyzeEnum analyze1))
                     {
-                        if (MainControl.FftSetting1.Analyze != analyze1)
+                        if (FftSetting1.Analyze != analyze1)
                         {
-                            MainControl.FftSetting1.Analyze = analyze1;
+                            FftSetting1.Analyze = analyze1;
                             rangeChangeFlag = true;
                         }
                     }
@@ -666,7 +666,7 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[14], out FFTSetting.ViewSelectEnum viewSelect1))
                     {
-                        MainControl.FftSetting1.ViewSelect = viewSelect1;
+                        FftSetting1.ViewSelect = viewSelect1;
                     }
                 }
 
@@ -674,9 +674,9 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[6], out FFTSetting.WindowEnum window))
                     {
-                        if (MainControl.FftSetting1.Window != window)
+                        if (FftSetting1.Window != window)
                         {
-                            MainControl.FftSetting1.Window = window;
+                            FftSetting1.Window = window;
                             rangeChangeFlag = true;
                         }
                     }
@@ -686,9 +686,9 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[7], out FFTSetting.XAxisEnum xAxis1))
                     {
-                        if (MainControl.FftSetting1.XAxis != xAxis1)
+                        if (FftSetting1.XAxis != xAxis1)
                         {
-                            MainControl.FftSetting1.XAxis = xAxis1;
+                            FftSetting1.XAxis = xAxis1;
                             rangeChangeFlag = true;
                         }
                     }
@@ -698,9 +698,9 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[8], out FFTSetting.YAxisEnum yAxis1))
                     {
-                        if (MainControl.FftSetting1.YAxis != yAxis1)
+                        if (FftSetting1.YAxis != yAxis1)
                         {
-                            MainControl.FftSetting1.YAxis = yAxis1;
+                            FftSetting1.YAxis = yAxis1;
                             rangeChangeFlag = true;
                         }
                     }
@@ -711,9 +711,9 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[20], out FFTSetting.PhaseEnum phase1))
                     {
-                        if (MainControl.FftSetting1.Phase != phase1)
+                        if (FftSetting1.Phase != phase1)
                         {
-                            MainControl.FftSetting1.Phase = phase1;
+                            FftSetting1.Phase = phase1;
                             rangeChangeFlag = true;
                         }
                     }
@@ -723,7 +723,7 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[9], out FFTSetting.OVLLModeEnum OVLLMode1))
                     {
-                        MainControl.FftSetting1.OVLLMode = OVLLMode1;
+                        FftSetting1.OVLLMode = OVLLMode1;
                     }
                 }
 
@@ -731,7 +731,7 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[10], out FFTSetting.OVLLReloadEnum OVLLReload1))
                     {
-                        MainControl.FftSetting1.OVLLReload = OVLLReload1;
+                        FftSetting1.OVLLReload = OVLLReload1;
                     }
                 }
 
@@ -739,7 +739,7 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[11], out FFTSetting.OVLLJudgeEnum OVLLJudge1))
                     {
-                        MainControl.FftSetting1.OVLLJudge = OVLLJudge1;
+                        FftSetting1.OVLLJudge = OVLLJudge1;
                     }
                 }
 
@@ -747,7 +747,7 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[12], out OVLLAlarmTypeEnum OVLLAlarmType1))
                     {
-                        MainControl.FftSetting1.OVLLAlarmType = OVLLAlarmType1;
+                        FftSetting1.OVLLAlarmType = OVLLAlarmType1;
                     }
                 }
 
@@ -755,7 +755,7 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[13], out FFTSetting.ResultOVLLJudgeEnum resultOVLLJudge1))
                     {
-                        MainControl.FftSetting1.ResultOVLLJudge = resultOVLLJudge1;
+                        FftSetting1.ResultOVLLJudge = resultOVLLJudge1;
                     }
                 }
                 // The activeChannelNo variables collect the slot and channel used below to choose
@@ -763,15 +763,15 @@ namespace Omniace.Models
                 UInt16 activeChannelNo1 = 0;
                 if (paramArray[15] == string.Empty)
                 {
-                    activeChannelNo1 = MainControl.FftSetting1.Ch1.SlotNo;
+                    activeChannelNo1 = FftSetting1.Ch1.SlotNo;
 
                 }
                 else if (Enum.TryParse(paramArray[15], out FFTSetting.SlotNoEnum ch1Slot1))
                 {
-                    MainControl.FftSetting1.Ch1.SlotNo = (UInt16)ch1Slot1;
+                    FftSetting1.Ch1.SlotNo = (UInt16)ch1Slot1;
                     // The stored slot is zero-based, and one is added to get the 1-based number
                     // used below. For example, stored slot 2 gives 3, which indexes Slot[2].
-                    activeChannelNo1 = (UInt16)(MainControl.FftSetting1.Ch1SlotNo + 1);
+                    activeChannelNo1 = (UInt16)(FftSetting1.Ch1SlotNo + 1);
                 }
                 UInt16 activeChannelNo2 = 0;
                 if (paramArray[16] == string.Empty)
@@ -781,14 +781,14 @@ namespace Omniace.Models
                 }
                 else if (Enum.TryParse(paramArray[16], out FFTSetting.ChannelNoEnum ch1Channel))
                 {
-                    MainControl.FftSetting1.Ch1.ChannelNo = (UInt16)ch1Channel;
+                    FftSetting1.Ch1.ChannelNo = (UInt16)ch1Channel;
                     activeChannelNo2 = (UInt16)ch1Channel;
                 }
                 if (paramArray[21] != string.Empty)
                 {
                     if (Enum.TryParse(paramArray[21], out FFTSetting.AbsoluteRelativeEnum absoluteRelative))
                     {
-                        MainControl.FftSetting1.AbsoluteRelative = absoluteRelative;
+                        FftSetting1.AbsoluteRelative = absoluteRelative;
                     }
                 }
                 if (paramArray[17] != string.Empty)
@@ -797,11 +797,11 @@ namespace Omniace.Models
                     // which are converted by ConvertToFloatMaxValue, or as a number.
                     if (Enum.TryParse(paramArray[17], out Constant.FloatNaNEnum maxDisplay))
                     {
-                        MainControl.FftSetting1.Ch1.MaxDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                        FftSetting1.Ch1.MaxDisplay = FftSetting1.ConvertToFloatMaxValue(maxDisplay);
                     }
                     else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[17]) && Convert.ToSingle(paramArray[17]) <= Constant.FloatMaxValue)
                     {
-                        MainControl.FftSetting1.Ch1.MaxDisplay = Convert.ToSingle(paramArray[17]);
+                        FftSetting1.Ch1.MaxDisplay = Convert.ToSingle(paramArray[17]);
                     }
                 }
 
@@ -809,22 +809,22 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[18], out Constant.FloatNaNEnum minDisplay))
                     {
-                        MainControl.FftSetting1.Ch1.MinDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                        FftSetting1.Ch1.MinDisplay = FftSetting1.ConvertToFloatMaxValue(minDisplay);
                     }
                     else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[18]) && Convert.ToSingle(paramArray[18]) <= Constant.FloatMaxValue)
                     {
-                        MainControl.FftSetting1.Ch1.MinDisplay = Convert.ToSingle(paramArray[18]);
+                        FftSetting1.Ch1.MinDisplay = Convert.ToSingle(paramArray[18]);
                     }
                 }
 
                 UInt16 activeChannelNo3 = 0;
                 if (paramArray[19] == string.Empty)
                 {
-                    activeChannelNo3 = MainControl.FftSetting1.Ch2.SlotNo;
+                    activeChannelNo3 = FftSetting1.Ch2.SlotNo;
                 }
                 else if (Enum.TryParse(paramArray[19], out FFTSetting.SlotNoEnum ch2Slot1))
                 {
-                    MainControl.FftSetting1.Ch2.SlotNo = (UInt16)ch2Slot1;
+                    FftSetting1.Ch2.SlotNo = (UInt16)ch2Slot1;
                     // The 1-based slot number is derived directly from the parsed enum value. For
                     // example, 0 gives 1.
                     activeChannelNo3 = (UInt16)((UInt16)ch2Slot1 + 1);
@@ -832,22 +832,22 @@ namespace Omniace.Models
                 UInt16 activeChannelNo4 = 0;
                 if (paramArray[20] == string.Empty)
                 {
-                    activeChannelNo4 = MainControl.FftSetting1.Ch2.ChannelNo;
+                    activeChannelNo4 = FftSetting1.Ch2.ChannelNo;
                 }
                 else if (Enum.TryParse(paramArray[20], out FFTSetting.ChannelNoEnum ch2Channel))
                 {
-                    MainControl.FftSetting1.Ch2.ChannelNo = (UInt16)ch2Channel;
+                    FftSetting1.Ch2.ChannelNo = (UInt16)ch2Channel;
                     activeChannelNo4 = (UInt16)ch2Channel;
                 }
                 if (paramArray[22] != string.Empty)
                 {
                     if (Enum.TryParse(paramArray[22], out Constant.FloatNaNEnum maxDisplay))
                     {
-                        MainControl.FftSetting1.Ch2.MaxDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                        FftSetting1.Ch2.MaxDisplay = FftSetting1.ConvertToFloatMaxValue(maxDisplay);
                     }
                     else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[22]) && Convert.ToSingle(paramArray[22]) <= Constant.FloatMaxValue)
                     {
-                        MainControl.FftSetting1.Ch2.MaxDisplay = Convert.ToSingle(paramArray[22]);
+                        FftSetting1.Ch2.MaxDisplay = Convert.ToSingle(paramArray[22]);
                     }
                 }
 
@@ -855,11 +855,11 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[23], out Constant.FloatNaNEnum minDisplay))
                     {
-                        MainControl.FftSetting1.Ch2.MinDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                        FftSetting1.Ch2.MinDisplay = FftSetting1.ConvertToFloatMaxValue(minDisplay);
                     }
                     else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[23]) && Convert.ToSingle(paramArray[23]) <= Constant.FloatMaxValue)
                     {
-                        MainControl.FftSetting1.Ch2.MinDisplay = Convert.ToSingle(paramArray[23]);
+                        FftSetting1.Ch2.MinDisplay = Convert.ToSingle(paramArray[23]);
                     }
                 }
 
@@ -868,7 +868,7 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[24], out FFTSetting.GraphChannelEnum graphChannel))
                     {
-                        MainControl.FftSetting1.GraphChannel = graphChannel;
+                        FftSetting1.GraphChannel = graphChannel;
                     }
                 }
 
@@ -916,18 +916,18 @@ namespace Omniace.Models
                         channelNo = slotInfo.channelNo;
                     }
                     // The chosen slot and channel always end up in Ch1.
-                    MainControl.FftSetting1.Ch1.SlotNo = slotNo;
-                    MainControl.FftSetting1.Ch1.ChannelNo = channelNo;
+                    FftSetting1.Ch1.SlotNo = slotNo;
+                    FftSetting1.Ch1.ChannelNo = channelNo;
                 }
             }
-            else if (MainControl.FftSetting1.NumGraphDisplay == FFTSetting.NumGraphDisplayEnum.Two)
+            else if (FftSetting1.NumGraphDisplay == FFTSetting.NumGraphDisplayEnum.Two)
             {
                 if (paramArray[1] != string.Empty)
                 {
                     if (Enum.TryParse(paramArray[1], out FFTSetting.GraphPlacementEnum graphPlacement))
                     {
-                        MainControl.FftSetting1.GraphPlacement = graphPlacement;
-                        MainControl.FftSetting2.GraphPlacement = graphPlacement;
+                        FftSetting1.GraphPlacement = graphPlacement;
+                        FftSetting2.GraphPlacement = graphPlacement;
                     }
                 }
 
@@ -937,9 +937,9 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[17], out FFTSetting.AnalyzeEnum analyze1))
                     {
-                        if (MainControl.FftSetting1.Analyze != analyze1)
+                        if (FftSetting1.Analyze != analyze1)
                         {
-                            MainControl.FftSetting1.Analyze = analyze1;
+                            FftSetting1.Analyze = analyze1;
                             rangeChangeFlag = true;
                         }
                     }
@@ -949,8 +949,8 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[26], out FFTSetting.ViewSelectEnum viewSelect1))
                     {
-                        MainControl.FftSetting1.ViewSelect = viewSelect1;
-                        MainControl.FftSetting2.ViewSelect = viewSelect1;
+                        FftSetting1.ViewSelect = viewSelect1;
+                        FftSetting2.ViewSelect = viewSelect1;
                     }
                 }
 
@@ -960,10 +960,10 @@ namespace Omniace.Models
                     {
                         // Change detection compares only against FftSetting1. FftSetting2 is
                         // overwritten together with it.
-                        if (MainControl.FftSetting1.Window != window)
+                        if (FftSetting1.Window != window)
                         {
-                            MainControl.FftSetting1.Window = window;
-                            MainControl.FftSetting2.Window = window;
+                            FftSetting1.Window = window;
+                            FftSetting2.Window = window;
                             rangeChangeFlag = true;
                         }
                     }
@@ -973,10 +973,10 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[19], out FFTSetting.XAxisEnum xAxis1))
                     {
-                        if (MainControl.FftSetting1.XAxis != xAxis1)
+                        if (FftSetting1.XAxis != xAxis1)
                         {
-                            MainControl.FftSetting1.XAxis = xAxis1;
-                            MainControl.FftSetting2.XAxis = xAxis1;
+                            FftSetting1.XAxis = xAxis1;
+                            FftSetting2.XAxis = xAxis1;
                             rangeChangeFlag = true;
                         }
                     }
@@ -986,10 +986,10 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[20], out FFTSetting.YAxisEnum yAxis1))
                     {
-                        if (MainControl.FftSetting1.YAxis != yAxis1)
+                        if (FftSetting1.YAxis != yAxis1)
                         {
-                            MainControl.FftSetting1.YAxis = yAxis1;
-                            MainControl.FftSetting2.YAxis = yAxis1;
+                            FftSetting1.YAxis = yAxis1;
+                            FftSetting2.YAxis = yAxis1;
                             rangeChangeFlag = true;
                         }
                     }
@@ -999,10 +999,10 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[32], out FFTSetting.PhaseEnum phase1))
                     {
-                        if (MainControl.FftSetting1.Phase != phase1)
+                        if (FftSetting1.Phase != phase1)
                         {
-                            MainControl.FftSetting1.Phase = phase1;
-                            MainControl.FftSetting2.Phase = phase1;
+                            FftSetting1.Phase = phase1;
+                            FftSetting2.Phase = phase1;
                             rangeChangeFlag = true;
                         }
                     }
@@ -1012,8 +1012,8 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[21], out FFTSetting.OVLLModeEnum OVLLMode1))
                     {
-                        MainControl.FftSetting1.OVLLMode = OVLLMode1;
-                        MainControl.FftSetting2.OVLLMode = OVLLMode1;
+                        FftSetting1.OVLLMode = OVLLMode1;
+                        FftSetting2.OVLLMode = OVLLMode1;
                     }
                 }
 
@@ -1021,8 +1021,8 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[22], out FFTSetting.OVLLReloadEnum OVLLReload1))
                     {
-                        MainControl.FftSetting1.OVLLReload = OVLLReload1;
-                        MainControl.FftSetting2.OVLLReload = OVLLReload1;
+                        FftSetting1.OVLLReload = OVLLReload1;
+                        FftSetting2.OVLLReload = OVLLReload1;
                     }
                 }
 
@@ -1030,8 +1030,8 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[23], out FFTSetting.OVLLJudgeEnum OVLLJudge1))
                     {
-                        MainControl.FftSetting1.OVLLJudge = OVLLJudge1;
-                        MainControl.FftSetting2.OVLLJudge = OVLLJudge1;
+                        FftSetting1.OVLLJudge = OVLLJudge1;
+                        FftSetting2.OVLLJudge = OVLLJudge1;
                     }
                 }
 
@@ -1039,8 +1039,8 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[24], out OVLLAlarmTypeEnum OVLLAlarmType1))
                     {
-                        MainControl.FftSetting1.OVLLAlarmType = OVLLAlarmType1;
-                        MainControl.FftSetting2.OVLLAlarmType = OVLLAlarmType1;
+                        FftSetting1.OVLLAlarmType = OVLLAlarmType1;
+                        FftSetting2.OVLLAlarmType = OVLLAlarmType1;
                     }
                 }
 
@@ -1048,8 +1048,8 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[25], out FFTSetting.ResultOVLLJudgeEnum resultOVLLJudge1))
                     {
-                        MainControl.FftSetting1.ResultOVLLJudge = resultOVLLJudge1;
-                        MainControl.FftSetting2.ResultOVLLJudge = resultOVLLJudge1;
+                        FftSetting1.ResultOVLLJudge = resultOVLLJudge1;
+                        FftSetting2.ResultOVLLJudge = resultOVLLJudge1;
                     }
                 }
 
@@ -1058,60 +1058,60 @@ namespace Omniace.Models
                 UInt16 activeChannelNo1 = 0;
                 if (paramArray[27] == string.Empty)
                 {
-                    activeChannelNo1 = MainControl.FftSetting1.Ch1.SlotNo;
+                    activeChannelNo1 = FftSetting1.Ch1.SlotNo;
                 }
                 else if (Enum.TryParse(paramArray[27], out FFTSetting.SlotNoEnum ch1Slot1))
                 {
-                    MainControl.FftSetting1.Ch1.SlotNo = (UInt16)ch1Slot1;
-                    activeChannelNo1 = (UInt16)(MainControl.FftSetting1.Ch1SlotNo + 1);
+                    FftSetting1.Ch1.SlotNo = (UInt16)ch1Slot1;
+                    activeChannelNo1 = (UInt16)(FftSetting1.Ch1SlotNo + 1);
                 }
                 UInt16 activeChannelNo2 = 0;
                 if (paramArray[28] == string.Empty)
                 {
-                    activeChannelNo2 = MainControl.FftSetting1.Ch1.ChannelNo;
+                    activeChannelNo2 = FftSetting1.Ch1.ChannelNo;
                 }
                 else if (Enum.TryParse(paramArray[28], out FFTSetting.ChannelNoEnum ch1Channel))
                 {
-                    MainControl.FftSetting1.Ch1.ChannelNo = (UInt16)ch1Channel;
+                    FftSetting1.Ch1.ChannelNo = (UInt16)ch1Channel;
                     activeChannelNo2 = (UInt16)ch1Channel;
                 }
                 UInt16 activeChannelNo3 = 0;
                 if (paramArray[29] == string.Empty)
                 {
-                    activeChannelNo3 = MainControl.FftSetting1.Ch2.SlotNo;
+                    activeChannelNo3 = FftSetting1.Ch2.SlotNo;
                 }
                 else if (Enum.TryParse(paramArray[29], out FFTSetting.SlotNoEnum ch2Slot1))
                 {
-                    MainControl.FftSetting1.Ch2.SlotNo = (UInt16)ch2Slot1;
+                    FftSetting1.Ch2.SlotNo = (UInt16)ch2Slot1;
                     activeChannelNo3 = (UInt16)((UInt16)ch2Slot1 + 1);
                 }
                 UInt16 activeChannelNo4 = 0;
                 if (paramArray[30] == string.Empty)
                 {
-                    activeChannelNo4 = MainControl.FftSetting1.Ch2.ChannelNo;
+                    activeChannelNo4 = FftSetting1.Ch2.ChannelNo;
                 }
                 else if (Enum.TryParse(paramArray[30], out FFTSetting.ChannelNoEnum ch2Channel))
                 {
-                    MainControl.FftSetting1.Ch2.ChannelNo = (UInt16)ch2Channel;
+                    FftSetting1.Ch2.ChannelNo = (UInt16)ch2Channel;
                     activeChannelNo4 = (UInt16)ch2Channel;
                 }
                 //Ch1-2を一度に設定できるのはView1面のみ
-                if (MainControl.FftSetting1.Analyze == FFTSetting.AnalyzeEnum.Spectrum || MainControl.FftSetting1.Analyze == FFTSetting.AnalyzeEnum.Octave
-                    || MainControl.FftSetting1.Analyze == FFTSetting.AnalyzeEnum.OneThird || MainControl.FftSetting1.Analyze == FFTSetting.AnalyzeEnum.Cepstrum)
+                if (FftSetting1.Analyze == FFTSetting.AnalyzeEnum.Spectrum || FftSetting1.Analyze == FFTSetting.AnalyzeEnum.Octave
+                    || FftSetting1.Analyze == FFTSetting.AnalyzeEnum.OneThird || FftSetting1.Analyze == FFTSetting.AnalyzeEnum.Cepstrum)
                 {
                     if (paramArray[31] != string.Empty)
                     {
                         if (Enum.TryParse(paramArray[31], out FFTSetting.AbsoluteRelativeEnum absoluteRelative))
                         {
-                            MainControl.FftSetting1.AbsoluteRelative = absoluteRelative;
-                            MainControl.FftSetting2.AbsoluteRelative = absoluteRelative;
+                            FftSetting1.AbsoluteRelative = absoluteRelative;
+                            FftSetting2.AbsoluteRelative = absoluteRelative;
                         }
                     }
                 }
                 else
                 {
-                    MainControl.FftSetting1.AbsoluteRelative = FFTSetting.AbsoluteRelativeEnum.Absolute;
-                    MainControl.FftSetting2.AbsoluteRelative = FFTSetting.AbsoluteRelativeEnum.Absolute;
+                    FftSetting1.AbsoluteRelative = FFTSetting.AbsoluteRelativeEnum.Absolute;
+                    FftSetting2.AbsoluteRelative = FFTSetting.AbsoluteRelativeEnum.Absolute;
                 }
 
                 if (paramArray[33] != string.Empty)
@@ -1119,13 +1119,13 @@ namespace Omniace.Models
                     // Both settings receive the same converted limit.
                     if (Enum.TryParse(paramArray[33], out Constant.FloatNaNEnum maxDisplay))
                     {
-                        MainControl.FftSetting1.Ch1.MaxDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(maxDisplay);
-                        MainControl.FftSetting2.Ch1.MaxDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                        FftSetting1.Ch1.MaxDisplay = FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                        FftSetting2.Ch1.MaxDisplay = FftSetting1.ConvertToFloatMaxValue(maxDisplay);
                     }
                     else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[33]) && Convert.ToSingle(paramArray[33]) <= Constant.FloatMaxValue)
                     {
-                        MainControl.FftSetting1.Ch1.MaxDisplay = Convert.ToSingle(paramArray[33]);
-                        MainControl.FftSetting2.Ch1.MaxDisplay = Convert.ToSingle(paramArray[33]);
+                        FftSetting1.Ch1.MaxDisplay = Convert.ToSingle(paramArray[33]);
+                        FftSetting2.Ch1.MaxDisplay = Convert.ToSingle(paramArray[33]);
                     }
                 }
 
@@ -1133,13 +1133,13 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[34], out Constant.FloatNaNEnum minDisplay))
                     {
-                        MainControl.FftSetting1.Ch1.MinDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(minDisplay);
-                        MainControl.FftSetting2.Ch1.MinDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                        FftSetting1.Ch1.MinDisplay = FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                        FftSetting2.Ch1.MinDisplay = FftSetting1.ConvertToFloatMaxValue(minDisplay);
                     }
                     else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[34]) && Convert.ToSingle(paramArray[34]) <= Constant.FloatMaxValue)
                     {
-                        MainControl.FftSetting1.Ch1.MinDisplay = Convert.ToSingle(paramArray[34]);
-                        MainControl.FftSetting2.Ch1.MinDisplay = Convert.ToSingle(paramArray[34]);
+                        FftSetting1.Ch1.MinDisplay = Convert.ToSingle(paramArray[34]);
+                        FftSetting2.Ch1.MinDisplay = Convert.ToSingle(paramArray[34]);
                     }
                 }
 
@@ -1147,13 +1147,13 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[35], out Constant.FloatNaNEnum maxDisplay))
                     {
-                        MainControl.FftSetting1.Ch2.MaxDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(maxDisplay);
-                        MainControl.FftSetting2.Ch2.MaxDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                        FftSetting1.Ch2.MaxDisplay = FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                        FftSetting2.Ch2.MaxDisplay = FftSetting1.ConvertToFloatMaxValue(maxDisplay);
                     }
                     else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[35]) && Convert.ToSingle(paramArray[35]) <= Constant.FloatMaxValue)
                     {
-                        MainControl.FftSetting1.Ch2.MaxDisplay = Convert.ToSingle(paramArray[35]);
-                        MainControl.FftSetting2.Ch2.MaxDisplay = Convert.ToSingle(paramArray[35]);
+                        FftSetting1.Ch2.MaxDisplay = Convert.ToSingle(paramArray[35]);
+                        FftSetting2.Ch2.MaxDisplay = Convert.ToSingle(paramArray[35]);
                     }
                 }
 
@@ -1161,13 +1161,13 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[36], out Constant.FloatNaNEnum minDisplay))
                     {
-                        MainControl.FftSetting1.Ch2.MinDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(minDisplay);
-                        MainControl.FftSetting2.Ch2.MinDisplay = MainControl.FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                        FftSetting1.Ch2.MinDisplay = FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                        FftSetting2.Ch2.MinDisplay = FftSetting1.ConvertToFloatMaxValue(minDisplay);
                     }
                     else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[36]) && Convert.ToSingle(paramArray[36]) <= Constant.FloatMaxValue)
                     {
-                        MainControl.FftSetting1.Ch2.MinDisplay = Convert.ToSingle(paramArray[36]);
-                        MainControl.FftSetting2.Ch2.MinDisplay = Convert.ToSingle(paramArray[36]);
+                        FftSetting1.Ch2.MinDisplay = Convert.ToSingle(paramArray[36]);
+                        FftSetting2.Ch2.MinDisplay = Convert.ToSingle(paramArray[36]);
                     }
                 }
 
@@ -1176,8 +1176,8 @@ namespace Omniace.Models
                 {
                     if (Enum.TryParse(paramArray[37], out FFTSetting.GraphChannelEnum graphChannel))
                     {
-                        MainControl.FftSetting1.GraphChannel = graphChannel;
-                        MainControl.FftSetting2.GraphChannel = graphChannel;
+                        FftSetting1.GraphChannel = graphChannel;
+                        FftSetting2.GraphChannel = graphChannel;
                     }
                 }
 
@@ -1219,10 +1219,10 @@ namespace Omniace.Models
                         channelNo = slotInfo.channelNo;
                     }
                     // The chosen channel is written to Ch1 of both settings.
-                    MainControl.FftSetting1.Ch1.SlotNo = slotNo;
-                    MainControl.FftSetting1.Ch1.ChannelNo = channelNo;
-                    MainControl.FftSetting2.Ch1.SlotNo = slotNo;
-                    MainControl.FftSetting2.Ch1.ChannelNo = channelNo;
+                    FftSetting1.Ch1.SlotNo = slotNo;
+                    FftSetting1.Ch1.ChannelNo = channelNo;
+                    FftSetting2.Ch1.SlotNo = slotNo;
+                    FftSetting2.Ch1.ChannelNo = channelNo;
                 }
             }
         }
@@ -1285,14 +1285,14 @@ namespace Omniace.Models
                             Constant.SignalViewMode signalViewMode2 = Constant.SignalViewMode.Time2x2;
                             // The graph count decides the FFT view mode. Any other count leaves
                             // Time2x2 as the target.
-                            switch (MainControl.FftSetting1.NumGraphDisplay)
+                            switch (FftSetting1.NumGraphDisplay)
                             {
                                 case FFTSetting.NumGraphDisplayEnum.One:
-                                    MainControl.FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft1x1;
+                                    FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft1x1;
                                     signalViewMode2 = Constant.SignalViewMode.Fft1x1;
                                     break;
                                 case FFTSetting.NumGraphDisplayEnum.Two:
-                                    MainControl.FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft2x2;
+                                    FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft2x2;
                                     signalViewMode2 = Constant.SignalViewMode.Fft2x2;
                                     break;
                             }
@@ -1307,9 +1307,9 @@ namespace Omniace.Models
                         await Chart2.InitializeGraph(Mode);
 
                         //使用するチャンネルが未定で、引数指定でもない場合は使用するチャンネルを決める
-                        if (slot.Module.ChannelNum >= MainControl.FftSetting1.Ch1.ChannelNo)
+                        if (slot.Module.ChannelNum >= FftSetting1.Ch1.ChannelNo)
                         {
-                            slot.ConnectedChannelNo = MainControl.FftSetting1.Ch1.ChannelNo;
+                            slot.ConnectedChannelNo = FftSetting1.Ch1.ChannelNo;
                         }
                         else
                         {
@@ -1317,10 +1317,10 @@ namespace Omniace.Models
                             if (slot.Module.MacAddress != 0x000000001B00u)
                             {
                                 // Ch2.SlotNo is zero-based and is used directly as the slot index.
-                                int slotNo = MainControl.FftSetting1.Ch2.SlotNo;
-                                if (MainControl.RA3100.Slot[slotNo].Module.ChannelNum >= MainControl.FftSetting1.Ch2.ChannelNo)
+                                int slotNo = FftSetting1.Ch2.SlotNo;
+                                if (MainControl.RA3100.Slot[slotNo].Module.ChannelNum >= FftSetting1.Ch2.ChannelNo)
                                 {
-                                    slot.ConnectedChannelNo = MainControl.FftSetting1.Ch2.ChannelNo;
+                                    slot.ConnectedChannelNo = FftSetting1.Ch2.ChannelNo;
                                 }
 
                                 // In the auto-mode states only Ch2 moves to this slot. Otherwise
@@ -1328,22 +1328,22 @@ namespace Omniace.Models
                                 if (slot.Status == Slot.SlotStatus.AutoMode || slot.Status == Slot.SlotStatus.AutoModeConfirm)
                                 {
                                     // slot.Number is 1-based. The stored slot is zero-based.
-                                    MainControl.FftSetting1.Ch2.SlotNo = (UInt16)(slot.Number - 1);
+                                    FftSetting1.Ch2.SlotNo = (UInt16)(slot.Number - 1);
                                 }
                                 else
                                 {
-                                    MainControl.FftSetting1.Ch1.SlotNo = (UInt16)(slot.Number - 1);
-                                    MainControl.FftSetting1.Ch2.SlotNo = (UInt16)(slot.Number - 1);
+                                    FftSetting1.Ch1.SlotNo = (UInt16)(slot.Number - 1);
+                                    FftSetting1.Ch2.SlotNo = (UInt16)(slot.Number - 1);
                                 }
                             }
 
-                            UInt16 ch1No = MainControl.FftSetting1.Ch1.ChannelNo;
-                            UInt16 ch2No = MainControl.FftSetting1.Ch2.ChannelNo;
+                            UInt16 ch1No = FftSetting1.Ch1.ChannelNo;
+                            UInt16 ch2No = FftSetting1.Ch2.ChannelNo;
 
                             // Channels are reset to 1 and 2, which every module reached here is
                             // taken to have.
-                            MainControl.FftSetting1.Ch1.ChannelNo = 1;
-                            MainControl.FftSetting1.Ch2.ChannelNo = 2;
+                            FftSetting1.Ch1.ChannelNo = 1;
+                            FftSetting1.Ch2.ChannelNo = 2;
 
                             // Channel 1 is chosen unless Ch1 was already on 1. In that case 2 is
                             // chosen if Ch2 was not on 2, and otherwise 1. For example, ch1=1 and
@@ -1396,7 +1396,7 @@ namespace Omniace.Models
                 case FFTSetting.AnalyzeEnum.Oscilloscope:
                 case FFTSetting.AnalyzeEnum.FFTNoAVG:
                     {
-                        if (MainControl.FftSetting1.Analyze == FFTSetting.AnalyzeEnum.FFTNoAVG)
+                        if (FftSetting1.Analyze == FFTSetting.AnalyzeEnum.FFTNoAVG)
                         {
                             // FFTNoAVG serves Constant.WindowMax + 1 points.
                             fftAnalyzeTask = Chart1.ServeCh((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2, Constant.WindowMax + 1, FFTSetting.AnalyzeEnum.FFTNoAVG);
@@ -1405,7 +1405,7 @@ namespace Omniace.Models
                         {
                             // Oscilloscope serves a quarter of the maximum sampling points for the
                             // large setting and an eighth otherwise, plus one.
-                            if (MainControl.FftSetting1.SamplingPoints == FFTSetting.SamplingPointsEnum.large)
+                            if (FftSetting1.SamplingPoints == FFTSetting.SamplingPointsEnum.large)
                             {
                                 fftAnalyzeTask = Chart1.ServeCh((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2, Constant.SamplingPointsMax / 4 + 1, FFTSetting.AnalyzeEnum.Oscilloscope);
                             }
@@ -1470,7 +1470,7 @@ namespace Omniace.Models
                     {
                         // With the Phase Y axis, a separate phase task runs alongside the
                         // transfer-function task and uses the TF scale.
-                        if (MainControl.FftSetting1.YAxis == FFTSetting.YAxisEnum.Phase)
+                        if (FftSetting1.YAxis == FFTSetting.YAxisEnum.Phase)
                         {
                             fftAnalyzeTask = Chart1.ServeTF((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
                             phaseTask = Chart1.ServePhase((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2, FFTSetting.AnalyzeEnum.TransferFunction);
@@ -1488,7 +1488,7 @@ namespace Omniace.Models
 
                             // PowerSpectrum maps to the Power scale. Any other Y axis maps to the
                             // LeveldB scale.
-                            Task<bool> FFTScaleTask = MainControl.FftSetting1.YAxis == FFTSetting.YAxisEnum.PowerSpectrum
+                            Task<bool> FFTScaleTask = FftSetting1.YAxis == FFTSetting.YAxisEnum.PowerSpectrum
                                 ? Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.Power)
                                 : Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.LeveldB);
                             await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
@@ -1498,7 +1498,7 @@ namespace Omniace.Models
                     }
                 case FFTSetting.AnalyzeEnum.FreqResponce:
                     {
-                        if (MainControl.FftSetting1.YAxis == FFTSetting.YAxisEnum.Phase)
+                        if (FftSetting1.YAxis == FFTSetting.YAxisEnum.Phase)
                         {
                             fftAnalyzeTask = Chart1.ServeFreqResp((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
                             phaseTask = Chart1.ServePhase((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2, FFTSetting.AnalyzeEnum.FreqResponce);
@@ -1514,7 +1514,7 @@ namespace Omniace.Models
 
                             Chart1.SetWindowLength();
 
-                            Task<bool> FFTScaleTask = MainControl.FftSetting1.YAxis == FFTSetting.YAxisEnum.PowerSpectrum
+                            Task<bool> FFTScaleTask = FftSetting1.YAxis == FFTSetting.YAxisEnum.PowerSpectrum
                                 ? Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.Power)
                                 : Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.LeveldB);
                             await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
@@ -1530,13 +1530,13 @@ namespace Omniace.Models
             //Graph表示数の確認（v3.3.0で3面は変えられなくなり、Graph表示数と一致していない可能性がある）
             Constant.SignalViewMode signalViewMode1 = Constant.SignalViewMode.Time2x2;
             // The graph count decides the FFT view mode here as well.
-            switch (MainControl.FftSetting1.NumGraphDisplay)
+            switch (FftSetting1.NumGraphDisplay)
             {
                 case FFTSetting.NumGraphDisplayEnum.One:
                     {
                         //フレームバッファにサムネイル表示を準備して表示する
                         //グラフ描画用一括変数を計算
-                        MainControl.FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft1x1;
+                        FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft1x1;
                         signalViewMode1 = Constant.SignalViewMode.Fft1x1;
                         break;
                     }
@@ -1544,7 +1544,7 @@ namespace Omniace.Models
                     {
                         //フレームバッファにサムネイル表示を準備して表示する
                         //グラフ描画用一括変数を計算
-                        MainControl.FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft2x2;
+                        FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft2x2;
                         signalViewMode1 = Constant.SignalViewMode.Fft2x2;
                         break;
                     }
@@ -1606,14 +1606,14 @@ namespace Omniace.Models
                 //計測終了ファイル操作中の時は、明示的な操作か計測開始操作が必要
                 MainControl.RA3100.IsTransmitting = false;
 
-                if (MainControl.FftSetting1.Analyze != FFTSetting.AnalyzeEnum.FFTNoAVG)
+                if (FftSetting1.Analyze != FFTSetting.AnalyzeEnum.FFTNoAVG)
                 {
                     // FFTNoAVG skips the analysis-range reset.
                     await Chart1.InitializeAnalyzeRange(PauseFlag, Constant.WindowMax + 1);
                 }
 
                 //TimeWaveformは飛ばしてAnalize計算
-                if (MainControl.FftSetting1.Analyze == FFTSetting.AnalyzeEnum.FFTNoAVG)
+                if (FftSetting1.Analyze == FFTSetting.AnalyzeEnum.FFTNoAVG)
                 {
                     // MFG and PreRecord_MFG keep their control mode and do not redraw the result.
                     if (MainControl.RA3100.RA3100RecordParameter.ControlMode != RA3100RecordParameter.ControlModeEnum.MFG && MainControl.RA3100.RA3100RecordParameter.ControlMode != RA3100RecordParameter.ControlModeEnum.PreRecord_MFG)
@@ -1625,7 +1625,7 @@ namespace Omniace.Models
                     // The second analyzer is saved only when both channels A and B are graphed.
                     Analizer1Saisei.Save2RootCh((UInt16)Analizer1Saisei.SeekPoint1, (UInt16)Analizer1Saisei.SeekPoint2, Constant.WindowMax + 1,
                            FFTSetting.AnalyzeEnum.FFTNoAVG);
-                    if (MainControl.FftSetting1.GraphChannel == FFTSetting.GraphChannelEnum.ChanelAB)
+                    if (FftSetting1.GraphChannel == FFTSetting.GraphChannelEnum.ChanelAB)
                     {
                         Analizer2Saisei.Save2RootCh((UInt16)Analizer2Saisei.SeekPoint1, (UInt16)Analizer2Saisei.SeekPoint2, Constant.WindowMax + 1,
                                FFTSetting.AnalyzeEnum.FFTNoAVG);
@@ -1641,12 +1641,12 @@ namespace Omniace.Models
 
                     // Other analyses reset the display range to the defaults for the current
                     // analysis, window and Y axis.
-                    MainControl.FftSetting1.Ch1.MaxDisplay = MainControl.FftSetting1.DefaultMax[(int)MainControl.FftSetting1.Analyze, (int)MainControl.FftSetting1.Window, (int)MainControl.FftSetting1.YAxis];
-                    MainControl.FftSetting1.Ch1.MinDisplay = MainControl.FftSetting1.DefaultMin[(int)MainControl.FftSetting1.Analyze, (int)MainControl.FftSetting1.Window, (int)MainControl.FftSetting1.YAxis];
-                    if (MainControl.FftSetting1.GraphChannel == FFTSetting.GraphChannelEnum.ChanelAB)
+                    FftSetting1.Ch1.MaxDisplay = FftSetting1.DefaultMax[(int)FftSetting1.Analyze, (int)FftSetting1.Window, (int)FftSetting1.YAxis];
+                    FftSetting1.Ch1.MinDisplay = FftSetting1.DefaultMin[(int)FftSetting1.Analyze, (int)FftSetting1.Window, (int)FftSetting1.YAxis];
+                    if (FftSetting1.GraphChannel == FFTSetting.GraphChannelEnum.ChanelAB)
                     {
-                        MainControl.FftSetting1.Ch2.MaxDisplay = MainControl.FftSetting1.DefaultMax[(int)MainControl.FftSetting1.Analyze, (int)MainControl.FftSetting1.Window, (int)MainControl.FftSetting1.YAxis];
-                        MainControl.FftSetting1.Ch2.MinDisplay = MainControl.FftSetting1.DefaultMin[(int)MainControl.FftSetting1.Analyze, (int)MainControl.FftSetting1.Window, (int)MainControl.FftSetting1.YAxis];
+                        FftSetting1.Ch2.MaxDisplay = FftSetting1.DefaultMax[(int)FftSetting1.Analyze, (int)FftSetting1.Window, (int)FftSetting1.YAxis];
+                        FftSetting1.Ch2.MinDisplay = FftSetting1.DefaultMin[(int)FftSetting1.Analyze, (int)FftSetting1.Window, (int)FftSetting1.YAxis];
                     }
                 }
             }
@@ -1663,7 +1663,7 @@ namespace Omniace.Models
                 //記録ファイルパスが設定されていなかったら、設定  
                 string recordFolderPath;
                 // A Ch1 slot number of 254 selects the second folder-path method.
-                if (MainControl.FftSetting1.Ch1.SlotNo != 254)
+                if (FftSetting1.Ch1.SlotNo != 254)
                 {
                     recordFolderPath = MainControl.RA3100.RA3100Status.SetRecordFolderPath();
                 }
@@ -1756,13 +1756,13 @@ namespace Omniace.Models
                         {
                             //Graph表示数の確認（v3.3.0で3面は変えられなくなり、Graph表示数と一致していない可能性がある）
                             Constant.SignalViewMode signalViewMode2 = Constant.SignalViewMode.Time2x2;
-                            switch (MainControl.FftSetting1.NumGraphDisplay)
+                            switch (FftSetting1.NumGraphDisplay)
                             {
                                 case FFTSetting.NumGraphDisplayEnum.One:
                                     {
                                         //フレームバッファにサムネイル表示を準備して表示する
                                         //グラフ描画用一括変数を計算
-                                        MainControl.FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft1x1;
+                                        FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft1x1;
                                         signalViewMode2 = Constant.SignalViewMode.Fft1x1;
                                         break;
                                     }
@@ -1770,7 +1770,7 @@ namespace Omniace.Models
                                     {
                                         //フレームバッファにサムネイル表示を準備して表示する
                                         //グラフ描画用一括変数を計算
-                                        MainControl.FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft2x2;
+                                        FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft2x2;
                                         signalViewMode2 = Constant.SignalViewMode.Fft2x2;
                                         break;
                                     }

@@ -32,6 +32,21 @@ namespace Omniace.Models
             set => SetProperty(ref _Checked, value);
         }
 
+        /// <summary>
+        /// The start time as the lists show it; null until the header has been read.
+        /// </summary>
+        public string DateTimeForView { get; set; }
+
+        /// <summary>
+        /// The start time in digits only (yyyyMMddHHmmss), for file names.
+        /// </summary>
+        public string DateTimeForFileName => DateTimeToString.GetDateTimeFromWithDelimiter(DateTime).ToString("yyyyMMddHHmmss");
+
+        /// <summary>
+        /// The record name the dialogs show.
+        /// </summary>
+        public string Name => BaseName;
+
         public SimpleRecordDataInfoForList() { }
 
         public SimpleRecordDataInfoForList(string path)
@@ -44,6 +59,18 @@ namespace Omniace.Models
         {
             Path = folder.Path;
             FolderName = folder.Name;
+        }
+
+        /// <summary>
+        /// Reads the header of the folder at Path off the calling thread and fills the view date;
+        /// the lists call it for rows whose DateTimeForView is still null.
+        /// </summary>
+        public async Task LoadBaseInfo()
+        {
+            if (await Task.Run(() => ReadSimpleHeader()))
+            {
+                DateTimeForView = DateTimeToString.GetString(DateTime, DateTimeToString.DateTimeStrType.WithDelimiter, DateTimeToString.DisplayUpTo.Seconds);
+            }
         }
 
         /// <summary>
