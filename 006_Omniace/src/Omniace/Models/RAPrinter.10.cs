@@ -98,6 +98,28 @@ namespace Omniace.Models
             /// 記録終了中
             /// </summary>
             RecordClosing,
+
+            // The steps of Connect and their failures, in sequence order; a failed step returns
+            // the negated error value (plus resStatus).
+            ConnectionComCheck,
+            ConnectionDataCheck,
+            ConnectionComError,
+            AllocDevice,
+            AllocDeviceError,
+            DLLChecking,
+            ChangeRecord,
+            ChangeRecordError,
+            GetBufferFreeSpace,
+            GetBufferFreeSpaceError,
+            GetPrintableTargetStatus,
+            GetPrintableTargetStatusError,
+            PrintCommandCheck,
+            CancelAtFpgaAbnormal,
+            CancelAtFpgaAbnormalError,
+            ReRecordStandbyError,
+            RecordClosingError,
+            Operating,
+            Standby,
         }
 
         private enum SendDataStatus

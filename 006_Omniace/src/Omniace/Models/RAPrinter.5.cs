@@ -24,7 +24,7 @@ namespace Omniace.Models
 
             resStatus = 0;
 
-            if (Status == PrinterFuncStatus.UnConnected)
+            if (Status == PrinterFuncStatus.Unconnect)
             {
                 ResPrinter.SetSystemError(true);
                 _ = UIErrorFile.OutputText("Printer SystemError: SendCmd Unceonnect");

@@ -771,6 +771,34 @@ namespace Omniace.Models
         /// transmitted again with its stored parameter and the new parameter is dropped. Otherwise
         /// a new entry is appended with the last id plus one, starting from 0 on an empty list.
         /// </summary>
+        /// <summary>
+        /// Waits for the reply to cmd, which the receive handler signals on that command's event,
+        /// and rearms the event for the next command. Returns true when no reply came within
+        /// Constant.PrintDataRevWaitTimeout ms; resStatus then holds what the last reply left.
+        /// </summary>
+        private bool is_wait_response_cmd(CommandCode cmd)
+        {
+            CountdownEvent wait;
+            switch (cmd)
+            {
+                case CommandCode.P00: wait = WaitRevCmdP00; break;
+                case CommandCode.P01: wait = WaitRevCmdP01; break;
+                case CommandCode.P02: wait = WaitRevCmdP02; break;
+                case CommandCode.P03: wait = WaitRevCmdP03; break;
+                case CommandCode.P04: wait = WaitRevCmdP04; break;
+                case CommandCode.P05: wait = WaitRevCmdP05; break;
+                case CommandCode.P06: wait = WaitRevCmdP06; break;
+                case CommandCode.P09: wait = WaitRevCmdP09; break;
+                case CommandCode.P10: wait = WaitRevCmdP10; break;
+                case CommandCode.P11: wait = WaitRevCmdP11; break;
+                case CommandCode.P17: wait = WaitRevCmdP17; break;
+                default: throw new ArgumentOutOfRangeException(nameof(cmd), cmd, "no reply is awaited for this command");
+            }
+            var timedOut = !wait.Wait(Constant.PrintDataRevWaitTimeout);
+            wait.Reset();
+            return timedOut;
+        }
+
         public async Task SendCmd(CommandCode cmd, string parameter)
         {
             ThreadPool.QueueUserWorkItem(val =>

@@ -4,6 +4,7 @@ using UwpGBM;
 using System.Text;
 using Omniace.ViewModels;
 using static Omniace.ViewModels.MessageManageViewModel;
+using static Omniace.Models.Constant;
 using System.Runtime.CompilerServices;
 
 namespace Omniace.Models

@@ -1315,17 +1315,17 @@ namespace Omniace.Models
                     var centerPos = footerThnumbnail.CenterPos - ((footerThnumbnail.BorderScaleMatrix.M31 / footerThnumbnail.BorderScaleMatrix.M11) + 1000) + (2000 / (footerThnumbnail.BorderScaleMatrix.M11) / 2);
                     var drawImageSingleLeftPos = 0.0;
 
-                    if (Mode == (int)ModeEnum.Record)
+                    if (Mode == Constant.ModeMonitor)
                     {
                         drawImageSingleLeftPos = (footerThnumbnail.ImageWidth / 2f) + ((IntervalGraphStartPos - centerPos) / 2000 * scale);
                     }
-                    else if (Mode == (int)ModeEnum.Review)
+                    else if (Mode == Constant.ModeSaisei)
                     {
                         drawImageSingleLeftPos = IntervalGraphStartPosSaisei / 2000 * scale;
                     }
                     // While recording is paused, the rectangle uses the end position captured when
                     // the pause began, not the live end.
-                    if (Mode == (int)ModeEnum.Record && PauseFlag)
+                    if (Mode == Constant.ModeMonitor && PauseFlag)
                     {
                         // An end position of 0 means nothing has been read yet, so no rectangle is
                         // drawn.
@@ -1339,7 +1339,7 @@ namespace Omniace.Models
                         ds.DrawRectangle((float)(0.5 + drawImageSingleLeftPos), Constant.ThumbnailMarkHeight + (float)0.5, rectWidth, (float)footerThnumbnail.ImageHeight + 1,
                             color);
                     }
-                    else if (Mode == (int)ModeEnum.Record)
+                    else if (Mode == Constant.ModeMonitor)
                     {
                         if (IntervalGraphEndPos == 0)
                         {
@@ -1351,7 +1351,7 @@ namespace Omniace.Models
                         ds.DrawRectangle((float)(0.5 + drawImageSingleLeftPos), Constant.ThumbnailMarkHeight + (float)0.5, rectWidth, (float)footerThnumbnail.ImageHeight + 1,
                             color);
                     }
-                    else if (Mode == (int)ModeEnum.Review)
+                    else if (Mode == Constant.ModeSaisei)
                     {
                         if (IntervalGraphEndPosSaisei == 0)
                         {
@@ -1526,14 +1526,14 @@ namespace Omniace.Models
         {
             get
             {
-                if (Mode == (int)ModeEnum.Review)
+                if (Mode == Constant.ModeSaisei)
                     return dotLineTextSaisei;
                 else
                     return dotLineTextMonitor;
             }
             set
             {
-                if (Mode == (int)ModeEnum.Review)
+                if (Mode == Constant.ModeSaisei)
                 {
                     dotLineTextSaisei = value;
                 }
@@ -1551,14 +1551,14 @@ namespace Omniace.Models
         {
             get
             {
-                if (Mode == (int)ModeEnum.Review)
+                if (Mode == Constant.ModeSaisei)
                     return DotLineSaisei;
                 else
                     return DotLineMonitor;
             }
             set
             {
-                if (Mode == (int)ModeEnum.Review)
+                if (Mode == Constant.ModeSaisei)
                 {
                     DotLineSaisei = value;
                 }
@@ -1672,14 +1672,14 @@ namespace Omniace.Models
         {
             get
             {
-                if (Mode == (int)ModeEnum.Review)
+                if (Mode == Constant.ModeSaisei)
                     return MeasureActiveSaisei;
                 else
                     return MeasureActiveMonitor;
             }
             set
             {
-                if (Mode == (int)ModeEnum.Review)
+                if (Mode == Constant.ModeSaisei)
                 {
                     MeasureActiveSaisei = value;
                 }
@@ -1734,11 +1734,11 @@ namespace Omniace.Models
                 _Mode = value;
                 UpdateChartMode();
                 UpdateFunctionEnabled();
-                if (!(_beforMode == (int)ModeEnum.Record && Mode == (int)ModeEnum.Measure))
+                if (!(_beforMode == Constant.ModeMonitor && Mode == Constant.ModeMonitor))
                 {
-                    if (Mode == (int)ModeEnum.Review ||
-                       (_beforMode == (int)ModeEnum.Review && Mode == (int)ModeEnum.Measure) ||
-                       (_beforMode == (int)ModeEnum.Review && Mode == (int)ModeEnum.Record))
+                    if (Mode == Constant.ModeSaisei ||
+                       (_beforMode == Constant.ModeSaisei && Mode == Constant.ModeMonitor) ||
+                       (_beforMode == Constant.ModeSaisei && Mode == Constant.ModeMonitor))
                         UpdateChView();
                 }
                 // Mode-dependent properties are re-announced because their getters now return the
@@ -1870,7 +1870,7 @@ namespace Omniace.Models
         {
             // This is the pause flag that applies to the current mode. While paused in the Monitor
             // display, editing controls are disabled and scroll and zoom are enabled.
-            var isSaisei = (Mode == (int)ModeEnum.Review) ? PauseFlagSaisei : PauseFlag;
+            var isSaisei = (Mode == Constant.ModeSaisei) ? PauseFlagSaisei : PauseFlag;
             var functionEnabled = GUIDisplayState != GUIDisplayStateEnum.Record && (!(GUIDisplayState == GUIDisplayStateEnum.Monitor && isSaisei));
 
             Xy4_1ClearEnabled = functionEnabled;
@@ -1890,7 +1890,7 @@ namespace Omniace.Models
             ChSettingEnabled = GUIDisplayState != GUIDisplayStateEnum.Record;
             // Interval graph update is offered only in Review while plotting is active, replay is
             // paused, and the main state is Monitor.
-            IsEnabledUpdateIntervalGraph = (Mode == (int)ModeEnum.Review && MeasureActive == true && PauseFlagSaisei == true && mainVM.MeasureState == MeasureStateEnum.Monitor);
+            IsEnabledUpdateIntervalGraph = (Mode == Constant.ModeSaisei && MeasureActive == true && PauseFlagSaisei == true && mainVM.MeasureState == MeasureStateEnum.Monitor);
             IsEnabledMeasureActive = ChSettingEnabled;
             ScrollMode = (isSaisei) ? ScrollMode.Enabled : ScrollMode.Disabled;
             ZmMode = (isSaisei) ? ZoomMode.Enabled : ZoomMode.Disabled;
@@ -1899,7 +1899,7 @@ namespace Omniace.Models
         private void UpdateCh()
         {
             Slot[] slot;
-            if (Mode == (int)ModeEnum.Measure ||  Mode == (int)ModeEnum.Record)
+            if (Mode == Constant.ModeMonitor ||  Mode == Constant.ModeMonitor)
             {
                 slot = this.MainControl.RA3100.Slot;
             }
