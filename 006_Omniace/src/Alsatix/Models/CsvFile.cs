@@ -587,37 +587,37 @@ namespace Omniace.Models
 				moduleType = MainViewModel.MainControl.RA3100ForSaisei.Slot[i - 1].Module.Type;
 				switch (moduleType)
 				{
-					case (int)ModuleTypeEnum.RA30_101:
+					case (int)Constant.ModuleType.RA30_101:
 						sb.Append(GetChInfoHeader_Module_RA30_101(i, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_102:
+					case (int)Constant.ModuleType.RA30_102:
 						sb.Append(GetChInfoHeader_Module_RA30_102(i, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_103:
+					case (int)Constant.ModuleType.RA30_103:
 						sb.Append(GetChInfoHeader_Module_RA30_103(i, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_104:
+					case (int)Constant.ModuleType.RA30_104:
 						sb.Append(GetChInfoHeader_Module_RA30_104(i, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_105:
+					case (int)Constant.ModuleType.RA30_105:
 						sb.Append(GetChInfoHeaderRA30_105(i, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_106:
+					case (int)Constant.ModuleType.RA30_106:
 						sb.Append(GetChInfoHeader_Module_RA30_106(i, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_107:
+					case (int)Constant.ModuleType.RA30_107:
 						sb.Append(GetChInfoHeader_Module_RA30_107(i, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_108:
+					case (int)Constant.ModuleType.RA30_108:
 						sb.Append(GetChInfoHeader_Module_RA30_108(i, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_109:
+					case (int)Constant.ModuleType.RA30_109:
 						sb.Append(GetChInfoHeaderRA30_109(i, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_112:
+					case (int)Constant.ModuleType.RA30_112:
 						sb.Append(GetChInfoHeaderRA30_112(i, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_113:
+					case (int)Constant.ModuleType.RA30_113:
 						sb.Append(GetChInfoHeader_Module_RA30_113(i, separator, decimalSymbol));
 						break;
 					default:
@@ -691,31 +691,31 @@ namespace Omniace.Models
 				// the FFT channel list.
 				switch (channel.Type)
 				{
-					case (int)ModuleTypeEnum.RA30_101:
+					case (int)Constant.ModuleType.RA30_101:
 						sb.Append(GetChInfoHeader_Ch_RA30_101(channel as ModuleRA30_101Channel, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_102:
+					case (int)Constant.ModuleType.RA30_102:
 						sb.Append(GetChInfoHeader_Ch_RA30_102(channel as ModuleRA30_102Channel, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_103:
+					case (int)Constant.ModuleType.RA30_103:
 						sb.Append(GetChInfoHeader_Ch_RA30_103(channel as ModuleRA30_103Channel, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_104:
+					case (int)Constant.ModuleType.RA30_104:
 						sb.Append(GetChInfoHeader_Ch_RA30_104(channel as ModuleRA30_104Channel, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_106:
+					case (int)Constant.ModuleType.RA30_106:
 						sb.Append(GetChInfoHeader_Ch_RA30_106(channel as ModuleRA30_106Channel, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_107:
+					case (int)Constant.ModuleType.RA30_107:
 						sb.Append(GetChInfoHeader_Ch_RA30_107(channel as ModuleRA30_107Channel, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_108:
+					case (int)Constant.ModuleType.RA30_108:
 						sb.Append(GetChInfoHeader_Ch_RA30_108(channel as ModuleRA30_108Channel, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_109:
+					case (int)Constant.ModuleType.RA30_109:
 						sb.Append(GetChInfoHeader_Ch_RA30_109(channel as ModuleRA30_109Channel, separator, decimalSymbol));
 						break;
-					case (int)ModuleTypeEnum.RA30_113:
+					case (int)Constant.ModuleType.RA30_113:
 						sb.Append(GetChInfoHeader_Ch_RA30_113(channel as ModuleRA30_113Channel, separator, decimalSymbol));
 						break;
 				}

@@ -381,7 +381,7 @@ namespace Omniace.Models
 		public async Task<CmdResult> SendCmdRet(CommandCode cmd, string parameter, int timeout)
 		{
 			return await SendCmdRetRetry(cmd, parameter, timeout,
-				Constant.CmdRetryCount, Constant.CmdRetrySpanMilliseconds);
+				Constant.RetryTimes, Constant.RetryInterval);
 		}
 
 		public async Task<CmdResult> SendCmdRetRetry(CommandCode cmd, string parameter, int timeout, int retryCnt, int retrySpan)

@@ -237,52 +237,52 @@ namespace Omniace.Models
                 Module module;
                 switch (moduleID)
                 {
-                    case ModuleType.RA30_101:
+                    case (int)Constant.ModuleType.RA30_101:
                         module = new ModuleRA30_101(moduleVersion, i);
                         break;
-                    case ModuleType.RA30_102:
+                    case (int)Constant.ModuleType.RA30_102:
                         module = new ModuleRA30_102(moduleVersion, i);
                         break;
-                    case ModuleType.RA30_103:
+                    case (int)Constant.ModuleType.RA30_103:
                         module = new ModuleRA30_103(moduleVersion, i);
                         break;
-                    case ModuleType.RA30_104:
+                    case (int)Constant.ModuleType.RA30_104:
                         module = new ModuleRA30_104(moduleVersion, i);
                         break;
-                    case ModuleType.RA30_105:
+                    case (int)Constant.ModuleType.RA30_105:
                         module = new ModuleRA30_105(moduleVersion, i);
                         break;
-                    case ModuleType.RA30_106:
+                    case (int)Constant.ModuleType.RA30_106:
                         module = new ModuleRA30_106(moduleVersion, i);
                         break;
-                    case ModuleType.RA30_107:
+                    case (int)Constant.ModuleType.RA30_107:
                         module = new ModuleRA30_107(moduleVersion, i);
                         break;
-                    case ModuleType.RA30_108:
+                    case (int)Constant.ModuleType.RA30_108:
                         module = new ModuleRA30_108(moduleVersion, i);
                         break;
-                    case ModuleType.RA30_109:
+                    case (int)Constant.ModuleType.RA30_109:
                         module = new ModuleRA30_109(moduleVersion, i);
                         break;
-                    case ModuleType.RA30_112:
+                    case (int)Constant.ModuleType.RA30_112:
                         module = new ModuleRA30_112(moduleVersion, i);
                         break;
-                    case ModuleType.RA30_113:
+                    case (int)Constant.ModuleType.RA30_113:
                         module = new ModuleRA30_113(moduleVersion, i);
                         break;
-                    case ModuleType.RA30_240:
+                    case (int)Constant.ModuleType.RA30_240:
                         module = new ModuleRA30_240(moduleVersion, i);
                         break;
-                    case ModuleType.RA30_241:
+                    case (int)Constant.ModuleType.RA30_241:
                         module = new ModuleRA30_241(moduleVersion, i);
                         break;
-                    case ModuleType.RA30_242:
+                    case (int)Constant.ModuleType.RA30_242:
                         module = new ModuleRA30_242(moduleVersion, i);
                         break;
-                    case ModuleType.RA30_243:
+                    case (int)Constant.ModuleType.RA30_243:
                         module = new ModuleRA30_243(moduleVersion, i);
                         break;
-                    case ModuleType.None:
+                    case (int)Constant.ModuleType.None:
                         module = new ModuleNone();
                         break;
                     default:
@@ -291,7 +291,7 @@ namespace Omniace.Models
                 }
 
                 // An empty slot is shown as a dash in both columns rather than as blank text.
-                if (module.Type == ModuleType.None)
+                if (module.Type == (int)Constant.ModuleType.None)
                 {
                     //  モジュールなしの場合
                     SlotModuleName[i] = "-";

@@ -730,6 +730,11 @@ namespace Omniace.Models
         public static readonly int ModeMonitor = 1;
 
         /// <summary>
+        /// Signals drawn from one RA30-105 channel in 8-channel mode: one per bit of its pulse byte.
+        /// </summary>
+        public static readonly int maxDisplayChCountInOneRafuCh = 8;
+
+        /// <summary>
         /// Word offsets into the recorder's shared data blocks, one nested class per block. Most
         /// fields are chained from the previous field, so inserting or resizing one shifts every
         /// field after it. Jumps larger than 1 keep gaps for reserved or multi-word fields.

@@ -651,7 +651,7 @@ namespace Omniace.Models
 
                         // The RA30_105 block is chosen by module type and the channel is cast with
                         // as. If Channels held another type, temp_channel would be null here.
-                        if (Slot[i].Module.Type == (int)Omniace.Modules.Module.ModuleType.RA30_105)
+                        if (Slot[i].Module.Type == (int)Constant.ModuleType.RA30_105)
                         {
                             var temp_channel = Slot[i].Module.Channels[j] as Omniace.Modules.ModuleRA30_105Channel;
 
@@ -1173,7 +1173,7 @@ namespace Omniace.Models
 
                                 }
 
-                                if (tmpModuleType == (int)Omniace.Modules.Module.ModuleType.RA30_105)
+                                if (tmpModuleType == (int)Constant.ModuleType.RA30_105)
                                 {
                                     Omniace.Modules.ModuleRA30_105Channel temp_channel = slots[i].Module.Channels[j] as Omniace.Modules.ModuleRA30_105Channel;
 
@@ -1238,7 +1238,7 @@ namespace Omniace.Models
                             {
                                 if (0 < c.SheetNo)
                                 {
-                                    if (c.Type == (int)Omniace.Modules.Module.ModuleType.RA30_105)
+                                    if (c.Type == (int)Constant.ModuleType.RA30_105)
                                     {
                                         // An RA30_105 channel fills 8 wave places on its sheet,
                                         // and any other active channel fills 1. Only channels
@@ -1278,7 +1278,7 @@ namespace Omniace.Models
                                 // sheet 2. When no sheet has room, SheetNo stays 0.
                                 for (int k = 0; k < sheetNoUsedcount.Length; k++)
                                 {
-                                    if (m.Type == (int)Omniace.Modules.Module.ModuleType.RA30_105)
+                                    if (m.Type == (int)Constant.ModuleType.RA30_105)
                                     {
                                         // The test is on m.Type here, but the counting loop above
                                         // tests c.Type. Both have to agree for an RA30_105 channel
@@ -1703,7 +1703,7 @@ namespace Omniace.Models
                         // whatever GetArea returns for that name.
                         c.AssignedArea = graph.GetArea(c.AssignedAreaName);
 
-                        if (m.Type == (int)Omniace.Modules.Module.ModuleType.RA30_105)
+                        if (m.Type == (int)Constant.ModuleType.RA30_105)
                         {
                             Omniace.Modules.ModuleRA30_105Channel c2 = c as Omniace.Modules.ModuleRA30_105Channel;
 
@@ -2177,11 +2177,10 @@ namespace Omniace.Models
                     if (rA3100.Slot[idx].Status == Omniace.Models.Slot.SlotStatus.Inserted
                         || rA3100.Slot[idx].Status == Omniace.Models.Slot.SlotStatus.NewInserted)
                     {
-                        // NtdaqCh1 and RA30_105 modules do not take the custom unit list. Other
-                        // channels get the new list and refreshed unit texts. Each channel's
-                        // exceptions are caught so one channel cannot stop the rest.
-                        if (rA3100.Slot[idx].Module.Type != (int)Omniace.Modules.Module.ModuleType.NtdaqCh1
-                            && rA3100.Slot[idx].Module.Type != (int)Omniace.Modules.Module.ModuleType.RA30_105)
+                        // RA30_105 modules do not take the custom unit list. Other channels get
+                        // the new list and refreshed unit texts. Each channel's exceptions are
+                        // caught so one channel cannot stop the rest.
+                        if (rA3100.Slot[idx].Module.Type != (int)Constant.ModuleType.RA30_105)
                         {
                             for (int j = 0; j < rA3100.Slot[idx].Module.ChannelNum; j++)
                             {
@@ -2532,7 +2531,7 @@ namespace Omniace.Models
                 {
                     int moduleType = slot.Module.Type;
 
-                    if (moduleType == (int)Omniace.Modules.Module.ModuleType.RA30_105)
+                    if (moduleType == (int)Constant.ModuleType.RA30_105)
                     {
                         for (int j = 0; j < slot.Module.ChannelNum; j++)
                         {

@@ -290,7 +290,7 @@ namespace Omniace.Models
                 // free space with margin (in 216-byte lines), and the remaining length. Example:
                 // 600 lines left and 40,000 bytes free gives 185 lines when the per-send cap is
                 // larger.
-                setlen = Math.Min(Constant.MaxSendDataSize/216, Math.Min((int)ResPrinter.AppBufferFreeSpaceSub / 216, (int)intPrintLength));
+                setlen = Math.Min(Constant.SendImageBufferSize/216, Math.Min((int)ResPrinter.AppBufferFreeSpaceSub / 216, (int)intPrintLength));
                 FeedMarginNoCeck(setlen);
 
                 printLength -= setlen;
@@ -1419,7 +1419,7 @@ namespace Omniace.Models
                 var appBufCheckSize = appBufferSize * Constant.RAPrintBufferMargin;
 
                 var offset = 0;
-                var maxLine = Constant.MaxSendDataSize/ LINESIZE;
+                var maxLine = Constant.SendImageBufferSize/ LINESIZE;
                 while (lineCount > 0)
                 {
                     var setLine = Math.Min(lineCount, maxLine);

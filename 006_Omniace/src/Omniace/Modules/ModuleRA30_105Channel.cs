@@ -765,7 +765,7 @@ namespace Omniace.Modules
                 {
                     return (ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.UnknownDev, "", i);
                 }
-                if (rA3100.Slot[slotNo - 1].Module.Type != (int)Module.TYPE.RA30_105)
+                if (rA3100.Slot[slotNo - 1].Module.Type != (int)Models.Constant.ModuleType.RA30_105)
                 {
                     return (ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.UnknownDev, "", i);
                 }
@@ -872,11 +872,11 @@ namespace Omniace.Modules
                 }
                 else
                 {
-                    if ((rA3100.Slot[slotNo - 1].Status != Slot.SlotStatus.Inserted && rA3100.Slot[slotNo - 1].Status != Slot.SlotStatus.NewInserted) && (rA3100.Slot[slotNo - 1].Module.Type != (int)Module.TYPE.RA30_105))
+                    if ((rA3100.Slot[slotNo - 1].Status != Slot.SlotStatus.Inserted && rA3100.Slot[slotNo - 1].Status != Slot.SlotStatus.NewInserted) && (rA3100.Slot[slotNo - 1].Module.Type != (int)Models.Constant.ModuleType.RA30_105))
                     {
                         return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.FailExe, "", i);
                     }
-                    if (rA3100.Slot[slotNo - 1].Module.Type != (int)Module.TYPE.RA30_105)
+                    if (rA3100.Slot[slotNo - 1].Module.Type != (int)Models.Constant.ModuleType.RA30_105)
                     {
                         return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.FailExe, "", i);
                     }
@@ -1190,11 +1190,11 @@ namespace Omniace.Modules
                     }
                     else
                     {
-                        if ((rA3100.Slot[modSlotNo - 1].Status != Slot.SlotStatus.Inserted && rA3100.Slot[modSlotNo - 1].Status != Slot.SlotStatus.NewInserted) && (rA3100.Slot[modSlotNo - 1].Module.Type != (int)Module.TYPE.RA30_105))
+                        if ((rA3100.Slot[modSlotNo - 1].Status != Slot.SlotStatus.Inserted && rA3100.Slot[modSlotNo - 1].Status != Slot.SlotStatus.NewInserted) && (rA3100.Slot[modSlotNo - 1].Module.Type != (int)Models.Constant.ModuleType.RA30_105))
                         {
                             return;
                         }
-                        if (rA3100.Slot[modSlotNo - 1].Module.Type != (int)Module.TYPE.RA30_105)
+                        if (rA3100.Slot[modSlotNo - 1].Module.Type != (int)Models.Constant.ModuleType.RA30_105)
                         {
                             return;
                         }
@@ -1238,7 +1238,7 @@ namespace Omniace.Modules
                         }
                         if (modSlotNo > 0)
                         {
-                            if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Module.TYPE.RA30_105)
+                            if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                             {
                                 if (modChNo > 0)
                                 {
@@ -1280,7 +1280,7 @@ namespace Omniace.Modules
                             {
                                 if (rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.Inserted || rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.NewInserted)
                                 {
-                                    if (rA3100.Slot[SlotIndx].Module.Type == (int)Module.TYPE.RA30_105)
+                                    if (rA3100.Slot[SlotIndx].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                                     {
                                         if (modChNo > 0)
                                         {
@@ -1332,7 +1332,7 @@ namespace Omniace.Modules
                         // amplitude, again regardless of the Active flag.
                         if (modSlotNo > 0)
                         {
-                            if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Module.TYPE.RA30_105)
+                            if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                             {
                                 if (modChNo > 0)
                                 {
@@ -1369,7 +1369,7 @@ namespace Omniace.Modules
                             {
                                 if (rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.Inserted || rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.NewInserted)
                                 {
-                                    if (rA3100.Slot[SlotIndx].Module.Type == (int)Module.TYPE.RA30_105)
+                                    if (rA3100.Slot[SlotIndx].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                                     {
                                         if (modChNo > 0)
                                         {
@@ -1423,7 +1423,7 @@ namespace Omniace.Modules
                             }
                             if (modSlotNo > 0)
                             {
-                                if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Module.TYPE.RA30_105)
+                                if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                                 {
                                     if (modChNo > 0)
                                     {
@@ -1471,7 +1471,7 @@ namespace Omniace.Modules
                                 {
                                     if (rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.Inserted || rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.NewInserted)
                                     {
-                                        if (rA3100.Slot[SlotIndx].Module.Type == (int)Module.TYPE.RA30_105)
+                                        if (rA3100.Slot[SlotIndx].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                                         {
                                             if (modChNo > 0)
                                             {
@@ -1531,7 +1531,7 @@ namespace Omniace.Modules
                             }
                             if (modSlotNo > 0)
                             {
-                                if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Module.TYPE.RA30_105)
+                                if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                                 {
                                     if (modChNo > 0)
                                     {
@@ -1574,7 +1574,7 @@ namespace Omniace.Modules
                                 {
                                     if (rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.Inserted || rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.NewInserted)
                                     {
-                                        if (rA3100.Slot[SlotIndx].Module.Type == (int)Module.TYPE.RA30_105)
+                                        if (rA3100.Slot[SlotIndx].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                                         {
                                             if (modChNo > 0)
                                             {
