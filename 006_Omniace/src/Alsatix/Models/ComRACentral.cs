@@ -25,7 +25,7 @@ namespace Omniace.Models
                     for (int i = 0; i < rA3100.Slot[slotNo].Module.ChannelNum; i++)
                     {
                         tmpModuleType101.Channels[i].UpdateChParameterFromGBM<int>(gBMModuleParameterSampleData, slotNo);
-                        Modules.ModuleRA30_101.ChParameter chP = tmpModuleType101.Channels[i];
+                        Modules.Channel chP = tmpModuleType101.Channels[i];
                     }
                     break;
 
@@ -34,7 +34,7 @@ namespace Omniace.Models
                     for (int i = 0; i < rA3100.Slot[slotNo].Module.ChannelNum; i++)
                     {
                         tmpModuleType102.Channels[i].UpdateChParameterFromGBM<int>(gBMModuleParameterSampleData, slotNo); 
-                        Modules.ModuleRA30_102.ChParameter chP = tmpModuleType102.Channels[i];
+                        Modules.Channel chP = tmpModuleType102.Channels[i];
                     }
                     break;
 
@@ -43,7 +43,7 @@ namespace Omniace.Models
                     for (int i = 0; i < rA3100.Slot[slotNo].Module.ChannelNum; i++)
                     {
                         tmpModuleType103.Channels[i].UpdateChParameterFromGBM<int>(gBMModuleParameterSampleData, slotNo);
-                        Modules.ModuleRA30_103.ChParameter chP = tmpModuleType103.Channels[i];
+                        Modules.Channel chP = tmpModuleType103.Channels[i];
                     }
                     break;
 
@@ -52,7 +52,7 @@ namespace Omniace.Models
                     for (int i = 0; i < rA3100.Slot[slotNo].Module.ChannelNum; i++)
                     {
                         tmpModuleType104.Channels[i].UpdateChParameterFromGBM<int>(gBMModuleParameterSampleData, slotNo);
-                        Modules.ModuleRA30_104.ChParameter chP = tmpModuleType104.Channels[i];
+                        Modules.Channel chP = tmpModuleType104.Channels[i];
                     }
                     break;
 
@@ -61,7 +61,7 @@ namespace Omniace.Models
                     for (int i = 0; i < rA3100.Slot[slotNo].Module.ChannelNum; i++)
                     {
                         tmpModuleType105.Channels[i].UpdateChParameterFromGBM<int>(gBMModuleParameterSampleData, slotNo);
-                        Modules.ModuleRA30_105.ChParameter chP = tmpModuleType105.Channels[i];
+                        Modules.Channel chP = tmpModuleType105.Channels[i];
                     }
                     break;
 
@@ -70,7 +70,7 @@ namespace Omniace.Models
                     for (int i = 0; i < rA3100.Slot[slotNo].Module.ChannelNum; i++)
                     {
                         tmpModuleType106.Channels[i].UpdateChParameterFromGBM<int>(gBMModuleParameterSampleData , slotNo);
-                        Modules.ModuleRA30_106.ChParameter chP = tmpModuleType106.Channels[i];
+                        Modules.Channel chP = tmpModuleType106.Channels[i];
                     }
                     break;
 
@@ -79,7 +79,7 @@ namespace Omniace.Models
                     for (int i = 0; i < rA3100.Slot[slotNo].Module.ChannelNum; i++)
                     {
                         tmpModuleType107.Channels[i].UpdateChParameterFromGBM<int>(gBMModuleParameterSampleData, slotNo);
-                        Modules.ModuleRA30_107.ChParameter chP = tmpModuleType107.Channels[i];
+                        Modules.Channel chP = tmpModuleType107.Channels[i];
                     }
                     break;
 
@@ -88,7 +88,7 @@ namespace Omniace.Models
                     for (int i = 0; i < rA3100.Slot[slotNo].Module.ChannelNum; i++)
                     {
                         tmpModuleType108.Channels[i].UpdateChParameterFromGBM<int>(gBMModuleParameterSampleData, slotNo);
-                        Modules.ModuleRA30_108.ChParameter chP = tmpModuleType108.Channels[i];
+                        Modules.Channel chP = tmpModuleType108.Channels[i];
                     }
                     break;
 
@@ -97,7 +97,7 @@ namespace Omniace.Models
                     for (int i = 0; i < rA3100.Slot[slotNo].Module.ChannelNum; i++)
                     {
                         tmpModuleType109.Channels[i].UpdateChParameterFromGBM<int>(gBMModuleParameterSampleData, slotNo);
-                        Modules.ModuleRA30_109.ChParameter chP = tmpModuleType109.Channels[i];
+                        Modules.Channel chP = tmpModuleType109.Channels[i];
                     }
                     break;
 
@@ -113,7 +113,7 @@ namespace Omniace.Models
                     for (int i = 0; i < rA3100.Slot[slotNo].Module.ChannelNum; i++)
                     {
                         tmpModuleType113.Channels[i].UpdateChParameterFromGBM<int>(gBMModuleParameterSampleData, slotNo);
-                        Modules.ModuleRA30_113.ChParameter chP = tmpModuleType113.Channels[i];
+                        Modules.Channel chP = tmpModuleType113.Channels[i];
                     }
                     break;
 
@@ -122,7 +122,7 @@ namespace Omniace.Models
                     for (int i = 0; i < rA3100.Slot[slotNo].Module.ChannelNum; i++)
                     {
                         tmpModuleType240.Channels[i].UpdateChParameterFromGBM<int>(gBMModuleParameterSampleData, slotNo);
-                        Modules.ModuleRA30_240.ChParameter chP = tmpModuleType240.Channels[i];
+                        Modules.Channel chP = tmpModuleType240.Channels[i];
                     }
                     break;
 
@@ -131,7 +131,7 @@ namespace Omniace.Models
                     for (int i = 0; i < rA3100.Slot[slotNo].Module.ChannelNum; i++)
                     {
                         tmpModuleType241.Channels[i].UpdateChParameterFromGBM<int>(gBMModuleParameterSampleData, slotNo);
-                        Modules.ModuleRA30_241.ChParameter chP = tmpModuleType241.Channels[i];
+                        Modules.Channel chP = tmpModuleType241.Channels[i];
                     }
                     break;
 
@@ -140,7 +140,7 @@ namespace Omniace.Models
                     for (int i = 0; i < rA3100.Slot[slotNo].Module.ChannelNum; i++)
                     {
                         tmpModuleType242.Channels[i].UpdateChParameterFromGBM<int>(gBMModuleParameterSampleData, slotNo); 
-                        Modules.ModuleRA30_242.ChParameter chP = tmpModuleType242.Channels[i];
+                        Modules.Channel chP = tmpModuleType242.Channels[i];
                     }
                     break;
 
@@ -149,7 +149,7 @@ namespace Omniace.Models
                     for (int i = 0; i < rA3100.Slot[slotNo].Module.ChannelNum; i++)
                     {
                         tmpModuleType243.Channels[i].UpdateChParameterFromGBM<int>(gBMModuleParameterSampleData, slotNo);
-                        Modules.ModuleRA30_243.ChParameter chP = tmpModuleType243.Channels[i];
+                        Modules.Channel chP = tmpModuleType243.Channels[i];
                     }
                     break;
 

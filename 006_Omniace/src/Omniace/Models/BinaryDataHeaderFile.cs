@@ -120,9 +120,9 @@ namespace Omniace.Models
                         case "RA30-112":
                             slotConst = new BinaryDataHeader.RemortModule()
                             {
-                                Response = ((Modules.ModuleRA30_112)slot.Module).Filter,
-                                TrigExt1 = ((Modules.ModuleRA30_112)slot.Module).TRIG_Ext1,
-                                Trig = ((Modules.ModuleRA30_112)slot.Module).TriggerInputOutput,
+                                Response = (BinaryDataHeader.Speed_3Step)((Modules.ModuleRA30_112)slot.Module).Filter,
+                                TrigExt1 = (BinaryDataHeader.TrigExt1)((Modules.ModuleRA30_112)slot.Module).TRIG_Ext1,
+                                Trig = (BinaryDataHeader.Trig)((Modules.ModuleRA30_112)slot.Module).TriggerInputOutput,
                                 Ext1 = new BinaryDataHeader.Ext()
                                 {
                                     SystemError = (BinaryDataHeader.OnOff)(((Modules.ModuleRA30_112)slot.Module).Ext1Pattern & 0x01),
@@ -130,7 +130,7 @@ namespace Omniace.Models
                                     Overrange = (BinaryDataHeader.OnOff)((((Modules.ModuleRA30_112)slot.Module).Ext1Pattern & 0x04) >> 2)
                                 },
                                 OscExt2 = (BinaryDataHeader.OscExt2)Convert.ToInt16(((Modules.ModuleRA30_112)slot.Module).OSC_Ext2),
-                                Osc = ((Modules.ModuleRA30_112)slot.Module).ACStrain,
+                                Osc = (BinaryDataHeader.InEx)((Modules.ModuleRA30_112)slot.Module).ACStrain,
                                 Ext2 = new BinaryDataHeader.Ext()
                                 {
                                     SystemError = (BinaryDataHeader.OnOff)(((Modules.ModuleRA30_112)slot.Module).Ext2Pattern & 0x01),
@@ -619,8 +619,8 @@ namespace Omniace.Models
             {
                 Range = range,
                 MeasurableRange = measurableRange,
-                Coupling = channel.Input,
-                Lpf = channel.LowpassFilter,
+                Coupling = (BinaryDataHeader.Coupling)channel.Input,
+                Lpf = (BinaryDataHeader.RA30_113ModuleSpecific.RA30_113LowPassFilter)channel.LowpassFilter,
                 WaveInversion = (BinaryDataHeader.OnOff)Convert.ToInt16(channel.WaveInversion),
                 Conversion = conversion
             };
