@@ -129,6 +129,20 @@ namespace Omniace.Models
 
         public int FileControlStatus { get; private set; }
 
+        /// <summary>
+        /// Values of FileControlStatus: 1 to 4 while the recorder is busy with a file job (the
+        /// file jobs wait while it holds one of them), 5 when the job must be retried, which the
+        /// jobs count as failure.
+        /// </summary>
+        public static class FileControlRet
+        {
+            public const int Colored = 1;
+            public const int Dotted = 2;
+            public const int Monocolor = 3;
+            public const int Generic = 4;
+            public const int Retry = 5;
+        }
+
         public int NumberOfRecordStart { get; set; }
 
         public int NumberOfRecordStop { get; set; }

@@ -313,11 +313,11 @@ namespace Omniace.Models
                 };
             } while ((ResPrinter.PaperLength < ResPrinter.HeadPosition));
 
-            UIInformationFile.OutputText(">>> ResPrinter.PaperLength "+ResPrinter.PaperLength);
-            UIInformationFile.OutputText(">>> ResPrinter.HeadPosition " + ResPrinter.HeadPosition);
+            UIErrorFile.OutputText(">>> ResPrinter.PaperLength "+ResPrinter.PaperLength);
+            UIErrorFile.OutputText(">>> ResPrinter.HeadPosition " + ResPrinter.HeadPosition);
 
 
-            UIInformationFile.OutputText($"Printer connection succeeded.({hostName}:{dataPort}/{hostName}:{commandPort})");
+            UIErrorFile.OutputText($"Printer connection succeeded.({hostName}:{dataPort}/{hostName}:{commandPort})");
             return 0;
         }
 
@@ -657,6 +657,7 @@ namespace Omniace.Models
                                             // data empty, data overflow, command error, head
                                             // temperature error, head lock, chart, record.
                                             var state = Convert.ToInt16(rst.Substring(8, index - 8));
+                                            ResPrinter.StateBits = state;
 
                                             ResPrinter.SetMotorDriverErr((state & 0x80) == 0x80);
                                             ResPrinter.DataEmpty = (state & 0x40) == 0x40;
@@ -799,7 +800,7 @@ namespace Omniace.Models
             return timedOut;
         }
 
-        public async Task SendCmd(CommandCode cmd, string parameter)
+        public async Task SendCmd(CommandCode cmd, string parameter = "")
         {
             ThreadPool.QueueUserWorkItem(val =>
             {
@@ -1154,7 +1155,7 @@ namespace Omniace.Models
                     stu_ChangePrintSpeed = false;
                     return;
                 }
-                UIInformationFile.OutputText(">>>paperlenth" + ResPrinter.PaperLength);
+                UIErrorFile.OutputText(">>>paperlenth" + ResPrinter.PaperLength);
 
 
                 await SendCmd(CommandCode.P04, "");
@@ -1437,10 +1438,10 @@ namespace Omniace.Models
                         {
                             UIPopupFile.AddMessageString($"{Constant.Printer.ErrorFeatureStatus.CommandTransmission.RecvNGAfterTenSeconds}");
                         }
-                        UIInformationFile.OutputText($"Feed wait append buffer appBuffer({appBufferSize}) {appBufCheckSize} > ({ResPrinter.AppBufferUsageSize}) setLine({setLine})");
+                        UIErrorFile.OutputText($"Feed wait append buffer appBuffer({appBufferSize}) {appBufCheckSize} > ({ResPrinter.AppBufferUsageSize}) setLine({setLine})");
                     }
                     SendData(new byte[LINESIZE * setLine], setLine);
-                    UIInformationFile.OutputText($"Feed Margin FPGAUsageSize({ResPrinter.AppBufferUsageSize}) setFeedLength({setLine})");
+                    UIErrorFile.OutputText($"Feed Margin FPGAUsageSize({ResPrinter.AppBufferUsageSize}) setFeedLength({setLine})");
                     lineCount -= setLine;
                     await Task.Delay((int)Constant.RAPrintMarginFeedInterval);
                 }
@@ -1512,12 +1513,12 @@ namespace Omniace.Models
                 // records get 35.
                 if (printCnt == 1)//Test For Start piece
                 {
-                    UIInformationFile.OutputText($">>>>FeedNoPrint 15mm");
+                    UIErrorFile.OutputText($">>>>FeedNoPrint 15mm");
                     FeedMargin(15);
                 }
                 else
                 {
-                    UIInformationFile.OutputText($">>>>FeedNoPrint 35mm");
+                    UIErrorFile.OutputText($">>>>FeedNoPrint 35mm");
                     FeedMargin(35);//35.82
                 }
             });
