@@ -13,7 +13,7 @@ namespace Omniace.Models
         /// <summary>
         /// One mask per slot; bit n of a mask set means channel n+1 in that slot failed.
         /// </summary>
-        public int[] ErrCHBit { get; private set; } = new int[UwpGBM.Constant.SlotNum];
+        public int[] ErrCHBit { get; private set; } = new int[Constant.SlotNum];
         public int ResultType { get; private set; }
 
         public ModuleExecutionResultStatus()
@@ -26,13 +26,13 @@ namespace Omniace.Models
         /// </summary>
         public void Update(GBMSampleDataArray<int> gBMSampleData)
         {
-            for (int slotNum = 0; slotNum < UwpGBM.Constant.SlotNum; slotNum++)
+            for (int slotNum = 0; slotNum < Constant.SlotNum; slotNum++)
             {
                 // Slot masks sit at consecutive addresses, so slot k is read at the slot 1 address
                 // plus k.
-                ErrCHBit[slotNum] = gBMSampleData.dVal[UwpGBM.Constant.GBMStructure.GBMStatus.Slot1ModuleExeErrCHBit + slotNum]; // slot1の1番目のアドレス+slotNum
+                ErrCHBit[slotNum] = gBMSampleData.dVal[Constant.GBMStructure.GBMStatus.Slot1ModuleExeErrCHBit + slotNum]; // slot1の1番目のアドレス+slotNum
             }
-            ResultType = gBMSampleData.dVal[UwpGBM.Constant.GBMStructure.GBMStatus.ModuleExeResultType];
+            ResultType = gBMSampleData.dVal[Constant.GBMStructure.GBMStatus.ModuleExeResultType];
         }
 
         /// <summary>
@@ -46,9 +46,9 @@ namespace Omniace.Models
             strErrorCH = "";
             string strTemp = "";
             int cnt = 0;
-            for (int slotNum = 0; slotNum < UwpGBM.Constant.SlotNum; slotNum++)
+            for (int slotNum = 0; slotNum < Constant.SlotNum; slotNum++)
             {
-                for (int ch = 0; ch < UwpGBM.Constant.MaxChNum; ch++)
+                for (int ch = 0; ch < Constant.MaxChNum; ch++)
                 {
                     // Tests bit ch of the slot mask; Math.Pow(2, ch) is cast to int, so it is
                     // exact only while ch stays within the bits an int holds.

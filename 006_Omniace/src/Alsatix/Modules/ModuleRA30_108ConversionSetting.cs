@@ -17,14 +17,14 @@ namespace Omniace.Modules
 
             switch (conversionType)
             {
-                case ConversionTypeEnum.SI:
+                case ConversionTypeEnum.None:
                     // Linear map from raw base span to input range: offset = Max - slope*BaseMax.
                     // For range -10..10 over base 0..65535, slope is 20/65535 and offset is -10.
-                    offset = -((Channel.GetOriginalInputRangeValueMax() - Channel.GetOriginalInputRangeValueMin()) / (decimal)(BaseMax - BaseMin)) * (decimal)BaseMax + Channel.GetOriginalInputRangeValueMax();
+                    offset = -(((decimal)Channel.GetOriginalInputRangeValueMax() - (decimal)Channel.GetOriginalInputRangeValueMin()) / (decimal)(BaseMax - BaseMin)) * (decimal)BaseMax + (decimal)Channel.GetOriginalInputRangeValueMax();
                     break;
-                case ConversionTypeEnum.ConvertedVolt:
-                case ConversionTypeEnum.LinearGainOffset:
-                    offset = -((Channel.GetNonSIPrefixInputRangeValueMax() - Channel.GetNonSIPrefixInputRangeValueMin()) / (decimal)(BaseMax - BaseMin)) * (decimal)BaseMax + Channel.GetNonSIPrefixInputRangeValueMax();
+                case ConversionTypeEnum.Correnction:
+                case ConversionTypeEnum.Points:
+                    offset = -(((decimal)Channel.GetNonSIPrefixInputRangeValueMax() - (decimal)Channel.GetNonSIPrefixInputRangeValueMin()) / (decimal)(BaseMax - BaseMin)) * (decimal)BaseMax + (decimal)Channel.GetNonSIPrefixInputRangeValueMax();
                     // Volt-based offset is then passed through the user's linear gain and offset,
                     // so both types share this result.
                     offset = offset * (decimal)ConversionGain + (decimal)ConversionOffset;

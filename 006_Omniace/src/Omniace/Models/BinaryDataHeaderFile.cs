@@ -668,7 +668,7 @@ namespace Omniace.Models
             BinaryDataHeader.Conversion conversion = new BinaryDataHeader.Conversion()
             {
                 Gain = float.Parse(channel.ConversionSetting.GetGain().ToString()),
-                Offset = channel.ConversionSetting.ConversionType == Modules.ConversionSetting.ConversionTypeEnum.Noconvert ? 0 : (float)channel.ConversionSetting.ConversionOffset,
+                Offset = channel.ConversionSetting.ConversionType == Modules.ConversionSetting.ConversionTypeEnum.None ? 0 : (float)channel.ConversionSetting.ConversionOffset,
                 Unit = channel.ConversionSetting.GetUnitText()
             };
 

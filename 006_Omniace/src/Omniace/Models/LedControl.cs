@@ -76,9 +76,9 @@ namespace Omniace.Models
         public void TrunOnEncoderLed()
         {
             //ジョグダイヤルがRec
-            if(ra3100Structure.RA3100Event.JogdialMode == RA3100Event.JogdialModeKinds.EncoderMode1)
+            if(ra3100Structure.RA3100Event.JogdialMode == JogdialMode.CoarseAdjustment)
             {
-                // Exactly one encoder lamp is lit at a time; any mode other than EncoderMode1
+                // Exactly one encoder lamp is lit at a time; any mode other than coarse
                 // lights encoder 2.
                 Encoder1Led = true;
                 Encoder2Led = false;

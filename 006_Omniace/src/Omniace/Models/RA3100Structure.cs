@@ -1142,18 +1142,16 @@ namespace Omniace.Models
                                 {
                                     slots[i].Module.Channels[j].ConversionSetting.ConversionType = (Omniace.Modules.ConversionSetting.ConversionTypeEnum)(profile.GetProfileIntValue("Slot" + i, "ConversionType" + j, (int)slots[i].Module.Channels[j].ConversionSetting.ConversionType));
 
-                                    // Gain and offset are read only for Linear or Correnction. The
-                                    // two-point values are read only for Linear or Points. Keys
-                                    // for the other type stay in the file but are ignored.
-                                    if ((int)slots[i].Module.Channels[j].ConversionSetting.ConversionType == (int)Omniace.Modules.ConversionSetting.ConversionTypeEnum.Linear
-                                     || slots[i].Module.Channels[j].ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.Correnction)
+                                    // Gain and offset are read only for Correnction. The two-point
+                                    // values are read only for Points. Keys for the other type
+                                    // stay in the file but are ignored.
+                                    if (slots[i].Module.Channels[j].ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.Correnction)
                                     {
                                         slots[i].Module.Channels[j].ConversionSetting.ConversionGain = profile.GetProfileFloatValue("Slot" + i, "ConversionGain" + j, slots[i].Module.Channels[j].ConversionSetting.ConversionGain);
                                         slots[i].Module.Channels[j].ConversionSetting.ConversionOffset = profile.GetProfileFloatValue("Slot" + i, "ConversionOffset" + j, slots[i].Module.Channels[j].ConversionSetting.ConversionOffset);
                                     }
 
-                                    if ((int)slots[i].Module.Channels[j].ConversionSetting.ConversionType == (int)Omniace.Modules.ConversionSetting.ConversionTypeEnum.Linear
-                                     || slots[i].Module.Channels[j].ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.Points)
+                                    if (slots[i].Module.Channels[j].ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.Points)
                                     {
                                         slots[i].Module.Channels[j].ConversionSetting.BeforeValue1 = profile.GetProfileFloatValue("Slot" + i, "ConversionBeforeValue1" + j, slots[i].Module.Channels[j].ConversionSetting.BeforeValue1);
                                         slots[i].Module.Channels[j].ConversionSetting.BeforeValue2 = profile.GetProfileFloatValue("Slot" + i, "ConversionBeforeValue2" + j, slots[i].Module.Channels[j].ConversionSetting.BeforeValue2);

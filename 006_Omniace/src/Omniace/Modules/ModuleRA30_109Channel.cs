@@ -658,15 +658,15 @@ namespace Omniace.Modules
                         // Uses the same cut as the unit text, 12, so the displayed prefix agrees
                         // with BaseUnitText.
                         ValueSIPrefixes = (int)InputRange < 12 ?
-                            UserControls.UctlInputValuePanel.SIPrefixesEnum.Non : UserControls.UctlInputValuePanel.SIPrefixesEnum.kilo;
+                            UserControls.UctlInputValuePanel.SIPrefixesEnum.Non : UserControls.UctlInputValuePanel.SIPrefixesEnum.k;
                         break;
                     case PhysicalQuantityEnum.Velocity:
                         ValueSIPrefixes = (int)InputRange < 8 ?
-                            UserControls.UctlInputValuePanel.SIPrefixesEnum.milli : UserControls.UctlInputValuePanel.SIPrefixesEnum.Non;
+                            UserControls.UctlInputValuePanel.SIPrefixesEnum.m : UserControls.UctlInputValuePanel.SIPrefixesEnum.Non;
                         break;
                     case PhysicalQuantityEnum.Displacement:
-                        ValueSIPrefixes = (int)InputRange < 4 ? UserControls.UctlInputValuePanel.SIPrefixesEnum.micro :
-                            (int)InputRange < 16 ? UserControls.UctlInputValuePanel.SIPrefixesEnum.milli :
+                        ValueSIPrefixes = (int)InputRange < 4 ? UserControls.UctlInputValuePanel.SIPrefixesEnum.μ :
+                            (int)InputRange < 16 ? UserControls.UctlInputValuePanel.SIPrefixesEnum.m :
                             UserControls.UctlInputValuePanel.SIPrefixesEnum.Non;
                         break;
                 }
@@ -679,14 +679,14 @@ namespace Omniace.Modules
             }
         }
 
-        public override (float measurableRangeValueMax, float measurableRangeValueMin) GetMeasurableRangeValeu()
+        public override (float Max, float Min) GetMeasurableRangeValeu()
         {
             // Always reads the acceleration table, whatever PhysicalQuantity is set to.
             float value = InputRange_Value[(int)InputRange];
             return (value, -value);
         }
 
-        public override (string measurableRangeUnitMax, string measurableRangeUnitMin) GetMeasurableRangeUnit()
+        public override (string Max, string Min) GetMeasurableRangeUnit()
         {
             // The unit follows the same cut at 12 as the acceleration unit text.
             string unit = (int)InputRange < 12 ? "m/s²" : "km/s²";
