@@ -195,7 +195,7 @@ namespace Omniace.Models
 				StorageFolder folderCsv = null;
 				// UWP mode uses the fixed CSV folder. Other modes use the CSV subfolder under the
 				// data folder that is currently selected.
-				folderCsv = await ((App.UIFMode.Mode == App.UIFMode.ModeEnum.UWP) ? StorageFolder.GetFolderFromPathAsync(Constant.CsvFolder) : StorageFolder.GetFolderFromPathAsync(MainViewModel.DataFolder.Path + @"\" + Constant.CsvFolderName));
+				folderCsv = await ((App.UIFMode.Mode == UIFMode.mode.Standalone) ? StorageFolder.GetFolderFromPathAsync(Constant.CsvFolder) : StorageFolder.GetFolderFromPathAsync(MainViewModel.DataFolder.Path + @"\" + Constant.CsvFolderName));
 				// OpenIfExists lets a second export reuse the same subfolder.
 				var folder = await folderCsv.CreateFolderAsync(folderName, CreationCollisionOption.OpenIfExists);
 				var sb = new StringBuilder();
@@ -293,7 +293,7 @@ namespace Omniace.Models
 			try
 			{
 				StorageFolder folderCsv = null;
-				folderCsv = await ((App.UIFMode.Mode == App.UIFMode.ModeEnum.UWP) ? StorageFolder.GetFolderFromPathAsync(Constant.CsvFolder) : StorageFolder.GetFolderFromPathAsync(MainViewModel.DataFolder.Path + @"\" + Constant.CsvFolderName));
+				folderCsv = await ((App.UIFMode.Mode == UIFMode.mode.Standalone) ? StorageFolder.GetFolderFromPathAsync(Constant.CsvFolder) : StorageFolder.GetFolderFromPathAsync(MainViewModel.DataFolder.Path + @"\" + Constant.CsvFolderName));
 				var folder = await folderCsv.CreateFolderAsync(folderName, CreationCollisionOption.OpenIfExists);
 				var sb = new StringBuilder();
 				var separator = SeparatorAry[(int)MainViewModel.CsvOutput.ListSeparator];
@@ -339,7 +339,7 @@ namespace Omniace.Models
 		/// </summary>
 		async static Task<bool> CountCheck(MainPageViewModel mainViewModel)
 		{
-			if(mainViewModel.CsvFileManage.CsvCount >= Constant.MaxCsvDataCount && (int)App.UIFMode.Mode == (int)App.UIFMode.ModeEnum.UWP)
+			if(mainViewModel.CsvFileManage.CsvCount >= Constant.MaxCsvDataCount && (int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
 			{
 				using (var dlg = new UctlDialogBox(mainViewModel))
 				{

@@ -25,7 +25,7 @@ namespace Omniace.Models
 
                 StorageFolder storageFolder;
 
-                if (App.UIFMode.Mode == ClsUIFMode.eUIFMode.Alsatix)
+                if (App.UIFMode.Mode == UIFMode.mode.Standalone)
                 {
                     storageFolder = await StorageFolder.GetFolderFromPathAsync(@"C:\AND\RA\Log");
                 }

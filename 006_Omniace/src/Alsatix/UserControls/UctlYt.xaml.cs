@@ -39,7 +39,7 @@ namespace Omniace.UserControls
             ViewModel = mainPageViewModel;
 
             ViewModel.ThumbnailViewPointUpdateEvent += ViewModel_ThumbnailViewPointUpdateEvent;
-            if (App.UIFMode.Mode == UIFModeItem.STL)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 gBMMemoryFrameBuffer = ViewModel.MainControl.ComRACentral.GBMbRa3100MemoryMonitorFrame;
                 gBMMemoryScrollBuffer = ViewModel.MainControl.ComRACentral.GBMbRa3100MemoryMonitorScroll;

@@ -224,7 +224,7 @@ namespace Omniace.ViewModels
 		{
 			// The recording target is restored only in Normal UI mode; other modes keep the
 			// current selection.
-			if (App.UIFMode.Mode == UiFileManager.UiMode.Normal)
+			if (App.UIFMode.Mode == UIFMode.mode.Standalone)
 			{
 				// Enum.Parse throws if the saved RecordType text is not a member name; a missing
 				// key falls back to Printer.
@@ -288,7 +288,7 @@ namespace Omniace.ViewModels
 		/// </summary>
 		private void LoadGUIMonitorFile2_0(Profile file)
 		{
-			if (App.UIFMode.Mode == UiFileManager.UiMode.Normal)
+			if (App.UIFMode.Mode == UIFMode.mode.Standalone)
 			{
 				RecordType type =
 					(RecordType)Enum.Parse(typeof(RecordType), file.GetProfileStringValue("Monitor", "RecordType", RecordType.Printer.ToString()));

@@ -626,7 +626,7 @@ namespace Omniace.Models
 
                 // The slot setting screens are built only in Normal mode. In other modes the model
                 // is still filled, but no screens are built.
-                if (App.UIFMode.Mode == UIFMode.ModeState.Normal)
+                if (App.UIFMode.Mode == UIFMode.mode.Standalone)
                 {
                     await RecordData.MakeSlotsGUIAsync(
                         settingFolder: mainPaveViewModel.SettingFolder,

@@ -725,7 +725,7 @@ namespace Omniace.Models
 
             // In Normal mode the command waits until file control status 1 to 4 has cleared, both
             // before and after sending. A final status of 5 overrides the reply with NAK.
-            if (App.UIFMode.Mode == UIFMode.mode.Normal)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 while (status.FileControlStatus == 1 || status.FileControlStatus == 2 || status.FileControlStatus == 3 || status.FileControlStatus == 4)
                 {

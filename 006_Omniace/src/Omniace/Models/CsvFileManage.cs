@@ -67,7 +67,7 @@ namespace Omniace.Models
             {
                 // The count is written to the device only in normal UIF mode. The range text is
                 // recomputed on every set, even when the value is unchanged.
-                if (App.UIFMode.Mode == Constant.GBMUIFMode.ModeNormal)
+                if (App.UIFMode.Mode == UIFMode.mode.Standalone)
                 {
                     this.ViewModel.MainControl.ComRACentral.WriteUIFParameter(
                         Constant.GBMStructure.GBMUIFParameter.CSVItems, Convert.ToInt64(value));

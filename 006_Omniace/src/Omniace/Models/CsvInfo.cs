@@ -165,7 +165,7 @@ namespace Omniace.Models
 
             // Only Normal and Viewer modes are handled; in any other mode, or in Viewer mode with
             // Folder null, the result stays null, so callers that read Ret must expect null.
-            if (App.UIFMode.Mode == UIFMode.mode.Normal)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 // RA3100がビジー中であれば待つ
                 while (status.FileControlStatus == 1 ||  // ビジー中かどうか?

@@ -505,7 +505,7 @@ namespace Omniace.Models
             }
             // In UWP mode output goes to the fixed CSV folder; otherwise it goes to a subfolder of
             // DataFolder. CreateCsvFolder uses the same choice.
-            Settings.Default.SAVE_FOLDER_PATH = App.UIFMode.Mode == UIFMode.Mode_UWP ? (Constant.CsvFolder) : (MainViewModel.DataFolder.Path + "\\" + Constant.CsvFolderName);
+            Settings.Default.SAVE_FOLDER_PATH = App.UIFMode.Mode == UIFMode.mode.Standalone ? (Constant.CsvFolder) : (MainViewModel.DataFolder.Path + "\\" + Constant.CsvFolderName);
             await CreateCsvFolder();
             // result is reset before the conversion so that an exception or an early return counts
             // as a failure in the callers' finally blocks.
@@ -728,7 +728,7 @@ namespace Omniace.Models
         /// </summary>
         private async Task CreateCsvFolder()
         {
-            if (App.UIFMode.Mode == UIFMode.Mode_UWP)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 var root = await StorageFolder.GetFolderFromPathAsync("D:\\");
                 if (await root.TryGetItemAsync(Constant.CsvFolderName) == null)
@@ -784,7 +784,7 @@ namespace Omniace.Models
             List<StorageFolder> lstStorageFolder;
             try
             {
-                var folder = (await StorageFolder.GetFolderFromPathAsync(App.UIFMode.Mode == UIFMode.Mode_UWP ? Constant.CsvFolder : MainViewModel.DataFolder.Path + "\\" + Constant.CsvFolderName + "\\"));
+                var folder = (await StorageFolder.GetFolderFromPathAsync(App.UIFMode.Mode == UIFMode.mode.Standalone ? Constant.CsvFolder : MainViewModel.DataFolder.Path + "\\" + Constant.CsvFolderName + "\\"));
                 IReadOnlyList<StorageFolder> folders = await folder.GetFoldersAsync();
                 lstStorageFolder = folders.ToList().FindAll(
                     (StorageFolder x) =>
@@ -826,7 +826,7 @@ namespace Omniace.Models
         {
             try
             {
-                var folder = await StorageFolder.GetFolderFromPathAsync(App.UIFMode.Mode == UIFMode.Mode_UWP ? Constant.CsvFolder : MainViewModel.DataFolder.Path + "\\" + Constant.CsvFolderName + "\\");
+                var folder = await StorageFolder.GetFolderFromPathAsync(App.UIFMode.Mode == UIFMode.mode.Standalone ? Constant.CsvFolder : MainViewModel.DataFolder.Path + "\\" + Constant.CsvFolderName + "\\");
 
                 return (await folder.TryGetItemAsync(folderName)) is not null;
             }
@@ -936,7 +936,7 @@ namespace Omniace.Models
 
             //サイズを計算して、そのサイズが開始点から終了点
 
-            if (App.UIFMode.Mode == UIFMode.Mode_UWP)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 return MainViewModel.MainControl.RA3100.RA3100Status.SSDRemaining > CaluculationFileSize(false, saiseiDataType, ThinningValue, startPoint, endPoint, insertChsCount, activeChsCount_excluding105, activeChsCount_105) * count;
             }
@@ -976,7 +976,7 @@ namespace Omniace.Models
         public async Task<bool> Check_RemainingCapacitySSD_Statistical()
         {
 
-            if (App.UIFMode.Mode == UIFMode.Mode_UWP)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 return (ulong)MainViewModel.MainControl.RA3100.RA3100Status.SSDRemaining > Constant.StatisticalCsvFileSize;
             }
@@ -993,7 +993,7 @@ namespace Omniace.Models
             // 4096 points gives ceil(153600) = 153600 bytes.
             ulong estimatedFileSize = (ulong)(Math.Ceiling(25 * MainViewModel.FFT.FftSetting1Saisei.SamplingPoints * 1.5));
 
-            if (App.UIFMode.Mode == UIFMode.Mode_UWP)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 return (ulong)MainViewModel.MainControl.RA3100.RA3100Status.SSDRemaining > estimatedFileSize;
             }

@@ -84,7 +84,7 @@ namespace Omniace.Models
             //ViewModelを渡してRA3000本体からの受信に使用できるようにする
             ComRACentral.MainPageViewModel = mainPageViewModel;
             //RA3100本体との接続
-            if (App.UIFMode.Mode == UIFMode.mode.Panel)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 // In panel mode a nonzero result ends start-up here, so FinishedInitialization is
                 // never raised and the printer and ExtControl are not created.
@@ -126,7 +126,7 @@ namespace Omniace.Models
             RAPrinter.DataSpeed printSpeed = new RAPrinter.DataSpeed();
             printSpeed.SelectedDataSpeed = RAPrinter.DataSpeedEnum.S0_167Hz;
 
-            if (App.UIFMode.Mode == UIFMode.mode.Panel)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 // A nonzero printer result still creates ExtControl before returning, but skips
                 // the data server connection and the completion signal.
@@ -140,7 +140,7 @@ namespace Omniace.Models
             }
             ExtControl = new ExtControl(mainPageViewModel, ComRACentral);
 
-            if (App.UIFMode.Mode == UIFMode.mode.Panel)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 //バイナリデータサーバー用のポートへの接続を行います.RA3100がポート15002を開いて待ち受けている。
                 await RA3100.RA3100Server.Connect();

@@ -71,7 +71,7 @@ namespace Omniace.Models
             ComRACentral.CmdResult ret = null;
             // Only Normal mode sends F03; in any mode other than Normal or Viewer, this method
             // returns null.
-            if (App.UIFMode.Mode == UIFMode.mode.Normal)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 //F03送信できる状態になるのを待つ
                 while (status.FileControlStatus == RA3100Status.FileControlRet.Colored ||

@@ -175,7 +175,7 @@ namespace Omniace.Models
 
         public async Task<bool> Check_RemainingCapacitySSD()
         {
-            if (App.UIFMode.Mode == UIMode.PCSimulator)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 var propTargetDrive = await Windows.Storage.ApplicationData.Current.TemporaryFolder.Properties.RetrievePropertiesAsync(
                 new[] { "System.FreeSpace", "System.Capacity" });
@@ -542,7 +542,7 @@ namespace Omniace.Models
             List<StorageFile> list = new List<StorageFile>();
             try
             {
-                folder = await StorageFolder.GetFolderFromPathAsync(App.UIFMode.Mode == UIMode.PCSimulator
+                folder = await StorageFolder.GetFolderFromPathAsync(App.UIFMode.Mode == UIFMode.mode.Standalone
                     ? Constant.PdfFolder : MainViewModel.DataFolder.Path + @"\" + Constant.PdfFolderName + @"\");
                 list = (await folder.GetFilesAsync()).ToList().FindAll(x => x.Name.StartsWith(ret));
             }
@@ -625,7 +625,7 @@ namespace Omniace.Models
         {
             // The folder is created only when it is missing, so repeated exports never fail on an
             // existing folder.
-            if (App.UIFMode.Mode == UIMode.PCSimulator)   // PC単体起動時はD:¥にフォルダを作成する
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)   // PC単体起動時はD:¥にフォルダを作成する
             {
                 var item = await (await StorageFolder.GetFolderFromPathAsync(@"D:\")).
                     TryGetItemAsync(Constant.PdfFolderName);

@@ -425,7 +425,7 @@ namespace Omniace.Models
             {
                 // In Manual mode a running measurement, a record status other than Monitoring, or
                 // an empty folder name stops the scan. This uses the same condition as CheckAbort.
-                if (((int)App.UIFMode.Mode == (int)App.UIFMode.Selector.Manual)
+                if (((int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
                     && (MainViewModel.MeasureState != Omniace.Modules.RA3100_ControlSystem.Measurement.States.Idle
                     || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                     || MainViewModel.RecDataSelectedFolderName == string.Empty))
@@ -479,7 +479,7 @@ namespace Omniace.Models
                     {
                         for (long j = i - range; j <= i + range; j++)
                         {
-                            if (((int)App.UIFMode.Mode == (int)App.UIFMode.Selector.Manual)
+                            if (((int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
                                 && (MainViewModel.MeasureState != Omniace.Modules.RA3100_ControlSystem.Measurement.States.Idle
                                 || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                                 || MainViewModel.RecDataSelectedFolderName == string.Empty))
@@ -2138,7 +2138,7 @@ namespace Omniace.Models
         {
             // In Manual mode a measurement starting, the recorder leaving Monitoring, or the
             // record folder being cleared cancels the search.
-            if ((int)App.UIFMode.Mode == (int)App.UIFMode.Selector.Manual)
+            if ((int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
             {
                 if (MainViewModel.MeasureState != Omniace.Modules.RA3100_ControlSystem.Measurement.States.Idle
                     || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
@@ -2386,7 +2386,7 @@ namespace Omniace.Models
                 // 一度に取得できる数量は20万までなので20万までに制限する
                 while (readSampleCount < requestCnt)
                 {
-                    if (((int)App.UIFMode.Mode == (int)App.UIFMode.Selector.Manual)
+                    if (((int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
                         && (MainViewModel.MeasureState != Omniace.Modules.RA3100_ControlSystem.Measurement.States.Idle
                         || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                         || MainViewModel.RecDataSelectedFolderName == string.Empty))
@@ -2411,7 +2411,7 @@ namespace Omniace.Models
                             {
                                 for (int i = 0; i < LargeDataReadFromRecordData.RetReadLength; i++)
                                 {
-                                    if (((int)App.UIFMode.Mode == (int)App.UIFMode.Selector.Manual)
+                                    if (((int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
                                         && (MainViewModel.MeasureState != Omniace.Modules.RA3100_ControlSystem.Measurement.States.Idle
                                         || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                                         || MainViewModel.RecDataSelectedFolderName == string.Empty))
@@ -2554,7 +2554,7 @@ namespace Omniace.Models
                                 {
                                     for (int i = 0; i < LargeDataReadFromRecordData.RetReadLength; i++)
                                     {
-                                        if (((int)App.UIFMode.Mode == (int)App.UIFMode.Selector.Manual)
+                                        if (((int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
                                             && (MainViewModel.MeasureState != Omniace.Modules.RA3100_ControlSystem.Measurement.States.Idle
                                             || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                                             || MainViewModel.RecDataSelectedFolderName == string.Empty))

@@ -584,7 +584,7 @@ namespace Omniace.Models
         {
             // In NonCommunicate mode, measuring, leaving monitoring or having no folder selected
             // stops the run and marks it StopByRecord.
-            if (App.UIFMode.Mode == Omniace.ViewModels.UIFMode.NonCommunicate)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 if (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasuteState.Stop
                      || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
@@ -762,7 +762,7 @@ namespace Omniace.Models
                                     {
                                         // The same record and playback conditions as CheckAbort,
                                         // checked per sample so a chunk stops part way through.
-                                        if (App.UIFMode.Mode == Omniace.ViewModels.UIFMode.NonCommunicate
+                                        if (App.UIFMode.Mode == UIFMode.mode.Standalone
                                          && (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasuteState.Stop
                                             || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                                             || MainViewModel.RecDataSelectedFolderName == string.Empty))

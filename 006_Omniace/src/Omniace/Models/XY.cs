@@ -248,7 +248,7 @@ namespace Omniace.Models
             await LoadSettingFile(this.mainVM.SettingFolder, 1, this.mainVM.ParameterFolder);
 
             AllClear();
-            if (App.UIFMode.Mode == UIModeEnum.Measure)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
                 InitializeGBMObject();
         }
         private async Task ControlModeChange(ControlModeEnum controlMode)
@@ -620,7 +620,7 @@ namespace Omniace.Models
                                 // Reading stops when the user presses Stop. In Measure UI mode it
                                 // also stops once monitoring ends or no record folder is selected.
                                 if (dialogBox.Result == Omniace.UserControls.UctlDialogBox.DialogResult.Cancel ||
-                                   (App.UIFMode.Mode == UIModeEnum.Measure &&
+                                   (App.UIFMode.Mode == UIFMode.mode.Standalone &&
                                    (mainVM.MeasureState != MeasureStateEnum.Monitor ||
                                    mainVM.MainControl.RA3100.RA3100Status.RecordStatus != ComRACentral.RA3100Status.Status.Monitoring ||
                                    mainVM.RecDataSelectedFolderName == string.Empty)))
@@ -642,7 +642,7 @@ namespace Omniace.Models
                             });
 
                         if (dialogBox.Result == Omniace.UserControls.UctlDialogBox.DialogResult.Cancel ||
-                           (App.UIFMode.Mode == UIModeEnum.Measure &&
+                           (App.UIFMode.Mode == UIFMode.mode.Standalone &&
                            (mainVM.MeasureState != MeasureStateEnum.Monitor ||
                            mainVM.MainControl.RA3100.RA3100Status.RecordStatus != ComRACentral.RA3100Status.Status.Monitoring ||
                            mainVM.RecDataSelectedFolderName == string.Empty)))

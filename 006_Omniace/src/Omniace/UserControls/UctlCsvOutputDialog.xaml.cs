@@ -119,7 +119,7 @@ namespace Omniace.UserControls
                 case SequenceEnum.ManualNaming_Overwrite:
                     // 手動命名 > 保存前フォルダ検索　＞　上書き確定
                     // UI 前面   ＝＝＞   強制再生状態をＯＦＦ　　＊対PC単独動作対応
-                    if (App.UIFMode.Mode == App.UIFModeSet.UIF)
+                    if (App.UIFMode.Mode == UIFMode.mode.Standalone)
                     {
                         int ImpCnt = 0;
                         RA3100Status gbms = this.MainViewModel.MainControl.RA3100.RA3100Status;
@@ -471,7 +471,7 @@ namespace Omniace.UserControls
             if (this.CTokenSource.IsCancellationRequested == false)
             {
                 // ＣＳＶ出力中フラグ ON
-                if (App.UIFMode.Mode == App.UIFModeSet.UIF)  //　＊対PC単独動作対応
+                if (App.UIFMode.Mode == UIFMode.mode.Standalone)  //　＊対PC単独動作対応
                 {
                     this.MainViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive,
                         this.MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.CSV, 1));
@@ -480,7 +480,7 @@ namespace Omniace.UserControls
                 await this.MainViewModel.CsvOutput.ExecuteForSaisei(this.GetMemoryFileNo(), this.CTokenSource.Token, this.ValView);
 
                 // ＣＳＶ出力中フラグ OFF
-                if (App.UIFMode.Mode == App.UIFModeSet.UIF)  //　＊対PC単独動作対応
+                if (App.UIFMode.Mode == UIFMode.mode.Standalone)  //　＊対PC単独動作対応
                 {
                     this.MainViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive,
                         this.MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.CSV, 0));
@@ -508,7 +508,7 @@ namespace Omniace.UserControls
             if (this.CTokenSource.IsCancellationRequested == false)
             {
                 // ＣＳＶ出力中フラグ ON
-                if (App.UIFMode.Mode == App.UIFModeSet.UIF)  //　＊対PC単独動作対応
+                if (App.UIFMode.Mode == UIFMode.mode.Standalone)  //　＊対PC単独動作対応
                 {
                     this.MainViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive,
                         this.MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.CSV, 1));
@@ -517,7 +517,7 @@ namespace Omniace.UserControls
                 await this.MainViewModel.CsvOutput.ExecuteForStatistical(this.CTokenSource.Token, this.ValView);
 
                 // ＣＳＶ出力中フラグ OFF
-                if (App.UIFMode.Mode == App.UIFModeSet.UIF)  //　＊対PC単独動作対応
+                if (App.UIFMode.Mode == UIFMode.mode.Standalone)  //　＊対PC単独動作対応
                 {
                     this.MainViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive,
                         this.MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.CSV, 0));
@@ -534,7 +534,7 @@ namespace Omniace.UserControls
             if (this.CTokenSource.IsCancellationRequested == false)
             {
                 // ＣＳＶ出力中フラグ ON
-                if (App.UIFMode.Mode == App.UIFModeSet.UIF)  //　＊対PC単独動作対応
+                if (App.UIFMode.Mode == UIFMode.mode.Standalone)  //　＊対PC単独動作対応
                 {
                     this.MainViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive,
                         this.MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.CSV, 1));
@@ -543,7 +543,7 @@ namespace Omniace.UserControls
                 await this.MainViewModel.CsvOutput.ExecuteForFft(this.CTokenSource.Token, this.ValView);
 
                 // ＣＳＶ出力中フラグ OFF
-                if (App.UIFMode.Mode == App.UIFModeSet.UIF)  //　＊対PC単独動作対応
+                if (App.UIFMode.Mode == UIFMode.mode.Standalone)  //　＊対PC単独動作対応
                 {
                     this.MainViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive,
                         this.MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.CSV, 0));

@@ -128,7 +128,7 @@ namespace Omniace.UserControls
 
             var RA3100 = ViewModel.MainControl.RA3100;
 
-            var moduleType = App.UIFMode.Mode == Setting.DisplayModeEnum.RA3100
+            var moduleType = App.UIFMode.Mode == UIFMode.mode.Standalone
                 ? ViewModel.MainControl.RA3100.Slot[8].Module.Type
                 : M6Series.ModuleType.UNKNOWN;
 

@@ -82,7 +82,7 @@ namespace Omniace.UserControls
             if (MainViewModel.PdfOutput.Sequence == PDFOutput.SequenceEnum.ManualNaming_Overwrite)
             {
 
-                if (App.UIFMode.Mode == Codes.Helpers.GBMAppMode.ModeEnum.Normal)
+                if (App.UIFMode.Mode == UIFMode.mode.Standalone)
                 {
                     //一度削除しようとしたフォルダが消えているかチェック
                     int deleteTimeOut = 0;
@@ -212,14 +212,14 @@ namespace Omniace.UserControls
             // Skips output if the dialog was already cancelled before it started.
             if (CTokenSource.IsCancellationRequested == false)
             {
-                if (App.UIFMode.Mode == GBMAppMode.ModeEnum.Normal)
+                if (App.UIFMode.Mode == UIFMode.mode.Standalone)
                 {
                     // In Normal mode the PDF entry of RecordProhibitedActive is set to 1 for the
                     // duration of the output and cleared to 0 afterwards.
                     MainViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.PDF, 1));
                 }
                 await MainViewModel.PdfOutput.ExecuteForSaisei(GetMemoryFileNo(), CTokenSource.Token, ViewModel);
-                if (App.UIFMode.Mode == GBMAppMode.ModeEnum.Normal)
+                if (App.UIFMode.Mode == UIFMode.mode.Standalone)
                 {
                     MainViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.PDF, 0));
                 }

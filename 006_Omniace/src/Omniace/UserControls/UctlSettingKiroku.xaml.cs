@@ -50,7 +50,7 @@ namespace Omniace.UserControls
             SettingSheet.Initialize(mainPageViewModel);
             // The monitor channel list is initialized only in MONITOR mode and with false; the
             // playback list is always initialized, with true.
-            if (App.UIFMode.Mode == UIFMode.ModeType.MONITOR)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 SettingChListMonitor.Initialize(mainPageViewModel, false);
             }

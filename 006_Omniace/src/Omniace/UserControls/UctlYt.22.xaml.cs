@@ -164,7 +164,7 @@ namespace Omniace.UserControls
 			ViewModel.YtCursorManagerReplay = CursorManagerReplay;
 			// The monitor cursor manager is initialised only in monitor mode. The replay manager
 			// is always initialised.
-			if (App.UIFMode.Mode == ModeEnum.Monitor)
+			if (App.UIFMode.Mode == UIFMode.mode.Standalone)
 			{
 				CursorManagerMonitor.Initialize(ViewModel);
 			}

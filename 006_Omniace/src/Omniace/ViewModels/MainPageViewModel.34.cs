@@ -58,7 +58,7 @@ namespace Omniace.ViewModels
             MainControl.ComRACentral.SendCmd(Models.ComRACentral.CommandCode.E05, ",,,,0");
             MainControl.ComRACentral.WriteUIFParameter(Models.Constant.GBMStructure.GBMUIFParameter.PrintLED, Convert.ToInt64(0));
 
-            if (App.UIFMode.Mode == UIFMode.mode.Normal)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 // A missing folder or RASystem.txt throws here. This is an async void handler, so
                 // the exception cannot reach a caller, and the remaining setup does not run.
@@ -101,7 +101,7 @@ namespace Omniace.ViewModels
             // Normal mode.
             PrintLoopTimer.Interval = 100d;
             ErrorCheckLoopTimer.Interval = 100d;
-            if (App.UIFMode.Mode == UIFMode.mode.Normal)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 PrintLoopTimer.Elapsed += PrintLoopTimer_Elapsed;
                 PrintLoopTimer.Start();
@@ -117,7 +117,7 @@ namespace Omniace.ViewModels
             {
                 OverRangeVisibility = Visibility.Collapsed;
             }
-            if (App.UIFMode.Mode == UIFMode.mode.Normal)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 StorageRemainingUpdateTimer.Elapsed += StorageRemainingUpdateTimer_Elapsed;
                 StorageRemainingUpdateTimer.Start();
@@ -140,7 +140,7 @@ namespace Omniace.ViewModels
             ScaleSetting_Comp.Initialize();
 
             MainControl.RA3100.RA3100Server.InitializeParameter();
-            if (App.UIFMode.Mode == UIFMode.mode.Normal)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 await MainControl.RA3100.RA3100Server.LoadSettingFile(SettingFolder, ParameterFolder);
                 // Port 0 is treated as no server connection. In that case all three services are

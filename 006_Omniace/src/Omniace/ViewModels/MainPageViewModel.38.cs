@@ -134,7 +134,7 @@ namespace Omniace.ViewModels
             CmdResult result;
             // Detail mode asks the recorder unit to run the tool through E33. Other modes send V01
             // to a local viewer service on the loopback address and retry while it is busy.
-            if (App.UIFMode.Mode == UIFMode.mode.Detail)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 cmdParam = @"C:\Vendorco\RA\PDF\qpdf.exe " + cmdParam;
                 var cmdResult = await MainControl.ComRACentral.SendCmdRet(CommandCode.E33, cmdParam);

@@ -74,7 +74,7 @@ namespace Omniace.ViewModels
                         // In Main mode the total comes from the recorder status; otherwise the
                         // last known count is reused unless readTotalCount asks for a fresh count.
                         var (folders, processedFolderCount, totalCount, pageCount, readPageNo) = await GetRecordDataList(saveFolder as StorageFolder,
-                                    App.UIFMode.Mode == UIFMode.mode.Main ? MainControl.RA3100.RA3100Status.RecordFolderCount : RecordDataCount, readTotalCount, RecordDataPageNo, MainControl);
+                                    App.UIFMode.Mode == UIFMode.mode.Standalone ? MainControl.RA3100.RA3100Status.RecordFolderCount : RecordDataCount, readTotalCount, RecordDataPageNo, MainControl);
                         RecordDataCount = totalCount;
                         RecordDataPageCount = pageCount;
                         pageNo = readPageNo;
@@ -173,7 +173,7 @@ namespace Omniace.ViewModels
         {
             // In Viewer mode the folders are counted again; in Main mode the recorder's count is
             // trusted. Only the totals are used here.
-            var (_, _, totalCount, pageCount, readPageNo) = await GetRecordDataList(RecordFolder, App.UIFMode.Mode == UIFMode.mode.Main ? MainControl.RA3100.RA3100Status.RecordFolderCount : RecordDataCount, App.UIFMode.Mode == UIFMode.mode.Viewer, RecordDataPageNo, MainControl);
+            var (_, _, totalCount, pageCount, readPageNo) = await GetRecordDataList(RecordFolder, App.UIFMode.Mode == UIFMode.mode.Standalone ? MainControl.RA3100.RA3100Status.RecordFolderCount : RecordDataCount, App.UIFMode.Mode == UIFMode.mode.Viewer, RecordDataPageNo, MainControl);
             RecordDataCount = totalCount;
             RecordDataPageCount = pageCount;
             RecordDataPageNo = readPageNo;

@@ -201,7 +201,7 @@ namespace Omniace.ViewModels
         {
             // In RA3100 mode the fixed CSV folder is used; otherwise the CSV subfolder under the
             // data folder, with a trailing backslash.
-            string folderPath = App.UIFMode.Mode == UIFModeType.Mode.RA3100 ?
+            string folderPath = App.UIFMode.Mode == UIFMode.mode.Standalone ?
                 Constant.CsvFolder :
                 MainViewModel.DataFolder.Path + "\\" + Constant.CsvFolderName + "\\";
 

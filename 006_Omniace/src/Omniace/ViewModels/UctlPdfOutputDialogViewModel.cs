@@ -166,7 +166,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public async void FolderNameTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            string folderPath = App.UIFMode.Mode == UIFModeType.Mode.RA3100 ?
+            string folderPath = App.UIFMode.Mode == UIFMode.mode.Standalone ?
                 Constant.PdfFolder :
                 MainViewModel.DataFolder.Path + "\\" + Constant.PdfFolderName + "\\";
 

@@ -79,7 +79,7 @@ namespace Omniace.ViewModels
 
           // Only the Default UI mode shows the TrigKey and AutoDelete rows. Every other mode
           // collapses both rows, while the Y-axis follow option stays visible in all modes.
-          if (App.UIFMode.Mode == UIFMode.ModeEnum.Default)
+          if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 TrigKeyAssignmentVisibility = Visibility.Visible;
                 AutoDeleteVisibility = Visibility.Visible;

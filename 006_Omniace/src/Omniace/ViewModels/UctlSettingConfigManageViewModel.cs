@@ -220,7 +220,7 @@ namespace Omniace.ViewModels
             // In normal mode, restore also requires PrintFeedingEnabled, and the explorer button
             // is always off. In the other mode, restore is always off, and copy depends on
             // ViewerConnectedFlag instead of MeasureState.
-            if (App.UIFMode.Mode == Constant.Mode.NormalMode)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 RecoveryButtonEnabled = ViewModel.MeasureState == MainPageViewModel.MeasureStateEnum.Stop && updating == false && ViewModel.PrintFeedingEnabled == true;
                 CopyEnabled = ViewModel.MeasureState == MainPageViewModel.MeasureStateEnum.Stop && updating == false;
@@ -538,7 +538,7 @@ namespace Omniace.ViewModels
         public void CopyButton_Click(object sender, RoutedEventArgs e)
         {
             // The copy mode dialog differs by UIFMode. Both report back through SetCopyMode.
-            if (App.UIFMode.Mode == Constant.Mode.NormalMode)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 ViewModel.FileControlDialogForFileManagement.OpenMediaSelectDialog(SetCopyMode);
             }

@@ -538,7 +538,7 @@ namespace Omniace.ViewModels
             ExportButtonEnabled = ViewModel.MeasureState == MainPageViewModel.MeasureStateEnum.Ready && updating == false;
 
             // [ビューア][ロガー]によりボタンの表示を変更する
-            if (App.UIFMode.Mode == Common.MainMode.Mode.Logger)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 // In Logger mode, copy needs the Ready state and the folder cannot be opened;
                 // otherwise copy needs a viewer connection and opening the folder needs only the
@@ -887,7 +887,7 @@ namespace Omniace.ViewModels
         {
             // Logger and viewer modes open different media selection dialogs; both raise
             // SetCopyMode, which refreshes the media list and opens the copy page.
-            if (App.UIFMode.Mode == Common.MainMode.Mode.Logger)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 // CSV選択確認ダイアログを表示
                 ViewModel.FileControlDialogForFileManagement.OpenMediaSelectDialog(SetCopyMode);

@@ -304,7 +304,7 @@ namespace Omniace.ViewModels
             // In Standalone mode, restore also needs PrintFeedingEnabled, and the explorer button
             // is always off. In other modes, restore is always off and copy depends on a viewer
             // being connected rather than on the measurement state.
-            if ((App.UIFMode.Mode == App.UIFMode.ModeEnum.Standalone))
+            if ((App.UIFMode.Mode == UIFMode.mode.Standalone))
             {
                 RecoveryButtonEnabled = (ViewModel.MeasureState == MainPageViewModel.MeasureStateEnum.Idle) && !updating && ViewModel.PrintFeedingEnabled;
                 CopyEnabled = (ViewModel.MeasureState == MainPageViewModel.MeasureStateEnum.Idle) && !updating;
@@ -417,7 +417,7 @@ namespace Omniace.ViewModels
                     // In Standalone mode null is passed in place of UpdateRecordDataList, so the
                     // dialog is given no aggregator for that mode. In other modes the list-update
                     // aggregator is handed over.
-                    _ = ViewModel.FileControlDialogForFileManagement.OpenAllRemoveDialog(App.UIFMode.Mode == App.UIFMode.ModeEnum.Standalone ? null : UpdateRecordDataList, tmpRecordDataInfos);
+                    _ = ViewModel.FileControlDialogForFileManagement.OpenAllRemoveDialog(App.UIFMode.Mode == UIFMode.mode.Standalone ? null : UpdateRecordDataList, tmpRecordDataInfos);
                 }
                 else
                 {
@@ -428,7 +428,7 @@ namespace Omniace.ViewModels
                     {
                         tmpRecordDataInfos.Add(v);
                     }
-                    _ = ViewModel.FileControlDialogForFileManagement.OpenRemoveDialog(App.UIFMode.Mode == App.UIFMode.ModeEnum.Standalone ? null : UpdateRecordDataList, tmpRecordDataInfos, checkedCount);
+                    _ = ViewModel.FileControlDialogForFileManagement.OpenRemoveDialog(App.UIFMode.Mode == UIFMode.mode.Standalone ? null : UpdateRecordDataList, tmpRecordDataInfos, checkedCount);
                 }
             }
             finally
@@ -472,7 +472,7 @@ namespace Omniace.ViewModels
                     var msg = ResourceLoader.GetForViewIndependentUse().GetString("DoYouOverwriteRecordSetting");
                     // The control-mode warning is added only in Standalone mode, and only when the
                     // record's mode differs from the recorder's current record parameter.
-                    if (ViewModel.RecordDataInfos[index].ControlMode != ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode && App.UIFMode.Mode == App.UIFMode.ModeEnum.Standalone)       // リストのモードとメインウインドウのモードが異なっている？
+                    if (ViewModel.RecordDataInfos[index].ControlMode != ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode && App.UIFMode.Mode == UIFMode.mode.Standalone)       // リストのモードとメインウインドウのモードが異なっている？
                     {
                         msg = msg + Environment.NewLine + Environment.NewLine + ResourceLoader.GetForViewIndependentUse().GetString("ModeSwitcheDifferentControlModes1") + Omniace.Converters.Enum2TextConverter.GetEnumDescription(ViewModel.RecordDataInfos[index].ControlMode) +ResourceLoader.GetForViewIndependentUse().GetString("ModeSwitcheDifferentControlModes2");
                     }
@@ -868,7 +868,7 @@ namespace Omniace.ViewModels
         /// <param name="e">イベントデータ</param>
         public void CopyButton_Click(object sender, RoutedEventArgs e)
         {
-            if (App.UIFMode.Mode == App.UIFMode.ModeEnum.Standalone)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 // The copy destination is chosen through SetCopyMode. The dialog shown depends on
                 // the mode, Standalone or viewer.

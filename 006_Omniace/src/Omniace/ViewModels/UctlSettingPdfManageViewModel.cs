@@ -333,7 +333,7 @@ namespace Omniace.ViewModels
             AllReleaseButtonEnabled = !updating;
             RemoveButtonEnabled = (ViewModel.MeasureState == MainPageViewModel.MeasureStateEnum.Stop) && !updating;
             ExportButtonEnabled = (ViewModel.MeasureState == MainPageViewModel.MeasureStateEnum.Stop) && !updating;
-            if (App.UIFMode.Mode == UIFMode.ModeEnum.Standalone)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 CopyEnabled = (ViewModel.MeasureState == MainPageViewModel.MeasureStateEnum.Stop) && !updating;
                 OpenExplorerEnabled = false;
@@ -594,7 +594,7 @@ namespace Omniace.ViewModels
         {
             // Standalone mode offers media targets, while other modes open the viewer-side media
             // selection. Either way SetCopyMode is published afterwards.
-            if (App.UIFMode.Mode == UIFMode.ModeEnum.Standalone)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
                 ViewModel.FileControlDialogForFileManagement.OpenMediaSelectDialog(SetCopyMode);
             else
                 ViewModel.FileControlDialogForFileManagement.OpenMediaSelectViewerDialog(SetCopyMode);

@@ -180,7 +180,7 @@ namespace Omniace.ViewModels
             }
 
             // Copying to other media is allowed only in ADMIN access mode.
-            if (App.UIFMode.Mode != Omniace.Models.SettingAccessMode.Mode.ADMIN)
+            if (App.UIFMode.Mode != UIFMode.mode.Standalone)
             {
                 CopyEnabled = false;
             }

@@ -678,7 +678,7 @@ namespace Omniace.ViewModels
         [System.Diagnostics.CodeAnalysis.SuppressMessage("ネーミング", "CA1716:Visual Basic には識別子 \'Never\' が必要です。これは、キーワードが Visual Basic で宣言されているためです。識別子を確認してから、このキーワードをコードから削除してください。", Justification = "<保留中>")]
         public void CopyButton_Click(object sender, RoutedEventArgs e)
         {
-            if (App.UIFMode.Mode == UIFMode.ModeEnum.Control)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 this.ViewModel.FileControlDialogForFileManagement.OpenMediaSelectDialog(this.SetCopyMode);
             }
@@ -1036,7 +1036,7 @@ namespace Omniace.ViewModels
             this.RemoveButtonEnabled = (this.ViewModel.MeasureState == MainPageViewModel.MeasureStateEnum.MST0 && !this.updating);
             this.ExportButtonEnabled = (this.ViewModel.MeasureState == MainPageViewModel.MeasureStateEnum.MST0 && !this.updating);
             this.PrintScreenShotButtonEnabled = (this.ViewModel.PrintScreenShotEnable && !this.updating);
-            if (App.UIFMode.Mode == UIFMode.ModeEnum.Control)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 this.CopyEnabled = (this.ViewModel.MeasureState == MainPageViewModel.MeasureStateEnum.MST0 && !this.updating);
                 this.OpenExplorerEnabled = false;

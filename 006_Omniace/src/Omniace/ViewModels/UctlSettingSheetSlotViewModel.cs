@@ -247,7 +247,7 @@ namespace Omniace.ViewModels
             }
             // Monitor handlers are only detached or attached in Normal mode, so both methods must
             // see the same mode for the pair to match.
-            if (App.UIFMode.Mode == App.UIFMode.Normal)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 if (RA3100Moni != null)
                 {
@@ -275,7 +275,7 @@ namespace Omniace.ViewModels
                 }
 
             }
-            if (App.UIFMode.Mode == App.UIFMode.Normal)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 if (RA3100Moni != null)
                 {

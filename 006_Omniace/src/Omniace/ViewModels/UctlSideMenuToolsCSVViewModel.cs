@@ -318,7 +318,7 @@ namespace Omniace.ViewModels {
                     true);
           }
         } else if (MainViewModel.CsvFileManage.CsvCount >= Constant.MaxCsvDataCount
-                   && App.UIFMode.Mode == AppViewModel.ModeClass.UIFMode.InnerMachine) {
+                   && App.UIFMode.Mode == UIFMode.mode.Standalone) {
           using (var dialog = new UctlDialogBox(MainViewModel)) {
             await dialog.ShowDialogAsync(
                     ResourceLoader.GetForViewIndependentUse().GetString("CSVOutput__"),

@@ -310,7 +310,7 @@ namespace Omniace.ViewModels
                     }
                 }
                 // 最大数を超えている場合は自動作成がスキップされるため、何も実行しない
-                else if (MainViewModel.PdfFileManage.PdfCount >= Constant.MaxPdfDataCount && App.UIFMode.Mode == UIFMode.mode.Normal)
+                else if (MainViewModel.PdfFileManage.PdfCount >= Constant.MaxPdfDataCount && App.UIFMode.Mode == UIFMode.mode.Standalone)
                 {
                     using (var ucDlgPDF = new UctlDialogBox(MainViewModel))
                     {

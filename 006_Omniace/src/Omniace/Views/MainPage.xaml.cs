@@ -73,7 +73,7 @@ namespace Omniace.Views
         public MainPage()
         {
             //起動時のチェック
-            if (App.UIFMode.Mode == UIFMode.mode.UIFUnconnected)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 //起動後にUIF接続チェック開始
                 StartUpCheckTimer.Elapsed += StartUpCheckTimer_Elapsed;
@@ -94,7 +94,7 @@ namespace Omniace.Views
            
             // In the UIFUnconnected mode the title-bar row is collapsed to zero height and the
             // menu button is disabled.
-            if(App.UIFMode.Mode == UIFMode.mode.UIFUnconnected)
+            if(App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
                 //プロファイラから開いた場合など想定
                 MainFrame.RowDefinitions[0].Height = new GridLength(0);
@@ -115,7 +115,7 @@ namespace Omniace.Views
             ViewModel.MainControl.ComRACentral.Dispatcher = this.Dispatcher;
             ViewModel.PortableStorageManager.Dispatcher = this.Dispatcher;
 
-            if (App.UIFMode.Mode == UIFMode.mode.UIFUnconnected)
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
 
                 ViewModel.PortableStorageManager.StartDeviceWatch(ViewModel.ParameterFolder);
@@ -214,7 +214,7 @@ namespace Omniace.Views
             await ViewModel.LoadGUIMonitorFile(ViewModel.SettingFolder, ViewModel.ParameterFolder);
             await ViewModel.LoadGUIUnitOtherFile(ViewModel.SettingFolder, ViewModel.ParameterFolder);
             //Viewer(1) or Omnilyzer(2)
-            if(App.UIFMode.Mode == UIFMode.mode.UIFUnconnected)
+            if(App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
 
 
@@ -262,7 +262,7 @@ namespace Omniace.Views
             MainPageHide.Visibility = Visibility.Collapsed;
 
             //StartUpCheckの時間更新
-            if(App.UIFMode.Mode == UIFMode.mode.UIFUnconnected)
+            if(App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
 
                 // The start-up check runs once here, right after the settings have loaded, rather
