@@ -95,7 +95,7 @@ namespace Omniace.ViewModels
             // In viewer mode the data folder comes from the user's earlier pick in the MRU list.
             // In device mode every folder comes from fixed paths, and the select button is always
             // enabled.
-            if (App.UIFMode.Mode == Models.UIFMode.mode.Viewer)
+            if (App.UIFMode.Mode == UIFMode.mode.Viewer)
             {
                 try
                 {
@@ -190,7 +190,7 @@ namespace Omniace.ViewModels
             ssdFile2 = new RecordedDataFile(RecordFolder);
 
             // ビューワモードの時は記録済みデータの選択フォルダ名を設定する
-            if (App.UIFMode.Mode == Models.UIFMode.mode.Viewer)
+            if (App.UIFMode.Mode == UIFMode.mode.Viewer)
             {
                 // This is called only in viewer mode. Device mode has no user-selected
                 // recorded-data folder.
@@ -212,9 +212,9 @@ namespace Omniace.ViewModels
         /// Because the method is async void, the caller does not wait for these steps, and
         /// exceptions escape to the synchronization context.
         /// </summary>
-        protected override async void BeforeCloseForCancel()
+        protected async void BeforeCloseForCancel()
         {
-            if (App.UIFMode.Mode == Models.UIFMode.mode.Viewer)
+            if (App.UIFMode.Mode == UIFMode.mode.Viewer)
             {
                 // In viewer mode this first gives the user a chance to handle changed playback
                 // data, before playback is disposed.

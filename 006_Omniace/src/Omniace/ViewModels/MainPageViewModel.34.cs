@@ -1,5 +1,8 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
+using System.Timers;
+using Omniace.Models;
 using System.Threading.Tasks;
 using Windows.ApplicationModel.Resources;
 using Windows.Storage;
@@ -11,6 +14,50 @@ namespace Omniace.ViewModels
 {
     public partial class MainPageViewModel : Prism.Windows.Mvvm.ViewModelBase
     {
+        /// <summary>
+        /// RA3100の初期化と設定ファイルを読む準備が終わったときのイベント
+        /// </summary>
+        public event EventHandler<RA3100FinishedInitializationEventArgs> RA3100FinishedInitialization;
+
+        /// <summary>
+        /// 画面が使う部品を作り、フォルダの準備と RA3100 本体との接続を始める
+        /// </summary>
+        public MainPageViewModel()
+        {
+            DotFormat = (NumberFormatInfo)NumberFormatInfo.InvariantInfo.Clone();
+            CommaFormat = (NumberFormatInfo)NumberFormatInfo.InvariantInfo.Clone();
+            CommaFormat.NumberDecimalSeparator = ",";
+            CommaFormat.NumberGroupSeparator = ".";
+            PortableStorageManager = new PortableStorageManager();
+            CsvFileManage = new CsvFileManage(this);
+            PdfFileManage = new PdfFileManage(this);
+            CsvOutput = new CsvOutput(this);
+            PdfOutput = new PDFOutput(this);
+            FFT = new FFT();
+            DigitalView_Monitor = new DigitalView();
+            PrintErrorDialog = new UctlPrintErrorDialogBox();
+            PrintLoopTimer = new Timer();
+            ErrorCheckLoopTimer = new Timer();
+            PrintKeyLongClickCheckTimer = new Timer();
+            StorageRemainingUpdateTimer = new Timer(1000d);
+
+            MainControl = new MainControl();
+            MainControl.FinishedInitialization += MainControl_FinishedInitialization;
+            StartInitialization();
+        }
+
+        /// <summary>
+        /// The folders come first: connecting to the recorder builds the slot screens into
+        /// SettingFolder. MainControl.Initialize creates ComRACentral before its first await, so
+        /// the page's dispatcher (set by MainPage while the folders load) is handed on right after.
+        /// </summary>
+        private async void StartInitialization()
+        {
+            await Initialize();
+            MainControl.Initialize(this);
+            MainControl.ComRACentral.Dispatcher = Dispatcher;
+        }
+
         /// <summary>
         /// 指定時間待機後、I07コマンドがNAK以外を返すまで再送する
         /// </summary>

@@ -112,7 +112,7 @@ namespace Omniace.Views
             // The view model and the communication objects are given this page's dispatcher so
             // they can raise UI updates from background threads.
             ViewModel.Dispatcher = this.Dispatcher;
-            ViewModel.MainControl.ComRACentral.Dispatcher = this.Dispatcher;
+            ViewModel.MainControl.ComRACentral?.Dispatcher = this.Dispatcher;
             ViewModel.PortableStorageManager.Dispatcher = this.Dispatcher;
 
             if (App.UIFMode.Mode == UIFMode.mode.Standalone)
