@@ -31,5 +31,10 @@ namespace Omniace
         {
             return dispatcher.RunTaskAsync(async () => { await func(); return true; }, priority);
         }
+
+        public static Task RunTaskAsync(this CoreDispatcher dispatcher, Action action, CoreDispatcherPriority priority = CoreDispatcherPriority.Normal)
+        {
+            return dispatcher.RunTaskAsync(() => { action(); return Task.FromResult(true); }, priority);
+        }
     }
 }

@@ -9,6 +9,40 @@ namespace Omniace.ViewModels
 {
     public partial class MainPageViewModel : ViewModelBase
     {
+        #region 設定読込みの通知イベント
+
+        /// <summary>
+        /// スケール設定の初期化 (グラフ設定とスケール設定のファイルを読み終えた) 通知
+        /// </summary>
+        public event EventHandler ScaleSettingInitializeEvent;
+
+        public void OnScaleSettingInitializeEvent()
+        {
+            ScaleSettingInitializeEvent?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// デジタル表示項目の更新通知
+        /// </summary>
+        public event EventHandler DigitalViewItemsUpdate;
+
+        public void OnDigitalViewItemsUpdate()
+        {
+            DigitalViewItemsUpdate?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// 録画データフォルダの変更通知
+        /// </summary>
+        public event EventHandler ChangeDataFolder;
+
+        public void OnChangeDataFolder()
+        {
+            ChangeDataFolder?.Invoke(this, EventArgs.Empty);
+        }
+
+        #endregion
+
         #region 記録前処理終了イベント
 
         /// <summary>

@@ -11,6 +11,14 @@ namespace Omniace.ViewModels
     public partial class MainPageViewModel
     {
         /// <summary>
+        /// The print timer (100 ms, started in standalone mode) runs one pass per tick.
+        /// </summary>
+        private async void PrintLoopTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+        {
+            await PrintMonitorLoop();
+        }
+
+        /// <summary>
         /// One pass of the print state machine. The timer is stopped on entry and restarted in the
         /// finally block, so passes never overlap, even when an awaited printer or dialog call
         /// takes longer than the timer interval, and the loop keeps running after an exception.
