@@ -5,7 +5,12 @@ namespace Omniace.Modules
 {
     class ModuleRA30_105 : Module
     {
-        public ModuleRA30_105(string version, int slotNo) : base(5, "RA30-105", version, 2, 1)
+        /// <summary>
+        /// このモジュールの種類番号 (Module.Type)
+        /// </summary>
+        public const int TypeID = 5;
+
+        public ModuleRA30_105(string version, int slotNo) : base(TypeID, "RA30-105", version, 2, 1)
         {
             for (int i = 0; i < ChannelNum; i++)
             {
