@@ -406,7 +406,7 @@ namespace Omniace.ViewModels
                 //-------------------------------------------
                 // デジタルモジュールの場合は、処理なしで終了
                 //-------------------------------------------
-                if (slot.Module.Type == (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RAD_120)
+                if (slot.Module.Type == ModuleTestModule.TypeID)
                 {
                     return ;
                 }    
@@ -433,7 +433,7 @@ namespace Omniace.ViewModels
                 //-------------------------------------------
                 // デジタルモジュールの場合は、処理なしで終了
                 //-------------------------------------------
-                if (slot.Module.Type == (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RAD_120)
+                if (slot.Module.Type == ModuleTestModule.TypeID)
                 {
                     return ;
                 }    
@@ -445,7 +445,7 @@ namespace Omniace.ViewModels
                     //-------------------------------------------
                     // RA30-105の場合は、チャネル毎に設定
                     //-------------------------------------------
-                    if (channel.Type == (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RA30_105)
+                    if (channel.Type == ModuleRA30_105.TypeID)
                     {
                         //---------------------------
                         // 一括変更フラグ
@@ -604,7 +604,7 @@ namespace Omniace.ViewModels
             //---------------------------------------
             // RA30-105の場合
             //---------------------------------------
-            if (type == (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RA30_105)
+            if (type == ModuleRA30_105.TypeID)
             {
                 //---------------------------
                 // ViewMax/ViewMinを未指定状態
@@ -619,16 +619,16 @@ namespace Omniace.ViewModels
             }
 
             //---------------------------------------
-            // RAD-120の場合
+            // デジタル入出力モジュールの場合
             //---------------------------------------
-            if (type == (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RAD_120)
+            if (type == ModuleTestModule.TypeID)
             {
                 //---------------------------
                 // Ch/Module以外を未指定状態
                 //---------------------------
                 for (int cnt1 = 0; cnt1 < e.Row.Cells.Count; cnt1++)
                 {
-                    // Only the Ch and Module columns keep content for RAD_120. Every other cell is
+                    // Only the Ch and Module columns keep content for the digital I/O module. Every other cell is
                     // emptied and greyed.
                     if ((cnt1 != (int)ColIndex.Ch) && (cnt1 != (int)ColIndex.Module))
                     {
@@ -700,7 +700,7 @@ namespace Omniace.ViewModels
                 //---------------------------
                 // デジタルモジュールの場合は、処理なし
                 //---------------------------
-                if (Slots[SlotNo].Module.Type != (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RAD_120)
+                if (Slots[SlotNo].Module.Type != ModuleTestModule.TypeID)
                 {
                     // Suspended is set around the field copies so the per-field change handlers on
                     // ChannelCommon do not react to values that come from the model rather than
@@ -757,9 +757,9 @@ namespace Omniace.ViewModels
             //---------------------------------------
             // デジタルモジュールの場合
             //---------------------------------------
-            if (Slots[SlotNo].Module.Type == (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RAD_120)
+            if (Slots[SlotNo].Module.Type == ModuleTestModule.TypeID)
             {
-                // A RAD_120 slot gets one placeholder row with no Channel, Dispatcher or batch
+                // A digital I/O slot gets one placeholder row with no Channel, Dispatcher or batch
                 // callback. LoadedRow then blanks all of its cells except Ch and Module.
                 ChannelCommon ch = new ChannelCommon()
                 {
@@ -851,10 +851,10 @@ namespace Omniace.ViewModels
                                              ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"),
                                              false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
             // The batch covers every slot, not only the one shown here. Any channel in any
-            // non-RAD_120 slot that has IsBatchChange set receives the value.
+            // slot other than a digital I/O one that has IsBatchChange set receives the value.
             for (int i = 0; i < Constant.SlotNum; i++)
             {
-                if (Slots[i].Module.Type == (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RAD_120)
+                if (Slots[i].Module.Type == ModuleTestModule.TypeID)
                     continue;
 
                 for (int j = 0; j < Slots[i].Module.Channels.Length; j++)
@@ -881,7 +881,7 @@ namespace Omniace.ViewModels
                                         var res = (bool)value ? "1" : "0";
                                         switch (channel.Type)
                                         {
-                                            case (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RA30_100:
+                                            case (int)Constant.ModuleType.RA30_101:
                                                 // Arguments are the 1-based slot number, the 1-based
                                                 // channel index and "1"/"0" for on/off. Each command
                                                 // code then has its own number of empty trailing
@@ -890,35 +890,35 @@ namespace Omniace.ViewModels
                                                 // turning on gives "3,1,1,,,,".
                                                 result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M01, (i + 1) + "," + (j + 1) + "," + res + ",,,,");
                                                 break;
-                                            case (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RA30_101:
+                                            case (int)Constant.ModuleType.RA30_102:
                                                 result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M02, (i + 1) + "," + (j + 1) + "," + res + ",,,");
                                                 break;
-                                            case (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RA30_102:
+                                            case (int)Constant.ModuleType.RA30_103:
                                                 result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M03, (i + 1) + "," + (j + 1) + "," + res + ",,,");    
                                                 break;
-                                            case (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RA30_103:
+                                            case (int)Constant.ModuleType.RA30_104:
                                                 result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, (i + 1) + "," + (j + 1) + "," + res + ",,,,,,");   
                                                 break;
-                                            case (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RA30_104:
-                                                // This type and RA30_120 send the channel's
+                                            case (int)Constant.ModuleType.RA30_105:
+                                                // This type and RA30_108 send the channel's
                                                 // ChNoForView instead of j + 1, so the device
                                                 // numbering for these types follows the displayed
                                                 // channel number, not the array position.
                                                 result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05, (i + 1) + "," + channel.ChNoForView + "," + res + ",,,,,,,");
                                                 break;
-                                            case (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RA30_105:
+                                            case (int)Constant.ModuleType.RA30_106:
                                                 result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M06, (i + 1) + "," + (j + 1) + "," + res + ",,,,,,,,");
                                                 break;
-                                            case (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RA30_130:
+                                            case (int)Constant.ModuleType.RA30_107:
                                                 result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M07, (i + 1) + "," + (j + 1) + "," + res + ",,,,");     
                                                 break;
-                                            case (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RA30_120:
+                                            case (int)Constant.ModuleType.RA30_108:
                                                 result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (i + 1) + "," + channel.ChNoForView + "," + res + ",,,,,");     
                                                 break;
-                                            case (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RA30_121:
+                                            case (int)Constant.ModuleType.RA30_109:
                                                 result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M09, (i + 1) + "," + (j + 1) + "," + res + ",,,,,,,");     
                                                 break;
-                                            case (int)RACOreDLL.RACoreDLLLibrary.EnumModuleType.RA30_125:
+                                            case (int)Constant.ModuleType.RA30_113:
                                                 result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M13, (i + 1) + "," + (j + 1) + "," + res + ",,,"); 
                                                 break;
                                             default:

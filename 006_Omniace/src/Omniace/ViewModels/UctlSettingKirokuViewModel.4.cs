@@ -1146,5 +1146,14 @@ namespace Omniace.ViewModels
             // The preset text is refreshed even when the preset did not change.
             UpdateSettingKirokuPresetText();
         }
+
+        /// <summary>
+        /// ログに書く項目名と文言 (リソースから読む)
+        /// </summary>
+        private static class Resources
+        {
+            public static string ItemRecordSetting => Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ItemRecordSetting");
+            public static string MessageSendCommand => Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("MessageSendCommand");
+        }
     }
 }
