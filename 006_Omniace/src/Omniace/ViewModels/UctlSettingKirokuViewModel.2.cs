@@ -454,18 +454,15 @@ namespace Omniace.ViewModels
         private async void RA3100RecordParameter_ParameterUpdateEvent(object sender, EventArgs e)
         {
             // Runs on every parameter update from the device. Unlike Initialize, this also
-            // refreshes the enabled states, record time, max mode, start time, SSD data type and
-            // error highlights. The interval comes from the device's RecordInterval. As an async
+            // refreshes the enabled states (record time, max mode, start time and SSD data type come
+            // through UpdateView) and error highlights. The interval comes from the device's RecordInterval. As an async
             // void handler, any exception thrown after an await is not returned to the event
             // raiser.
             await UpdateView();
             UpdateViewName();
             UpdateViewAutoNumbering();
-            UpdateViewEnabled();
+            UpdateEnable();
             await UpdateViewKirokuTime();
-            UpdateViewRecordTime();
-            UpdateViewMaxmode();
-            UpdateViewStartTime();
             UpdateViewIntervalTerm(RA3100.RA3100RecordParameter.RecordInterval);
             UpdateViewIntervalNum();
             UpdateViewSamplingFreqIsEnabled();
@@ -473,7 +470,6 @@ namespace Omniace.ViewModels
             UpdateViewPrinterPrintActive();
             UpdateViewPrinterSheetNo();
             UpdateViewSSDSamplingFreq();
-            UpdateViewSSDDataType();
             UpdateViewMemoryBlockNum();
             UpdateViewMemorySize();
             UpdateViewMemoryCsvOutput();
@@ -487,35 +483,15 @@ namespace Omniace.ViewModels
             // record parameter exists.
             updateView = true;
 
-            UpdateViewEnabled();
-            UpdateViewActive();
-            UpdateViewStatus();
-            UpdateViewSamplingCount();
+            // Activity, max mode, SSD data type, start time, enabled states and thumbnail
+            // come from the device parameters in UpdateViewTime.
+            await UpdateViewTime();
             UpdateViewKirokuSamplingCount();
-            UpdateViewMaxmode();
-            UpdateViewRecordTime();
 
             UpdateViewAutoNumbering();
-            UpdateViewPrinterIsActive();
-            UpdateViewPrinterRecordReal();
-            UpdateViewChannelResult();
-            UpdateViewPrintTopPage();
-            UpdateViewPrintActive();
-            UpdateViewSheetChannel();
-            UpdateViewSsdIsActive();
-            UpdateViewSsdIsAverage();
-            UpdateViewSsdDataType();
-            UpdateViewMemoryIsActive();
-            UpdateViewMemoryTermTest();
-            UpdateViewMemoryIsCsvOutput();
-            UpdateViewIsAutoTerminate();
-            UpdateViewThumbnail();
-            UpdateViewThumbnailScale();
-            UpdateViewEditKirokuName();
             await UpdateViewKirokuTime();
             UpdateViewIntervalTerm(RA3100.RA3100RecordParameter.RecordInterval);
             UpdateViewIntervalNum();
-            UpdateViewStartTime();
             UpdateViewSamplingFreqIsEnabled();
             UpdateViewPrinterSamplingFreq();
             UpdateViewPrinterPrintActive();
