@@ -67,7 +67,7 @@ namespace Omniace.ViewModels
             }
             // Cancel or any other result sends nothing, and the instrument setting stays as it
             // was.
-            if (result.ResultType == UctlSelectItemDialog.ResultType.OK)
+            if (result.ResultType == UctlSelectItemDialog.Result.ResultTypeEnum.OK)
             {
                 // ダイアログの結果を設定
                 await ViewModel.SendCmdSamplingTimeChange(result.SelectIndex, MainPageViewModel.RecordType.Memory);

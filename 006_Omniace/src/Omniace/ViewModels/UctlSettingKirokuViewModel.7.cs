@@ -258,7 +258,7 @@ namespace Omniace.ViewModels
                 result = await ctl.ShowSelectPresetPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("RecordMode_"), RA3100.RA3100RecordParameter, RA3100.RA3100Status.RecordStartErrorStatsu.RecordMode);
             }
 
-            if (result.ResultType != ResultType.OK) return;
+            if (result.ResultType != UctlChSettingSelectItem.Result.ResultTypeEnum.OK) return;
 
             // Only the first field of S01 carries the chosen mode; the trailing empty comma fields
             // are left empty.
@@ -286,7 +286,7 @@ namespace Omniace.ViewModels
                 result = await dialogBox.ShowDialogAsync();
             }
 
-            if (result.ResultType == ResultType.OK) await ViewModel.SendCmdSamplingTimeChange(result.SelectIndex, MainPageViewModel.RecordType.Printer);
+            if (result.ResultType == UctlSelectItemDialog.Result.ResultTypeEnum.OK) await ViewModel.SendCmdSamplingTimeChange(result.SelectIndex, MainPageViewModel.RecordType.Printer);
         }
 
         private async void ShowSamplingFrequencySSD()
@@ -304,7 +304,7 @@ namespace Omniace.ViewModels
                 result = await dialogBox.ShowDialogAsync();
             }
 
-            if (result.ResultType == ResultType.OK) await ViewModel.SendCmdSamplingTimeChange(result.SelectIndex, MainPageViewModel.RecordType.SSD);
+            if (result.ResultType == UctlSelectItemDialog.Result.ResultTypeEnum.OK) await ViewModel.SendCmdSamplingTimeChange(result.SelectIndex, MainPageViewModel.RecordType.SSD);
         }
     }
 }
