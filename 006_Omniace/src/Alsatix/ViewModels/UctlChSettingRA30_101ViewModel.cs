@@ -233,7 +233,7 @@ namespace Omniace.ViewModels
         public void InputRange_Click(object sender, RoutedEventArgs e)
         {
             // In any display state other than Normal, clicks and right taps do nothing.
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
             //borderのハイライトを止める事で、ジョグダイヤルでの上下操作を可能とする。
             //borderはFocusを失うと、元に戻る
@@ -247,7 +247,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public async void InputRange_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
             using (var itemSelect = new UctlChSettingSelectItem(mainVM))
             {
@@ -340,7 +340,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public void Input_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(new RA3100Event.JogdialRotationChangedHandler(Input_JogdialRotationChanged));
             InputBorderBrush = Constant.ForcusBorderColorBrush;
@@ -352,7 +352,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public async void Input_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
             using (var itemSelect = new UctlChSettingSelectItem(mainVM))
             {
@@ -455,7 +455,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public void LowpassFilter_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(new RA3100Event.JogdialRotationChangedHandler(LowpassFilter_JogdialRotationChanged));
             FilterBorderBrush = Constant.ForcusBorderColorBrush;
@@ -466,7 +466,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public async void LowpassFilter_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
             using (var itemSelect = new UctlChSettingSelectItem(mainVM))
             {
@@ -583,7 +583,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public async void ExecuteZeroCancel()
         {
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             // This flag stops a second zero cancel from starting while one is pending. It is

@@ -203,7 +203,7 @@ namespace Omniace.ViewModels
         public void InputRange_Click(object sender, RoutedEventArgs e)
         {
             // モニタモード時は操作対象外
-            if (this.mainVM.GUIDisplayState != MainPageViewModel.enmGUIDisplayState.Setting) return;
+            if (this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Setting) return;
 
             // ロータリーイベント発生処理に追加
             this.mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(this.InputRange_JogdialRotationChanged);
@@ -220,7 +220,7 @@ namespace Omniace.ViewModels
         public async void InputRange_RightTapped(object sender, RoutedEventArgs e)
         {
             // モニタモードの場合は何もしない
-            if (this.mainVM.GUIDisplayState != MainPageViewModel.enmGUIDisplayState.Setting) return;
+            if (this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Setting) return;
 
             // 項目選択パネル表示
             UctlChSettingSelectItem.Result r;
@@ -333,7 +333,7 @@ namespace Omniace.ViewModels
         public void Input_Click(object sender, RoutedEventArgs e)
         {
             // モニタモード時は操作対象外
-            if (this.mainVM.GUIDisplayState != MainPageViewModel.enmGUIDisplayState.Setting) return;
+            if (this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Setting) return;
 
             // ロータリーイベント発生処理に追加
             this.mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(this.Input_JogdialRotationChanged);
@@ -350,7 +350,7 @@ namespace Omniace.ViewModels
         public async void Input_RightTapped(object sender, RoutedEventArgs e)
         {
             // モニタモードの場合は何もしない
-            if (this.mainVM.GUIDisplayState != MainPageViewModel.enmGUIDisplayState.Setting) return;
+            if (this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Setting) return;
 
             // 項目選択パネル表示
             UctlChSettingSelectItem.Result r;
@@ -471,7 +471,7 @@ namespace Omniace.ViewModels
         public void LowpassFilter_Click(object sender, RoutedEventArgs e)
         {
             // モニタモード時は操作対象外
-            if (this.mainVM.GUIDisplayState != MainPageViewModel.enmGUIDisplayState.Setting) return;
+            if (this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Setting) return;
 
             // ロータリーイベント発生処理に追加
             this.mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(this.LowpassFilter_JogdialRotationChanged);
@@ -488,7 +488,7 @@ namespace Omniace.ViewModels
         public async void LowpassFilter_RightTapped(object sender, RoutedEventArgs e)
         {
             // モニタモードの場合は何もしない
-            if (this.mainVM.GUIDisplayState != MainPageViewModel.enmGUIDisplayState.Setting) return;
+            if (this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Setting) return;
 
             // 項目選択パネル表示
             UctlChSettingSelectItem.Result r;
@@ -597,7 +597,7 @@ namespace Omniace.ViewModels
         public async void ExecuteZeroCancel()
         {
             // Zero cancel runs only in setting mode.
-            if (this.mainVM.GUIDisplayState != MainPageViewModel.enmGUIDisplayState.Setting) return;
+            if (this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Setting) return;
 
             // ExecFlag blocks a second zero cancel until the E01 response handler clears it. If no
             // response event ever arrives, the flag stays set and later requests are ignored.

@@ -48,7 +48,7 @@ namespace Omniace.ViewModels
         public void Threshold_Click(object sender, RoutedEventArgs e)
         {
             ////状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -118,7 +118,7 @@ namespace Omniace.ViewModels
         public async void Threshold_RightTapped(object sender, RoutedEventArgs e)
         {
             //状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -146,7 +146,7 @@ namespace Omniace.ViewModels
         public void Hysteresis_Click(object sender, RoutedEventArgs e)
         {
             ////状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -207,7 +207,7 @@ namespace Omniace.ViewModels
         public async void Hysteresis_RightTapped(object sender, RoutedEventArgs e)
         {
             //状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -234,7 +234,7 @@ namespace Omniace.ViewModels
         public void LowpassFilter_Click(object sender, RoutedEventArgs e)
         {
             ////状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -249,7 +249,7 @@ namespace Omniace.ViewModels
         public async void LowpassFilter_RightTapped(object sender, RoutedEventArgs e)
         {
             //状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -388,7 +388,7 @@ namespace Omniace.ViewModels
         public void InputMode_Click(object sender, RoutedEventArgs e)
         {
             ////状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -402,7 +402,7 @@ namespace Omniace.ViewModels
         public async void InputMode_RightTapped(object sender, RoutedEventArgs e)
         {
             //状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -484,7 +484,7 @@ namespace Omniace.ViewModels
         public void ChatteringRemoval_Click(object sender, RoutedEventArgs e)
         {
             ////状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -545,7 +545,7 @@ namespace Omniace.ViewModels
         public async void ChatteringRemoval_RightTapped(object sender, RoutedEventArgs e)
         {
             //状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -599,7 +599,7 @@ namespace Omniace.ViewModels
         public void InputRangePeriod_Click(object sender, RoutedEventArgs e)
         {
             ////状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -613,7 +613,7 @@ namespace Omniace.ViewModels
         public async void InputRangePeriod_RightTapped(object sender, RoutedEventArgs e)
         {
             //状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -697,7 +697,7 @@ namespace Omniace.ViewModels
         public void InputRangeFrequency_Click(object sender, RoutedEventArgs e)
         {
             ////状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -711,7 +711,7 @@ namespace Omniace.ViewModels
         public async void InputRangeFrequency_RightTapped(object sender, RoutedEventArgs e)
         {
             //状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -787,7 +787,7 @@ namespace Omniace.ViewModels
         public void InputRangeRotationSpeed_Click(object sender, RoutedEventArgs e)
         {
             ////状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -801,7 +801,7 @@ namespace Omniace.ViewModels
         public async void InputRangeRotationSpeed_RightTapped(object sender, RoutedEventArgs e)
         {
             //状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -877,7 +877,7 @@ namespace Omniace.ViewModels
         public void InputRangePulseWidth_Click(object sender, RoutedEventArgs e)
         {
             ////状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -891,7 +891,7 @@ namespace Omniace.ViewModels
         public async void InputRangePulseWidth_RightTapped(object sender, RoutedEventArgs e)
         {
             //状態チェック
-            if (mainVM.GUIDisplayState != Constant.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }

@@ -33,7 +33,7 @@ namespace Omniace.ViewModels
         {
             // While GUI operation is not allowed, neither the jog-dial handler nor the focus
             // highlight is applied.
-            if (mainVM.GUIDisplayState != MainControlModel.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             { return; }
 
             //アイテムのロストフォーカスイベントは、回転ソフトキー操作でも反応するので、フォーカスイベントでは対応しない。
@@ -86,7 +86,7 @@ namespace Omniace.ViewModels
         public void InputRangePowerFrequency_Click(object sender, RoutedEventArgs e)
         {
             //GUIの操作が許可されていない場合は処理しない。
-            if (mainVM.GUIDisplayState != MainControlModel.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             { return; }
 
             //アイテムのロストフォーカスイベントは、回転ソフトキー操作でも反応するので、フォーカスイベントでは対応しない。
@@ -133,7 +133,7 @@ namespace Omniace.ViewModels
         public void InputRangeFrequencyDeviation_Click(object sender, RoutedEventArgs e)
         {
             //GUIの操作が許可されていない場合は処理しない。
-            if (mainVM.GUIDisplayState != MainControlModel.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             { return; }
 
             //フォーカスを示すボーダーの色に更新する。
@@ -166,7 +166,7 @@ namespace Omniace.ViewModels
         public void InputRangePulseIntegration_Click(object sender, RoutedEventArgs e)
         {
             //GUIの操作が許可されていない場合は処理しない。
-            if (mainVM.GUIDisplayState != MainControlModel.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             { return; }
 
             //アイテムのロストフォーカスイベントは、回転ソフトキー操作でも反応するので、フォーカスイベントでは対応しない。
@@ -213,7 +213,7 @@ namespace Omniace.ViewModels
         public void InputRangePulseCount_Click(object sender, RoutedEventArgs e)
         {
             //GUIの操作が許可されていない場合は処理しない。
-            if (mainVM.GUIDisplayState != MainControlModel.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             { return; }
 
             //フォーカスを示すボーダーの色に更新する。
@@ -250,7 +250,7 @@ namespace Omniace.ViewModels
             bool flagGuiOperation = false;
             // The dialog still opens when GUI operation is not allowed; the flag is passed on so
             // the dialog itself decides whether editing is permitted.
-            if (mainVM.GUIDisplayState == MainControlModel.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Normal)
             { flagGuiOperation = true; }
 
             // The cast yields null if this slot's channel is not a ModuleRA30_108Channel, and the
@@ -325,7 +325,7 @@ namespace Omniace.ViewModels
             bool flagGuiOperation = false;
             // As with smoothing, the dialog opens even when GUI operation is not allowed and
             // receives the flag instead.
-            if (mainVM.GUIDisplayState == MainControlModel.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Normal)
             { flagGuiOperation = true; }
 
             // The cast yields null for a channel that is not a ModuleRA30_108Channel, and reading
@@ -375,7 +375,7 @@ namespace Omniace.ViewModels
         public void PulsePerRevolution_Click(object sender, RoutedEventArgs e)
         {
             //GUIの操作が許可されていない場合は処理しない。
-            if (mainVM.GUIDisplayState != MainControlModel.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             { return; }
 
             //アイテムのロストフォーカスイベントは、回転ソフトキー操作でも反応するので、フォーカスイベントでは対応しない。
@@ -447,7 +447,7 @@ namespace Omniace.ViewModels
         public void PolarityPulseWidth_Click(object sender, RoutedEventArgs e)
         {
             //GUIの操作が許可されていない場合は処理しない。
-            if (mainVM.GUIDisplayState != MainControlModel.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             { return; }
 
             //アイテムのロストフォーカスイベントは、回転ソフトキー操作でも反応するので、フォーカスイベントでは対応しない。
@@ -520,7 +520,7 @@ namespace Omniace.ViewModels
         public void PolarityDutyRatio_Click(object sender, RoutedEventArgs e)
         {
             //GUIの操作が許可されていない場合は処理しない。
-            if (mainVM.GUIDisplayState != MainControlModel.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             { return; }
 
             //アイテムのロストフォーカスイベントは、回転ソフトキー操作でも反応するので、フォーカスイベントでは対応しない。
@@ -588,7 +588,7 @@ namespace Omniace.ViewModels
         public void CenterFrequency_Click(object sender, RoutedEventArgs e)
         {
             //GUIの操作が許可されていない場合は処理しない。
-            if (mainVM.GUIDisplayState != MainControlModel.GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             { return; }
             
             //アイテムのロストフォーカスイベントは、回転ソフトキー操作でも反応するので、フォーカスイベントでは対応しない。

@@ -46,7 +46,7 @@ namespace Omniace.ViewModels
         {
             // The panel opens only in normal display mode. In any other mode the call does
             // nothing.
-            if(mainVM.GUIDisplayState == MainViewModel.GUIDisplayStateEnum.NormalMode)
+            if(mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.NormalMode)
             {
                 using (UctlChSettingSelectItem UctlChSettingSelectItem = new UctlChSettingSelectItem(mainVM))
                 {
@@ -89,7 +89,7 @@ namespace Omniace.ViewModels
 
         public async void ShowSelectItemPanel_InputRangePeriod()
         {
-            if (mainVM.GUIDisplayState == MainViewModel.GUIDisplayStateEnum.NormalMode)
+            if (mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.NormalMode)
             {
                 using (UctlChSettingSelectItem UctlChSettingSelectItem = new UctlChSettingSelectItem(mainVM))
                 {
@@ -114,7 +114,7 @@ namespace Omniace.ViewModels
 
         public async void ShowInputValuePanel_ChatteringRemoval()
         {
-            if (mainVM.GUIDisplayState == MainViewModel.GUIDisplayStateEnum.NormalMode)
+            if (mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.NormalMode)
             {
                 using (UctlInputValuePanel UctlInputValuePanel = new UctlInputValuePanel(mainVM))
                 {

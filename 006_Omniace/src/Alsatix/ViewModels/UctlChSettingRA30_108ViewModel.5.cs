@@ -36,7 +36,7 @@ namespace Omniace.ViewModels
         private async void OnClickInputRangeSelectPowerFrequency()
         {
             //Delete the selection panel in the pulse mode by display mode.
-            if(mainVM.GUIDisplayState != MainViewModel.GUIDisplayStateEnum.PowerPulse)
+            if(mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.PowerPulse)
             {
                 // Panels open only in the power pulse display state; any other state ignores the
                 // click.
@@ -82,7 +82,7 @@ namespace Omniace.ViewModels
         private async void OnClickInputRangeSelectFrequencyDeviation()
         {
             //Delete the selection panel in the pulse mode by display mode.
-            if (mainVM.GUIDisplayState != MainViewModel.GUIDisplayStateEnum.PowerPulse)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.PowerPulse)
             {
                 return;
             }
@@ -115,7 +115,7 @@ namespace Omniace.ViewModels
         private async void OnClickInputRangeSelectPulseIntegration()
         {
             //Delete the selection panel in the pulse mode by display mode.
-            if (mainVM.GUIDisplayState != MainViewModel.GUIDisplayStateEnum.PowerPulse)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.PowerPulse)
             {
                 return;
             }
@@ -156,7 +156,7 @@ namespace Omniace.ViewModels
         private async void OnClickInputRangeSelectPulseCount()
         {
             //Delete the selection panel in the pulse mode by display mode.
-            if (mainVM.GUIDisplayState != MainViewModel.GUIDisplayStateEnum.PowerPulse)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.PowerPulse)
             {
                 return;
             }

@@ -538,7 +538,7 @@ namespace Omniace.ViewModels
         /// </summary>
         private void UpdatePanelVisibility()
         {
-            if (MainViewModel.GUIDisplayState == GUIDisplayStateEnum.Replay)
+            if (MainViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
                 if (MainViewModel.RecDataSelectedFolderName == string.Empty)
                 {
@@ -574,7 +574,7 @@ namespace Omniace.ViewModels
         /// </summary>
         private void UpdateExecuteIsEnable()
         {
-            if (MainViewModel.GUIDisplayState != GUIDisplayStateEnum.Replay)
+            if (MainViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
                 ExecuteIsEnabled = false;
                 return;

@@ -214,7 +214,7 @@ namespace Omniace.ViewModels
         /// <param name="e"></param>
         public void Input_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayStateEnum.Stop) return;
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Stop) return;
 
             // Jogdial設定
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(Input_JogdialRotationChanged);
@@ -225,7 +225,7 @@ namespace Omniace.ViewModels
         public async void Input_RightTapped(object sender, RoutedEventArgs e)
         {
             // モード確認
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayStateEnum.Stop) return;
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Stop) return;
 
             UctlChSettingSelectItem.Result result;
 
@@ -329,7 +329,7 @@ namespace Omniace.ViewModels
         public void InputMode_Click(object sender, RoutedEventArgs e)
         {
             // モード確認
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayStateEnum.Stop) return;
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Stop) return;
 
             // Jogdial設定
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(InputMode_JogdialRotationChanged);
@@ -340,7 +340,7 @@ namespace Omniace.ViewModels
         public async void InputMode_RightTapped(object sender, RoutedEventArgs e)
         {
             // モード確認
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayStateEnum.Stop) return;
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Stop) return;
 
             UctlChSettingSelectItem.Result result;
 
@@ -454,7 +454,7 @@ namespace Omniace.ViewModels
         public void InputRangeV_Click(object sender, RoutedEventArgs e)
         {
             // モード確認
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayStateEnum.Stop) return;
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Stop) return;
 
             // Jogdial設定
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(InputRangeV_JogdialRotationChanged);
@@ -465,7 +465,7 @@ namespace Omniace.ViewModels
         public async void InputRangeV_RightTapped(object sender, RoutedEventArgs e)
         {
             // モード確認
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayStateEnum.Stop) return;
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Stop) return;
 
             UctlChSettingSelectItem.Result result;
 
@@ -548,7 +548,7 @@ namespace Omniace.ViewModels
         public void InputRangeVrms_Click(object sender, RoutedEventArgs e)
         {
             // モード確認
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayStateEnum.Stop) return;
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Stop) return;
 
             // Jogdial設定
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(InputRangeVrms_JogdialRotationChanged);
@@ -560,7 +560,7 @@ namespace Omniace.ViewModels
         public async void InputRangeVrms_RightTapped(object sender, RoutedEventArgs e)
         {
             // モード確認
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayStateEnum.Stop) return;
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Stop) return;
 
             UctlChSettingSelectItem.Result result;
 
@@ -674,7 +674,7 @@ namespace Omniace.ViewModels
         public void LowpassFilter_Click(object sender, RoutedEventArgs e)
         {
             // モード確認
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayStateEnum.Stop) return;
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Stop) return;
 
             // Jogdial設定
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(LowpassFilter_JogdialRotationChanged);
@@ -690,7 +690,7 @@ namespace Omniace.ViewModels
         public async void LowpassFilter_RightTapped(object sender, RoutedEventArgs e)
         {
             // モード確認
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayStateEnum.Stop) return;
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Stop) return;
 
             UctlChSettingSelectItem.Result result;
 
@@ -791,7 +791,7 @@ namespace Omniace.ViewModels
         public async void ExecuteZeroCancel()
         {
             // 画面表示状態チェック
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayStateEnum.Stop) return;
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Stop) return;
 
             // ゼロキャンセル実行中チェック
             if (ExecFlag) return;

@@ -15,7 +15,7 @@ namespace Omniace.ViewModels
         private async void ShowInputVotSelectionPanel()
         {
             // No selection panel opens while the display is in the Wait state.
-            if (mainVM.GUIDisplayState != Models.GUIDisplayStateEnum.Wait)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Wait)
             {
                 using (var uctlChSettingSelectItem = new UserControls.UctlChSettingSelectItem(mainVM))
                 {
@@ -88,7 +88,7 @@ namespace Omniace.ViewModels
         private async void ShowThresholdPanel()
         {
             // No input panel opens while the display is in the Wait state.
-            if (mainVM.GUIDisplayState != Models.GUIDisplayStateEnum.Wait)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Wait)
             {
                 // The channel's limits, scale and offset set the panel bounds and the conversion
                 // of the entered value.
@@ -168,7 +168,7 @@ namespace Omniace.ViewModels
 
         private async void ShowHysteresisPanel()
         {
-            if (mainVM.GUIDisplayState != Models.GUIDisplayStateEnum.Wait)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Wait)
             {
                 using (var uctlInputValuePanel = new UserControls.UctlInputValuePanel(mainVM))
                 {
@@ -227,7 +227,7 @@ namespace Omniace.ViewModels
 
         private async void ShowLowpassFilterSelectionPanel()
         {
-            if (mainVM.GUIDisplayState != Models.GUIDisplayStateEnum.Wait)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Wait)
             {
                 using (var uctlChSettingSelectItem = new UserControls.UctlChSettingSelectItem(mainVM))
                 {

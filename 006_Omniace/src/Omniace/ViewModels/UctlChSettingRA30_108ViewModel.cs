@@ -27,7 +27,7 @@ namespace Omniace.ViewModels
         public void SlopePulseCount_Click(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 // While the GUI is not in Normal state, no dial handler is added and the border
                 // keeps its colour.
@@ -47,7 +47,7 @@ namespace Omniace.ViewModels
         public async void SlopePulseCount_RightTapped(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -175,7 +175,7 @@ namespace Omniace.ViewModels
         public void SlopePulseIntegration_Click(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 // While the GUI is not Normal, no handler is registered. This handler sets
                 // SlopeBorderBrush, the same brush the pulse slope selector uses.
@@ -195,7 +195,7 @@ namespace Omniace.ViewModels
         public async void SlopePulseIntegration_RightTapped(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -311,7 +311,7 @@ namespace Omniace.ViewModels
         public void AutoReset_Click(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 // While the GUI is not Normal, the auto-reset dial handler is not registered.
                 return;
@@ -330,7 +330,7 @@ namespace Omniace.ViewModels
         public async void AutoReset_RightTapped(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -468,7 +468,7 @@ namespace Omniace.ViewModels
         public void GateTime_Click(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 // While the GUI is not Normal, the gate-time dial handler is not registered.
                 return;
@@ -487,7 +487,7 @@ namespace Omniace.ViewModels
         public async void GateTime_RightTapped(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }

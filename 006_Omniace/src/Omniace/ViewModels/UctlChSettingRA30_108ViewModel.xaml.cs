@@ -19,7 +19,7 @@ namespace Omniace.ViewModels
         {
             // Ignored unless the screen is in the normal display state, so no list opens over
             // another dialog or state.
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
             // The panel is disposed when this block ends, after the awaited selection has
             // returned.
@@ -83,7 +83,7 @@ namespace Omniace.ViewModels
 
         async void Cmd_InputRangeRotationSpeed()
         {
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
             using (UctlChSettingSelectItem selectItemPanel = new UctlChSettingSelectItem(mainVM))
             {
@@ -131,7 +131,7 @@ namespace Omniace.ViewModels
 
         async void Cmd_InputRangePulseWidth()
         {
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
             using (UctlChSettingSelectItem selectItemPanel = new UctlChSettingSelectItem(mainVM))
             {
@@ -179,7 +179,7 @@ namespace Omniace.ViewModels
 
         async void Cmd_InputRangeDutyRatio()
         {
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
             using (UctlChSettingSelectItem selectItemPanel = new UctlChSettingSelectItem(mainVM))
             {

@@ -134,7 +134,7 @@ namespace Omniace.ViewModels
 
         public void Sensor_Click(object sender, RoutedEventArgs e)
         {
-            if(this.mainVM.GUIDisplayState != Enum_GUIDisplayState.Normal){
+            if(this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal){
                 return;
             }
             this.mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(this.Sensor_JogdialRotationChanged);
@@ -143,7 +143,7 @@ namespace Omniace.ViewModels
 
         public async void Sensor_RightTapped(object sender, RoutedEventArgs e)
         {
-            if(this.mainVM.GUIDisplayState != Enum_GUIDisplayState.Normal){
+            if(this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal){
                 return;
             }
             using (UctlChSettingSelectItem itemPanel = new UctlChSettingSelectItem(this.mainVM))
@@ -212,7 +212,7 @@ namespace Omniace.ViewModels
 
         public void SensorSensitivity_Click(object sender, RoutedEventArgs e)
         {
-            if(this.mainVM.GUIDisplayState != Enum_GUIDisplayState.Normal){
+            if(this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal){
                 return;
             }
             this.mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(this.SensorSensitivity_JogdialRotationChanged);
@@ -267,7 +267,7 @@ namespace Omniace.ViewModels
 
         public async void SensorSensitivity_RightTapped(object sender, RoutedEventArgs e)
         {
-            if(this.mainVM.GUIDisplayState != Enum_GUIDisplayState.Normal){
+            if(this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal){
                 return;
             }
             using (UctlInputValuePanel inputPanel = new UctlInputValuePanel(this.mainVM))
@@ -293,7 +293,7 @@ namespace Omniace.ViewModels
 
         public async void ExecuteTEDSLoading()
         {
-            if(this.mainVM.GUIDisplayState != Enum_GUIDisplayState.Normal){
+            if(this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal){
                 return;
             }
             if(this.ExecFlag){
@@ -358,7 +358,7 @@ namespace Omniace.ViewModels
 
         public void ChargeConverterGain_Click(object sender, RoutedEventArgs e)
         {
-            if(this.mainVM.GUIDisplayState != Enum_GUIDisplayState.Normal){
+            if(this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal){
                 return;
             }
             this.mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(this.ChargeConverterGain_JogdialRotationChanged);
@@ -367,7 +367,7 @@ namespace Omniace.ViewModels
 
         public async void ChargeConverterGain_RightTapped(object sender, RoutedEventArgs e)
         {
-            if(this.mainVM.GUIDisplayState != Enum_GUIDisplayState.Normal){
+            if(this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal){
                 return;
             }
             using (UctlChSettingSelectItem itemPanel = new UctlChSettingSelectItem(this.mainVM))
