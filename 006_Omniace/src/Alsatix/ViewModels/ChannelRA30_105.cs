@@ -320,7 +320,7 @@ namespace Omniace.ViewModels
         {
             switch (r.ResultType)
             {
-                case UserControls.UctlInputValuePanel.ResultType.Ok:
+                case UserControls.UctlInputValuePanel.Result.ResultTypeEnum.Enter:
                     box.InputValue = Utility.Truncate((double)r.InputValue, Constant.DispAmpFormat);
                     break;
 

@@ -190,7 +190,7 @@ namespace Omniace.ViewModels
                 // The popup opens with the current range selected. The chosen index is cast
                 // straight to the enum, so the enum order must match the order of the list.
                 var selectedItem = await popup.ShowSelectItemPanelAsync($"{Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_")}",typeof(RA30_102InputRangeEnum), (int)InputRange);
-                if(selectedItem.ResultType == UctlChSettingSelectItem.Result.ResultEnum.OK)
+                if(selectedItem.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdInputRangeChange((RA30_102InputRangeEnum)selectedItem.SelectIndex);
                 }
@@ -267,7 +267,7 @@ namespace Omniace.ViewModels
             using(UctlChSettingSelectItem popup = new UctlChSettingSelectItem(mainVM))
             {
                 var selectedItem = await popup.ShowSelectItemPanelAsync($"{Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_")}",typeof(RA30_102InputEnum), (int)Input);
-                if (selectedItem.ResultType == UctlChSettingSelectItem.Result.ResultEnum.OK)
+                if (selectedItem.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdInputChange((RA30_102InputEnum)selectedItem.SelectIndex);
                 }
@@ -344,7 +344,7 @@ namespace Omniace.ViewModels
             using(UctlChSettingSelectItem popup = new UctlChSettingSelectItem(mainVM))
             {
                 var selectedItem = await popup.ShowSelectItemPanelAsync($"{Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("LPF_")}",typeof(RA30_102LowpassFilterEnum), (int)LowpassFilter);
-                if(selectedItem.ResultType == UctlChSettingSelectItem.Result.ResultEnum.OK)
+                if(selectedItem.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdLowpassFilterChange((RA30_102LowpassFilterEnum)selectedItem.SelectIndex);
                 }

@@ -234,7 +234,7 @@ namespace Omniace.ViewModels
             }
 
             // 選択結果を判定
-            if (r.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            if (r.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 // 値を送信
                 this.SendCmdInputRangeChange((RA30_103InputRangeEnum)r.SelectIndex);
@@ -362,7 +362,7 @@ namespace Omniace.ViewModels
             }
 
             // 選択結果を判定
-            if (r.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            if (r.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 // 値を送信
                 this.SendCmdInput((RA30_103InputEnum)r.SelectIndex);
@@ -500,7 +500,7 @@ namespace Omniace.ViewModels
             }
 
             // 選択結果を判定
-            if (r.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            if (r.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 // 値を送信
                 this.SendCmdLowpassFilterChange((RA30_103LowpassFilterEnum)r.SelectIndex);

@@ -389,7 +389,7 @@ namespace Omniace.ViewModels
             {
                 UctlChSettingSelectItem.Result r = await ucUctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_104Channel.InputEnum), (int)this.Input);
 
-                if (r.ResultType == UctlChSettingSelectItem.ResultEnum.OK)
+                if (r.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     this.SendCmdInputChange((ModuleRA30_104Channel.InputEnum)r.SelectIndex);
                 }
@@ -484,7 +484,7 @@ namespace Omniace.ViewModels
             {
                 UctlChSettingSelectItem.Result r = await ucUctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("BV_"), typeof(ModuleRA30_104Channel.BVEnum), (int)this.BV);
 
-                if (r.ResultType == UctlChSettingSelectItem.ResultEnum.OK)
+                if (r.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     this.SendCmdBV((ModuleRA30_104Channel.BVEnum)r.SelectIndex);
                 }
@@ -587,7 +587,7 @@ namespace Omniace.ViewModels
             {
                 UctlChSettingSelectItem.Result r = await ucUctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), typeof(ModuleRA30_104Channel.InputRange0_5VrmsEnum), (int)this.InputRange0_5Vrms);
 
-                if (r.ResultType == UctlChSettingSelectItem.ResultEnum.OK)
+                if (r.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     this.SendCmdInputRange((ModuleRA30_104Channel.InputRangeEnum)r.SelectIndex);
                 }
@@ -647,7 +647,7 @@ namespace Omniace.ViewModels
             {
                 UctlChSettingSelectItem.Result r = await ucUctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), typeof(ModuleRA30_104Channel.InputRange2VrmsEnum), (int)this.InputRange2Vrms);
 
-                if (r.ResultType == UctlChSettingSelectItem.ResultEnum.OK)
+                if (r.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     this.SendCmdInputRange((ModuleRA30_104Channel.InputRangeEnum)r.SelectIndex);
                 }
@@ -860,7 +860,7 @@ namespace Omniace.ViewModels
 
                 UctlInputValuePanel.Result r = await ucInputValuePanel.ShowInputValuePanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("CALValue_"), ResourceLoader.GetForViewIndependentUse().GetString("CALValueDescription"), inputValue, upperLimit, lowerLimit);
 
-                if (r.ResultType == UctlInputValuePanel.ResultEnum.OK)
+                if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
                 {
                     await this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                     {
@@ -990,7 +990,7 @@ namespace Omniace.ViewModels
 
                 UctlInputValuePanel.Result r = await ucInputValuePanel.ShowInputValuePanelAsync("R-FINE", ResourceLoader.GetForViewIndependentUse().GetString("RFineDescription"), (this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo] as ModuleRA30_104Channel).GetRFine(), (this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo] as ModuleRA30_104Channel).RFineUpperLimit, (this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo] as ModuleRA30_104Channel).RFineLowerLimit);
 
-                if (r.ResultType == UctlInputValuePanel.ResultEnum.OK)
+                if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
                 {
                     await this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                     {
@@ -1039,7 +1039,7 @@ namespace Omniace.ViewModels
             {
                 UctlChSettingSelectItem.Result r = await ucUctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("LPF_"), typeof(ModuleRA30_104Channel.LowpassFilterEnum), (int)this.LowpassFilter);
 
-                if (r.ResultType == UctlChSettingSelectItem.ResultEnum.OK)
+                if (r.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     this.SendCmdLowpassFilterChange((ModuleRA30_104Channel.LowpassFilterEnum)r.SelectIndex);
                 }

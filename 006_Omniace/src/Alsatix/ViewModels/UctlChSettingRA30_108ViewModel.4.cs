@@ -54,7 +54,7 @@ namespace Omniace.ViewModels
                     // current mode is shifted down by one here. The chosen index is shifted back
                     // up by one when it is sent.
                     var result = await UctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputMode_"), typeof(ModuleRA30_108Channel.InputModeUIEnum), (int)InputMode - 1);
-                    if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK) SendCmdInputMode((ModuleRA30_108Channel.InputModeEnum)(result.SelectIndex + 1));
+                    if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK) SendCmdInputMode((ModuleRA30_108Channel.InputModeEnum)(result.SelectIndex + 1));
                 }
             }
         }
@@ -94,7 +94,7 @@ namespace Omniace.ViewModels
                 using (UctlChSettingSelectItem UctlChSettingSelectItem = new UctlChSettingSelectItem(mainVM))
                 {
                     var result = await UctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), typeof(ModuleRA30_108Channel.InputRangeEnum_Period), (int)InputRangePeriod);
-                    if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK) SendCmdInputRangePeriod((ModuleRA30_108Channel.InputRangeEnum_Period)result.SelectIndex);
+                    if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK) SendCmdInputRangePeriod((ModuleRA30_108Channel.InputRangeEnum_Period)result.SelectIndex);
                 }
             }
         }
@@ -123,7 +123,7 @@ namespace Omniace.ViewModels
                     // The value is an integer in milliseconds, with bounds of 1000 and 0 passed in
                     // the same order the jog dial clamps to.
                     var result = await UctlInputValuePanel.ShowInputValuePanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ChatteringRemoval_"), ResourceLoader.GetForViewIndependentUse().GetString("ChatteringRemovalDescription"), ChatteringRemoval, 1000, 0);
-                    if (result.ResultType == UctlInputValuePanel.ResultTypeEnum.OK) SendCmdChatteringRemoval((int)result.InputValue);
+                    if (result.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter) SendCmdChatteringRemoval((int)result.InputValue);
                 }
             }
         }

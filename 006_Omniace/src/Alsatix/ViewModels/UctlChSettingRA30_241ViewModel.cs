@@ -888,7 +888,7 @@ namespace Omniace.ViewModels
             using (UctlChSettingSelectItem selectItem = new UctlChSettingSelectItem(mainVM))
             {
                 var result = await selectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Graph__"), typeof(GraphSetting.GraphName), this.GraphNo - 1);
-                if (result.ResultType == UctlChSettingSelectItem.ResultCode.OK)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     this.GraphNo = result.SelectIndex + 1;
                     UpdateGraph();

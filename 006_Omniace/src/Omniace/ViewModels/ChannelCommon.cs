@@ -547,7 +547,7 @@ namespace Omniace.ViewModels
     /// </summary>
     public void ViewMax_InputValuePanelAfterProc(UctlInputValuePanel.Result r, UctlInputValueBox box)
     {
-      if (r.ResultType == UctlInputValuePanel.Result.Type.OK)
+      if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
       {
         box.InputValue = (double)r.InputValue;
 
@@ -557,7 +557,7 @@ namespace Omniace.ViewModels
 
     public void ViewMin_InputValuePanelAfterProc(UctlInputValuePanel.Result r, UctlInputValueBox box)
     {
-      if (r.ResultType == UctlInputValuePanel.Result.Type.OK)
+      if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
       {
         box.InputValue = (double)r.InputValue;
 
@@ -571,7 +571,7 @@ namespace Omniace.ViewModels
     /// </summary>
     public void ViewPosition_InputValuePanelAfterProc(UctlInputValuePanel.Result r, UctlInputValueBox box)
     {
-      if (r.ResultType == UctlInputValuePanel.Result.Type.OK)
+      if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
         box.InputValue = Utility.Truncate((double)r.InputValue, Constant.ViewPositionFormat);
     }
 
@@ -580,7 +580,7 @@ namespace Omniace.ViewModels
     /// </summary>
     public void ViewRange_InputValuePanelAfterProc(UctlInputValuePanel.Result r, UctlInputValueBox box)
     {
-      if (r.ResultType == UctlInputValuePanel.Result.Type.OK)
+      if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
         box.InputValue = Utility.Truncate((double)r.InputValue, Constant.ViewRangeFormat);
     }
   }

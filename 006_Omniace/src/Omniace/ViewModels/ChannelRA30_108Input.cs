@@ -191,7 +191,7 @@ namespace Omniace.ViewModels
 
         public void Threshold_InputValuePanelAfterProc(UctlInputValuePanel.Result r, UctlInputValueBox box)
         {
-            if (UctlInputValuePanel.Result.TypeEnum.OK == r.ResultType)
+            if (UctlInputValuePanel.Result.ResultTypeEnum.Enter == r.ResultType)
             {
                 // Inverse of UpdateThresholdForView: converts the entered engineering value back
                 // to percent of Channel.Max. Example: input 2.5, offset 0, scale 1, Max 10 gives

@@ -283,7 +283,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public void SensorSensitivity_InputValuePanelAfterProc(UctlInputValuePanel.Result r, UctlInputValueBox box)
         {
-            if (r.ResultType == UctlInputValuePanel.ResultType.Enter)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 // The step is one hundredth of the channel's minimum sensitivity. With a minimum
                 // of 0.1 the step is 0.001, so an entry of 1.23456 becomes 1234 steps, which is

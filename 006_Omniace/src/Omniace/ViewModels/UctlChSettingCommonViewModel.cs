@@ -1212,7 +1212,7 @@ namespace Omniace.ViewModels
                             100, 0);
             t_UctlInputValuePanel.Dispose();
             t_UctlInputValuePanel = null;
-            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.OK)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 // The typed value is rounded through the display format before it is stored, so
                 // the property holds only the digits the panel can show.
@@ -1336,7 +1336,7 @@ namespace Omniace.ViewModels
                             (double)Constant.YTChartViewRangeMax * 100.0, (double)Constant.YTChartViewRangeMin * 100.0);
             t_UctlInputValuePanel.Dispose();
             t_UctlInputValuePanel = null;
-            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.OK)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 // Same rounding through the display format as for ViewPosition.
                 ViewRange = float.Parse(Utility.GetDisplayNumText(r.InputValue, Constant.ViewRangeFormat));
@@ -1453,7 +1453,7 @@ namespace Omniace.ViewModels
                             double.Parse(ViewMax.ToString()), double.Parse(ViewMin.ToString()));
             t_UctlInputValuePanel.Dispose();
             t_UctlInputValuePanel = null;
-            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.OK)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                 {
@@ -1562,7 +1562,7 @@ namespace Omniace.ViewModels
                             double.Parse(ViewMax.ToString()), double.Parse(ViewMin.ToString()));
             t_UctlInputValuePanel.Dispose();
             t_UctlInputValuePanel = null;
-            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.OK)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                 {

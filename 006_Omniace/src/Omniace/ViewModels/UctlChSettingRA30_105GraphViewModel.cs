@@ -430,7 +430,7 @@ namespace Omniace.ViewModels
                 // same division by two used by the jog dial. The list is built from GraphName, not
                 // AreaName.
                 Omniace.UserControls.UctlChSettingSelectItem.Result result = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Graph__"), typeof(GraphName), (int)Bit1AssignedAreaName / 2);
-                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.ResultType._OK)
+                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     // SelectIndex is zero-based and the G names start at 1, so index 0 maps to G1.
                     // If the user cancels, the area is left unchanged.
@@ -549,7 +549,7 @@ namespace Omniace.ViewModels
                 // The initial selection is the zero-based graph index, and the selected index plus
                 // one gives the G name.
                 Omniace.UserControls.UctlChSettingSelectItem.Result result = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Graph__"), typeof(GraphName), (int)Bit2AssignedAreaName / 2);
-                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.ResultType._OK)
+                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     Bit2AssignedAreaName = (AreaName)Enum.Parse(typeof(AreaName), $"G{result.SelectIndex + 1}");
                 }
@@ -634,7 +634,7 @@ namespace Omniace.ViewModels
             using (UctlChSettingSelectItem uctlChSettingSelectItem = new UctlChSettingSelectItem(mainVM))
             {
                 Omniace.UserControls.UctlChSettingSelectItem.Result result = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Graph__"), typeof(GraphName), (int)Bit3AssignedAreaName / 2);
-                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.ResultType._OK)
+                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     Bit3AssignedAreaName = (AreaName)Enum.Parse(typeof(AreaName), $"G{result.SelectIndex + 1}");
                 }
@@ -715,7 +715,7 @@ namespace Omniace.ViewModels
             using (UctlChSettingSelectItem uctlChSettingSelectItem = new UctlChSettingSelectItem(mainVM))
             {
                 Omniace.UserControls.UctlChSettingSelectItem.Result result = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Graph__"), typeof(GraphName), (int)Bit4AssignedAreaName / 2);
-                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.ResultType._OK)
+                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     Bit4AssignedAreaName = (AreaName)Enum.Parse(typeof(AreaName), $"G{result.SelectIndex + 1}");
                 }
@@ -796,7 +796,7 @@ namespace Omniace.ViewModels
             using (UctlChSettingSelectItem uctlChSettingSelectItem = new UctlChSettingSelectItem(mainVM))
             {
                 Omniace.UserControls.UctlChSettingSelectItem.Result result = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Graph__"), typeof(GraphName), (int)Bit5AssignedAreaName / 2);
-                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.ResultType._OK)
+                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     Bit5AssignedAreaName = (AreaName)Enum.Parse(typeof(AreaName), $"G{result.SelectIndex + 1}");
                 }
@@ -877,7 +877,7 @@ namespace Omniace.ViewModels
             using (UctlChSettingSelectItem uctlChSettingSelectItem = new UctlChSettingSelectItem(mainVM))
             {
                 Omniace.UserControls.UctlChSettingSelectItem.Result result = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Graph__"), typeof(GraphName), (int)Bit6AssignedAreaName / 2);
-                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.ResultType._OK)
+                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     Bit6AssignedAreaName = (AreaName)Enum.Parse(typeof(AreaName), $"G{result.SelectIndex + 1}");
                 }
@@ -958,7 +958,7 @@ namespace Omniace.ViewModels
             using (UctlChSettingSelectItem uctlChSettingSelectItem = new UctlChSettingSelectItem(mainVM))
             {
                 Omniace.UserControls.UctlChSettingSelectItem.Result result = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Graph__"), typeof(GraphName), (int)Bit7AssignedAreaName / 2);
-                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.ResultType._OK)
+                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     Bit7AssignedAreaName = (AreaName)Enum.Parse(typeof(AreaName), $"G{result.SelectIndex + 1}");
                 }
@@ -1039,7 +1039,7 @@ namespace Omniace.ViewModels
             using (UctlChSettingSelectItem uctlChSettingSelectItem = new UctlChSettingSelectItem(mainVM))
             {
                 Omniace.UserControls.UctlChSettingSelectItem.Result result = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Graph__"), typeof(GraphName), (int)Bit8AssignedAreaName / 2);
-                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.ResultType._OK)
+                if (result.ResultType == Omniace.UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     Bit8AssignedAreaName = (AreaName)Enum.Parse(typeof(AreaName), $"G{result.SelectIndex + 1}");
                 }

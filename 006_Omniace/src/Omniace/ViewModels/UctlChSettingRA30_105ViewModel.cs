@@ -939,7 +939,7 @@ namespace Omniace.ViewModels
                 UctlChSettingSelectItem.Result selectResult = await selectPanelControl.ShowSelectItemPanelAsync(
                     ResourceLoader.GetForViewIndependentUse().GetString("Color_"),
                     typeof(MainPageViewModel.ChannelColorEnum), ChannelColor);
-                if (selectResult.ResultType == UctlChSettingSelectItem.ResultTypeEnum.Decide)
+                if (selectResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     ChannelColor = selectResult.SelectIndex;
                 }
@@ -1069,7 +1069,7 @@ namespace Omniace.ViewModels
                 UctlChSettingSelectItem.Result selectResult = await selectPanelControl.ShowSelectItemPanelAsync(
                     ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputSignal_"),
                     typeof(ModuleRA30_105Channel.InputModeEnum), (int)InputMode);
-                if (selectResult.ResultType == UctlChSettingSelectItem.ResultTypeEnum.Decide)
+                if (selectResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdInputModeChange((ModuleRA30_105Channel.InputModeEnum)selectResult.SelectIndex);
                 }
@@ -1168,7 +1168,7 @@ namespace Omniace.ViewModels
                 UctlChSettingSelectItem.Result selectResult = await selectPanelControl.ShowSelectItemPanelAsync(
                     ResourceLoader.GetForViewIndependentUse().GetString("ThresholdVoltage_"),
                     typeof(ModuleRA30_105Channel.VolteModeEnum), (int)VolteMode);
-                if (selectResult.ResultType == UctlChSettingSelectItem.ResultTypeEnum.Decide)
+                if (selectResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdVolteModeChange((ModuleRA30_105Channel.VolteModeEnum)selectResult.SelectIndex);
                 }
@@ -1268,7 +1268,7 @@ namespace Omniace.ViewModels
                 UctlChSettingSelectItem.Result selectResult = await selectPanelControl.ShowSelectItemPanelAsync(
                     ResourceLoader.GetForViewIndependentUse().GetString("ThresholdResistance_"),
                     typeof(ModuleRA30_105Channel.ContactModeEnum), (int)ContactMode);
-                if (selectResult.ResultType == UctlChSettingSelectItem.ResultTypeEnum.Decide)
+                if (selectResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdContactModeChange((ModuleRA30_105Channel.ContactModeEnum)selectResult.SelectIndex);
                 }
@@ -1408,7 +1408,7 @@ namespace Omniace.ViewModels
                     ResourceLoader.GetForViewIndependentUse().GetString("ViewPosition_"),
                     ResourceLoader.GetForViewIndependentUse().GetString("ViewPositionDescription"),
                     double.Parse(ViewPosition.ToString()), 100d, 0d);
-                if (valueResult.ResultType == UctlInputValuePanel.ResultTypeEnum.Decide)
+                if (valueResult.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
                 {
                     ViewPosition = float.Parse(Utility.GetDisplayNumText((double)valueResult.InputValue, Constant.ViewPositionFormat));
                     await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
@@ -1503,7 +1503,7 @@ namespace Omniace.ViewModels
                     ResourceLoader.GetForViewIndependentUse().GetString("ViewRangeDescription"),
                     double.Parse(ViewRange.ToString()), (double)Constant.YTChartViewRangeMax * 100d, (double)Constant.YTChartViewRangeMin * 100d);
 
-                if (valueResult.ResultType == UctlInputValuePanel.ResultTypeEnum.Decide)
+                if (valueResult.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
                 {
                     ViewRange = float.Parse(Utility.GetDisplayNumText((double)valueResult.InputValue, Constant.ViewRangeFormat));
                     await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
@@ -1598,7 +1598,7 @@ namespace Omniace.ViewModels
                     ResourceLoader.GetForViewIndependentUse().GetString("SignalAmplitude_"),
                     ResourceLoader.GetForViewIndependentUse().GetString("SignalAmplitudeDescription"),
                     SignalAmplitude, 100d, 0d);
-                if (valueResult.ResultType == UctlInputValuePanel.ResultTypeEnum.Decide)
+                if (valueResult.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
                 {
                     SignalAmplitude = double.Parse(Utility.GetDisplayNumText((double)valueResult.InputValue, Constant.DispAmpFormat));
                     await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
@@ -1634,7 +1634,7 @@ namespace Omniace.ViewModels
                 UctlChSettingSelectItem.Result selectResult = await selectPanelControl.ShowSelectItemPanelAsync(
                     ResourceLoader.GetForViewIndependentUse().GetString("SettingUnit_"),
                     typeof(ModuleRA30_105Channel.SettingUnitEnum), (int)SettingUnit);
-                if (selectResult.ResultType == UctlChSettingSelectItem.ResultTypeEnum.Decide)
+                if (selectResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SettingUnit = (ModuleRA30_105Channel.SettingUnitEnum)selectResult.SelectIndex;
                     UpdateSettingUnit();
@@ -1779,7 +1779,7 @@ namespace Omniace.ViewModels
                 UctlChSettingSelectItem.Result selectResult = await selectPanelControl.ShowSelectItemPanelAsync(
                     ResourceLoader.GetForViewIndependentUse().GetString("Sheet__"),
                     typeof(MainPageViewModel.SheetEnum), (int)SheetNo - 1);
-                if (selectResult.ResultType == UctlChSettingSelectItem.ResultTypeEnum.Decide)
+                if (selectResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SheetNo = (MainPageViewModel.SheetEnum)(selectResult.SelectIndex + 1);
                 }

@@ -258,7 +258,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleDataUpdating_"), typeof(MesRateEnum), (int)MesRate);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdMesRateChange((MesRateEnum)ret.SelectIndex);
             }
@@ -347,7 +347,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Sensor_"), typeof(TCRTDEnum), (int)TCRTD);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdTCRTDChange((TCRTDEnum)ret.SelectIndex);
             }
@@ -431,7 +431,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowCustomSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), (int)TCRange);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdTCRangeChange((TCRangeEnum)ret.SelectIndex);
             }
@@ -517,7 +517,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowCustomSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), (int)RTDRange);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdRTDRangeChange((RTDRangeEnum)ret.SelectIndex);
             }
@@ -596,7 +596,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Type_"), typeof(TCSensorTypeEnum), (int)TCSensorType);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdTCSensorTypeChange((TCSensorTypeEnum)ret.SelectIndex);
             }
@@ -674,7 +674,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Type_"), typeof(RTDSensorTypeEnum), (int)RTDSensorType);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdRTDSensorTypeChange((RTDSensorTypeEnum)ret.SelectIndex);
             }
@@ -753,7 +753,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ReferenceContact_"), typeof(TCReferenceTypeEnum), (int)TCReferenceType);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdTCReferenceTypeChange((TCReferenceTypeEnum)ret.SelectIndex);
             }
@@ -831,7 +831,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("DisconnectionDetection_"), typeof(TCDisconDictEnum), (int)TCDisconDict);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdTCDisconDictChange((TCDisconDictEnum)ret.SelectIndex);
             }

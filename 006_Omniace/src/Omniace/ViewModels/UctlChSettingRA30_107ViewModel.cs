@@ -237,7 +237,7 @@ namespace Omniace.ViewModels
             }
 
             // OKボタンが押された場合
-            if (result.ResultType == UctlChSettingSelectItem.CloseType.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 // 入力コマンド送信
                 SendCmdInput((ModuleRA30_107Channel.InputEnum)result.SelectIndex);
@@ -352,7 +352,7 @@ namespace Omniace.ViewModels
             }
 
             // OKボタンが押された場合
-            if (result.ResultType == UctlChSettingSelectItem.CloseType.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 // InputModeコマンド送信
                 SendCmdInputMode((ModuleRA30_107Channel.InputModeEnum)result.SelectIndex);
@@ -482,7 +482,7 @@ namespace Omniace.ViewModels
             }
 
             // OKボタンが押された場合
-            if (result.ResultType == UctlChSettingSelectItem.CloseType.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 // 入力レンジコマンド送信
                 SendCmdInputRange((ModuleRA30_107Channel.InputRangeEnum)(result.SelectIndex+1));
@@ -572,7 +572,7 @@ namespace Omniace.ViewModels
             }
 
             // OKボタンが押された場合
-            if (result.ResultType == UctlChSettingSelectItem.CloseType.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 // 入力レンジコマンド送信
                 SendCmdInputRange((ModuleRA30_107Channel.InputRangeEnum)result.SelectIndex);
@@ -702,7 +702,7 @@ namespace Omniace.ViewModels
             }
 
             // OKボタンが押された場合
-            if (result.ResultType == UctlChSettingSelectItem.CloseType.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 // 指定したローパスフィルタコマンド送信
                 SendCmdLowpassFilterChange((ModuleRA30_107Channel.LowpassFilterEnum)result.SelectIndex);

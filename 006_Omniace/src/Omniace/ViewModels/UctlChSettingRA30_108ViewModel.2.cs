@@ -23,7 +23,7 @@ namespace Omniace.ViewModels
                         ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"),
                         typeof(Modules.ModuleRA30_108Channel.InputVoltEnum),
                         (int)InputVolt);
-                    if (result.ResultType == UserControls.UctlChSettingSelectItem.ResultTypeEnum.Ok)
+                    if (result.ResultType == UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                     {
                         // The selected list index is used directly as the enum value.
                         SendCmdInputVolt((Modules.ModuleRA30_108Channel.InputVoltEnum)result.SelectIndex);
@@ -106,7 +106,7 @@ namespace Omniace.ViewModels
                     var result = await uctlInputValuePanel.ShowInputValuePanelAsync(
                         ResourceLoader.GetForViewIndependentUse().GetString("Threshold__"),
                         ResourceLoader.GetForViewIndependentUse().GetString("ThresholdDescription"), ThresholdForView, max, min);
-                    if (result.ResultType == UserControls.UctlInputValuePanel.ResultTypeEnum.Ok)
+                    if (result.ResultType == UserControls.UctlInputValuePanel.Result.ResultTypeEnum.Enter)
                     {
                         // Converts the entered value back to a percentage of ch.Max, undoing the
                         // offset and scale. With Max 10, scale 1 and offset 0, an entry of 4 gives
@@ -176,7 +176,7 @@ namespace Omniace.ViewModels
                     var result = await uctlInputValuePanel.ShowInputValuePanelAsync(
                         ResourceLoader.GetForViewIndependentUse().GetString("Hysteresis__"),
                         ResourceLoader.GetForViewIndependentUse().GetString("HysteresisDescription"), Hysteresis, 10, 1);
-                    if (result.ResultType == UserControls.UctlInputValuePanel.ResultTypeEnum.Ok)
+                    if (result.ResultType == UserControls.UctlInputValuePanel.Result.ResultTypeEnum.Enter)
                     {
                         SendCmdHysteresis((int)result.InputValue);
                     }
@@ -235,7 +235,7 @@ namespace Omniace.ViewModels
                         ResourceLoader.GetForViewIndependentUse().GetString("LPF_"),
                         typeof(Modules.ModuleRA30_108Channel.LowpassFilterEnum),
                         (int)LowpassFilter);
-                    if (result.ResultType == UserControls.UctlChSettingSelectItem.ResultTypeEnum.Ok)
+                    if (result.ResultType == UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                     {
                         // The selected list index is used directly as the filter enum value.
                         SendCmdLowpassFilterChange((Modules.ModuleRA30_108Channel.LowpassFilterEnum)result.SelectIndex);

@@ -41,7 +41,7 @@ namespace Omniace.ViewModels
                     UctlInputValuePanel.Result uiipRet = await uctlInputValuePanel.ShowInputValuePanelAsync(Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ModulePulsePerRevolution_"),
                         Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("PulsePerRevolutionDescription"),
                           this.PulsePerRevolution, 100, 1);
-                    if (uiipRet.ResultType == UctlInputValuePanel.ResultEnum.OK)
+                    if (uiipRet.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
                     {
                         // The panel is set to Int32, so the returned value is narrowed to int
                         // here.
@@ -102,7 +102,7 @@ namespace Omniace.ViewModels
                     UctlChSettingSelectItem.Result uiipRet = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ModulePulsePolarity_"),
                         typeof(ModuleRA30_108Channel.PulsePolarityEnum), (int)this.PolarityPulseWidth);
 
-                    if (uiipRet.ResultType == UctlChSettingSelectItem.ResultEnum.OK)
+                    if (uiipRet.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                     {
                         // The selection index is cast straight to the enum. The list built from
                         // the enum type must therefore keep the enum's numeric order.
@@ -155,7 +155,7 @@ namespace Omniace.ViewModels
                     UctlChSettingSelectItem.Result uiipRet = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ModulePulsePolarity_"),
                         typeof(ModuleRA30_108Channel.PulsePolarityEnum), (int)this.PolarityDutyRatio);
 
-                    if (uiipRet.ResultType == UctlChSettingSelectItem.ResultEnum.OK)
+                    if (uiipRet.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                     {
                         this.SendCmdPolarityDutyRatio((ModuleRA30_108Channel.PulsePolarityEnum)uiipRet.SelectIndex);
                     }
@@ -207,7 +207,7 @@ namespace Omniace.ViewModels
                     UctlInputValuePanel.Result uiipRet = await uctlInputValuePanel.ShowInputValuePanelAsync(Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString( "ModuleCenterFrequency_"),
                         Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("CenterFrequencyDescription"),
                           this.CenterFrequency, 13200d, 6.6);
-                    if (uiipRet.ResultType == UctlInputValuePanel.ResultEnum.OK)
+                    if (uiipRet.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
                     {
                         this.SendCmdCenterFrequency((double)uiipRet.InputValue);
                     }

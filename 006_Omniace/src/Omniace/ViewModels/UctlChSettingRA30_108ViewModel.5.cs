@@ -100,7 +100,7 @@ namespace Omniace.ViewModels
 
             // Only a confirmed choice sends a command; any other result leaves the gate time as it
             // is.
-            if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.確定)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 // The chosen list index is used directly as the gate time value.
                 SendCmdGateTime((ModuleRA30_108Channel.GateTimeEnum)result.SelectIndex);

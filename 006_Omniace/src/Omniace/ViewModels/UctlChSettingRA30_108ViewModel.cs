@@ -57,7 +57,7 @@ namespace Omniace.ViewModels
             // Only an OK result sends a command, so a cancelled panel leaves Input unchanged. The
             // list is built from InputEnum with the current Input preselected, so SelectIndex is
             // cast back to InputEnum.
-            if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 //選択項目が変更されていればCIBにコマンド送信
                 SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
@@ -204,7 +204,7 @@ namespace Omniace.ViewModels
             var result = await new UctlChSettingSelectItem(mainVM).ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_108Channel.InputEnum), (int)Input);
             // Only an OK result sends a command. The panel shows InputEnum values with the current
             // Input preselected.
-            if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 //選択項目が変更されていればCIBにコマンド送信
                 SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
@@ -339,7 +339,7 @@ namespace Omniace.ViewModels
             var result = await new UctlChSettingSelectItem(mainVM).ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_108Channel.InputEnum), (int)Input);
             // The auto-reset panel lists InputEnum values and sends the choice through
             // SendCmdInput. A result other than OK sends nothing.
-            if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 //選択項目が変更されていればCIBにコマンド送信
                 SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
@@ -496,7 +496,7 @@ namespace Omniace.ViewModels
             var result = await new UctlChSettingSelectItem(mainVM).ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_108Channel.InputEnum), (int)Input);
             // The gate-time panel also lists InputEnum values and sends the choice through
             // SendCmdInput. A result other than OK sends nothing.
-            if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 //選択項目が変更されていればCIBにコマンド送信
                 SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);

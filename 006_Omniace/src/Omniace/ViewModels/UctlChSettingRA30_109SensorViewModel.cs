@@ -149,7 +149,7 @@ namespace Omniace.ViewModels
             using (UctlChSettingSelectItem itemPanel = new UctlChSettingSelectItem(this.mainVM))
             {
                 UctlChSettingSelectItem.Result result = await itemPanel.ShowSelectItemPanelAsync(Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("Sensor_"), typeof(Modules.ModuleRA30_109Channel.SensorEnum), (int)this.Sensor);
-                if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     this.SendCmdSensor((Modules.ModuleRA30_109Channel.SensorEnum)result.SelectIndex);
                 }
@@ -280,7 +280,7 @@ namespace Omniace.ViewModels
                     ((ModuleRA30_109Channel)this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo]).SensorSensitivityMax,
                     ((ModuleRA30_109Channel)this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo]).SensorSensitivityMin
                     );
-                if (inputValue.ResultType == UctlInputValuePanel.ResultTypeEnum.Apply)
+                if (inputValue.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
                 {
                     int sensorSensitivity = (int)((decimal)(double)inputValue.InputValue * 100 / (decimal)((ModuleRA30_109Channel)this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo]).SensorSensitivityMin);
                     await this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, delegate ()
@@ -373,7 +373,7 @@ namespace Omniace.ViewModels
             using (UctlChSettingSelectItem itemPanel = new UctlChSettingSelectItem(this.mainVM))
             {
                 UctlChSettingSelectItem.Result result = await itemPanel.ShowSelectItemPanelAsync(Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ChargeConverterGain_"), typeof(Modules.ModuleRA30_109Channel.ChargeConverterGainEnum), (int)this.ChargeConverterGain);
-                if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     this.SendCmdChargeConverterGain((Modules.ModuleRA30_109Channel.ChargeConverterGainEnum)result.SelectIndex);
                 }

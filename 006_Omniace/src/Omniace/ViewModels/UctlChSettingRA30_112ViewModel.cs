@@ -293,9 +293,9 @@ namespace Omniace.ViewModels
                 ret = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ResponseSpeed_"), typeof(FilterEnum), (int)Filter);
             }
 
-            // None is treated as a confirmed selection. SelectIndex is cast straight to the enum,
+            // OK is a confirmed selection. SelectIndex is cast straight to the enum,
             // so the order of the list items must match the enum's numeric values.
-            if (ret.ResultType == ContentDialogResult.None)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdFilterChange((FilterEnum)ret.SelectIndex);
             }
@@ -378,7 +378,7 @@ namespace Omniace.ViewModels
                 ret = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("OSC_"), typeof(ACStrainEnum), (int)ACStrain);
             }
 
-            if (ret.ResultType == ContentDialogResult.None)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdACStrainChange((ACStrainEnum)ret.SelectIndex);
             }
@@ -451,7 +451,7 @@ namespace Omniace.ViewModels
                 ret = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("TRIG_"), typeof(TriggerInputOutputEnum), (int)TriggerInputOutput);
             }
 
-            if (ret.ResultType == ContentDialogResult.None)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdTriggerInputOutputChange((TriggerInputOutputEnum)ret.SelectIndex);
             }
@@ -523,7 +523,7 @@ namespace Omniace.ViewModels
                 ret = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("OSC_"), typeof(OSC_Ext2Enum), (int)OSC_Ext2);
             }
 
-            if (ret.ResultType == ContentDialogResult.None)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdOSC_Ext2Change((OSC_Ext2Enum)ret.SelectIndex);
             }
@@ -595,7 +595,7 @@ namespace Omniace.ViewModels
                 ret = await uctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("TRIG_"), typeof(TRIG_Ext1Enum), (int)TRIG_Ext1);
             }
 
-            if (ret.ResultType == ContentDialogResult.None)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdTRIG_Ext1Change((TRIG_Ext1Enum)ret.SelectIndex);
             }

@@ -164,7 +164,7 @@ namespace Omniace.ViewModels
                 // The list starts on the current value. The selected index is cast straight back
                 // to the enum, so the list order must match the enum values.
                 UctlChSettingSelectItem.Result result = await ctl.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), typeof(Modules.ModuleRA30_113Channel.RA30_113InputRangeEnum), (int)InputRange);
-                if (result.ResultType == UctlChSettingSelectItem.Result.ResultStatus.Done)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdInputRangeChange((Modules.ModuleRA30_113Channel.RA30_113InputRangeEnum)result.SelectIndex);
                 }
@@ -261,7 +261,7 @@ namespace Omniace.ViewModels
             using (UctlChSettingSelectItem ctl = new UctlChSettingSelectItem(mainVM))
             {
                 UctlChSettingSelectItem.Result result = await ctl.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(Modules.ModuleRA30_113Channel.RA30_113InputEnum), (int)Input);
-                if (result.ResultType == UctlChSettingSelectItem.Result.ResultStatus.Done)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdInputChange((Modules.ModuleRA30_113Channel.RA30_113InputEnum)result.SelectIndex);
                 }
@@ -335,7 +335,7 @@ namespace Omniace.ViewModels
                 // The selected index is cast straight back to the filter enum, so the list order
                 // must match the enum values.
                 UctlChSettingSelectItem.Result result = await ctl.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("LPF_"), typeof(Modules.ModuleRA30_113Channel.RA30_113LowpassFilterEnum), (int)LowpassFilter);
-                if (result.ResultType == UctlChSettingSelectItem.Result.ResultStatus.Done)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdLowpassFilterChange((Modules.ModuleRA30_113Channel.RA30_113LowpassFilterEnum)result.SelectIndex);
                 }

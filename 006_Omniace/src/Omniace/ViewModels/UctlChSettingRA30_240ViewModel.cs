@@ -1094,7 +1094,7 @@ namespace Omniace.ViewModels
                                                 ,typeof(GraphSetting.GraphName)
                                                 ,(int)GraphNo - 1
                                                 );
-                if (dialogResult.ResultType == UctlChSettingSelectItem.Result.DialogResultType.Select_OKButton)
+                if (dialogResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     // The selected index is converted back to a 1-based graph number before the
                     // channel is reassigned.

@@ -429,7 +429,7 @@ namespace Omniace.ViewModels
                     1);
             }
 
-            if (result.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.OK)
+            if (result.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 // InputValue is cast to int because the panel is set to the Int32 input type.
                 MainViewModel.Search.Result.SearchResultSelectNumber = (int)result.InputValue;

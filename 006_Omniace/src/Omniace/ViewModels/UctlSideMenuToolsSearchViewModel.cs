@@ -1091,7 +1091,7 @@ namespace Omniace.ViewModels
 
         private void ThresholdTxt_InputValuePanelAfterProc(UctlInputValuePanel.Result r, UctlInputValueBox box)
         {
-            if (r.ResultType == UctlInputValuePanel.ResultEnum.OK)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 //表示値
                 double tmp = Utility.Truncate((double)r.InputValue, Constant.MeasuredValueSettingFormat);
@@ -1121,7 +1121,7 @@ namespace Omniace.ViewModels
         }
         private void UpperThresholdTxt_InputValuePanelAfterProc(UctlInputValuePanel.Result r, UctlInputValueBox box)
         {
-            if (r.ResultType == UctlInputValuePanel.ResultEnum.OK)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 //表示値
                 double tmp = Utility.Truncate((double)r.InputValue, Constant.MeasuredValueSettingFormat);
@@ -1142,7 +1142,7 @@ namespace Omniace.ViewModels
         }
         private void LowerThresholdTxt_InputValuePanelAfterProc(UctlInputValuePanel.Result r, UctlInputValueBox box)
         {
-            if (r.ResultType == UctlInputValuePanel.ResultEnum.OK)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 //表示値
                 double tmp = Utility.Truncate((double)r.InputValue, Constant.MeasuredValueSettingFormat);

@@ -743,7 +743,7 @@ namespace Omniace.ViewModels
 
         private async void ThresholdTxt_InputValuePanelAfterProc(UctlInputValuePanel.Result r, UctlInputValueBox box)
         {
-            if (r.ResultType == UctlInputValuePanel.ResultType.ENTER)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 double inputValue = Utility.Truncate((double)r.InputValue, Constant.MeasuredValueSettingFormat);
                 // The entered value is converted to AD counts in the displayed sign, so it can be
@@ -778,7 +778,7 @@ namespace Omniace.ViewModels
 
         private void LowerThresholdTxt_InputValuePanelAfterProc(UctlInputValuePanel.Result r, UctlInputValueBox box)
         {
-            if (r.ResultType == UctlInputValuePanel.ResultType.ENTER)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 double inputValue = Utility.Truncate((double)r.InputValue, Constant.MeasuredValueSettingFormat);
 
@@ -797,7 +797,7 @@ namespace Omniace.ViewModels
 
         private void UpperThresholdTxt_InputValuePanelAfterProc(UctlInputValuePanel.Result r, UctlInputValueBox box)
         {
-            if (r.ResultType == UctlInputValuePanel.ResultType.ENTER)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 double inputValue = Utility.Truncate((double)r.InputValue, Constant.MeasuredValueSettingFormat);
 

@@ -828,7 +828,7 @@ namespace Omniace.ViewModels
         }
         private async void ThresholdTxt_InputValuePanelAfterProc(UserControls.UctlInputValuePanel.Result r, UserControls.UctlInputValueBox box)
         {
-            if (r.ResultType == UserControls.UctlInputValuePanel.ResultTypeEnum.Normal)
+            if (r.ResultType == UserControls.UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 // OKボタンが押された
                 double num = Models.Utility.Truncate((double)r.InputValue, Models.Constant.MeasuredValueSettingFormat);
@@ -888,7 +888,7 @@ namespace Omniace.ViewModels
         }
         private void LowerThresholdTxt_InputValuePanelAfterProc(UserControls.UctlInputValuePanel.Result r, UserControls.UctlInputValueBox box)
         {
-            if (r.ResultType == UserControls.UctlInputValuePanel.ResultTypeEnum.Normal)
+            if (r.ResultType == UserControls.UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 // OKボタンが押された
                 double num = Models.Utility.Truncate((double)r.InputValue, Models.Constant.MeasuredValueSettingFormat);
@@ -904,7 +904,7 @@ namespace Omniace.ViewModels
         }
         private void UpperThresholdTxt_InputValuePanelAfterProc(UserControls.UctlInputValuePanel.Result r, UserControls.UctlInputValueBox box)
         {
-            if (r.ResultType == UserControls.UctlInputValuePanel.ResultTypeEnum.Normal)
+            if (r.ResultType == UserControls.UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 // OKボタンが押された
                 double num = Models.Utility.Truncate((double)r.InputValue, Models.Constant.MeasuredValueSettingFormat);
