@@ -101,15 +101,15 @@ namespace Omniace.ViewModels
                 // change to any per-bit area name, or to SettingUnit itself, must recompute which
                 // area this row's bit shows.
                 case nameof(Channel.AssignedAreaName):
-                case nameof(Channel.ChannelCh1AssignedAreaName):
-                case nameof(Channel.ChannelCh2AssignedAreaName):
-                case nameof(Channel.ChannelCh3AssignedAreaName):
-                case nameof(Channel.ChannelCh4AssignedAreaName):
-                case nameof(Channel.ChannelCh5AssignedAreaName):
-                case nameof(Channel.ChannelCh6AssignedAreaName):
-                case nameof(Channel.ChannelCh7AssignedAreaName):
-                case nameof(Channel.ChannelCh8AssignedAreaName):
-                case nameof(Channel.SettingUnit):
+                case nameof(ModuleRA30_105Channel.ChannelCh1AssignedAreaName):
+                case nameof(ModuleRA30_105Channel.ChannelCh2AssignedAreaName):
+                case nameof(ModuleRA30_105Channel.ChannelCh3AssignedAreaName):
+                case nameof(ModuleRA30_105Channel.ChannelCh4AssignedAreaName):
+                case nameof(ModuleRA30_105Channel.ChannelCh5AssignedAreaName):
+                case nameof(ModuleRA30_105Channel.ChannelCh6AssignedAreaName):
+                case nameof(ModuleRA30_105Channel.ChannelCh7AssignedAreaName):
+                case nameof(ModuleRA30_105Channel.ChannelCh8AssignedAreaName):
+                case nameof(ModuleRA30_105Channel.SettingUnit):
                     if (GraphComboBox is not null)
                     {
                         Suspended = true;
@@ -128,14 +128,14 @@ namespace Omniace.ViewModels
                     }
                     break;
                 case nameof(Channel.ChannelVisibility):
-                case nameof(Channel.ChannelCh1Visibility):
-                case nameof(Channel.ChannelCh2Visibility):
-                case nameof(Channel.ChannelCh3Visibility):
-                case nameof(Channel.ChannelCh4Visibility):
-                case nameof(Channel.ChannelCh5Visibility):
-                case nameof(Channel.ChannelCh6Visibility):
-                case nameof(Channel.ChannelCh7Visibility):
-                case nameof(Channel.ChannelCh8Visibility):
+                case nameof(ModuleRA30_105Channel.ChannelCh1Visibility):
+                case nameof(ModuleRA30_105Channel.ChannelCh2Visibility):
+                case nameof(ModuleRA30_105Channel.ChannelCh3Visibility):
+                case nameof(ModuleRA30_105Channel.ChannelCh4Visibility):
+                case nameof(ModuleRA30_105Channel.ChannelCh5Visibility):
+                case nameof(ModuleRA30_105Channel.ChannelCh6Visibility):
+                case nameof(ModuleRA30_105Channel.ChannelCh7Visibility):
+                case nameof(ModuleRA30_105Channel.ChannelCh8Visibility):
                     // Visibility and later changes are marshalled to the UI thread, since the
                     // model may raise them off it; the sheet and graph branches above run on the
                     // calling thread.
@@ -157,14 +157,14 @@ namespace Omniace.ViewModels
                 // This label is nameof(IsBatchChange), which is this view model's own property
                 // name; it only matches when the channel raises a change with the same name.
                 case nameof(IsBatchChange):
-                case nameof(Channel.ChannelCh1IsBatchChange):
-                case nameof(Channel.ChannelCh2IsBatchChange):
-                case nameof(Channel.ChannelCh3IsBatchChange):
-                case nameof(Channel.ChannelCh4IsBatchChange):
-                case nameof(Channel.ChannelCh5IsBatchChange):
-                case nameof(Channel.ChannelCh6IsBatchChange):
-                case nameof(Channel.ChannelCh7IsBatchChange):
-                case nameof(Channel.ChannelCh8IsBatchChange):
+                case nameof(ModuleRA30_105Channel.ChannelCh1IsBatchChange):
+                case nameof(ModuleRA30_105Channel.ChannelCh2IsBatchChange):
+                case nameof(ModuleRA30_105Channel.ChannelCh3IsBatchChange):
+                case nameof(ModuleRA30_105Channel.ChannelCh4IsBatchChange):
+                case nameof(ModuleRA30_105Channel.ChannelCh5IsBatchChange):
+                case nameof(ModuleRA30_105Channel.ChannelCh6IsBatchChange):
+                case nameof(ModuleRA30_105Channel.ChannelCh7IsBatchChange):
+                case nameof(ModuleRA30_105Channel.ChannelCh8IsBatchChange):
                     // This branch does not go through the dispatcher, unlike the visibility and
                     // inversion branches.
                     Suspended = true;
@@ -861,7 +861,7 @@ namespace Omniace.ViewModels
 
                 //Sheetの表示チャンネル数がオーバーしてはならないので、オーバーしているかチェック
                 int channelNum = 0;
-                if (Channel.Type == (uint)Channel.ModuleTypeName.CT_RA30_105)
+                if (Channel.Type == (uint)Constant.ModuleType.RA30_105)
                 {
                     channelNum = 8;
                 }
@@ -916,7 +916,7 @@ namespace Omniace.ViewModels
                 WaveDispComboBox.IsEnabled = true;
                 // These three module types never get the inversion dropdown enabled, even when the
                 // row is active.
-                if ((Channel.Type == (uint)Channel.ModuleTypeName.CT_RA30_105)
+                if ((Channel.Type == (uint)Constant.ModuleType.RA30_105)
                     || (Channel.Type == (uint)Channel.ModuleTypeName.CT_AILS)
                     || (Channel.Type == (uint)Channel.ModuleTypeName.CT_MESC))
                 {
