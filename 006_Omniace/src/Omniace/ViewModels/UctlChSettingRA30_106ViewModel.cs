@@ -238,7 +238,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public void MesRate_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             // Clicking twice before losing focus subscribes the handler twice, unless
@@ -249,7 +249,7 @@ namespace Omniace.ViewModels
 
         public async void MesRate_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -329,7 +329,7 @@ namespace Omniace.ViewModels
         #region フィールドにマウス乗った
         public void TcRtd_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(TcRtd_JogdialRotationChanged);
@@ -338,7 +338,7 @@ namespace Omniace.ViewModels
 
         public async void TcRtd_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -407,7 +407,7 @@ namespace Omniace.ViewModels
         #region フィールドにマウス乗った
         public void TcRange_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(TcRange_JogdialRotationChanged);
@@ -416,7 +416,7 @@ namespace Omniace.ViewModels
 
         public async void TcRange_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -493,7 +493,7 @@ namespace Omniace.ViewModels
         #region フィールドにマウス乗った
         public void RtdRange_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(RtdRange_JogdialRotationChanged);
@@ -502,7 +502,7 @@ namespace Omniace.ViewModels
 
         public async void RtdRange_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -578,7 +578,7 @@ namespace Omniace.ViewModels
         #region フィールドにマウス乗った
         public void TcSensor_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(TcSensor_JogdialRotationChanged);
@@ -587,7 +587,7 @@ namespace Omniace.ViewModels
 
         public async void TcSensor_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -656,7 +656,7 @@ namespace Omniace.ViewModels
         #region フィールドにマウス乗った
         public void RtdSensor_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(RtdSensor_JogdialRotationChanged);
@@ -665,7 +665,7 @@ namespace Omniace.ViewModels
 
         public async void RtdSensor_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -735,7 +735,7 @@ namespace Omniace.ViewModels
         #region フィールドにマウス乗った
         public void TcReference_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(TcReference_JogdialRotationChanged);
@@ -744,7 +744,7 @@ namespace Omniace.ViewModels
 
         public async void TcReference_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -813,7 +813,7 @@ namespace Omniace.ViewModels
         #region フィールドにマウス乗った
         public void TcDisconDict_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(TcDisconDict_JogdialRotationChanged);
@@ -822,7 +822,7 @@ namespace Omniace.ViewModels
 
         public async void TcDisconDict_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -1053,7 +1053,7 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// Returns the RTD upper limit in ℃. The three listed Pt100 variants share one table. Any
+        /// Returns the RTD upper limit in ℃. The three sensor types share one table. Any
         /// other type returns 0.
         /// </summary>
         private float GetRTDInputRangeValue(RTDSensorTypeEnum inSensorType, RTDRangeEnum inRange)
@@ -1062,9 +1062,9 @@ namespace Omniace.ViewModels
 
             switch (inSensorType)
             {
-                case RTDSensorTypeEnum.Pt100_3線式: // Pt100 3線式
-                case RTDSensorTypeEnum.Pt100_4線式: // Pt100 4線式
-                case RTDSensorTypeEnum.JPt100_3線式: // JPt100 3線式
+                case RTDSensorTypeEnum.Pt100_05mA:
+                case RTDSensorTypeEnum.Pt100_1mA:
+                case RTDSensorTypeEnum.Pt1000_01mA:
                     switch (inRange)
                     {
                         case RTDRangeEnum.High:
@@ -1089,7 +1089,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public async void ExecuteZeroCancel()
         {
-            if ((mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal) || (ExecFlag))
+            if ((mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal) || (ExecFlag))
                 return;
 
             ExecFlag = true;

@@ -131,7 +131,7 @@ namespace Omniace.ViewModels
                 }
                 // A cancelled selection sends nothing. The chosen index is cast to the polarity
                 // value.
-                if (result.ResultType == Enums.ResultTypeEnum.OK)
+                if (result.ResultType == UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     this.SendCmdSlopePulseCount((ModuleRA30_108Channel.PulsePolarityEnum)result.SelectIndex);
                 }
@@ -148,7 +148,7 @@ namespace Omniace.ViewModels
                             ResourceLoader.GetForViewIndependentUse().GetString("ModulePulsePolarity_"),
                             typeof(ModuleRA30_108Channel.SlopeEnum), (int)this.PolarityPulseIntegration);
                 }
-                if (result.ResultType == Enums.ResultTypeEnum.OK)
+                if (result.ResultType == UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     this.SendCmdSlopePulseIntegration((ModuleRA30_108Channel.PulsePolarityEnum)result.SelectIndex);
                 }
@@ -166,7 +166,7 @@ namespace Omniace.ViewModels
                             ResourceLoader.GetForViewIndependentUse().GetString("ModuleAutoReset_"),
                             typeof(ModuleRA30_108Channel.AutoResetEnum), (int)this.AutoReset);
                 }
-                if (result.ResultType == Enums.ResultTypeEnum.OK)
+                if (result.ResultType == UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     // The chosen index maps directly onto the auto-reset mode.
                     this.SendCmdAutoReset((ModuleRA30_108Channel.AutoResetEnum)result.SelectIndex);
