@@ -1,3 +1,4 @@
+using System;
 using Omniace.Models;
 using static Omniace.Models.ComRACentral;
 using Omniace.Modules;

@@ -190,7 +190,7 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DisplayViewMax = Utility.GetDisplayNumText(0, Constant.MeasuredValueDisplayFormat);
+        private string _DisplayViewMax = Utility.GetDisplayNumText(0f, Constant.MeasuredValueDisplayFormat);
 
         /// <summary>ViewMax表示用</summary>
         public string DisplayViewMax
@@ -231,7 +231,7 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DisplayViewMin = Utility.GetDisplayNumText(0, Constant.MeasuredValueDisplayFormat);
+        private string _DisplayViewMin = Utility.GetDisplayNumText(0f, Constant.MeasuredValueDisplayFormat);
 
         /// <summary>ViewMin表示用</summary>
         public string DisplayViewMin
@@ -1216,7 +1216,7 @@ namespace Omniace.ViewModels
             {
                 // The typed value is rounded through the display format before it is stored, so
                 // the property holds only the digits the panel can show.
-                ViewPosition = float.Parse(Utility.GetDisplayNumText(r.InputValue, Constant.ViewPositionFormat));
+                ViewPosition = float.Parse(Utility.GetDisplayNumText(Convert.ToDouble(r.InputValue), Constant.ViewPositionFormat));
                 await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                 {
                     UpdateViewPosition();
@@ -1339,7 +1339,7 @@ namespace Omniace.ViewModels
             if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 // Same rounding through the display format as for ViewPosition.
-                ViewRange = float.Parse(Utility.GetDisplayNumText(r.InputValue, Constant.ViewRangeFormat));
+                ViewRange = float.Parse(Utility.GetDisplayNumText(Convert.ToDouble(r.InputValue), Constant.ViewRangeFormat));
                 await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                 {
                     UpdateViewRange();
@@ -1457,7 +1457,7 @@ namespace Omniace.ViewModels
             {
                 await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                 {
-                    UpdateViewMax(r.InputValue);
+                    UpdateViewMax(Convert.ToDouble(r.InputValue));
                 });
             }
         }
@@ -1566,7 +1566,7 @@ namespace Omniace.ViewModels
             {
                 await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                 {
-                    UpdateViewMin(r.InputValue);
+                    UpdateViewMin(Convert.ToDouble(r.InputValue));
                 });
             }
         }

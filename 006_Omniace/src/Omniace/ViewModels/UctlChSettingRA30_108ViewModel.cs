@@ -1,3 +1,4 @@
+using System;
 using Omniace.Modules;
 using Omniace.Models;
 using Omniace.UserControls;
