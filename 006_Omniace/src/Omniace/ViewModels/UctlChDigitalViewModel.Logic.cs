@@ -250,7 +250,7 @@ namespace Omniace.ViewModels
                 }
                 // Values are written only while the slot still holds a logic module; otherwise the
                 // old text stays but UpdatedValue is still set.
-                if (ra3100.Slot[this.ItemInfo.SlotNo].Module.Type == (int)ModuleType.LOGIC)
+                if (ra3100.Slot[this.ItemInfo.SlotNo].Module.Type == (int)Constant.ModuleType.RA30_105)
                 {
                     for (Int32 ch = 0; ch < 2; ch++)
                     {

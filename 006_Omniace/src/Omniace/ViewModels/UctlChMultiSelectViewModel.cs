@@ -146,7 +146,7 @@ namespace Omniace.ViewModels
                 // a Noset slot shows the placeholder instead of a module name.
                 if (slot.Status != Slot.SlotStatus.Inserted && slot.Status != Slot.SlotStatus.NewInserted)
                 {
-                    if (slot.Status == Slot.SlotStatus.Noset)
+                    if (slot.Status == Slot.SlotStatus.Uninserted)
                     {
                         SlotText[slotNo] = "---";
                     }

@@ -281,7 +281,7 @@ namespace Omniace.ViewModels
 				{
 					if (module.Channels[Ch].Active)
 					{
-						if (module.Type == Modules.Module.ModuleType.SiInState)
+						if (module.Type == (int)Constant.ModuleType.RA30_105)
 						{
 							LogicUctl = new UctlCursorValuePanelLogicRow();
 							LogicUctl.Initialize(MainViewModel, Slot * 4 + Ch);

@@ -271,7 +271,7 @@ namespace Omniace.ViewModels
                 // module name otherwise, and all of its channels are unselectable on every sheet.
                 if (sl.Status != Slot.SlotStatus.Inserted && sl.Status != Slot.SlotStatus.NewInserted)
                 {
-                    if ((sl.Status == Slot.SlotStatus.Empty))
+                    if ((sl.Status == Slot.SlotStatus.Uninserted))
                     {
                         SlotText[s] = "---";
                     }

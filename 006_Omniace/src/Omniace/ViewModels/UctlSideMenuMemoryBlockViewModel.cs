@@ -474,15 +474,15 @@ namespace Omniace.ViewModels
                 {
                     // While paused, the values captured when pausing are used, not the live device
                     // status.
-                    TrgPointTimeFromRecordStart = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, curTrgPointPause - 1);
-                    TrgIntervalFromPreviousTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, curTrgPointPause - preTrgPointPause);
+                    TrgPointTimeFromRecordStart = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, curTrgPointPause - 1, 1);
+                    TrgIntervalFromPreviousTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, curTrgPointPause - preTrgPointPause, 1);
                 }
                 else
                 {
                     if (setBlockNo > 0 && RecordBlockNo > 0)
                     {
                         long trgPoint = rA3100.RA3100MemStatus.MemoryRecordBlocks[(int)(setBlockNo - 1)].TriggerPointFromRecordStart;
-                        TrgPointTimeFromRecordStart = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - 1);
+                        TrgPointTimeFromRecordStart = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - 1, 1);
 
                         // The ring has filled, so block 1's previous trigger is the last slot. The
                         // interval to the next trigger is not computed in this branch.
@@ -491,14 +491,14 @@ namespace Omniace.ViewModels
                             if (setBlockNo > 1)
                             {
                                 long trgPointPre = rA3100.RA3100MemStatus.MemoryRecordBlocks[(int)(setBlockNo - 2)].TriggerPointFromRecordStart;
-                                TrgIntervalFromPreviousTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - trgPointPre);
+                                TrgIntervalFromPreviousTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - trgPointPre, 1);
                             }
                             else
                             {
                                 // For example, with maxRecBlockNo 4 and setBlockNo 1, trgPointPre
                                 // is block[3].
                                 long trgPointPre = rA3100.RA3100MemStatus.MemoryRecordBlocks[(int)maxRecBlockNo - 1].TriggerPointFromRecordStart;
-                                TrgIntervalFromPreviousTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - trgPointPre);
+                                TrgIntervalFromPreviousTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - trgPointPre, 1);
                             }
                         }
                         else
@@ -506,7 +506,7 @@ namespace Omniace.ViewModels
                             if (setBlockNo > 1)
                             {
                                 long trgPointPre = rA3100.RA3100MemStatus.MemoryRecordBlocks[(int)(setBlockNo - 2)].TriggerPointFromRecordStart;
-                                TrgIntervalFromPreviousTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - trgPointPre);
+                                TrgIntervalFromPreviousTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - trgPointPre, 1);
                             }
                             else
                             {
@@ -518,7 +518,7 @@ namespace Omniace.ViewModels
                             if (setBlockNo < RecordBlockNo)
                             {
                                 long trgPointNext = rA3100.RA3100MemStatus.MemoryRecordBlocks[(int)setBlockNo].TriggerPointFromRecordStart;
-                                TrgIntervalToNextTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPointNext - trgPoint);
+                                TrgIntervalToNextTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPointNext - trgPoint, 1);
                             }
                         }
                     }
@@ -530,11 +530,11 @@ namespace Omniace.ViewModels
                         if (setBlockNo == 0 && maxRecBlockNo == TotalBlockNo)
                         {
                             long trgPoint = rA3100.RA3100MemStatus.MemoryRecordBlocks[maxRecBlockNo - 1].TriggerPointFromRecordStart;
-                            TrgPointTimeFromRecordStart = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - 1);
+                            TrgPointTimeFromRecordStart = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - 1, 1);
 
 
                             long trgPointPre = rA3100.RA3100MemStatus.MemoryRecordBlocks[maxRecBlockNo - 2].TriggerPointFromRecordStart;
-                            TrgIntervalFromPreviousTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - trgPointPre);
+                            TrgIntervalFromPreviousTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - trgPointPre, 1);
                         }
                         else
                         {
@@ -562,12 +562,12 @@ namespace Omniace.ViewModels
             if (setBlockNo > 0 && RecordBlockNo > 0)
             {
                 long trgPoint = rA3100.RA3100MemStatus.MemoryRecordBlocks[(int)(setBlockNo - 1)].TriggerPointFromRecordStart;
-                TrgPointTimeFromRecordStart = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - 1);
+                TrgPointTimeFromRecordStart = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - 1, 1);
 
                 if (setBlockNo > 1)
                 {
                     long trgPointPre = rA3100.RA3100MemStatus.MemoryRecordBlocks[(int)(setBlockNo - 2)].TriggerPointFromRecordStart;
-                    TrgIntervalFromPreviousTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - trgPointPre);
+                    TrgIntervalFromPreviousTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - trgPointPre, 1);
                 }
                 else
                 {
@@ -576,7 +576,7 @@ namespace Omniace.ViewModels
                 if (setBlockNo < RecordBlockNo)
                 {
                     long trgPointNext = rA3100.RA3100MemStatus.MemoryRecordBlocks[(int)setBlockNo].TriggerPointFromRecordStart;
-                    TrgIntervalToNextTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPointNext - trgPoint);
+                    TrgIntervalToNextTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPointNext - trgPoint, 1);
                 }
                 else
                 {

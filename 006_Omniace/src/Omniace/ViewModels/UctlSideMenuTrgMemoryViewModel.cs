@@ -570,14 +570,14 @@ namespace Omniace.ViewModels
             {
                 switch (ra3100.Slot[slot].Status)
                 {
-                    case Slot.SlotStatus.INSTALLED:
-                    case Slot.SlotStatus.CHECK_READY:
+                    case Slot.SlotStatus.Inserted:
+                    case Slot.SlotStatus.NewInserted:
                         {
                             int ch;
                             int moduleType = ra3100.Slot[slot].Module.Type;
-                            // A RA3000P_LOGIC_L16 module is addressed by LogicChannel, and every
+                            // A logic (RA30-105) module is addressed by LogicChannel, and every
                             // other module type by AnalogChannel.
-                            if (moduleType == (int)Module.ModuleType.RA3000P_LOGIC_L16)
+                            if (moduleType == (int)Constant.ModuleType.RA30_105)
                             {
                                 ch = trgCh.LogicChannel;
                             }
@@ -689,11 +689,11 @@ namespace Omniace.ViewModels
             {
                 switch (RA3100.Slot[slot].Status)
                 {
-                    case Slot.SlotStatus.INSTALLED:
-                    case Slot.SlotStatus.CHECK_READY:
+                    case Slot.SlotStatus.Inserted:
+                    case Slot.SlotStatus.NewInserted:
                         {
                             int moduleType = RA3100.Slot[slot].Module.Type;
-                            if (moduleType == (int)Module.ModuleType.RA3000P_LOGIC_L16)
+                            if (moduleType == (int)Constant.ModuleType.RA30_105)
                             {
                                 detectionText = Converters.Enum2TextConverter.GetEnumDescription(trgCh.LogicMode);
                             }
@@ -798,9 +798,9 @@ namespace Omniace.ViewModels
                 if (trgCh.Active)
                 {
                     Module module = RA3100.Slot[trgCh.AnalogSolot].Module;
-                    // Logic modules have no analog channel to watch for WaveInversion, so both
-                    // logic module types are skipped here.
-                    if (module.Type != (int)Module.ModuleType.RA3000P_LOGIC_L16 && module.Type != (int)Module.ModuleType.RA3000D_LOGIC)
+                    // Logic modules have no analog channel to watch for WaveInversion, so the
+                    // logic module (RA30-105) is skipped here.
+                    if (module.Type != (int)Constant.ModuleType.RA30_105)
                     {
                         // AnalogChannel is used directly as an index, so it has to be within the
                         // module's channel count or this throws.

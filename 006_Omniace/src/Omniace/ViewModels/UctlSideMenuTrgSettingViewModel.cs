@@ -495,7 +495,7 @@ namespace Omniace.ViewModels
             if (channelItem.ChText == ResourceLoader.GetForViewIndependentUse().GetString("OFF_"))
             {
                 ComRACentral.CmdResult result;
-                if (ChannelItem.Ch.Type == (int)Module.ModuleType.Logic)
+                if (ChannelItem.Ch.Type == (int)Constant.ModuleType.RA30_105)
                 {
                     result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S25, $"{ViewModel.MemTrgSelectedCh},0,,,,,,");
                 }
@@ -516,7 +516,7 @@ namespace Omniace.ViewModels
                 return;
             }
 
-            if (channelItem.Ch.Type == (int)Module.ModuleType.Logic)
+            if (channelItem.Ch.Type == (int)Constant.ModuleType.RA30_105)
             {
                 // Logic channels are addressed by a 1-based channel number, Ch.No + 1. Analog
                 // channels are sent ChNoForView as shown to the user. Slot numbers are 1-based in
@@ -559,7 +559,7 @@ namespace Omniace.ViewModels
                 return;
             }
 
-            if (ChannelItem.Ch.Type == (int)Module.ModuleType.Logic)
+            if (ChannelItem.Ch.Type == (int)Constant.ModuleType.RA30_105)
             {
                 // The logic command numbers OR and AND from zero. Subtracting 4 assumes these two
                 // values follow the four analog modes in DetectionEnum.
@@ -1033,7 +1033,7 @@ namespace Omniace.ViewModels
             DetectionItem = null;
             DetectionItems.Clear();
 
-            if (ChannelItem.Ch.Type == (int)Module.ModuleType.Logic)
+            if (ChannelItem.Ch.Type == (int)Constant.ModuleType.RA30_105)
             {
                 DetectionItems.Add(BitOrDetectionItem);
                 DetectionItems.Add(BitAndDetectionItem);
@@ -1094,7 +1094,7 @@ namespace Omniace.ViewModels
                 return;
             }
 
-            if (ChannelItem.Ch.Type == (int)Module.ModuleType.Logic)
+            if (ChannelItem.Ch.Type == (int)Constant.ModuleType.RA30_105)
             {
                 switch (RA3100.RA3100TriggerParameter.MemoryTrigger.MemoryTriggerChes[ViewModel.MemTrgSelectedCh - 1].LogicMode)
                 {
@@ -1375,7 +1375,7 @@ namespace Omniace.ViewModels
 
             // Logic channels show only the bit pattern. Analog edge modes show one threshold, and
             // window modes show an upper and lower pair.
-            if (ChannelItem.Ch.Type == (int)Module.ModuleType.Logic)
+            if (ChannelItem.Ch.Type == (int)Constant.ModuleType.RA30_105)
             {
                 LowerThresholdVisibility = Visibility.Collapsed;
                 UpperLowerThresholdVisibility = Visibility.Collapsed;
@@ -1441,7 +1441,7 @@ namespace Omniace.ViewModels
             if (ChannelItem.Ch != null && IsCmdEnabled)
             {
                 ComRACentral.CmdResult result;
-                if (ChannelItem.Ch.Type == (int)Module.ModuleType.Logic)
+                if (ChannelItem.Ch.Type == (int)Constant.ModuleType.RA30_105)
                 {
                     // Logic channels use S25 and analog channels use S24. In both, the filter time
                     // is the eighth and last field.

@@ -605,7 +605,7 @@ namespace Omniace.ViewModels
 					// Switching to OFF must use the command family of the channel that is being
 					// turned off, so the current channel's type is checked, not the type of the
 					// item chosen.
-					if (ChannelItem.Ch.Type == (int)ModuleType.BitIn)
+					if (ChannelItem.Ch.Type == (int)Constant.ModuleType.RA30_105)
 					{
 						result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S22, $"0,,,,,,");
 					}
@@ -614,7 +614,7 @@ namespace Omniace.ViewModels
 						result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S21, $"0,,,,,,");
 					}
 				}
-				else if (item.Ch.Type == (int)ModuleType.BitIn)
+				else if (item.Ch.Type == (int)Constant.ModuleType.RA30_105)
 				{
 					result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S22, $"1,{item.SlotNo + 1},{item.Ch.No + 1},,,,");
 				}
@@ -639,7 +639,7 @@ namespace Omniace.ViewModels
 			if (item.Detection != DetectionItem.Detection)
 			{
 				ComRACentral.CmdResult result;
-				if (ChannelItem.Ch.Type == (int)ModuleType.BitIn)
+				if (ChannelItem.Ch.Type == (int)Constant.ModuleType.RA30_105)
 				{
 					// For BitIn the device code is the enum value less 4.
 					result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S22, $",,,,,{(int)item.Detection - 4},");
@@ -1008,7 +1008,7 @@ namespace Omniace.ViewModels
 					case Slot.SlotStatus.Inserted:
 					case Slot.SlotStatus.NewInserted:
 						int chIndex;
-						if (ra3100.Slot[slotIndex].Module.Type == (int)ModuleType.BitIn)
+						if (ra3100.Slot[slotIndex].Module.Type == (int)Constant.ModuleType.RA30_105)
 						{
 							chIndex = trg.LogicChannel;
 						}
@@ -1096,7 +1096,7 @@ namespace Omniace.ViewModels
 			// item that is missing from the new list.
 			DetectionItem = null;
 			DetectionItems.Clear();
-			if (ChannelItem.Ch.Type == (int)ModuleType.BitIn)
+			if (ChannelItem.Ch.Type == (int)Constant.ModuleType.RA30_105)
 			{
 				DetectionItems.Add(BitOrDetectionItem);
 				DetectionItems.Add(BitAndDetectionItem);
@@ -1153,7 +1153,7 @@ namespace Omniace.ViewModels
 			{
 				return;
 			}
-			if (ChannelItem.Ch.Type == (int)ModuleType.BitIn)
+			if (ChannelItem.Ch.Type == (int)Constant.ModuleType.RA30_105)
 			{
 				switch (RA3100.RA3100TriggerParameter.StartTrigger.LogicMode)
 				{
@@ -1440,7 +1440,7 @@ namespace Omniace.ViewModels
 			}
 			// BitIn shows only the bit pattern. Up and Down show the single threshold box, and the
 			// window modes show the upper/lower pair.
-			if (ChannelItem.Ch.Type == (int)ModuleType.BitIn)
+			if (ChannelItem.Ch.Type == (int)Constant.ModuleType.RA30_105)
 			{
 				LowerThresholdVisibility = Visibility.Collapsed;
 				UpperLowerThresholdVisibility = Visibility.Collapsed;
@@ -1526,7 +1526,7 @@ namespace Omniace.ViewModels
 			ComRACentral.CmdResult result;
 			// The filter is the last field in both command families. The family is chosen by the
 			// channel type.
-			if (ChannelItem.Ch.Type == (int)ModuleType.BitIn)
+			if (ChannelItem.Ch.Type == (int)Constant.ModuleType.RA30_105)
 			{
 				result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S22, $",,,,,,{Filter}");
 			}
