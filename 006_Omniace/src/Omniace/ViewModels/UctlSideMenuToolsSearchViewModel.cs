@@ -1353,12 +1353,12 @@ namespace Omniace.ViewModels
                 }
             }
             string hexBitPattern = string.Empty;
-            if (bitPatternCh.BitState == BitPatternCh.BitStateEnum.On || bitPatternCh.BitState == BitPatternCh.BitStateEnum.H)
+            if (bitPatternCh.BitState == BitPatternCh.BitStateEnum.L || bitPatternCh.BitState == BitPatternCh.BitStateEnum.H)
             {
                 hexBitPattern = bitPattern.ToString();
             }
             string hexBitActive = string.Empty;
-            if (bitPatternCh.BitState == BitPatternCh.BitStateEnum.On || bitPatternCh.BitState == BitPatternCh.BitStateEnum.Off)
+            if (bitPatternCh.BitState == BitPatternCh.BitStateEnum.L || bitPatternCh.BitState == BitPatternCh.BitStateEnum.Off)
             {
                 hexBitActive = bitActive.ToString();
             }

@@ -869,14 +869,14 @@ namespace Omniace.ViewModels
             
             string patternStr = string.Empty;
             // Only the field that the new state affects is sent. An empty field leaves the device
-            // value unchanged. ALL sends both the active mask and the pattern.
-            if (item.BitState == BitPatternCh.BitStateEnum.ALL || item.BitState == BitPatternCh.BitStateEnum.H)
+            // value unchanged. L (reached from Off) sends both the active mask and the pattern.
+            if (item.BitState == BitPatternCh.BitStateEnum.L || item.BitState == BitPatternCh.BitStateEnum.H)
             {
                 patternStr = pattern.ToString();
             }
 
             string activeStr = string.Empty;
-            if (item.BitState == BitPatternCh.BitStateEnum.ALL || item.BitState == BitPatternCh.BitStateEnum.Off)
+            if (item.BitState == BitPatternCh.BitStateEnum.L || item.BitState == BitPatternCh.BitStateEnum.Off)
             {
                 activeStr = active.ToString();
             }

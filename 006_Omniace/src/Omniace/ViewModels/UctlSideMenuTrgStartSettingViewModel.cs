@@ -913,12 +913,12 @@ namespace Omniace.ViewModels
 				}
 			}
 			string H = string.Empty;
-			if (bitPatternCh.BitState == BitPatternCh.BitStateEnum.Auto || bitPatternCh.BitState == BitPatternCh.BitStateEnum.H)
+			if (bitPatternCh.BitState == BitPatternCh.BitStateEnum.L || bitPatternCh.BitState == BitPatternCh.BitStateEnum.H)
 			{
 				H = patternInt.ToString();
 			}
 			string Off = string.Empty;
-			if (bitPatternCh.BitState == BitPatternCh.BitStateEnum.Auto || bitPatternCh.BitState == BitPatternCh.BitStateEnum.Off)
+			if (bitPatternCh.BitState == BitPatternCh.BitStateEnum.L || bitPatternCh.BitState == BitPatternCh.BitStateEnum.Off)
 			{
 				Off = activeInt.ToString();
 			}

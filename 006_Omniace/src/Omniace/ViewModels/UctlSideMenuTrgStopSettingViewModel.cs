@@ -982,7 +982,7 @@ namespace Omniace.ViewModels
                 case BitPatternCh.BitStateEnum.Off:
                     // BitPatternは送らない
                     break;
-                case BitPatternCh.BitStateEnum.Mask:
+                case BitPatternCh.BitStateEnum.L:
                     bitPatternStr = bitPattern.ToString();
                     break;
                 default:
@@ -998,7 +998,7 @@ namespace Omniace.ViewModels
                 case BitPatternCh.BitStateEnum.H:
                     // BitActiveは送らない
                     break;
-                case BitPatternCh.BitStateEnum.Mask:
+                case BitPatternCh.BitStateEnum.L:
                     bitActiveStr = bitActive.ToString();
                     break;
                 default:
