@@ -10,6 +10,8 @@ namespace Omniace.Modules
     /// </summary>
     public class ModuleRA30_103Channel : Channel
     {
+        /// <summary>Channel.Type of this module's channels (the search side menu switches on it).</summary>
+        public const int CompareChType = 3;
         /// <summary>
         /// Values are cast directly from the device sample data, so member order sets the numeric
         /// codes and must not change.

@@ -10,6 +10,8 @@ namespace Omniace.Modules
     /// </summary>
     public class ModuleRA30_104Channel : Channel
     {
+        /// <summary>Channel.Type of this module's channels (the search side menu switches on it).</summary>
+        public const int CompareChType = 4;
         /// <summary>
         /// Shown only. The device field InputModeEnum maps to it, with Normal shown as STRAIN and
         /// everything else as GND.

@@ -5,6 +5,8 @@ namespace Omniace.Modules
 {
     public class ModuleRA30_107Channel : Channel
     {
+        /// <summary>Channel.Type of this module's channels (the search side menu switches on it).</summary>
+        public const int CompareChType = 7;
         /// <summary>
         /// Changing the range moves the view limits and the conversion scale and offset, because
         /// the range value in volts depends on it; setting the same value again does nothing.

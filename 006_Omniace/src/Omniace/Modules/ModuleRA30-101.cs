@@ -49,6 +49,8 @@ namespace Omniace.Modules
     }
     public class ModuleRA30_101Channel : Channel
     {
+        /// <summary>Channel.Type of this module's channels (the search side menu switches on it).</summary>
+        public const int CompareChType = 1;
         private InputRangeEnum _InputRange;
         /// <summary>
         /// 入力レンジ.

@@ -45,6 +45,8 @@ namespace Omniace.Modules
     }
     public class ModuleRA30_102Channel : Channel
     {
+        /// <summary>Channel.Type of this module's channels (the search side menu switches on it).</summary>
+        public const int CompareChType = 2;
         private RA30_102InputRangeEnum _InputRange;
         /// <summary>
         /// 入力レンジ.

@@ -18,6 +18,8 @@ namespace Omniace.Modules
     [Serializable()]
     public class ModuleRA30_105Channel : Channel
     {
+        /// <summary>Channel.Type of this module's channels (the search side menu switches on it).</summary>
+        public const int CompareChType = 5;
         // --- begin enum ---
         public enum InputModeEnum
         {

@@ -8,6 +8,8 @@ namespace Omniace.Modules
     [Serializable]
     public class ModuleRA30_106Channel : Channel
     {
+        /// <summary>Channel.Type of this module's channels (the search side menu switches on it).</summary>
+        public const int CompareChType = 6;
         /*列挙型定義*/
         /*測定レート*/
         public enum MesRateEnum

@@ -13,6 +13,8 @@ namespace Omniace.Modules
 {
     public class ModuleRA30_108Channel : Channel
     {
+        /// <summary>Channel.Type of this module's channels (the search side menu switches on it).</summary>
+        public const int CompareChType = 8;
         public ModuleRA30_108Channel()
         {
         }

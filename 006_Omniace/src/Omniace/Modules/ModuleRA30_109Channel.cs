@@ -6,6 +6,8 @@ namespace Omniace.Modules
 {
     public class ModuleRA30_109Channel:Channel
     {
+        /// <summary>Channel.Type of this module's channels (the search side menu switches on it).</summary>
+        public const int CompareChType = 9;
         /// <summary>
         /// Values are read from device data by number; their order must match the device codes, and
         /// InputMode depends on it.
