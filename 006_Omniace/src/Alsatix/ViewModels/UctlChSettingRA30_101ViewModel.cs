@@ -252,10 +252,10 @@ namespace Omniace.ViewModels
             using (var itemSelect = new UctlChSettingSelectItem(mainVM))
             {
 
-                // The current value is passed as the preselected index. Only a Left response sends
+                // The current value is passed as the preselected index. Only an OK response sends
                 // the chosen index as the new value.
                 var result = await itemSelect.ShowSelectItemPanelAsync( ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), typeof(InputRangeEnum), (int)InputRange);
-                if (result.ResultType == Omniace.UserControls.UctlSettingSelectItem.ResponseType.Left)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdInputRangeChange((InputRangeEnum)result.SelectIndex);
                 }
@@ -358,7 +358,7 @@ namespace Omniace.ViewModels
             {
 
                 var result = await itemSelect.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(InputEnum),(int)Input);
-                if (result.ResultType == Omniace.UserControls.UctlSettingSelectItem.ResponseType.Left)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdInput((InputEnum)result.SelectIndex);
                 }
@@ -472,7 +472,7 @@ namespace Omniace.ViewModels
             {
 
                 var result = await itemSelect.ShowSelectItemPanelAsync( ResourceLoader.GetForViewIndependentUse().GetString("LPF_"), typeof(LowpassFilterEnum), (int)LowpassFilter);
-                if (result.ResultType == Omniace.UserControls.UctlSettingSelectItem.ResponseType.Left)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdLowpassFilterChange((LowpassFilterEnum)result.SelectIndex);
                 }

@@ -124,11 +124,11 @@ namespace Omniace.ViewModels
         {
             switch (e.PropertyName)
             {
-                case nameof(Master.Active):
+                case nameof(Channel.Active):
                     await Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal,
                                             () => { UpdateEnabled(); });
                     break;
-                case nameof(Master.SheetNo):
+                case nameof(Channel.SheetNo):
                     await Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal,
                                             () => { ChangeDisplayCh(); });
                     break;

@@ -33,7 +33,7 @@ namespace Omniace.ViewModels
                                                                    typeof(ModuleRA30_108Channel.InputRangeEnum_Frequency),
                                                                    (int)InputRangeFrequency);
                 // Only Ok sends a command; any other result leaves the setting untouched.
-                if (selectResult.ResultType == UctlSelectBoxDialog.Result.ResultType.Ok)
+                if (selectResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                     SendCmdInputRangeFrequency((ModuleRA30_108Channel.InputRangeEnum_Frequency)selectResult.SelectIndex);
             }
         }
@@ -92,7 +92,7 @@ namespace Omniace.ViewModels
                     await selectItemPanel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"),
                                                                    typeof(ModuleRA30_108Channel.InputRangeEnum_RotationSpeed),
                                                                    (int)InputRangeRotationSpeed);
-                if (selectResult.ResultType == UctlSelectBoxDialog.Result.ResultType.Ok)
+                if (selectResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                     SendCmdInputRangeRotationSpeed((ModuleRA30_108Channel.InputRangeEnum_RotationSpeed)selectResult.SelectIndex);
             }
         }
@@ -140,7 +140,7 @@ namespace Omniace.ViewModels
                     await selectItemPanel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"),
                                                                    typeof(ModuleRA30_108Channel.InputRangeEnum_PulseWidth),
                                                                    (int)InputRangePulseWidth);
-                if (selectResult.ResultType == UctlSelectBoxDialog.Result.ResultType.Ok)
+                if (selectResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                     SendCmdInputRangePulseWidth((ModuleRA30_108Channel.InputRangeEnum_PulseWidth)selectResult.SelectIndex);
             }
         }
@@ -188,7 +188,7 @@ namespace Omniace.ViewModels
                     await selectItemPanel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"),
                                                                    typeof(ModuleRA30_108Channel.InputRangeEnum_DutyRatio),
                                                                    (int)InputRangeDutyRatio);
-                if (selectResult.ResultType == UctlSelectBoxDialog.Result.ResultType.Ok)
+                if (selectResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                     SendCmdInputRangeDutyRatio((ModuleRA30_108Channel.InputRangeEnum_DutyRatio)selectResult.SelectIndex);
             }
         }

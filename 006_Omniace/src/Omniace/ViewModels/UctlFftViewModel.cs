@@ -1057,7 +1057,7 @@ namespace Omniace.ViewModels
 
             // While a cursor move mode is active, touch drags belong to the cursor and not to
             // panning.
-            if (FftCtrl.CursorMoveMode != CursorManager.CursorMoveModes.None)
+            if (FftCtrl.CursorMoveMode != FftCursorManager.CursorMoveMode.None)
             {
                 return;
             }
@@ -1201,7 +1201,7 @@ namespace Omniace.ViewModels
 
             // Picking a cursor on the full frame sets the window cursor to HalfFrame1, which
             // selects Chart1 in the jog dial check.
-            if (FftCtrl.CursorMoveMode != CursorManager.CursorMoveModes.None)
+            if (FftCtrl.CursorMoveMode != FftCursorManager.CursorMoveMode.None)
             {
                 ViewModel.FftWindowCursor = MainPageViewModel.FftWindowCursorEnum.HalfFrame1;
             }
@@ -1287,7 +1287,7 @@ namespace Omniace.ViewModels
                 return;
             }
 
-            if (FftCtrl.CursorMoveMode != CursorManager.CursorMoveModes.None)
+            if (FftCtrl.CursorMoveMode != FftCursorManager.CursorMoveMode.None)
             {
                 return;
             }
@@ -1464,7 +1464,7 @@ namespace Omniace.ViewModels
                 return;
             }
 
-            if (FftCtrl.CursorMoveMode != CursorManager.CursorMoveModes.None)
+            if (FftCtrl.CursorMoveMode != FftCursorManager.CursorMoveMode.None)
             {
                 return;
             }
@@ -1755,7 +1755,7 @@ namespace Omniace.ViewModels
             FftCtrl.SelectCursorForClick(point, FftCtrl.FftMx1, ViewModel.FftCursorMode, false);
             ViewModel.UpdateFftCursorModeImage();
 
-            if (FftCtrl.CursorMoveMode != CursorManager.CursorMoveModes.None)
+            if (FftCtrl.CursorMoveMode != FftCursorManager.CursorMoveMode.None)
             {
                 ViewModel.FftWindowCursor = MainPageViewModel.FftWindowCursorEnum.HalfFrame1;
             }
@@ -1792,7 +1792,7 @@ namespace Omniace.ViewModels
             FftCtrl.SelectCursorForClick(point, FftCtrl.FftMx2, ViewModel.FftCursorMode, true);
             ViewModel.UpdateFftCursorModeImage();
 
-            if (FftCtrl.CursorMoveMode != CursorManager.CursorMoveModes.None)
+            if (FftCtrl.CursorMoveMode != FftCursorManager.CursorMoveMode.None)
             {
                 ViewModel.FftWindowCursor = MainPageViewModel.FftWindowCursorEnum.HalfFrame2;
             }
@@ -2083,7 +2083,7 @@ namespace Omniace.ViewModels
                 && FftCtrl.Chart2.Plots != null)))
                 {
                     // カーソル移動していない場合
-                    if (FftCtrl.CursorMoveMode == CursorManager.CursorMoveModes.None)
+                    if (FftCtrl.CursorMoveMode == FftCursorManager.CursorMoveMode.None)
                     {
                         // With no cursor move mode, the jog handler is detached and focus cleared.
                         // The dial then stops driving a cursor.

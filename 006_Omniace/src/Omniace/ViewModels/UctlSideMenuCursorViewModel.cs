@@ -104,10 +104,10 @@ namespace Omniace.ViewModels
         {
             switch (e.PropertyName)
             {
-                case nameof(CursorManagerReplay.MoveMode):
+                case nameof(YTCursorManager.MoveMode):
                     UpdateCursorBtnForcus();
                     break;
-                case nameof(CursorManagerReplay.JogdialEnable):
+                case nameof(YTCursorManager.JogdialEnable):
                     UpdateCursorBtnForcus();
                     break;
             }

@@ -167,8 +167,8 @@ namespace Omniace.ViewModels
         {
             switch (e.PropertyName)
             {
-                case nameof(Chart.XCh):
-                case nameof(Chart.YCh):
+                case nameof(XyChart.XCh):
+                case nameof(XyChart.YCh):
                     //表示ch変更を検知
                     if (ChartNo == 1) UpdateChText();
                     break;
@@ -184,8 +184,8 @@ namespace Omniace.ViewModels
         {
             switch (e.PropertyName)
             {
-                case nameof(Chart.XCh):
-                case nameof(Chart.YCh):
+                case nameof(XyChart.XCh):
+                case nameof(XyChart.YCh):
                     //表示ch変更を検知
                     if (ChartNo == 2) UpdateChText();
                     break;
@@ -201,8 +201,8 @@ namespace Omniace.ViewModels
         {
             switch (e.PropertyName)
             {
-                case nameof(Chart.XCh):
-                case nameof(Chart.YCh):
+                case nameof(XyChart.XCh):
+                case nameof(XyChart.YCh):
                     //表示ch変更を検知
                     if (ChartNo == 3) UpdateChText();
                     break;
@@ -218,8 +218,8 @@ namespace Omniace.ViewModels
         {
             switch (e.PropertyName)
             {
-                case nameof(Chart.XCh):
-                case nameof(Chart.YCh):
+                case nameof(XyChart.XCh):
+                case nameof(XyChart.YCh):
                     //表示ch変更を検知
                     if (ChartNo == 4) UpdateChText();
                     break;
