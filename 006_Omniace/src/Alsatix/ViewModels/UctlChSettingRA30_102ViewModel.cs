@@ -226,15 +226,15 @@ namespace Omniace.ViewModels
             {
                 int _input = (int)InputRange;
                 _input += e.Delta;
-                // The dial delta is clamped between Range200 and Range1, so a turn past either end
+                // The dial delta is clamped between PM200V and PM1V, so a turn past either end
                 // keeps the end value instead of wrapping.
-                if (_input < (int)RA30_102InputRangeEnum.Range200)
+                if (_input < (int)RA30_102InputRangeEnum.PM200V)
                 {
-                    _input = (int)RA30_102InputRangeEnum.Range200;
+                    _input = (int)RA30_102InputRangeEnum.PM200V;
                 }
-                else if (_input > (int)RA30_102InputRangeEnum.Range1)
+                else if (_input > (int)RA30_102InputRangeEnum.PM1V)
                 {
-                    _input = (int)RA30_102InputRangeEnum.Range1;
+                    _input = (int)RA30_102InputRangeEnum.PM1V;
                 }
                 SendCmdInputRangeChange((RA30_102InputRangeEnum)_input);
             });
@@ -302,15 +302,15 @@ namespace Omniace.ViewModels
             {
                 int _input = (int)Input;
                 _input += e.Delta;
-                // The dial delta is clamped between Single and Diff, so a turn past either end
+                // The dial delta is clamped between GND and DC, so a turn past either end
                 // keeps the end value.
-                if (_input < (int)RA30_102InputEnum.Single)
+                if (_input < (int)RA30_102InputEnum.GND)
                 {
-                    _input = (int)RA30_102InputEnum.Single;
+                    _input = (int)RA30_102InputEnum.GND;
                 }
-                else if (_input > (int)RA30_102InputEnum.Diff)
+                else if (_input > (int)RA30_102InputEnum.DC)
                 {
-                    _input = (int)RA30_102InputEnum.Diff;
+                    _input = (int)RA30_102InputEnum.DC;
                 }
                 SendCmdInputChange((RA30_102InputEnum)_input);
             });
