@@ -14,7 +14,6 @@ using Windows.UI.Xaml.Media.Imaging;
 using static Omniace.Models.ComRACentral;
 using ICSharpCode.SharpZipLib.Zip;
 using Windows.Storage;
-using static Omniace.Models.MainControl.ClientStateTypeEnum;
 using Windows.ApplicationModel.Core;
 using Windows.Foundation;
 using Windows.UI.Core;
@@ -267,14 +266,14 @@ namespace Omniace.ViewModels
 
         #region Member methods
         /// <summary>
-        /// Builds the range choices for a mode. V mode labels plain volts and starts at
+        /// Builds the range choices for a mode. DC mode labels plain volts and starts at
         /// PM1000V500Vrms; other modes label Vrms and start at PM1000V1000Vrms. Both lists have
         /// nine entries.
         /// </summary>
         public List<InputRangeRA30_107> MakeInputRangeItems(ModuleRA30_107Channel.InputModeEnum inputMode, ModuleRA30_107Channel.InputRangeEnum inputRange)
         {
             List<InputRangeRA30_107> inputRangeItemsWk;
-            if (inputMode != ModuleRA30_107Channel.InputModeEnum.V)
+            if (inputMode != ModuleRA30_107Channel.InputModeEnum.DC)
             {
                 inputRangeItemsWk = new List<InputRangeRA30_107>{
                     new InputRangeRA30_107 { InputRange = ModuleRA30_107Channel.InputRangeEnum.PM1000V1000Vrms, InputRangeText = "1000 Vrms"},
@@ -307,7 +306,7 @@ namespace Omniace.ViewModels
             if (inputRangeItemsWk.FindIndex(n => n.InputRange == inputRange) < 0 && inputRange != ModuleRA30_107Channel.InputRangeEnum.MIXED)
             {
                 Type inputRangeEnumType;
-                if (inputMode == ModuleRA30_107Channel.InputModeEnum.V)
+                if (inputMode == ModuleRA30_107Channel.InputModeEnum.DC)
                 {
                     inputRangeEnumType = typeof(ModuleRA30_107Channel.InputRangeVEnum);
                 }
@@ -320,7 +319,7 @@ namespace Omniace.ViewModels
                 // the display text through its description.
                 object enmObj = Enum.ToObject(inputRangeEnumType, (int)inputRange);
 
-                inputRangeItemsWk.Add(new InputRangeRA30_107 { InputRange = inputRange, InputRangeText = ((Enum)enmObj).GetEnumDescription() });
+                inputRangeItemsWk.Add(new InputRangeRA30_107 { InputRange = inputRange, InputRangeText = Enum2TextConverter.GetEnumDescription((Enum)enmObj) });
             }
             return (inputRangeItemsWk);
 
@@ -373,9 +372,9 @@ namespace Omniace.ViewModels
         {
             if (Suspended.Count > 0) return;
 
-            // The V list starts one enum value later than the Vrms list, so in V mode the command
+            // The V list starts one enum value later than the Vrms list, so in DC mode the command
             // index is the enum value minus one. The Vrms list uses the enum value as it stands.
-            var inputRangeCmdIndex = InputMode == ModuleRA30_107Channel.InputModeEnum.V ?
+            var inputRangeCmdIndex = InputMode == ModuleRA30_107Channel.InputModeEnum.DC ?
                     ((int)InputRange) - 1 :
                     ((int)InputRange);
 
