@@ -211,10 +211,10 @@ namespace Omniace.ViewModels
                         // squeezes X to 0.8. The image is drawn at -Width so that, after rotation,
                         // it runs down from the top instead of off the page.
                         ds.Transform = Matrix3x2.CreateRotation(radian, new Vector2(0, topSpaceText)) * scaleMatrix;
-                        ds.DrawImage(textLayerPrinter, -textLayerPrinter.Size.Width, topSpaceText);
+                        ds.DrawImage(textLayerPrinter, -(float)textLayerPrinter.Size.Width, topSpaceText);
                         // The rotated image's height becomes horizontal extent, so the next
                         // block's X advances by Height * scale.
-                        PreviewX += textLayerPrinter.Size.Height * scale;
+                        PreviewX += (float)textLayerPrinter.Size.Height * scale;
 
                     }
                 }
@@ -242,16 +242,16 @@ namespace Omniace.ViewModels
                                 // already in scaled units, so dividing by scale undoes the 0.8 X
                                 // scale in scaleMatrix.
                                 ds.Transform = Matrix3x2.CreateRotation(radian, new Vector2(PreviewX / scale, topSpaceText)) * scaleMatrix;
-                                ds.DrawImage(chNameLayerPrinter, PreviewX / scale - chNameLayerPrinter.Size.Width, topSpaceText);
-                                PreviewX += chNameLayerPrinter.Size.Height * scale;
+                                ds.DrawImage(chNameLayerPrinter, PreviewX / scale - (float)chNameLayerPrinter.Size.Width, topSpaceText);
+                                PreviewX += (float)chNameLayerPrinter.Size.Height * scale;
                             }
                             break;
                         case MainPageViewModel.ChNamePrintPositionEnum.ZeroPoint:
                             using (CanvasRenderTarget chNameLayerPrinter = RAPrinter.DrawChannelNameZeroPositionForPrint(1f, sh, 1200, false))
                             {
                                 ds.Transform = Matrix3x2.CreateRotation(radian, new Vector2(PreviewX / scale, topSpaceText)) * scaleMatrix;
-                                ds.DrawImage(chNameLayerPrinter, PreviewX / scale - chNameLayerPrinter.Size.Width, topSpaceText);
-                                PreviewX += chNameLayerPrinter.Size.Height * scale;
+                                ds.DrawImage(chNameLayerPrinter, PreviewX / scale - (float)chNameLayerPrinter.Size.Width, topSpaceText);
+                                PreviewX += (float)chNameLayerPrinter.Size.Height * scale;
                             }
                             break;
                         default:
@@ -297,7 +297,7 @@ namespace Omniace.ViewModels
                     using (CanvasRenderTarget textLayerPrinter = RAPrinter.DrawTextForPrint(1, sb.ToString(), 1200, true))
                     {
                         ds.Transform = Matrix3x2.CreateRotation(radian, new Vector2(PreviewX / scale, topSpaceText)) * scaleMatrix;
-                        ds.DrawImage(textLayerPrinter, PreviewX / scale - textLayerPrinter.Size.Width, topSpaceText);
+                        ds.DrawImage(textLayerPrinter, PreviewX / scale - (float)textLayerPrinter.Size.Width, topSpaceText);
                     }
                 }
 
@@ -332,7 +332,7 @@ namespace Omniace.ViewModels
                 using (CanvasRenderTarget textLayerPrinter = RAPrinter.DrawTextForPrint(1, line1PrinterText, 1200, true))
                 {
                     ds.Transform = Matrix3x2.CreateRotation(radian, new Vector2(PreviewX / scale, topSpaceText)) * scaleMatrix;
-                    ds.DrawImage(textLayerPrinter, PreviewX / scale - textLayerPrinter.Size.Width, topSpaceText);
+                    ds.DrawImage(textLayerPrinter, PreviewX / scale - (float)textLayerPrinter.Size.Width, topSpaceText);
                 }
 
                 //トリガマーク
@@ -402,8 +402,8 @@ namespace Omniace.ViewModels
                     // This uses the same rotate-then-squeeze layout as the main preview, drawing
                     // the first Y-axis scale strip from x = 0.
                     ds.Transform = Matrix3x2.CreateRotation(radian, new Vector2(0, topSpaceText)) * scaleMatrix;
-                    ds.DrawImage(footerImages[0], -footerImages[0].Size.Width, topSpaceText);
-                    PreviewY = footerImages[0].Size.Height * scale;
+                    ds.DrawImage(footerImages[0], -(float)footerImages[0].Size.Width, topSpaceText);
+                    PreviewY = (float)footerImages[0].Size.Height * scale;
                     // Each strip is disposed as soon as it has been drawn. The second strip is
                     // drawn the same way into Preview3Render below.
                     footerImages[0].Dispose();
@@ -415,8 +415,8 @@ namespace Omniace.ViewModels
                 using (CanvasDrawingSession ds = Preview3Render.CreateDrawingSession())
                 {
                     ds.Transform = Matrix3x2.CreateRotation(radian, new Vector2(0, topSpaceText)) * scaleMatrix;
-                    ds.DrawImage(footerImages[1], -footerImages[1].Size.Width, topSpaceText);
-                    PreviewY = footerImages[1].Size.Height * scale;
+                    ds.DrawImage(footerImages[1], -(float)footerImages[1].Size.Width, topSpaceText);
+                    PreviewY = (float)footerImages[1].Size.Height * scale;
                     footerImages[1].Dispose();
                 }
             }
@@ -438,8 +438,8 @@ namespace Omniace.ViewModels
                     using (CanvasRenderTarget textLayerPrinter = RAPrinter.DrawTextForPrint(1, sb.ToString(), 1200, false))
                     {
                         ds.Transform = Matrix3x2.CreateRotation(radian, new Vector2(PreviewY / scale + 3, topSpaceText)) * scaleMatrix;
-                        ds.DrawImage(textLayerPrinter, PreviewY / scale - textLayerPrinter.Size.Width + 3, topSpaceText);
-                        PreviewY += textLayerPrinter.Size.Height * scale;
+                        ds.DrawImage(textLayerPrinter, PreviewY / scale - (float)textLayerPrinter.Size.Width + 3, topSpaceText);
+                        PreviewY += (float)textLayerPrinter.Size.Height * scale;
                     }
                 }
             }
@@ -517,10 +517,10 @@ namespace Omniace.ViewModels
             foreach (var ch in sheet.DisplayChannels)
             {
                 // Only visible channels are counted, and types 5 and 12 are left out. Only
-                // channels assigned to a Normal area are grouped.
+                // channels assigned to a graph (G) area are grouped.
                 if (ch != null && ch.Type != 5 && ch.Type != 12 && ch.ChannelVisibility)
                 {
-                    if (ch.AssignedArea != null && ch.AssignedArea.AreaType == GraphSetting.AreaType.Normal)
+                    if (ch.AssignedArea != null && ch.AssignedArea.AreaType == GraphSetting.AreaType.G)
                     {
                         bool isRegistered = false;
                         // Each dictionary holds at most one channel per area name. A channel goes
@@ -570,7 +570,7 @@ namespace Omniace.ViewModels
                             if ((heights[i] + yt.Size.Height) > maxWidth)
                                 break;
                             ds.DrawImage(yt, 0, heights[i]);
-                            heights[i] += yt.Size.Height;
+                            heights[i] += (float)yt.Size.Height;
                             count++;
                         }
 
