@@ -253,7 +253,7 @@ namespace Omniace.ViewModels
                     break;
                 // Area and SD are not added as plain flags; Manager.UpdateArea and
                 // Manager.UpdateSD apply the currently selected type. Clearing removes the whole
-                // AreaAll or SDAll mask.
+                // AreaAll flag or both SD flags (SDn, SDn1).
                 case "Area":
                     if (!AreaChecked)
                         Manager.UpdateArea(AreaType);
@@ -264,7 +264,7 @@ namespace Omniace.ViewModels
                     if (!SDChecked)
                         Manager.UpdateSD(SDType);
                     else
-                        Manager.OperationItems &= ~OperationItemEnum.SDAll;
+                        Manager.OperationItems &= ~(OperationItemEnum.SDn | OperationItemEnum.SDn1);
                     break;
             }
         }
@@ -288,7 +288,7 @@ namespace Omniace.ViewModels
                 // The selector is fed the enum type and the current index. The returned index is
                 // cast straight back, so it must stay within the AreaTypeEnum range.
                 var result = await ctl.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Area_"), typeof(AreaTypeEnum), (int)AreaType);
-                if (result.ResultType == UctlDialogBox.DialogResult.OK)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     AreaType = (AreaTypeEnum)result.SelectIndex;
                     Manager.UpdateArea(AreaType);
@@ -361,7 +361,7 @@ namespace Omniace.ViewModels
             using (var ctl = new UctlChSettingSelectItem(MainViewModel))
             {
                 var result = await ctl.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("StandardDeviation__"), typeof(SDTypeEnum), (int)SDType);
-                if (result.ResultType == UctlDialogBox.DialogResult.OK)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SDType = (SDTypeEnum)result.SelectIndex;
                     Manager.UpdateSD(SDType);
@@ -428,7 +428,7 @@ namespace Omniace.ViewModels
                 {
                     using (UctlDialogBox ctl = new UctlDialogBox(MainViewModel))
                     {
-                        await ctl.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("IntervalStatisticalCalculation__"), ResourceLoader.GetForViewIndependentUse().GetString("NoData"), UctlDialogBox.Buttons.OK);
+                        await ctl.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("IntervalStatisticalCalculation__"), ResourceLoader.GetForViewIndependentUse().GetString("NoData"), UctlDialogBox.Buttons.OK, false);
                     }
                     return;
                 }
@@ -438,7 +438,7 @@ namespace Omniace.ViewModels
                 {
                     using (UctlDialogBox ctl = new UctlDialogBox(MainViewModel))
                     {
-                        await ctl.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("IntervalStatisticalCalculation__"), ResourceLoader.GetForViewIndependentUse().GetString("StatisticalCalculationNotAbailableWhenPP"), UctlDialogBox.Buttons.OK);
+                        await ctl.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("IntervalStatisticalCalculation__"), ResourceLoader.GetForViewIndependentUse().GetString("StatisticalCalculationNotAbailableWhenPP"), UctlDialogBox.Buttons.OK, false);
                     }
                     return;
                 }
@@ -448,7 +448,7 @@ namespace Omniace.ViewModels
                 {
                     using (UctlDialogBox ctl = new UctlDialogBox(MainViewModel))
                     {
-                        await ctl.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("IntervalStatisticalCalculation__"), ResourceLoader.GetForViewIndependentUse().GetString("RefToTriggerOnlyMemoryRecord"), UctlDialogBox.Buttons.OK);
+                        await ctl.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("IntervalStatisticalCalculation__"), ResourceLoader.GetForViewIndependentUse().GetString("RefToTriggerOnlyMemoryRecord"), UctlDialogBox.Buttons.OK, false);
                     }
                     return;
                 }
@@ -599,7 +599,7 @@ namespace Omniace.ViewModels
                 return;
             }
 
-            if (Manager.OperationItems == OperationItemEnum.None)
+            if (Manager.OperationItems == 0)
             {
                 ExecuteIsEnabled = false;
                 return;
@@ -705,7 +705,7 @@ namespace Omniace.ViewModels
                             DialogBox.CloseDialog();
                             using (UctlDialogBox udb = new UctlDialogBox(MainViewModel))
                             {
-                                await udb.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("IntervalStatisticalCalculation__"), ResourceLoader.GetForViewIndependentUse().GetString("ErrorOccurred"), UctlDialogBox.Buttons.OK);
+                                await udb.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("IntervalStatisticalCalculation__"), ResourceLoader.GetForViewIndependentUse().GetString("ErrorOccurred"), UctlDialogBox.Buttons.OK, false);
                             }
                             break;
                         case StatisticalCalculationStatusEnum.Stop:

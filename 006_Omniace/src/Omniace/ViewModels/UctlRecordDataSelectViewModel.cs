@@ -215,7 +215,7 @@ namespace Omniace.ViewModels
                         await dialog.ShowDialogAsync(
                         ResourceLoader.GetForViewIndependentUse().GetString("Replay_"),
                         ResourceLoader.GetForViewIndependentUse().GetString("TheVersionDifferentNotReplay"),
-                        UctlDialogBox.Buttons.OK);
+                        UctlDialogBox.Buttons.OK, false);
                         ButtonEnabled = true;
                         return;
                     }
@@ -240,7 +240,7 @@ namespace Omniace.ViewModels
                                 ResourceLoader.GetForViewIndependentUse().GetString("Replay_"),
                                 ResourceLoader.GetForViewIndependentUse().GetString("NewerNotOverwrite") + Environment.NewLine
                                 + ResourceLoader.GetForViewIndependentUse().GetString("MainSoftwareSystemUpdateIsRecommended"),
-                                 UctlDialogBox.Buttons.OKCancel);
+                                 UctlDialogBox.Buttons.OKCancel, true);
                         }
                         else
                         {
@@ -248,7 +248,7 @@ namespace Omniace.ViewModels
                                 ResourceLoader.GetForViewIndependentUse().GetString("Replay_"),
                                 ResourceLoader.GetForViewIndependentUse().GetString("NewerNotOverwrite") + Environment.NewLine
                                 + ResourceLoader.GetForViewIndependentUse().GetString("RA3100ViewerUpdateIsRecommended"),
-                                 UctlDialogBox.Buttons.OKCancel);
+                                 UctlDialogBox.Buttons.OKCancel, true);
                         }
                         // Any result other than OK, including a dismissed dialog, abandons the
                         // selection and re-arms the buttons.
