@@ -15,7 +15,7 @@ namespace Omniace.ViewModels
         private async void ShowInputVotSelectionPanel()
         {
             // No selection panel opens while the display is in the Wait state.
-            if (mainVM.GUIDisplayState != Models.GUIDisplayStateEnum.Wait)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Wait)
             {
                 using (var uctlChSettingSelectItem = new UserControls.UctlChSettingSelectItem(mainVM))
                 {
@@ -23,7 +23,7 @@ namespace Omniace.ViewModels
                         ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"),
                         typeof(Modules.ModuleRA30_108Channel.InputVoltEnum),
                         (int)InputVolt);
-                    if (result.ResultType == UserControls.UctlChSettingSelectItem.ResultTypeEnum.Ok)
+                    if (result.ResultType == UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                     {
                         // The selected list index is used directly as the enum value.
                         SendCmdInputVolt((Modules.ModuleRA30_108Channel.InputVoltEnum)result.SelectIndex);
@@ -88,7 +88,7 @@ namespace Omniace.ViewModels
         private async void ShowThresholdPanel()
         {
             // No input panel opens while the display is in the Wait state.
-            if (mainVM.GUIDisplayState != Models.GUIDisplayStateEnum.Wait)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Wait)
             {
                 // The channel's limits, scale and offset set the panel bounds and the conversion
                 // of the entered value.
@@ -106,7 +106,7 @@ namespace Omniace.ViewModels
                     var result = await uctlInputValuePanel.ShowInputValuePanelAsync(
                         ResourceLoader.GetForViewIndependentUse().GetString("Threshold__"),
                         ResourceLoader.GetForViewIndependentUse().GetString("ThresholdDescription"), ThresholdForView, max, min);
-                    if (result.ResultType == UserControls.UctlInputValuePanel.ResultTypeEnum.Ok)
+                    if (result.ResultType == UserControls.UctlInputValuePanel.Result.ResultTypeEnum.Enter)
                     {
                         // Converts the entered value back to a percentage of ch.Max, undoing the
                         // offset and scale. With Max 10, scale 1 and offset 0, an entry of 4 gives
@@ -168,7 +168,7 @@ namespace Omniace.ViewModels
 
         private async void ShowHysteresisPanel()
         {
-            if (mainVM.GUIDisplayState != Models.GUIDisplayStateEnum.Wait)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Wait)
             {
                 using (var uctlInputValuePanel = new UserControls.UctlInputValuePanel(mainVM))
                 {
@@ -176,7 +176,7 @@ namespace Omniace.ViewModels
                     var result = await uctlInputValuePanel.ShowInputValuePanelAsync(
                         ResourceLoader.GetForViewIndependentUse().GetString("Hysteresis__"),
                         ResourceLoader.GetForViewIndependentUse().GetString("HysteresisDescription"), Hysteresis, 10, 1);
-                    if (result.ResultType == UserControls.UctlInputValuePanel.ResultTypeEnum.Ok)
+                    if (result.ResultType == UserControls.UctlInputValuePanel.Result.ResultTypeEnum.Enter)
                     {
                         SendCmdHysteresis((int)result.InputValue);
                     }
@@ -227,7 +227,7 @@ namespace Omniace.ViewModels
 
         private async void ShowLowpassFilterSelectionPanel()
         {
-            if (mainVM.GUIDisplayState != Models.GUIDisplayStateEnum.Wait)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Wait)
             {
                 using (var uctlChSettingSelectItem = new UserControls.UctlChSettingSelectItem(mainVM))
                 {
@@ -235,7 +235,7 @@ namespace Omniace.ViewModels
                         ResourceLoader.GetForViewIndependentUse().GetString("LPF_"),
                         typeof(Modules.ModuleRA30_108Channel.LowpassFilterEnum),
                         (int)LowpassFilter);
-                    if (result.ResultType == UserControls.UctlChSettingSelectItem.ResultTypeEnum.Ok)
+                    if (result.ResultType == UserControls.UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                     {
                         // The selected list index is used directly as the filter enum value.
                         SendCmdLowpassFilterChange((Modules.ModuleRA30_108Channel.LowpassFilterEnum)result.SelectIndex);
