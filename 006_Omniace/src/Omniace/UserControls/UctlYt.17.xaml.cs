@@ -136,7 +136,7 @@ namespace Omniace.UserControls
                                 }
                                 else
                                 {
-                                    HSVColor hsv = sheet.DisplayChannels[i].ChannelColorIndex.ConvertChannelColor().ToHSV();
+                                    HSVColor hsv = RA3100Structure.ConvertChannelColor(sheet.DisplayChannels[i].ChannelColorIndex).ToHSV();
                                     hsv.V = hsv.V * Constant.YtDownColorBrightness;
                                     uiColor = hsv.ToRGB();
                                 }

@@ -22,6 +22,8 @@ using static Omniace.ViewModels.MainPageViewModel;
 using Windows.UI.Xaml.Media;
 using Windows.Graphics.Display;
 using MathNet.Numerics;
+using GbmType = Omniace.Models.RA3100Status.MonitorGBMTypeEnum;
+using ChType = Omniace.Models.RA3100Status.MonitorActiveChTypeEnum;
 
 // ユーザー コントロールの項目テンプレートについては、https://go.microsoft.com/fwlink/?LinkId=234236 を参照してください
 
