@@ -1,8 +1,3 @@
-using UctlData = Omniace.Custom.Xy4InfoType;
-using UctlDataMov = Omniace.Custom.Xy4MovType;
-using UctlDataPen = Omniace.Custom.Xy4PenType;
-using DataCtlData = SybelorMgrTouch.Xy4InfoDataType;
-
 using Windows.Foundation;
 using Windows.Foundation.Collections;
 using Windows.UI;
@@ -17,12 +12,38 @@ using Windows.Storage;
 using Windows.Storage.Pickers;
 using Windows.Storage.Streams;
 using Microsoft.Graphics.Canvas.UI.Xaml;
+using Omniace.ViewModels;
 
 
 namespace Omniace.UserControls
 {
     public sealed partial class UctlXy4 : Windows.UI.Xaml.Controls.UserControl
     {
+        public UctlXyViewModel ViewModel;
+
+        public MainPageViewModel MainViewModel => this.DataContext as MainPageViewModel;
+
+        public UctlXy4()
+        {
+            // Created before InitializeComponent, as in UctlXyBase: the layout's handlers go to ViewModel.
+            ViewModel = new UctlXyViewModel();
+
+            this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// Called by UctlXyBase.Initialize after its own view model has set MainPageViewModel.XyBase,
+        /// which this view model draws.
+        /// </summary>
+        public void Initialize(MainPageViewModel viewModel)
+        {
+            ViewModel.ViewModel = viewModel;
+            ViewModel.Dispatcher = this.Dispatcher;
+
+            ViewModel.Initialize();
+        }
+
+
         public void UpdataBinding()
         {
           
