@@ -14,7 +14,6 @@ using Microsoft.Graphics.Canvas.UI.Xaml;
 using Windows.Foundation.Diagnostics;
 using Omniace.Models;
 using static Omniace.Models.Constant;
-using static Omniace.Models.PrintStatus;
 using static Omniace.Models.RA3100RecordParameter;
 using static Omniace.Models.RA3100Status;
 using static Omniace.ViewModels.MainPageViewModel;

@@ -12,7 +12,6 @@ using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media.Imaging;
 using Windows.UI.Xaml.Navigation;
 
-using static Omniace.CommonModule;
 using static Omniace.Models.RA3100Structure;
 using static Omniace.Modules.Channel;
 

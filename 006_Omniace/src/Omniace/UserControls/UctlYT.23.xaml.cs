@@ -11,7 +11,6 @@ using Windows.UI.Xaml.Media;
 using Omniace.Models;
 using Omniace.ViewModels;
 
-using ViewModelLocator = Omniace.ViewModels.ViewModelLocator;
 
 namespace Omniace.UserControls
 {

@@ -28,7 +28,6 @@ using UwpGBM;
 using Windows.UI.Xaml.Data;
 using System.Runtime.CompilerServices;
 using Windows.Media.Capture;
-using static Omniace.ViewModels.EditPageViewModel;
 using Windows.Storage;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 

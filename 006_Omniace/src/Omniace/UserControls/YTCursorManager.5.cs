@@ -10,7 +10,6 @@ using Microsoft.Graphics.Canvas;
 using Microsoft.Graphics.Canvas.Brushes;
 using Microsoft.Graphics.Canvas.Geometry;
 using Microsoft.Graphics.Canvas.Text;
-using WFS = Omniace.Models.RA3100FileConverterWPF.WaveformSerialization;
 using Omniace.ViewModels;
 
 namespace Omniace.UserControls

@@ -7,7 +7,6 @@ using Omniace.Models;
 using Omniace.Modules;
 using Omniace.ViewModels;
 using static Omniace.Models.Constant;
-using static Omniace.Models.GBMClass;
 using static Omniace.Models.Slot;
 using static Omniace.UserControls.UctlYt;
 using Prism.Mvvm;
