@@ -118,7 +118,7 @@ namespace Omniace.UserControls
 
                                 PrintYTChartManualPP(pauseData, (int)printReadPos,
                                                      printStartPos, tmpPrtPoints, ViewModel.SheetSettingReplay,
-                                                     prtFrameSize, isUnEncord: false, isShowActiveChOnly: true,
+                                                     prtFrameSize, monitorMode: false, drawTrg: true,
                                                      prtViewSamplePosReplay, printerParameter.SamplingTime, ViewModel.PrintXAxsisEnable);
                             }
                             break;
@@ -138,14 +138,14 @@ namespace Omniace.UserControls
                                     case SampleDataType.Normal:
                                         PrintYTChartManualNormal(pauseData, (int)printReadPos,
                                                                  ViewModel.SheetSettingReplay,
-                                                                 ssdFrameSize, isUnEncord: false, isShowActiveChOnly: true,
-                                                                 isTriggerSync: false, ssdViewSamplePosReplay, -1, ssdParameter.SamplingTime, ViewModel.PrintXAxsisEnable);
+                                                                 ssdFrameSize, monitorMode: false, drawTrg: true,
+                                                                 trigSyncMode: false, ssdViewSamplePosReplay, -1, ssdParameter.SamplingTime, ViewModel.PrintXAxsisEnable);
                                         break;
 
                                     case SampleDataType.PP:
                                         PrintYTChartManualPP(pauseData, (int)printReadPos,
                                                              printStartPos, tmpPrtPoints, ViewModel.SheetSettingReplay,
-                                                             ssdFrameSize, isUnEncord: false, isShowActiveChOnly: true,
+                                                             ssdFrameSize, monitorMode: false, drawTrg: true,
                                                              ssdViewSamplePosReplay, ssdParameter.SamplingTime, ViewModel.PrintXAxsisEnable);
                                         break;
                                 }
@@ -166,8 +166,8 @@ namespace Omniace.UserControls
                                 // the printer and SSD paths.
                                 PrintYTChartManualNormal(pauseData, (int)printReadPos,
                                                          ViewModel.SheetSettingReplay,
-                                                         memFrameSize, isUnEncord: false, isShowActiveChOnly: false,
-                                                         isTriggerSync: false,
+                                                         memFrameSize, monitorMode: false, drawTrg: false,
+                                                         trigSyncMode: false,
                                                          memViewSamplePosReplay,
                                                          memStatus.MemoryRecordBlocks[ViewModel.MemoryBlockViewNo - 1].PreTriggerBlockSize, memParameter.SamplingTime, ViewModel.PrintXAxsisEnable);
                             }
@@ -185,9 +185,9 @@ namespace Omniace.UserControls
                         case RecordType.Printer:
                             // ㋥ プリンター表示
                             PrintYTChartManualPP(gBMPrinterPauseSampleData.dVal, (int)pausePrtReadCnt,
-                                                 printStartPos: 0, tmpPrtPoints: pausePrtReadCnt, pauseSheet,
-                                                                                                  pausePrtSampleSize, isUnEncord: (pausePrtChType == MonitorActiveChTypeEnum.AllOn) ? true : false, isShowActiveChOnly: true,
-                                                                                                                                                   prtViewSamplePos: YTChartHztPoint, ViewModel.MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime, ViewModel.PrintXAxsisEnable);
+                                                 pastSampleLength: 0, futureSampleLength: pausePrtReadCnt, pauseSheet,
+                                                                                                  pausePrtSampleSize, monitorMode: (pausePrtChType == MonitorActiveChTypeEnum.AllOn) ? true : false, drawTrg: true,
+                                                                                                                                                   pos: YTChartHztPoint, ViewModel.MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime, ViewModel.PrintXAxsisEnable);
                             break;
 
                         case RecordType.SSD:
@@ -205,30 +205,30 @@ namespace Omniace.UserControls
                                 case MonitorGBMTypeEnum.FrameNormal:
                                     PrintYTChartManualNormal(gBMSSDPauseSampleData.dVal, (int)pauseSsdReadCnt,
                                                              pauseSheet,
-                                                             pauseSsdSampleSize, isUnEncord: (pauseSsdChType == MonitorActiveChTypeEnum.AllOn) ? true : false, isShowActiveChOnly: true,
-                                                             isTriggerSync: false,
-                                                             YTChartHztPoint, plotStartOffset: -1L, parametersSSD.SamplingTime, ViewModel.PrintXAxsisEnable);
+                                                             pauseSsdSampleSize, monitorMode: (pauseSsdChType == MonitorActiveChTypeEnum.AllOn) ? true : false, drawTrg: true,
+                                                             trigSyncMode: false,
+                                                             YTChartHztPoint, memTrgPos: -1L, parametersSSD.SamplingTime, ViewModel.PrintXAxsisEnable);
                                     break;
 
                                 case MonitorGBMTypeEnum.FramePP:
                                     PrintYTChartManualPP(gBMSSDPauseSampleData.dVal, (int)pauseSsdReadCnt,
-                                                         printStartPos: 0L, tmpPrtPoints: pauseSsdReadCnt, pauseSheet,
-                                                                                                           pauseSsdSampleSize, isUnEncord: (pauseSsdChType == MonitorActiveChTypeEnum.AllOn) ? true : false, isShowActiveChOnly: true,
+                                                         pastSampleLength: 0L, futureSampleLength: pauseSsdReadCnt, pauseSheet,
+                                                                                                           pauseSsdSampleSize, monitorMode: (pauseSsdChType == MonitorActiveChTypeEnum.AllOn) ? true : false, drawTrg: true,
                                                                                                                                       YTChartHztPoint, parametersSSD.SamplingTime, ViewModel.PrintXAxsisEnable);
                                     break;
 
                                 case MonitorGBMTypeEnum.ScrollNormal:
                                     PrintYTChartManualNormal(gBMSSDPauseSampleData.dVal, (int)pauseSsdReadCnt,
                                                              pauseSheet,
-                                                             pauseSsdSampleSize, isUnEncord: (pauseSsdChType == MonitorActiveChTypeEnum.AllOn) ? true : false, isShowActiveChOnly: true,
-                                                             isTriggerSync: false,
-                                                             YTChartHztPoint, plotStartOffset: -1L, parametersSSD.SamplingTime, ViewModel.PrintXAxsisEnable);
+                                                             pauseSsdSampleSize, monitorMode: (pauseSsdChType == MonitorActiveChTypeEnum.AllOn) ? true : false, drawTrg: true,
+                                                             trigSyncMode: false,
+                                                             YTChartHztPoint, memTrgPos: -1L, parametersSSD.SamplingTime, ViewModel.PrintXAxsisEnable);
                                     break;
 
                                 case MonitorGBMTypeEnum.ScrollPP:
                                     PrintYTChartManualPP(gBMSSDPauseSampleData.dVal, (int)pauseSsdReadCnt,
-                                                         printStartPos: 0L, tmpPrtPoints: pauseSsdReadCnt, pauseSheet,
-                                                                                                           pauseSsdSampleSize, isUnEncord: (pauseSsdChType == MonitorActiveChTypeEnum.AllOn) ? true : false, isShowActiveChOnly: true,
+                                                         pastSampleLength: 0L, futureSampleLength: pauseSsdReadCnt, pauseSheet,
+                                                                                                           pauseSsdSampleSize, monitorMode: (pauseSsdChType == MonitorActiveChTypeEnum.AllOn) ? true : false, drawTrg: true,
                                                                                                                                       YTChartHztPoint, parametersSSD.SamplingTime, ViewModel.PrintXAxsisEnable);
                                     break;
                             }
@@ -247,26 +247,26 @@ namespace Omniace.UserControls
                                 case MonitorGBMTypeEnum.FrameNormal:
                                     PrintYTChartManualNormal(gBMMemoryPauseSampleData.dVal, (int)pauseMemReadCnt,
                                                              pauseSheet,
-                                                             pauseMemSampleSize, isUnEncord: (pauseMemChType == MonitorActiveChTypeEnum.AllOn) ? true : false, isShowActiveChOnly: false,
-                                                             isTriggerSync: false,
-                                                             YTChartHztPoint, plotStartOffset: -1L, paramMem.SamplingTime, ViewModel.PrintXAxsisEnable);
+                                                             pauseMemSampleSize, monitorMode: (pauseMemChType == MonitorActiveChTypeEnum.AllOn) ? true : false, drawTrg: false,
+                                                             trigSyncMode: false,
+                                                             YTChartHztPoint, memTrgPos: -1L, paramMem.SamplingTime, ViewModel.PrintXAxsisEnable);
                                     break;
 
                                 // Only this case draws aligned to the trigger point.
                                 case MonitorGBMTypeEnum.FrameNromalTrggerSync:
                                     PrintYTChartManualNormal(gBMMemoryPauseSampleData.dVal, (int)pauseMemReadCnt,
                                                              pauseSheet,
-                                                             pauseMemSampleSize, isUnEncord: (pauseMemChType == MonitorActiveChTypeEnum.AllOn) ? true : false, isShowActiveChOnly: false,
-                                                             isTriggerSync: true,
-                                                             YTChartHztPoint, plotStartOffset: -1L, paramMem.SamplingTime, ViewModel.PrintXAxsisEnable);
+                                                             pauseMemSampleSize, monitorMode: (pauseMemChType == MonitorActiveChTypeEnum.AllOn) ? true : false, drawTrg: false,
+                                                             trigSyncMode: true,
+                                                             YTChartHztPoint, memTrgPos: -1L, paramMem.SamplingTime, ViewModel.PrintXAxsisEnable);
                                     break;
 
                                 case MonitorGBMTypeEnum.ScrollNormal:
                                     PrintYTChartManualNormal(gBMMemoryPauseSampleData.dVal, (int)pauseMemReadCnt,
                                                              pauseSheet,
-                                                             pauseMemSampleSize, isUnEncord: (pauseMemChType == MonitorActiveChTypeEnum.AllOn) ? true : false, isShowActiveChOnly: false,
-                                                             isTriggerSync: false,
-                                                             YTChartHztPoint, plotStartOffset: -1L, paramMem.SamplingTime, ViewModel.PrintXAxsisEnable);
+                                                             pauseMemSampleSize, monitorMode: (pauseMemChType == MonitorActiveChTypeEnum.AllOn) ? true : false, drawTrg: false,
+                                                             trigSyncMode: false,
+                                                             YTChartHztPoint, memTrgPos: -1L, paramMem.SamplingTime, ViewModel.PrintXAxsisEnable);
                                     break;
                             }
                             break;
@@ -295,7 +295,7 @@ namespace Omniace.UserControls
 
                                 PrintYTChartManualPP(pauseData, (int)printReadPos,
                                                      printStartPos, tmpPrtPoints, ViewModel.SheetSetting,
-                                                     prtFrameSize, isUnEncord: false, isShowActiveChOnly: true,
+                                                     prtFrameSize, monitorMode: false, drawTrg: true,
                                                      prtViewSamplePos, printerParameter.SamplingTime, ViewModel.PrintXAxsisEnable);
                             }
                             break;
@@ -322,16 +322,16 @@ namespace Omniace.UserControls
                                             case SampleDataType.Normal:
                                                 PrintYTChartManualNormal(pauseData, (int)printReadPos,
                                                                          ViewModel.SheetSetting,
-                                                                         ssdFrameSize, isUnEncord: false, isShowActiveChOnly: true,
-                                                                         isTriggerSync: false,
-                                                                         ssdViewSamplePos, plotStartOffset: -1L, ssdParameter.SamplingTime,
+                                                                         ssdFrameSize, monitorMode: false, drawTrg: true,
+                                                                         trigSyncMode: false,
+                                                                         ssdViewSamplePos, memTrgPos: -1L, ssdParameter.SamplingTime,
                                                                          ViewModel.PrintXAxsisEnable);
                                                 break;
 
                                             case SampleDataType.PP:
                                                 PrintYTChartManualPP(pauseData, (int)printReadPos,
                                                                      printStartPos, tmpPrtPoints, ViewModel.SheetSetting,
-                                                                     ssdFrameSize, isUnEncord: false, isShowActiveChOnly: true,
+                                                                     ssdFrameSize, monitorMode: false, drawTrg: true,
                                                                      ssdViewSamplePos, ssdParameter.SamplingTime, ViewModel.PrintXAxsisEnable);
                                                 break;
                                         }
@@ -344,16 +344,16 @@ namespace Omniace.UserControls
                                         case SampleDataType.Normal:
                                             PrintYTChartManualNormal(gBMSSDFrameSampleData.dVal, (int)pauseSsdReadCnt,
                                                                      ViewModel.SheetSetting,
-                                                                     ssdFrameSize, isUnEncord: false, isShowActiveChOnly: true,
-                                                                     isTriggerSync: false,
-                                                                     YTChartHztPoint, plotStartOffset: -1L, ssdParameter.SamplingTime,
+                                                                     ssdFrameSize, monitorMode: false, drawTrg: true,
+                                                                     trigSyncMode: false,
+                                                                     YTChartHztPoint, memTrgPos: -1L, ssdParameter.SamplingTime,
                                                                      ViewModel.PrintXAxsisEnable);
                                             break;
 
                                         case SampleDataType.PP:
                                             PrintYTChartManualPP(gBMSSDFrameSampleData.dVal, (int)pauseSsdReadCnt,
-                                                                 printStartPos, tmpPrtPoints: pauseSsdReadCnt, ViewModel.SheetSetting,
-                                                                 ssdFrameSize, isUnEncord: false, isShowActiveChOnly: true,
+                                                                 printStartPos, futureSampleLength: pauseSsdReadCnt, ViewModel.SheetSetting,
+                                                                 ssdFrameSize, monitorMode: false, drawTrg: true,
                                                                  YTChartHztPoint, ssdParameter.SamplingTime, ViewModel.PrintXAxsisEnable);
                                             break;
                                     }
@@ -373,7 +373,7 @@ namespace Omniace.UserControls
 
                 // Sends the finished page to the unit's built-in printer as a portrait image of
                 // the canvas's full height, followed by the end margin.
-                await ViewModel.MainControl.BuiltInPrinter.SendPrintImage(PrintPauseCanvas, (int)PrintPauseCanvas.Size.Height, isPortrait: true, startThresholdCount: 1, endMergin: PrinterEndMargin);
+                await ViewModel.MainControl.BuiltInPrinter.SendPrintImage(PrintPauseCanvas, (int)PrintPauseCanvas.Size.Height, enableMargin: true, scale: 1, feedLength: PrinterEndMargin);
                 // Reset after the await, so the key shows waiting only once the page has been
                 // sent; if sending throws, the status is left as it was.
                 ViewModel.PrintStatus = PrintKeyStatusEnum.Waiting;
