@@ -31,7 +31,7 @@ using Omniace.ViewModels;
 
 namespace Omniace.UserControls
 {
-    public sealed partial class UctlYt : UserControl, Windows.UI.Xaml.Markup.IComponentConnector, Windows.UI.Xaml.Markup.IComponentConnector2
+    public sealed partial class UctlYt : UserControl, Windows.UI.Xaml.Markup.IComponentConnector2
     {
         #region Additional Method
         private void ManipulationMove(Matrix3x2 move)
@@ -518,7 +518,7 @@ namespace Omniace.UserControls
                       {
                           // Takes the replay buffer lock first and then this. Any other code
                           // taking both locks must use the same order to avoid deadlock.
-                          lock (this.gReplayDataScrollSampleData)
+                          lock (this.pauseData)
                           {
                               lock (this)
                               {
@@ -754,8 +754,7 @@ namespace Omniace.UserControls
                 newRateNum = ViewModel.DisplayRateX_Num;
             }
             //拡大率-約分
-            Measure mes = new Measure();
-            int gcd = mes.calcGCD(newRateDen, newRateNum);
+            int gcd = (int)MathNet.Numerics.Euclid.GreatestCommonDivisor(newRateDen, newRateNum);
             newRateDen /= gcd;
             newRateNum /= gcd;
 
@@ -877,7 +876,8 @@ namespace Omniace.UserControls
             ViewModel.YtCursorAB_XText2 = CursorManagerReplay.DiffABXString2;
 
             // Four channels per module slot; the slot index is channel / 4.
-            for (int channel = 0; channel < 4 * NomalModuleDataBase.ModuleMaxNo; channel++)
+            for (int channel = 0; channel < 4 * Constant.SlotNum; channel++)
+
             {
                 // Type 5 modules show their cursor values as 8 bits, least significant bit first,
                 // with L for 0 and H for 1. Example: 5 becomes 00000101, reversed to 10100000,

@@ -263,7 +263,7 @@ namespace Omniace.UserControls
                     {
                         if (replay)
                         {
-                            this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, this.cqt);
+                            this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, this.UpdateViewModelCursorText);
 
                             if (this.CursorManagerReplay.TargetChannel != null)
                             {
@@ -978,7 +978,7 @@ namespace Omniace.UserControls
 
                         // The return to monitoring waits until cursor printing has stopped and
                         // both pre-reads report StopingRead.
-                        if (this.CursorManagerMonitor.Printing == BackProcessStatus.Stop
+                        if (this.CursorManagerMonitor.Printing == YTCursorManager.PrintStatus.Waiting
                             && this.ViewModel.PrtPreReadStatus == MainPageViewModel.RecodDataPreReadStatus.StopingRead
                             && this.ViewModel.SsdPreReadStatus == MainPageViewModel.RecodDataPreReadStatus.StopingRead)
                         {

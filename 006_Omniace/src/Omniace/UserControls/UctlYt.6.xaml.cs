@@ -982,7 +982,7 @@ namespace Omniace.UserControls
                             case RecordType.Printer:
                                 // Drawing happens only while recording is not stopped and at least
                                 // one new sample has arrived.
-                                if (prtStopFlg == StopEnum.Disable &&   //Stopしていない
+                                if (prtStopFlg == SamplingDataCollectingStatus.Collecting &&   //Stopしていない
                               prtReadCnt >= 1)
                                 {
                                     readCntForFrame = prtReadCnt;
@@ -1007,7 +1007,7 @@ namespace Omniace.UserControls
 
                                 break;
                             case RecordType.SSD:
-                                if (ssdStopFlg == StopEnum.Disable)
+                                if (ssdStopFlg == SamplingDataCollectingStatus.Collecting)
                                 {   //Stopしていない
                                     switch (ssdGBM)
                                     {
@@ -1113,7 +1113,7 @@ namespace Omniace.UserControls
 
                                 break;
                             case RecordType.Memory:
-                                if (memStopFlg == StopEnum.Disable)
+                                if (memStopFlg == SamplingDataCollectingStatus.Collecting)
                                 {   //Stopしていない
                                     switch (memoryGBM)
                                     {

@@ -78,7 +78,7 @@ namespace Omniace.UserControls
       MemoryRecordStatus memStatus = ViewModel.MainControl.RA3100ForSaisei.RA3100Status.MemoryRecordStatus;
       bool isPauseChecked = this.ViewModel.PauseChecked;
       MainPageViewModel.RecordType recordType = this.ViewModel.SelectedRecordType;
-      MemoryRecordBlockStatus memBlockStatus = ViewModel.MainControl.RA3100ForSaisei.RA3100MemStatus;
+      RA3100MemStatus memBlockStatus = ViewModel.MainControl.RA3100ForSaisei.RA3100MemStatus;
       int prtdataSize = prtStatus.OneSampleDataSize;
       int ssddataSize = ssdStatus.OneSampleDataSize;
       int memdataSize = memStatus.OneSampleDataSize;
@@ -195,16 +195,16 @@ namespace Omniace.UserControls
       {
         pauseStatus = true;
         this.pauseDrawInitFlgReplay = false;
-        ulong startPoint = 0;
-        ulong futureLength = 0;
-        int sampleSize = 0;
-        String folderPath = String.Empty;
-        String fileHeader = String.Empty;
-        LargeDataReadFromRecordData reduceYTData = prtYTData;
-        int fileNum = 0;
-        long viewPos = 0;
-        long wholeSampleCount = 0;
-        int blockNo = 0;
+        startPoint = 0;
+        futureLength = 0;
+        sampleSize = 0;
+        folderPath = String.Empty;
+        fileHeader = String.Empty;
+        reduceYTData = prtYTData;
+        fileNum = 0;
+        viewPos = 0;
+        wholeSampleCount = 0;
+        blockNo = 0;
         switch (this.ViewModel.SelectedRecordType)
         {
           case MainPageViewModel.RecordType.Printer:
@@ -384,13 +384,14 @@ namespace Omniace.UserControls
                   // page start 2000, and an offset of 500*sampleSize.
                   int firstPageNo = (int)Math.Floor((double)startPoint / (double)Constant.LargeDataPage4ReadSampleSize);
                   ulong pStPoint = (ulong)(Constant.LargeDataPage4ReadSampleSize * firstPageNo);
-                  int successCount = await RA3100Root.ReadOscilloRecordsAsync(startPoint, futureLength, folderPath, fileHeader, fileNum, sampleSize, LargeDataReadFromRecordData.ReadData);
-                  if (successCount >= 0)
+                  bool successCount = await reduceYTData.RequestData(startPoint, futureLength, folderPath, fileHeader, fileNum, sampleSize, blockNo);
+                  if (successCount)
                   {
                         read_pos = (int)(startPoint - pStPoint) * sampleSize;
                         // リードキャッシュから作成
-                        var result = await reduceYTData.ReadForFixedPacketSize();
-                        if (result.IsSuccess)
+                        bool result = LargeDataReadFromRecordData.RetReadLength > 0;
+                        if (result)
+
                         {
                           pos = 0;
                           readSampleCntForReduce = 0;
