@@ -215,34 +215,5 @@ namespace Omniace.UserControls
         {
             CloseDialog();
         }
-
-        /// <summary>
-        /// The _contentLoaded check makes any later call a no-op, so the buttons and their handlers
-        /// are added only once.
-        /// </summary>
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-                return;
-
-            _contentLoaded = true;
-
-            panel = new Grid();
-
-            OKButton = new Button();
-            OKButton.Click += this.OK_Click;
-            panel.Children.Add(OKButton);
-
-            CancelButton = new Button();
-            CancelButton.Click += this.Cancel_Click;
-            panel.Children.Add(CancelButton);
-
-            // 全チャネル On
-            Button allOnButton = new Button();
-            allOnButton.Click += this.AllOn_Click;
-            panel.Children.Add(allOnButton);
-
-            this.Content = panel;
-        }
     }
 }
