@@ -253,7 +253,7 @@ namespace Omniace.UserControls
 
             if (blnResult == false)
             {
-                MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Resources.Resource.DownloadFailed, Resources.Resource.OK);
+                MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Omniace.Resources.Resource.DownloadFailed, Omniace.Resources.Resource.OK);
                 await messageDialog.ShowAsyncOpe(this);
                 return FTPResultEnum.Error;
             }
@@ -277,7 +277,7 @@ namespace Omniace.UserControls
             //任意のファルダへ画像を保存する
             if (await ExistsAsync(strFullPath))
             {
-                MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Resources.Resource.OverwriteSaveFile, Resources.Resource.DoesANameFileAlreadyExistWouldYouLikeToReplaceItWithANewOne, Resources.Resource.yes, Resources.Resource.no);
+                MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Omniace.Resources.Resource.OverwriteSaveFile, Omniace.Resources.Resource.DoesANameFileAlreadyExistWouldYouLikeToReplaceItWithANewOne, Omniace.Resources.Resource.yes, Omniace.Resources.Resource.no);
                 // With the skip flag set, overwriting is forced to true, whatever answer was given
                 // earlier.
                 if (SkipDialogMethods.BlnExistenceSkipUseDialog)
@@ -292,7 +292,7 @@ namespace Omniace.UserControls
                     // constructed value.
                     ExistenceDialog dialog = new ExistenceDialog();
 
-                    if ((string)command.Id == Resources.Resource.no)
+                    if ((string)command.Id == Omniace.Resources.Resource.no)
                     {
                         dialog.IsOverrideFile = false;
                     }
@@ -305,7 +305,7 @@ namespace Omniace.UserControls
                     {
                         SkipDialogMethods.BlnExistenceSkipUseDialog = true;
                         // The remembered choice is "overwrite" unless the user pressed No.
-                        SkipDialogMethods.BlnExistenceSkipTF = !((string)command.Id == Resources.Resource.no);
+                        SkipDialogMethods.BlnExistenceSkipTF = !((string)command.Id == Omniace.Resources.Resource.no);
                     }
                     else
                     {
@@ -332,7 +332,7 @@ namespace Omniace.UserControls
                 boolResult = await MainViewModel.RecordManager.StartFTPRecordDataZip(cbItemName, SaveDestination.ToString(),ExeCount);
                 if (!boolResult)
                 {
-                    strRetMsg = Resources.Resource.CSVRecordDataMakingError + "\n\n";
+                    strRetMsg = Omniace.Resources.Resource.CSVRecordDataMakingError + "\n\n";
                 }
             }
             else if (info is ScreenshotInfo)
@@ -340,7 +340,7 @@ namespace Omniace.UserControls
                 boolResult = await MainViewModel.Image.StartFTPScreenShotZip(MainViewModel, cbItemName, SaveDestination.ToString());
                 if (!boolResult)
                 {
-                    strRetMsg = Resources.Resource.ScreenshotMakingError + "\n\n";
+                    strRetMsg = Omniace.Resources.Resource.ScreenshotMakingError + "\n\n";
                 }
             }
             else if (info is ConfigInfo)
@@ -348,7 +348,7 @@ namespace Omniace.UserControls
                 boolResult = await MainViewModel.CurrentMainPageVM.Models.Config.StartFTPConfigZip(MainViewModel, cbItemName, SaveDestination.ToString());
                 if (!boolResult)
                 {
-                    strRetMsg = Resources.Resource.ConfigFileMakingError + "\n\n";
+                    strRetMsg = Omniace.Resources.Resource.ConfigFileMakingError + "\n\n";
                 }
             }
             else if (info is CsvInfo)
@@ -358,7 +358,7 @@ namespace Omniace.UserControls
                 boolResult = await MainViewModel.CurrentMainPageVM.Models.CSV.StartFTPCsvDataZip(MainViewModel, cbItemName, SaveDestination.ToString() + Constant.ExportResultsFolderName + @"\" + info.FolderName + Constant.ZipFileExtension); //保存するパスを変更
                 if (!boolResult)
                 {
-                    strRetMsg = Resources.Resource.CSVDataMakingError + "\n\n";
+                    strRetMsg = Omniace.Resources.Resource.CSVDataMakingError + "\n\n";
                 }
             }
             else
@@ -366,14 +366,14 @@ namespace Omniace.UserControls
                 boolResult = await MainViewModel.CurrentMainPageVM.Models.PDF.StartFTPPdfDataZip(MainViewModel, cbItemName, SaveDestination.ToString());
                 if (!boolResult)
                 {
-                    strRetMsg = Resources.Resource.PDFDataCreationError + "\n\n";
+                    strRetMsg = Omniace.Resources.Resource.PDFDataCreationError + "\n\n";
                 }
             }
 
             // Every branch assigns boolResult, so one check covers all data kinds.
             if (!boolResult)
             {
-                MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(strRetMsg, Resources.Resource.OK);
+                MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(strRetMsg, Omniace.Resources.Resource.OK);
                 await messageDialog.ShowAsyncOpe(this);
                 return FTPResultEnum.Error;
             }
@@ -432,7 +432,7 @@ namespace Omniace.UserControls
             // GetDownloadExistenceName.
             if (await ExistsAsync(strFullPath))
             {
-                MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Resources.Resource.OverwriteSaveFile, Resources.Resource.DoesANameFileAlreadyExistWouldYouLikeToReplaceItWithANewOne, Resources.Resource.yes, Resources.Resource.no);
+                MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Omniace.Resources.Resource.OverwriteSaveFile, Omniace.Resources.Resource.DoesANameFileAlreadyExistWouldYouLikeToReplaceItWithANewOne, Omniace.Resources.Resource.yes, Omniace.Resources.Resource.no);
                 if (SkipDialogMethods.BlnExistenceSkipUseDialog)
                 {
                     SkipDialogMethods.BlnExistenceSkipTF = true;
@@ -445,7 +445,7 @@ namespace Omniace.UserControls
 
                     // Here the command Id is compared through ToString(), while the zip path casts
                     // it to string; both compare against the localized No text.
-                    if (command.Id.ToString() == Resources.Resource.no)
+                    if (command.Id.ToString() == Omniace.Resources.Resource.no)
                     {
                         dialog.IsOverrideFile = false;
                     }
@@ -457,7 +457,7 @@ namespace Omniace.UserControls
                     if (dialog.IsSkipedDialog == true)
                     {
                         SkipDialogMethods.BlnExistenceSkipUseDialog = true;
-                        SkipDialogMethods.BlnExistenceSkipTF = !(command.Id.ToString() == Resources.Resource.no);
+                        SkipDialogMethods.BlnExistenceSkipTF = !(command.Id.ToString() == Omniace.Resources.Resource.no);
                     }
                     else
                     {
@@ -730,7 +730,7 @@ namespace Omniace.UserControls
             // shown.
             if (retSequence == FileControlSequence.enFileControlSequence.Export_Error)
             {
-                strRetMsg = Resources.Resource.CrashErrorLog + strErrMsg;
+                strRetMsg = Omniace.Resources.Resource.CrashErrorLog + strErrMsg;
             }
             else
             {
@@ -738,10 +738,10 @@ namespace Omniace.UserControls
                 strRetMsg = MainViewModel.CurrentMainPageVM.SelectedDevice.DAQCommTCP.SQLDevShutdown(TCPDeviceInfo);
                 // The device's shutdown reply sits between the fixed Shutdown and
                 // ThankYouForYourWork texts.
-                strRetMsg = string.Concat(Resources.Resource.Shutdown, strRetMsg, Resources.Resource.ThankYouForYourWork);
+                strRetMsg = string.Concat(Omniace.Resources.Resource.Shutdown, strRetMsg, Omniace.Resources.Resource.ThankYouForYourWork);
             }
 
-            MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(strRetMsg, Resources.Resource.OK);
+            MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(strRetMsg, Omniace.Resources.Resource.OK);
             await messageDialog.ShowAsyncOpe(this);
         }
 
@@ -757,19 +757,19 @@ namespace Omniace.UserControls
             {
                 if (CheckIPAddress() == false)
                 {
-                    MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Resources.Resource.IPAddressError, Resources.Resource.OK);
+                    MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Omniace.Resources.Resource.IPAddressError, Omniace.Resources.Resource.OK);
                     await messageDialog.ShowAsyncOpe(this);
                 }
 
                 if (CheckSubnetMask() == false)
                 {
-                    MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Resources.Resource.SubnetMaskError, Resources.Resource.OK);
+                    MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Omniace.Resources.Resource.SubnetMaskError, Omniace.Resources.Resource.OK);
                     await messageDialog.ShowAsyncOpe(this);
                 }
 
                 if (CheckDefaultGateway() == false)
                 {
-                    MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Resources.Resource.NetworkSettingsError, Resources.Resource.OK);
+                    MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Omniace.Resources.Resource.NetworkSettingsError, Omniace.Resources.Resource.OK);
                     await messageDialog.ShowAsyncOpe(this);
                 }
             }
@@ -849,7 +849,7 @@ namespace Omniace.UserControls
             SaveScreenshotInDEFAULT(screenshotInf, strMyIPAddress);
 
             // The path shown is built as destination\System folder\Screenshot folder\IP\FileName.
-            MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(string.Concat(SaveDestination.Path, Constant.SystemFolderName, @"\", Constant.ScreenshotFolderName, @"\", strMyIPAddress, @"\", MainViewModel.Image.FileName), Resources.Resource.OK);
+            MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(string.Concat(SaveDestination.Path, Constant.SystemFolderName, @"\", Constant.ScreenshotFolderName, @"\", strMyIPAddress, @"\", MainViewModel.Image.FileName), Omniace.Resources.Resource.OK);
             await messageDialog.ShowAsyncOpe(this);
         }
 
@@ -911,16 +911,16 @@ namespace Omniace.UserControls
                     MainViewModel.Image.BytesImage = customBase64;
                 }
 
-                string myFilesName = Resources.Resource.ScreenShotPng;
+                string myFilesName = Omniace.Resources.Resource.ScreenShotPng;
                 string folderPath = @"";
 
                 (outputFolder, folderPath) = await MainViewModel.AddScreenShotFile(MainViewModel.Image.BytesImage, myFilesName);
-                MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Resources.Resource.ScreenshotSave, Resources.Resource.OK);
+                MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Omniace.Resources.Resource.ScreenshotSave, Omniace.Resources.Resource.OK);
                 await messageDialog.ShowAsyncOpe(this);
             }
             catch (Exception e)
             {
-                MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Resources.Resource.ScreenshotSaveNot, Resources.Resource.OK);
+                MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Omniace.Resources.Resource.ScreenshotSaveNot, Omniace.Resources.Resource.OK);
                 await messageDialog.ShowAsyncOpe(this);
                 Debug.WriteLine("Screenshot Failed" + e.Message);
             }
@@ -1167,9 +1167,9 @@ namespace Omniace.UserControls
 
             // The log text is made of the serial number and the HDA name between localized
             // fragments.
-            MainViewModel.CurrentMainPageVM.AddUserOperationLogDiv(UserOperationEnum.CreateSettingFile, Resources.Resource.lblByte + MainViewModel.CurrentMainPageVM.SelectedDevice.SerialNum + Resources.Resource.Ton + uctlSetting.TbHDAName.Text + Resources.Resource.CreateSettingFile);
+            MainViewModel.CurrentMainPageVM.AddUserOperationLogDiv(UserOperationEnum.CreateSettingFile, Omniace.Resources.Resource.lblByte + MainViewModel.CurrentMainPageVM.SelectedDevice.SerialNum + Omniace.Resources.Resource.Ton + uctlSetting.TbHDAName.Text + Omniace.Resources.Resource.CreateSettingFile);
 
-            MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Resources.Resource.CreationStoppedIfStartedOnTheDeviceSidePleaseManuallyCheckTheStatus, Resources.Resource.OK);
+            MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Omniace.Resources.Resource.CreationStoppedIfStartedOnTheDeviceSidePleaseManuallyCheckTheStatus, Omniace.Resources.Resource.OK);
             await messageDialog.ShowAsyncOpe(this);
         }
 
@@ -1189,7 +1189,7 @@ namespace Omniace.UserControls
             // A RecordOver status stops the refresh and asks the user to delete data first.
             if (MainViewModel.CurrentMainPageVM.SelectedDevice.RecordDataPerfVM.StatusCategory == CategoryCode.RecordOver)
             {
-                MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Omniace.Resources.Resource.RecordOverFlow + Resources.Resource.NeedDelete, Omniace.Resources.Resource.OK);
+                MessageDialog messageDialog = new Windows_Helpers.MessageDialogs(Omniace.Resources.Resource.RecordOverFlow + Omniace.Resources.Resource.NeedDelete, Omniace.Resources.Resource.OK);
                 await messageDialog.ShowAsyncOpe(this);
                 return;
             }
@@ -1236,7 +1236,7 @@ namespace Omniace.UserControls
             // either way.
             command = await continueDialog.ShowAsyncOpe(this);
 
-            messageDialog2 = new Windows_Helpers.MessageDialogs(Resources.Resource.UpdateErrorMessage, Resources.Resource.OK);
+            messageDialog2 = new Windows_Helpers.MessageDialogs(Omniace.Resources.Resource.UpdateErrorMessage, Omniace.Resources.Resource.OK);
             await messageDialog2.ShowAsyncOpe(this);
         }
         #endregion
