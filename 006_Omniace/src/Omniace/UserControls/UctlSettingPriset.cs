@@ -34,6 +34,16 @@ namespace Omniace.UserControls
     {
         public MainPageViewModel ViewModel;
 
+        /// <summary>
+        /// The custom preset toggles, in the column order of MainPageViewModel.CustomPattern.
+        /// </summary>
+        private static class Control
+        {
+            public enum CustomPresetButtonIndex { StartTrigger, StopTrigger, RepeatRecord, IntervalTime, StartTime, WindowRecord }
+            public const int NumberOfCustomPresetButton = 6;
+            public const int NumberOfCustomPresetPattern = (int)MainPageViewModel.CustomPatternEnum.NumberOfCustomPattern;
+        }
+
         public UctlSettingPriset()
         {
             this.InitializeComponent();
