@@ -16,8 +16,6 @@ using Windows.Graphics.Imaging;          // BitmapDecoder
 namespace Omniace.UserControls
 {
     using Omniace.Views;
-    using static Omniace.Views.MainViewModel;
-    using ChInfo = Omniace.Spis.DevParam.ChInfo;
     partial class UctlSettingKiroku : Windows.UI.Xaml.Controls.UserControl
     {
         /// <summary>

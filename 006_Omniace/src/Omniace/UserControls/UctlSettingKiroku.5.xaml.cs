@@ -17,7 +17,7 @@ namespace Omniace.UserControls
         {
             // Only raise PivotSelectedIndexChange while this panel is shown and the current page
             // is the setting page, so pivot clicks from a hidden or other page are ignored.
-            if (this.Visibility == Visibility.Visible && this.CurrentPage == Page.Setting)
+            if (this.Visibility == Visibility.Visible && MainViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Setting)
             {
                 PivotSelectedIndexChange?.Invoke(this, new EventArgs() );
             }
