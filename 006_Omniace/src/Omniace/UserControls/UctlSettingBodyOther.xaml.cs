@@ -38,7 +38,7 @@ namespace Omniace.UserControls
             // main view model to be set first.
             FeedLengthBox.Setup(MainViewModel, UctlInputValueBox.JogdialMode.Click);
             // このユーザーコントロールのViewModelにMainのViewModelを渡す
-            this.ViewModel.Initialize(viewModel);
+            this.ViewModel.Initialize(viewModel, Dispatcher);
         }
         #endregion
     }

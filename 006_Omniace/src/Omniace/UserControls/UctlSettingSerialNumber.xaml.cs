@@ -52,14 +52,14 @@ namespace Omniace.UserControls
             // Centers the 400x160 panel on the point (500, 384), shifted 12 to the right. For
             // example, left = 500 - 200 + 12 = 312 and top = 384 - 80 = 304.
             Margin = new Thickness(500 - panel.Width / 2 + 12, 384 - panel.Height / 2, 0, 0);
-            _ = MainViewModel.AddControl(this);
+            MainViewModel.AddControl(this);
             this.Visibility = Visibility.Visible;
             SerialNumberTextBox.Focus(FocusState.Pointer);
         }
 
         private void CloseMainteDialog()
         {
-            _ = MainViewModel.RemoveControl( this );
+            MainViewModel.RemoveControl( this );
             this.Visibility = Visibility.Collapsed;
         }
         #endregion

@@ -1,7 +1,6 @@
 namespace Omniace.UserControls
 {
     using static Models.Constant;
-    using static SetProperty;
 
 
     using Omniace.Models;

@@ -1,5 +1,6 @@
 using Omniace.Models;
 using Omniace.ViewModels;
+using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using Windows.UI.Core;
