@@ -35,7 +35,7 @@ namespace Omniace.UserControls
 
         private async void UpdateMediaRecordDataList()
         {
-            if (MainViewModel.MediaSelectType == MainMediaModeEnum.Local)
+            if (MainViewModel.MediaSelectType == MainPageViewModel.SelectMediaTypeEnum.LocalDrive)
             {
                 await RecordDataList.UpdateMediaList(MainViewModel.CopyDestination,true);
             }
@@ -48,7 +48,7 @@ namespace Omniace.UserControls
 
         private async void SetCopyModeEvent()
         {
-            if (MainViewModel.MediaSelectType == MainMediaModeEnum.Local)
+            if (MainViewModel.MediaSelectType == MainPageViewModel.SelectMediaTypeEnum.LocalDrive)
             {
                 await RecordDataList.UpdateMediaList(MainViewModel.CopyDestination, true);
             }
