@@ -21,7 +21,7 @@ namespace Omniace.ViewModels
         /// Rebuilds the page of record folders and hands it to the list; a call made while one is
         /// running cancels it and runs after it, and any further call during that wait is dropped.
         /// </summary>
-        private async Task UpdateRecordDataInfos(bool forceExe = false, bool readTotalCount = false)
+        public async Task UpdateRecordDataInfos(bool forceExe = false, bool readTotalCount = false)
         {
             // Runs when forced, on the first load, after a folder change, or while a screen that
             // shows the list is open; otherwise only pushes the existing list to views that have
