@@ -122,7 +122,7 @@ namespace Omniace.UserControls
 
                     // CPU_ModuleType.ModuleTypeYgContec16：CH数は 8ch扱い
                     int ModuleChNum = 1;
-                    if (SheetSlotViewModel.RA3100.Slot[slot].Module.Type == (int)CPU_ModuleType.ModuleTypeYgContec16)
+                    if (SheetSlotViewModel.RA3100.Slot[slot].Module.Type == 5)
                     {
                         ModuleChNum = 8;
                     }
@@ -148,7 +148,7 @@ namespace Omniace.UserControls
                     }
 
                     // ch名がGで始まってる場合はグラフ割当変更あり GRAPHSETTING表示名を渡す
-                    if (ViewModel.ChUnit[slot * Constant.MaxChNum + ch] == Modules.ModuleRA30_105Channel.SettingUnitEnum.VOLT)
+                    if (ViewModel.ChUnit[slot * Constant.MaxChNum + ch] == Modules.ModuleRA30_105Channel.SettingUnitEnum._8bit)
                     {
                         // Only a channel whose text starts with "G" gets a new graph area.
                         // Comparing first skips the setter when the name already matches.

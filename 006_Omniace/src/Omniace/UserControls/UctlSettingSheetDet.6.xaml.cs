@@ -1,6 +1,5 @@
 namespace Omniace.UserControls
 {
-    using static FloatExtension;
     using static Models.Constant;
 
     using Omniace.Modules;
@@ -60,7 +59,7 @@ namespace Omniace.UserControls
                 ViewModel.ChSheetNo[slot * MaxChNum + ch] = ViewModel.SheetNumber;
 
                 // Only mV channels get a visible row entry.
-                if (ViewModel.ChUnit[slot * MaxChNum + ch] == ModuleRA30_105Channel.SettingUnitEnum.mV)
+                if (ViewModel.ChUnit[slot * MaxChNum + ch] == ModuleRA30_105Channel.SettingUnitEnum._8bit)
                     ViewModel.ChIsVisibility[slot * MaxChNum + ch] = Visibility.Visible;
                 else
                     ViewModel.ChIsVisibility[slot * MaxChNum + ch] = Visibility.Collapsed;
