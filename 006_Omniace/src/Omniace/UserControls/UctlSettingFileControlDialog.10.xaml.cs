@@ -26,7 +26,7 @@ namespace Omniace.UserControls
         private async Task RemoveRecord() {
             // Stays RemoveRecord only if an exception leaves the loop, so the sequence then
             // receives the starting step rather than an outcome.
-            FileControlSequence.enFileControlSequence sequence = FileControlSequence.enFileControlSequence.RemoveRecord;
+            FileControlSequence.enFileControlSequence sequence = FileControlSequence.enFileControlSequence.Remove_Doing;
             try {
                 // Recording is blocked for the whole deletion; the finally block writes 0 to lift
                 // the block on every exit path.
@@ -37,7 +37,7 @@ namespace Omniace.UserControls
                         // The interruption flag is only checked before each checked entry, so a
                         // removal that has started is always allowed to finish.
                         if (InterruptionFlag) {
-                            sequence = FileControlSequence.enFileControlSequence.RemoveRecordInterrupted;
+                            sequence = FileControlSequence.enFileControlSequence.Remove_Interruption;
                             return;
                         }
 
@@ -47,7 +47,7 @@ namespace Omniace.UserControls
                         // A NAK ends the loop at once; entries after the failed one are left
                         // untouched and are not counted.
                         if (cmdResult.Ret == CmdResult.Result.NAK) {
-                            sequence = FileControlSequence.enFileControlSequence.RemoveRecordNoAccessSD;
+                            sequence = FileControlSequence.enFileControlSequence.Remove_Err;
                             return;
                         }
 
@@ -57,7 +57,7 @@ namespace Omniace.UserControls
                         if (!InterruptionFlag) SetDialogText(ResourceLoader.GetForViewIndependentUse().GetString("Deleting1") + cnt + "/" + ExeCount + ResourceLoader.GetForViewIndependentUse().GetString("Deleting2"));
                     }
                 }
-                sequence = FileControlSequence.enFileControlSequence.RemoveRecordComplete;
+                sequence = FileControlSequence.enFileControlSequence.Remove_Done;
             } finally {
                 // RecordDataInfos must hold at least one item, since the finally block reads index
                 // 0 even when nothing was checked.
@@ -68,7 +68,7 @@ namespace Omniace.UserControls
                 }
 
                 MainViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.File, 0));
-                FileControl.Sequence = sequence;
+                FileControl.Sequence = (uint)sequence;
             }
         }
 
@@ -77,7 +77,7 @@ namespace Omniace.UserControls
         /// the outcome to FileControl.Sequence.
         /// </summary>
         private async Task MakeRecord() {
-            FileControlSequence.enFileControlSequence sequence = FileControlSequence.enFileControlSequence.MakeRecord;
+            FileControlSequence.enFileControlSequence sequence = FileControlSequence.enFileControlSequence.AllRemove_Doing;
             try {
                 MainViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.File, 1));
                 CmdResult cmdResult = null;
@@ -170,10 +170,10 @@ namespace Omniace.UserControls
                 // A null cmdResult, which happens when index 0 is null or of an unmatched type,
                 // counts as no access to SD.
                 if (cmdResult != null && cmdResult.Ret == CmdResult.Result.ACK) {
-                    sequence = FileControlSequence.enFileControlSequence.MakeRecordComplete;
+                    sequence = FileControlSequence.enFileControlSequence.AllRemove_Done;
                     cmdResult = null;
                 } else {
-                    sequence = FileControlSequence.enFileControlSequence.MakeRecordNoAccessSD;
+                    sequence = FileControlSequence.enFileControlSequence.AllRemove_Err;
                     return;
                 }
             } finally {
@@ -185,7 +185,7 @@ namespace Omniace.UserControls
                     await MainViewModel.SetCheckRecParam();
                 }
                 MainViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.File, 0));
-                FileControl.Sequence = sequence;
+                FileControl.Sequence = (uint)sequence;
             }
         }
     }

@@ -31,7 +31,7 @@ namespace Omniace.UserControls
 
         public enum
             enExistenceMode
-        { None, Overwrite, Skip, Cancel }
+        { None, Overwrite, Skip, Cancel, OverwriteAll, SkipAll, Continue }
         public enum
             enFTPConnect
         { Success, Error_Socket, Error_BUSY, Error_FTP, Unsupport, NotFTPServer }
@@ -163,7 +163,7 @@ namespace Omniace.UserControls
                         )
                     {
                         FileControl.Sequence =
-                            (uint)FileControlSequence.enFileControlSequence.UpdateFile_Interrupted;
+                            (uint)FileControlSequence.enFileControlSequence.FileUpdate_Interruption;
                         return;
                     }
 
@@ -176,7 +176,7 @@ namespace Omniace.UserControls
                         )
                     {
                         FileControl.Sequence =
-                            (uint)FileControlSequence.enFileControlSequence.UpdateFile_Err;
+                            (uint)FileControlSequence.enFileControlSequence.FileUpdate_Err;
                         return;
                     }
 
@@ -190,7 +190,7 @@ namespace Omniace.UserControls
                         + Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("FileUpdating2"));
                 }
                 FileControl.Sequence =
-                    (uint)FileControlSequence.enFileControlSequence.Success;
+                    (uint)FileControlSequence.enFileControlSequence.FileUpdate_Done;
             }
             finally
             {
