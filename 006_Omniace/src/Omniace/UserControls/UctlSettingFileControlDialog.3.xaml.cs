@@ -234,6 +234,12 @@ namespace Omniace.UserControls
                 Sound_Import_WavConvert,
                 Sound_Import_WavConvert_Wait,
                 System_Revision_AlertAll,
+                ExternalLogMediaSelect,
+                ImportInterruptedPersonInformationNumber,
+                ImportInterruptedPersonNumber,
+                NetworkConnectionFailed,
+                PrintPreview,
+                SettingFileLoadFailedFirmwareDifferent,
             }
 
             private uint _Sequence;
@@ -372,7 +378,7 @@ namespace Omniace.UserControls
             }
 
             // ファイル名制御
-            switch (ControlSequence)
+            switch ((FileControlSequence.enFileControlSequence)FileControl.Sequence)
             {
                 // エクスポートファイル名入力
                 case FileControlSequence.enFileControlSequence.Export_SetFileName:
@@ -852,7 +858,7 @@ namespace Omniace.UserControls
                 // Text and SubText stay as the previous state left them.
                 case FileControlSequence.enFileControlSequence.OSInfoOutput_Done:
                     ViewModel.Title = StringResources.MngEnd;
-                    switch (ControlSequence)
+                    switch ((FileControlSequence.enFileControlSequence)FileControl.Sequence)
                     {
                         case FileControlSequence.enFileControlSequence.ScreenshotPrint_Done:
                             // SelectPrinterName must not be null. An empty name selects the
