@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using Windows.Foundation;
 using Windows.Graphics.Imaging;
 using Windows.Storage;
+using Windows.UI.Popups;
 using Windows.System.Display;
 using Windows.Storage.Streams;
 using System.Collections.ObjectModel;
