@@ -10,7 +10,6 @@ using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 
-using VM = Omniace.ViewModel;
 
 namespace Omniace.UserControls
 {

@@ -12,7 +12,6 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 using Omniace.Modules;
 using Omniace.ViewModels;
-using static Omniace.ViewModels.BlockDiagramViewModel;
 using Windows.UI.Xaml.Documents;
 
 

@@ -933,7 +933,7 @@ namespace Omniace.UserControls
         /// </summary>
         private void InputValuePanel_AfterProc(UctlInputValuePanel.Result r, UctlInputValueBox box)
         {
-            if (r.ResultType == UctlInputValuePanel.ResultTypeEnum.OK)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 if (box.InputValue != r.InputValue)
                 {

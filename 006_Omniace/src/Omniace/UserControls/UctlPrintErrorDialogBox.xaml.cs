@@ -8,6 +8,7 @@ namespace Omniace.UserControls
     using Omniace.Models;
     using Omniace.ViewModels;
     using Prism.Windows.Mvvm;
+    using System;
     using System.Threading.Tasks;
 
     public sealed partial class UctlPrintErrorDialogBox : UserControl
