@@ -151,6 +151,95 @@ namespace Omniace.UserControls
                 Download_Done,
                 Download_Err,
                 Download_Disconnected,
+                // The steps below are named by the dialog's button and task handlers.
+                BeforeProcessing,
+                Close,
+                Copy_AutherClose,
+                Copy_FTPListConfirmation,
+                Copy_MediaModeToInitialize_NoCopyClose,
+                Copy_MediaModeToInitialize_PermanentCollectionRecordDataCheck,
+                Copy_MediaModeToInitialize_PermanentCollectionRecordDataCheck_Wait,
+                Copy_NoMedia,
+                Copy_ViewerConnectTypeSelect,
+                CreateRecoveryFileFailure,
+                CreateSettingFile_Archive,
+                CreateSettingFile_Archive_NoCreate_Close,
+                CreateSettingFile_Complete,
+                CreateSettingFile_CreateComplete,
+                CreateSettingFile_Overwrite_Close,
+                Download_Confirmation,
+                Download_Confirmation_Complete,
+                Download_Confirmation_Wait,
+                Download_Select,
+                Export_Confirmation,
+                Export_ContentsExistence,
+                Export_DataSelectAlert,
+                Export_Error,
+                Export_FileName,
+                Export_NotConnected,
+                Export_Overwrite,
+                Export_SelectSaveDestination,
+                FileUpdate,
+                FileUpdateComplete,
+                FileUpdateError,
+                FileUpdate_Confirmation,
+                FileUpdate_ImportComplete,
+                FileUpdate_UpdateComplete,
+                FileUpdate_UpdateCompleteSequence,
+                FilenameTransferConfirmation,
+                HardDiskSpaceShortage,
+                Import_DataSelectAlert,
+                Import_DestinationFolder_Complete,
+                Import_DestinationFolder_Confirmation,
+                Import_DestinationFolder_Confirmation_Wait,
+                Import_DestinationFolder_Overwrite,
+                Import_Error,
+                Import_SourceFolderDelete_Confirmation,
+                Import_StoreConfirmation,
+                Init,
+                LogExternal_ConnectTypeSelect,
+                OperationCancelAlert,
+                Operation_Cancel,
+                PrintScreenshot_CheckStorageSpace,
+                PrintScreenshot_Confirmation,
+                PrintScreenshot_WaitProcessing,
+                Processing,
+                RecordDataRemoveAlertSelect,
+                RecordDataRemoveAllAlert,
+                RecordDataRemoveConfiramtion,
+                RecordDataRemoveProcessing,
+                RecordDataRemovesComplete,
+                RecordDataSelectAlert,
+                Recovery_CreateRecoveryFile_Complete,
+                Recovery_CreateRecoveryFile_Confirmation,
+                Recovery_CreateRecoveryFile_Failure,
+                Recovery_CreateRecoveryFile_Processing,
+                Recovery_Header,
+                Recovery_NotSelected,
+                Recovery_ReplayComplete,
+                Recovery_ReplayPossibilityFailure,
+                Recovery_ReplayRecordDataSelect,
+                Recovery_UpdateResults,
+                Screenshot_External_Save_Complete,
+                Screenshot_External_Save_Select,
+                Screenshot_Save_Complete,
+                Screenshot_Save_Select,
+                Sound_Import_Complete_Close,
+                Sound_Import_Complete_ImportNeedConfirmation,
+                Sound_Import_DestinationFolder_Confirmation,
+                Sound_Import_DestinationFolder_Confirmation_Wait,
+                Sound_Import_DestinationFolder_Overwrite,
+                Sound_Import_SourceFolderDelete_Confirmation,
+                Sound_Import_StoreConfirmation,
+                Sound_Import_WavConvert,
+                Sound_Import_WavConvert_Wait,
+                System_Revision_AlertAll,
+                ExternalLogMediaSelect,
+                ImportInterruptedPersonInformationNumber,
+                ImportInterruptedPersonNumber,
+                NetworkConnectionFailed,
+                PrintPreview,
+                SettingFileLoadFailedFirmwareDifferent,
             }
 
             private uint _Sequence;
@@ -289,7 +378,7 @@ namespace Omniace.UserControls
             }
 
             // ファイル名制御
-            switch (ControlSequence)
+            switch ((FileControlSequence.enFileControlSequence)FileControl.Sequence)
             {
                 // エクスポートファイル名入力
                 case FileControlSequence.enFileControlSequence.Export_SetFileName:
@@ -769,7 +858,7 @@ namespace Omniace.UserControls
                 // Text and SubText stay as the previous state left them.
                 case FileControlSequence.enFileControlSequence.OSInfoOutput_Done:
                     ViewModel.Title = StringResources.MngEnd;
-                    switch (ControlSequence)
+                    switch ((FileControlSequence.enFileControlSequence)FileControl.Sequence)
                     {
                         case FileControlSequence.enFileControlSequence.ScreenshotPrint_Done:
                             // SelectPrinterName must not be null. An empty name selects the

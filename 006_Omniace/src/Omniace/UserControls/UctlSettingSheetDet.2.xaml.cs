@@ -122,7 +122,7 @@ namespace Omniace.UserControls
 
                     // CPU_ModuleType.ModuleTypeYgContec16：CH数は 8ch扱い
                     int ModuleChNum = 1;
-                    if (SheetSlotViewModel.RA3100.Slot[slot].Module.Type == (int)CPU_ModuleType.ModuleTypeYgContec16)
+                    if (SheetSlotViewModel.RA3100.Slot[slot].Module.Type == 5)
                     {
                         ModuleChNum = 8;
                     }
@@ -148,7 +148,7 @@ namespace Omniace.UserControls
                     }
 
                     // ch名がGで始まってる場合はグラフ割当変更あり GRAPHSETTING表示名を渡す
-                    if (ViewModel.ChUnit[slot * Constant.MaxChNum + ch] == Modules.ModuleRA30_105Channel.SettingUnitEnum.VOLT)
+                    if (ViewModel.ChUnit[slot * Constant.MaxChNum + ch] == Modules.ModuleRA30_105Channel.SettingUnitEnum._8bit)
                     {
                         // Only a channel whose text starts with "G" gets a new graph area.
                         // Comparing first skips the setter when the name already matches.
@@ -214,35 +214,6 @@ namespace Omniace.UserControls
         private void OnCloseRequested()
         {
             CloseDialog();
-        }
-
-        /// <summary>
-        /// The _contentLoaded check makes any later call a no-op, so the buttons and their handlers
-        /// are added only once.
-        /// </summary>
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-                return;
-
-            _contentLoaded = true;
-
-            panel = new Grid();
-
-            OKButton = new Button();
-            OKButton.Click += this.OK_Click;
-            panel.Children.Add(OKButton);
-
-            CancelButton = new Button();
-            CancelButton.Click += this.Cancel_Click;
-            panel.Children.Add(CancelButton);
-
-            // 全チャネル On
-            Button allOnButton = new Button();
-            allOnButton.Click += this.AllOn_Click;
-            panel.Children.Add(allOnButton);
-
-            this.Content = panel;
         }
     }
 }

@@ -190,7 +190,7 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DisplayViewMax = Utility.GetDisplayNumText(0, Constant.MeasuredValueDisplayFormat);
+        private string _DisplayViewMax = Utility.GetDisplayNumText(0f, Constant.MeasuredValueDisplayFormat);
 
         /// <summary>ViewMax表示用</summary>
         public string DisplayViewMax
@@ -231,7 +231,7 @@ namespace Omniace.ViewModels
             }
         }
 
-        private string _DisplayViewMin = Utility.GetDisplayNumText(0, Constant.MeasuredValueDisplayFormat);
+        private string _DisplayViewMin = Utility.GetDisplayNumText(0f, Constant.MeasuredValueDisplayFormat);
 
         /// <summary>ViewMin表示用</summary>
         public string DisplayViewMin
@@ -1212,11 +1212,11 @@ namespace Omniace.ViewModels
                             100, 0);
             t_UctlInputValuePanel.Dispose();
             t_UctlInputValuePanel = null;
-            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.OK)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 // The typed value is rounded through the display format before it is stored, so
                 // the property holds only the digits the panel can show.
-                ViewPosition = float.Parse(Utility.GetDisplayNumText(r.InputValue, Constant.ViewPositionFormat));
+                ViewPosition = float.Parse(Utility.GetDisplayNumText(Convert.ToDouble(r.InputValue), Constant.ViewPositionFormat));
                 await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                 {
                     UpdateViewPosition();
@@ -1336,10 +1336,10 @@ namespace Omniace.ViewModels
                             (double)Constant.YTChartViewRangeMax * 100.0, (double)Constant.YTChartViewRangeMin * 100.0);
             t_UctlInputValuePanel.Dispose();
             t_UctlInputValuePanel = null;
-            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.OK)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 // Same rounding through the display format as for ViewPosition.
-                ViewRange = float.Parse(Utility.GetDisplayNumText(r.InputValue, Constant.ViewRangeFormat));
+                ViewRange = float.Parse(Utility.GetDisplayNumText(Convert.ToDouble(r.InputValue), Constant.ViewRangeFormat));
                 await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                 {
                     UpdateViewRange();
@@ -1453,11 +1453,11 @@ namespace Omniace.ViewModels
                             double.Parse(ViewMax.ToString()), double.Parse(ViewMin.ToString()));
             t_UctlInputValuePanel.Dispose();
             t_UctlInputValuePanel = null;
-            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.OK)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                 {
-                    UpdateViewMax(r.InputValue);
+                    UpdateViewMax(Convert.ToDouble(r.InputValue));
                 });
             }
         }
@@ -1562,11 +1562,11 @@ namespace Omniace.ViewModels
                             double.Parse(ViewMax.ToString()), double.Parse(ViewMin.ToString()));
             t_UctlInputValuePanel.Dispose();
             t_UctlInputValuePanel = null;
-            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.OK)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                 {
-                    UpdateViewMin(r.InputValue);
+                    UpdateViewMin(Convert.ToDouble(r.InputValue));
                 });
             }
         }

@@ -1,3 +1,4 @@
+using System;
 using Omniace.Modules;
 using Omniace.Models;
 using Omniace.UserControls;
@@ -27,7 +28,7 @@ namespace Omniace.ViewModels
         public void SlopePulseCount_Click(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 // While the GUI is not in Normal state, no dial handler is added and the border
                 // keeps its colour.
@@ -47,7 +48,7 @@ namespace Omniace.ViewModels
         public async void SlopePulseCount_RightTapped(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -57,7 +58,7 @@ namespace Omniace.ViewModels
             // Only an OK result sends a command, so a cancelled panel leaves Input unchanged. The
             // list is built from InputEnum with the current Input preselected, so SelectIndex is
             // cast back to InputEnum.
-            if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 //選択項目が変更されていればCIBにコマンド送信
                 SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
@@ -175,7 +176,7 @@ namespace Omniace.ViewModels
         public void SlopePulseIntegration_Click(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 // While the GUI is not Normal, no handler is registered. This handler sets
                 // SlopeBorderBrush, the same brush the pulse slope selector uses.
@@ -195,7 +196,7 @@ namespace Omniace.ViewModels
         public async void SlopePulseIntegration_RightTapped(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -204,7 +205,7 @@ namespace Omniace.ViewModels
             var result = await new UctlChSettingSelectItem(mainVM).ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_108Channel.InputEnum), (int)Input);
             // Only an OK result sends a command. The panel shows InputEnum values with the current
             // Input preselected.
-            if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 //選択項目が変更されていればCIBにコマンド送信
                 SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
@@ -311,7 +312,7 @@ namespace Omniace.ViewModels
         public void AutoReset_Click(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 // While the GUI is not Normal, the auto-reset dial handler is not registered.
                 return;
@@ -330,7 +331,7 @@ namespace Omniace.ViewModels
         public async void AutoReset_RightTapped(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -339,7 +340,7 @@ namespace Omniace.ViewModels
             var result = await new UctlChSettingSelectItem(mainVM).ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_108Channel.InputEnum), (int)Input);
             // The auto-reset panel lists InputEnum values and sends the choice through
             // SendCmdInput. A result other than OK sends nothing.
-            if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 //選択項目が変更されていればCIBにコマンド送信
                 SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
@@ -468,7 +469,7 @@ namespace Omniace.ViewModels
         public void GateTime_Click(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 // While the GUI is not Normal, the gate-time dial handler is not registered.
                 return;
@@ -487,7 +488,7 @@ namespace Omniace.ViewModels
         public async void GateTime_RightTapped(object sender, RoutedEventArgs e)
         {
             //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -496,7 +497,7 @@ namespace Omniace.ViewModels
             var result = await new UctlChSettingSelectItem(mainVM).ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_108Channel.InputEnum), (int)Input);
             // The gate-time panel also lists InputEnum values and sends the choice through
             // SendCmdInput. A result other than OK sends nothing.
-            if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 //選択項目が変更されていればCIBにコマンド送信
                 SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
