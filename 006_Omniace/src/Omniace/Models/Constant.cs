@@ -724,10 +724,11 @@ namespace Omniace.Models
 
         /// <summary>
         /// Values of the Mode property of the FFT and XY charts and settings: 0 for replay, 1 for
-        /// the monitor.
+        /// the monitor, 2 for an XY chart drawn as an interval graph.
         /// </summary>
         public static readonly int ModeSaisei = 0;
         public static readonly int ModeMonitor = 1;
+        public static readonly int ModeIntervalGraph = 2;
 
         /// <summary>
         /// Signals drawn from one RA30-105 channel in 8-channel mode: one per bit of its pulse byte.

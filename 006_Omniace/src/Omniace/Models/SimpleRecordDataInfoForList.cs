@@ -40,7 +40,12 @@ namespace Omniace.Models
         /// <summary>
         /// The start time in digits only (yyyyMMddHHmmss), for file names.
         /// </summary>
-        public string DateTimeForFileName => DateTimeToString.GetDateTimeFromWithDelimiter(DateTime).ToString("yyyyMMddHHmmss");
+        public string DateTimeForFileName => DateTimeForValue.ToString("yyyyMMddHHmmss");
+
+        /// <summary>
+        /// The start time ("yyyy/MM/dd HH:mm:ss" in the header) as a value.
+        /// </summary>
+        public System.DateTime DateTimeForValue => DateTimeToString.GetDateTimeFromWithDelimiter(DateTime);
 
         /// <summary>
         /// The record name the dialogs show.

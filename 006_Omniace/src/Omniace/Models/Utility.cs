@@ -8,6 +8,7 @@ using Windows.UI;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Media;
+using Omniace.ViewModels;
 using static Omniace.ViewModels.MainPageViewModel;
 using static Omniace.ViewModels.MainPageViewModel.RecDataPointRead;
 

@@ -1667,7 +1667,7 @@ namespace Omniace.Models
                     case nameof(Modules.Channel.ConversionScale):
                     case nameof(Modules.Channel.ViewMin):
                     case nameof(Modules.Channel.ViewMax):
-                    case nameof(Modules.Channel.InputRange):
+                    case "InputRange": // raised by every analog channel type
                         if (Mode != Constant.ModeIntervalGraph)
                         {
                             UpdateScaleX();
@@ -1701,7 +1701,7 @@ namespace Omniace.Models
                     case nameof(Modules.Channel.ConversionScale):
                     case nameof(Modules.Channel.ViewMin):
                     case nameof(Modules.Channel.ViewMax):
-                    case nameof(Modules.Channel.InputRange):
+                    case "InputRange": // raised by every analog channel type
                         if (Mode != Constant.ModeIntervalGraph)
                         {
                             UpdateScaleY();
