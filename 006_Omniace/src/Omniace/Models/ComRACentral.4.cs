@@ -229,7 +229,7 @@ namespace Omniace.Models
 						sendStr = UICommandCode.BSY.ToString();
 						break;
 					default:
-						if (Err == UICommandErr.OK)
+						if (Err == UICommandErr.None)
 						{
 							sendStr = Enum2TextConverter.GetEnumDescription(CmdCode);
 

@@ -338,6 +338,42 @@ namespace Omniace.Models
             return cmdResult;
         }
 
+        /// <summary>
+        /// One attempt of SendCmdRetRetry, as SendCmdRetAsync sends: queues the command under a new
+        /// id, sends it and waits for the reply filed under that id. sendOk is false when the
+        /// entry was dropped after its timeout with no reply; id names the entry either way. With no
+        /// server connected it answers NonServer at once, as a reply that a retry would not change.
+        /// </summary>
+        private async Task<(bool sendOk, CmdResult cmdResult, int id)> SendCmdRetOnce(CommandCode cmd, string parameter, int timeout)
+        {
+            if (HostName == null)
+                return (true, new CmdResult(Result.NonServer, CommandCode.NON), 0);  // サーバが存在しない
+
+            CommandInfo ci;
+            ci.commandCode = cmd;
+            ci.param = parameter;
+            ci.id = ++lastId;
+            cmdResultDic.Add(ci.id, null);
+            ci.prc = false;
+            ci.timeout = timeout;
+            SendList.Add(ci);
+            TcpSendCmd();
+
+            while (cmdResultDic[ci.id] == null)
+            {
+                if (SendList.FindIndex(_ci => _ci.id == ci.id) < 0 && cmdResultDic[ci.id] == null)
+                {
+                    cmdResultDic.Remove(ci.id);
+                    return (false, new CmdResult(Result.TimeOut, cmd), ci.id);
+                }
+                await Task.Delay(10);
+            }
+
+            var cmdResult = cmdResultDic[ci.id];
+            cmdResultDic.Remove(ci.id);
+            return (true, cmdResult, ci.id);
+        }
+
         //リトライあり
         public async Task<CmdResult> SendCmdRetAsyncRetr(CommandCode cmd, string parameter, int timeout,int retryCnt,int retrySpan)
         {

@@ -92,6 +92,10 @@ namespace Omniace.Models
         /// ポート
         /// </summary>
         public int Port { get; private set; }
+        /// <summary>
+        /// The recorder's address as Connect was given it; the per-command sends reconnect to it.
+        /// </summary>
+        public IPAddress IPAddress { get; private set; }
         public int UICmdPort { get; private set; }
         /// <summary>
         /// 受信区切り文字
@@ -276,6 +280,7 @@ namespace Omniace.Models
             //RA3100へ接続が成功した場合、対象サーバの名前とポートを保存
             this.HostName = inHostName;
             this.Port = inPort;
+            this.IPAddress = IPAddress.TryParse(hostName, out var ipAddress) ? ipAddress : Dns.GetHostAddresses(hostName)[0];
             this.UICmdPort = inPort2;
 
 
@@ -657,15 +662,15 @@ namespace Omniace.Models
             int maxTryCount = Constant.RetryTimes;
             int retryInterval = Constant.RetryInterval;
             int canceledFlag = 0;
-            CmdResult result = CmdResult.Ack;
+            CmdResult result = new CmdResult(CmdResult.Result.ACK, cmd);
             for (int i = 0; i < maxTryCount; i++)
             {
                 try
                 {
-                    (canceledFlag, result) = await MainUnitSendCmdBase(port, ipAddress, cmd, parameter);
+                    (canceledFlag, result) = await SendCmdRetWithOpenResult(port, ipAddress, cmd, parameter);
                     // Any reply other than Busy ends the loop before the sleep, so a successful
                     // send is not delayed.
-                    if (result != CmdResult.Busy)
+                    if (!(result.Ret == CmdResult.Result.NAK && result.CmdCode == CommandCode.BSY))
                         break;
                 }
                 catch (Exception e)
@@ -673,7 +678,7 @@ namespace Omniace.Models
                     if (i < maxTryCount - 1)
                         System.Diagnostics.Debug.Print(e.Message);
                     else
-                        return (-1, CmdResult.Ack);
+                        return (-1, new CmdResult(CmdResult.Result.ACK, cmd));
                 }
 
                 // The thread also sleeps after a caught exception. This blocks the calling thread

@@ -173,7 +173,7 @@ namespace Omniace.Models
                 // The printer error goes after the comma and the UI error before it, both under
                 // E14.
                 string strcmd = "," + Convert.ToInt32(Err);
-                return await ComRACentral.SendCmdRetRetry(ComRACentral.CommandCode.E14, strcmd);
+                return await ComRACentral.SendCmdRet(ComRACentral.CommandCode.E14, strcmd, Constant.CmdTimeOut_60s);
             }
         }
 
@@ -187,7 +187,7 @@ namespace Omniace.Models
             using (var printinglock = await ComRACentral.PrintingAsyncLock.LockAsync())
             {
                 string strcmd = Convert.ToInt32(Err) + ",";
-                return await ComRACentral.SendCmdRetRetry(ComRACentral.CommandCode.E14, strcmd);
+                return await ComRACentral.SendCmdRet(ComRACentral.CommandCode.E14, strcmd, Constant.CmdTimeOut_60s);
             }
         }
 
@@ -200,7 +200,7 @@ namespace Omniace.Models
         {
             using (var printinglock = await ComRACentral.PrintingAsyncLock.LockAsync())
             {
-                return await ComRACentral.SendCmdRetRetry(ComRACentral.CommandCode.E11, str);
+                return await ComRACentral.SendCmdRet(ComRACentral.CommandCode.E11, str, Constant.CmdTimeOut_60s);
             }
         }
     }
