@@ -4,6 +4,7 @@ using Microsoft.Graphics.Canvas.Geometry;
 using Windows.UI;
 using Windows.UI.Xaml.Media.Imaging;
 using Microsoft.Toolkit.Uwp.UI.Controls;
+using System;
 using System.Collections.Generic;
 using Windows.UI.Text;
 

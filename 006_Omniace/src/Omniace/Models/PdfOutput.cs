@@ -31,7 +31,7 @@ namespace Omniace.Models
 
         public bool DuringOutput { get; private set; } = false;
 
-        public CsvOutput.FunctionEnum Function { get; set; } = CsvOutput.FunctionEnum.File;
+        public CsvOutput.FunctionEnum Function { get; set; } = CsvOutput.FunctionEnum.CsvOutput;
 
         public enum DeviceEnum
         {
@@ -181,7 +181,7 @@ namespace Omniace.Models
                 new[] { "System.FreeSpace", "System.Capacity" });
                 // In simulator mode both the local temp drive and the recorder's reported SSD
                 // space must exceed the threshold.
-                return ((UInt64)propTargetDrive["System.FreeSpace"] > Constant.PdfOutputEnabelRemaining_Byte) && (MainViewModel.MainControl.RA3100.RA3100Status.SSDRemaining > Constant.PdfOutputEnabelRemaining_Byte);
+                return ((UInt64)propTargetDrive["System.FreeSpace"] > Constant.PdfOutputEnabelRemaining_Byte) && (MainViewModel.MainControl.RA3100.RA3100Status.SSDRemaining > (long)Constant.PdfOutputEnabelRemaining_Byte);
             }
             else
             {

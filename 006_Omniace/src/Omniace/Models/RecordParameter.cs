@@ -3,7 +3,6 @@ using Prism.Mvvm;
 using UwpGBM;
 using System.Text;
 using Omniace.ViewModels;
-using static Omniace.ViewModels.MessageManageViewModel;
 using static Omniace.Models.Constant;
 using System.Runtime.CompilerServices;
 
@@ -97,7 +96,7 @@ namespace Omniace.Models
     {
         public int RecordActive { get; private set; } = 0;
         public SamplingTime SamplingTime { get; private set; } = new SamplingTime();
-        public Constant.RA3100RecordParameter.SampleDataType DataType { get; private set; }
+        public RA3100RecordParameter.SampleDataType DataType { get; private set; }
         public int OneSampleDataSizeFromModuleParameter { get; set; } // GBM送信データサイズ計算用。モジュールが返却するパラメータから算出。
 
         /// <summary>
@@ -137,7 +136,7 @@ namespace Omniace.Models
             {
                 isChanged = true;
             }
-            DataType = (Constant.RA3100RecordParameter.SampleDataType)gBMSampleData.dVal[GBMStructure.GBMRecordParameter.DataType];
+            DataType = (RA3100RecordParameter.SampleDataType)gBMSampleData.dVal[GBMStructure.GBMRecordParameter.DataType];
 
             if (isChanged)
             {
@@ -166,7 +165,7 @@ namespace Omniace.Models
 
         public int BlockNum { get; private set; }
         
-        public Constant.RA3100RecordParameter.MemRecordSampleSizeEnum BlockSampleSize { get; private set; }
+        public RA3100RecordParameter.MemRecordSampleSizeEnum BlockSampleSize { get; private set; }
 
         public double PreTriggerPosition { get; private set; }
 
@@ -209,7 +208,7 @@ namespace Omniace.Models
             BlockNum = gBMSampleData.dVal[GBMStructure.GBMRecordParameter.MemRecordBlockNum];
             // Only the low word of the sampling size is read; the enum value is converted to a
             // sample count by GetBlockSampleSize.
-            BlockSampleSize = (Constant.RA3100RecordParameter.MemRecordSampleSizeEnum)gBMSampleData.dVal[GBMStructure.GBMRecordParameter.MemRecordSamplingSizeL];
+            BlockSampleSize = (RA3100RecordParameter.MemRecordSampleSizeEnum)gBMSampleData.dVal[GBMStructure.GBMRecordParameter.MemRecordSamplingSizeL];
             // The frame carries the position in hundredths, so 5000 becomes 50.0.
             PreTriggerPosition = gBMSampleData.dVal[GBMStructure.GBMRecordParameter.PreTriggerPosition] / 100.0;
 

@@ -586,7 +586,7 @@ namespace Omniace.Models
             // stops the run and marks it StopByRecord.
             if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
-                if (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasuteState.Stop
+                if (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasureStateEnum.Stop
                      || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                      || MainViewModel.RecDataSelectedFolderName == string.Empty)
                 {
@@ -763,7 +763,7 @@ namespace Omniace.Models
                                         // The same record and playback conditions as CheckAbort,
                                         // checked per sample so a chunk stops part way through.
                                         if (App.UIFMode.Mode == UIFMode.mode.Standalone
-                                         && (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasuteState.Stop
+                                         && (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasureStateEnum.Stop
                                             || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                                             || MainViewModel.RecDataSelectedFolderName == string.Empty))
                                         {

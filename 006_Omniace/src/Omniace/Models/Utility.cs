@@ -249,7 +249,7 @@ namespace Omniace.Models
 		/// <param name="secondFolderPath">次点検索フォルダ</param>
 		/// <returns>(Profile, メジャーバージョン)</returns>
 		/// <exception cref="Exception">設定ファイルが無かった時の例外</exception>
-		public static async Task<(Profile, int)> OpenSettingFile(string fileName, StorageFolder folderPath, StorageFolder secondFolderPath)
+		public static async Task<(Profile profile, int version)> OpenSettingFile(string fileName, StorageFolder folderPath, StorageFolder secondFolderPath)
 		{
 			// With no preferred folder nothing is loaded and the caller receives a null profile
 			// with version 1.

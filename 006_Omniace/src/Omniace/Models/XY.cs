@@ -2444,9 +2444,8 @@ namespace Omniace.Models
             {
                 return (false, UICommandMode.NAK, UICommandErr.RangeOver, "", 1);
             }
-            else if (this.MainControl.RA3100.Slot[xSlot - 1].Status == Slot.SlotStatus.None ||
-                     this.MainControl.RA3100.Slot[xSlot - 1].Status == Slot.SlotStatus.Mounting ||
-                     this.MainControl.RA3100.Slot[xSlot - 1].Status == Slot.SlotStatus.Unknown)
+            else if (this.MainControl.RA3100.Slot[xSlot - 1].Status != Slot.SlotStatus.Inserted &&
+                     this.MainControl.RA3100.Slot[xSlot - 1].Status != Slot.SlotStatus.NewInserted)
             {
                 return (false, UICommandMode.NAK, UICommandErr.RangeOver, "", 1);
             }
