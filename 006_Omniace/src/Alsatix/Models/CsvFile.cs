@@ -391,7 +391,7 @@ namespace Omniace.Models
 					samplingStr = (samplingTime.Period != -1) ? samplingTime.Period.ToString().Replace(".", decimalSymbol) + samplingTime.Unit : samplingTime.Unit;
 					// An SSD recording is Normal only for the Normal data type. Any other type is
 					// written as P-P.
-					dataType = (MainViewModel.MainControl.RA3100ForSaisei.RA3100RecordParameter.SSDRecordParameter.DataType == RA3100RecordParameter.SSDRecordParameterData.DataTypeEnum.Normal) ? DEF_NORMAL : DEF_PP;
+					dataType = (MainViewModel.MainControl.RA3100ForSaisei.RA3100RecordParameter.SSDRecordParameter.DataType == RA3100RecordParameter.SampleDataType.Normal) ? DEF_NORMAL : DEF_PP;
 					break;
 				case MainPageViewModel.RecordType.Memory:
 					sb.Append("Record Type" + separator + "MEMORY").Append(Environment.NewLine);
@@ -879,9 +879,9 @@ namespace Omniace.Models
 			.Append(" [WaveINV=" + WaveInversionAry[Convert.ToInt32(channel.WaveInversion)] + "]");
 
 			var rangeText = string.Empty;
-			// V2000times selects the 0.5 Vrms table, and every other value selects the 2 Vrms
+			// BV0_5Vrms selects the 0.5 Vrms table, and every other value selects the 2 Vrms
 			// table.
-			if (channel.BV == ModuleRA30_104Channel.BVEnum.V2000times)
+			if (channel.BV == ModuleRA30_104Channel.BVEnum.BV0_5Vrms)
 			{
 					rangeText = RA30_104Range0_5VrmsInfo[(int)channel.InputRange];
 			}
@@ -1034,9 +1034,9 @@ namespace Omniace.Models
 			.Append(" [OFFSET=" + ((float)channel.ConversionSetting.GetOffset()).ToString().Replace(".", decimalSymbol) + "]")
 			.Append(" [WaveINV=" + WaveInversionAry[Convert.ToInt32(channel.WaveInversion)] + "]");
 
-			// The ms mode reads InputRange through the V enum, and the other mode through the Vrms
-			// enum. The RMS field is "---" in ms mode.
-			if (channel.measMode == ModuleRA30_107Channel.MeasModeEnum.ms)
+			// The DC mode reads InputRange through the V enum, and the other mode through the Vrms
+			// enum. The RMS field is "---" in DC mode.
+			if (channel.measMode == ModuleRA30_107Channel.MeasModeEnum.DC)
 			{
 				sb.Append(" [RANGE=" + Converters.Enum2TextConverter.GetEnumDescription((ModuleRA30_107Channel.InputRangeVEnum)channel.InputRange).Replace(" ", "") + "]")
 			.Append(" [COUPLING=" + Converters.Enum2TextConverter.GetEnumDescription(channel.Input) + "]")
@@ -1085,7 +1085,7 @@ namespace Omniace.Models
 			.Append(ActiveAry[Convert.ToInt32(channel.Active)] + separator);
 			// With conversion off, the fixed values 1 and 0 are written instead of the stored
 			// ones.
-			if (channel.ConversionSetting.ConversionType == ModuleRA30_108Channel.ConversionEnum.OFF)
+			if (channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.None)
 			{
 				sb.Append("[GAIN=1]")
 				.Append(" [OFFSET=0]");

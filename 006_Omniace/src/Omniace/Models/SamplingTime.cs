@@ -1160,7 +1160,7 @@ namespace Omniace.Models
         /// CSVファイル出力に使う
         /// </summary>
         /// <returns></returns>
-        public (float,string) GetPeriodForCsv()
+        public (float Period, string Unit) GetPeriodForCsv()
         {
             // -1 stays as the period for EXTERNAL, USER, EXTERNALSSD and EXTERNALPRT, since their
             // cases never set it. Readers of the CSV value must handle it.

@@ -445,7 +445,7 @@ namespace Omniace.Models
 		/// <param name="fileName"></param>
 		/// <param name="option"></param>
 		/// <returns></returns>
-		public static async Task<StorageFile> CreateFileAsyncRetry(StorageFolder folder, string fileNameWithExtention, CreationCollisionOption option)
+		public static async Task<StorageFile> CreateFileAsyncRetry(this StorageFolder folder, string fileNameWithExtention, CreationCollisionOption option)
 		{
 			StorageFile file = null;
 			// Up to five attempts; a null result with no exception retries, and the exception from
@@ -479,7 +479,7 @@ namespace Omniace.Models
 		/// <param name="folderPath"></param>
 		/// <param name="option"></param>
 		/// <returns></returns>
-		public static async Task<StorageFolder> CreateFolderAsyncRetry(StorageFolder baseFolder, string folderPath, CreationCollisionOption option)
+		public static async Task<StorageFolder> CreateFolderAsyncRetry(this StorageFolder baseFolder, string folderPath, CreationCollisionOption option)
 		{
 			StorageFolder folder = null;
 			// Same retry rule as file creation: five attempts, rethrowing only the last failure.

@@ -23,6 +23,7 @@ namespace Omniace.Modules
         public OSC_Ext2Enum OSC_Ext2 { get; set; }
         public ACStrainEnum ACStrain { get; set; }
         public int Ext2Pattern { get; set; }
+        public LimitEnum Limit { get; set; }
 
         public ModuleRA30_112(string version, int slotNo) : base(CompareType, "RA30-112", version, 0, 0)
         {
@@ -42,6 +43,7 @@ namespace Omniace.Modules
             OSC_Ext2 = (OSC_Ext2Enum)(int)(object)gBMSampleData.dVal[Constant.GBMStructure.OSC_Ext2 + startIndex];
             ACStrain = (ACStrainEnum)(int)(object)gBMSampleData.dVal[Constant.GBMStructure.ACStrain + startIndex];
             Ext2Pattern = (int)(object)gBMSampleData.dVal[Constant.GBMStructure.Ext2Pattern + startIndex];
+            Limit = (LimitEnum)(int)(object)gBMSampleData.dVal[Constant.GBMStructure.Limit + startIndex];
         }
 
         public enum FilterEnum
@@ -80,6 +82,17 @@ namespace Omniace.Modules
             Ext,
         }
 
+        /// <summary>
+        /// The sampling limit the module reports (written as LIMIT in CSV headers).
+        /// </summary>
+        public enum LimitEnum
+        {
+            [Description("High")]
+            High,
+            [Description("Low")]
+            Low,
+        }
+
         public enum ACStrainEnum
         {
             [Description("Internal")]
@@ -99,6 +112,7 @@ namespace Omniace.Modules
                 public static int OSC_Ext2 { get; private set; } = Ext1Pattern + 1;
                 public static int ACStrain { get; private set; } = OSC_Ext2 + 1;
                 public static int Ext2Pattern { get; private set; } = ACStrain + 1;
+                public static int Limit { get; private set; } = Ext2Pattern + 1;
             }
         }
     }
