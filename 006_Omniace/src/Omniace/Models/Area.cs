@@ -55,7 +55,7 @@ namespace Omniace.Models
         /// </summary>
         public void Height_InputValuePanelAfterProc(Result r, UserControls.UctlInputValueBox box)
         {
-            if (r.ResultType == ResultTypeEnum.Enter)
+            if (r.ResultType == Result.ResultTypeEnum.Enter)
                 box.InputValue = Math.Ceiling((double)((float)r.InputValue / 2.5f)) * 2.5;
         }
 

@@ -424,7 +424,7 @@ namespace Omniace.Models
             BinaryDataHeader.ModuleSpecific ra30_108ModuleSpecific = null;
             switch (channel.InputMode)
             {
-                case Omniace.Modules.ModuleRA30_108Channel.InputModeEnum.InputVoltage:
+                case Omniace.Modules.ModuleRA30_108Channel.InputModeEnum.AD:
                     ra30_108ModuleSpecific = RA30_108_InputVoltModuleSpecificConstaraction(channel);
                     break;
                 default:
@@ -855,7 +855,8 @@ namespace Omniace.Models
                     OneSampleSize = oneSampleSize_withoutStatus_Normal,
                     NumOfBlocks = ra3100.RA3100RecordParameter.MemRecordParameter.BlockNum,
                     BlockSamplePoints = (BinaryDataHeader.MemoryBlockSamplePoints)ra3100.RA3100RecordParameter.MemRecordParameter.BlockSampleSize,
-                    EndlessMode = ra3100.RA3100RecordParameter.MemRecordParameter.RecordActive == (uint)Omniace.CommonData.RecordActive.Endless ? BinaryDataHeader.OnOff.ON : BinaryDataHeader.OnOff.OFF
+                    // RecordActive 2 is the endless memory recording, which reuses the blocks in turn (RA3100MemStatus).
+                    EndlessMode = ra3100.RA3100RecordParameter.MemRecordParameter.RecordActive == 2 ? BinaryDataHeader.OnOff.ON : BinaryDataHeader.OnOff.OFF
                 };
 
                 BinaryDataHeader.ValueType preTriggerPosition = new BinaryDataHeader.ValueType()

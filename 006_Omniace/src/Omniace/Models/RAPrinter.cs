@@ -1048,7 +1048,7 @@ namespace Omniace.Models
                 case DataSpeedEnum.Ext:
                     return 3000;
                 case DataSpeedEnum.AnySpeed:
-                    var v = dataSpeed.AnySpeedSetting.SpeedValue * (dataSpeed.AnySpeedSetting.SpeedUnit == AnySpeedUnit.MM_S ? 60 : 1);
+                    var v = dataSpeed.AnySpeedSetting.SpeedValue * (dataSpeed.AnySpeedSetting.SpeedUnit == AnySpeed.Unit.mm_s ? 60 : 1);
                     return v;
                 default:
                     return 1;
