@@ -156,5 +156,157 @@ namespace Omniace.ViewModels
             Normal = 0,
             PP = 1,
         }
+
+        /// <summary>ペンレコ・紙送りキーの予約 (印字ループが次の周回で処理する)</summary>
+        public enum ReservedPenRecFeedEnum
+        {
+            OFF,
+            StartPenrec,
+            StopPenrec,
+            StartFeed,
+            StopFeed,
+            StopPenrecNextFeed,
+            StopFeedNextPenrec,
+        }
+
+        /// <summary>記録データ先読みの状態</summary>
+        public enum RecodDataPreReadStatus
+        {
+            WaitingRead,
+            Reading,
+            StopeRequest,
+            StopingRead,
+            StopingProcessing,
+            StopedRead,
+        }
+
+        /// <summary>印字を始めた操作の出どころ (キー、外部信号、UIFコマンド)</summary>
+        public enum PrintCtrlType
+        {
+            KEY,
+            SIG,
+            UIF,
+        }
+
+        /// <summary>印字するページの種類 (ヘッダ、アノテーション、フッタ、再生側はSaisei)</summary>
+        public enum PrintAnotationType
+        {
+            None,
+            Header,
+            Anotation,
+            Footer,
+            HeaderSaisei,
+            AnotationSaisei,
+            FooterSaisei,
+
+            Non = None,
+        }
+
+        /// <summary>フッタに表示している内容</summary>
+        public enum FooterStatusEnum
+        {
+            Menu,
+            Thumbnail,
+            Cursor,
+            PenRec,
+        }
+
+        /// <summary>テスト印字の状態</summary>
+        public enum TestPrintStatusEnum
+        {
+            Waiting,
+            WaitHeaderInfo,
+            HeaderPrinting,
+            TestPatternPrinting,
+            Closeing,
+
+            OFF = Waiting,
+        }
+
+        /// <summary>紙送りの状態</summary>
+        public enum FeedStatusEnum
+        {
+            Waiting,
+            Feeding,
+            Closeing,
+        }
+
+        /// <summary>サムネイルの拡大率 (GetThumbnailScaleIndex の順)</summary>
+        public enum ThumbnailScaleEnum
+        {
+            Scale10,
+            Scale20,
+            Scale50,
+            Scale100,
+            ScaleRecWhole,
+        }
+
+        /// <summary>
+        /// CH名の印字位置。本体とのやり取りでは 0, 1 (Right, Left はその別名)。
+        /// </summary>
+        public enum ChNamePrintPositionEnum
+        {
+            Center = 0,
+            ZeroPoint = 1,
+
+            Right = Center,
+            Left = ZeroPoint,
+        }
+
+        /// <summary>
+        /// トリガの論理 (OR, AND) と、トリガのピボットのタブ番号 (Stop, Start, Memory)
+        /// </summary>
+        public enum TriggerModeEnum
+        {
+            OR = 0,
+            AND = 1,
+
+            Stop = 1,
+            Start = 2,
+            Memory = 3,
+        }
+
+        /// <summary>データ伝送の期間 (本体とは数値でやり取り、設定ファイルには名前) と伝送する対象</summary>
+        public enum DataTransferModeEnum
+        {
+            Always,
+            Recording,
+            Manual,
+            All,
+            Saisei,
+            Record,
+        }
+
+        /// <summary>小数点の表記 (設定画面のコンボボックスの順)</summary>
+        public enum DecimalPointNotationEnum
+        {
+            Dot,
+            Comma,
+        }
+
+        /// <summary>ファイルのコピー先・一覧元のメディア</summary>
+        public enum SelectMediaTypeEnum
+        {
+            LocalDrive,
+            Memory,
+            Control,
+            ViewerUsb,
+            ViewerFTP,
+        }
+
+        /// <summary>SSD記録データを開いた画面</summary>
+        public enum FuncType
+        {
+            Yt,
+            Xy,
+            Fft,
+        }
+
+        /// <summary>編集する印字メニュー</summary>
+        public enum EditPrintMenuMode
+        {
+            EditPrintAnnotation,
+            EditPrintSaisei,
+        }
     }
 }
