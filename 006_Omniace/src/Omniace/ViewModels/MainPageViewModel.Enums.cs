@@ -1,3 +1,5 @@
+using Omniace.Models;
+
 namespace Omniace.ViewModels
 {
     public partial class MainPageViewModel
@@ -308,5 +310,86 @@ namespace Omniace.ViewModels
             EditPrintAnnotation,
             EditPrintSaisei,
         }
+
+        /// <summary>
+        /// 記録設定画面のプリセット。値は RA3100RecordParameter.PresetEnum と同じ順 (設定ファイルには数値で書かれる)。
+        /// </summary>
+        public enum PresetType
+        {
+            Notset = -1,
+            Normal = RA3100RecordParameter.PresetEnum.Normal,
+            StartTime = RA3100RecordParameter.PresetEnum.StartTime,
+            StartTrigger = RA3100RecordParameter.PresetEnum.StartTrigger,
+            IntervalTime = RA3100RecordParameter.PresetEnum.Interval,
+            StartTimeStartTrigger = RA3100RecordParameter.PresetEnum.StartTime_StartTrigger,
+            StartTriggerIntervalTime = RA3100RecordParameter.PresetEnum.StartTrigger_Interval,
+            StartTimeIntervalTime = RA3100RecordParameter.PresetEnum.StartTime_Interval,
+            StartTimeStartTriggerIntervalTime = RA3100RecordParameter.PresetEnum.StartTime_StartTrigger_Interval,
+            WindowRecord = RA3100RecordParameter.PresetEnum.Window,
+            Custom = RA3100RecordParameter.PresetEnum.Custom,
+        }
+
+        /// <summary>
+        /// カスタムプリセットの組合せ。値は CustomPattern の行番号 (名前が有効な機能を表す)。
+        /// MFG モードは Normal_RepeatRecord～Normal_StartTrig_StopTrig_RepeatRecord を、
+        /// R&amp;D モードは Interval と Interval_StartTrig～StartTime_StartTrig_Interval を隠す。
+        /// </summary>
+        public enum CustomPatternEnum
+        {
+            Normal,
+            Normal_StartTrig,
+            Normal_StopTrig,
+            Normal_StartTrig_StopTrig,
+            Normal_RepeatRecord,
+            Normal_StartTrig_RepeatRecord,
+            Normal_StopTrig_RepeatRecord,
+            Normal_StartTrig_StopTrig_RepeatRecord,
+            StartTime,
+            StartTime_StartTrig,
+            StartTime_StopTrig,
+            StartTime_StartTrig_StopTrig,
+            Interval,
+            Interval_StartTrig,
+            StartTime_Interval,
+            StartTime_StartTrig_Interval,
+            WindowRecord,
+            NumberOfCustomPattern,
+        }
+
+        /// <summary>CustomPattern の列 (カスタムプリセットのボタンと同じ順)</summary>
+        public enum CustomPatternParam
+        {
+            StartTrigerEnable,
+            StopTrigerEnable,
+            RepeatRecordEnable,
+            IntervalTimeEnable,
+            StartTimeEnable,
+            WindowRecordEnable,
+        }
+
+        /// <summary>
+        /// カスタムプリセットの各組合せ (行、CustomPatternEnum) で有効になる機能 (列、CustomPatternParam)
+        /// </summary>
+        public bool[,] CustomPattern { get; } =
+        {
+            //  StartTrig StopTrig Repeat Interval StartTime Window
+            { false, false, false, false, false, false },   // Normal
+            { true,  false, false, false, false, false },   // Normal_StartTrig
+            { false, true,  false, false, false, false },   // Normal_StopTrig
+            { true,  true,  false, false, false, false },   // Normal_StartTrig_StopTrig
+            { false, false, true,  false, false, false },   // Normal_RepeatRecord
+            { true,  false, true,  false, false, false },   // Normal_StartTrig_RepeatRecord
+            { false, true,  true,  false, false, false },   // Normal_StopTrig_RepeatRecord
+            { true,  true,  true,  false, false, false },   // Normal_StartTrig_StopTrig_RepeatRecord
+            { false, false, false, false, true,  false },   // StartTime
+            { true,  false, false, false, true,  false },   // StartTime_StartTrig
+            { false, true,  false, false, true,  false },   // StartTime_StopTrig
+            { true,  true,  false, false, true,  false },   // StartTime_StartTrig_StopTrig
+            { false, false, false, true,  false, false },   // Interval
+            { true,  false, false, true,  false, false },   // Interval_StartTrig
+            { false, false, false, true,  true,  false },   // StartTime_Interval
+            { true,  false, false, true,  true,  false },   // StartTime_StartTrig_Interval
+            { false, false, false, false, false, true  },   // WindowRecord
+        };
     }
 }
