@@ -366,30 +366,5 @@ namespace Omniace.ViewModels
             StartTimeEnable,
             WindowRecordEnable,
         }
-
-        /// <summary>
-        /// カスタムプリセットの各組合せ (行、CustomPatternEnum) で有効になる機能 (列、CustomPatternParam)
-        /// </summary>
-        public bool[,] CustomPattern { get; } =
-        {
-            //  StartTrig StopTrig Repeat Interval StartTime Window
-            { false, false, false, false, false, false },   // Normal
-            { true,  false, false, false, false, false },   // Normal_StartTrig
-            { false, true,  false, false, false, false },   // Normal_StopTrig
-            { true,  true,  false, false, false, false },   // Normal_StartTrig_StopTrig
-            { false, false, true,  false, false, false },   // Normal_RepeatRecord
-            { true,  false, true,  false, false, false },   // Normal_StartTrig_RepeatRecord
-            { false, true,  true,  false, false, false },   // Normal_StopTrig_RepeatRecord
-            { true,  true,  true,  false, false, false },   // Normal_StartTrig_StopTrig_RepeatRecord
-            { false, false, false, false, true,  false },   // StartTime
-            { true,  false, false, false, true,  false },   // StartTime_StartTrig
-            { false, true,  false, false, true,  false },   // StartTime_StopTrig
-            { true,  true,  false, false, true,  false },   // StartTime_StartTrig_StopTrig
-            { false, false, false, true,  false, false },   // Interval
-            { true,  false, false, true,  false, false },   // Interval_StartTrig
-            { false, false, false, true,  true,  false },   // StartTime_Interval
-            { true,  false, false, true,  true,  false },   // StartTime_StartTrig_Interval
-            { false, false, false, false, false, true  },   // WindowRecord
-        };
     }
 }
