@@ -55,7 +55,7 @@ namespace Omniace.ViewModels
                 // prohibited, or while measuring with printer recording and printing both active.
                 if (PrintStatus != PrintKeyStatusEnum.Invalid ||
                     PrintProhibit == true ||
-                    (MeasureState != RecordState.Invalid && MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.RecordActive == 1 && MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.PrintActive))
+                    (MeasureState != MeasureStateEnum.Idle && MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.RecordActive == 1 && MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.PrintActive))
                 {
                     PrintFeedingEnabled = false;
                     // During feeding the button keeps its current look so the running feed still
@@ -84,7 +84,7 @@ namespace Omniace.ViewModels
             {
                 // A screenshot print is allowed only when not measuring, printing is idle or
                 // long-pressed, and printing is not prohibited.
-                if (MeasureState == RecordState.Invalid)
+                if (MeasureState == MeasureStateEnum.Idle)
                 {
                     if (PrintStatus == PrintKeyStatusEnum.Invalid || PrintStatus == PrintKeyStatusEnum.LongPressed)
                     {
@@ -103,7 +103,7 @@ namespace Omniace.ViewModels
         {
             await Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, () =>
             {
-                if (MeasureState == RecordState.Invalid && PrintStatus == PrintKeyStatusEnum.Invalid && PrintProhibit == false)
+                if (MeasureState == MeasureStateEnum.Idle && PrintStatus == PrintKeyStatusEnum.Invalid && PrintProhibit == false)
                 {
                     TextPrintingEnabledMonitor = true;
                     TextPrintingEnabledSaisei = true;
@@ -124,7 +124,7 @@ namespace Omniace.ViewModels
                         TextPrintingEnabledMonitor = true;
                         TextPrintingEnabledSaisei = false;
                     }
-                    else if (MeasureState != RecordState.Invalid &&
+                    else if (MeasureState != MeasureStateEnum.Idle &&
                         (MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.RecordActive == 0 || !MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.PrintActive) &&
                         PrintStatus == PrintKeyStatusEnum.Invalid)
                     {

@@ -2,6 +2,7 @@ using Omniace.Models;
 using static Omniace.Models.ComRACentral;
 using Omniace.UserControls;
 using Prism.Windows.Mvvm;
+using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using Windows.ApplicationModel.Resources;
@@ -216,6 +217,19 @@ namespace Omniace.ViewModels
                 });
         }
 
+        /// <summary>
+        /// The long-click timer ran out while the key was still held: the press counts as long.
+        /// </summary>
+        private void PrintKeyLongClickCheckTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+        {
+            PrintKeyLongClickCheckTimer.Elapsed -= new System.Timers.ElapsedEventHandler(PrintKeyLongClickCheckTimer_Elapsed);
+            PrintKeyLongClickCheckTimer.Stop();
+            if (PrintStatus == PrintKeyStatusEnum.JudgingLongShortPress)
+            {
+                LongPressed();
+            }
+        }
+
         // 印刷キーが離された場合
         private async void OnPrintKeyReleased()
         {
@@ -229,7 +243,7 @@ namespace Omniace.ViewModels
                     PrintKeyLongClickCheckTimer.Stop();
                     // A release that comes before the long-press timer fires counts as a short
                     // press. In every other state the release is ignored.
-                    OnPrintKeyShortPressed();
+                    _ = PrintBoardGraph();
                     break;
 
                 default:

@@ -335,7 +335,7 @@ namespace Omniace.ViewModels
                         if (viewModel.PrintByPrintBtnClickEnable == true)
                         {
                             viewModel.Doring_UICommandPrintControl_PENREC = true;
-                            printCtrl = await viewModel.OnPrintKeyShortPressed();
+                            printCtrl = await viewModel.PrintBoardGraph();
                             // If the key press started nothing (a result of 0), the in-progress
                             // flag set just above is cleared again.
                             if (printCtrl == 0)
@@ -352,7 +352,7 @@ namespace Omniace.ViewModels
                     case "3":
                         if (viewModel.OpenScreenShotDialogEnable == true)
                         {
-                            viewModel.OnPrintKeyLongPressed();
+                            viewModel.LongPressed();
                         }
                         else
                         {

@@ -74,10 +74,10 @@ namespace Omniace.ViewModels
                         try
                         {
                             //記録設定モードの場合
-                            await SaveGUISettingKiroku(recordFolder);
+                            await SaveGUISettingKiroku(recordFolder, 2);
                             // Runs only if the screen settings saved without throwing; a failure
                             // skips the device settings for this folder.
-                            await XyBase.SaveSettingFile(recordFolder);
+                            await XyBase.SaveSettingFile(recordFolder, 2);
                         }
                         catch (Exception ex)
                         {
@@ -89,8 +89,8 @@ namespace Omniace.ViewModels
                         try
                         {
                             //メモリリード設定モードの場合
-                            await SaveGUISettingKiroku(SettingFolder);
-                            await XyBase.SaveSettingFile(SettingFolder);
+                            await SaveGUISettingKiroku(SettingFolder, 1);
+                            await XyBase.SaveSettingFile(SettingFolder, 1);
                         }
                         catch (Exception ex)
                         {

@@ -11,6 +11,29 @@ namespace Omniace.ViewModels
     public partial class MainPageViewModel
     {
         /// <summary>
+        /// 印字LEDの表示 (0:消灯 1:印字中 2:印字停止検査中) を本体へ書き込む
+        /// </summary>
+        public void UpdatePrintLED(int mode)
+        {
+            this.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.PrintLED, Convert.ToInt64(mode));
+        }
+
+        /// <summary>
+        /// The I00 reply to a test print's header request: on ACK its content becomes the header
+        /// text and the test print goes on to HeaderPrinting; on NAK it stays in WaitHeaderInfo,
+        /// whose next pass asks again.
+        /// </summary>
+        private void ComRACentral_ComResI00Recieved(object sender, ComRACentral.RecieveCmdResponseEventArgs e)
+        {
+            this.MainControl.ComRACentral.ComResI00Recieved -= ComRACentral_ComResI00Recieved;
+            if (e.Ret == ComRACentral.RecieveCmdResponseEventArgs.Result.ACK && this.testPrintStatus == TestPrintStatusEnum.WaitHeaderInfo)
+            {
+                this.testPrintHeaderString = e.Param;
+                this.testPrintStatus = TestPrintStatusEnum.HeaderPrinting;
+            }
+        }
+
+        /// <summary>
         /// The print timer (100 ms, started in standalone mode) runs one pass per tick.
         /// </summary>
         private async void PrintLoopTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
@@ -168,7 +191,7 @@ namespace Omniace.ViewModels
                     }
                 }
 
-                await this.UpdatePrintEnableStatus();
+                await this.UpdatePrintEnable();
 
                 // The on-screen parameter status is refreshed only when the status changed between
                 // passes.
@@ -340,7 +363,7 @@ namespace Omniace.ViewModels
                                                 this.printPt = 0;
                                             }
 
-                                            this.MainControl.ComRACentral.SendCmdRetRetry(ComRACentral.CommandCode.E11, $"3,FEED START {FeedStartType.ToString()}");
+                                            this.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.E11, $"3,FEED START {FeedStartType.ToString()}");
 
                                             //フィードスタート信号をメカコンへ送る
                                             await this.MainControl.BuiltInPrinter.FeedStart(true);
@@ -415,7 +438,7 @@ namespace Omniace.ViewModels
                                             this.FeedBtnForeground = new SolidColorBrush(Constant.UnCheckedForegroundColor);
                                         });
 
-                                        this.MainControl.ComRACentral.SendCmdRetRetry(ComRACentral.CommandCode.E11, $"3,FEED STOP {FeedStopType.ToString()}");
+                                        this.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.E11, $"3,FEED STOP {FeedStopType.ToString()}");
 
                                         this.FeedStatus = FeedStatusEnum.Waiting;
                                         this.PrintStatus = PrintKeyStatusEnum.Waiting;

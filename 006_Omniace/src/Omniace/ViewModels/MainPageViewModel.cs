@@ -1729,6 +1729,8 @@ namespace Omniace.ViewModels
 
         TestPrintStatusEnum testPrintStatus;
 
+        FeedStatusEnum FeedStatus;
+
         PrintKeyStatusEnum prePrintStatus;
 
 
