@@ -47,7 +47,7 @@ namespace Omniace.ViewModels
            await Dispatcher.RunTaskAsync(UpdatePrintEnable);
         }
 
-        async Task UpdatePrintEnable()
+        public async Task UpdatePrintEnable()
         {
             await Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, () =>
             {

@@ -145,7 +145,7 @@ namespace Omniace.Models
                         // values. This happens for every recognised command, queries included.
                         GBMCheckTimer_Elapsed(null, null);
                         await MainPageViewModel.ProcTransitionMeasureState();
-                        await MainPageViewModel.UpdatePrintEnableStatus();
+                        await MainPageViewModel.UpdatePrintEnable();
 
                         try
                         {
