@@ -29,6 +29,16 @@ namespace Omniace.ViewModels
     public partial class MainPageViewModel : ViewModelBase
     {
         /// <summary>
+        /// 本体の状態から計測状態を移し、状態枠と記録状態の表示をそれに合わせる
+        /// </summary>
+        public async Task ProcTransitionMeasureState()
+        {
+            await MeasureStateUpdate();
+            GUIDisplayStateUpdate();
+            RecordStatusUpdate();
+        }
+
+        /// <summary>
         /// Maps the recorder's reported status onto MeasureState, moving only when the state
         /// differs; statuses not listed here leave MeasureState unchanged.
         /// </summary>
