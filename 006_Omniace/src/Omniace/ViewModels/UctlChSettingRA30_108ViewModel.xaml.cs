@@ -1,3 +1,4 @@
+using System;
 using Omniace.Models;
 using static Omniace.Models.ComRACentral;
 using Omniace.Modules;
@@ -19,7 +20,7 @@ namespace Omniace.ViewModels
         {
             // Ignored unless the screen is in the normal display state, so no list opens over
             // another dialog or state.
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
             // The panel is disposed when this block ends, after the awaited selection has
             // returned.
@@ -32,7 +33,7 @@ namespace Omniace.ViewModels
                                                                    typeof(ModuleRA30_108Channel.InputRangeEnum_Frequency),
                                                                    (int)InputRangeFrequency);
                 // Only Ok sends a command; any other result leaves the setting untouched.
-                if (selectResult.ResultType == UctlSelectBoxDialog.Result.ResultType.Ok)
+                if (selectResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                     SendCmdInputRangeFrequency((ModuleRA30_108Channel.InputRangeEnum_Frequency)selectResult.SelectIndex);
             }
         }
@@ -83,7 +84,7 @@ namespace Omniace.ViewModels
 
         async void Cmd_InputRangeRotationSpeed()
         {
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
             using (UctlChSettingSelectItem selectItemPanel = new UctlChSettingSelectItem(mainVM))
             {
@@ -91,7 +92,7 @@ namespace Omniace.ViewModels
                     await selectItemPanel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"),
                                                                    typeof(ModuleRA30_108Channel.InputRangeEnum_RotationSpeed),
                                                                    (int)InputRangeRotationSpeed);
-                if (selectResult.ResultType == UctlSelectBoxDialog.Result.ResultType.Ok)
+                if (selectResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                     SendCmdInputRangeRotationSpeed((ModuleRA30_108Channel.InputRangeEnum_RotationSpeed)selectResult.SelectIndex);
             }
         }
@@ -131,7 +132,7 @@ namespace Omniace.ViewModels
 
         async void Cmd_InputRangePulseWidth()
         {
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
             using (UctlChSettingSelectItem selectItemPanel = new UctlChSettingSelectItem(mainVM))
             {
@@ -139,7 +140,7 @@ namespace Omniace.ViewModels
                     await selectItemPanel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"),
                                                                    typeof(ModuleRA30_108Channel.InputRangeEnum_PulseWidth),
                                                                    (int)InputRangePulseWidth);
-                if (selectResult.ResultType == UctlSelectBoxDialog.Result.ResultType.Ok)
+                if (selectResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                     SendCmdInputRangePulseWidth((ModuleRA30_108Channel.InputRangeEnum_PulseWidth)selectResult.SelectIndex);
             }
         }
@@ -179,7 +180,7 @@ namespace Omniace.ViewModels
 
         async void Cmd_InputRangeDutyRatio()
         {
-            if (mainVM.GUIDisplayState != GUIDisplayStateEnum.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
             using (UctlChSettingSelectItem selectItemPanel = new UctlChSettingSelectItem(mainVM))
             {
@@ -187,7 +188,7 @@ namespace Omniace.ViewModels
                     await selectItemPanel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"),
                                                                    typeof(ModuleRA30_108Channel.InputRangeEnum_DutyRatio),
                                                                    (int)InputRangeDutyRatio);
-                if (selectResult.ResultType == UctlSelectBoxDialog.Result.ResultType.Ok)
+                if (selectResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                     SendCmdInputRangeDutyRatio((ModuleRA30_108Channel.InputRangeEnum_DutyRatio)selectResult.SelectIndex);
             }
         }

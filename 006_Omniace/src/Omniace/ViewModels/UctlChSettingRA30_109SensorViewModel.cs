@@ -134,7 +134,7 @@ namespace Omniace.ViewModels
 
         public void Sensor_Click(object sender, RoutedEventArgs e)
         {
-            if(this.mainVM.GUIDisplayState != Enum_GUIDisplayState.Normal){
+            if(this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal){
                 return;
             }
             this.mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(this.Sensor_JogdialRotationChanged);
@@ -143,13 +143,13 @@ namespace Omniace.ViewModels
 
         public async void Sensor_RightTapped(object sender, RoutedEventArgs e)
         {
-            if(this.mainVM.GUIDisplayState != Enum_GUIDisplayState.Normal){
+            if(this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal){
                 return;
             }
             using (UctlChSettingSelectItem itemPanel = new UctlChSettingSelectItem(this.mainVM))
             {
                 UctlChSettingSelectItem.Result result = await itemPanel.ShowSelectItemPanelAsync(Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("Sensor_"), typeof(Modules.ModuleRA30_109Channel.SensorEnum), (int)this.Sensor);
-                if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     this.SendCmdSensor((Modules.ModuleRA30_109Channel.SensorEnum)result.SelectIndex);
                 }
@@ -212,7 +212,7 @@ namespace Omniace.ViewModels
 
         public void SensorSensitivity_Click(object sender, RoutedEventArgs e)
         {
-            if(this.mainVM.GUIDisplayState != Enum_GUIDisplayState.Normal){
+            if(this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal){
                 return;
             }
             this.mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(this.SensorSensitivity_JogdialRotationChanged);
@@ -267,7 +267,7 @@ namespace Omniace.ViewModels
 
         public async void SensorSensitivity_RightTapped(object sender, RoutedEventArgs e)
         {
-            if(this.mainVM.GUIDisplayState != Enum_GUIDisplayState.Normal){
+            if(this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal){
                 return;
             }
             using (UctlInputValuePanel inputPanel = new UctlInputValuePanel(this.mainVM))
@@ -280,7 +280,7 @@ namespace Omniace.ViewModels
                     ((ModuleRA30_109Channel)this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo]).SensorSensitivityMax,
                     ((ModuleRA30_109Channel)this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo]).SensorSensitivityMin
                     );
-                if (inputValue.ResultType == UctlInputValuePanel.ResultTypeEnum.Apply)
+                if (inputValue.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
                 {
                     int sensorSensitivity = (int)((decimal)(double)inputValue.InputValue * 100 / (decimal)((ModuleRA30_109Channel)this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo]).SensorSensitivityMin);
                     await this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, delegate ()
@@ -293,7 +293,7 @@ namespace Omniace.ViewModels
 
         public async void ExecuteTEDSLoading()
         {
-            if(this.mainVM.GUIDisplayState != Enum_GUIDisplayState.Normal){
+            if(this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal){
                 return;
             }
             if(this.ExecFlag){
@@ -358,7 +358,7 @@ namespace Omniace.ViewModels
 
         public void ChargeConverterGain_Click(object sender, RoutedEventArgs e)
         {
-            if(this.mainVM.GUIDisplayState != Enum_GUIDisplayState.Normal){
+            if(this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal){
                 return;
             }
             this.mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(this.ChargeConverterGain_JogdialRotationChanged);
@@ -367,13 +367,13 @@ namespace Omniace.ViewModels
 
         public async void ChargeConverterGain_RightTapped(object sender, RoutedEventArgs e)
         {
-            if(this.mainVM.GUIDisplayState != Enum_GUIDisplayState.Normal){
+            if(this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal){
                 return;
             }
             using (UctlChSettingSelectItem itemPanel = new UctlChSettingSelectItem(this.mainVM))
             {
                 UctlChSettingSelectItem.Result result = await itemPanel.ShowSelectItemPanelAsync(Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ChargeConverterGain_"), typeof(Modules.ModuleRA30_109Channel.ChargeConverterGainEnum), (int)this.ChargeConverterGain);
-                if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     this.SendCmdChargeConverterGain((Modules.ModuleRA30_109Channel.ChargeConverterGainEnum)result.SelectIndex);
                 }
