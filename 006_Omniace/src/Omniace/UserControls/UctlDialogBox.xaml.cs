@@ -36,7 +36,7 @@ namespace Omniace.UserControls
         public enum DialogResult { OK, Cancel };
         private DialogResult result;
         private bool closeFlag;
-        public async Task<DialogResult> ShowDialogAsync(string title, string text, Buttons buttons , bool cancelAtRecord)
+        public async Task<DialogResult> ShowDialogAsync(string title, string text, Buttons buttons = Buttons.OK, bool cancelAtRecord = false)
         {
             this.CancelAtRecord = cancelAtRecord;
             await Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, delegate
