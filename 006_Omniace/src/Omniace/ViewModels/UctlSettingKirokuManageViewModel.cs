@@ -417,7 +417,7 @@ namespace Omniace.ViewModels
                     // In Standalone mode null is passed in place of UpdateRecordDataList, so the
                     // dialog is given no aggregator for that mode. In other modes the list-update
                     // aggregator is handed over.
-                    _ = ViewModel.FileControlDialogForFileManagement.OpenAllRemoveDialog(App.UIFMode.Mode == App.UIFMode.ModeEnum.Standalone ? null : UpdateRecordDataList, tmpRecordDataInfos);
+                    ViewModel.FileControlDialogForFileManagement.OpenAllRemoveDialog(App.UIFMode.Mode == App.UIFMode.ModeEnum.Standalone ? null : UpdateRecordDataList, tmpRecordDataInfos);
                 }
                 else
                 {
@@ -428,7 +428,7 @@ namespace Omniace.ViewModels
                     {
                         tmpRecordDataInfos.Add(v);
                     }
-                    _ = ViewModel.FileControlDialogForFileManagement.OpenRemoveDialog(App.UIFMode.Mode == App.UIFMode.ModeEnum.Standalone ? null : UpdateRecordDataList, tmpRecordDataInfos, checkedCount);
+                    ViewModel.FileControlDialogForFileManagement.OpenRemoveDialog(App.UIFMode.Mode == App.UIFMode.ModeEnum.Standalone ? null : UpdateRecordDataList, tmpRecordDataInfos, checkedCount);
                 }
             }
             finally
@@ -509,7 +509,7 @@ namespace Omniace.ViewModels
                                 result = await dialog2.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Restore"), ResourceLoader.GetForViewIndependentUse().GetString("SomeOfSettingsNotRestored"), UserControls.UctlDialogBox.Buttons.OKCancel, true);
                                 if (result == UserControls.UctlDialogBox.DialogResult.OK)
                                 {
-                                    _ = ViewModel.FileControlDialogForFileManagement.OpenRecoveryDialog( tmpRecordDataInfos, index);
+                                    ViewModel.FileControlDialogForFileManagement.OpenRecoveryDialog( tmpRecordDataInfos, index);
                                 }
                             }
                             else if (srd.Minor < Int32.Parse(App.UIFSystemVerMinor)
@@ -518,12 +518,12 @@ namespace Omniace.ViewModels
                                 result = await dialog2.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Restore"), ResourceLoader.GetForViewIndependentUse().GetString("NotInludedSettings"), UserControls.UctlDialogBox.Buttons.OKCancel, true);
                                 if (result == UserControls.UctlDialogBox.DialogResult.OK)
                                 {
-                                    _ = ViewModel.FileControlDialogForFileManagement.OpenRecoveryDialog(tmpRecordDataInfos, index);
+                                    ViewModel.FileControlDialogForFileManagement.OpenRecoveryDialog(tmpRecordDataInfos, index);
                                 }
                             }
                             else                                                                        // ここに該当するのはシステムのバージョンと同じだった場合のみ
                             {
-                                _ = ViewModel.FileControlDialogForFileManagement.OpenRecoveryDialog(tmpRecordDataInfos, index); ;
+                                ViewModel.FileControlDialogForFileManagement.OpenRecoveryDialog(tmpRecordDataInfos, index); ;
                             }
                         }
                     }
@@ -689,7 +689,7 @@ namespace Omniace.ViewModels
                 }
                 else
                 {
-                    _ = ViewModel.FileControlDialogForFileManagement.OpenFileUpdateDialog(UpdateRecordDataList, updateRecordDataInfos, cantUpdateCount);
+                    ViewModel.FileControlDialogForFileManagement.OpenFileUpdateDialog(UpdateRecordDataList, updateRecordDataInfos, cantUpdateCount);
                 }
             }
         }
@@ -746,7 +746,7 @@ namespace Omniace.ViewModels
                     }
                     // After a download, the data-folder list is the one that changes, so
                     // UpdateRecordDataList is passed.
-                    _ = ViewModel.FileControlDialogForFileManagement.OpenDownloadDialog(UpdateRecordDataList, tmpRecordDataInfos, checkedCount);
+                    ViewModel.FileControlDialogForFileManagement.OpenDownloadDialog(UpdateRecordDataList, tmpRecordDataInfos, checkedCount);
                 };
             }
         }
@@ -802,7 +802,7 @@ namespace Omniace.ViewModels
                     }
                     // Export writes to the media side, so it is the media-list aggregator that is
                     // passed for refreshing.
-                    _ = ViewModel.FileControlDialogForFileManagement.OpenExportDialog(UpdateMediaRecordDataList, tmpRecordDataInfos, checkedCount, ViewModel.CopyDestination);
+                    ViewModel.FileControlDialogForFileManagement.OpenExportDialog(UpdateMediaRecordDataList, tmpRecordDataInfos, checkedCount, ViewModel.CopyDestination);
                 }
             }
         }
@@ -856,7 +856,7 @@ namespace Omniace.ViewModels
                     // RecordDataCount goes along with the import count so that the dialog knows
                     // how many records are already in the data folder. No refresh aggregator is
                     // passed.
-                    _ = ViewModel.FileControlDialogForFileManagement.OpenImportDialog(null, tmpRecordDataInfos, checkedCount, ViewModel.CopyDestination, ViewModel.RecordDataCount);
+                    ViewModel.FileControlDialogForFileManagement.OpenImportDialog(null, tmpRecordDataInfos, checkedCount, ViewModel.CopyDestination, ViewModel.RecordDataCount);
                 }
             }
         }
@@ -872,11 +872,11 @@ namespace Omniace.ViewModels
             {
                 // The copy destination is chosen through SetCopyMode. The dialog shown depends on
                 // the mode, Standalone or viewer.
-                _ = ViewModel.FileControlDialogForFileManagement.OpenMediaSelectDialog(SetCopyMode);
+                ViewModel.FileControlDialogForFileManagement.OpenMediaSelectDialog(SetCopyMode);
             }
             else
             {
-                _ = ViewModel.FileControlDialogForFileManagement.OpenMediaSelectViewerDialog(SetCopyMode);
+                ViewModel.FileControlDialogForFileManagement.OpenMediaSelectViewerDialog(SetCopyMode);
             }
         }
 

@@ -373,8 +373,8 @@ namespace Omniace.ViewModels
                             this.Screenshot = null;
                             if (this.selectedIndex != -1)
                             {
-                                ((TextBlock)((StackPanel)this.rowCells[this.selectedIndex][this.NameColIndex]).Children[1]).Foreground = new SolidColorBrush(Color.FromArgb(0xFF, 0x99, 0xE2, 0xFF));
-                                ((StackPanel)this.rowCells[this.selectedIndex][this.NameColIndex]).Background = new SolidColorBrush(Color.FromArgb(0x00, 0x29, 0x97, 0xC3));
+                                ((TextBlock)((Panel)this.rowCells[this.selectedIndex][this.NameColIndex]).Children[1]).Foreground = new SolidColorBrush(Color.FromArgb(0xFF, 0x99, 0xE2, 0xFF));
+                                ((Panel)this.rowCells[this.selectedIndex][this.NameColIndex]).Background = new SolidColorBrush(Color.FromArgb(0x00, 0x29, 0x97, 0xC3));
                             }
                             // Records that something is checked, so PivotChangedProc clears all
                             // checks the next time the screen is shown.
@@ -510,12 +510,12 @@ namespace Omniace.ViewModels
                     //強調表示を外す
                     if (this.selectedIndex != -1)
                     {
-                        ((TextBlock)(((StackPanel)this.rowCells[this.selectedIndex][bg_sp_col]).Children[1])).Foreground = new SolidColorBrush(Color.FromArgb(0xFF, 0x99, 0xE2, 0xFF));
-                        ((StackPanel)this.rowCells[this.selectedIndex][bg_sp_col]).Background = new SolidColorBrush(Color.FromArgb(0x00, 0x29, 0x97, 0xC3));
+                        ((TextBlock)(((Panel)this.rowCells[this.selectedIndex][bg_sp_col]).Children[1])).Foreground = new SolidColorBrush(Color.FromArgb(0xFF, 0x99, 0xE2, 0xFF));
+                        ((Panel)this.rowCells[this.selectedIndex][bg_sp_col]).Background = new SolidColorBrush(Color.FromArgb(0x00, 0x29, 0x97, 0xC3));
                     }
                     //強調表示を付ける
-                    ((TextBlock)(((StackPanel)this.rowCells[e.Cell.RowIndex][bg_sp_col]).Children[1])).Foreground = new SolidColorBrush(Color.FromArgb(0xFF, 0x00, 0x00, 0x00));
-                    ((StackPanel)this.rowCells[e.Cell.RowIndex][bg_sp_col]).Background = new SolidColorBrush(Color.FromArgb(0xFF, 0x99, 0xE2, 0xFF));
+                    ((TextBlock)(((Panel)this.rowCells[e.Cell.RowIndex][bg_sp_col]).Children[1])).Foreground = new SolidColorBrush(Color.FromArgb(0xFF, 0x00, 0x00, 0x00));
+                    ((Panel)this.rowCells[e.Cell.RowIndex][bg_sp_col]).Background = new SolidColorBrush(Color.FromArgb(0xFF, 0x99, 0xE2, 0xFF));
                     //選択行
                     this.selectedIndex = e.Cell.RowIndex;
 
@@ -562,8 +562,8 @@ namespace Omniace.ViewModels
             //強調表示を外す
             if (this.selectedIndex != -1 && this.selectedIndex < this.rowCells.Count)
             {
-                ((TextBlock)(((StackPanel)this.rowCells[this.selectedIndex][bg_sp_col]).Children[1])).Foreground = new SolidColorBrush(Color.FromArgb(0xFF, 0x99, 0xE2, 0xFF));
-                ((StackPanel)this.rowCells[this.selectedIndex][bg_sp_col]).Background = new SolidColorBrush(Color.FromArgb(0x00, 0x29, 0x97, 0xC3));
+                ((TextBlock)(((Panel)this.rowCells[this.selectedIndex][bg_sp_col]).Children[1])).Foreground = new SolidColorBrush(Color.FromArgb(0xFF, 0x99, 0xE2, 0xFF));
+                ((Panel)this.rowCells[this.selectedIndex][bg_sp_col]).Background = new SolidColorBrush(Color.FromArgb(0x00, 0x29, 0x97, 0xC3));
             }
             //選択行クリア
             this.Screenshot?.Dispose();
