@@ -969,7 +969,7 @@ namespace Omniace.ViewModels
                     {
                         // The Measure grid is added only if at least one channel of this slot is
                         // not in Input mode.
-                        if (((ModuleRA30_108Channel)obj).InputMode != ModuleRA30_108Channel.InputModeEnum.Input)
+                        if (((ModuleRA30_108Channel)obj).InputMode != ModuleRA30_108Channel.InputModeEnum.AD)
                         {
                             meas = true;
                             break;
@@ -1001,7 +1001,7 @@ namespace Omniace.ViewModels
                         // The Input grid is added only if at least one channel of this slot is in
                         // Input mode. A slot can therefore appear on one RA30-108 tab, on both, or
                         // on neither.
-                        if (((ModuleRA30_108Channel)obj).InputMode == ModuleRA30_108Channel.InputModeEnum.Input)
+                        if (((ModuleRA30_108Channel)obj).InputMode == ModuleRA30_108Channel.InputModeEnum.AD)
                         {
                             input = true;
                             break;
