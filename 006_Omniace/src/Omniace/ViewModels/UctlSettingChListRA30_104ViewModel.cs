@@ -428,7 +428,7 @@ namespace Omniace.ViewModels
                     // place must agree.
                     Chs[ch].CALValueFormat = (Chs[ch].Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? "F0" : "F4";
 
-                    Chs[ch].CALValueType = (Chs[ch].Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? UctlInputValueBox.InputValueTypeEnum.FLOAT : UctlInputValueBox.InputValueTypeEnum.DOUBLE;
+                    Chs[ch].CALValueType = (Chs[ch].Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? UctlInputValueBox.InputValueTypeEnum.Float : UctlInputValueBox.InputValueTypeEnum.Double;
 
                     Chs[ch].CALValueDecimalPlace = (Chs[ch].Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? 0 : 4;
 
@@ -535,7 +535,7 @@ namespace Omniace.ViewModels
 
                 ch.CALValueFormat = (channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? "F0" : "F4";
 
-                ch.CALValueType = (channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? UctlInputValueBox.InputValueTypeEnum.FLOAT : UctlInputValueBox.InputValueTypeEnum.DOUBLE;
+                ch.CALValueType = (channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? UctlInputValueBox.InputValueTypeEnum.Float : UctlInputValueBox.InputValueTypeEnum.Double;
 
                 ch.CALValueDecimalPlace = (channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? 0 : 4;
 
