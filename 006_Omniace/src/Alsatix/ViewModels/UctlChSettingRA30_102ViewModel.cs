@@ -190,7 +190,7 @@ namespace Omniace.ViewModels
                 // The popup opens with the current range selected. The chosen index is cast
                 // straight to the enum, so the enum order must match the order of the list.
                 var selectedItem = await popup.ShowSelectItemPanelAsync($"{Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_")}",typeof(RA30_102InputRangeEnum), (int)InputRange);
-                if(selectedItem.ResultType == UctlChSettingSelectItem.Result.ResultEnum.OK)
+                if(selectedItem.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdInputRangeChange((RA30_102InputRangeEnum)selectedItem.SelectIndex);
                 }
@@ -226,15 +226,15 @@ namespace Omniace.ViewModels
             {
                 int _input = (int)InputRange;
                 _input += e.Delta;
-                // The dial delta is clamped between Range200 and Range1, so a turn past either end
+                // The dial delta is clamped between PM200V and PM1V, so a turn past either end
                 // keeps the end value instead of wrapping.
-                if (_input < (int)RA30_102InputRangeEnum.Range200)
+                if (_input < (int)RA30_102InputRangeEnum.PM200V)
                 {
-                    _input = (int)RA30_102InputRangeEnum.Range200;
+                    _input = (int)RA30_102InputRangeEnum.PM200V;
                 }
-                else if (_input > (int)RA30_102InputRangeEnum.Range1)
+                else if (_input > (int)RA30_102InputRangeEnum.PM1V)
                 {
-                    _input = (int)RA30_102InputRangeEnum.Range1;
+                    _input = (int)RA30_102InputRangeEnum.PM1V;
                 }
                 SendCmdInputRangeChange((RA30_102InputRangeEnum)_input);
             });
@@ -267,7 +267,7 @@ namespace Omniace.ViewModels
             using(UctlChSettingSelectItem popup = new UctlChSettingSelectItem(mainVM))
             {
                 var selectedItem = await popup.ShowSelectItemPanelAsync($"{Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_")}",typeof(RA30_102InputEnum), (int)Input);
-                if (selectedItem.ResultType == UctlChSettingSelectItem.Result.ResultEnum.OK)
+                if (selectedItem.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdInputChange((RA30_102InputEnum)selectedItem.SelectIndex);
                 }
@@ -302,15 +302,15 @@ namespace Omniace.ViewModels
             {
                 int _input = (int)Input;
                 _input += e.Delta;
-                // The dial delta is clamped between Single and Diff, so a turn past either end
+                // The dial delta is clamped between GND and DC, so a turn past either end
                 // keeps the end value.
-                if (_input < (int)RA30_102InputEnum.Single)
+                if (_input < (int)RA30_102InputEnum.GND)
                 {
-                    _input = (int)RA30_102InputEnum.Single;
+                    _input = (int)RA30_102InputEnum.GND;
                 }
-                else if (_input > (int)RA30_102InputEnum.Diff)
+                else if (_input > (int)RA30_102InputEnum.DC)
                 {
-                    _input = (int)RA30_102InputEnum.Diff;
+                    _input = (int)RA30_102InputEnum.DC;
                 }
                 SendCmdInputChange((RA30_102InputEnum)_input);
             });
@@ -344,7 +344,7 @@ namespace Omniace.ViewModels
             using(UctlChSettingSelectItem popup = new UctlChSettingSelectItem(mainVM))
             {
                 var selectedItem = await popup.ShowSelectItemPanelAsync($"{Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("LPF_")}",typeof(RA30_102LowpassFilterEnum), (int)LowpassFilter);
-                if(selectedItem.ResultType == UctlChSettingSelectItem.Result.ResultEnum.OK)
+                if(selectedItem.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdLowpassFilterChange((RA30_102LowpassFilterEnum)selectedItem.SelectIndex);
                 }
