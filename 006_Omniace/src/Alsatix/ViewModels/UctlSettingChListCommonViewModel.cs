@@ -778,9 +778,8 @@ namespace Omniace.ViewModels
                     ChNumberText  = Channel.MakeChNumberText((SlotNo + 1).ToString(), "1"),
                     SlotIndex     = SlotNo,
                     ChIndex       = 0,
-
-                    Suspended = false,
                 };
+                ch.Suspended = false;
 
                 data.Add(ch);
             }

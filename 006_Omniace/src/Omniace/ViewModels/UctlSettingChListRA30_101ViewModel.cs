@@ -196,7 +196,7 @@ namespace Omniace.ViewModels
                         // Replay, so it is recomputed with that flag.
                         if (ViewModel.VisibilitySettingKiroku == Visibility.Visible
                             && ViewModel.KirokuPivotSelectedIndex == Constant.SettingKirokuPivotIndex_ChList
-                            && ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)ModuleTypeEnum.RA30_101, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
+                            && ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_101, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
                         {
                             UpdateView();
                             UpdateIsReadOnly();
@@ -204,14 +204,14 @@ namespace Omniace.ViewModels
                         break;
                     case nameof(ViewModel.KirokuPivotSelectedIndex):
                         if (ViewModel.KirokuPivotSelectedIndex == Constant.SettingKirokuPivotIndex_ChList
-                            && ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)ModuleTypeEnum.RA30_101, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
+                            && ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_101, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
                         {
                             UpdateView();
                             UpdateIsReadOnly();
                         }
                         break;
                     case nameof(ViewModel.SettingChListPivotSelectedIndex):
-                        if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)ModuleTypeEnum.RA30_101, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
+                        if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_101, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
                         {
                             UpdateView();
                             UpdateIsReadOnly();
@@ -238,11 +238,11 @@ namespace Omniace.ViewModels
         /// </summary>
         private void ViewModel_SettingChListAllReleaceButtonClickEvent(object sender, EventArgs e)
         {
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)ModuleTypeEnum.RA30_101, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)) && SlotNo != -1)
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_101, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)) && SlotNo != -1)
             {
                 Slot slot = Slots[SlotNo];
 
-                if (slot.Module.Type == (int)ModuleTypeEnum.RA30_101)
+                if (slot.Module.Type == (int)Constant.ModuleType.RA30_101)
                 {
                     foreach (Channel item in slot.Module.Channels)
                     {
@@ -258,11 +258,11 @@ namespace Omniace.ViewModels
         /// </summary>
         private void ViewModel_SettingChListAllChoiceButtonClickEvent(object sender, EventArgs e)
         {
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)ModuleTypeEnum.RA30_101, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)) && SlotNo != -1)
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_101, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)) && SlotNo != -1)
             {
                 Slot slot = Slots[SlotNo];
 
-                if (slot.Module.Type == (int)ModuleTypeEnum.RA30_101)
+                if (slot.Module.Type == (int)Constant.ModuleType.RA30_101)
                 {
                     foreach (Channel item in slot.Module.Channels)
                     {
@@ -285,7 +285,7 @@ namespace Omniace.ViewModels
             // that case, so returning here also avoids touching a null list.
             if (SlotNo < 0) { return; }
 
-            if (Slots[SlotNo].Module.Type == (int)ModuleTypeEnum.RA30_101)
+            if (Slots[SlotNo].Module.Type == (int)Constant.ModuleType.RA30_101)
             {
                 // The casts assume every row holds a ModuleRA30_101Channel. The type check above
                 // guards this only when the slot's module type is RA30_101.
@@ -317,13 +317,13 @@ namespace Omniace.ViewModels
             HeadersVisibility = DataGridHeadersVisibility.None;
 
             int moduleType = Slots[SlotNo].Module.Type;
-            if (moduleType == (int)ModuleTypeEnum.RA30_101) { Is101 = true; }
+            if (moduleType == (int)Constant.ModuleType.RA30_101) { Is101 = true; }
             // Slot numbers are shown 1-based, so SlotNo 0 is titled "Slot1".
             TitleText = "Slot" + (SlotNo + 1) + " " + Slots[SlotNo].Module.Name;
 
             List<ChannelRA30_101> chs = new List<ChannelRA30_101>();
 
-            if (Slots[SlotNo].Module.Type == (int)ModuleTypeEnum.None)
+            if (Slots[SlotNo].Module.Type == (int)Constant.ModuleType.None)
             {
                 ChannelRA30_101 ch = new ChannelRA30_101();
                 ch.UpdateView = this.UpdateView;
@@ -410,12 +410,12 @@ namespace Omniace.ViewModels
 
                 for (int slotNo = 0; slotNo < Constant.SlotNum; slotNo++)
                 {
-                    if (Slots[slotNo].Module.Type == (int)ModuleTypeEnum.None) { continue; }
+                    if (Slots[slotNo].Module.Type == (int)Constant.ModuleType.None) { continue; }
 
                     for (int RAch = 0; RAch < Slots[slotNo].Module.Channels.Length; RAch++)
                     {
                         Channel ch = Slots[slotNo].Module.Channels[RAch];
-                        if (ch.Type == (int)ModuleTypeEnum.RA30_101 && ch.IsBatchChange == true)
+                        if (ch.Type == (int)Constant.ModuleType.RA30_101 && ch.IsBatchChange == true)
                         {
                             switch (target)
                             {

@@ -192,21 +192,21 @@ namespace Omniace.ViewModels
                         // The view is refreshed only when the settings tab is visible, the
                         // channel-list pivot is selected and the RA30-102 sub-page is selected.
                         // The page index depends on whether the state is Replay.
-                        if (ViewModel.VisibilitySettingKiroku == Visibility.Visible && ViewModel.KirokuPivotSelectedIndex == Constant.SettingKirokuPivotIndex_ChList && ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(SettingChListPivotItemEnum.ChList_RA30_102, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay))) // 他の表示ページからRA30-102「チャンネル一覧設定モード」に遷移
+                        if (ViewModel.VisibilitySettingKiroku == Visibility.Visible && ViewModel.KirokuPivotSelectedIndex == Constant.SettingKirokuPivotIndex_ChList && ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_102, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay))) // 他の表示ページからRA30-102「チャンネル一覧設定モード」に遷移
                         {
                             UpdateView();
                             UpdateIsReadOnly();
                         }
                         break;
                     case "KirokuPivotSelectedIndex": // ChList
-                        if (ViewModel.KirokuPivotSelectedIndex == Constant.SettingKirokuPivotIndex_ChList && ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(SettingChListPivotItemEnum.ChList_RA30_102, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
+                        if (ViewModel.KirokuPivotSelectedIndex == Constant.SettingKirokuPivotIndex_ChList && ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_102, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
                         {
                             UpdateView();
                             UpdateIsReadOnly();
                         }
                         break;
                     case "SettingChListPivotSelectedIndex": // 102[RA30-102「チャンネル一覧設定モード」（対象は単体の場合は102に限る）]
-                        if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(SettingChListPivotItemEnum.ChList_RA30_102, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
+                        if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_102, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
                         {
                             UpdateView();
                             UpdateIsReadOnly();
@@ -219,7 +219,7 @@ namespace Omniace.ViewModels
         private void ViewModel_SettingChListAllReleaceButtonClickEvent(object sender, EventArgs e)
         {
             // A SlotNo of -1 means there is no slot, so the slot lookup would be out of range.
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(SettingChListPivotItemEnum.ChList_RA30_102, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)) && SlotNo != -1)
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_102, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)) && SlotNo != -1)
             {
                 Slot slot = Slots[SlotNo];
 
@@ -235,7 +235,7 @@ namespace Omniace.ViewModels
 
         private void ViewModel_SettingChListAllChoiceButtonClickEvent(object sender, EventArgs e)
         {
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(SettingChListPivotItemEnum.ChList_RA30_102, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)) && SlotNo != -1)
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_102, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)) && SlotNo != -1)
             {
                 Slot slot = Slots[SlotNo];
 

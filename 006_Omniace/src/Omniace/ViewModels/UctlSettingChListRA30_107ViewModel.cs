@@ -251,13 +251,13 @@ namespace Omniace.ViewModels
         private void ViewModel_SettingChListAllReleaceButtonClickEvent(object sender, EventArgs e)
         {
             // リストがRA30-107のリストなら
-            if(ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(ModuleType.RA30_107, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && SlotNo != -1)
+            if(ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_107, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && SlotNo != -1)
             {
                 // The pivot check above picks the list by the current display state, not by
                 // IsSaisei; the module type is checked again because the slot may now hold another
                 // module. The flags are set on the model channels, not on the Chs items.
                 Slot slot = Slots[SlotNo];
-                if (slot.Module.Type != ModuleType.RA30_107) { return; }
+                if (slot.Module.Type != (int)Constant.ModuleType.RA30_107) { return; }
 
                 // チャネルチェックを解除
                 foreach (var ch in slot.Module.Channels)
@@ -271,10 +271,10 @@ namespace Omniace.ViewModels
         private void ViewModel_SettingChListAllChoiceButtonClickEvent(object sender, EventArgs e)
         {
             // リストがRA30-107のリストなら
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(ModuleType.RA30_107, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && SlotNo != -1)
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_107, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && SlotNo != -1)
             {
                 Slot slot = Slots[SlotNo];
-                if (slot.Module.Type != ModuleType.RA30_107) { return; }
+                if (slot.Module.Type != (int)Constant.ModuleType.RA30_107) { return; }
 
                 // チャネルをチェック
                 foreach (var ch in slot.Module.Channels)
@@ -340,7 +340,7 @@ namespace Omniace.ViewModels
             // longer holds an RA30_107, nothing is refreshed.
             if (SlotNo < 0) { return; }
 
-            if (Slots[SlotNo].Module.Type == ModuleType.RA30_107)
+            if (Slots[SlotNo].Module.Type == (int)Constant.ModuleType.RA30_107)
             {
                 for (int i = 0; i < Chs.Count; i++)
                 {
@@ -475,13 +475,13 @@ namespace Omniace.ViewModels
 
             for (int s = 0; s < Constant.SlotNum; s++)
             {
-                if (Slots[s].Module.Type == ModuleType.None) { continue; }
+                if (Slots[s].Module.Type == (int)Constant.ModuleType.None) { continue; }
 
                 // 全chに対して設定
                 for (int c = 0; c < Slots[s].Module.Channels.Length; c++)
                 {
                     var ch = Slots[s].Module.Channels[c];
-                    if (ch.Type != ModuleType.RA30_107) { continue; }
+                    if (ch.Type != (int)Constant.ModuleType.RA30_107) { continue; }
                     if (!ch.IsBatchChange) { continue; }
 
                     switch (target)

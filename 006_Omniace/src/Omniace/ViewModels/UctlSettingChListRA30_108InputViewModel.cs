@@ -209,11 +209,11 @@ namespace Omniace.ViewModels
         {
             // Acts only when this screen's pivot page is the selected one and a slot is assigned.
             // The pivot index depends on whether the main view is in Replay.
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(SettingChListPivotIndex.RA30_108_INPUT, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && SlotNo != -1)
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(81, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && SlotNo != -1)
             {
                 Slot slot = Slots[SlotNo];
                 // Other module types in this slot are left unchanged.
-                if (slot.Module.Type == ModuleType.ModuleRA30_108)
+                if (slot.Module.Type == (int)Constant.ModuleType.RA30_108)
                 {
                     foreach (Channel chItem in slot.Module.Channels)
                     {
@@ -230,10 +230,10 @@ namespace Omniace.ViewModels
         {
             // Same guard as the clear-all handler. Only the page that is showing reacts to the
             // shared button event.
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(SettingChListPivotIndex.RA30_108_INPUT, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && SlotNo != -1)
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(81, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && SlotNo != -1)
             {
                 Slot slot = Slots[SlotNo];
-                if (slot.Module.Type == ModuleType.ModuleRA30_108)
+                if (slot.Module.Type == (int)Constant.ModuleType.RA30_108)
                 {
                     // This marks the device-side channels only. The rows pick up the new flags
                     // when UpdateView next runs.
@@ -261,7 +261,7 @@ namespace Omniace.ViewModels
 
             // The casts below assume every row wraps a ModuleRA30_108Channel. This holds because
             // rows are built only from this module's channels.
-            if (Slots[SlotNo].Module.Type == ModuleType.ModuleRA30_108)
+            if (Slots[SlotNo].Module.Type == (int)Constant.ModuleType.RA30_108)
             {
                 for (int i = 0; i < Chs.Count; i++)
                 {
@@ -300,11 +300,11 @@ namespace Omniace.ViewModels
 
             System.Collections.Generic.List<ChannelRA30_108Input> chs = new System.Collections.Generic.List<ChannelRA30_108Input>();
 
-            // Only channels in Normal input mode become rows. A row's position in Chs can
+            // Only channels in plain input (AD) mode become rows. A row's position in Chs can
             // therefore differ from its channel number, which is kept separately in ChIndex.
             foreach (Channel channel in Slots[SlotNo].Module.Channels)
             {
-                if (((ModuleRA30_108Channel)(channel)).InputMode == ModuleRA30_108.InputModeEnum.Normal)
+                if (((ModuleRA30_108Channel)(channel)).InputMode == ModuleRA30_108Channel.InputModeEnum.AD)
                 {
                     ChannelRA30_108Input newChannel = new ChannelRA30_108Input();
 
@@ -368,7 +368,7 @@ namespace Omniace.ViewModels
             form.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UserControls.UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
             for (int s = 0; s < Constant.SlotNum; s++)
             {
-                if (Slots[s].Module.Type != ModuleType.None)
+                if (Slots[s].Module.Type != (int)Constant.ModuleType.None)
                 {
                     for (int c = 0; c < Slots[s].Module.Channels.Length; c++)
                     {
@@ -376,7 +376,7 @@ namespace Omniace.ViewModels
                         // Integer division makes No / 2 zero for numbers 0 and 1, so those two
                         // channels are never batch-changed. The choice and release handlers apply
                         // the same rule.
-                        if ((channel.Type == ChannelType.Module108InputChannel) && ((channel.No / 2) != 0))
+                        if ((channel.Type == (int)Constant.ModuleType.RA30_108) && ((channel.No / 2) != 0))
                         {
                             //一括変更対象チャンネル
                             if (channel.IsBatchChange == true)
