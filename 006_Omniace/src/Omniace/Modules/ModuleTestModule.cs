@@ -1,11 +1,13 @@
+using Omniace.Models;
+
 namespace Omniace.Modules
 {
     /// <summary>
-    /// デジタル入出力シリーズのモジュール (Module.Type 12)。アナログの設定項目を持たないので、
-    /// チャンネル一覧ではチャンネルとモジュールの欄だけを表示し、一括変更の対象にしない。
+    /// デジタル入出力シリーズのモジュール (RA30-112, Module.Type 12)。チャンネル一覧の共通・グラフ設定では
+    /// チャンネルとモジュールの欄だけを表示し、一括変更の対象にしない。
     /// </summary>
     public static class ModuleTestModule
     {
-        public const int TypeID = 12;
+        public const int TypeID = (int)Constant.ModuleType.RA30_112;
     }
 }
