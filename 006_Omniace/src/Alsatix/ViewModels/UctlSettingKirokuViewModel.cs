@@ -24,7 +24,7 @@ namespace Omniace.ViewModels
             // コマンド送信.
             var result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.S03, ",,," + (int)(this.SettingKirokuSsdDataType == SsdDataType.no ? SampleDataType.WithoutSampleCorrection : SampleDataType.IncludeSampleCorrection));
             // 送信失敗
-            if (result.Ret != ComResult.OK)
+            if (result.Ret != CmdResult.Result.ACK)
             {
                 (sender as Windows.UI.Xaml.Controls.Primitives.ToggleButton).IsChecked = false;
             }            

@@ -109,7 +109,7 @@ namespace Omniace.ViewModels
                             param2.Active = ViewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Active;
                             param2.Authentication = ViewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Authentication;
                             param2.MaxConnections = ViewModel.MainControl.RA3100.RA3100Server.FtpServerParam.MaxConnections;
-                            cmdResult = await ViewModel.MainControl.RA3100.RA3100Server.SetCmdFtpServerParameter(param2);
+                            cmdResult = await ViewModel.MainControl.RA3100.RA3100Server.SetCmdFtpServerParameter(param2, Dispatcher);
                             await Task.Delay(100);
                             // The connection panel is refreshed and the file saved before Ret is
                             // checked, so both reflect the local change whatever the device

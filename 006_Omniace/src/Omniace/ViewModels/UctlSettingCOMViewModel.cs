@@ -1,4 +1,5 @@
 using Omniace.Converters;
+using System;
 using Omniace.Models;
 using Omniace.UserControls;
 using Prism.Mvvm;
@@ -106,7 +107,7 @@ namespace Omniace.ViewModels
             MakeParameterString(out string parameter);
             CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.E06, parameter);
 
-            if (result.Ret == SendCmdResult.OK)
+            if (result.Ret == CmdResult.Result.ACK)
             {
                 await Task.Delay(100);// COM設定が反映されるまで待機
                 // The connection view is refreshed only after the wait, so it shows the values the

@@ -251,7 +251,7 @@ namespace Omniace.ViewModels
             // Sends the inverse of the current state. The property flips only on Success, so the
             // toggle keeps the device's actual state when a command fails.
             var res = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.E08, "," + ( BuzzerSound ? "0" : "1" ));
-            if( res.Ret == Models.ComRACentral.CmdResult.Result.Success)
+            if( res.Ret == Models.ComRACentral.CmdResult.Result.ACK)
             { 
                 BuzzerSound = !BuzzerSound;
             }

@@ -116,7 +116,7 @@ namespace Omniace.ViewModels
                 {
                     // The panel is closed and both handlers detached whatever the device answers,
                     // so a rejected setting is reported only after the panel is gone.
-                    CmdResult result = await ViewModel.MainControl.RA3100.RA3100Server.SetCmdFtpServerParameter(param);
+                    CmdResult result = await ViewModel.MainControl.RA3100.RA3100Server.SetCmdFtpServerParameter(param, Dispatcher);
                     await Task.Delay(100);
 
                     // ViewModel更新
@@ -131,7 +131,7 @@ namespace Omniace.ViewModels
                     ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlModeChangeEvent -= ControlModeChange;
 
                     // 設定データを設定ファイルに保存
-                    if (result.Ret == ResultCode.PASS)
+                    if (result.Ret == CmdResult.Result.ACK)
                     {
                         // The settings file is written only when the device accepted the
                         // parameters, so a rejected change is never saved.

@@ -37,7 +37,7 @@ namespace Omniace.ViewModels
         {
             var recordTime = GetKirokuTime();
             CmdResult ret = await SendCmd(CommandCode.S01, $",,,{recordTime},,,,,,,,,");
-            if (ret.Ret != CmdResult.Result.Null) UpdateViewKirokuTime();
+            if (ret.Ret != CmdResult.Result.NonServer) UpdateViewKirokuTime();
         }
 
         async Task SetSsdIsActive()
@@ -83,13 +83,13 @@ namespace Omniace.ViewModels
         async Task SetMemorySize()
         {
             CmdResult ret = await SendCmd(CommandCode.S02, $",,,,{(int)SettingKirokuMemorySize},,,");
-            if(ret.Ret != CmdResult.Result.Null) UpdateViewMemorySize();
+            if(ret.Ret != CmdResult.Result.NonServer) UpdateViewMemorySize();
         }
 
         async Task SetMemoryCsvOutput()
         {
             CmdResult ret = await SendCmd(CommandCode.S02, $",,,,,,,,{Convert.ToInt32(SettingKirokuMemoryIsCsvOutput)}");
-            if(ret.Ret != CmdResult.Result.Null) UpdateViewMemoryCsvOutput();
+            if(ret.Ret != CmdResult.Result.NonServer) UpdateViewMemoryCsvOutput();
         }
 
         async Task SetExtMode()
@@ -110,7 +110,7 @@ namespace Omniace.ViewModels
 
         /// <summary>
         /// Sends one command and retries every 500 ms for as long as the device answers NAK with
-        /// BSY; any other reply, or a Null result, ends the loop and is returned.
+        /// BSY; any other reply, or a NonServer result (no device), ends the loop and is returned.
         /// </summary>
         async Task<CmdResult> SendCmd(CommandCode cmdCode, string pram)
         {
@@ -118,9 +118,9 @@ namespace Omniace.ViewModels
             while (true)
             {
                 ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(cmdCode, pram);
-                // A Null result leaves at once, without the wait, and callers then skip their view
+                // A NonServer result leaves at once, without the wait, and callers then skip their view
                 // update.
-                if (ret.Ret == CmdResult.Result.Null) break;
+                if (ret.Ret == CmdResult.Result.NonServer) break;
                 // Blocks the calling thread for the wait, so a busy device stalls this thread
                 // between attempts.
                 Thread.Sleep(500);

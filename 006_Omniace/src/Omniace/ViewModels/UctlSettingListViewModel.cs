@@ -225,7 +225,7 @@ namespace Omniace.ViewModels
                     // 制御モード設定コマンド送信
                     UpdateEnabled();
 
-                    if (result.Ret == RetCode.OK)
+                    if (result.Ret == CmdResult.Result.ACK)
                     {
                         // 処置なし
                     }
@@ -248,7 +248,7 @@ namespace Omniace.ViewModels
                     result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.S48, "0");
                     // 制御モード設定コマンド送信
                     UpdateEnabled();
-                    if (result.Ret == RetCode.OK)
+                    if (result.Ret == CmdResult.Result.ACK)
                     {
                         // 処置なし
                     }

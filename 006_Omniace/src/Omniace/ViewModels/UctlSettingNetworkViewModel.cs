@@ -121,7 +121,7 @@ namespace Omniace.ViewModels
                 this.MakeParameterString(out string parameter);
                 // If the device rejects the network settings, the panel stays open, so the user
                 // can correct the values and confirm again.
-                if ((await this.ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.O05, parameter)).Ret != ComRACentral.RetValue.Succeeded)
+                if ((await this.ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.O05, parameter)).Ret != ComRACentral.CmdResult.Result.ACK)
                 {
                     dialog.CloseDialog();
                     using (UctlDialogBox dialogbox = new UctlDialogBox(this.ViewModel))
@@ -169,7 +169,7 @@ namespace Omniace.ViewModels
 
                                 // A refused command only shows a warning. Processing continues to
                                 // the file-server step and the panel still closes.
-                                if (result.Ret != RA3100Server.RetValue.Succeeded)
+                                if (result.Ret != RA3100Server.CmdResult.Result.ACK)
                                 {
                                     using (UctlDialogBox dialogbox = new UctlDialogBox(this.ViewModel))
                                     {
@@ -215,7 +215,7 @@ namespace Omniace.ViewModels
 
                                 await this.ViewModel.MainControl.RA3100.RA3100Server.SaveSettingFile(this.ViewModel.SettingFolder);
 
-                                if (result.Ret != RA3100Server.RetValue.Succeeded)
+                                if (result.Ret != RA3100Server.CmdResult.Result.ACK)
                                 {
                                     using (UctlDialogBox dialogbox = new UctlDialogBox(this.ViewModel))
                                     {

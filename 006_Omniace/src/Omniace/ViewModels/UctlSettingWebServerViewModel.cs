@@ -128,7 +128,7 @@ namespace Omniace.ViewModels
 
                 // The settings file is written only after an OK result, so a rejected setting is
                 // never persisted.
-                if (result.Ret == CmdResult.RetValue.OK)
+                if (result.Ret == CmdResult.Result.ACK)
                 {
                     await ViewModel.MainControl.RA3100.RA3100Server.SaveSettingFile(ViewModel.SettingFolder);
                 }
