@@ -2,6 +2,7 @@ using Omniace.Models;
 using static Omniace.Models.ComRACentral;
 using static Omniace.Models.RA3100Status;
 using static Omniace.Models.RAPrinter;
+using CommandCode = Omniace.Models.ComRACentral.CommandCode;
 using Omniace.UserControls;
 using Prism.Windows.Mvvm;
 using System;

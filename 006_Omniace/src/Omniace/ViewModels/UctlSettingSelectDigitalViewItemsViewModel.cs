@@ -148,7 +148,7 @@ namespace Omniace.ViewModels
                                 ListViewItem listViewItem = new ListViewItem();
                                 Viewbox viewBox = new Viewbox();
                                 UctlChDigitalLogic uctlLogic = new UctlChDigitalLogic(mainVM,
-                                    itemInfo, null, index);
+                                    itemInfo, null, index, null);
 
                                 foreach (object targetItem in allItems)
                                 {
@@ -215,7 +215,7 @@ namespace Omniace.ViewModels
                                     ListViewItem listViewItem = new ListViewItem();
                                     Viewbox viewBox = new Viewbox();
                                     UctlChDigitalAnalog2ch uctlAna = new UctlChDigitalAnalog2ch(mainVM,
-                                    itemInfo, null, index);
+                                    itemInfo, null, index, null);
 
                                     foreach (object targetItem in allItems)
                                     {
@@ -268,7 +268,7 @@ namespace Omniace.ViewModels
                                     ListViewItem listViewItem = new ListViewItem();
                                     Viewbox viewBox = new Viewbox();
                                     UctlChDigitalAnalog4ch uctlAna = new UctlChDigitalAnalog4ch(mainVM,
-                                    itemInfo, null, index);
+                                    itemInfo, null, index, null);
 
                                     foreach (object targetItem in allItems)
                                     {
@@ -356,7 +356,7 @@ namespace Omniace.ViewModels
                                 ListViewItem listViewItem = new ListViewItem();
                                 Viewbox viewBox = new Viewbox();
                                 UctlChDigitalLogicChannel uctlLogic = new UctlChDigitalLogicChannel(mainVM,
-                                    itemInfo, null, index);
+                                    itemInfo, null, index, null);
 
                                 foreach (object targetItem in allItems)
                                 {
@@ -414,7 +414,7 @@ namespace Omniace.ViewModels
                                 ListViewItem listViewItem = new ListViewItem();
                                 Viewbox viewBox = new Viewbox();
                                 UctlChDigitalAnalogChannel uctlAna= new UctlChDigitalAnalogChannel(mainVM,
-                                    itemInfo, null, index);
+                                    itemInfo, null, index, null);
 
                                 foreach (object targetItem in allItems)
                                 {
@@ -517,7 +517,7 @@ namespace Omniace.ViewModels
                                     Viewbox viewBox = new Viewbox();
                                     // allItems.Count is read before the Add below, so it gives
                                     // this entry's own position in the full list.
-                                    viewBox.Child = new UctlChDigitalLogic(mainVM, itemInfo, null, allItems.Count );
+                                    viewBox.Child = new UctlChDigitalLogic(mainVM, itemInfo, null, allItems.Count , null);
                                     listViewItem.Content = viewBox;
 
                                     Binding visibilityBinding = new Binding();
@@ -539,7 +539,7 @@ namespace Omniace.ViewModels
                                 {
                                     ListViewItem listViewItem = new ListViewItem();
                                     Viewbox viewBox = new Viewbox();
-                                    viewBox.Child = new UctlChDigitalAnalog2ch(mainVM, itemInfo, null, allItems.Count);
+                                    viewBox.Child = new UctlChDigitalAnalog2ch(mainVM, itemInfo, null, allItems.Count, null);
                                     listViewItem.Content = viewBox;
                                     Binding visibilityBinding = new Binding();
                                     visibilityBinding.Path = new PropertyPath("SlotItemVisibility");
@@ -552,7 +552,7 @@ namespace Omniace.ViewModels
                                 {
                                     ListViewItem listViewItem = new ListViewItem();
                                     Viewbox viewBox = new Viewbox();
-                                    viewBox.Child = new UctlChDigitalAnalog4ch(mainVM, itemInfo, null, allItems.Count);
+                                    viewBox.Child = new UctlChDigitalAnalog4ch(mainVM, itemInfo, null, allItems.Count, null);
                                     listViewItem.Content = viewBox;
                                     Binding visibilityBinding = new Binding();
                                     visibilityBinding.Path = new PropertyPath("SlotItemVisibility");
@@ -583,7 +583,7 @@ namespace Omniace.ViewModels
                                     {
                                         ListViewItem listViewItem = new ListViewItem();
                                         Viewbox viewBox = new Viewbox();
-                                        viewBox.Child = new UctlChDigitalLogicChannel(mainVM, itemInfo, null, allItems.Count);
+                                        viewBox.Child = new UctlChDigitalLogicChannel(mainVM, itemInfo, null, allItems.Count, null);
                                         listViewItem.Content = viewBox;
                                         Binding visibilityBinding = new Binding();
                                         visibilityBinding.Path = new PropertyPath("ChannelItemVisibility");
@@ -597,7 +597,7 @@ namespace Omniace.ViewModels
                                     {
                                         ListViewItem listViewItem = new ListViewItem();
                                         Viewbox viewBox = new Viewbox();
-                                        viewBox.Child = new UctlChDigitalAnalogChannel(mainVM, itemInfo, null, allItems.Count);
+                                        viewBox.Child = new UctlChDigitalAnalogChannel(mainVM, itemInfo, null, allItems.Count, null);
                                         listViewItem.Content = viewBox;
                                         Binding visibilityBinding = new Binding();
                                         visibilityBinding.Path = new PropertyPath("ChannelItemVisibility");
