@@ -576,7 +576,7 @@ namespace Omniace.ViewModels
             // cell and "1" shows each bit on its own row.
             if (ch1Unit == ch2Unit)
             {
-                if (ch1Unit == ModuleRA30_105Channel.SettingUnitEnum._ms)
+                if (ch1Unit == ModuleRA30_105Channel.SettingUnitEnum._8bit)
                 {
                     this.GraphRowSpan = "8";
                 }
@@ -587,7 +587,7 @@ namespace Omniace.ViewModels
             }
             else
             {
-                if (ch1Unit == ModuleRA30_105Channel.SettingUnitEnum._ms)
+                if (ch1Unit == ModuleRA30_105Channel.SettingUnitEnum._8bit)
                 {
                     // The string holds one span per graph row. When the two channels differ, the
                     // one in _ms unit merges its 8 bit rows into one cell, while the other keeps 8

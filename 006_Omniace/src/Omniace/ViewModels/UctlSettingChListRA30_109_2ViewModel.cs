@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using Windows.UI.Core;
 using static Omniace.ViewModels.MainPageViewModel;
-using static Omniace.Common.Statics;
 using Windows.UI.Xaml.Controls;
 using System.Threading.Tasks;
 using Windows.ApplicationModel.Resources;

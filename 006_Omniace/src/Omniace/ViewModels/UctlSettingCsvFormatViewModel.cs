@@ -30,7 +30,7 @@ namespace Omniace.ViewModels
         /// </summary>
         private async Task SetCsvSizeInGBM()
         {
-            MainViewModel.MainControl.ComRACentral.WriteUIFParameter(Models.Constant.GBMStructure.GBMUIFParameter.CSVSize, MainViewModel.CsvOutput.GetCsvFileSizeForAfterRecord());
+            MainViewModel.MainControl.ComRACentral.WriteUIFParameter(Models.Constant.GBMStructure.GBMUIFParameter.CSVSize, (long)MainViewModel.CsvOutput.GetCsvFileSizeForAfterRecord());
             await MainViewModel.MainControl.ComRACentral.SendCmdRetRetry(CommandCode.I07, string.Empty, 60000, 9, 100);
         }
 
