@@ -422,7 +422,7 @@ namespace Omniace.ViewModels
 
             // The handler is added on every call. Calling Initialize twice would make each
             // parameter update refresh the screen twice.
-            ViewModel.RA3100Instance.RA3100.RecordDataInfo.ParameterUpdateEvent +=
+            ViewModel.MainControl.RA3100.RA3100RecordParameter.ParameterUpdateEvent +=
                 RA3100RecordParameter_ParameterUpdateEvent;
 
             // UpdateView already runs nearly every step listed after it, so those steps run twice
@@ -433,7 +433,7 @@ namespace Omniace.ViewModels
             UpdateViewAutoNumbering();
             await UpdateViewKirokuTime();
             // At first load the interval fields are filled from a fixed 1 second, not from the
-            // device. Later refreshes use RecordInterval.
+            // device. Later refreshes use IntervaTerm.
             UpdateViewIntervalTerm(1);
             UpdateViewIntervalNum();
             UpdateViewSamplingFreqIsEnabled();
@@ -455,7 +455,7 @@ namespace Omniace.ViewModels
         {
             // Runs on every parameter update from the device. Unlike Initialize, this also
             // refreshes the enabled states (record time, max mode, start time and SSD data type come
-            // through UpdateView) and error highlights. The interval comes from the device's RecordInterval. As an async
+            // through UpdateView) and error highlights. The interval comes from the device's IntervaTerm. As an async
             // void handler, any exception thrown after an await is not returned to the event
             // raiser.
             await UpdateView();
@@ -463,7 +463,7 @@ namespace Omniace.ViewModels
             UpdateViewAutoNumbering();
             UpdateEnable();
             await UpdateViewKirokuTime();
-            UpdateViewIntervalTerm(RA3100.RA3100RecordParameter.RecordInterval);
+            UpdateViewIntervalTerm(RA3100.RA3100RecordParameter.IntervaTerm);
             UpdateViewIntervalNum();
             UpdateViewSamplingFreqIsEnabled();
             UpdateViewPrinterSamplingFreq();
@@ -490,7 +490,7 @@ namespace Omniace.ViewModels
 
             UpdateViewAutoNumbering();
             await UpdateViewKirokuTime();
-            UpdateViewIntervalTerm(RA3100.RA3100RecordParameter.RecordInterval);
+            UpdateViewIntervalTerm(RA3100.RA3100RecordParameter.IntervaTerm);
             UpdateViewIntervalNum();
             UpdateViewSamplingFreqIsEnabled();
             UpdateViewPrinterSamplingFreq();
