@@ -34,13 +34,13 @@ namespace Omniace.ViewModels
         /// <summary>
         /// Opens a list dialog for the memory sampling speed and sends a command only when the user
         /// confirms with OK. The list is memory sampling frequencies when the display mode is
-        /// Samplingrate, otherwise memory sampling periods. The starting index comes from the
+        /// Frequency, otherwise memory sampling periods. The starting index comes from the
         /// memory record parameter's current SamplingTime.
         /// </summary>
         private async void OnSamplingSpeedButton_Clicked(object sender, EventArgs e)
         {
             //ダイアログ表示
-            var modeType = ViewModel.SamplingDisplayMode == SamplingDisplayMode.Samplingrate
+            var modeType = ViewModel.SamplingDisplayMode == MainPageViewModel.SamplingDisplayModeEnum.Frequency
                 ? typeof(MemorySamplingFreq)
                 : typeof(MemorySamplingPeriod);
 
