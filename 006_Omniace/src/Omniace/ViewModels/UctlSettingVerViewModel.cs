@@ -162,15 +162,15 @@ namespace Omniace.ViewModels
         #region SystemUpdateParameters
 
         /// <summary>
-        /// An abnormal record status (Serious or Error) forces UpdateRequired before the FPGA
+        /// A record status of unsupported system version or main FPGA forces UpdateRequired before the FPGA
         /// support code is even looked at.
         /// </summary>
         enSystemSupportStatus CheckSystemSupportStatus()
         {
             switch (ViewModel.MainControl.RA3100.RA3100Status.RecordStatus)
             {
-                case Status.Serious:
-                case Status.Error:
+                case Status.SystemVerUnSupport:
+                case Status.MainFPGAUnSupport:
                     return enSystemSupportStatus.UpdateRequired;
             }
 
