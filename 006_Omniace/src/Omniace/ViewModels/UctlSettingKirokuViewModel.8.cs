@@ -23,7 +23,6 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 using static Omniace.Models.Constant;
 using static Omniace.Models.RA3100RecordParameter;
-using static UwpGBM.BitmapLib;
 
 namespace Omniace.ViewModels
 {
