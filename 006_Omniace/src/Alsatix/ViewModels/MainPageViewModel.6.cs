@@ -146,7 +146,7 @@ namespace Omniace.ViewModels
         /// its positions must match that enum. Button enable flags change only when a command is
         /// actually sent.
         /// </summary>
-        async Task UpdateSamplingSpeed(int selectedIndex, RecordType recordType)
+        public async Task SendCmdSamplingTimeChange(int selectedIndex, RecordType recordType)
         {
             // When sending is disabled the method returns before any command, so no button state
             // changes and no re-read happens.

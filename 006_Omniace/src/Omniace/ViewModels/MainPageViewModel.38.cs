@@ -27,7 +27,7 @@ namespace Omniace.ViewModels
 {
     public partial class MainPageViewModel : ViewModelBase
     {
-        public async Task SsdSetupRestore(AnySpeed anySpeed)
+        public async Task SendCmdAnySpeedChange(AnySpeed anySpeed)
         {
             PrinterDivSecSelectedIndex = 13;
 
@@ -58,7 +58,7 @@ namespace Omniace.ViewModels
             MemoryBtnIsEnabled = MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD;
         }
 
-        public async Task<CmdResult> ClonedReset(bool active)
+        public async Task<CmdResult> SendCmdPrinterAnySpeedActive(bool active)
         {
             // Only the sixth S04 field is set, to 1 when active and 0 otherwise. The remaining
             // fields are left empty, so the unit keeps their values.
