@@ -363,7 +363,7 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// Sending false selects sampling speed; if the device does not answer Good the toggle is
+        /// Sending false selects sampling speed; if the device does not answer ACK the toggle is
         /// reset so it does not show a state the device rejected.
         /// </summary>
         public async void PrinterSpeedSamplingButton_Click(object sender, RoutedEventArgs e)
@@ -371,7 +371,7 @@ namespace Omniace.ViewModels
             var result = await mainVM.SendCmdPrinterAnySpeedActive(false);
             // On success the checked state is left alone; the final view comes back through the
             // AnySpeedActive property change.
-            if (result.Ret != Controls.RACentralControls.RA3100.ResponseStateEnum.Good)
+            if (result.Ret != ComRACentral.CmdResult.Result.ACK)
             {
                 ((ToggleButton)sender).IsChecked = false;
             }
@@ -380,7 +380,7 @@ namespace Omniace.ViewModels
         public async void PrinterSpeedChartButton_Click(object sender, RoutedEventArgs e)
         {
             var result = await mainVM.SendCmdPrinterAnySpeedActive(true);
-            if (result.Ret != Controls.RACentralControls.RA3100.ResponseStateEnum.Good)
+            if (result.Ret != ComRACentral.CmdResult.Result.ACK)
             {
                 ((ToggleButton)sender).IsChecked = false;
             }
