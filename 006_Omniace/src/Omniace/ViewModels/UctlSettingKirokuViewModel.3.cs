@@ -127,54 +127,7 @@ namespace Omniace.ViewModels
         #endregion
 
         #region ファイル制御
-        /// <summary>
-        /// GUI設定－記録ファイルを保存
-        /// </summary>
-        /// <param name="folderPath"></param>
-        /// <param name="tartget"></param>
-        /// <returns></returns>
-        public async Task SaveGUISettingKirokuFile(StorageFolder folderPath, int tartget)
-        {
-            // GetSettingInfo is expected to return the shared GUI settings object; the fields are
-            // written into it and the same object is read again for the save on the last line.
-            var guiSetting = (SettingKirokuInfo)ViewModel.GetSettingInfo(TargetList.GUI);
 
-            guiSetting.PresetType = (int)SettingKirokuPreset;
-            guiSetting.AutoNumbering = SettingKirokuAutoNumbering;
-            // The cast from the interval number to int changes the value if it is above
-            // int.MaxValue.
-            guiSetting.RecordInterval = (int)SettingKirokuIntervalNum;
-            guiSetting.PrinterRecord.IsActive = SettingKirokuPrinterIsActive;
-            guiSetting.PrinterRecord.SamplingFreq = SettingKirokuPrinterSamplingFreq.IDNo;
-            // Data types are taken from the recorder's current settings, not from a screen
-            // property.
-            guiSetting.PrinterRecord.DataType = (int)RA3100.RA3100SettingInfo.PrinterRecord.DataType;
-            guiSetting.SSDRecord.IsActive = SettingKirokuSsdIsActive;
-            guiSetting.SSDRecord.SamplingFreq = SettingKirokuSsdSamplingFreq.IDNo;
-            guiSetting.SSDRecord.DataType = (int)RA3100.RA3100SettingInfo.SSDRecord.DataType;
-            guiSetting.MemoryRecord.IsActive = SettingKirokuMemoryIsActive;
-            guiSetting.MemoryRecord.MemoryRecordSize = (int)SettingKirokuMemorySize;
-            guiSetting.MemoryRecord.MemoryThumbRecBlock = SettingKirokuMemoryBlockNum;
-            guiSetting.MemoryRecord.MemoryCsvWriteSW = SettingKirokuMemoryIsCsvOutput;
-            await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI) as SettingKirokuInfo, folderPath);
-        }
-
-        /// <summary>
-        /// GUI設定－記録ファイルを読込
-        /// </summary>
-        /// <param name="folderPath"></param>
-        /// <param name="tartget"></param>
-        /// <returns></returns>
-        public async Task LoadGUISettingKirokuFile(StorageFolder folderPath, StorageFolder secondFolderPath, int tartget)
-        {
-            // Reads through LoadSettingInfo with category A and a second folder; the current
-            // settings are replaced only when the result is a SettingKirokuInfo.
-            var settingKirokuInfo = await ViewModel.LoadSettingInfo(folderPath, "", SettingInfo.Category.A, secondFolderPath) as SettingKirokuInfo;
-            if (settingKirokuInfo != null)
-            {
-                ViewModel.GUISettingKirokuInfo = settingKirokuInfo;
-            }
-        }
         #endregion
 
         #region コンストラクタ
@@ -237,55 +190,9 @@ namespace Omniace.ViewModels
             ViewModel.NavigateSettingPrisetPage();
         }
 
-        public async void PresetButton_RightTapped(object sender, RightTappedRoutedEventArgs e)
+        public void PresetButton_RightTapped(object sender, RightTappedRoutedEventArgs e)
         {
-            if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
-            {
-                ViewModel.IsShowProgress = true;
-                ViewModel.ProgressMessage = ResourceLoader.GetForCurrentView().GetString("PleaseWait");
-                ViewModel.IsProgressIndeterminate = true;
-
-                // The preset file is read on a pool thread, and .Result blocks that thread rather
-                // than the UI thread.
-                await Task.Run(() =>
-                {
-                    // When the preset file is missing every custom function is turned off, so the
-                    // preset page opens with all of them disabled.
-                    if (ViewModel.File.ExistFileInPathAsync(ViewModel.folderPath.PresetInitPath, Constant.RA3100RecordPresetInit).Result)
-                    {
-                        // The recorder returns 1 when the function is enabled; any other value
-                        // means disabled.
-                        ViewModel.CustomPrisetStartTimeEnable = (ExeThread.Run(ViewModel,
-                            () => Task.FromResult(RA3100.GetMemRecordPrisetInit(RA3100Structure.PrisetEnum.StartTimeRecordEnabled))).Result == 1) ? true : false;
-                        ViewModel.CustomPrisetWindowRecordEnable = (ExeThread.Run(ViewModel,
-                            () => Task.FromResult(RA3100.GetMemRecordPrisetInit(RA3100Structure.PrisetEnum.WindowRecordEnabled))).Result == 1) ? true : false;
-                        ViewModel.CustomPrisetStartTriggerEnable = (ExeThread.Run(ViewModel,
-                            () => Task.FromResult(RA3100.GetMemRecordPrisetInit(RA3100Structure.PrisetEnum.WindowStartTriggerEnabled))).Result == 1) ? true : false;
-                        ViewModel.CustomPrisetStopTriggerEnable = (ExeThread.Run(ViewModel,
-                            () => Task.FromResult(RA3100.GetMemRecordPrisetInit(RA3100Structure.PrisetEnum.WindowStopTriggerEnabled))).Result == 1) ? true : false;
-                        ViewModel.CustomPrisetRepeatRecordEnable = (ExeThread.Run(ViewModel,
-                            () => Task.FromResult(RA3100.GetMemRecordPrisetInit(RA3100Structure.PrisetEnum.RepeatRecordEnabled))).Result == 1) ? true : false;
-                        ViewModel.CustomPrisetIntervalTimeEnable = (ExeThread.Run(ViewModel,
-                            () => Task.FromResult(RA3100.GetMemRecordPrisetInit(RA3100Structure.PrisetEnum.IntervalRecordEnabled))).Result == 1) ? true : false;
-                    }
-                    else
-                    {
-                        ViewModel.CustomPrisetStartTimeEnable = false;
-                        ViewModel.CustomPrisetWindowRecordEnable = false;
-                        ViewModel.CustomPrisetStartTriggerEnable = false;
-                        ViewModel.CustomPrisetStopTriggerEnable = false;
-                        ViewModel.CustomPrisetRepeatRecordEnable = false;
-                        ViewModel.CustomPrisetIntervalTimeEnable = false;
-                    }
-                    return Task.CompletedTask;
-                });
-
-                ViewModel.NavigateSettingPrisetPage();
-
-                // The progress indicator is hidden only after navigation, so it covers the file
-                // read and the page change.
-                ViewModel.IsShowProgress = false;
-            }
+            SLOT2SLOT(sender, e);
         }
 
         public void AutoNumberingButton_Click(object sender, RoutedEventArgs e)
@@ -293,47 +200,9 @@ namespace Omniace.ViewModels
             SettingKirokuAutoNumbering = !SettingKirokuAutoNumbering;
         }
 
-        public async void StartTimeChageButton_Click(object sender, RoutedEventArgs e)
+        public void StartTimeChageButton_Click(object sender, RoutedEventArgs e)
         {
-            // In Replay the settings are neither reloaded nor saved, but the page still switches
-            // to time settings below.
-            if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
-            {
-                ViewModel.VisibilitFilePicker = Visibility.Collapsed;
-
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                // A settings folder inside the current record folder takes priority; otherwise a
-                // DeviceNo_FileNo file under the RecInfor path is read.
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await LoadGUISettingKirokuFile(settingFolder, ViewModel.DeviceFolder.SecondRecordHeaderFolder, 4);
-                }
-                else
-                {
-                    var fileName = string.Format("{0}_{1}.{2}", ViewModel.File.RecFolder.DeviceNo, ViewModel.File.RecFolder.FileNo, Constant.RecordSettingExtention);
-                    var inFileName = ViewModel.folderPath.RootPath + ViewModel.folderPath.RecInforPath + "\\" + fileName;
-                    SettingInfo readInfo = await ViewModel.File.ReadFileAsync(inFileName);
-                    var loadInfo = readInfo as SettingKirokuInfo;
-                    if (loadInfo != null)
-                    {
-                        ViewModel.GUISettingKirokuInfo = loadInfo;
-                    }
-                }
-                ViewModel.SaveChangeGUISettingTime();
-            }
-
-            ViewModel.MainDisplayState = MainPageViewModel.MainDisplayStateEnum.SettingTimePage;
-
-            ViewModel.SelectedHeaderItem = "TimeSetting";
-            ViewModel.SelectedFooterItem = "";
-            ViewModel.VisibilitFilePicker = Visibility.Collapsed;
-
-            ViewModel.VisibilityDataSetting = Visibility.Collapsed;
-            ViewModel.VisibilityRecordSetting = Visibility.Collapsed;
-            ViewModel.VisibilityTimeSetting = Visibility.Visible;
-
-            ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.TimeSetting);
+            ShowSettingKirokuStartDateTime();
         }
 
         public void IntervalRecordMaxButton_Click(object sender, RoutedEventArgs e)
@@ -341,107 +210,14 @@ namespace Omniace.ViewModels
             this.SettingKirokuIntervalNum = CalcRecordNum(this);
         }
 
-        public async void PrinterSamplingFreqButton_Click(object sender, RoutedEventArgs e)
+        public void PrinterSamplingFreqButton_Click(object sender, RoutedEventArgs e)
         {
-            if (PrinterRecordEnabled)
-            {
-                var tempPrinterSamplingFreqItem = new RecordItem();
-                // A Window preset on monitor types other than the 6MON and 4MON models adds the
-                // special 10 ms printer item and forces the printer period to its first sampling
-                // time.
-                if (ContainsPreset(RecordModeItemEnum.Window, this)
-                    && (ViewModel.Freelayout != null)
-                    && !((ItemType)ViewModel.Freelayout.Monitor.MonitorType.Type == ItemType.RA3100_21B_6MON
-                        || (ItemType)ViewModel.Freelayout.Monitor.MonitorType.Type == ItemType.RA3100_21B_4MON))
-                {
-                    tempPrinterSamplingFreqItem = RecordItem.specialRecordItems[RecordItem.SpecialRecordItems.Printer_10MS];
-                    SettingKirokuPrinterSamplingFreq = RecordItem.specialRecordItems[RecordItem.SpecialRecordItems.Printer_10MS].SamplingTimeItem[0];
-                }
-
-                ViewModel.ListData = new List<object>(ViewModel.GeneralRecordItem);
-                // tempPrinterSamplingFreqItem is created as a new object, so the shown code never
-                // leaves it null here; an empty new RecordItem is added when the Window condition
-                // does not hold.
-                if (tempPrinterSamplingFreqItem != null)
-                {
-                    ViewModel.ListData.Add(tempPrinterSamplingFreqItem);
-                }
-                ViewModel.MenuSelectOpenSetting.Item = CreateSampleddateSelect(SettingKirokuSsdSamplingFreq, SettingKirokuPrinterSamplingFreq);
-                ViewModel.MenuSelectOpenSetting.Target = Target.Printer_SamplingFreq;
-
-                ViewModel.MenuSelectOpenSetting.Message = ResourceLoader.GetForCurrentView().GetString("SelectRecordingCycle");
-                ViewModel.MenuSelectOpenSetting.FooterTitle_Left = ResourceLoader.GetForCurrentView().GetString("PrinterRecordingCycle");
-                ViewModel.VisibilityPrinterSupportText = Visibility.Visible;
-
-                // ListData is emptied after the menu item is built, so the list is only used
-                // temporarily for CreateSampleddateSelect.
-                ViewModel.ListData.Clear();
-                ViewModel.VisibilitMenuSelect = Visibility.Visible;
-            }
-            else
-            {
-                // With printer recording off, saved settings are reloaded while keeping the
-                // previous start time and maximum time and resetting start and stop types to 0.
-                if (ViewModel.File.ExistFileInPathAsync(Constant.RootPath + Constant.SettingPath, Constant.SettingKirokuXmlFileName).Result)
-                {
-                    Constrain oldConstrain = new Constrain();
-                    // The old constraint is held by reference; this works only because the loaded
-                    // info brings its own Constrain object.
-                    oldConstrain = ViewModel.GUISettingKirokuInfo.Constrain;
-                    SettingInfo readInfo = await ViewModel.File.ReadFileAsync(Constant.RootPath + Constant.SettingPath + Constant.SettingKirokuXmlFileName);
-                    var loadInfo = readInfo as SettingKirokuInfo;
-                    if (loadInfo != null)
-                    {
-                        ViewModel.GUISettingKirokuInfo = loadInfo;
-                        ViewModel.GUISettingKirokuInfo.Constrain.RecordingStartType = 0;
-                        ViewModel.GUISettingKirokuInfo.Constrain.RecordingStopType = 0;
-                        ViewModel.GUISettingKirokuInfo.Constrain.RecordingStartTime = oldConstrain.RecordingStartTime;
-                        ViewModel.GUISettingKirokuInfo.Constrain.RecordingMaxTime = oldConstrain.RecordingMaxTime;
-                    }
-                }
-            }
+            ShowSamplingFrequencyPrinter();
         }
 
-        public async void SSDSamplingFreqButton_Click(object sender, RoutedEventArgs e)
+        public void SSDSamplingFreqButton_Click(object sender, RoutedEventArgs e)
         {
-            if (SettingKirokuSsdIsActive)
-            {
-
-                ViewModel.ListData = new List<object>(ViewModel.GeneralRecordItem);
-                ViewModel.MenuSelectOpenSetting.Item = CreateSampleddateSelect(SettingKirokuSsdSamplingFreq, SettingKirokuPrinterSamplingFreq);
-                ViewModel.MenuSelectOpenSetting.Target = Target.SSD_SamplingFreq;
-
-                ViewModel.MenuSelectOpenSetting.Message = ResourceLoader.GetForCurrentView().GetString("SelectRecordingCycle");
-                ViewModel.MenuSelectOpenSetting.FooterTitle_Left = ResourceLoader.GetForCurrentView().GetString("SSDRecordingCycle");
-                ViewModel.VisibilityPrinterSupportText = Visibility.Collapsed;
-
-                ViewModel.ListData.Clear();
-                ViewModel.VisibilitMenuSelect = Visibility.Visible;
-            }
-            else
-            {
-                if (ViewModel.File.ExistFileInPathAsync(Constant.RootPath + Constant.SettingPath, Constant.SettingKirokuXmlFileName).Result)
-                {
-                    // The interval preset shows a notice first; the reload below runs whether or
-                    // not that notice was shown.
-                    if (SettingKirokuPreset == MainPageViewModel.PresetType.IntervalTime)
-                    {
-                        ViewModel.GUIDialogMessage = ResourceLoader.GetForCurrentView().GetString("NoticeRecordingSentings");
-                        await ((App)Windows.UI.Xaml.Application.Current).MasterDetailWindow.DisplayDialogAsync(ViewModel.GUIDialogMessage, Constant.DialogTitle);
-                    }
-
-                    SettingInfo readInfo = await ViewModel.File.ReadFileAsync(Constant.RootPath + Constant.SettingPath + Constant.SettingKirokuXmlFileName);
-                    var loadInfo = readInfo as SettingKirokuInfo;
-                    if (loadInfo != null)
-                    {
-                        ViewModel.GUISettingKirokuInfo = loadInfo;
-                        ViewModel.GUISettingKirokuInfo.SSDRecord.DataType = 0;
-                        // With SSD off the data type is reset to 0 and the maximum time to
-                        // 86400000.
-                        ViewModel.GUISettingKirokuInfo.Constrain.RecordingMaxTime = 86400000;
-                    }
-                }
-            }
+            ShowSamplingFrequencySSD();
         }
 
         public async void SSDDataTypeButton_Click(object sender, RoutedEventArgs e)
@@ -465,49 +241,9 @@ namespace Omniace.ViewModels
             }
         }
 
-        public async void MemorySamplingFreqButton_Click(object sender, RoutedEventArgs e)
+        public void MemorySamplingFreqButton_Click(object sender, RoutedEventArgs e)
         {
-            if (SettingKirokuMemoryIsActive)
-            {
-                ViewModel.ListData = new List<object>(ViewModel.GeneralRecordItem);
-                ViewModel.MenuSelectOpenSetting.Item = ConvertMemSize(SettingKirokuMemorySize);
-                ViewModel.MenuSelectOpenSetting.Target = Target.Memory_Item;
-                ViewModel.MenuSelectOpenSetting.ItemId = RecordItem.Id.MemorySettingItem;
-
-                ViewModel.MenuSelectOpenSetting.Message = ResourceLoader.GetForCurrentView().GetString("SelectRecordingCycle");
-                ViewModel.MenuSelectOpenSetting.FooterTitle_Left = ResourceLoader.GetForCurrentView().GetString("MemorySize");
-                ViewModel.VisibilityPrinterSupportText = Visibility.Collapsed;
-
-                ViewModel.ListData.Clear();
-                ViewModel.VisibilitMenuSelect = Visibility.Visible;
-                // CSV output stays unavailable for WindowRecord and StartTimeStartTrigger presets
-                // and becomes available for all others each time this menu opens.
-                if (SettingKirokuPreset == MainPageViewModel.PresetType.WindowRecord || SettingKirokuPreset == MainPageViewModel.PresetType.StartTimeStartTrigger)
-                {
-                    SettingKirokuMemoryCsvOutputEnabled = false;
-                }
-                else
-                {
-                    SettingKirokuMemoryCsvOutputEnabled = true;
-                }
-            }
-            else
-            {
-                if (ViewModel.File.ExistFileInPathAsync(Constant.RootPath + Constant.SettingPath, Constant.SettingKirokuXmlFileName).Result)
-                {
-                    SettingInfo readInfo = await ViewModel.File.ReadFileAsync(Constant.RootPath + Constant.SettingPath + Constant.SettingKirokuXmlFileName);
-                    var loadInfo = readInfo as SettingKirokuInfo;
-                    if (loadInfo != null)
-                    {
-                        ViewModel.GUISettingKirokuInfo = loadInfo;
-                        // With memory off, CSV writing is turned off and the maximum time is set
-                        // to 864000000.
-                        ViewModel.GUISettingKirokuInfo.MemoryRecord.MemoryCsvWriteSW = false;
-                        ViewModel.GUISettingKirokuInfo.Constrain.RecordingMaxTime = 864000000;
-                    }
-
-                }
-            }
+            OnSamplingSpeedButton_Clicked(sender, e);
         }
 
         public void ThumbnailRecordTypeButton_Click(object sender, RoutedEventArgs e)
@@ -540,18 +276,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    // Every time field shares one save path: a settings folder in the record
-                    // folder if there is one, otherwise the global GUI settings.
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
+                await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
 
@@ -559,16 +284,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
+                await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
 
@@ -576,16 +292,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
+                await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
 
@@ -593,16 +300,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
+                await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
 
@@ -610,16 +308,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
+                await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
 
@@ -627,16 +316,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
+                await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
 
@@ -644,16 +324,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
+                await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
 
@@ -661,16 +332,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
+                await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
 
@@ -678,16 +340,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
+                await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
 
@@ -695,16 +348,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
+                await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
 
@@ -712,16 +356,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
+                await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
 
@@ -729,16 +364,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
+                await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
 
@@ -746,19 +372,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
-                // The GUI settings are saved again after either branch, so the global settings
-                // file is always written here.
-                await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
+                await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
         #endregion
@@ -772,57 +386,12 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
+                await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
         #endregion
 
         #region イベント関連
-        /// <summary>
-        /// プロパティの変更が発生したときにGUI情報を保存
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private async void UctlSettingKirokuViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
-            {
-                var folderPath = await ViewModel.DeviceFolder.RecordHeaderFolder.GetFolderAsync(ViewModel.File.FolderPath);
-                if (await folderPath.TryGetItemAsync(Constant.SettingKirokuFolderPath) != null)
-                {
-                    var settingFolder = await folderPath.GetFolderAsync(Constant.SettingKirokuFolderPath);
-                    await SaveGUISettingKirokuFile(settingFolder, 4);
-                }
-                else
-                {
-                    // Before the fallback save the DateTime is copied from the recorded info file;
-                    // if that file is not a SettingKirokuInfo the cast gives null and this line
-                    // throws.
-                    SettingInfo readInfo = await ViewModel.File.ReadFileAsync(Constant.RootPath + Constant.RecInforPath + Constant.RecInforXmlFileName);
-                    if (readInfo != null)
-                    {
-                        ViewModel.GUISettingKirokuInfo.DateTime = (readInfo as SettingKirokuInfo).DateTime;
-                    }
-                    await ViewModel.SaveSettingInfo(ViewModel.GetSettingInfo(TargetList.GUI));
-                }
-            }
-
-            //表示更新前に列挙レンジを修正(RA3100には機能しないようにする)
-            ViewModel.RevisedSettingRangesForUpdateViewForUI();
-
-            // This runs even in Replay, after the range fix-up above, so the screen refreshes
-            // without saving.
-            ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.KirokuSetting);
-        }
         /// <summary>
         /// サムネイルのチャンネルの変更
         /// </summary>
@@ -844,195 +413,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        /// <summary>
-        /// RA3100制御部が値を更新したときにGUIに通知する
-        /// </summary>
-        private async void RecordStartErrorStatsu_PropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            switch (e.PropertyName)
-            {
-                case nameof(RecordStartErrorStatsu.ModuleChActive):
-                    // メモリのCSV出力スイッチと出力有効の表示を更新
-                    UpdateViewErrorMemoryCsvOutput();
-                    ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.Record);
-                    break;
-                case nameof(RecordStartErrorStatsu.RecordedDataCapacityOver):
-                    // メモリのCSV出力スイッチと出力有効の表示を更新
-                    UpdateViewErrorMemoryCsvOutput();
-                    ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.Record);
-                    await ((App)Windows.UI.Xaml.Application.Current).MasterDetailWindow.DisplayDialogAsync(ResourceLoader.GetForCurrentView().GetString("RecordedDataCapacityOver"), Constant.DialogTitle);
-                    break;
-                case nameof(RecordStartErrorStatsu.SystemError):
-                    // システムエラー更新時
-                    UpdateViewErrorSystemError();
-                    // システムエラー
-                    if (RA3100.RA3100Status.RecordStartErrorStatsu.SystemError)
-                    {
-
-                        // The poll below sleeps one second per pass, so this count bounds the wait
-                        // at about three seconds before EndRecordPlayback forces the end.
-                        int waitTimeMax = 3;
-                        // A recording that is only Waiting is not given a stop request here; only
-                        // Recording gets RecordStopAsync, but both states go through the wait
-                        // below.
-                        if ((RA3100.RA3100Status.MemRecordingStatus == RA3100Structure.RecordingStatus.Recording) ||
-                            (RA3100.RA3100Status.MemRecordingStatus == RA3100Structure.RecordingStatus.Waiting))
-                        {
-                            if (RA3100.RA3100Status.MemRecordingStatus == RA3100Structure.RecordingStatus.Recording)
-                            {
-                                var labelFrom = ResourceLoader.GetForCurrentView().GetString("Recording");
-                                var labelTo = ResourceLoader.GetForCurrentView().GetString("BeingStopped");
-                                this.ViewModel.GUIInformation = labelFrom + labelTo;
-
-                                // The stop runs unawaited on the thread pool; the polling loop
-                                // below is what waits for the recorder to reach Stop.
-                                var stopTask = Task.Run(() => RA3100.RecordStopAsync());
-                            }
-                        }
-
-                        if ((RA3100.RA3100Status.MemRecordingStatus == RA3100Structure.RecordingStatus.Playback) ||
-                            (RA3100.RA3100Status.MemRecordingStatus == RA3100Structure.RecordingStatus.WaitingForPlayback))
-                        {
-                            if (RA3100.RA3100Status.MemRecordingStatus == RA3100Structure.RecordingStatus.Playback)
-                            {
-                                var labelFrom = ResourceLoader.GetForCurrentView().GetString("Playback");
-                                var labelTo = ResourceLoader.GetForCurrentView().GetString("BeingStopped");
-                                this.ViewModel.GUIInformation = labelFrom + labelTo;
-                            }
-                            // Playback is stopped in both Playback and WaitingForPlayback, but the
-                            // status text is only set while playback is actually running.
-                            var stopTask = Task.Run(() => RA3100.PlaybackStopAsync());
-                        }
-
-                        // Once the countdown reaches zero the method stops waiting, calls
-                        // EndRecordPlayback and leaves the loop, so the error dialog is always
-                        // shown.
-                        while (getStatus() != RA3100Structure.RecordingStatus.Stop)
-                        {
-                            if (waitTimeMax == 0)
-                            {
-                                this.ViewModel.RA3100.EndRecordPlayback();
-                                break;
-                            }
-
-                            await Task.Delay(1000);
-                            waitTimeMax--;
-                        }
-                    }
-                    // The error text is rebuilt after the wait because the error flags may change
-                    // while the stop is in progress.
-                    UpdateViewErrorSystemError();
-                    // ダイアログ表示
-                    await ((App)Windows.UI.Xaml.Application.Current).MasterDetailWindow.DisplayDialogAsync(SystemErrorText, Constant.DialogTitle);
-                    break;
-                case nameof(RecordStartErrorStatsu.FullCsvData):
-                    // メモリのCSV出力スイッチと出力有効の表示を更新
-                    UpdateViewErrorMemoryCsvOutput();
-                    // サブウィンドウなら抜ける
-                    if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.SubWindow)
-                    {
-                        break;
-                    }
-                    ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.Record);
-                    break;
-                case nameof(RecordStartErrorStatsu.FullRecordData):
-                    break;
-                case nameof(RecordStartErrorStatsu.OutOfSSDSpace):
-                    break;
-                case nameof(RecordStartErrorStatsu.RemortModuleUninserted):
-                    // 無線モジュールの状態表示を更新
-                    ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.MemRecordThumbline);
-                    break;
-                case nameof(RecordStartErrorStatsu.ThumbActive):
-                    break;
-            }
-        }
-
-        /// <summary>
-        /// RA3100制御部が値を更新したときにGUIに通知する
-        /// </summary>
-        private async void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            switch (e.PropertyName)
-            {
-                case nameof(ViewModel.RecordStartCountTime):
-                    // 時刻表示やプログレスバーを更新
-                    ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.Record);
-                    break;
-                case nameof(ViewModel.RecordingTimeRemaining):
-                    break;
-                case nameof(ViewModel.GUIInformation):
-                    break;
-                case nameof(ViewModel.RecordedDataSizeMbyte):
-                    break;
-                case nameof(ViewModel.SelectedTimebegin):
-                    break;
-                case nameof(ViewModel.SelectedTimeend):
-                    break;
-                case nameof(ViewModel.RecordStartState):
-                    // 記録・再生状態変化
-                    // 画面表示を外部接続で記録・再生中に変化した場合、何もしない
-                    if (ViewModel.RecordStartState == RA3100Structure.RecordingStatus.Stop)
-                    {
-                        if ((ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record) ||
-                            (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay))
-                        {
-                            // 記録・再生中に画面表示していた場合
-                            switch (ViewModel.GUIDisplayState)
-                            {
-                                case MainPageViewModel.GUIDisplayStateEnum.Record:
-                                    // 記録が終了したのでGUIを記録ファイル停止状態に移行
-                                    ViewModel.GUIDisplayState = MainPageViewModel.GUIDisplayStateEnum.Kiroku;
-                                    ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.MemRecordThumbline);
-                                    ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.RecordThumbline);
-                                    await ((App)Windows.UI.Xaml.Application.Current).MasterDetailWindow.DisplayDialogAsync(ResourceLoader.GetForCurrentView().GetString("RecordingIsEnded"), Constant.DialogTitle);
-                                    break;
-                                case MainPageViewModel.GUIDisplayStateEnum.Replay:
-                                    // 再生が終了したのでGUIを再生ファイル停止状態に移行
-                                    ViewModel.GUIDisplayState = MainPageViewModel.GUIDisplayStateEnum.Saisei;
-                                    ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.MemRecordThumbline);
-                                    ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.RecordThumbline);
-                                    await ((App)Windows.UI.Xaml.Application.Current).MasterDetailWindow.DisplayDialogAsync(ResourceLoader.GetForCurrentView().GetString("ReproductionIsEnded"), Constant.DialogTitle);
-                                    break;
-                            }
-                            ViewModel.statusBarEx1.UpdateEnableState();
-                        }
-                        else if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.SubWindow)
-                        {
-                            // サブウィンドウ表示中なら抜ける
-                            break;
-                        }
-                        // 記録停止したのでsubwindowを閉じる
-                        ViewModel.LineSliderDisable();
-                        // These status bar elements are looked up by their XAML names; if a name
-                        // is changed in the markup FindName returns null and the assignments below
-                        // throw.
-                        TextBlock label1 = ViewModel.statusBarEx1.statusBar.FindName("CursolTime") as TextBlock;
-                        Slider slider = ViewModel.statusBarEx1.statusBar.FindName("LineSlider") as Slider;
-                        TextBlock label2 = ViewModel.statusBarEx1.statusBar.FindName("TriggerTime") as TextBlock;
-                        TextBlock label3 = ViewModel.statusBarEx1.statusBar.FindName("PositionTime") as TextBlock;
-                        label1.Text = "";
-                        slider.Value = slider.Minimum;
-                        label2.Text = "";
-                        label3.Text = "";
-
-                        ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.Control);
-                        ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.FreeMode);
-
-                        ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.Replay);
-                        ViewModel.UpdateView(MainPageViewModel.UpDataListEnum.MemRecordThumbline);
-
-                        ViewModel.VisibilitTimeSettingTimeBeginText = Visibility.Visible;
-                        ViewModel.VisibilitTimeSettingStateForceStop = Visibility.Collapsed;
-                        // LineSliderDisable is called again after the view updates, in case those
-                        // updates turned the slider back on.
-                        ViewModel.LineSliderDisable();
-                        ViewModel.MainDisplayState = MainPageViewModel.MainDisplayStateEnum.MainPage;
-
-                    }
-                    break;
-            }
-        }
         #endregion
 
         #region 記録容量計算
