@@ -1144,7 +1144,7 @@ namespace Omniace.ViewModels
             if (e.Ret == RecieveCmdResponseEventArgs.Result.NAK)
             {
                 await System.Threading.Tasks.Task.Delay(200);
-                if (this.mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.ResultType == ModuleExeResultStatus.ResultTypeEnum.BAL)
+                if (this.mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.ResultType == (int)ModuleExecutionResultStatus.ResultTypeEnum.BAL)
                 {
                     UctlModuleExeErrDialogBox dialogBox = null;
                     string errString = "";
@@ -1198,7 +1198,7 @@ namespace Omniace.ViewModels
             if (e.Ret == RecieveCmdResponseEventArgs.Result.NAK)
             {
                 await System.Threading.Tasks.Task.Delay(200);
-                if (this.mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.ResultType == ModuleExeResultStatus.ResultTypeEnum.Bridge)
+                if (this.mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.ResultType == (int)ModuleExecutionResultStatus.ResultTypeEnum.BridgeCheck)
                 {
                     UctlModuleExeErrDialogBox dialogBox = null;
                     string errString = "";

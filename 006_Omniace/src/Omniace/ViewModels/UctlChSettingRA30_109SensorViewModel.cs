@@ -116,7 +116,7 @@ namespace Omniace.ViewModels
             this.ChargeConverterGain = ich.ChargeConverterGain;
 
             this.SensorSensitivityForView = Modules.ModuleRA30_109Channel.GetSensorSensitivityForView(this.Sensor, this.ChargeConverterGain, this.SensorSensitivity);
-            this.SensorSensitivityUnit = this.Sensor == SensorEnum.Sensor ? "mV/(m/s²)" : "pC/(m/s²)";
+            this.SensorSensitivityUnit = this.Sensor == SensorEnum.Preamp ? "mV/(m/s²)" : "pC/(m/s²)";
         }
 
         public async void SendCmdSensor(SensorEnum sensor)
@@ -319,7 +319,7 @@ namespace Omniace.ViewModels
             if (e.Ret == ComRACentral.RecieveCmdResponseEventArgs.Result.NAK)
             {
                 await Task.Delay(200);
-                if (this.mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.ResultType == Models.RA3100Status.ModuleExeResult.ResultTypeEnum.ErrCh)
+                if (this.mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.ResultType == (int)ModuleExecutionResultStatus.ResultTypeEnum.TEDSRead)
                 {
                     string strErrCH = "";
                     this.mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.GetStringErrorCH(ref strErrCH);

@@ -431,7 +431,7 @@ namespace Omniace.ViewModels
             {
                 //０点調整・リセット後、ユニットの状態が通信周期２秒より長い場合があるので０点調整・リセットのエラー判定を遅らせる。
                 await Task.Delay(200);
-                if (mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.ResultType == ModuleExeResult.ResultTypeEnum.Abnormal)
+                if (mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.ResultType == (int)ModuleExecutionResultStatus.ResultTypeEnum.ZeroCancel)
                 {
                     string status = "";
                     mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.GetStringErrorCH(ref status);
