@@ -186,7 +186,7 @@ namespace Omniace.ViewModels
             // the others are left empty.
             var rslt = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M01,
                 $"{slotNo + 1},{SelectedChNo + 1},{Convert.ToInt16(ActiveSwitch).ToString()},,,,");
-            if (rslt.Ret != ComRACentral.RecieveCmdResponseEventArgs.Result.ACK)
+            if (rslt.Ret != ComRACentral.CmdResult.Result.ACK)
             {
                 // A non-ACK reply is passed to ReceivedNakActiveCmd before the base method runs.
                 ReceivedNakActiveCmd();
@@ -557,7 +557,7 @@ namespace Omniace.ViewModels
                     $"{slotNo + 1},{SelectedChNo + 1},,,,,{Convert.ToInt32(AntialiasingFilter).ToString()}");
 
             var ret = rslt.Ret;
-            if (ret != ComRACentral.RecieveCmdResponseEventArgs.Result.ACK)
+            if (ret != ComRACentral.CmdResult.Result.ACK)
             {
                 // On any reply other than ACK, the checkbox value is flipped back, so the display
                 // keeps the state the device still holds.

@@ -146,7 +146,7 @@ namespace Omniace.ViewModels
             // Only the active field of M02 is filled, sent as 0 or 1.
             Models.ComRACentral.CmdResult result = await mainVM.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M02, $"{slotNo + 1},{SelectedChNo + 1},{Convert.ToInt16(ActiveSwitch)},,,");
             // On any reply other than ACK the NAK handling runs before the base class is notified.
-            if(result.Ret != Models.ComRACentral.RecieveCmdResponseEventArgs.Result.ACK){
+            if(result.Ret != Models.ComRACentral.CmdResult.Result.ACK){
                 ReceivedNakActiveCmd();
             }
 
@@ -167,7 +167,7 @@ namespace Omniace.ViewModels
             // Example: slot 0, channel 2, range 3 sends "1,3,,3,,".
             Models.ComRACentral.CmdResult result = await mainVM.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M02, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,");
 
-            if (result.Ret != Models.ComRACentral.RecieveCmdResponseEventArgs.Result.ACK) return;
+            if (result.Ret != Models.ComRACentral.CmdResult.Result.ACK) return;
         }
 
         public void InputRange_Click(object sender, RoutedEventArgs e)
@@ -250,7 +250,7 @@ namespace Omniace.ViewModels
             // Only the input field of M02 is filled.
             Models.ComRACentral.CmdResult result = await mainVM.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M02, $"{slotNo + 1},{SelectedChNo + 1},,,{(int)input},");
             
-            if (result.Ret != Models.ComRACentral.RecieveCmdResponseEventArgs.Result.ACK) return;
+            if (result.Ret != Models.ComRACentral.CmdResult.Result.ACK) return;
         }
 
         public void Input_Click(object sender, RoutedEventArgs e)
@@ -327,7 +327,7 @@ namespace Omniace.ViewModels
             // no trailing comma.
             Models.ComRACentral.CmdResult result = await mainVM.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M02, $"{slotNo + 1},{SelectedChNo + 1},,,,{(int)lowpassFilter}" ?? "");
 
-            if (result.Ret != Models.ComRACentral.RecieveCmdResponseEventArgs.Result.ACK) return;
+            if (result.Ret != Models.ComRACentral.CmdResult.Result.ACK) return;
         }
 
         public void LowpassFilter_Click(object sender, RoutedEventArgs e)

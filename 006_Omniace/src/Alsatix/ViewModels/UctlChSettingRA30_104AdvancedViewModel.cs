@@ -695,7 +695,7 @@ namespace Omniace.ViewModels
             {
                 var retResult = await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M04, "" + (this.slotNo + 1) + "," + (this.chNo + 1) + ",,,,,"
                     + (int)cal + ",,,");
-                if (retResult.Ret != RecieveCmdResponseEventArgs.Result.ACK)
+                if (retResult.Ret != CmdResult.Result.ACK)
                 {
                     this.CAL = channel.CAL;
                 }

@@ -39,7 +39,7 @@ namespace Omniace.ViewModels
             // The recorder field takes the mode minus one, so enum value 1 goes out as 0. Slot and
             // channel are sent one-based. Example: slot 0, channel 2, mode 3 gives "1,3,,,2,,,,".
             var _result = await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, (slotNo + 1).ToString() + "," + (SelectedChNo + 1).ToString() + ",,,"  + ((int)inputMode - 1).ToString() + ",,,,");
-            string _ret = _result.Ret;
+            var _ret = _result.Ret;
         }
 
         public async void ShowSelectItemPanel_InputMode()
@@ -78,13 +78,13 @@ namespace Omniace.ViewModels
             // compared only against its own stored value.
             if (((ModuleRA30_108Channel)RA3100.Slot[slotNo].Module.Channels[SelectedChNo]).InputRange_Period == inputRange) return;
             var _result = await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, (slotNo + 1).ToString() + "," + (SelectedChNo + 1).ToString() + ",," + ((int)inputRange).ToString() + ",,,,,,,");
-            string _ret = _result.Ret;
+            var _ret = _result.Ret;
         }
         public async void SendCmdInputRangeFrequency(ModuleRA30_108Channel.InputRangeEnum_Frequency inputRange)
         {
             if (((ModuleRA30_108Channel)RA3100.Slot[slotNo].Module.Channels[SelectedChNo]).InputRange_Frequency == inputRange) return;
             var _result = await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, (slotNo + 1).ToString() + "," + (SelectedChNo + 1).ToString() + ",," + ((int)inputRange).ToString() + ",,,,,,,");
-            string _ret = _result.Ret;
+            var _ret = _result.Ret;
         }
 
         public async void ShowSelectItemPanel_InputRangePeriod()
@@ -147,7 +147,7 @@ namespace Omniace.ViewModels
         {
             if (ChatteringRemoval == chatteringRemoval) return;
             var _result = await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, (slotNo + 1).ToString() + "," + (SelectedChNo + 1).ToString() + ",,,," + chatteringRemoval.ToString() + ",,,");
-            string _ret = _result.Ret;
+            var _ret = _result.Ret;
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Omniace.ViewModels
                 // field, then the range index; the empty fields leave those settings unchanged.
                 // Example: slot 0, channel 2, range 3 sends "1,3,,3,,,,,".
                 var resultObj = await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,,,,");
-                int ret = resultObj.Ret;
+                var ret = resultObj.Ret;
             }
         }
         /// <summary>
@@ -106,7 +106,7 @@ namespace Omniace.ViewModels
                 // Uses the same field position for the range as the frequency command, so which
                 // range kind is set depends on the channel's current mode.
                 var resultObj = await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,,,,");
-                int ret = resultObj.Ret;
+                var ret = resultObj.Ret;
             }
         }
         /// <summary>
@@ -196,7 +196,7 @@ namespace Omniace.ViewModels
                 // Smoothing mode and count occupy the seventh and eighth fields; every other field
                 // stays empty and is not altered.
                 var resultObj = await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,,,,{(int)smoothing},{numberOfSmoothing},,,");
-                int ret = resultObj.Ret;
+                var ret = resultObj.Ret;
             }
         }
 
@@ -212,7 +212,7 @@ namespace Omniace.ViewModels
                 // Pulse averaging mode and count occupy the ninth and tenth fields, after two
                 // empty smoothing fields.
                 var resultObj = await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,,,,,,{(int)pulseAverages},{numberOfPulseAverages},");
-                int ret = resultObj.Ret;
+                var ret = resultObj.Ret;
             }
         }
         #endregion

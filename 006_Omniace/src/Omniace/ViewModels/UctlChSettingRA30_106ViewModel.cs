@@ -204,9 +204,9 @@ namespace Omniace.ViewModels
                                                       (SelectedChNo + 1).ToString() + "," +
                                                       Convert.ToInt16(ActiveSwitch).ToString() + ",,,,,,,,");
 
-            // On any result other than OK, ReceivedNakActiveCmd is called before the base handler
+            // On any result other than ACK, ReceivedNakActiveCmd is called before the base handler
             // runs.
-            if (ret.Ret != Models.ComRACentral.RecieveCmdResponseEventArgs.Result.OK)
+            if (ret.Ret != Models.ComRACentral.CmdResult.Result.ACK)
                 ReceivedNakActiveCmd();
 
             base.SendCmdActiveChange();

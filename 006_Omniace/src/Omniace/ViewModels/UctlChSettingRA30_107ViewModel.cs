@@ -195,7 +195,7 @@ namespace Omniace.ViewModels
             // input mode. Slot and channel are sent 1-based, so slot index 0, channel index 1 goes
             // out as "1,2". Here only the active field is filled and the rest stay empty.
             var result = await mainVM.MainControl.ComRACentral.SendCmdRet(Omniace.Models.ComRACentral.CommandCode.M07, (this.slotNo + 1).ToString() + "," + (this.SelectedChNo + 1).ToString() + "," + Convert.ToInt32(ActiveSwitch).ToString() + ",,,,");
-            if (result.Ret != Models.ComRACentral.CmdResult.Result.Ack)
+            if (result.Ret != Models.ComRACentral.CmdResult.Result.ACK)
             {
                 // NAKステータスにする
                 ReceivedNakActiveCmd();

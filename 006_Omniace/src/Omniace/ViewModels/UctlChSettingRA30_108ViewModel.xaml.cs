@@ -79,7 +79,7 @@ namespace Omniace.ViewModels
             string cmdParam = $"{slotNo + 1},{(int)SelectedChNo + 1},,{(int)inputRange},,,,,,,";
             // The call is awaited but nothing waits on this method, because it is async void.
             CmdResult cmdResult = await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, cmdParam);
-            int iRet = cmdResult.Ret;
+            var iRet = cmdResult.Ret;
         }
 
         async void Cmd_InputRangeRotationSpeed()
@@ -127,7 +127,7 @@ namespace Omniace.ViewModels
                 return;
             string cmdParam = $"{slotNo + 1},{(int)SelectedChNo + 1},,{(int)inputRange},,,,,,,";
             CmdResult cmdResult = await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, cmdParam);
-            int iRet = cmdResult.Ret;
+            var iRet = cmdResult.Ret;
         }
 
         async void Cmd_InputRangePulseWidth()
@@ -175,7 +175,7 @@ namespace Omniace.ViewModels
                 return;
             string cmdParam = $"{slotNo + 1},{(int)SelectedChNo + 1},,{(int)inputRange},,,,,,,";
             CmdResult cmdResult = await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, cmdParam);
-            int iRet = cmdResult.Ret;
+            var iRet = cmdResult.Ret;
         }
 
         async void Cmd_InputRangeDutyRatio()

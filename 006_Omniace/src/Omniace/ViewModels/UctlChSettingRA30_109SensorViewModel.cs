@@ -128,7 +128,7 @@ namespace Omniace.ViewModels
                     (this.slotNo + 1).ToString() + "," + (this.chNo + 1).ToString() + ",," +
                     ((int)((ModuleRA30_109Channel)this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo]).InputRange).ToString() + ",,,,"
                     + ((int)sensor).ToString() + ",," + sensorSensitivityForView.ToString() + ",");
-                string ret = cmdResult.Ret;
+                var ret = cmdResult.Ret;
             }
         }
 
@@ -206,7 +206,7 @@ namespace Omniace.ViewModels
                 Models.ComRACentral.CmdResult cmdResult = await this.mainVM.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M09,
                     (this.slotNo + 1).ToString() + "," + (this.chNo + 1).ToString() + ",," + ((int)inputRange).ToString() + ",,,,,," + sensorSensitivityForView.ToString() + ","
                     );
-                string ret = cmdResult.Ret;
+                var ret = cmdResult.Ret;
             }
         }
 
@@ -352,7 +352,7 @@ namespace Omniace.ViewModels
                     ((int)((ModuleRA30_109Channel)this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo]).InputRange).ToString() + ",,,,,"
                     + ((int)chargeConverterGain).ToString() + "," + sensorSensitivityForView.ToString() + ","
                     );
-                string ret = cmdResult.Ret;
+                var ret = cmdResult.Ret;
             }
         }
 

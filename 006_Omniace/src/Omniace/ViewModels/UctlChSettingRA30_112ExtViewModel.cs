@@ -137,7 +137,7 @@ namespace Omniace.ViewModels
                 // The slot number is sent one-based; empty fields between commas are left out of
                 // the command, and the pattern sits in the fifth field for EXT.1.
                 var result = await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M12, $"{SlotNo + 1},,,,{changeExtPattern},,,");
-                if (result.Ret) return;
+                if (result.Ret == CmdResult.Result.ACK) return;
             }
             // EXT.2の場合
             if (ExtSelect == ExtSelectEnum.Ext2)
@@ -145,7 +145,7 @@ namespace Omniace.ViewModels
                 // For EXT.2 the pattern sits in the eighth, last field; all other fields stay
                 // empty.
                 var result = await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M12, $"{SlotNo + 1},,,,,,,{changeExtPattern}" ?? "");
-                if (result.Ret) return;
+                if (result.Ret == CmdResult.Result.ACK) return;
             }
         }
         /// <summary>
