@@ -24,6 +24,16 @@ namespace Omniace.Models
         /// </summary>
         public TaskControlModeDelegate ControlModeChangeEvent;
 
+        /// <summary>
+        /// Values of the printer, SSD and memory RecordActive fields: 0 is not recording to that
+        /// destination, 2 is continuous (repeated block) recording.
+        /// </summary>
+        public static class RecordActiveType
+        {
+            public const int Disable = 0;
+            public const int ContinuousRecording = 2;
+        }
+
         public long _RecordTerm;
         RecordSampleCountEnum _RecordSampleCount;
         public int _IntervalTerm;
