@@ -437,7 +437,7 @@ namespace Omniace.ViewModels
                         {
                             // When not paused, the data comes from the live buffer instead of
                             // files: half of the window after scaling plus half a chart.
-                            this.readSampleNum = this.mainVM.PrinterRecordDataReadBackData(this.RecDataRead.ReadData, 0, (int)(Constant.YTChartHztPoint * Scale * 0.5 + Constant.YTChartHztPoint / 2));
+                            this.readSampleNum = this.mainVM.PrinterRecordDataReadBackData(this.RecDataRead.ReadData, 0, (int)(Constant.YTChartHztPoint * Scale * 0.5 + Constant.YTChartHztPoint / 2), true);
                         }
                         break;
                     case MainPageViewModel.RecordType.SSD:
@@ -508,11 +508,11 @@ namespace Omniace.ViewModels
                         }
                         else if ((int)this.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value > 12)
                         {
-                            this.readSampleNum = this.mainVM.SSDRecordDataRead(this.RecDataRead.ReadData, 0, (int)(Constant.YTChartHztPoint * Scale * 0.5 + Constant.YTChartHztPoint / 2));
+                            this.readSampleNum = this.mainVM.SSDRecordDataRead(this.RecDataRead.ReadData, 0, (int)(Constant.YTChartHztPoint * Scale * 0.5 + Constant.YTChartHztPoint / 2), true);
                         }
                         else
                         {
-                            this.readSampleNum = this.mainVM.SSDRecordDataReadBackData(this.RecDataRead.ReadData, 0, (int)(Constant.YTChartHztPoint * Scale * 0.5 + Constant.YTChartHztPoint / 2));
+                            this.readSampleNum = this.mainVM.SSDRecordDataReadBackData(this.RecDataRead.ReadData, 0, (int)(Constant.YTChartHztPoint * Scale * 0.5 + Constant.YTChartHztPoint / 2), true);
                         }
                         break;
                     case MainPageViewModel.RecordType.Memory:
@@ -563,7 +563,7 @@ namespace Omniace.ViewModels
                             {
                                 this.blockNo -= this.mainVM.MainControl.RA3100ForSaisei.RA3100RecordParameter.MemRecordParameter.BlockNum;
                             }
-                            this.RecDataRead.Request((ulong)this.StartSamplePos, (ulong)viewSampleNum, dataFolderName, dataFileHeader, blockNo, oneSampleDataSize, dataType, this.blockNo, true);
+                            this.RecDataRead.Request((ulong)this.StartSamplePos, (ulong)viewSampleNum, dataFolderName, dataFileHeader, blockNo, oneSampleDataSize, dataType, this.blockNo, true, 0, -1);
                             while (this.RecDataRead.ReadStatus != MainPageViewModel.RecDataPointRead.StatusEnum.Finished && this.RecDataRead.ReadStatus != MainPageViewModel.RecDataPointRead.StatusEnum.Error)
                             {
                                 System.Threading.Thread.Sleep(100);
@@ -575,7 +575,7 @@ namespace Omniace.ViewModels
                             this.readSampleNum = 0;
                             this.preMemViewBlockNo = this.mainVM.MemoryBlockViewNo;
                         }
-                        else if (this.mainVM.ReadMemStatusForThumbnail != RA3100Structure.ThumbnailSeg.YTThumbnail_Drew)
+                        else if (this.mainVM.ReadMemStatusForThumbnail != UserControls.UctlYt.ReadMemDataStatusEnum.Suspended)
                         {
                             this.readSampleNum = 0;
                         }
@@ -1007,7 +1007,7 @@ namespace Omniace.ViewModels
                             this.readSampleNum = 0;
                             this.preMemViewBlockNo = this.mainVM.MemoryBlockViewNo;
                         }
-                        else if (this.mainVM.ReadMemStatusForThumbnail != RA3100Structure.ThumbnailSeg.YTThumbnail_Drew)
+                        else if (this.mainVM.ReadMemStatusForThumbnail != UserControls.UctlYt.ReadMemDataStatusEnum.Suspended)
                         {
                             this.readSampleNum = 0;
                         }
@@ -1503,8 +1503,8 @@ namespace Omniace.ViewModels
                                     // The header holds the sample count reached, so the next
                                     // Initialize resumes from that point.
                                     tmp = BitConverter.GetBytes(this.ppProceccedSampleCount[i]);
-                                    await this.thumbnailPPFile.WriteBinData(tmp, (uint)tmp.Length, (uint)0);
-                                    await this.thumbnailPPFile.WriteBinData(this.PPData[(i * Constant.SlotNum * Constant.MaxChNum) + (targetChannel.SlotNo * Constant.MaxChNum) + targetChannel.No], (uint)this.PPData[(i * Constant.SlotNum * Constant.MaxChNum) + (targetChannel.SlotNo * Constant.MaxChNum) + targetChannel.No].Length, 8);
+                                    await this.thumbnailPPFile.WriteBinData(tmp, (uint)tmp.Length, (uint)0, 0);
+                                    await this.thumbnailPPFile.WriteBinData(this.PPData[(i * Constant.SlotNum * Constant.MaxChNum) + (targetChannel.SlotNo * Constant.MaxChNum) + targetChannel.No], (uint)this.PPData[(i * Constant.SlotNum * Constant.MaxChNum) + (targetChannel.SlotNo * Constant.MaxChNum) + targetChannel.No].Length, 8, 0);
                                 }
                                 targetChannel = null;
                             }
@@ -1519,8 +1519,8 @@ namespace Omniace.ViewModels
                             // The event file header stores the count of the last block, but
                             // reading it back assigns the value to the current block.
                             tmp = BitConverter.GetBytes(this.ppProceccedSampleCount[this.ppProceccedSampleCount.Length - 1]);
-                            await this.thumbnailPPFile.WriteBinData(tmp, (uint)tmp.Length, (uint)0);
-                            await this.thumbnailPPFile.WriteBinData(this.PPData[this.PPData.Count - 1], (uint)this.PPData[this.PPData.Count - 1].Length, 8);
+                            await this.thumbnailPPFile.WriteBinData(tmp, (uint)tmp.Length, (uint)0, 0);
+                            await this.thumbnailPPFile.WriteBinData(this.PPData[this.PPData.Count - 1], (uint)this.PPData[this.PPData.Count - 1].Length, 8, 0);
                         }
                     }
                 }
@@ -1565,8 +1565,8 @@ namespace Omniace.ViewModels
                         this.ytReducingCount--;
                     }
                     // Nothing is built while measuring or printing; the timer just polls again.
-                    if (this.mainVM.MeasureState != MainPageViewModel.MeasureStatusEnum.Stop ||
-                        this.mainVM.PrintStatus != MainPageViewModel.PrintStatusEnum.Stop ||
+                    if (this.mainVM.MeasureState != MainPageViewModel.MeasureStateEnum.Stop ||
+                        this.mainVM.PrintStatus != MainPageViewModel.PrintKeyStatusEnum.Stop ||
                         this.ytReducingCount > 0)
                     {
                         this.PPTimer.Start();
@@ -1813,8 +1813,8 @@ namespace Omniace.ViewModels
 
                     // Work stops in the middle of the chunk as soon as measuring, printing or
                     // reducing starts; the rest is read again on a later tick.
-                    if (this.mainVM.MeasureState != MainPageViewModel.MeasureStatusEnum.Stop ||
-                        this.mainVM.PrintStatus != MainPageViewModel.PrintStatusEnum.Stop ||
+                    if (this.mainVM.MeasureState != MainPageViewModel.MeasureStateEnum.Stop ||
+                        this.mainVM.PrintStatus != MainPageViewModel.PrintKeyStatusEnum.Stop ||
                         this.mainVM.ReducingYTChart == true)
                     {
                         break;
