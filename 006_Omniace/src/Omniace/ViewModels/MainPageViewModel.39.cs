@@ -21,7 +21,7 @@ namespace Omniace.ViewModels
         /// Rebuilds the page of record folders and hands it to the list; a call made while one is
         /// running cancels it and runs after it, and any further call during that wait is dropped.
         /// </summary>
-        private async Task UpdateRecordDataInfos(bool forceExe = false, bool readTotalCount = false)
+        public async Task UpdateRecordDataInfos(bool forceExe = false, bool readTotalCount = false)
         {
             // Runs when forced, on the first load, after a folder change, or while a screen that
             // shows the list is open; otherwise only pushes the existing list to views that have
@@ -74,7 +74,7 @@ namespace Omniace.ViewModels
                         // In Main mode the total comes from the recorder status; otherwise the
                         // last known count is reused unless readTotalCount asks for a fresh count.
                         var (folders, processedFolderCount, totalCount, pageCount, readPageNo) = await GetRecordDataList(saveFolder as StorageFolder,
-                                    App.UIFMode.Mode == UIFMode.mode.Main ? MainControl.RA3100.RA3100Status.RecordFolderCount : RecordDataCount, readTotalCount, RecordDataPageNo, MainControl);
+                                    App.UIFMode.Mode == UIFMode.mode.Standalone ? MainControl.RA3100.RA3100Status.RecordFolderCount : RecordDataCount, readTotalCount, RecordDataPageNo, MainControl);
                         RecordDataCount = totalCount;
                         RecordDataPageCount = pageCount;
                         pageNo = readPageNo;
@@ -173,7 +173,7 @@ namespace Omniace.ViewModels
         {
             // In Viewer mode the folders are counted again; in Main mode the recorder's count is
             // trusted. Only the totals are used here.
-            var (_, _, totalCount, pageCount, readPageNo) = await GetRecordDataList(RecordFolder, App.UIFMode.Mode == UIFMode.mode.Main ? MainControl.RA3100.RA3100Status.RecordFolderCount : RecordDataCount, App.UIFMode.Mode == UIFMode.mode.Viewer, RecordDataPageNo, MainControl);
+            var (_, _, totalCount, pageCount, readPageNo) = await GetRecordDataList(RecordFolder, App.UIFMode.Mode == UIFMode.mode.Standalone ? MainControl.RA3100.RA3100Status.RecordFolderCount : RecordDataCount, App.UIFMode.Mode == UIFMode.mode.Viewer, RecordDataPageNo, MainControl);
             RecordDataCount = totalCount;
             RecordDataPageCount = pageCount;
             RecordDataPageNo = readPageNo;
