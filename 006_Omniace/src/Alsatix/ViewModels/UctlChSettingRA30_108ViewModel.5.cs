@@ -49,7 +49,7 @@ namespace Omniace.ViewModels
                     typeof(InputRangeEnum_PowerFrequency), (int)InputRangePowerFrequency);
 
                 // Cancelling the panel leaves the range as it is and sends nothing.
-                if (result.ResultType == UctlChSettingSelectItem.ResultType.Decided)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdInputRangePowerFrequency((InputRangeEnum_PowerFrequency)result.SelectIndex);
                 }
@@ -71,7 +71,7 @@ namespace Omniace.ViewModels
                 // Clamps between 0 and the last range so the cast always yields a defined member;
                 // at either end the value repeats and the send is skipped.
                 if (nextValue < 0) nextValue = 0;
-                else if (nextValue > (int)InputRangeEnum_PowerFrequency._1MHzto200MHz) nextValue = (int)InputRangeEnum_PowerFrequency._1MHzto200MHz;
+                else if (nextValue > (int)InputRangeEnum_PowerFrequency.PM60Hz) nextValue = (int)InputRangeEnum_PowerFrequency.PM60Hz;
                 SendCmdInputRangePowerFrequency((InputRangeEnum_PowerFrequency)nextValue);
             });
         }
@@ -127,7 +127,7 @@ namespace Omniace.ViewModels
 
                 // Only a decided result sends a command; a cancelled panel leaves the setting
                 // alone.
-                if (result.ResultType == UctlChSettingSelectItem.ResultType.Decided)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdInputRangePulseIntegration((InputRangeEnum_PulseIntegration)result.SelectIndex);
                 }
@@ -145,7 +145,7 @@ namespace Omniace.ViewModels
                 nextValue = nextValue - e.Delta;
                 // Clamped to 0 through the largest pulse integration range.
                 if (nextValue < 0) nextValue = 0;
-                else if (nextValue > (int)InputRangeEnum_PulseIntegration._607_00msc_2147_484s) nextValue = (int)InputRangeEnum_PulseIntegration._607_00msc_2147_484s;
+                else if (nextValue > (int)InputRangeEnum_PulseIntegration.PM2000M) nextValue = (int)InputRangeEnum_PulseIntegration.PM2000M;
                 SendCmdInputRangePulseIntegration((InputRangeEnum_PulseIntegration)nextValue);
             });
         }
@@ -179,7 +179,7 @@ namespace Omniace.ViewModels
                 nextValue = nextValue - e.Delta;
                 // Clamped to 0 through the largest duty ratio range before it is sent.
                 if (nextValue < 0) nextValue = 0;
-                else if (nextValue > (int)InputRangeEnum_DutyRatio._614_0msc) nextValue = (int)InputRangeEnum_DutyRatio._614_0msc;
+                else if (nextValue > (int)InputRangeEnum_DutyRatio.PM1ms) nextValue = (int)InputRangeEnum_DutyRatio.PM1ms;
                 SendCmdInputRangeDutyRatio((InputRangeEnum_DutyRatio)nextValue);
             });
         }

@@ -31,9 +31,9 @@ namespace Omniace.ViewModels
         }
         public async void ShowInputValuePanelPulsePerRevolution()
         {
-            // The input panel is shown only in the small-screen layout. In other layouts this call
+            // The input panel is shown only while settings can be edited (Normal). Otherwise this call
             // does nothing.
-            if (this.mainVM.GUIDisplayState == SplitViewController.SplitViewDisplayStateEnum.SmallScreen)
+            if (this.mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 using (UctlInputValuePanel uctlInputValuePanel = new UctlInputValuePanel(this.mainVM))
                 {
@@ -95,7 +95,7 @@ namespace Omniace.ViewModels
         }
         public async void ShowSelelectItemPanelPolarityPulseWidth()
         {
-            if (this.mainVM.GUIDisplayState == SplitViewController.SplitViewDisplayStateEnum.SmallScreen)
+            if (this.mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 using (UctlChSettingSelectItem uctlChSettingSelectItem = new UctlChSettingSelectItem(this.mainVM))
                 {
@@ -148,7 +148,7 @@ namespace Omniace.ViewModels
         }
         public async void ShowSelelectItemPanelPolarityDutyRatio()
         {
-            if (this.mainVM.GUIDisplayState == SplitViewController.SplitViewDisplayStateEnum.SmallScreen)
+            if (this.mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 using (UctlChSettingSelectItem uctlChSettingSelectItem = new UctlChSettingSelectItem(this.mainVM))
                 {
@@ -198,7 +198,7 @@ namespace Omniace.ViewModels
         }
         public async void ShowInputValuePanelCenterFrequency()
         {
-            if (this.mainVM.GUIDisplayState == SplitViewController.SplitViewDisplayStateEnum.SmallScreen)
+            if (this.mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 using (UctlInputValuePanel uctlInputValuePanel = new UctlInputValuePanel(this.mainVM))
                 {

@@ -85,8 +85,8 @@ namespace Omniace.ViewModels
         /// </summary>
         public async void ChangeGT()
         {
-            // The selection panel only opens while that popup state is shown.
-            if (mainVM.GUIDisplayState != UctlChSettingCommonViewModel.DisplayState.任意0010_ポップアップ)
+            // The selection panel only opens while settings can be edited (Normal).
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }

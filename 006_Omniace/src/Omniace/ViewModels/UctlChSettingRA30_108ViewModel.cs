@@ -152,14 +152,14 @@ namespace Omniace.ViewModels
         /// </summary>
         public async void SendCmdSlopePulseIntegration(ModuleRA30_108Channel.PulsePolarityEnum polarity)
         {
-            // The command is sent only when Input is pulse integration or pulse count. For every
-            // other input nothing is sent.
-            if (Input == ModuleRA30_108Channel.InputEnum.PulseIntegration || Input == ModuleRA30_108Channel.InputEnum.PulseCount)
+            // The command is sent only when InputMode is pulse integration or pulse count. For every
+            // other mode nothing is sent.
+            if (InputMode == ModuleRA30_108Channel.InputModeEnum.PulseIntegration || InputMode == ModuleRA30_108Channel.InputModeEnum.PulseCount)
             {
                 //入力対象がパルス積算・パルスカウントならコマンド送信
                 var ret = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,,,,,,,,,,{(int)polarity}");
                 // A reply other than ACK returns here, and no further step follows in either case.
-                if (ret.Ret != ComRACentral.CmdResult.RetCode.ACK)
+                if (ret.Ret != ComRACentral.CmdResult.Result.ACK)
                 {
                     return;
                 }
@@ -300,7 +300,7 @@ namespace Omniace.ViewModels
         {
             //コマンド送信
             var ret = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,,,,,,,,,,,{(int)autoReset}");
-            if (ret.Ret != ComRACentral.CmdResult.RetCode.ACK)
+            if (ret.Ret != ComRACentral.CmdResult.Result.ACK)
             {
                 return;
             }
@@ -457,7 +457,7 @@ namespace Omniace.ViewModels
         {
             //CIBにコマンド送信
             var ret = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,,,,,,,,,,,,,{(int)gateTime}");
-            if (ret.Ret != ComRACentral.CmdResult.RetCode.ACK)
+            if (ret.Ret != ComRACentral.CmdResult.Result.ACK)
             {
                 return;
             }
