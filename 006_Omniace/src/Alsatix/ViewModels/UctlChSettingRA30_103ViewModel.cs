@@ -152,7 +152,7 @@ namespace Omniace.ViewModels
             CmdResult result = await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M03, $"{this.slotNo + 1},{this.SelectedChNo + 1},{Convert.ToInt16(this.ActiveSwitch)},,,");
 
             // 失敗時は元の値に戻す
-            if (result.Ret != CmdResult.enmRet.OK)
+            if (result.Ret != CmdResult.Result.ACK)
             {
                 // On a failed response the switch is put back to its previous state before the
                 // common processing runs.
@@ -177,7 +177,7 @@ namespace Omniace.ViewModels
                 // Both numbers are sent 1-based, and only the range field is filled, so the other
                 // settings are left empty.
                 CmdResult a = await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M03, $"{this.slotNo + 1},{this.SelectedChNo + 1},,{(int)inputRange},,");
-                CmdResult.enmRet b = a.Ret;
+                CmdResult.Result b = a.Ret;
 
                 // The data set used depends on the playback button. The one chosen is also stored
                 // in this.RA3100, so later reads from RA3100 use this source.
@@ -321,7 +321,7 @@ namespace Omniace.ViewModels
             {
                 // Only the input field, the fifth of the six M03 fields, is filled.
                 CmdResult a = await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M03, $"{this.slotNo + 1},{this.SelectedChNo + 1},,,{(int)input},");
-                CmdResult.enmRet b = a.Ret;
+                CmdResult.Result b = a.Ret;
             }
         }
 
@@ -459,7 +459,7 @@ namespace Omniace.ViewModels
             {
                 // Only the filter field, the last of the six M03 fields, is filled.
                 CmdResult a = await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M03, $"{this.slotNo + 1},{this.SelectedChNo + 1},,,,{(int)lowpassFilter}");
-                CmdResult.enmRet b = a.Ret;
+                CmdResult.Result b = a.Ret;
             }
         }
 
@@ -640,7 +640,7 @@ namespace Omniace.ViewModels
                 await Task.Delay(200);
 
                 // モジュール制御結果ステータスがエラーの場合
-                if (this.mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.ResultType == RA3100.RA3100Status.ResultTypeEnum.Error)
+                if (this.mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.ResultType == (int)ModuleExecutionResultStatus.ResultTypeEnum.ZeroCancel)
                 {
                     // エラー要因を取得
                     string errReson = "";

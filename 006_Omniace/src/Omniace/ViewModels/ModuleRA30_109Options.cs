@@ -1,6 +1,5 @@
 using System;
 using Omniace.Models;
-using static Omniace.Common.Statics;
 
 namespace Omniace.ViewModels
 {

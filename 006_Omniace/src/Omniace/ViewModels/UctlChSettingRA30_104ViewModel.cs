@@ -272,7 +272,7 @@ namespace Omniace.ViewModels
             // Replies that are not ACK only trigger the NAK handling; the base call always runs
             // afterwards. Arguments are one-based slot and channel numbers, the switch as 0 or 1,
             // then empty fields.
-            if ((CmdResultCode)(await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M04, slotNo + 1 + "," + (SelectedChNo + 1) + "," + Convert.ToInt32(ActiveSwitch) + ",,,,,,,")).Ret != CmdResultCode.ACK)
+            if ((await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M04, slotNo + 1 + "," + (SelectedChNo + 1) + "," + Convert.ToInt32(ActiveSwitch) + ",,,,,,,")).Ret != CmdResult.Result.ACK)
             {
                 ReceivedNakActiveCmd();
             }

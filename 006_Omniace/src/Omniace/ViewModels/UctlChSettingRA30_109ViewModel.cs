@@ -3,6 +3,7 @@ using System.Text;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Media.Animation;
 using Omniace.Models;
+using static Omniace.Models.ComRACentral;
 using Windows.UI.Xaml.Media;
 using Windows.ApplicationModel.Resources;
 using Omniace.UserControls;
@@ -150,7 +151,7 @@ namespace Omniace.ViewModels
             // senders fill field 4 (range), 5 (input mode), 6 (lowpass), 7 (antialiasing) or 11
             // (calculation mode) and leave the rest empty.
             if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1}," +
-                $"{Convert.ToInt32(ActiveSwitch)},,,,,,,,")).Ret != CmdResult.ReturnCode.Success)
+                $"{Convert.ToInt32(ActiveSwitch)},,,,,,,,")).Ret != CmdResult.Result.ACK)
                 ReceivedNakActiveCmd();
 
             base.SendCmdActiveChange();
@@ -167,7 +168,7 @@ namespace Omniace.ViewModels
             if (InputMode != inputMode)
             {
                 if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,," +
-                    $"{(int)inputMode},,,,,,")).Ret != CmdResult.ReturnCode.Success)
+                    $"{(int)inputMode},,,,,,")).Ret != CmdResult.Result.ACK)
                 {
                 }
             }
@@ -287,7 +288,7 @@ namespace Omniace.ViewModels
             if (InputRange != inputRange)
             {
                 // Sends the absolute range index, not the row index, in field 4.
-                if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,,,,,,")).Ret != CmdResult.ReturnCode.Success)
+                if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,,,,,,")).Ret != CmdResult.Result.ACK)
                 {
                 }
             }
@@ -380,7 +381,7 @@ namespace Omniace.ViewModels
             if (CalculationMode != calculationMode)
             {
                 // Calculation mode goes in the last of the eleven fields.
-                if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,,,,,,,,{(int)calculationMode}")).Ret != CmdResult.ReturnCode.Success)
+                if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,,,,,,,,{(int)calculationMode}")).Ret != CmdResult.Result.ACK)
                 {
                 }
             }
@@ -457,7 +458,7 @@ namespace Omniace.ViewModels
             if (LowpassFilter != lowpassFilter)
             {
                 // Sends the real LowpassFilterEnum value, not the reversed dial position.
-                if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,,,{(int)lowpassFilter},,,,,")).Ret != CmdResult.ReturnCode.Success)
+                if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,,,{(int)lowpassFilter},,,,,")).Ret != CmdResult.Result.ACK)
                 {
                 }
             }
@@ -544,7 +545,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public async void SendCmdAntialiasingFilterChange()
         {
-            if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,,,,{Convert.ToInt32(AntialiasingFilter)},,,,")).Ret != CmdResult.ReturnCode.Success)
+            if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,,,,{Convert.ToInt32(AntialiasingFilter)},,,,")).Ret != CmdResult.Result.ACK)
                 AntialiasingFilter = !AntialiasingFilter;
         }
 

@@ -55,9 +55,9 @@ namespace Omniace.ViewModels
             switch (e.PropertyName)
             {
                 case "GUIDisplayState":
-                    // The lock state is only recalculated while the device is in local control
+                    // The lock state is only recalculated while the device is in R&D control
                     // mode. In any other mode, Enabled keeps its last value.
-                    if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == ControlModeState.Local)
+                    if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == RA3100RecordParameter.ControlModeEnum.RandD)
                     {
                         await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                         {

@@ -524,7 +524,7 @@ namespace Omniace.ViewModels
                     // The GUI state is only acted on in R&D control mode, and the work is sent to
                     // the UI thread.
                     if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus ==
-                        RA3100Status.ControlModeStatusEnum.RandD)
+                        RA3100RecordParameter.ControlModeEnum.RandD)
                     {
                         await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                         {

@@ -457,7 +457,7 @@ namespace Omniace.ViewModels
                         });
                     }
                     break;
-                case nameof(Omniace.Modules.Channel.InputRange):
+                case nameof(Omniace.Modules.ModuleRA30_101Channel.InputRange):
                     {
                         // Unlike the other cases, this runs without the dispatcher. UpdateMaxMin
                         // posts its own property updates to the UI thread.

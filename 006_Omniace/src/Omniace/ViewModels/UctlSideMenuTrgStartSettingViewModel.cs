@@ -551,7 +551,7 @@ namespace Omniace.ViewModels
 		{
 			switch (e.PropertyName)
 			{
-				case nameof(Modules.Channel.InputRange):
+				case nameof(Modules.ModuleRA30_101Channel.InputRange):
 					UpdateMaxMin();
 					break;
 				case nameof(Modules.Channel.ConversionScale):
@@ -622,7 +622,7 @@ namespace Omniace.ViewModels
 				{
 					result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S21, $"1,{item.SlotNo + 1},{item.Ch.ChNoForView},,,,");
 				}
-				if (result.Ret == ComRACentral.ResultCode.NoProblem)
+				if (result.Ret == ComRACentral.CmdResult.Result.ACK)
 				{
 					ChannelItem = item;
 				}
@@ -663,7 +663,7 @@ namespace Omniace.ViewModels
 					}
 					result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S21, $",,,,,{(int)detection},");
 				}
-				if (result.Ret == ComRACentral.ResultCode.NoProblem)
+				if (result.Ret == ComRACentral.CmdResult.Result.ACK)
 				{
 					DetectionItem = item;
 				}

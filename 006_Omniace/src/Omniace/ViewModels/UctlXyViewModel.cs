@@ -137,7 +137,7 @@ namespace Omniace.ViewModels
 
                 case "GUIDisplayState":
                     // Display state changes are acted on only in RandD control mode.
-                    if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == RA3100Status.ControlModeStatusEnum.RandD)
+                    if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == RA3100RecordParameter.ControlModeEnum.RandD)
                     {
                         switch (ViewModel.GUIDisplayState)
                         {
