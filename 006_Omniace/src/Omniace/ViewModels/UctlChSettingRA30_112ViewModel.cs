@@ -4,6 +4,7 @@ using Omniace.Models;
 using static Omniace.Models.ComRACentral;
 using Omniace.Modules;
 using static Omniace.Modules.ModuleRA30_112;
+using Constant = Omniace.Models.Constant;
 using Omniace.UserControls;
 using System;
 using System.ComponentModel;

@@ -1001,7 +1001,7 @@ namespace Omniace.ViewModels
                     continue;
                 }
 
-                if (slot.Module.Type == (int)Module.ModuleType.Unknown)
+                if (slot.Module is ModuleUnknown)
                 {
                     continue;
                 }
