@@ -1001,7 +1001,7 @@ namespace Omniace.ViewModels
                     continue;
                 }
 
-                if (slot.Module is ModuleUnknown)
+                if (slot.Module is Modules.ModuleUnknown)
                 {
                     continue;
                 }
