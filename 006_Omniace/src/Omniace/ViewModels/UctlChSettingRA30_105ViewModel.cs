@@ -863,7 +863,7 @@ namespace Omniace.ViewModels
                 // On success nothing is changed here, and the switch keeps the user's value. On
                 // any other result, the switch is reset from the model's Active, so the display
                 // does not claim a state the device refused.
-                if (cmdResult.Ret == ComRACentral.CmdResult.RetEnum.Success)
+                if (cmdResult.Ret == ComRACentral.CmdResult.Result.ACK)
                 {
 
                 }
@@ -888,7 +888,7 @@ namespace Omniace.ViewModels
                 // CH2  設定要求コマンド送信= M05 = スロット番号 + ch番号 + on/off + 測定ユニット 
                 ComRACentral.CmdResult cmdResult = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05,
                     (slotNo + 1).ToString() + ",B," + Convert.ToInt32(ActiveSwitch) + ",,,,,,,");
-                if (cmdResult.Ret == ComRACentral.CmdResult.RetEnum.Success)
+                if (cmdResult.Ret == ComRACentral.CmdResult.Result.ACK)
                 {
 
                 }
@@ -1030,7 +1030,7 @@ namespace Omniace.ViewModels
                     // CH1  設定要求コマンド送信= M05 = スロット番号 + ch番号 + on/off + 測定ユニット + 名前
                     ComRACentral.CmdResult cmdResult = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05,
                         (slotNo + 1).ToString() + ",A,,"+ ((int)inputMode).ToString() + ",,,,,,");
-                    if (cmdResult.Ret == ComRACentral.CmdResult.RetEnum.Success)
+                    if (cmdResult.Ret == ComRACentral.CmdResult.Result.ACK)
                     {
 
                     }
@@ -1040,7 +1040,7 @@ namespace Omniace.ViewModels
                     // CH2  設定要求コマンド送信= M05 = スロット番号 + ch番号 + on/off + 測定ユニット 
                     ComRACentral.CmdResult cmdResult = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05,
                         (slotNo + 1).ToString() + ",B,,"+ ((int)inputMode).ToString() + ",,,,,,");
-                    if (cmdResult.Ret == ComRACentral.CmdResult.RetEnum.Success)
+                    if (cmdResult.Ret == ComRACentral.CmdResult.Result.ACK)
                     {
 
                     }
@@ -1133,7 +1133,7 @@ namespace Omniace.ViewModels
                     // CH1  設定要求コマンド送信= M05 = スロット番号 + ch番号 + on/off + 測定ユニット + 名前
                     ComRACentral.CmdResult cmdResult = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05,
                         (slotNo + 1).ToString() + ",A,,,"+ ((int)volteMode).ToString() + ",,,,,");
-                    if (cmdResult.Ret == ComRACentral.CmdResult.RetEnum.Success)
+                    if (cmdResult.Ret == ComRACentral.CmdResult.Result.ACK)
                     {
 
                     }
@@ -1143,7 +1143,7 @@ namespace Omniace.ViewModels
                     // CH2  設定要求コマンド送信= M05 = スロット番号 + ch番号 + on/off + 測定ユニット 
                     ComRACentral.CmdResult cmdResult = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05,
                         (slotNo + 1).ToString() + ",B,,,"+((int)volteMode).ToString() + ",,,,,");
-                    if (cmdResult.Ret == ComRACentral.CmdResult.RetEnum.Success)
+                    if (cmdResult.Ret == ComRACentral.CmdResult.Result.ACK)
                     {
 
                     }
@@ -1233,7 +1233,7 @@ namespace Omniace.ViewModels
                     // CH1  設定要求コマンド送信= M05 = スロット番号 + ch番号 + on/off + 測定ユニット + 名前
                     ComRACentral.CmdResult cmdResult = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05,
                         (slotNo + 1).ToString() + ",A,,,,"+ ((int)contactMode).ToString());
-                    if (cmdResult.Ret == ComRACentral.CmdResult.RetEnum.Success)
+                    if (cmdResult.Ret == ComRACentral.CmdResult.Result.ACK)
                     {
 
                     }
@@ -1243,7 +1243,7 @@ namespace Omniace.ViewModels
                     // CH2  設定要求コマンド送信= M05 = スロット番号 + ch番号 + on/off + 測定ユニット 
                     ComRACentral.CmdResult cmdResult = await mainVM.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05,
                         (slotNo + 1).ToString() + ",B,,,,"+((int)contactMode).ToString());
-                    if (cmdResult.Ret == ComRACentral.CmdResult.RetEnum.Success)
+                    if (cmdResult.Ret == ComRACentral.CmdResult.Result.ACK)
                     {
 
                     }

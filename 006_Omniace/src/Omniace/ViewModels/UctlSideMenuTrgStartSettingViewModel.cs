@@ -794,7 +794,7 @@ namespace Omniace.ViewModels
 		/// </summary>
 		private async void ThresholdTxt_InputValuePanelAfterProc(Result r, UctlInputValueBox box)
 		{
-			if (r.ResultType == ResultTypeEnum.OK)
+			if (r.ResultType == Result.ResultTypeEnum.Enter)
 			{
 				double convertValue = Utility.Truncate((double)r.InputValue, Constant.MeasuredValueSettingFormat);
 				int convertADCount = ChannelItem.Ch.AnalogToADCount(convertValue) * (ChannelItem.Ch.WaveInversion ? -1 : 1);
@@ -859,7 +859,7 @@ namespace Omniace.ViewModels
 		}
 		private void LowerThresholdTxt_InputValuePanelAfterProc(Result r, UctlInputValueBox box)
 		{
-			if (r.ResultType == ResultTypeEnum.OK)
+			if (r.ResultType == Result.ResultTypeEnum.Enter)
 			{
 				double convertValue = Utility.Truncate((double)r.InputValue, Constant.MeasuredValueSettingFormat);
 				if ((double)box.InputValue == convertValue)
@@ -875,7 +875,7 @@ namespace Omniace.ViewModels
 		}
 		private void UpperThresholdTxt_InputValuePanelAfterProc(Result r, UctlInputValueBox box)
 		{
-			if (r.ResultType == ResultTypeEnum.OK)
+			if (r.ResultType == Result.ResultTypeEnum.Enter)
 			{
 				double convertValue = Utility.Truncate((double)r.InputValue, Constant.MeasuredValueSettingFormat);
 				if ((double)box.InputValue == convertValue)
@@ -923,7 +923,7 @@ namespace Omniace.ViewModels
 				Off = activeInt.ToString();
 			}
 			var result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S22, $",,,{Off},{H},,");
-			if (result.Ret != ComRACentral.ResultCode.NoProblem)
+			if (result.Ret != ComRACentral.CmdResult.Result.ACK)
 			{
 				bitPatternCh.ChangePreState();
 			}
@@ -1481,7 +1481,7 @@ namespace Omniace.ViewModels
 			// Stored counts are converted back to raw device polarity by negating them on an
 			// inverted channel. On rejection the box is refreshed from the device value.
 			var result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S21, $",,,,{thresholdADCount * (ChannelItem.Ch.WaveInversion ? -1 : 1)},,");
-			if (result.Ret != ComRACentral.ResultCode.NoProblem)
+			if (result.Ret != ComRACentral.CmdResult.Result.ACK)
 			{
 				UpdateLowerThreshold();
 			}
@@ -1502,7 +1502,7 @@ namespace Omniace.ViewModels
 				return;
 			}
 			var result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S21, $",,,{thresholdADCount * (ChannelItem.Ch.WaveInversion ? -1 : 1)},,,");
-			if (result.Ret != ComRACentral.ResultCode.NoProblem)
+			if (result.Ret != ComRACentral.CmdResult.Result.ACK)
 			{
 				UpdateUpperThreshold();
 			}
@@ -1534,7 +1534,7 @@ namespace Omniace.ViewModels
 			{
 				result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S21, $",,,,,,{Filter}");
 			}
-			if (result.Ret != ComRACentral.ResultCode.NoProblem)
+			if (result.Ret != ComRACentral.CmdResult.Result.ACK)
 			{
 				UpdateFilter();
 			}

@@ -571,7 +571,7 @@ namespace Omniace.ViewModels
                     if (this.ChannelItem.Ch.Type == 5)
                     { //logical
                         var ret = await this.ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.S55, "0,,,,,,");
-                        if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.RetEnum.NORMAL))
+                        if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.Result.ACK))
                         {
                             // 失敗した場合はSelectedItemをChannelItemに戻す
                             selected.SelectedItem = this.ChannelItem;
@@ -581,7 +581,7 @@ namespace Omniace.ViewModels
                     else
                     {
                         var ret = await this.ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.S54, "0,,,,,,");
-                        if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.RetEnum.NORMAL))
+                        if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.Result.ACK))
                         {
                             selected.SelectedItem = this.ChannelItem;
                             return;
@@ -597,7 +597,7 @@ namespace Omniace.ViewModels
                         // The slot is sent 1-based. Logic channels send No+1, while analog
                         // channels send their display number.
                         var ret = await this.ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.S55, "1," + (selectedItem.SlotNo + 1) + "," + (selectedItem.Ch.No + 1) + ",,,,");
-                        if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.RetEnum.NORMAL))
+                        if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.Result.ACK))
                         {
                             selected.SelectedItem = this.ChannelItem;
                             return;
@@ -607,7 +607,7 @@ namespace Omniace.ViewModels
                     else
                     {
                         var ret = await this.ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.S54, "1," + (selectedItem.SlotNo + 1) + "," + selectedItem.Ch.ChNoForView + ",,,,");
-                        if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.RetEnum.NORMAL))
+                        if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.Result.ACK))
                         {
                             selected.SelectedItem = this.ChannelItem;
                             return;
@@ -633,7 +633,7 @@ namespace Omniace.ViewModels
                     // The logic detection values are sent offset by 4 from the enum value. This
                     // relies on OR and AND sitting 4 places after the analog members.
                     var ret = await this.ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.S55, ",,,,," + ((int)selectedItem.Detection - 4) + ",");
-                    if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.RetEnum.NORMAL))
+                    if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.Result.ACK))
                     {
                         selected.SelectedItem = this.DetectionItem;
                         return;
@@ -658,7 +658,7 @@ namespace Omniace.ViewModels
                     }
 
                     var ret = await this.ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.S54, ",,,,," + (int)detection + ",");
-                    if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.RetEnum.NORMAL))
+                    if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.Result.ACK))
                     {
                         selected.SelectedItem = this.DetectionItem;
                         return;
@@ -1007,7 +1007,7 @@ namespace Omniace.ViewModels
 
             // #230対応
             var ret = await this.ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.S55, ",,," + bitActiveStr + "," + bitPatternStr + ",,");
-            if (ret.Ret.Equals(Models.ComRACentral.CmdResult.RetEnum.NORMAL))
+            if (ret.Ret.Equals(Models.ComRACentral.CmdResult.Result.ACK))
             {
                 return;
             }
@@ -1563,7 +1563,7 @@ namespace Omniace.ViewModels
             // inversion. Multiplying by -1 again turns it back into the instrument's raw count.
             // For example, a view count of -200 with inversion sends 200.
             var ret = await this.ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.S54, ",,,,"  +(thresholdADCount * (this.ChannelItem.Ch.WaveInversion?-1:1)) + ",,");   //#270対応 反転しているので送信するADCountを反転させる
-            if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.RetEnum.NORMAL))
+            if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.Result.ACK))
             {
                 // 失敗した場合はもとに戻す
                 this.UpdateLowerThreshold();
@@ -1582,7 +1582,7 @@ namespace Omniace.ViewModels
             // Callers pass view-side counts, so the flip must happen here exactly once.
             var ret = await this.ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.S54, ",,," + (thresholdADCount * (this.ChannelItem.Ch.WaveInversion ? -1 : 1)) + ",,,");   //#270対応 反転しているので送信するADCountを反転させる
 
-            if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.RetEnum.NORMAL))
+            if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.Result.ACK))
             {
                 // 失敗した場合はもとに戻す
                 this.UpdateUpperThreshold();
@@ -1600,7 +1600,7 @@ namespace Omniace.ViewModels
             {//bit検出
                 var ret = await this.ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.S55, ",,,,,," + this.Filter);   //#230対応
 
-                if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.RetEnum.NORMAL))
+                if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.Result.ACK))
                 {
                     // 失敗した場合はもとに戻す
                     this.UpdateFilter();
@@ -1610,7 +1610,7 @@ namespace Omniace.ViewModels
             {
                 var ret = await this.ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.S54, ",,,,,," + this.Filter);   //#230対応
 
-                if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.RetEnum.NORMAL))
+                if (!ret.Ret.Equals(Models.ComRACentral.CmdResult.Result.ACK))
                 {
                     // 失敗した場合はもとに戻す
                     this.UpdateFilter();

@@ -437,7 +437,7 @@ namespace Omniace.ViewModels
                         {
                             // When not paused, the data comes from the live buffer instead of
                             // files: half of the window after scaling plus half a chart.
-                            this.readSampleNum = this.mainVM.PrinterRecordDataReadBackData(this.RecDataRead.ReadData, 0, (int)(Constant.YTChartHztPoint * Scale * 0.5 + Constant.YTChartHztPoint / 2), true);
+                            this.readSampleNum = this.mainVM.PrinterRecordDataReadBackData(this.RecDataRead.ReadData, 0, (int)(Constant.YTChartHztPoint * Scale * 0.5 + Constant.YTChartHztPoint / 2));
                         }
                         break;
                     case MainPageViewModel.RecordType.SSD:
@@ -512,7 +512,7 @@ namespace Omniace.ViewModels
                         }
                         else
                         {
-                            this.readSampleNum = this.mainVM.SSDRecordDataReadBackData(this.RecDataRead.ReadData, 0, (int)(Constant.YTChartHztPoint * Scale * 0.5 + Constant.YTChartHztPoint / 2), true);
+                            this.readSampleNum = this.mainVM.SSDRecordDataReadBackData(this.RecDataRead.ReadData, 0, (int)(Constant.YTChartHztPoint * Scale * 0.5 + Constant.YTChartHztPoint / 2));
                         }
                         break;
                     case MainPageViewModel.RecordType.Memory:
