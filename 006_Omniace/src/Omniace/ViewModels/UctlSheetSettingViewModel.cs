@@ -339,7 +339,7 @@ namespace Omniace.ViewModels
                                         sheetViewModelArray[i].ChText[s * Constant.MaxChNum + num] = ResourceLoader.GetForViewIndependentUse().GetString("ON_");
                                         sheetViewModelArray[i].ChIsEnabled[s * Constant.MaxChNum + num] = true;
 
-                                        if (sl.Module.Type == Constant.StrainModule)
+                                        if (sl.Module.Type == (int)Constant.ModuleType.RA30_105)
                                         {
                                             sheetViewModelArray[i].SelectedChCount += 8;
                                         }
@@ -445,9 +445,9 @@ namespace Omniace.ViewModels
 
                 for (int w = 0; w < st.ChannelCount; w++)
                 {
-                    // A strain module counts as 8 waveforms per channel and anything else as 1;
-                    // two strain channels plus three others give 2*8 + 3 = 19.
-                    if (st.DisplayChannels[w].Type == Constant.StrainModule)
+                    // An RA30-105 (logic) module counts as 8 waveforms per channel and anything else as 1;
+                    // two RA30-105 channels plus three others give 2*8 + 3 = 19.
+                    if (st.DisplayChannels[w].Type == (int)Constant.ModuleType.RA30_105)
                     {
                         // ひずみは8波ずつカウント。
                         sheetViewModelArray[i].SelectedChCount += 8;
@@ -560,27 +560,27 @@ namespace Omniace.ViewModels
 
                                 switch (Slots.Module.Type)
                                 {
-                                    case Constant.MKModule:
+                                    case (int)Constant.ModuleType.RA30_101:
                                         // チャンネル有効化送信
                                         await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M01,
                                              slotNo.ToString() + "," + chNo.ToString() + "," + (int)ChActiveState.Active + ",,,,");
                                         break;
-                                    case Constant.LDCGSModule:
+                                    case (int)Constant.ModuleType.RA30_102:
                                         // チャンネル有効化送信
                                         await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M02,
                                              slotNo.ToString() + "," + chNo.ToString() + "," + (int)ChActiveState.Active + ",,,");
                                         break;
-                                    case Constant.GaugeModule:
+                                    case (int)Constant.ModuleType.RA30_103:
                                         // チャンネル有効化送信
                                         await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M03,
                                              slotNo.ToString() + "," + chNo.ToString() + "," + (int)ChActiveState.Active + ",,,");
                                         break;
-                                    case Constant.StrainModule:
+                                    case (int)Constant.ModuleType.RA30_105:
                                         // チャンネル有効化送信
                                         await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M05,
                                              slotNo.ToString() + ",F," + (int)ChActiveState.Active + ",,,,,,,");
                                         break;
-                                    case Constant.C33:
+                                    case (int)Constant.ModuleType.RA30_106:
                                         // チャンネル有効化送信
                                         await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M06,
                                              slotNo.ToString() + "," + chNo.ToString() + "," + (int)ChActiveState.Active + ",,,,,,,,");
@@ -618,27 +618,27 @@ namespace Omniace.ViewModels
 
                                 switch (Slots.Module.Type)
                                 {
-                                    case Constant.MKModule:
+                                    case (int)Constant.ModuleType.RA30_101:
                                         // チャンネル無効化送信
                                         await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M01,
                                             slotNo.ToString() + "," + chNo.ToString() + "," + (int)ChActiveState.InActive + ",,,,");
                                         break;
-                                    case Constant.LDCGSModule:
+                                    case (int)Constant.ModuleType.RA30_102:
                                         // チャンネル無効化送信
                                         await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M02,
                                             slotNo.ToString() + "," + chNo.ToString() + "," + (int)ChActiveState.InActive + ",,,");
                                         break;
-                                    case Constant.GaugeModule:
+                                    case (int)Constant.ModuleType.RA30_103:
                                         // チャンネル無効化送信
                                         await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M03,
                                             slotNo.ToString() + "," + chNo.ToString() + "," + (int)ChActiveState.InActive + ",,,");
                                         break;
-                                    case Constant.StrainModule:
+                                    case (int)Constant.ModuleType.RA30_105:
 
                                         await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M05,
                                             slotNo.ToString() + ",F," + (int)ChActiveState.InActive + ",,,,,,,");
                                         break;
-                                    case Constant.C33:
+                                    case (int)Constant.ModuleType.RA30_106:
 
                                         await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M06,
                                             slotNo.ToString() + "," + chNo.ToString() + "," + (int)ChActiveState.InActive + ",,,,,,,,");
