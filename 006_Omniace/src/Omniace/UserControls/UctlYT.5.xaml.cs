@@ -61,11 +61,11 @@ namespace Omniace.UserControls
             // YTScrollSampleDataNum - 1 so one poll never asks for more than the scroll buffer
             // holds.
             uint prtCount = (uint)Math.Round(prt0 / pt);
-            if (prtCount > Constant.YTScrollSampleDataNum - 1) { prtCount = Constant.YTScrollSampleDataNum - 1; }
+            if (prtCount > Constant.YTScrollSampleDataNum - 1) { prtCount = (uint)(Constant.YTScrollSampleDataNum - 1); }
             uint ssdCount = (uint)Math.Round(ssd0 / st);
-            if (ssdCount > Constant.YTScrollSampleDataNum - 1) { ssdCount = Constant.YTScrollSampleDataNum - 1; }
+            if (ssdCount > Constant.YTScrollSampleDataNum - 1) { ssdCount = (uint)(Constant.YTScrollSampleDataNum - 1); }
             uint memCount = (uint)Math.Round(mem0 / mt);
-            if (memCount > Constant.YTScrollSampleDataNum - 1) { memCount = Constant.YTScrollSampleDataNum - 1; }
+            if (memCount > Constant.YTScrollSampleDataNum - 1) { memCount = (uint)(Constant.YTScrollSampleDataNum - 1); }
 
             // 採取中にサンプルデータサイズが一致しなくなった場合は採取を停止する。
             if (this.prtStopFlg == SamplingDataCollectingStatus.Collecting && prt.OneSampleDataSize != printerRecordParameter.OneSampleDataSizeFromModuleParameter)
@@ -386,7 +386,7 @@ namespace Omniace.UserControls
 
                                 if (ssdCount > Constant.YTChartHztPoint)
                                 {
-                                    ssdCount = Constant.YTChartHztPoint;
+                                    ssdCount = (uint)Constant.YTChartHztPoint;
                                 }
                             }
                             else
@@ -408,7 +408,7 @@ namespace Omniace.UserControls
 
                                 if (ssdCount > Constant.YTChartHztPoint)
                                 {
-                                    ssdCount = Constant.YTChartHztPoint;
+                                    ssdCount = (uint)Constant.YTChartHztPoint;
                                 }
                             }
                             else
@@ -499,7 +499,7 @@ namespace Omniace.UserControls
 
                                 if (memCount > Constant.YTChartHztPoint)
                                 {
-                                    memCount = Constant.YTChartHztPoint;
+                                    memCount = (uint)Constant.YTChartHztPoint;
                                 }
                             }
                             else
@@ -521,7 +521,7 @@ namespace Omniace.UserControls
 
                                 if (memCount > Constant.YTChartHztPoint)
                                 {
-                                    memCount = Constant.YTChartHztPoint;
+                                    memCount = (uint)Constant.YTChartHztPoint;
                                 }
                             }
                             else

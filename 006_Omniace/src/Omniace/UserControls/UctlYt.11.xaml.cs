@@ -489,7 +489,7 @@ namespace Omniace.UserControls
 
                             // Each record holds two values, at offset and at offset + ByteWidth.
                             // Both are drawn within the same one-column step.
-                            for (uint sampleLoop = 1; sampleLoop <= sampleCount; sampleLoop++)
+                            for (int sampleLoop = 1; sampleLoop <= sampleCount; sampleLoop++)
                             {
                                 if (monitorMode == true)
                                 {
@@ -896,7 +896,7 @@ namespace Omniace.UserControls
 
                             // Two values per record, both drawn within one column, as in the main
                             // loop.
-                            for (uint sampleLoop = 1; sampleLoop <= sampleCount; sampleLoop++)
+                            for (int sampleLoop = 1; sampleLoop <= sampleCount; sampleLoop++)
                             {
 
 

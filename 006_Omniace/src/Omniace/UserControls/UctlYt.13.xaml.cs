@@ -30,7 +30,7 @@ namespace Omniace.UserControls
         /// sampleData holds sampleCount records of sampleSize bytes each.
         /// </summary>
         private void YTChartManualNormal(byte[] sampleData, int sampleCount, Sheet sheet, int sampleSize, bool monitorMode, bool drawTrg, bool trigSyncMode, long pos,
-            long memTrgPos, SamplingTime samplingTime, Slot[] slots, bool rType)
+            long memTrgPos, SamplingTime samplingTime, Slot[] slots, bool rType = false)
         {
             var SwElapsedMilliseconds = sw.ElapsedMilliseconds;
 

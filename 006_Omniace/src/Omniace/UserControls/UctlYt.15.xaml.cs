@@ -25,7 +25,7 @@ namespace Omniace.UserControls
         /// channel's fields sit at PacketPosPP, or at PacketPosAllOnPP in monitor mode.
         /// </summary>
         private void YTChartManualPP(byte[] sampleData, int sampleCount, ulong pastSampleLength,ulong futureSampleLength,
-            Sheet sheet,int sampleSize, bool monitorMode, bool drawTrg,long pos, SamplingTime samplingTime, Slot[] slots, bool rType)
+            Sheet sheet,int sampleSize, bool monitorMode, bool drawTrg,long pos, SamplingTime samplingTime, Slot[] slots, bool rType = false)
         {
             long timer = this.sw.ElapsedMilliseconds;
             // Returns without drawing when the buffer is shorter than sampleCount records of

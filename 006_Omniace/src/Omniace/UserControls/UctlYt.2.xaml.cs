@@ -161,7 +161,7 @@ namespace Omniace.UserControls
                                 // A chunk is requested only while the chart read is idle (None).
                                 // Both reads share one frame buffer and time stamp, so two
                                 // requests at once would mix up their data.
-                                if (readMemRecDataStatusYT == ReadMemDataStatusEnum.None) //SV45
+                                if (readMemRecDataStatusYT == ReadMemDataStatusEnum.Suspended) //SV45
                                 {
                                     var viewTimeSecs_bef = gBMMemoryFrameSampleData.ulTimeSecs;
                                     var viewTimeNSecs_bef = gBMMemoryFrameSampleData.ulTimeNSecs;

@@ -113,9 +113,9 @@ namespace Omniace.UserControls
             nextInitReplayYTChartNum = 0;
             // All three thumbnail positions are written, not only the one for the selected type,
             // so switching type keeps them consistent with this change.
-            ViewModel.ThumbnailPrtViewSamplingCount = (ulong)newPrtPos;
-            ViewModel.ThumbnailSSDViewSamplingCount = (ulong)newSSDPos;
-            ViewModel.ThumbnailMemViewSamplingCount = (ulong)newMemPos;
+            ViewModel.ThumbnailPrtViewSamplingCount = newPrtPos;
+            ViewModel.ThumbnailSSDViewSamplingCount = newSSDPos;
+            ViewModel.ThumbnailMemViewSamplingCount = newMemPos;
         }
 
         private async void onUctlSettingYTDisplayScaleChangeRate()

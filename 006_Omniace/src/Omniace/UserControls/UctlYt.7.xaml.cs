@@ -246,7 +246,7 @@ namespace Omniace.UserControls
                     {
                         pt = nowp;
                         this.gBMSSDFrameBuffer.GBMReadCurrentSampleEx(this.gBMSSDFrameSampleData);
-                        ssdReadCnt = Constant.YTChartHztPoint;
+                        ssdReadCnt = (uint)Constant.YTChartHztPoint;
                         ssdFrmReqFlg = true;
                     }
 
@@ -431,8 +431,8 @@ namespace Omniace.UserControls
                             }
                             else
                             {
-                                ct_mic_sec = (ulong)prtViewSamplePos - Constant.YTChartHztPoint;
-                                rt_mic_sec = Constant.YTChartHztPoint + 1;
+                                ct_mic_sec = (ulong)prtViewSamplePos - (ulong)Constant.YTChartHztPoint;
+                                rt_mic_sec = (ulong)Constant.YTChartHztPoint + 1;
                             }
 
                             if ((prtRecPointDataRead.ReadStatus == MainPageViewModel.RecDataPointRead.StatusEnum.Start) || (prtRecPointDataRead.ReadStatus == MainPageViewModel.RecDataPointRead.StatusEnum.Reading))
@@ -505,8 +505,8 @@ namespace Omniace.UserControls
                                 }
                                 else
                                 {
-                                    ct_mic_sec = (ulong)ssdViewSamplePos - Constant.YTChartHztPoint;
-                                    rt_mic_sec = Constant.YTChartHztPoint + 1;
+                                    ct_mic_sec = (ulong)ssdViewSamplePos - (ulong)Constant.YTChartHztPoint;
+                                    rt_mic_sec = (ulong)Constant.YTChartHztPoint + 1;
                                 }
 
                                 if ((ssdRecPointDataRead.ReadStatus == MainPageViewModel.RecDataPointRead.StatusEnum.Start) || (ssdRecPointDataRead.ReadStatus == MainPageViewModel.RecDataPointRead.StatusEnum.Reading))
@@ -930,7 +930,7 @@ namespace Omniace.UserControls
                                                             else if (memRecParam.GetBlockSampleSize() - memRecordBlock.PreTriggerBlockSize < Constant.YTChartHztPoint / 2)
                                                             {
                                                                 this.recMemReadTrgPos = memRecordBlock.PreTriggerBlockSize;
-                                                                this.memViewSamplePos = (UInt64)memRecParam.GetBlockSampleSize();
+                                                                this.memViewSamplePos = (long)memRecParam.GetBlockSampleSize();
                                                             }
                                                             this.RecMemViewSamplePos = memViewSamplePos;
                                                             this.recMemReadSampleCnt = Constant.YTChartHztPoint;
@@ -1003,11 +1003,11 @@ namespace Omniace.UserControls
                     updateFlg = !monitorPauseChecked;
                     break;
                 case MainPageViewModel.RecordType.Memory:
-                    samplePos = this.RecMemViewSamplePos;
+                    samplePos = (ulong)this.RecMemViewSamplePos;
                     break;
 
             }
-            ViewModel.FooterThumbnail.UpdateThumbnailImage(samplePos, updateFlg);
+            ViewModel.FooterThumbnail.UpdateThumbnailImage((long)samplePos, updateFlg);
 
 
 

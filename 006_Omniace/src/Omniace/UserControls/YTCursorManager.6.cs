@@ -954,7 +954,7 @@ namespace Omniace.UserControls
                     var cancelled = false;
                     // Instrument memory is read only while the chart's own memory read is idle.
                     // Otherwise culcReserved stays set and a later tick retries.
-                    if (uctlYt.readMemRecDataStatusYT == ReadMemDataStatusEnum.None)
+                    if (uctlYt.readMemRecDataStatusYT == ReadMemDataStatusEnum.Suspended)
                     {
                         culcReserved = false;
                         cancelled = false;
@@ -966,7 +966,7 @@ namespace Omniace.UserControls
                             // This waits for the cursor-print read to finish, then marks this
                             // calculation as in progress so that the other readers wait in turn.
                             // Thread.Sleep blocks the calling thread instead of yielding.
-                            while (uctlYt.readMemRecDataStatusCsrPrt != ReadMemDataStatusEnum.None)
+                            while (uctlYt.readMemRecDataStatusCsrPrt != ReadMemDataStatusEnum.Suspended)
                             {
                                 Thread.Sleep(100);
                             }
@@ -991,7 +991,7 @@ namespace Omniace.UserControls
                                 while (oldfrmSecs == gBMMemoryFrameSampleData.ulTimeSecs && oldfrmNSecs == gBMMemoryFrameSampleData.ulTimeNSecs)
                                 {
                                     Thread.Sleep(10);
-                                    if (uctlYt.readMemRecDataStatusYT != ReadMemDataStatusEnum.None)
+                                    if (uctlYt.readMemRecDataStatusYT != ReadMemDataStatusEnum.Suspended)
                                     {
                                         commandTimeout = true;
                                         break;
@@ -1110,7 +1110,7 @@ namespace Omniace.UserControls
                                     oldIndex = CursorB.SamplePos;
                                 }
                                 completed = false;
-                                while (uctlYt.readMemRecDataStatusCsrPrt != ReadMemDataStatusEnum.None)
+                                while (uctlYt.readMemRecDataStatusCsrPrt != ReadMemDataStatusEnum.Suspended)
                                 {
                                     Thread.Sleep(100);
                                 }
@@ -1130,7 +1130,7 @@ namespace Omniace.UserControls
                                         // Unlike the other waits, this one awaits Task.Delay and
                                         // does not block the thread.
                                         await Task.Delay(100);
-                                        if (uctlYt.readMemRecDataStatusYT != ReadMemDataStatusEnum.None)
+                                        if (uctlYt.readMemRecDataStatusYT != ReadMemDataStatusEnum.Suspended)
                                         {
                                             commandTimeout = true;
                                             break;
@@ -1195,9 +1195,9 @@ namespace Omniace.UserControls
                             // reading memory, the loop sleeps and tries again.
                             while (numberOfMeasuresLeft > 0)
                             {
-                                if (uctlYt.readMemRecDataStatusYT == ReadMemDataStatusEnum.None)
+                                if (uctlYt.readMemRecDataStatusYT == ReadMemDataStatusEnum.Suspended)
                                 {
-                                    while (uctlYt.readMemRecDataStatusCsrPrt != ReadMemDataStatusEnum.None)
+                                    while (uctlYt.readMemRecDataStatusCsrPrt != ReadMemDataStatusEnum.Suspended)
                                     {
                                         Thread.Sleep(100);
                                     }
@@ -1219,7 +1219,7 @@ namespace Omniace.UserControls
                                     while (oldfrmSecs == gBMMemoryFrameSampleData.ulTimeSecs && oldfrmNSecs == gBMMemoryFrameSampleData.ulTimeNSecs)
                                     {
                                         Thread.Sleep(10);
-                                        if (uctlYt.readMemRecDataStatusYT != ReadMemDataStatusEnum.None)
+                                        if (uctlYt.readMemRecDataStatusYT != ReadMemDataStatusEnum.Suspended)
                                         {
                                             commandTimeout = true;
                                             break;

@@ -124,8 +124,8 @@ namespace Omniace.UserControls
                                     {
                                         int readCnt = 0;
                                         //DataAreaFreeArea(byte) = (Data)FpgaBufferSize(byte) - Data)FpgaBufferFreeSpace(byte)
-                                        uint freeData = ViewModel.MainControl.BuiltInPrinter.ResPrinter.FPGABufferFreeSpace;
-                                        uint printDataSize = ViewModel.MainControl.BuiltInPrinter.ResPrinter.FPGABufferSize;
+                                        uint freeData = (uint)ViewModel.MainControl.BuiltInPrinter.ResPrinter.FPGABufferFreeSpace;
+                                        uint printDataSize = (uint)ViewModel.MainControl.BuiltInPrinter.ResPrinter.FPGABufferSize;
                                         // P04 is sent before the free space is read, so the
                                         // AppBufferFreeSpace value used below comes from the
                                         // printer's latest reply.
@@ -330,7 +330,7 @@ namespace Omniace.UserControls
                                 {
                                     int readCnt = 0;
                                     //DataAreaFreeArea(byte) = (Data)FpgaBufferSize(byte) - Data)FpgaBufferFreeSpace(byte)
-                                    uint freeData = ViewModel.MainControl.BuiltInPrinter.ResPrinter.FPGABufferSize - ViewModel.MainControl.BuiltInPrinter.ResPrinter.FPGABufferFreeSpace;   // RMsg24 + 1TIM ≒138240、これ以下重要
+                                    uint freeData = (uint)(ViewModel.MainControl.BuiltInPrinter.ResPrinter.FPGABufferSize - ViewModel.MainControl.BuiltInPrinter.ResPrinter.FPGABufferFreeSpace);   // RMsg24 + 1TIM ≒138240、これ以下重要
                                     if (freeData <= 138240)
                                     {
                                         Models.MemRecordParameter param = rA3100.RA3100RecordParameter.MemRecordParameter;
@@ -345,7 +345,7 @@ namespace Omniace.UserControls
                                         if ((forSaisei == false) && (RecType == MainPageViewModel.RecordType.Memory))
                                         {
                                             // MemReadデータを1秒間のサンプルデータ揃えるため、読み込み完了待ち
-                                            while (uctlYt.readMemRecDataStatusCsrMath != UctlYt.ReadMemDataStatusEnum.None)
+                                            while (uctlYt.readMemRecDataStatusCsrMath != UctlYt.ReadMemDataStatusEnum.Suspended)
                                             {
                                                 System.Threading.Thread.Sleep(100);
                                             }
@@ -375,7 +375,7 @@ namespace Omniace.UserControls
                                                 {
                                                     System.Threading.Thread.Sleep(10);
                                                     //readMemRecDataStatusが変わったら交表終了
-                                                    if (uctlYt.readMemRecDataStatusYT != UctlYt.ReadMemDataStatusEnum.None)
+                                                    if (uctlYt.readMemRecDataStatusYT != UctlYt.ReadMemDataStatusEnum.Suspended)
                                                     {
                                                         makeYielded = true;
                                                         break;
