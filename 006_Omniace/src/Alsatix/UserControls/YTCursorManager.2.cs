@@ -315,8 +315,13 @@ namespace Omniace.UserControls
                 var srcRect = printTmpCanvas.Bounds;
                 srcRect.Height = surplusHeight;
                 var dstPoint = new System.Numerics.Vector2(0, 0);
-                printTmpCanvas.CopyPixels((int)(0), printTmpCanvas.Bounds.Height > writeImgHeight ? writeImgHeight : 0, (int)printTmpCanvas.Bounds.Width, (int)surplusHeight, Windows.UI.Colors.White);
-                printTmpCanvas.Flush();
+                // The rows below writeImgHeight move to the top; the rest is cleared white.
+                var surplusRows = printTmpCanvas.GetPixelColors(0, printTmpCanvas.Bounds.Height > writeImgHeight ? writeImgHeight : 0, (int)printTmpCanvas.Bounds.Width, Math.Max(0, (int)surplusHeight));
+                using (var clearSession = printTmpCanvas.CreateDrawingSession()) { clearSession.Clear(Windows.UI.Colors.White); }
+                var shiftedPixels = printTmpCanvas.GetPixelColors();
+                surplusRows.CopyTo(shiftedPixels, 0);
+                printTmpCanvas.SetPixelColors(shiftedPixels);
+
 
                 // 次の印字の為に位置の初期化
                 PrintYtXpos = (float)(pdfWriter.AxisTimeRuleSumHeight + pdfWriter.ScaleSpace + tempHeight + Constant.PdfDispMargin);

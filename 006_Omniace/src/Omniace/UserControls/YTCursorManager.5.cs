@@ -257,7 +257,7 @@ namespace Omniace.UserControls
             lock (PrintLock)
             {
                 //画像送信用データの生成
-                var offset = (int)Math.Ceiling(Constant.PrintLineBoldValue / 2);
+                var offset = (int)Math.Ceiling(Constant.PrintLineBoldValue / 2.0);
 
                 printTmpCanvas.GetPixelBytes(subimagebuf.AsBuffer(), 0, startPoint, Constant.PrintYTChartWidth, length);
                 Array.Copy(subimagebuf, imagebuf, Constant.PrintYTChartWidth * length * 4);
@@ -308,7 +308,7 @@ namespace Omniace.UserControls
             lock (PrintLock)
             {
                 //画像送信用データの生成
-                var offset = (int)Math.Ceiling(Constant.PrintLineBoldValue / 2);
+                var offset = (int)Math.Ceiling(Constant.PrintLineBoldValue / 2.0);
 
                 //はみ出すようなら一旦画像データを作って結合
                 if (PrintYtXpos + sampleCount * tscale >= Constant.PrintYTChartHeight)
