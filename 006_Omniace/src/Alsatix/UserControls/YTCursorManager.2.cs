@@ -57,7 +57,7 @@ namespace Omniace.UserControls
                     printSamplingTime = ssdRecParam.SamplingTime;
                     dataType = (MainPageViewModel.RecDataPointRead.DataTypeEnum)ssdRecParam.DataType;
                     anySpeedActive = false;
-                    if (dataType == MainPageViewModel.RecDataPointRead.DataTypeEnum.Coding)
+                    if (dataType == MainPageViewModel.RecDataPointRead.DataTypeEnum.Normar)
                     {
                         // Coded storage data is printed at a different width from its raw sample
                         // size. The two leading bytes are kept as they are and the rest is
@@ -590,7 +590,7 @@ namespace Omniace.UserControls
                 {
                     // With noFooter set, the printer is closed directly instead of going through
                     // the normal stop path.
-                    ViewModel.MainControl.BuiltInPrinter.SetPrintClose(null, ViewModel.FeedLengthMonitor, (int)RA3100PrinterWrapper.TimeLineMode.end_monitor);
+                    ViewModel.MainControl.BuiltInPrinter.SetPrintClose(null, ViewModel.FeedLengthMonitor);
                 }
                 else
                 {

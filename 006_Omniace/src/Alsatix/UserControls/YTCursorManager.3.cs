@@ -107,7 +107,7 @@ namespace Omniace.UserControls
                             dataType = (MainPageViewModel.RecDataPointRead.DataTypeEnum)ssdRecParam.DataType;
                             isAnySpeed = false;
 
-                            if (dataType == MainPageViewModel.RecDataPointRead.DataTypeEnum.P)
+                            if (dataType == MainPageViewModel.RecDataPointRead.DataTypeEnum.Normar)
                             {
                                 // For data type P each stored sample expands to twice its payload
                                 // plus the 2-byte header, e.g. datasize 10 gives ((10 - 2) * 2) +
