@@ -46,7 +46,7 @@ namespace Omniace.ViewModels
         {
             // The panel opens only in normal display mode. In any other mode the call does
             // nothing.
-            if(mainVM.GUIDisplayState == MainViewModel.GUIDisplayStateEnum.NormalMode)
+            if(mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.NormalMode)
             {
                 using (UctlChSettingSelectItem UctlChSettingSelectItem = new UctlChSettingSelectItem(mainVM))
                 {
@@ -54,7 +54,7 @@ namespace Omniace.ViewModels
                     // current mode is shifted down by one here. The chosen index is shifted back
                     // up by one when it is sent.
                     var result = await UctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputMode_"), typeof(ModuleRA30_108Channel.InputModeUIEnum), (int)InputMode - 1);
-                    if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK) SendCmdInputMode((ModuleRA30_108Channel.InputModeEnum)(result.SelectIndex + 1));
+                    if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK) SendCmdInputMode((ModuleRA30_108Channel.InputModeEnum)(result.SelectIndex + 1));
                 }
             }
         }
@@ -89,12 +89,12 @@ namespace Omniace.ViewModels
 
         public async void ShowSelectItemPanel_InputRangePeriod()
         {
-            if (mainVM.GUIDisplayState == MainViewModel.GUIDisplayStateEnum.NormalMode)
+            if (mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.NormalMode)
             {
                 using (UctlChSettingSelectItem UctlChSettingSelectItem = new UctlChSettingSelectItem(mainVM))
                 {
                     var result = await UctlChSettingSelectItem.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), typeof(ModuleRA30_108Channel.InputRangeEnum_Period), (int)InputRangePeriod);
-                    if (result.ResultType == UctlChSettingSelectItem.ResultTypeEnum.OK) SendCmdInputRangePeriod((ModuleRA30_108Channel.InputRangeEnum_Period)result.SelectIndex);
+                    if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK) SendCmdInputRangePeriod((ModuleRA30_108Channel.InputRangeEnum_Period)result.SelectIndex);
                 }
             }
         }
@@ -114,7 +114,7 @@ namespace Omniace.ViewModels
 
         public async void ShowInputValuePanel_ChatteringRemoval()
         {
-            if (mainVM.GUIDisplayState == MainViewModel.GUIDisplayStateEnum.NormalMode)
+            if (mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.NormalMode)
             {
                 using (UctlInputValuePanel UctlInputValuePanel = new UctlInputValuePanel(mainVM))
                 {
@@ -123,7 +123,7 @@ namespace Omniace.ViewModels
                     // The value is an integer in milliseconds, with bounds of 1000 and 0 passed in
                     // the same order the jog dial clamps to.
                     var result = await UctlInputValuePanel.ShowInputValuePanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ChatteringRemoval_"), ResourceLoader.GetForViewIndependentUse().GetString("ChatteringRemovalDescription"), ChatteringRemoval, 1000, 0);
-                    if (result.ResultType == UctlInputValuePanel.ResultTypeEnum.OK) SendCmdChatteringRemoval((int)result.InputValue);
+                    if (result.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter) SendCmdChatteringRemoval((int)result.InputValue);
                 }
             }
         }
