@@ -562,7 +562,7 @@ namespace Omniace.UserControls
         /// <summary>
         /// 印字／PDF出力のクローズ処理
         /// </summary>
-        private void PrintClose(bool noFooter)
+        private void PrintClose(bool noFooter = false)
         {
             // A second close call during closing returns at once, so the resources are not
             // disposed twice.

@@ -23,6 +23,7 @@ using CanvasBitmap = Microsoft.Graphics.Canvas.CanvasBitmap;
 using Microsoft.Graphics.Canvas;
 using CanvasRenderTarget = Microsoft.Graphics.Canvas.CanvasRenderTarget;
 using Omniace.Models;
+using Omniace.ViewModels;
 
 // ユーザー コントロールのアイテム テンプレートについては、http://go.microsoft.com/fwlink/?LinkId=234236 を参照してください
 

@@ -27,7 +27,7 @@ namespace Omniace.UserControls
         /// <param name="sampleData">サンプルデータ</param>
         /// <param name="sampleCount">サンプル数</param>
         /// <param name="sampleSize">1サンプル分のサイズ</param>
-        private void PrintYTChartDrawScrollNormal(byte[] sampleData, uint sampleCount, int sampleSize, Sheet sheet, bool monitorMode, float tscale, bool drawTrg, SamplingTime samplingTime, long memTrgPos, bool printXAxsis,bool pdfMode)
+        private void PrintYTChartDrawScrollNormal(byte[] sampleData, uint sampleCount, int sampleSize, Sheet sheet, bool monitorMode, float tscale, bool drawTrg, SamplingTime samplingTime, long memTrgPos, bool printXAxsis,bool pdfMode = false)
         {
             // sampleCount is unsigned, so this only catches zero. Nothing is drawn and no
             // channel-mark state is started.
@@ -420,7 +420,7 @@ namespace Omniace.UserControls
                                                         // The label is centred in the mark box along the
                                                         // time axis: half of the box width minus the scaled
                                                         // text width is added to chNameY.
-                                                        ds.DrawTextLayout(drawTextLayout, (chNameY + (chNameWidth - drawTextLayout.DrawBounds.Width * (float)tscale) / 2) / (float)tscale, 1728f - chNameX - Constant.PrintTextPosAdj + 1, Windows.UI.Colors.Black);
+                                                        ds.DrawTextLayout(drawTextLayout, (chNameY + (float)(chNameWidth - drawTextLayout.DrawBounds.Width * (float)tscale) / 2) / (float)tscale, 1728f - chNameX - Constant.PrintTextPosAdj + 1, Windows.UI.Colors.Black);
                                                         ds.DrawTextLayout(drawTextLayout, (chNameY + (float)(chNameWidth - drawTextLayout.DrawBounds.Width * (float)tscale) / 2 - Constant.PrintYTChartHeight) / (float)tscale, 1728f - chNameX - Constant.PrintTextPosAdj + 1, Windows.UI.Colors.Black);
 
                                                         // The transform is reset so later geometry in this

@@ -38,7 +38,7 @@ namespace Omniace.UserControls
             bool PrintXAxsis,
             long memTrgPos,
             bool trgMarkEnable,
-            bool pdfMode)
+            bool pdfMode = false)
         {
             // Guards the reads below against running past the buffer. The product is widened to
             // long so that a large sampleCount cannot overflow int. The loops still read record

@@ -29,7 +29,7 @@ namespace Omniace.UserControls
         /// the wrapped canvas.
         /// </summary>
         private void PrintYTChartDrawScrollPP_ForEnlarge(byte[] sampleData, uint sampleCount, int sampleSize, Sheet sheet, bool monitorMode, float tscale, SamplingTime samplingTime, bool PrintXAxsis,
-            long memTrgPos, bool trgMarkEnable, bool pdfMode)
+            long memTrgPos, bool trgMarkEnable, bool pdfMode = false)
         {
             // The buffer must hold sampleCount records of sampleSize bytes; the loops below also
             // read record index sampleCount, so they need one record more than this check asks

@@ -569,8 +569,9 @@ namespace Omniace.UserControls
                                                                 datasize,
                                                                 dataType,
                                                                 fileNum,
-                                                                true);
+                                                                true, 0, -1);
                         preTriggerBlockSize = memBlock.PreTriggerBlockSize;
+
                     }
                     else
                     {

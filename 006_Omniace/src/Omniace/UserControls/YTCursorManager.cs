@@ -290,7 +290,7 @@ namespace Omniace.UserControls
             culcTimer.Interval = 100;
             culcTimer.Start();
 
-            printTimer.Elapsed += PrintTimer_Elapsed;
+            printTimer.Elapsed += (s, e) => printTimer_TickAsync();
         }
 
         /// <summary>
