@@ -63,7 +63,7 @@ namespace Omniace.UserControls
 						ch = nowX;
 						for (int y = 0; y < sheet.ChannelCount; y++)
 						{
-							if (sheet.DisplayChannels[y].Type == FcData.AnalogPacketTypeIdentifiers.ModuleData_104)
+							if (sheet.DisplayChannels[y].Type == ModuleRA30_105Channel.CompareChType)
 							{
                                 var drawChMd = (ModuleRA30_105Channel)sheet.DisplayChannels[y];
 								var area = drawChMd.AssignedArea;
@@ -448,7 +448,7 @@ namespace Omniace.UserControls
 														chMarkIndex++;
 														continue;
 													}
-													if (sheet.DisplayChannels[chMarkIndex].Type == FcData.AnalogPacketTypeIdentifiers.ModuleData_104)
+													if (sheet.DisplayChannels[chMarkIndex].Type == ModuleRA30_105Channel.CompareChType)
 													{
 														chMarkIndex++;
 														continue;

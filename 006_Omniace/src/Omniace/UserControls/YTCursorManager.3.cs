@@ -94,7 +94,7 @@ namespace Omniace.UserControls
                         }
 
                         // 入力方式1,4ch時
-                        if (sheet.DisplayChannels[i].Type == Omniace.Modules.Channel.TypeEnum._1ch4ch)
+                        if (sheet.DisplayChannels[i].Type == ModuleRA30_105Channel.CompareChType)
                         {
                             // A channel of type _1ch4ch is assumed to be a ModuleRA30_105Channel.
                             // A different concrete type would give null here and fail on the next

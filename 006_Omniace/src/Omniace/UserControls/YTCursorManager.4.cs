@@ -63,7 +63,7 @@ namespace Omniace.UserControls
                         // For PDF output each channel gets a brush in its own PDF colour;
                         // otherwise the shared waveFillBrush is used.
                         if (pdfMode) brush = new CanvasSolidColorBrush(device, RA3100Structure.ConvertChannelColorForPDF(sheet.DisplayChannels[ch].ChannelColorIndex)); else brush = waveFillBrush;//印刷するチャンネルのブラシを取得
-                        if (sheet.DisplayChannels[ch].Type == (int)RAType.Toggle) //Toggle
+                        if (sheet.DisplayChannels[ch].Type == ModuleRA30_105Channel.CompareChType) //Toggle
                         {
                             // A Toggle channel is expected to be a ModuleRA30_105Channel; any
                             // other type gives null here and fails on the next line.

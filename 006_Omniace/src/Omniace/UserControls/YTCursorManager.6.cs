@@ -718,7 +718,7 @@ namespace Omniace.UserControls
 
                                                 // Condition channels store the raw count in the
                                                 // list, without analog conversion.
-                                                if (channel.Type == (int)ChannelType.Condition)
+                                                if (channel.Type == ModuleRA30_105Channel.CompareChType)
                                                 {
                                                     CursorA.YList[Module_no * 4 + Channel_no] = dcountValue;
                                                 }
@@ -810,7 +810,7 @@ namespace Omniace.UserControls
                                                     }
                                                 }
 
-                                                if (channel.Type == (int)ChannelType.Condition)
+                                                if (channel.Type == ModuleRA30_105Channel.CompareChType)
                                                 {
                                                     CursorB.YList[Module_no * 4 + Channel_no] = dcountValue;
                                                 }

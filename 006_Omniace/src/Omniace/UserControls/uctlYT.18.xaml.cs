@@ -78,7 +78,7 @@ namespace Omniace.UserControls
                 // PauseCanvasにFigure内に有効点が無くなるまで線を追加する描画を繰り返し、1逸脱で終了する
                 // PrintPauseCanvasの塗りつぶし（FillGeometry）は1PauseCanvas分書いてから次に移行
 
-                if (sheet.DisplayChannels[c].Type == (int)ModuleID.RA30_105_PulseIN) {
+                if (sheet.DisplayChannels[c].Type == ModuleRA30_105Channel.CompareChType) {
 
                     // ch1 holds the previous sample's pulse byte and ch2 the current one. A level
                     // change between them produces a vertical step in the trace.
@@ -322,7 +322,7 @@ namespace Omniace.UserControls
                                 // print.
                                 for (; m < sheet.ChannelCount; m++) {
                                     if (GraphSetting.ConvertAreaName2GraphName(sheet.DisplayChannels[m].AssignedAreaName, out GraphSetting.GraphName graphName) &&
-                                        sheet.DisplayChannels[m].ChannelVisibility && sheet.DisplayChannels[m].Type != (int)ModuleID.RA30_105_PulseIN &&
+                                        sheet.DisplayChannels[m].ChannelVisibility && sheet.DisplayChannels[m].Type != ModuleRA30_105Channel.CompareChType &&
                                         (int)graphName < ViewModel.GraphSetting_Monitor.DivisionNumber) {
                                         chMarkIndex = m;
                                         break;
@@ -389,7 +389,7 @@ namespace Omniace.UserControls
                                     int mm = chMarkIndex;
                                     for (; mm < sheet.ChannelCount; mm++) {
                                         if (GraphSetting.ConvertAreaName2GraphName(sheet.DisplayChannels[mm].AssignedAreaName, out GraphSetting.GraphName graphName) &&
-                                            sheet.DisplayChannels[mm].ChannelVisibility && sheet.DisplayChannels[mm].Type != (int)ModuleID.RA30_105_PulseIN &&
+                                            sheet.DisplayChannels[mm].ChannelVisibility && sheet.DisplayChannels[mm].Type != ModuleRA30_105Channel.CompareChType &&
                                             (int)graphName < ViewModel.GraphSetting_Monitor.DivisionNumber) {
                                             chMarkIndex = mm;
                                             break;
@@ -433,7 +433,7 @@ namespace Omniace.UserControls
                     printYTgeo = 0;
 
                     for (int c = 0; c < sheet.ChannelCount; c++) {
-                        if (sheet.DisplayChannels[c].Type == (int)ModuleID.RA30_105_PulseIN) {
+                        if (sheet.DisplayChannels[c].Type == ModuleRA30_105Channel.CompareChType) {
                             ModuleRA30_105Channel rafuCh = sheet.DisplayChannels[c] as ModuleRA30_105Channel;
                             bool[] chFlgs = new bool[Constant.maxDisplayChCountInOneRafuCh];
                             chFlgs = rafuCh.GetSignalVisibilityForYT();
