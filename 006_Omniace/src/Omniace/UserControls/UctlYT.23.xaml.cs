@@ -27,7 +27,7 @@ namespace Omniace.UserControls
             // stopped, so it never gets in the way of other commands.
             if (printer.Status == RAPrinter.PrinterFuncStatus.DeviceFound
                 && printer.SendList.Count == 0
-                && ViewModel.PrintStatus == RA3100DataAccessor.AccessState.Stop)
+                && ViewModel.PrintStatus == MainPageViewModel.PrintKeyStatusEnum.Waiting)
             {
                 await ViewModel.MainControl.BuiltInPrinter.SendCmd(RAPrinter.CommandCode.P11, "");
             }
@@ -61,7 +61,7 @@ namespace Omniace.UserControls
             // through the factor and the current X zoom, measured back from the right edge.
             long centerViewPos = (long)(ViewModel.YTRightEdgePos - Constant.YTChartHztPoint / 2 * ViewModel.DisplayRateX_Den / mx.M11);
 
-            ViewModel.FooterThumbnailforSaisei.UpdateThumbnailImageByCenter(centerViewPos);
+            ViewModel.FooterThumbnailforSaisei.UpdateThumbnailImageByCenter(centerViewPos, false);
         }
 
         void SaiseiViewUpdate()

@@ -143,7 +143,7 @@ namespace Omniace.UserControls
                             }
                             else
                             {
-                                uiColor = sheet.DisplayChannels[i].ChannelColorIndex.ConvertChannelColor();
+                                uiColor = RA3100Structure.ConvertChannelColor(sheet.DisplayChannels[i].ChannelColorIndex);
                             }
 
                             // Wave描画
@@ -757,7 +757,7 @@ namespace Omniace.UserControls
                             lastTimeStamp = sw.ElapsedMilliseconds;
 
                             int i = selectCh;
-                            Color uiColor = sheet.DisplayChannels[i].ChannelColorIndex.ConvertChannelColor();
+                            Color uiColor = RA3100Structure.ConvertChannelColor(sheet.DisplayChannels[i].ChannelColorIndex);
 
                             // Wave描画
                             float preAxsisX = 0.0f;

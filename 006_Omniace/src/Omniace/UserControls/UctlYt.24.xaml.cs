@@ -154,7 +154,7 @@ namespace Omniace.UserControls
                 var posNaka = posNak - Constant.YTChartHztPoint - (long)(mxNakasori.M31 / mxNakasori.M11) + (long)(Constant.YTChartHztPoint / 2.0 / mxNakasori.M11);
                 // Only Apply changes the zoom; any other result leaves the rate index and both
                 // matrices unchanged.
-                if ((UctlSettingYTDisplayScale.enumResultType)uctlSettingYTDisplayScaleViewModel.ResultType == UctlSettingYTDisplayScale.enumResultType.Apply)
+                if (uctlSettingYTDisplayScaleViewModel.ResultType == UctlSettingYTDisplayScaleViewModel.Result.ResultTypeEnum.OK)
                 {
                     ViewModel.DisplayRateX_Index = uctlSettingYTDisplayScaleViewModel.SelectIndex;
                     switch (uctlSettingYTDisplayScaleViewModel.SelectIndex)

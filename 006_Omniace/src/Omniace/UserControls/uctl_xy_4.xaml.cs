@@ -75,7 +75,7 @@ namespace Omniace.UserControls
         /// </summary>
         private void ConnectAxes(TextBlock unitTextX, TextBlock unitTextY, ScrollViewer scroller, CanvasControl plot,
             TextBlock[] scaleTextY, TextBlock[] scaleTextX, TextBlock monitorZoom, TextBlock saiseiZoom,
-            Run saiseiZoomFactor, Run monitorZoomFactor)
+            TextBlock saiseiZoomFactor, TextBlock monitorZoomFactor)
         {
             SetXyBinding(unitTextX, TextBlock.TextProperty, "ViewModel.XyBase.UnitTextX", BindingMode.TwoWay, null);
             SetXyBinding(unitTextY, TextBlock.TextProperty, "ViewModel.XyBase.UnitTextY", BindingMode.TwoWay, null);
@@ -103,8 +103,8 @@ namespace Omniace.UserControls
 
             SetXyBinding(monitorZoom, UIElement.VisibilityProperty, "ViewModel.ZoomFactorMonitorVisivility", BindingMode.OneWay, null);
             SetXyBinding(saiseiZoom, UIElement.VisibilityProperty, "ViewModel.ZoomFactorSaiseiVisivility", BindingMode.OneWay, null);
-            SetXyBinding(saiseiZoomFactor, Run.TextProperty, "ViewModel.SaiseiZoomInfo.ZoomFactorForView", BindingMode.OneWay, null);
-            SetXyBinding(monitorZoomFactor, Run.TextProperty, "ViewModel.MonitorZoomInfo.ZoomFactorForView", BindingMode.OneWay, null);
+            SetXyBinding(saiseiZoomFactor, TextBlock.TextProperty, "ViewModel.SaiseiZoomInfo.ZoomFactorForView", BindingMode.OneWay, null);
+            SetXyBinding(monitorZoomFactor, TextBlock.TextProperty, "ViewModel.MonitorZoomInfo.ZoomFactorForView", BindingMode.OneWay, null);
         }
 
         private void SetXyBinding(DependencyObject target, DependencyProperty property, string path, BindingMode mode, IValueConverter converter)
