@@ -21,7 +21,13 @@ namespace Omniace.UserControls
         }
         private IUctlYt_Bindings Bindings;
 
+        // Pages of the side-menu pivots by index: UctlSideMenuTrg.xaml (memory block, stop, start,
+        // memory trigger) and UctlSideMenuTools.xaml (PDF, CSV, statistics, jump, search).
+        private enum TriggerModeEnum { Stop = 1, Start = 2, Memory = 3 }
+        private enum VisTabToolsNoEnum { Search = 4 }
+
         // The replayed record's parameters and status, read afresh from the replay structure.
+
 
         private PrinterRecordParameter prtRecParam => ViewModel.MainControl.RA3100ForSaisei.RA3100RecordParameter.PrinterRecordParameter;
         private SSDRecordParameter ssdRecParam => ViewModel.MainControl.RA3100ForSaisei.RA3100RecordParameter.SSDRecordParameter;
