@@ -88,7 +88,7 @@ namespace Omniace.UserControls
             // Slots that are not inserted, and the RA30_NT and RA31_AWG module types, get the
             // whole chart dimmed instead of a view range.
             if (!(slots[slotIndex].Status == Slot.SlotStatus.Inserted || slots[slotIndex].Status == Slot.SlotStatus.NewInserted) ||
-                slots[slotIndex].Module.Type == ModuleType.RA30_NT || slots[slotIndex].Module.Type == ModuleType.RA31_AWG)
+                slots[slotIndex].Module.Type == (int)Constant.ModuleType.RA30_NT || slots[slotIndex].Module.Type == (int)Constant.ModuleType.RA31_AWG)
             {
                 // The dimming colour is black, with an alpha of 255 × YtDownColorBrightness.
                 ds.FillRectangle(0, Constant.YTChartCursorHeight + 1, Constant.YTChartWidth, Constant.YTChartHeight, Color.FromArgb((byte)(255 * Constant.YtDownColorBrightness), 0, 0, 0));
@@ -103,7 +103,7 @@ namespace Omniace.UserControls
                 return;
             }
             float top, bottom;
-            if (slots[slotIndex].Module.Type == ModuleType.RA30_105)
+            if (slots[slotIndex].Module.Type == (int)Constant.ModuleType.RA30_105)
             {
                 ModuleRA30_105Channel ch = channel as ModuleRA30_105Channel;
                 if (ch.SettingUnit == ModuleRA30_105Channel.SettingUnitEnum._1bit)

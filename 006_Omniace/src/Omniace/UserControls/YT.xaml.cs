@@ -362,14 +362,14 @@ namespace Omniace.UserControls
 
                         // No line is drawn for an empty slot, for an RA30_121 module or for an
                         // inactive trigger.
-                        if (ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type != ModuleType.None &&
-                            ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type != ModuleType.RA30_121 &&
+                        if (ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type != (int)Constant.ModuleType.None &&
+                            ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                         memoryTriggerCh.Active)
                         {
 
                             // A D16bit module is logic-only. The logic channel number is reported
                             // and no threshold line is drawn.
-                            if(ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type == ModuleType.D16bit)
+                            if(ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
                             {
                                 slotNo = memoryTriggerCh.AnalogSolot;
                                 chNo = memoryTriggerCh.LogicChannel;
@@ -532,11 +532,11 @@ namespace Omniace.UserControls
 
                         // Same gating as the memory trigger: empty or RA30_121 slots and inactive
                         // triggers draw nothing.
-                        if (strtStart.Slot[startTrigger.AnalogSolot].Module.Type != ModuleType.None &&
-                            strtStart.Slot[startTrigger.AnalogSolot].Module.Type != ModuleType.RA30_121 &&
+                        if (strtStart.Slot[startTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.None &&
+                            strtStart.Slot[startTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                             startTrigger.Active)
                         {
-                            if(strtStart.Slot[startTrigger.AnalogSolot].Module.Type == ModuleType.D16bit)
+                            if(strtStart.Slot[startTrigger.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
                             {
                                 slotNo = startTrigger.AnalogSolot;
                                 chNo = startTrigger.LogicChannel;
@@ -688,12 +688,12 @@ namespace Omniace.UserControls
                         StopTrigger stopTrigger =
                             strtStop.RA3100TriggerParameter.StopTrigger;
 
-                        if (strtStop.Slot[stopTrigger.AnalogSolot].Module.Type != ModuleType.None &&
-                            strtStop.Slot[stopTrigger.AnalogSolot].Module.Type != ModuleType.RA30_121 &&
+                        if (strtStop.Slot[stopTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.None &&
+                            strtStop.Slot[stopTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                             stopTrigger.Active)
                         {
 
-                            if (strtStop.Slot[stopTrigger.AnalogSolot].Module.Type == ModuleType.D16bit)
+                            if (strtStop.Slot[stopTrigger.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
                             {
                                 slotNo = stopTrigger.AnalogSolot;
                                 chNo = stopTrigger.LogicChannel;
@@ -861,15 +861,15 @@ namespace Omniace.UserControls
 
                 if (channel == null) return false;
 
-                if (ra3100.Slot[channel.SlotNo].Module.Type != ModuleType.None &&
-                            ra3100.Slot[channel.SlotNo].Module.Type != ModuleType.RA30_121 && channel.Active)
+                if (ra3100.Slot[channel.SlotNo].Module.Type != (int)Constant.ModuleType.None &&
+                            ra3100.Slot[channel.SlotNo].Module.Type != (int)Constant.ModuleType.RA30_121 && channel.Active)
                 {
                     slotNo = channel.SlotNo;
                     chNo = channel.No;
 
                     // For a D16bit channel the slot and channel numbers are reported, but no line
                     // is drawn.
-                    if(ra3100.Slot[channel.SlotNo].Module.Type == ModuleType.D16bit)
+                    if(ra3100.Slot[channel.SlotNo].Module.Type == (int)Constant.ModuleType.D16bit)
                     {
                         return false;
                     }
