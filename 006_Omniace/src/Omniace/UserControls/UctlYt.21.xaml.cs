@@ -932,6 +932,16 @@ namespace Omniace.UserControls
 
             public int ViewDataCount { get; set; } = Constant.YTChartHztPoint;
 
+            // What the last reduction laid out: bytes of data written, the X divisions of the whole
+            // record at the reduction ratio, and the first/last view positions and trigger
+            // position within the re-split window.
+            public int data_used { get; set; }
+            public int ModeView_X_Div { get; set; }
+            public int fViewPos { get; set; }
+            public int eViewPos { get; set; }
+            public int fTriggerPos { get; set; }
+
+
             //再生YTチャートに必要なデータ分のサイズ分作成 先頭ポインタも作成
             public RingBuffer<byte> data = new RingBuffer<byte>(146 * Constant.YTChartHztPoint * 3);
         }

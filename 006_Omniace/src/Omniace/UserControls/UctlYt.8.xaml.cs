@@ -434,7 +434,7 @@ namespace Omniace.UserControls
                           // 縮小ループから抜けた時にデータ更新カウントが0だった場合はここで保存データ更新する
                           if (!this.cancelReducing && reducing && reduceCnt > 0)
                           {
-                            viewReplayYTCHart.EnableDataCount = viewReplayYTCHart.data_used / viewReplayYTCHart.data_d_size;
+                            viewReplayYTCHart.EnableDataCount = viewReplayYTCHart.data_used / this.displaySampleSize;
                           }
                           Debug.WriteLine("縮小データ生成時間：" + (DateTime.Now - dt).TotalMilliseconds + " [ms]");
                           Debug.WriteLine("総データ時間　　　：" + (viewDisplayYDen * (DateTime.Now - dt).TotalMilliseconds) + " [ms]");
