@@ -24,6 +24,15 @@ namespace Omniace.UserControls
     public sealed partial class UctlYt : UserControl
     {
         /// <summary>
+        /// The view model's request to print the paused chart runs one pass of the pause print.
+        /// </summary>
+        private void ViewModel_RequestPauseYTPrint(object sender, EventArgs e)
+        {
+            PrintFromAnimatedCanvasGameLoopChartView(null, null);
+        }
+
+
+        /// <summary>
         /// Runs as a Win2D game-loop update handler for the pause print canvas, so it is entered
         /// off the UI thread; the only place the UI dispatcher is used is the non-paused branch,
         /// which marshals the status reset back to it.

@@ -517,7 +517,7 @@ namespace Omniace.UserControls
             // after the read has finished.
             await Task.Run(() =>
             {
-                ReadPrintData();
+                ChartYT_GetMonitorSampleData();
             });
             recStopNum = ViewModel.MainControl.RA3100.RA3100Status.NumberOfRecordStop;
 
