@@ -319,9 +319,9 @@ namespace Omniace.UserControls
                             }
                             else
                             {
-                                RA3100.ResultECode eCode = await ViewModel.MainControl.ComRACentral.SendCmdRetRetry(
+                                ComRACentral.CmdResult eCode = await ViewModel.MainControl.ComRACentral.SendCmdRetRetry(
                                     ComRACentral.CommandCode.E11, "3,STOP", Constant.TIMEOUT_RA3100_REC_STOP, 9, Constant.Interval_RA3100_REC_STOP);
-                                if (eCode != RA3100.ResultECode.OK)
+                                if (eCode.Ret != ComRACentral.CmdResult.Result.ACK)
                                 {
                                     ViewModel.PrintStatus = ViewModels.MainPageViewModel.PrintKeyStatusEnum.Waiting;
                                     mtrPrintStatus = PenRecStatus.Waiting;
@@ -421,9 +421,9 @@ namespace Omniace.UserControls
                                 }
                                 else
                                 {
-                                    RA3100.ResultECode eCode = await ViewModel.MainControl.ComRACentral.SendCmdRetRetry(
+                                    ComRACentral.CmdResult eCode = await ViewModel.MainControl.ComRACentral.SendCmdRetRetry(
                                      ComRACentral.CommandCode.E11, "3,STOP", Constant.TIMEOUT_RA3100_REC_STOP, 9, Constant.Interval_RA3100_REC_STOP);
-                                    if (eCode != RA3100.ResultECode.OK)
+                                    if (eCode.Ret != ComRACentral.CmdResult.Result.ACK)
                                     {
                                         ViewModel.PrintStatus = ViewModels.MainPageViewModel.PrintKeyStatusEnum.Waiting;
                                         mtrPrintStatus = PenRecStatus.Waiting;
@@ -548,9 +548,9 @@ namespace Omniace.UserControls
                             }
                             else
                             {
-                                RA3100.ResultECode eCode = await ViewModel.MainControl.ComRACentral.SendCmdRetRetry(
+                                ComRACentral.CmdResult eCode = await ViewModel.MainControl.ComRACentral.SendCmdRetRetry(
                                     ComRACentral.CommandCode.E11, "3,STOP", Constant.TIMEOUT_RA3100_REC_STOP, 9, Constant.Interval_RA3100_REC_STOP);
-                                if (eCode != RA3100.ResultECode.OK)
+                                if (eCode.Ret != ComRACentral.CmdResult.Result.ACK)
                                 {
                                     ViewModel.PrintStatus = ViewModels.MainPageViewModel.PrintKeyStatusEnum.Waiting;
                                     mtrPrintStatus = PenRecStatus.Waiting;
