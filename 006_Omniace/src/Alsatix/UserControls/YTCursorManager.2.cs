@@ -277,81 +277,6 @@ namespace Omniace.UserControls
             return (float)image.Bounds.Height;
         }
 
-        public async Task<int> DrawYTImageForPDF(ulong startPos, ulong totalSampleCount, PdfWriter pdfWriter, long readedSampleCnt, long wholeSampleCount, CancellationToken cToken)
-        {
-            //チャート面
-            bool needDrawGrid = true;
-            // Width in pixels of the whole time span. For example, 1000 samples at a sampling
-            // value of 100 is 10 s. At a rate of 2/1 the width is 20 * XAxisScale.
-            double sec = (double)totalSampleCount / (int)printSamplingTime;
-            int widthForPrint = (int)(sec * printXRateNum * Constant.XAxisScale / printXRateDen);
-            pdfWriter.windthForPrint = widthForPrint;
-            CanvasRenderTarget exportImg;
-            // startPos is a byte position and is divided by the sample size to get a sample index.
-            // The loop ends when no further block image is returned.
-            while((exportImg = await DrawYTOneBlockForExport(startPos / (ulong)datasize, pointRead, widthForPrint)) != null)
-            {
-                var tempr = exportImg.Bounds.Height;
-                int tempH = (int)tempr;
-                PrintYTChartDrawOther(Constant.PdfDrawScale, addInfoDrawList1, true, pdfWriter.PreImgWidth);
-                // The block image is placed at the bottom of the temporary canvas, or at 0 if the
-                // image is taller than the canvas.
-                var imgHeight = CopyImage2OutputPrintTmpCanvas(exportImg, printTmpCanvas.Bounds.Height > tempH ? (int)(printTmpCanvas.Bounds.Height - tempH) : 0);
-                exportImg.Dispose();
-                pdfWriter.UpdateRemainingHeight((int)printTmpCanvas.Bounds.Height);
-                PrintYTChartDrawOther(Constant.PdfDrawScale, addInfoDrawList2, true, 0);
-                PrintYTChartDrawTrigger(Constant.PdfDrawScale, reDrawTrgMrkInfos1, pdfWriter.PreImgWidth);
-
-                int tempHeight = (int)printTmpCanvas.Bounds.Height;
-                // Write returns the height it actually consumed. Any rows beyond that height are
-                // carried over to the next block.
-                int writeImgHeight = pdfWriter.Write(printTmpCanvas);// 画像描画処理しているPDFWriterの画像書き込み部
-                startPos += (ulong)readedSampleCnt;
-                AnnotationAdjustSampleCount -= readedSampleCnt;
-
-
-                // 次のブロックの画像が pdfWriter.Write で書き込んだ画像と向き合わないあおりを正す
-                var surplusHeight = printTmpCanvas.Bounds.Height - writeImgHeight;
-                var srcRect = printTmpCanvas.Bounds;
-                srcRect.Height = surplusHeight;
-                var dstPoint = new System.Numerics.Vector2(0, 0);
-                // The rows below writeImgHeight move to the top; the rest is cleared white.
-                var surplusRows = printTmpCanvas.GetPixelColors(0, printTmpCanvas.Bounds.Height > writeImgHeight ? writeImgHeight : 0, (int)printTmpCanvas.Bounds.Width, Math.Max(0, (int)surplusHeight));
-                using (var clearSession = printTmpCanvas.CreateDrawingSession()) { clearSession.Clear(Windows.UI.Colors.White); }
-                var shiftedPixels = printTmpCanvas.GetPixelColors();
-                surplusRows.CopyTo(shiftedPixels, 0);
-                printTmpCanvas.SetPixelColors(shiftedPixels);
-
-
-                // 次の印字の為に位置の初期化
-                PrintYtXpos = (float)(pdfWriter.AxisTimeRuleSumHeight + pdfWriter.ScaleSpace + tempHeight + Constant.PdfDispMargin);
-                PrintYtXpos = PrintYtXpos > (float)pdfWriter.AxisTimeRuleSumHeight ? PrintYtXpos - (float)pdfWriter.AxisTimeRuleSumHeight : 0;
-                PrintYtXpos = PrintYtXpos > (float)pdfWriter.ScaleSpace ? PrintYtXpos - (float)pdfWriter.ScaleSpace : 0;
-                var jk = printTmpCanvas.Bounds.Height;
-                // The grid is redrawn from the new PrintYtXpos, so the carried-over rows above it
-                // stay intact.
-                DrawGrid((int)printTmpCanvas.Bounds.Height);
-                // The info lists are double-buffered. Items queued while drawing this block move
-                // into list 1 and are drawn with the next block.
-                addInfoDrawList1.Clear();
-                addInfoDrawList1.AddRange(addInfoDrawList2);
-                addInfoDrawList2.Clear();
-                reDrawTrgMrkInfos1.Clear();
-                reDrawTrgMrkInfos1.CopyFrom(reDrawTrgMrkInfos2);
-                reDrawTrgMrkInfos2.Clear();
-
-                ++readDataStartCount;
-
-                // The loop stops once the read count plus the writer's start offset covers the
-                // total sample count.
-                if ((ulong)readedSampleCnt + pdfWriter.StartMilliSec >= totalSampleCount)
-                {
-                    break;
-                }
-            }
-            return (int)startPos;
-        }
-
         public bool ContentsFirstRead { get; set; }
 
         /// <summary>
@@ -518,11 +443,11 @@ namespace Omniace.UserControls
                                     // unit.
                                     if (anySpeedActive)
                                     {
-                                        annotation += "Chart speed = " + printSamplingTime.ToString((int)SamplingTimeFormatType.E_NO_UNIT_FLOAT_SHORT) + xAxisRatio + " ";
+                                        annotation += "Chart speed = " + printSamplingTime.ToString(2) + xAxisRatio + " ";
                                     }
                                     else
                                     {
-                                        annotation += "Sampling speed = " + printSamplingTime.ToString((int)ViewModel.SamplingDisplayMode == 0 ? (int)SamplingTimeFormatType.E_UNIT_SHORT_INT : (int)SamplingTimeFormatType.E_NO_UNIT_FLOAT) + xAxisRatio + " ";
+                                        annotation += "Sampling speed = " + printSamplingTime.ToString((int)ViewModel.SamplingDisplayMode == 0 ? 0 : 1) + xAxisRatio + " ";
                                     }
                                 }
                             }
