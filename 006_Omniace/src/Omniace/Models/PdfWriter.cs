@@ -1479,7 +1479,7 @@ namespace Omniace.Models
 
                             this.YTCursorManager.ContentsFirstRead = true;
 
-                            await this.YTCursorManager.DrawYTImageForPDF((ulong)wFormImageCont.DataStart, (ulong)wFormImageCont.DataLength, this, sampleReadCount, allSampleCnt, cToken);
+                            await this.YTCursorManager.PrintDrawYTChart((ulong)wFormImageCont.DataLength, (ulong)wFormImageCont.DataStart, sampleReadCount, allSampleCnt, this, cToken);
 
                             this.YTCursorManager.DrawYTOptionsForPDF(nextPos);
 
