@@ -3,6 +3,7 @@ using Microsoft.Graphics.Canvas.Brushes;
 using Microsoft.Graphics.Canvas.Geometry;
 using Microsoft.Graphics.Canvas.UI.Xaml;
 using Omniace.Models;
+using ControlModeItemEnum = Omniace.Models.RA3100RecordParameter.ControlModeEnum;
 using Omniace.ViewModels;
 using Omniace.Views;
 using System;

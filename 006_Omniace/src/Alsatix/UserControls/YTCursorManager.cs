@@ -1,4 +1,5 @@
 using Omniace.Models;
+using SamplingTimeValue = Omniace.Models.SamplingTime.SamplingTimeSelect;
 using static Omniace.Models.RA3100RecordParameter;
 using Omniace.Modules;
 using Omniace.ViewModels;

@@ -8,6 +8,7 @@ using Windows.UI.Xaml.Controls;
 using Microsoft.Graphics.Canvas;
 using System.Numerics;
 using Omniace.Models;
+using SamplingPeriodEnum = Omniace.Models.SamplingTime.SamplingTimeSelect;
 using Omniace.Modules;
 using Prism.Windows.Mvvm;
 using Omniace.ViewModels;

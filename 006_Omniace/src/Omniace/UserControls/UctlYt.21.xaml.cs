@@ -24,6 +24,7 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Imaging;
 using Windows.UI.Xaml.Shapes;
 using Omniace.Models;
+using ControlModeEnum = Omniace.Models.RA3100RecordParameter.ControlModeEnum;
 using Omniace.ViewModels;
 
 
