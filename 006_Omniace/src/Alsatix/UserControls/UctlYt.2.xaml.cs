@@ -206,7 +206,7 @@ namespace Omniace.UserControls
                                         try
                                         {
                                             // recordのデータを取り出して反映させる
-                                            if (recp.DataType == RA3100RecordParameter.SSDDataTypeEnum.Average)
+                                            if (recp.DataType == RA3100RecordParameter.SampleDataType.Normal)
                                             {
                                                 YTChartFrameNormal(gBMSSDFrameSampleData.dVal, (int)pauseSsdReadCnt, recs.OneSampleDataSize, ViewModel.SheetSetting, false, true, true, 0, ssdpt, recp.SamplingTime, true, ViewModel.MainControl.RA3100.Slot);
                                             }
@@ -238,7 +238,7 @@ namespace Omniace.UserControls
                                         try
                                         {
                                             // recordのデータを取り出して反映させる
-                                            if (recp.DataType == RA3100RecordParameter.SSDDataTypeEnum.Average)
+                                            if (recp.DataType == RA3100RecordParameter.SampleDataType.Normal)
                                             {
                                                 YTChartFrameNormal(readBuf, (int)readcnt, recs.OneSampleDataSize, ViewModel.SheetSetting, false, true, true, 0, ssdpt, recp.SamplingTime, true, ViewModel.MainControl.RA3100.Slot);
                                             }

@@ -1224,7 +1224,7 @@ namespace Omniace.UserControls
                     // one hour, or during replay, a date axis is shown as time.
                     if((ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record &&
                         ViewModel.MainControl.RA3100.RA3100RecordParameter.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window)  &&
-                        ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.RecordActive.Equals(RA3100RecordParameter.Active.on) && 
+                        ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.RecordActive != 0 && 
                         ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value.CompareTo(SamplingPeriodEnum._1hour) > 0) || ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay){
 
                         XAxisNotation = ViewModel.YTXAxisNotation == MainPageViewModel.XAxisNotationEnum.Date ? MainPageViewModel.XAxisNotationEnum.Time : ViewModel.YTXAxisNotation;

@@ -749,7 +749,7 @@ namespace Omniace.UserControls
                                 break;
                             case MainPageViewModel.RecordType.SSD:
                                 if (ViewModel.MainControl.RA3100.RA3100RecordParameter.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window)
-                                    && ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.RecordActive != RA3100RecordParameter.BoolFlag.Off  // OFF
+                                    && ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.RecordActive != 0  // OFF
                                     && (int)ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value > (int)RA3100RecordParameter.SamplingUnitEnum.us200
                                     )
                                 {
