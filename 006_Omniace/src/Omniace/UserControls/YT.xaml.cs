@@ -420,12 +420,14 @@ namespace Omniace.UserControls
                                         width: Constant.YTChartWidth,
                                         height: Constant.YTChartHeight)))
                             {
-                                // Lower and hysteresis types draw only the lower line. Types not
-                                // listed draw nothing, yet true is still returned.
+                                // The single-level types (rising, falling) draw only the lower
+                                // line, the window types both lines. Types not listed draw
+                                // nothing, yet true is still returned.
+
                                 switch (memoryTriggerCh.AnalogType)
                                 {
-                                    case MemoryTriggerCh.AnalogTypeEnum.LowerThreshold:
-                                    case MemoryTriggerCh.AnalogTypeEnum.Hysteresis:
+                                    case MemoryTriggerCh.AnalogTypeEnum.Up:
+                                    case MemoryTriggerCh.AnalogTypeEnum.Down:
 
                                         //下限閾値
                                         if (ViewModel.TriggerLowerThresholdChanging)
@@ -451,8 +453,8 @@ namespace Omniace.UserControls
 
                                             
 
-                                    case MemoryTriggerCh.AnalogTypeEnum.LowerUpperThreshold:
-                                    case MemoryTriggerCh.AnalogTypeEnum.LowerUpperThresholdOut:
+                                    case MemoryTriggerCh.AnalogTypeEnum.WindowIn:
+                                    case MemoryTriggerCh.AnalogTypeEnum.WindouwOut:
 
 
                                         //下限閾値
@@ -586,8 +588,8 @@ namespace Omniace.UserControls
                             {
                                 switch (startTrigger.AnalogType)
                                 {
-                                    case StartTrigger.AnalogTypeEnum.LowerThreshold:
-                                    case StartTrigger.AnalogTypeEnum.Hysteresis:
+                                    case StartTrigger.AnalogTypeEnum.Up:
+                                    case StartTrigger.AnalogTypeEnum.Down:
 
                                         //下限閾値
                                         if (ViewModel.TriggerLowerThresholdChanging)
@@ -612,8 +614,8 @@ namespace Omniace.UserControls
 
                                         break;
 
-                                    case StartTrigger.AnalogTypeEnum.LowerUpperThreshold:
-                                    case StartTrigger.AnalogTypeEnum.LowerUpperThresholdOut:
+                                    case StartTrigger.AnalogTypeEnum.WindowIn:
+                                    case StartTrigger.AnalogTypeEnum.WindouwOut:
 
                                         //下限閾値
                                         if ((!startTriggerChEntity.WaveInversion && ViewModel.TriggerLowerThresholdChanging) ||
@@ -742,8 +744,8 @@ namespace Omniace.UserControls
                             {
                                 switch (stopTrigger.AnalogType)
                                 {
-                                    case StopTrigger.AnalogTypeEnum.LowerThreshold:
-                                    case StopTrigger.AnalogTypeEnum.Hysteresis:
+                                    case StopTrigger.AnalogTypeEnum.Up:
+                                    case StopTrigger.AnalogTypeEnum.Down:
 
                                         //下限閾値
                                         if (ViewModel.TriggerLowerThresholdChanging)
@@ -768,8 +770,8 @@ namespace Omniace.UserControls
 
                                         break;
 
-                                    case StopTrigger.AnalogTypeEnum.LowerUpperThreshold:
-                                    case StopTrigger.AnalogTypeEnum.LowerUpperThresholdOut:
+                                    case StopTrigger.AnalogTypeEnum.WindowIn:
+                                    case StopTrigger.AnalogTypeEnum.WindouwOut:
 
                                         //下限閾値
                                         if ((!stopTriggerChEntity.WaveInversion && ViewModel.TriggerLowerThresholdChanging) ||
