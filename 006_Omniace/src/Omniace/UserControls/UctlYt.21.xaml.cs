@@ -436,7 +436,7 @@ namespace Omniace.UserControls
                 if (this.preDataTranferDataCount != ra3100Event.NowInstataneousData.DataCount)
                 {
                     this.preDataTranferDataCount = ra3100Event.NowInstataneousData.DataCount;
-                    if (ra3100Event.NowInstataneousData.Status != InstantaneousData.StatusEnum.Unknown)
+                    if (ra3100Event.NowInstataneousData.Status != InstantaneousData.StatusEnum.Initial)
                     {
                         // This loop polls every 10 ms, up to 11 times, for the Decision status on
                         // a worker thread, so the UI thread is not blocked.
@@ -456,7 +456,7 @@ namespace Omniace.UserControls
                                 // プリンタ                            //
                                 //=====================================//
 
-                                if ((sampleDataSend.SendDataType == 0) && (ra3100Event.NowInstataneousData.Type == InstantaneousData.DataTypeEnum.PRT))
+                                if ((sampleDataSend.SendDataType == 0) && (ra3100Event.NowInstataneousData.Type == InstantaneousData.DataTypeEnum.Printer))
                                 {
                                     this.dataSendPrinterData.DataArray = ra3100Event.NowInstataneousData.SampleData;
                                     this.dataSendPrinterData.SampleCount = 1;
