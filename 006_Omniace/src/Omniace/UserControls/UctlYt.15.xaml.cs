@@ -8,6 +8,7 @@ using Windows.UI.Xaml.Controls;
 using Microsoft.Graphics.Canvas;
 using System.Numerics;
 using Omniace.Models;
+using SamplingPeriodEnum = Omniace.Models.SamplingTime.SamplingTimeSelect;
 using Omniace.Modules;
 using Prism.Windows.Mvvm;
 using Omniace.ViewModels;
@@ -25,7 +26,7 @@ namespace Omniace.UserControls
         /// channel's fields sit at PacketPosPP, or at PacketPosAllOnPP in monitor mode.
         /// </summary>
         private void YTChartManualPP(byte[] sampleData, int sampleCount, ulong pastSampleLength,ulong futureSampleLength,
-            Sheet sheet,int sampleSize, bool monitorMode, bool drawTrg,long pos, SamplingTime samplingTime, Slot[] slots, bool rType)
+            Sheet sheet,int sampleSize, bool monitorMode, bool drawTrg,long pos, SamplingTime samplingTime, Slot[] slots, bool rType = false)
         {
             long timer = this.sw.ElapsedMilliseconds;
             // Returns without drawing when the buffer is shorter than sampleCount records of
@@ -1223,7 +1224,7 @@ namespace Omniace.UserControls
                     // one hour, or during replay, a date axis is shown as time.
                     if((ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record &&
                         ViewModel.MainControl.RA3100.RA3100RecordParameter.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window)  &&
-                        ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.RecordActive.Equals(RA3100RecordParameter.Active.on) && 
+                        ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.RecordActive != 0 && 
                         ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value.CompareTo(SamplingPeriodEnum._1hour) > 0) || ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay){
 
                         XAxisNotation = ViewModel.YTXAxisNotation == MainPageViewModel.XAxisNotationEnum.Date ? MainPageViewModel.XAxisNotationEnum.Time : ViewModel.YTXAxisNotation;

@@ -24,6 +24,7 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Imaging;
 using Windows.UI.Xaml.Shapes;
 using Omniace.Models;
+using ControlModeEnum = Omniace.Models.RA3100RecordParameter.ControlModeEnum;
 using Omniace.ViewModels;
 
 
@@ -435,7 +436,7 @@ namespace Omniace.UserControls
                 if (this.preDataTranferDataCount != ra3100Event.NowInstataneousData.DataCount)
                 {
                     this.preDataTranferDataCount = ra3100Event.NowInstataneousData.DataCount;
-                    if (ra3100Event.NowInstataneousData.Status != InstantaneousData.StatusEnum.Unknown)
+                    if (ra3100Event.NowInstataneousData.Status != InstantaneousData.StatusEnum.Initial)
                     {
                         // This loop polls every 10 ms, up to 11 times, for the Decision status on
                         // a worker thread, so the UI thread is not blocked.
@@ -455,7 +456,7 @@ namespace Omniace.UserControls
                                 // プリンタ                            //
                                 //=====================================//
 
-                                if ((sampleDataSend.SendDataType == 0) && (ra3100Event.NowInstataneousData.Type == InstantaneousData.DataTypeEnum.PRT))
+                                if ((sampleDataSend.SendDataType == 0) && (ra3100Event.NowInstataneousData.Type == InstantaneousData.DataTypeEnum.Printer))
                                 {
                                     this.dataSendPrinterData.DataArray = ra3100Event.NowInstataneousData.SampleData;
                                     this.dataSendPrinterData.SampleCount = 1;
@@ -931,6 +932,16 @@ namespace Omniace.UserControls
             public int EnableDataStartCount { get; set; } = 0;
 
             public int ViewDataCount { get; set; } = Constant.YTChartHztPoint;
+
+            // What the last reduction laid out: bytes of data written, the X divisions of the whole
+            // record at the reduction ratio, and the first/last view positions and trigger
+            // position within the re-split window.
+            public int data_used { get; set; }
+            public int ModeView_X_Div { get; set; }
+            public int fViewPos { get; set; }
+            public int eViewPos { get; set; }
+            public int fTriggerPos { get; set; }
+
 
             //再生YTチャートに必要なデータ分のサイズ分作成 先頭ポインタも作成
             public RingBuffer<byte> data = new RingBuffer<byte>(146 * Constant.YTChartHztPoint * 3);

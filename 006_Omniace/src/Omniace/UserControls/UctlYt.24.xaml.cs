@@ -113,9 +113,9 @@ namespace Omniace.UserControls
             nextInitReplayYTChartNum = 0;
             // All three thumbnail positions are written, not only the one for the selected type,
             // so switching type keeps them consistent with this change.
-            ViewModel.ThumbnailPrtViewSamplingCount = (ulong)newPrtPos;
-            ViewModel.ThumbnailSSDViewSamplingCount = (ulong)newSSDPos;
-            ViewModel.ThumbnailMemViewSamplingCount = (ulong)newMemPos;
+            ViewModel.ThumbnailPrtViewSamplingCount = newPrtPos;
+            ViewModel.ThumbnailSSDViewSamplingCount = newSSDPos;
+            ViewModel.ThumbnailMemViewSamplingCount = newMemPos;
         }
 
         private async void onUctlSettingYTDisplayScaleChangeRate()
@@ -154,7 +154,7 @@ namespace Omniace.UserControls
                 var posNaka = posNak - Constant.YTChartHztPoint - (long)(mxNakasori.M31 / mxNakasori.M11) + (long)(Constant.YTChartHztPoint / 2.0 / mxNakasori.M11);
                 // Only Apply changes the zoom; any other result leaves the rate index and both
                 // matrices unchanged.
-                if ((UctlSettingYTDisplayScale.enumResultType)uctlSettingYTDisplayScaleViewModel.ResultType == UctlSettingYTDisplayScale.enumResultType.Apply)
+                if (uctlSettingYTDisplayScaleViewModel.ResultType == UctlSettingYTDisplayScaleViewModel.Result.ResultTypeEnum.OK)
                 {
                     ViewModel.DisplayRateX_Index = uctlSettingYTDisplayScaleViewModel.SelectIndex;
                     switch (uctlSettingYTDisplayScaleViewModel.SelectIndex)

@@ -38,7 +38,7 @@ namespace Omniace.UserControls
             bool PrintXAxsis,
             long memTrgPos,
             bool trgMarkEnable,
-            bool pdfMode)
+            bool pdfMode = false)
         {
             // Guards the reads below against running past the buffer. The product is widened to
             // long so that a large sampleCount cannot overflow int. The loops still read record
@@ -94,7 +94,7 @@ namespace Omniace.UserControls
                         }
 
                         // 入力方式1,4ch時
-                        if (sheet.DisplayChannels[i].Type == Omniace.Modules.Channel.TypeEnum._1ch4ch)
+                        if (sheet.DisplayChannels[i].Type == ModuleRA30_105Channel.CompareChType)
                         {
                             // A channel of type _1ch4ch is assumed to be a ModuleRA30_105Channel.
                             // A different concrete type would give null here and fail on the next
