@@ -79,7 +79,6 @@ namespace Omniace.UserControls
                 if( FileControl != null)
                 {
                     FileControl.PropertyChanged -= Status_PropertyChanged;
-                    FileControl.PropertyChanged -= SequenceChanged;
                 }
             }
             // The flag makes a second Dispose do nothing.
@@ -96,7 +95,6 @@ namespace Omniace.UserControls
 
             FileControl = new FileControlSequence();
             FileControl.PropertyChanged += Status_PropertyChanged;
-            FileControl.PropertyChanged += SequenceChanged;
         }
 
         private void MainViewModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
