@@ -478,7 +478,7 @@ namespace Omniace.Models
 		/// <param name="folderPath"></param>
 		/// <param name="option"></param>
 		/// <returns></returns>
-		public static async Task<StorageFolder> CreateFolderAsyncRetry(StorageFolder baseFolder, string folderPath, CreationCollisionOption option)
+		public static async Task<StorageFolder> CreateFolderAsyncRetry(this StorageFolder baseFolder, string folderPath, CreationCollisionOption option)
 		{
 			StorageFolder folder = null;
 			// Same retry rule as file creation: five attempts, rethrowing only the last failure.
