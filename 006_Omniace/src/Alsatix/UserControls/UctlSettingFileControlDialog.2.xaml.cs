@@ -26,7 +26,7 @@ namespace Omniace.UserControls
     using Windows.Graphics.Display.Core;
 
 
-    public sealed partial class UctlSettingFileControlDialog : Windows.UI.Xaml.Controls.UserControl, IDisposable, Windows.UI.Xaml.Markup.IComponentConnector, Windows.UI.Xaml.Markup.IComponentConnector2
+    public sealed partial class UctlSettingFileControlDialog : Windows.UI.Xaml.Controls.UserControl, IDisposable
     {
 
         public async Task<int> Save()

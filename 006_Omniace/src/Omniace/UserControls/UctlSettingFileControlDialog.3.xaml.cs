@@ -240,6 +240,9 @@ namespace Omniace.UserControls
                 NetworkConnectionFailed,
                 PrintPreview,
                 SettingFileLoadFailedFirmwareDifferent,
+                AlbumExport,
+                ImageSave_Start,
+                ImageSave_WaitForDialogClosed,
             }
 
             private uint _Sequence;
