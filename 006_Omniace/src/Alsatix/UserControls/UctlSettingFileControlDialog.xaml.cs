@@ -49,7 +49,7 @@ namespace Omniace.UserControls
     {
       // Valid sequence numbers are 0 to 77; the uint cast makes a negative value fail the assert
       // as well.
-      Debugging.Assert((uint)this.FileControl.Sequence < 78);
+      System.Diagnostics.Debug.Assert((uint)this.FileControl.Sequence < 78);
       switch (this.FileControl.Sequence)
       {
         case 1:
@@ -218,7 +218,7 @@ namespace Omniace.UserControls
     /// </summary>
     private async Task UpdateStorageDevices()
     {
-      Debugging.Assert(this.Dispatcher.HasThreadAccess);
+      System.Diagnostics.Debug.Assert(this.Dispatcher.HasThreadAccess);
 
       await this.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, () =>
       {

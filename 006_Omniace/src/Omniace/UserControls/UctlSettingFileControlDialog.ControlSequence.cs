@@ -67,5 +67,18 @@ namespace Omniace.UserControls
             public const uint SettingFileShutdown = (uint)FileControlSequence.enFileControlSequence.Recovery_Shutdown;
             public const uint SuspendProcessing = (uint)FileControlSequence.enFileControlSequence.SuspendedProcessing;
         }
+
+        /// <summary>
+        /// The export steps under the names ExportSequence uses.
+        /// </summary>
+        private static class eFileControlSequence
+        {
+            public const uint Export = (uint)FileControlSequence.enFileControlSequence.Export_Doing;
+            public const uint Overwrite = (uint)FileControlSequence.enFileControlSequence.Export_Overwrite;
+            public const uint Destination = (uint)FileControlSequence.enFileControlSequence.Export_SelectSaveDestination;
+            public const uint Finish = (uint)FileControlSequence.enFileControlSequence.Export_Done;
+            public const uint Error = (uint)FileControlSequence.enFileControlSequence.Export_Err;
+            public const uint Cancel = (uint)FileControlSequence.enFileControlSequence.Export_Interruption;
+        }
     }
 }

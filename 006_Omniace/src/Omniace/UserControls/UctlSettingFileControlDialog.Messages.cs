@@ -1,0 +1,41 @@
+using Omniace.Models;
+
+namespace Omniace.UserControls
+{
+    public sealed partial class UctlSettingFileControlDialog
+    {
+        /// <summary>
+        /// What the export step publishes for each item to save: the item's name and extension,
+        /// the file name the user entered and the chosen destination.
+        /// </summary>
+        public class EventMessageParameters
+        {
+            public string FileName { get; set; }
+            public string Text { get; set; }
+            public StorageDevice StorageDevice { get; set; }
+            public string Extension { get; set; }
+        }
+
+        /// <summary>
+        /// The answers the user chose to keep for the remaining items of a run, so the same
+        /// question is not asked again.
+        /// </summary>
+        private class SkipDialogMethods
+        {
+            /// <summary>
+            /// Set when the user asked to reuse the answer to "the file exists" for later items.
+            /// </summary>
+            public static bool BlnExistenceSkipUseDialog;
+
+            /// <summary>
+            /// The kept answer: true overwrites the existing file, false leaves it.
+            /// </summary>
+            public static bool BlnExistenceSkipTF;
+
+            /// <summary>
+            /// The kept answer to the continue question; null when none is kept.
+            /// </summary>
+            public bool? blnlatestSkipTF;
+        }
+    }
+}
