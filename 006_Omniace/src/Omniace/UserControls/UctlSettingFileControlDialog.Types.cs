@@ -5,6 +5,16 @@ namespace Omniace.UserControls
     public sealed partial class UctlSettingFileControlDialog
     {
         /// <summary>
+        /// The user's answer to a step, returned as int; OK is 0, which callers read as "go on".
+        /// </summary>
+        public enum enUserResponse { OK, Cancel, Item_Skip }
+
+        /// <summary>
+        /// The kinds of save destination the dialog lists.
+        /// </summary>
+        public enum enStorageDeviceType { HDD, Network, USB }
+
+        /// <summary>
         /// What the export step publishes for each item to save: the item's name and extension,
         /// the file name the user entered and the chosen destination.
         /// </summary>
