@@ -568,6 +568,8 @@ namespace Omniace.Models
         public static readonly int SettingOthersPivotIndex_Maintenance = 2;
         public static readonly int SettingOthersPivotIndex_History = 3;
         public static readonly int SettingOthersPivotIndex_Ver = 4;
+        public static readonly int SettingBodyPivotIndex_Connection = 1;
+        public static readonly int SettingBodyPivotIndex_Environment = 2;
         public static readonly int SettingChListPivotIndex_Common = 0;
         public static readonly int SettingChListPivotIndex_ConvertValue = 1;
         public static readonly int SettingChListPivotIndex_Graph = 2;
