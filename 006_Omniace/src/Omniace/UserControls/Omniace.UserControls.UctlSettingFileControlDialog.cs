@@ -203,7 +203,7 @@ namespace Omniace.UserControls
                             // This clears any interruption request left over from an earlier
                             // cancel, so the new download is not stopped at once.
                             await this.MainViewModel.FTPClient.FTPDownloadInterruption(false);
-                            await this.DownloadTask();
+                            await this.DownloadAsync();
                             break;
 
                         case ControlSequence.DownloadCompleted:
@@ -249,7 +249,7 @@ namespace Omniace.UserControls
                             // it, because ShowDialogAsync is awaited inside it.
                             using (UctlDialogBox Dialog = new UctlDialogBox(this.MainViewModel))
                             {
-                                await Dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Connection"), ResourceLoader.GetForViewIndependentUse().GetString("Disconnected"), UctlDialogBox.Buttons.OK);
+                                await Dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Connection"), ResourceLoader.GetForViewIndependentUse().GetString("Disconnected"), UctlDialogBox.Buttons.OK, false);
                             }
 
                             break;
@@ -517,19 +517,19 @@ namespace Omniace.UserControls
                                         switch (isFTPConnect)
                                         {
                                             case 1:
-                                                await Dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Download_"), ResourceLoader.GetForViewIndependentUse().GetString("NetworkConnectionFailed"), UctlDialogBox.Buttons.OK);
+                                                await Dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Download_"), ResourceLoader.GetForViewIndependentUse().GetString("NetworkConnectionFailed"), UctlDialogBox.Buttons.OK, false);
                                                 break;
 
                                             case 2: //IsBusy
-                                                await Dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Download_"), ResourceLoader.GetForViewIndependentUse().GetString("TargetIsBusy"), UctlDialogBox.Buttons.OK);
+                                                await Dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Download_"), ResourceLoader.GetForViewIndependentUse().GetString("TargetIsBusy"), UctlDialogBox.Buttons.OK, false);
                                                 break;
 
                                             case 3: //Failure
-                                                await Dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Download_"), ResourceLoader.GetForViewIndependentUse().GetString("FTPConnectionFailed"), UctlDialogBox.Buttons.OK);
+                                                await Dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Download_"), ResourceLoader.GetForViewIndependentUse().GetString("FTPConnectionFailed"), UctlDialogBox.Buttons.OK, false);
                                                 break;
 
                                             case 4: //IsFirmwareDifferent
-                                                await Dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Download_"), ResourceLoader.GetForViewIndependentUse().GetString("UpdateTargetVer"), UctlDialogBox.Buttons.OK);
+                                                await Dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Download_"), ResourceLoader.GetForViewIndependentUse().GetString("UpdateTargetVer"), UctlDialogBox.Buttons.OK, false);
                                                 break;
                                         }
                                     }
