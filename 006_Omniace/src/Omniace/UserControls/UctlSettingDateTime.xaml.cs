@@ -90,7 +90,7 @@ namespace Omniace.UserControls
             ComRACentral.CmdResult cmdResult = await this.MainViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.O01, Date.Date.Year.ToString() + "," + Date.Date.Month.ToString() + "," + Date.Date.Day.ToString() + "," + Time.Time.Hours.ToString() + "," + Time.Time.Minutes.ToString() + "," + "0");
             // On any other result the dialog stays open and both handlers stay attached, so the
             // operator can retry.
-            if(cmdResult.Ret == ComRACentral.RetValue.Success)
+            if(cmdResult.Ret == ComRACentral.CmdResult.Result.ACK)
             {
                 this.MainViewModel.RemoveControl(this);
                 this.MainViewModel.PropertyChanged -= ViewModel_PropertyChanged;

@@ -49,7 +49,7 @@ namespace Omniace.UserControls
 							ret = 2;
 							break;
 						default:
-							if (cmdRes.Ret != (int)CmdResult.Result.Normal)
+							if (cmdRes.Ret != (int)CmdResult.Result.ACK)
 							{
 								ret = (int)FTPResultEnum.NGDataNotFound;
 							}
@@ -165,7 +165,7 @@ namespace Omniace.UserControls
 								ret = 2;
 								break;
 							default:
-								if (cmdRes.Ret != (int)CmdResult.Result.Normal)
+								if (cmdRes.Ret != (int)CmdResult.Result.ACK)
 								{
 									ret = (int)FTPResultEnum.NGDataNotFound;
 								}
@@ -233,7 +233,7 @@ namespace Omniace.UserControls
 						// Ok.
 						if (ret == (int)FTPResultEnum.Ok)
 						{
-							if (cmdRes.Ret != (int)CmdResult.Result.Normal)
+							if (cmdRes.Ret != (int)CmdResult.Result.ACK)
 							{
 								ret = (int)FTPResultEnum.NGDataNotFound;
 							}
@@ -261,7 +261,7 @@ namespace Omniace.UserControls
 												ret = 2;
 												break;
 											default:
-												if (cmdr.Ret != (int)CmdResult.Result.Normal)
+												if (cmdr.Ret != (int)CmdResult.Result.ACK)
 												{
 													ret = (int)FTPResultEnum.NGDataNotFound;
 												}

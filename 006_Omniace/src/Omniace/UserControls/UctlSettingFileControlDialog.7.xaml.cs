@@ -165,7 +165,7 @@ namespace Omniace.UserControls
                                 // backticks in folder or file names are not expanded by the shell.
                                 string targetPath = ToPowerShellLiteral($@"{MainViewModel.DataFolder.Path}\{outputFolderName}\{info.FolderName}");
                                 cmd = (await MainViewModel.MainControl.ComRACentral.MainUnitSendCmdBusyRetry(Omniace.Models.Constant.ViewerCmdPortNumber, ipaddress, CommandCode.V01, ToPowerShellCommandLine($"(Get-Item -LiteralPath {targetPath}).LastWriteTime = Get-Date '{StartDate.ToString("yyyy-MM-dd HH:mm:ss")}'"))).Item2;
-                                if (cmd.Ret != CmdResult.Result.Success)
+                                if (cmd.Ret != CmdResult.Result.ACK)
                                 {
                                     isPerformFileCopy = true;
                                     result = FTPResultEnum.ErrException;
@@ -178,7 +178,7 @@ namespace Omniace.UserControls
                                     if (info.FolderName.Split(".").Length <= 1)
                                     {
                                         cmd = (await MainViewModel.MainControl.ComRACentral.MainUnitSendCmdBusyRetry(Omniace.Models.Constant.ViewerCmdPortNumber, ipaddress, CommandCode.V01, ToPowerShellCommandLine($"Get-ChildItem -LiteralPath {targetPath} -Recurse | ForEach-Object {{ $_.LastWriteTime = '{StartDate.ToString("yyyy-MM-dd HH:mm:ss")}' }}"))).Item2;
-                                        if (cmd.Ret != CmdResult.Result.Success)
+                                        if (cmd.Ret != CmdResult.Result.ACK)
                                         {
                                             isPerformFileCopy = true;
                                             result = FTPResultEnum.ErrException;
