@@ -41,6 +41,16 @@ namespace Omniace.ViewModels
             ChangeDataFolder?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// 設定ファイル復帰の完了通知
+        /// </summary>
+        public event EventHandler RecoveredSettings;
+
+        public void OnRecoveredSettings()
+        {
+            RecoveredSettings?.Invoke(this, EventArgs.Empty);
+        }
+
         #endregion
 
         #region 記録前処理終了イベント
