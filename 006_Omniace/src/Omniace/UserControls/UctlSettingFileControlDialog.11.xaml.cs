@@ -96,9 +96,9 @@ namespace Omniace.UserControls
             // is among RestorItems.
             if ((RestorItems & (UctlRestorSelectionDialog.RestorItemsEnum.PCName | UctlRestorSelectionDialog.RestorItemsEnum.Language)) == 0)
             {
-                MainViewModel.MainControl.ComRACentral.WriteUIFParameter(GBMStructure.GBMUIFParameter.CSVSize, MainViewModel.CsvOutput.GetCsvFileSizeForAfterRecord());
+                MainViewModel.MainControl.ComRACentral.WriteUIFParameter(GBMStructure.GBMUIFParameter.CSVSize, (long)MainViewModel.CsvOutput.GetCsvFileSizeForAfterRecord());
                 await MainViewModel.MainControl.ComRACentral.SendCmdRetRetry(ComRACentral.CommandCode.I07,
-                    string.Empty);
+                    string.Empty, 60000, 9, 100);
             }
 
             // Recording stays blocked when PCName or Language was restored, because only this
