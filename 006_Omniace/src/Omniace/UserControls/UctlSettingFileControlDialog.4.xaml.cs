@@ -12,10 +12,6 @@ namespace Omniace.UserControls
 {
     public sealed partial class UctlSettingFileControlDialog : UserControl , IDisposable
     {
-        // 設定ファイルと時刻設定ファイルのコントロールをそれぞれ処理する
-
-        DialogManager dm;
-
         protected override void OnApplyTemplate()
         {
             base.OnApplyTemplate();

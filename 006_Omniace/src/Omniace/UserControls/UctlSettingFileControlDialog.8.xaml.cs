@@ -34,7 +34,7 @@ namespace Omniace.UserControls
                 // then fails.
                 MainViewModel.ConfigFileManage.ConfigListUpdateFlag = true;
                 cmdResult = await MainViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.E30, string.Empty, 60 * 1000);
-                if (cmdResult.Ret != (int)ResultType.Success)//若接收失敗
+                if (cmdResult.Ret != CmdResult.Result.ACK)//若接收失敗
                 {
                     FileControl.Sequence = 52;
                     return;
@@ -60,7 +60,7 @@ namespace Omniace.UserControls
                 // The device may take up to five minutes to write the file; the list step allows
                 // one minute.
                 cmdResult = await MainViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.E31, "0," + SettingFolder + "," + envFolder.Path + "\\" + folderName + ".env", 5 * 60 * 1000);
-                if (cmdResult.Ret != (int)ResultType.Success)//若接收失敗
+                if (cmdResult.Ret != CmdResult.Result.ACK)//若接收失敗
                 {
                     FileControl.Sequence = 52;
                     return;
