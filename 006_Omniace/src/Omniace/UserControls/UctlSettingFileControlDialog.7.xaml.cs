@@ -16,7 +16,6 @@ using System.Net;
 using System.IO;
 using System.IO.Compression;
 using System.Reflection.Metadata;
-using WPFViewer = Omniace.ViewModels.ViewerViewModel;
 
 // https://go.microsoft.com/fwlink/?LinkId=234236 を参照して、ユーザー コントロールのアイテム テンプレートについて説明してください
 
@@ -294,7 +293,7 @@ namespace Omniace.UserControls
                 // partly filled.
                 RecordDataInfos.Clear();
                 // Throws if the data folder lacks this subfolder.
-                var Folder = await (await StorageFolder.GetFolderFromPathAsync(DataFolder.Path)).GetFolderAsync("カスタムサービス");
+                var Folder = await (await StorageFolder.GetFolderFromPathAsync(MainViewModel.DataFolder.Path)).GetFolderAsync("カスタムサービス");
                 var Files = await Folder.GetFilesAsync();
                 List<string> files = new List<string>();
                 foreach (var file in Files)

@@ -141,7 +141,7 @@ namespace Omniace.UserControls
 						        // being replaced.
 						        if (MainViewModel.RecDataSelectedFolderName == fileInfo.FolderName)
 						        {
-							        await MainViewModel.SetRecDataSelectedFolderName(string.Empty, dataSelectedReloadRequest: false);
+							        await MainViewModel.SetRecDataSelectedFolderName(string.Empty, false);
 						        }
 						        if ((await fileInfo.Import(MainViewModel, "D:\\")).Ret == CmdResult.Result.NAK)
 						        {
@@ -276,7 +276,7 @@ namespace Omniace.UserControls
 						        overwriteCount++;
 						        if (MainViewModel.RecDataSelectedFolderName == fileControlDialogsFileInfo.FolderName)
 						        {
-							        await MainViewModel.SetRecDataSelectedFolderName(string.Empty, dataSelectedReloadRequest: false);
+							        await MainViewModel.SetRecDataSelectedFolderName(string.Empty, false);
 						        }
 						        switch (await FTPDownloadTask(fileControlDialogsFileInfo, ptrRecordDataPath))
 						        {
