@@ -180,6 +180,29 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
+        /// Every record folder, each entry ticked, for the file control dialog when the selection
+        /// spans more than the page shown (as CsvFileManage.GetAllCsvInfos does for CSV).
+        /// </summary>
+        public static async Task<ObservableCollection<IFileControlDialogsFileInfo>> GetAllRecordDataInfos(MainPageViewModel viewModel)
+        {
+            var infos = new ObservableCollection<IFileControlDialogsFileInfo>();
+            var item = await viewModel.DataFolder.TryGetItemAsync(Constant.RecordFolderName);
+            if (item != null)
+            {
+                // -100 reads every folder instead of one page.
+                var (folders, count, totalCount, pageCount, pageNo) = await GetRecordDataList(item as StorageFolder, 0, true, -100, viewModel.MainControl);
+                foreach (var folder in folders)
+                {
+                    var info = new SimpleRecordDataInfoForList();
+                    info.LoadBaseInfo(folder);
+                    info.Checked = true;
+                    infos.Add(info);
+                }
+            }
+            return infos;
+        }
+
+        /// <summary>
         /// Returns the page's folders newest first, with the count kept, the total count, the page
         /// count and the page number actually used.
         /// </summary>
