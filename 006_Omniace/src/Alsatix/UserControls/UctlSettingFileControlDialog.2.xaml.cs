@@ -35,7 +35,7 @@ namespace Omniace.UserControls
             // before the E04 command is sent, which waits up to 300000 ms.
             await Dispatcher.RunTaskAsync(async () =>
             {
-                ViewModel.WorkingRing = Windows.UI.Xaml.Visibility.Visible;
+                ViewModel.ProgressRingIsActive = true;
                 await MainViewModel.ShutDownProc();
                 await MainViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.E04, "1", 300000);
             });
@@ -81,7 +81,7 @@ namespace Omniace.UserControls
                 //条件チェック
                 MainViewModel.MainControl.ComRACentral.WriteUIFParameter(GBMUIFParameter.RecordProhibitedActive, MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.Print, 1));
                 // Get CanvasRenderTarget and print
-                await MainViewModel.PrintImageFromCanvasRenderTarget(ScreenshotCRT);
+                await MainViewModel.PrintScreenShot(ScreenshotCRT);
                 MainViewModel.PrintStatus = oldPrintKeydStatus;
                 FileControl.Sequence = (uint)FILE_EXPORT_SEQUENSE.SCREENSHOT_PRINT_END;
             }
