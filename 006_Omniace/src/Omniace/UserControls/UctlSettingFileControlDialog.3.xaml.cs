@@ -480,7 +480,7 @@ namespace Omniace.UserControls
                     ViewModel.Text = StringResources.MngEndExport;
                     // Text is first set for export and then replaced for import, so the import
                     // branch must keep its own assignment.
-                    if (ControlSequence == FileControlSequence.enFileControlSequence.Export_Done)
+                    if ((FileControlSequence.enFileControlSequence)FileControl.Sequence == FileControlSequence.enFileControlSequence.Export_Done)
                     {
                         // SD cards and the PC hide the secondary text, and other destination types
                         // get MngEndExportSub. That branch sets only the text, so whether it shows
@@ -521,7 +521,7 @@ namespace Omniace.UserControls
                 case FileControlSequence.enFileControlSequence.Import_Err:
                     ViewModel.Title = StringResources.MngErr;
                     ViewModel.Text = StringResources.MngErrExport;
-                    if (ControlSequence == FileControlSequence.enFileControlSequence.Import_Err)
+                    if ((FileControlSequence.enFileControlSequence)FileControl.Sequence == FileControlSequence.enFileControlSequence.Import_Err)
                     {
                         ViewModel.Text = StringResources.MngErrImport;
                     }
@@ -905,7 +905,7 @@ namespace Omniace.UserControls
                 case FileControlSequence.enFileControlSequence.ScreenshotSave_Err:
                     ViewModel.Title = StringResources.MngErr;
                     // One case serves both failures, and only Text differs between them.
-                    ViewModel.Text = ControlSequence == FileControlSequence.enFileControlSequence.ScreenshotSave_Err
+                    ViewModel.Text = (FileControlSequence.enFileControlSequence)FileControl.Sequence == FileControlSequence.enFileControlSequence.ScreenshotSave_Err
                         ? StringResources.MngErrScreenshotSave
                         : StringResources.MngErrScreenshot;
                     ViewModel.SubTextVisibility = Visibility.Collapsed;
