@@ -120,7 +120,7 @@ namespace Omniace.UserControls
                     }
                     break;
                 case nameof(MainViewModel.MediaCopyMode):
-                    if (MainViewModel.MediaCopyMode == MainPageViewModel.enMediaCopyMode.None)
+                    if (MainViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.None)
                     {
                         // The destination list is emptied whenever copy mode returns to None.
                         SaveDestinationList.Clear();
@@ -144,11 +144,11 @@ namespace Omniace.UserControls
         /// </summary>
         private async Task WaitRecordFolderCountChange()
         {
-            int recordFolderCount = MainViewModel.MainControl.RA3100.RA3100RecordParameter.RecordFolderCount;
+            int recordFolderCount = MainViewModel.MainControl.RA3100.RA3100Status.RecordFolderCount;
             // This polls every 20 ms until RecordFolderCount differs from the value read on entry.
             // Only a cancel (InterruptionFlag) ends it early, so it never returns while the count
             // stays the same.
-            while (recordFolderCount == MainViewModel.MainControl.RA3100.RA3100RecordParameter.RecordFolderCount
+            while (recordFolderCount == MainViewModel.MainControl.RA3100.RA3100Status.RecordFolderCount
                 && false == InterruptionFlag)
             {
                 await Task.Delay(20);
@@ -465,7 +465,7 @@ namespace Omniace.UserControls
                     FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Export_SelectSaveDestination;
                     break;
                 case (uint)FileControlSequence.enFileControlSequence.Export_SelectSaveDestination:
-                    if (MainViewModel.MediaCopyMode == MainPageViewModel.enMediaCopyMode.Image)
+                    if (MainViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.Image)
                     {   //フォルダ指定
                         if (SaveDestination != null)
                         {
