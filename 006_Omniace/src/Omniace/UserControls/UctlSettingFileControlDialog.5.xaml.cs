@@ -24,12 +24,12 @@ namespace Omniace.UserControls
 		/// </summary>
 		private async Task<int> FTPDelDataTask(string type, List<FTPItemInfo> itemList)
 		{
-			int ret = (int)FTPResultEnum.Ok;
+			int ret = (int)FTPResultEnum.Success;
 			// Runs on the UI dispatcher so itemList, bound to the view, is changed on the UI
 			// thread.
 			await Dispatcher.RunTaskAsync(async () =>
 			{
-				int res = (int)FTPResultEnum.Ok;
+				int res = (int)FTPResultEnum.Success;
 				try
 				{
 					CmdResult cmdRes = new CmdResult(CmdResult.Result.TimeOut, CommandCode.BSY);
@@ -90,13 +90,13 @@ namespace Omniace.UserControls
 		/// </summary>
 		private async Task<int> FTPGetDataListTask()
 		{
-			int ret = (int)FTPResultEnum.Ok;
+			int ret = (int)FTPResultEnum.Success;
 			bool CmdSupport = false;
-			if (ret == (int)FTPResultEnum.Ok)
+			if (ret == (int)FTPResultEnum.Success)
 			{
 				(ret, CmdSupport) = await FTPTargetCheckTask();
 			}
-			if (ret == (int)FTPResultEnum.Ok)
+			if (ret == (int)FTPResultEnum.Success)
 			{
 				if (await MainViewModel.FTPClient.FTPGetDataList(Constant.RecordFolderName, MainViewModel.FTPRecordDataList) == FTPResultEnum.ErrNotConnect)
 				{
@@ -112,28 +112,28 @@ namespace Omniace.UserControls
 					}
 				}
 			}
-			if (ret == (int)FTPResultEnum.Ok)
+			if (ret == (int)FTPResultEnum.Success)
 			{
 				if (await MainViewModel.FTPClient.FTPGetDataList(Constant.ScreenshotFolderName, MainViewModel.FTPScreenshotDataList) == FTPResultEnum.ErrNotConnect)
 				{
 					ret = (int)FTPResultEnum.ErrNotConnect;
 				}
 			}
-			if (ret == (int)FTPResultEnum.Ok)
+			if (ret == (int)FTPResultEnum.Success)
 			{
 				if (await MainViewModel.FTPClient.FTPGetDataList(Constant.EnvFolderName, MainViewModel.FTPEnvDataList) == FTPResultEnum.ErrNotConnect)
 				{
 					ret = (int)FTPResultEnum.ErrNotConnect;
 				}
 			}
-			if (ret == (int)FTPResultEnum.Ok)
+			if (ret == (int)FTPResultEnum.Success)
 			{
 				if (await MainViewModel.FTPClient.FTPGetDataList(Constant.CsvFolderName, MainViewModel.FTPCSVDataList) == FTPResultEnum.ErrNotConnect)
 				{
 					ret = (int)FTPResultEnum.ErrNotConnect;
 				}
 			}
-			if (ret == (int)FTPResultEnum.Ok)
+			if (ret == (int)FTPResultEnum.Success)
 			{
 				if (await MainViewModel.FTPClient.FTPGetDataList(Constant.PdfFolderName, MainViewModel.FTPPdfDataList) == FTPResultEnum.ErrNotConnect)
 				{
@@ -145,11 +145,11 @@ namespace Omniace.UserControls
 
 		private async Task<(int, bool)> FTPTargetCheckTask()
 		{
-			int ret = (int)FTPResultEnum.Ok;
+			int ret = (int)FTPResultEnum.Success;
 			bool CmdSupport = false;
 			await Dispatcher.RunTaskAsync(async () =>
 			{
-				if (ret == (int)FTPResultEnum.Ok)
+				if (ret == (int)FTPResultEnum.Success)
 				{
 					try
 					{
@@ -213,7 +213,7 @@ namespace Omniace.UserControls
 				}
 				// The FTP-server query runs only for firmware with command support; older
 				// supported units skip it and keep Ok.
-				if (ret == (int)FTPResultEnum.Ok && CmdSupport == true)
+				if (ret == (int)FTPResultEnum.Success && CmdSupport == true)
 				{
 					try
 					{
@@ -231,7 +231,7 @@ namespace Omniace.UserControls
 						}
 						// An unlisted connection result falls through to this check with ret still
 						// Ok.
-						if (ret == (int)FTPResultEnum.Ok)
+						if (ret == (int)FTPResultEnum.Success)
 						{
 							if (cmdRes.Ret != (int)CmdResult.Result.ACK)
 							{
