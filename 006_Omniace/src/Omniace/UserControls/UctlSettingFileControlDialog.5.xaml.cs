@@ -154,7 +154,7 @@ namespace Omniace.UserControls
 					try
 					{
 						CmdResult cmdRes = new CmdResult(CmdResult.Result.TimeOut, CommandCode.BSY);
-						var (res, Cmdre) = await MainViewModel.MainControl.ComRACentral.MainUnitSendCmdBusyRetry(Constant.RA3100CmdPortNumber, MainViewModel.FTPClient.ConnectParam.IPAddress, CommandCode.I00);
+						var (res, Cmdre) = await MainViewModel.MainControl.ComRACentral.MainUnitSendCmdBusyRetry(Constant.RA3100CmdPortNumber, MainViewModel.FTPClient.ConnectParam.IPAddress, CommandCode.I00, string.Empty);
 						cmdRes = Cmdre;
 						switch (res)
 						{
@@ -218,7 +218,7 @@ namespace Omniace.UserControls
 					try
 					{
 						CmdResult cmdRes = new CmdResult(CmdResult.Result.TimeOut, CommandCode.BSY);
-						var (res, cmdR) = await MainViewModel.MainControl.ComRACentral.MainUnitSendCmdBusyRetry(Constant.RA3100CmdPortNumber, MainViewModel.FTPClient.ConnectParam.IPAddress, CommandCode.S56Q);
+						var (res, cmdR) = await MainViewModel.MainControl.ComRACentral.MainUnitSendCmdBusyRetry(Constant.RA3100CmdPortNumber, MainViewModel.FTPClient.ConnectParam.IPAddress, CommandCode.S56Q, string.Empty);
 						cmdRes = cmdR;
 						switch (res)
 						{
