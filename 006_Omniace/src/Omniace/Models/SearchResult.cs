@@ -138,6 +138,16 @@ namespace Omniace.Models
                 NotEvenOne = 1,
                 Fail = 2,
             }
+
+            /// <summary>
+            /// Selected min/max result: SearchResultSelectNumber is 1-based into SearchResultSamplePosArray, where MinMaxInfoList.InputResult puts the maximum in slot 0 and the minimum in slot 1.
+            /// </summary>
+            public enum SelectResultEnum
+            {
+                None = 0,
+                Max = 1,
+                Min = 2,
+            }
             #endregion
         }
 
