@@ -44,7 +44,7 @@ namespace Omniace.UserControls
             // holds its result.
             MainViewModel.RemoveControl(this);
 
-            return returnValue;
+            return result;
         }
     }
 }

@@ -284,7 +284,7 @@ namespace Omniace.UserControls
 			using (UctlChSettingSelectItem sip = new UctlChSettingSelectItem(mainVM))
 			{
 				var result = await sip.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("CursorInterlocking_"), typeof(Search.SearchParameters.CursorInterlockingEnum), mainVM.Search.Parameters.CursorInterlockingSelectIndex);
-				if (result.ResultType == UctlDialogBox.DialogResult.OK)
+				if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
 				{
 					// Only the setting is stored here; CursorInterlockingSelectText is not
 					// refreshed by this path.
