@@ -58,7 +58,7 @@ namespace Omniace.UserControls
 
             //DataContextの設定
             mainContainer.DataContext = new ViewModels.UctlChSettingRA30_104AdvancedViewModel(
-                mainPageView: mainPageView,
+                mainPageViewModel: mainPageView,
                 slotNo: slotNo,
                 chNo: chNo
             );
