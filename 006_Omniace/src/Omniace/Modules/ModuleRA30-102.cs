@@ -7,11 +7,11 @@ namespace Omniace.Modules
     class ModuleRA30_102 : Module
     {
         public ModuleRA30_102(string version, int slotNo)
-            : base(enumid: 2,
+            : base(type: 2,
                name: "RA30-102",
                version: version,
                channelNum: 4,
-               slotNum: 2)
+               byteWidth: 2)
         {
             for (int i = 0; i < this.ChannelNum; ++i)
             {
@@ -45,6 +45,8 @@ namespace Omniace.Modules
     }
     public class ModuleRA30_102Channel : Channel
     {
+        /// <summary>Channel.Type of this module's channels (the search side menu switches on it).</summary>
+        public const int CompareChType = 2;
         private RA30_102InputRangeEnum _InputRange;
         /// <summary>
         /// 入力レンジ.

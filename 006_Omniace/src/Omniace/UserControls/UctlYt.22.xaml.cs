@@ -28,7 +28,6 @@ using UwpGBM;
 using Windows.UI.Xaml.Data;
 using System.Runtime.CompilerServices;
 using Windows.Media.Capture;
-using static Omniace.ViewModels.EditPageViewModel;
 using Windows.Storage;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 
@@ -164,7 +163,7 @@ namespace Omniace.UserControls
 			ViewModel.YtCursorManagerReplay = CursorManagerReplay;
 			// The monitor cursor manager is initialised only in monitor mode. The replay manager
 			// is always initialised.
-			if (App.UIFMode.Mode == ModeEnum.Monitor)
+			if (App.UIFMode.Mode == UIFMode.mode.Standalone)
 			{
 				CursorManagerMonitor.Initialize(ViewModel);
 			}

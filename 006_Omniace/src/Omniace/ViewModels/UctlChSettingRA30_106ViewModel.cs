@@ -238,7 +238,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public void MesRate_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             // Clicking twice before losing focus subscribes the handler twice, unless
@@ -249,7 +249,7 @@ namespace Omniace.ViewModels
 
         public async void MesRate_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -258,7 +258,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleDataUpdating_"), typeof(MesRateEnum), (int)MesRate);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdMesRateChange((MesRateEnum)ret.SelectIndex);
             }
@@ -329,7 +329,7 @@ namespace Omniace.ViewModels
         #region フィールドにマウス乗った
         public void TcRtd_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(TcRtd_JogdialRotationChanged);
@@ -338,7 +338,7 @@ namespace Omniace.ViewModels
 
         public async void TcRtd_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -347,7 +347,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Sensor_"), typeof(TCRTDEnum), (int)TCRTD);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdTCRTDChange((TCRTDEnum)ret.SelectIndex);
             }
@@ -407,7 +407,7 @@ namespace Omniace.ViewModels
         #region フィールドにマウス乗った
         public void TcRange_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(TcRange_JogdialRotationChanged);
@@ -416,7 +416,7 @@ namespace Omniace.ViewModels
 
         public async void TcRange_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -431,7 +431,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowCustomSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), (int)TCRange);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdTCRangeChange((TCRangeEnum)ret.SelectIndex);
             }
@@ -493,7 +493,7 @@ namespace Omniace.ViewModels
         #region フィールドにマウス乗った
         public void RtdRange_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(RtdRange_JogdialRotationChanged);
@@ -502,7 +502,7 @@ namespace Omniace.ViewModels
 
         public async void RtdRange_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -517,7 +517,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowCustomSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), (int)RTDRange);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdRTDRangeChange((RTDRangeEnum)ret.SelectIndex);
             }
@@ -578,7 +578,7 @@ namespace Omniace.ViewModels
         #region フィールドにマウス乗った
         public void TcSensor_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(TcSensor_JogdialRotationChanged);
@@ -587,7 +587,7 @@ namespace Omniace.ViewModels
 
         public async void TcSensor_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -596,7 +596,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Type_"), typeof(TCSensorTypeEnum), (int)TCSensorType);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdTCSensorTypeChange((TCSensorTypeEnum)ret.SelectIndex);
             }
@@ -656,7 +656,7 @@ namespace Omniace.ViewModels
         #region フィールドにマウス乗った
         public void RtdSensor_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(RtdSensor_JogdialRotationChanged);
@@ -665,7 +665,7 @@ namespace Omniace.ViewModels
 
         public async void RtdSensor_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -674,7 +674,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("Type_"), typeof(RTDSensorTypeEnum), (int)RTDSensorType);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdRTDSensorTypeChange((RTDSensorTypeEnum)ret.SelectIndex);
             }
@@ -735,7 +735,7 @@ namespace Omniace.ViewModels
         #region フィールドにマウス乗った
         public void TcReference_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(TcReference_JogdialRotationChanged);
@@ -744,7 +744,7 @@ namespace Omniace.ViewModels
 
         public async void TcReference_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -753,7 +753,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ReferenceContact_"), typeof(TCReferenceTypeEnum), (int)TCReferenceType);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdTCReferenceTypeChange((TCReferenceTypeEnum)ret.SelectIndex);
             }
@@ -813,7 +813,7 @@ namespace Omniace.ViewModels
         #region フィールドにマウス乗った
         public void TcDisconDict_Click(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             mainVM.MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(TcDisconDict_JogdialRotationChanged);
@@ -822,7 +822,7 @@ namespace Omniace.ViewModels
 
         public async void TcDisconDict_RightTapped(object sender, RoutedEventArgs e)
         {
-            if (mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
                 return;
 
             UctlChSettingSelectItem.Result ret;
@@ -831,7 +831,7 @@ namespace Omniace.ViewModels
                 ret = await sel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("DisconnectionDetection_"), typeof(TCDisconDictEnum), (int)TCDisconDict);
             }
 
-            if (ret.ResultType == UctlChSettingSelectItem.ResultType.OK)
+            if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
             {
                 SendCmdTCDisconDictChange((TCDisconDictEnum)ret.SelectIndex);
             }
@@ -1053,7 +1053,7 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// Returns the RTD upper limit in ℃. The three listed Pt100 variants share one table. Any
+        /// Returns the RTD upper limit in ℃. The three sensor types share one table. Any
         /// other type returns 0.
         /// </summary>
         private float GetRTDInputRangeValue(RTDSensorTypeEnum inSensorType, RTDRangeEnum inRange)
@@ -1062,9 +1062,9 @@ namespace Omniace.ViewModels
 
             switch (inSensorType)
             {
-                case RTDSensorTypeEnum.Pt100_3線式: // Pt100 3線式
-                case RTDSensorTypeEnum.Pt100_4線式: // Pt100 4線式
-                case RTDSensorTypeEnum.JPt100_3線式: // JPt100 3線式
+                case RTDSensorTypeEnum.Pt100_05mA:
+                case RTDSensorTypeEnum.Pt100_1mA:
+                case RTDSensorTypeEnum.Pt1000_01mA:
                     switch (inRange)
                     {
                         case RTDRangeEnum.High:
@@ -1089,7 +1089,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public async void ExecuteZeroCancel()
         {
-            if ((mainVM.GUIDisplayState != Enums.GUIDisplayState.Normal) || (ExecFlag))
+            if ((mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal) || (ExecFlag))
                 return;
 
             ExecFlag = true;
