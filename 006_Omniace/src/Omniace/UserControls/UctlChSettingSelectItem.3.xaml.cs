@@ -116,6 +116,34 @@ namespace Omniace.UserControls
 				get => _ChannelColorSelectVisibility;
 				set => SetProperty(ref _ChannelColorSelectVisibility, value);
 			}
+			/// <summary>
+			/// プリセットボタンの文字列・チェック状態・有効状態 (スロットはプリセット列挙値)
+			/// </summary>
+			public string[] PresetButtonStr = new string[MaxItemCount];
+			public bool[] PresetButtonCheckStatus = new bool[MaxItemCount];
+			public bool[] PresetButtonEnableStatus = new bool[MaxItemCount];
+			private bool _PresetMode1ButtonVisibility;
+			/// <summary>
+			/// 特殊記録モードのときだけ1つ目のプリセットボタンを表示する
+			/// </summary>
+			public bool PresetMode1ButtonVisibility
+			{
+				get => _PresetMode1ButtonVisibility;
+				set => SetProperty(ref _PresetMode1ButtonVisibility, value);
+			}
+			/// <summary>
+			/// Disables every listed item that SetItemDisable flagged; the check marks are left as they are.
+			/// </summary>
+			public void DisableAll()
+			{
+				for (int i = 0; i < ItemIsEnabled.Count && i < ItemDisableFlag.Length; i++)
+				{
+					if (ItemDisableFlag[i])
+					{
+						ItemIsEnabled[i] = false;
+					}
+				}
+			}
 		}
 	}
 }

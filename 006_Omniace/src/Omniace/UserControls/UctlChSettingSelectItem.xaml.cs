@@ -138,7 +138,7 @@ namespace Omniace.UserControls
 
             ViewModel.Title = title;
 
-            MainViewModel.MainControl.ShowGreyBackground();
+            MainViewModel.AddControl(this);
 
             // The show transition starts before the check mark and disable state are applied, so
             // both are set while the panel is opening.
@@ -157,7 +157,7 @@ namespace Omniace.UserControls
             await elementStoryboard;
 
             //====================處理選型畫面完後回到最上層解釋==========
-            MainViewModel.MainControl.HideGreyBackground();
+            MainViewModel.RemoveControl(this);
 
             return result;
         }
@@ -351,7 +351,7 @@ namespace Omniace.UserControls
                 closeFlag = true;
             }
 
-            MainViewModel.MainControl.ShowGreyBackground();
+            MainViewModel.AddControl(this);
 
             var elementStoryboard = this.ShowWithTransitions();
 
@@ -369,7 +369,7 @@ namespace Omniace.UserControls
             if (closeFlag == true)
             {
                 //====================處理選型畫面完後回到最上層解釋==========
-                MainViewModel.MainControl.HideGreyBackground();
+                MainViewModel.RemoveControl(this);
             }
 
             return result;
@@ -403,7 +403,7 @@ namespace Omniace.UserControls
                 }
             }
 
-            MainViewModel.MainControl.ShowGreyBackground();
+            MainViewModel.AddControl(this);
 
             var elementStoryboard = this.ShowWithTransitions();
 
@@ -422,13 +422,27 @@ namespace Omniace.UserControls
             }
 
             //====================處理選型畫面完後回到最上層解釋==========
-            MainViewModel.MainControl.HideGreyBackground();
+            MainViewModel.RemoveControl(this);
 
             return result;
         }
         #endregion
 
         #region private function
+        /// <summary>
+        /// Lets the panel (already added to MainPage's dialog layer by AddControl) take the input,
+        /// and completes when OK or Cancel sets closeFlag.
+        /// </summary>
+        private async Task ShowWithTransitions()
+        {
+            Focus(FocusState.Programmatic);
+            closeFlag = false;
+            while (!closeFlag)
+            {
+                await Task.Delay(100);
+            }
+        }
+
         private void ClearSelectItem()
         {
             ViewModel.ChannelColor.Clear();
