@@ -168,8 +168,8 @@ namespace Omniace.UserControls
         }
         private async Task ControlModeChange(Omniace.Models.RA3100RecordParameter.ControlModeEnum controlMode)
         {
-            await MainViewModel.AddLog("RA3100 ControlMode Change");
-            await MainViewModel.AddLog($" controlMode = {controlMode}");
+            MainPageViewModel.WriteLogDefault(Omniace.Models.LoggerWrapper.LoggingType.INFO, new Omniace.Models.PageInfo(), "RA3100 ControlMode Change");
+            MainPageViewModel.WriteLogDefault(Omniace.Models.LoggerWrapper.LoggingType.INFO, new Omniace.Models.PageInfo(), $" controlMode = {controlMode}");
             // Any control mode change is logged and then cancels the dialog, whatever the new mode
             // is.
             Cancel_Click(null, null);

@@ -28,7 +28,7 @@ namespace Omniace.UserControls
         public static readonly DependencyProperty MainViewModelProperty =
             DependencyProperty.Register(
                 "MainViewModel",
-                typeof(MainViewModel),
+                typeof(MainPageViewModel),
                 typeof(UctlRecordDataList),
                 new PropertyMetadata(null));
 

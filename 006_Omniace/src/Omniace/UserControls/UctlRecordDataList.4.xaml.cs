@@ -1,5 +1,4 @@
 using System;
-using RA3100FileConverterWPF.RA3100Info;
 using System.Linq;
 using System.IO;
 using System.Threading.Tasks;
@@ -276,7 +275,7 @@ namespace Omniace.UserControls
         private async void UctlDataGrid_CellPointerPressed(object sender, UctlDataGridCellEventArgs e)
         {
             //編集モードの場合は、Pressedイベントを無視する
-            if (MainViewModel.MediaCopyMode != default(MediaCopyModeEnum))
+            if (MainViewModel.MediaCopyMode != default(MainPageViewModel.MediaCopyModeEnum))
             {
                 // Any copy mode other than the default ignores presses, so the selection cannot
                 // change while copying.

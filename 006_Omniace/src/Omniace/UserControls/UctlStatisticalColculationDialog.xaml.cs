@@ -156,7 +156,7 @@ namespace Omniace.UserControls
         /// </summary>
         private void UpdateCsvOutputIsEnable()
         {
-            if (viewModel.MeasureState != MeasureStateEnum.Stop
+            if (viewModel.MeasureState != MainPageViewModel.MeasureStateEnum.Stop
                 || viewModel.MainControl.ComRACentral.GetUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive) == 1)
             {
                 CsvOutputBtn.IsEnabled = false;
