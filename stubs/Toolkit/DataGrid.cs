@@ -46,6 +46,8 @@ namespace Microsoft.Toolkit.Uwp.UI.Controls
         public object Header { get; set; }
 
         public Visibility Visibility { get; set; }
+
+        public DataGridLength Width { get; set; }
     }
 
     public class DataGridTextColumn : DataGridColumn
