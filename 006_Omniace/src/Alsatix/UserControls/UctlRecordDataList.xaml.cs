@@ -472,49 +472,6 @@ namespace Omniace.UserControls
         }
 
         /// <summary>
-        /// ヘッダ情報ファイルから記録の名前、自動設定かの可否、記録番号を返す
-        /// </summary>
-        /// <param name="profile">開くファイルの情報ファイル</param>
-        /// <returns>記録名前</returns>
-        (string, bool, uint) GetRecordName(Profile profile)
-        {
-            if (null == profile)
-            {
-                // With no profile, the result is an empty name, auto naming off and record number
-                // 1. These match the fallbacks used below for each missing key.
-                return (string.Empty, false, 1);
-            }
-            string recordName = profile.GetProfileStringValue(nameof(profile.Ra3000ProfileData.RecordHeader.RecordName), nameof(profile.Ra3000ProfileData.RecordHeader.RecordName.Name), string.Empty);
-            if (Constant.RecordNameMaxLength < recordName.Length)
-            {
-                // The slice keeps the first 40 characters. This agrees with
-                // Constant.RecordNameMaxLength only while that constant is 40; if it holds another
-                // value, the slice cuts to a different length or throws.
-                recordName = recordName[0..40];
-            }
-            bool recordAuto = profile.GetProfileBoolValue(nameof(profile.Ra3000ProfileData.RecordHeader.RecordName), nameof(profile.Ra3000ProfileData.RecordHeader.RecordName.Auto), false);
-            uint recordNo = profile.GetProfileUIntValue(nameof(profile.Ra3000ProfileData.RecordHeader.RecordName), nameof(profile.Ra3000ProfileData.RecordHeader.RecordName.No), 1);
-            return (recordName, recordAuto, recordNo);
-        }
-
-        /// <summary>
-        /// ファイルから計測開始時刻を取得する。
-        /// </summary>
-        /// <param name="recordHeaderFile">計測時のファイル情報</param>
-        /// <returns>計測開始時刻</returns>
-        private string GetRecStartTime(Profile recordHeaderFile)
-        {
-            string recordStartTimeValue = recordHeaderFile.GetProfileStringValue(nameof(recordHeaderFile.Ra3000ProfileData.RecordHeader.Record), nameof(recordHeaderFile.Ra3000ProfileData.RecordHeader.Record.RecStartTime), ResourceLoader.GetForViewIndependentUse().GetString("UnspecifiedDatetimeString"));
-            // The resource string is already the default for a missing key; this check also maps a
-            // key that is present but empty to the same text.
-            if (string.Empty != recordStartTimeValue)
-            {
-                return recordStartTimeValue;  // 記録の開始時刻を取得する。
-            }
-            return ResourceLoader.GetForViewIndependentUse().GetString("UnspecifiedDatetimeString");  // 記録の開始時刻を読み取れない時
-        }
-
-        /// <summary>
         /// コンボボックスのデータを変化させた時に変化したデータのインデックスだけを描画を変更する関数。
         /// </summary>
         /// <param name="oldIndex">変更前のインデックス</param>
