@@ -33,5 +33,21 @@ namespace Omniace.ViewModels
         {
             ImageListAdded?.Invoke(this, EventArgs.Empty);
         }
+
+        /// <summary>
+        /// 記録データ一覧の読込み開始・終了 (UpdateRecordDataInfos → UctlRecordDataList)
+        /// </summary>
+        public event EventHandler StartUpdateRecordDataInfos;
+        public event EventHandler EndUpdateRecordDataInfos;
+
+        public void OnStartUpdateList()
+        {
+            StartUpdateRecordDataInfos?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void OnEndUpdateList()
+        {
+            EndUpdateRecordDataInfos?.Invoke(this, EventArgs.Empty);
+        }
     }
 }
