@@ -16,7 +16,6 @@ using System.Net;
 using System.IO;
 using System.IO.Compression;
 using System.Reflection.Metadata;
-using WPFViewer = Omniace.ViewModels.ViewerViewModel;
 
 // https://go.microsoft.com/fwlink/?LinkId=234236 を参照して、ユーザー コントロールのアイテム テンプレートについて説明してください
 
@@ -165,7 +164,7 @@ namespace Omniace.UserControls
                                 // backticks in folder or file names are not expanded by the shell.
                                 string targetPath = ToPowerShellLiteral($@"{MainViewModel.DataFolder.Path}\{outputFolderName}\{info.FolderName}");
                                 cmd = (await MainViewModel.MainControl.ComRACentral.MainUnitSendCmdBusyRetry(Omniace.Models.Constant.ViewerCmdPortNumber, ipaddress, CommandCode.V01, ToPowerShellCommandLine($"(Get-Item -LiteralPath {targetPath}).LastWriteTime = Get-Date '{StartDate.ToString("yyyy-MM-dd HH:mm:ss")}'"))).Item2;
-                                if (cmd.Ret != CmdResult.Result.Success)
+                                if (cmd.Ret != CmdResult.Result.ACK)
                                 {
                                     isPerformFileCopy = true;
                                     result = FTPResultEnum.ErrException;
@@ -178,7 +177,7 @@ namespace Omniace.UserControls
                                     if (info.FolderName.Split(".").Length <= 1)
                                     {
                                         cmd = (await MainViewModel.MainControl.ComRACentral.MainUnitSendCmdBusyRetry(Omniace.Models.Constant.ViewerCmdPortNumber, ipaddress, CommandCode.V01, ToPowerShellCommandLine($"Get-ChildItem -LiteralPath {targetPath} -Recurse | ForEach-Object {{ $_.LastWriteTime = '{StartDate.ToString("yyyy-MM-dd HH:mm:ss")}' }}"))).Item2;
-                                        if (cmd.Ret != CmdResult.Result.Success)
+                                        if (cmd.Ret != CmdResult.Result.ACK)
                                         {
                                             isPerformFileCopy = true;
                                             result = FTPResultEnum.ErrException;
@@ -294,7 +293,7 @@ namespace Omniace.UserControls
                 // partly filled.
                 RecordDataInfos.Clear();
                 // Throws if the data folder lacks this subfolder.
-                var Folder = await (await StorageFolder.GetFolderFromPathAsync(DataFolder.Path)).GetFolderAsync("カスタムサービス");
+                var Folder = await (await StorageFolder.GetFolderFromPathAsync(MainViewModel.DataFolder.Path)).GetFolderAsync("カスタムサービス");
                 var Files = await Folder.GetFilesAsync();
                 List<string> files = new List<string>();
                 foreach (var file in Files)

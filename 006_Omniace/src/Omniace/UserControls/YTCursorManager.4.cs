@@ -29,7 +29,7 @@ namespace Omniace.UserControls
         /// the wrapped canvas.
         /// </summary>
         private void PrintYTChartDrawScrollPP_ForEnlarge(byte[] sampleData, uint sampleCount, int sampleSize, Sheet sheet, bool monitorMode, float tscale, SamplingTime samplingTime, bool PrintXAxsis,
-            long memTrgPos, bool trgMarkEnable, bool pdfMode)
+            long memTrgPos, bool trgMarkEnable, bool pdfMode = false)
         {
             // The buffer must hold sampleCount records of sampleSize bytes; the loops below also
             // read record index sampleCount, so they need one record more than this check asks
@@ -63,7 +63,7 @@ namespace Omniace.UserControls
                         // For PDF output each channel gets a brush in its own PDF colour;
                         // otherwise the shared waveFillBrush is used.
                         if (pdfMode) brush = new CanvasSolidColorBrush(device, RA3100Structure.ConvertChannelColorForPDF(sheet.DisplayChannels[ch].ChannelColorIndex)); else brush = waveFillBrush;//印刷するチャンネルのブラシを取得
-                        if (sheet.DisplayChannels[ch].Type == (int)RAType.Toggle) //Toggle
+                        if (sheet.DisplayChannels[ch].Type == ModuleRA30_105Channel.CompareChType) //Toggle
                         {
                             // A Toggle channel is expected to be a ModuleRA30_105Channel; any
                             // other type gives null here and fails on the next line.

@@ -116,7 +116,7 @@ namespace Omniace.ViewModels
             this.ChargeConverterGain = ich.ChargeConverterGain;
 
             this.SensorSensitivityForView = Modules.ModuleRA30_109Channel.GetSensorSensitivityForView(this.Sensor, this.ChargeConverterGain, this.SensorSensitivity);
-            this.SensorSensitivityUnit = this.Sensor == SensorEnum.Sensor ? "mV/(m/s²)" : "pC/(m/s²)";
+            this.SensorSensitivityUnit = this.Sensor == SensorEnum.Preamp ? "mV/(m/s²)" : "pC/(m/s²)";
         }
 
         public async void SendCmdSensor(SensorEnum sensor)
@@ -128,7 +128,7 @@ namespace Omniace.ViewModels
                     (this.slotNo + 1).ToString() + "," + (this.chNo + 1).ToString() + ",," +
                     ((int)((ModuleRA30_109Channel)this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo]).InputRange).ToString() + ",,,,"
                     + ((int)sensor).ToString() + ",," + sensorSensitivityForView.ToString() + ",");
-                string ret = cmdResult.Ret;
+                var ret = cmdResult.Ret;
             }
         }
 
@@ -206,7 +206,7 @@ namespace Omniace.ViewModels
                 Models.ComRACentral.CmdResult cmdResult = await this.mainVM.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M09,
                     (this.slotNo + 1).ToString() + "," + (this.chNo + 1).ToString() + ",," + ((int)inputRange).ToString() + ",,,,,," + sensorSensitivityForView.ToString() + ","
                     );
-                string ret = cmdResult.Ret;
+                var ret = cmdResult.Ret;
             }
         }
 
@@ -319,7 +319,7 @@ namespace Omniace.ViewModels
             if (e.Ret == ComRACentral.RecieveCmdResponseEventArgs.Result.NAK)
             {
                 await Task.Delay(200);
-                if (this.mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.ResultType == Models.RA3100Status.ModuleExeResult.ResultTypeEnum.ErrCh)
+                if (this.mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.ResultType == (int)ModuleExecutionResultStatus.ResultTypeEnum.TEDSRead)
                 {
                     string strErrCH = "";
                     this.mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.GetStringErrorCH(ref strErrCH);
@@ -352,7 +352,7 @@ namespace Omniace.ViewModels
                     ((int)((ModuleRA30_109Channel)this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo]).InputRange).ToString() + ",,,,,"
                     + ((int)chargeConverterGain).ToString() + "," + sensorSensitivityForView.ToString() + ","
                     );
-                string ret = cmdResult.Ret;
+                var ret = cmdResult.Ret;
             }
         }
 
