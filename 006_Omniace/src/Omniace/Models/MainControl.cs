@@ -105,7 +105,7 @@ namespace Omniace.Models
                     // Any exception from the viewer echo check is swallowed; ViewerConnectedFlag
                     // then stays as it was and start-up continues.
                     var ret= await ComRACentral.MainUnitSendCmdBusyRetry(Constant.ViewerCmdPortNumber, System.Net.IPAddress.Parse("127.0.0.1"), CommandCode.V01, "echo Hello World");
-                    if (ret.Item2.Ret== ComRACentral.CmdResult.Result.OK)
+                    if (ret.Item2.Ret== ComRACentral.CmdResult.Result.ACK)
                     {
                         mainPageViewModel.ViewerConnectedFlag = true;
                     }
