@@ -248,7 +248,7 @@ namespace Omniace.ViewModels
             // Only acts while measurement is stopped, and either in Record view, in Replay with no
             // record folder selected, or when force is set. Note the non-short-circuit '|'
             // combines the state test with force.
-            if (((GUIDisplayState == GUIDisplayStateEnum.Record || (GUIDisplayState == GUIDisplayStateEnum.Replay && ((RecDataSelectedFolderName == null) || (RecDataSelectedFolderName == string.Empty)))) | force) && (int)MeasureState == (int)eMeasureState.Stop)
+            if (((GUIDisplayState == GUIDisplayStateEnum.Record || (GUIDisplayState == GUIDisplayStateEnum.Replay && ((RecDataSelectedFolderName == null) || (RecDataSelectedFolderName == string.Empty)))) | force) && (int)MeasureState == (int)MeasureStateEnum.Stop)
             {
                 // With stored records (RecordEndNumber above 0) and ControlMode 0, the screen goes
                 // to replay instead of measurement by checking the replay button; otherwise the

@@ -43,7 +43,7 @@ namespace Omniace.ViewModels
         {
             // Rejected while measuring or while recording is prohibited; the -1 index means no
             // specific parameter is at fault.
-            if (MeasureState != eMeasureState.Idle || MainControl.ComRACentral.GetUIFParameter(GBMUIFParameter.RecordProhibitedActive) == 1) // Rev.250 ﾚｺｰﾄﾞ禁止中は実行不可
+            if (MeasureState != MeasureStateEnum.Idle || MainControl.ComRACentral.GetUIFParameter(GBMUIFParameter.RecordProhibitedActive) == 1) // Rev.250 ﾚｺｰﾄﾞ禁止中は実行不可
             {
                 return (false, UICommandMode.NAK, UICommandErr.Busy, "", -1);
             }
@@ -167,7 +167,7 @@ namespace Omniace.ViewModels
         /// <returns>戻り値あり</returns>
         public async Task<(bool, UICommandMode, UICommandErr, string, int)> CmdCr(string[] paramArray)
         {
-            if (MeasureState != eMeasureState.Idle || MainControl.ComRACentral.GetUIFParameter(GBMUIFParameter.RecordProhibitedActive) == 1) // Rev.250 ﾚｺｰﾄﾞ禁止中は実行不可
+            if (MeasureState != MeasureStateEnum.Idle || MainControl.ComRACentral.GetUIFParameter(GBMUIFParameter.RecordProhibitedActive) == 1) // Rev.250 ﾚｺｰﾄﾞ禁止中は実行不可
             {
                 return (false, UICommandMode.NAK, UICommandErr.Busy, "", -1);
             }

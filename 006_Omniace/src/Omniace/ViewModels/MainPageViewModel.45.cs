@@ -37,7 +37,7 @@ namespace Omniace.ViewModels
             int outputRange = -1;
             // A command is refused as Busy unless the recorder is in Standby with recording not
             // prohibited.
-            if (MeasureState != MeasureState.Standby || MainControl.ComRACentral.GetUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive) == 1)
+            if (MeasureState != MeasureStateEnum.Idle || MainControl.ComRACentral.GetUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive) == 1)
                 return (false, UICommandMode.NAK, UICommandErr.Busy, "", -1);
 
             int arrayNo = 0;
@@ -150,7 +150,7 @@ namespace Omniace.ViewModels
         private async Task<(bool ack, UICommandMode mode, UICommandErr err, string msg, int errParamNo)> RACentralMeasureAsync(params string[] paramArray)
         {
             // The state is checked again because it may have changed since the parameter check.
-            if (MeasureState != MeasureState.Standby || MainControl.ComRACentral.GetUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive) == 1)
+            if (MeasureState != MeasureStateEnum.Idle || MainControl.ComRACentral.GetUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive) == 1)
                 return (false, UICommandMode.NAK, UICommandErr.Busy, "", -1);     //Z01=1(レコーダー操作禁止)は、mainViewModel.MeasureStae=Standbyではない時に起こる
 
             int arrayNo;

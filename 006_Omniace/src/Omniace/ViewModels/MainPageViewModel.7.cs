@@ -921,9 +921,9 @@ namespace Omniace.ViewModels
                 if (_AnalogTriggerTypeSelectedIndex != value)
                 {
                     SetProperty(ref _AnalogTriggerTypeSelectedIndex, value);
-                    if (AnalogTriggerType != (TriggerTypeEnum)value)
+                    if (AnalogTriggerType != (global::BinaryDataHeader.TriggerAnalogDetection)value)
                     {
-                        AnalogTriggerType = (TriggerTypeEnum)value;
+                        AnalogTriggerType = (global::BinaryDataHeader.TriggerAnalogDetection)value;
                     }
                 }
             }
@@ -932,7 +932,7 @@ namespace Omniace.ViewModels
         /// <summary>
         /// アナログ記録トリガの検出条件
         /// </summary>
-        public TriggerTypeEnum AnalogTriggerType
+        public global::BinaryDataHeader.TriggerAnalogDetection AnalogTriggerType
         {
             get => _AnalogTriggerType;
             set

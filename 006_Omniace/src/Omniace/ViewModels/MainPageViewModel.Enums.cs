@@ -366,5 +366,37 @@ namespace Omniace.ViewModels
             StartTimeEnable,
             WindowRecordEnable,
         }
+
+        /// <summary>データ伝送の対象 (本体とは数値、設定ファイルには名前でやり取り)</summary>
+        public enum DataTransferTargetEnum
+        {
+            SSD,
+            PRINTER,
+        }
+
+        /// <summary>データ伝送のプロトコル</summary>
+        public enum DataTransferProtocolEnum
+        {
+            TCP,
+            UDP,
+        }
+
+        /// <summary>伝送するデータ (間欠、連続)</summary>
+        public enum DataTransferTransferDataEnum
+        {
+            Intermittent,
+            Continuous,
+        }
+
+        /// <summary>
+        /// サンプリングの表示 (0 は周波数・速度、1 は周期。設定ファイルには数値で書かれる)
+        /// </summary>
+        public enum SamplingDisplayModeEnum
+        {
+            Frequency,
+            Period,
+
+            KILO_SPS = Frequency,
+        }
     }
 }

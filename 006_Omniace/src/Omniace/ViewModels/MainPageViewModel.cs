@@ -1228,7 +1228,7 @@ namespace Omniace.ViewModels
 
         int _AnalogTriggerTypeSelectedIndex;
 
-        TriggerTypeEnum _AnalogTriggerType;
+        global::BinaryDataHeader.TriggerAnalogDetection _AnalogTriggerType;
         /// <summary>
         /// The active and pattern bit collections are separate objects; code that indexes one by
         /// the position of the other assumes they are kept the same length.
