@@ -27,10 +27,6 @@ using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Imaging;
 using static Omniace.Models.Constant;
-using static Omniace.Models.DiskInfo;
-using static Omniace.Models.EnumFeedLengthList;
-using static Omniace.Models.RA3100Def;
-using static Omniace.Models.SupportUnit;
 using static Omniace.UserControls.UctlRestorSelectionDialog;
 using UwpGBM;
 using Windows.Foundation.Metadata;
@@ -38,7 +34,6 @@ using Windows.UI.Xaml.Controls.Primitives;
 using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Media.Animation;
 using Windows.UI.Xaml.Navigation;
-using static Omniace.Models.ResolutionClass;
 
 namespace Omniace.ViewModels
 {

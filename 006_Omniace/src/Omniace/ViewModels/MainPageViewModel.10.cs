@@ -12,7 +12,6 @@ using Windows.Security.Authorization.AppCapabilityAccess;
 using System.Numerics;
 using RA3100FileConverterWPF;
 using System.Runtime.ExceptionServices;
-using static Omniace.Models.Setting.Channel;
 using Windows.Storage.Pickers;
 using Windows.UI.Popups;
 using ICSharpCode.SharpZipLib.Zip;

@@ -18,7 +18,6 @@ using Microsoft.Graphics.Canvas;
 using MathNet.Numerics;
 using Omniace.Models;
 using Omniace.UserControls;
-using static Omniace.Models.DataLibaryClass;
 using Windows.Devices.Portable;
 using Windows.Devices.Enumeration;
 using Windows.Foundation;

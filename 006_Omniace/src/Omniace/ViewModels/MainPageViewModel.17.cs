@@ -42,7 +42,6 @@ using Microsoft.VisualBasic.Devices;
 using Windows.System.Threading;
 using Windows.Devices.Power;
 using Windows.Graphics.Display;
-using static Omniace.Models.Net7SeriesStructure;
 using Windows.Devices.Portable;
 using System.Threading.Tasks.Dataflow;
 using System.IO.Compression;

@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 using Windows.Storage;
 using Windows.Storage.Streams;
 using Windows.System.Threading;
-using static Omniace.Models.LogPrint;
 using static Omniace.Models.Utility;
 
 namespace Omniace.ViewModels {

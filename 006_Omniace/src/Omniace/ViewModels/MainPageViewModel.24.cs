@@ -16,7 +16,6 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Imaging;
-using static Omniace.Models.FileData;
 using static Omniace.Models.RA3100Status;
 using System.Text;
 using System.Net.Sockets;

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Windows.Storage;
 using Windows.UI.Popups;
 using Windows.UI.Xaml;
-using static Omniace.Common.Constants.AppConstants;
 
 namespace Omniace.ViewModels
 {

@@ -12,7 +12,6 @@ using System.IO.Compression;
 using Windows.System.Display;
 using Windows.UI.Xaml.Media.Imaging;
 using Windows.UI.Xaml;
-using static Omniace.Utils.HtzManager;
 
 namespace Omniace.ViewModels
 {

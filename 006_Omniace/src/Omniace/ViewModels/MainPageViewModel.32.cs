@@ -23,21 +23,16 @@ using Omniace.Views;
 using Omniace.Modules;
 using Windows.UI.Core;
 using static Numbers.DataProc;
-using static Omniace.Models.ErrorFile;
 using Window = Windows.UI.Xaml.Window;
 using Windows.Storage.Pickers;
 using Windows.UI.Xaml;
 using System.IO.Compression;
 using Omniace.ViewModels;
-using static Omniace.Models.CommandDefine;
 using static Omniace.ViewModels.PublicMethodClass;
-using static Omniace.Models.JadgewaveData;
-using static Omniace.Models.GetBuildVersion;
 using Windows.Devices.Portable;
 using Windows.System.Threading.Core;
 using Windows.ApplicationModel.Resources;
 using Windows.Storage.AccessCache;
-using static Omniace.DataStructures;
 
 namespace Omniace.ViewModels
 {

@@ -18,7 +18,6 @@ using Unity;
 using Prism.Windows.Mvvm;
 using Omniace.Models;
 using static Omniace.Models.ComRACentral;
-using static Omniace.GBM;
 using System.Collections.ObjectModel;
 using Windows.Storage.Search;
 using static Omniace.Models.SamplingTime;

@@ -25,12 +25,9 @@ using Microsoft.Toolkit.Uwp.UI.Controls;
 using Windows.Networking.Sockets;
 using Windows.Networking;
 using Windows.System;
-using static Omniace.Models.UtilityStatic;
-using static Omniace.Models.RA3100BinaryData.RA3100BinaryData;
 using Windows.Storage.Search;
 using Windows.Storage.FileProperties;
 using System.Runtime.InteropServices.WindowsRuntime;
-using static Omniace.Models.RA3100_ModeControl;
 
 namespace Omniace.ViewModels
 {

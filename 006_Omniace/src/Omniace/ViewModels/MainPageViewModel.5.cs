@@ -22,7 +22,6 @@ using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Imaging;
 using Windows.UI.Xaml.Navigation;
-using static Omniace.Models.SetData;
 using UwpGBM;
 using path = System.IO.Path;
 using directory = System.IO.Directory;

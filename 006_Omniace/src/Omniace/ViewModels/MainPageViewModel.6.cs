@@ -20,7 +20,6 @@ using Windows.UI.Xaml.Media.Imaging;
 using Omniace.Models;
 using Omniace.ViewModels;
 
-using static Omniace.Controls.CtrlPenRecConnector;
 
 using ICSharpCode.SharpZipLib.Zip;
 

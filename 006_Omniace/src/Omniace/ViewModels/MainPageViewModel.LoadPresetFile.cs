@@ -2,8 +2,6 @@ using Omniace.Models;
 using System;
 using Windows.System;
 using Windows.UI.Core;
-using static Omniace.Models.Common;
-using static Omniace.Models.CsvExporter;
 
 namespace Omniace.ViewModels
 {
