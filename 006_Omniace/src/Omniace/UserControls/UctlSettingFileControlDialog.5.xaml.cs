@@ -24,12 +24,12 @@ namespace Omniace.UserControls
 		/// </summary>
 		private async Task<int> FTPDelDataTask(string type, List<FTPItemInfo> itemList)
 		{
-			int ret = (int)FTPResultEnum.Ok;
+			int ret = (int)FTPResultEnum.Success;
 			// Runs on the UI dispatcher so itemList, bound to the view, is changed on the UI
 			// thread.
 			await Dispatcher.RunTaskAsync(async () =>
 			{
-				int res = (int)FTPResultEnum.Ok;
+				int res = (int)FTPResultEnum.Success;
 				try
 				{
 					CmdResult cmdRes = new CmdResult(CmdResult.Result.TimeOut, CommandCode.BSY);
@@ -49,7 +49,7 @@ namespace Omniace.UserControls
 							ret = 2;
 							break;
 						default:
-							if (cmdRes.Ret != (int)CmdResult.Result.Normal)
+							if (cmdRes.Ret != (int)CmdResult.Result.ACK)
 							{
 								ret = (int)FTPResultEnum.NGDataNotFound;
 							}
@@ -90,13 +90,13 @@ namespace Omniace.UserControls
 		/// </summary>
 		private async Task<int> FTPGetDataListTask()
 		{
-			int ret = (int)FTPResultEnum.Ok;
+			int ret = (int)FTPResultEnum.Success;
 			bool CmdSupport = false;
-			if (ret == (int)FTPResultEnum.Ok)
+			if (ret == (int)FTPResultEnum.Success)
 			{
 				(ret, CmdSupport) = await FTPTargetCheckTask();
 			}
-			if (ret == (int)FTPResultEnum.Ok)
+			if (ret == (int)FTPResultEnum.Success)
 			{
 				if (await MainViewModel.FTPClient.FTPGetDataList(Constant.RecordFolderName, MainViewModel.FTPRecordDataList) == FTPResultEnum.ErrNotConnect)
 				{
@@ -112,28 +112,28 @@ namespace Omniace.UserControls
 					}
 				}
 			}
-			if (ret == (int)FTPResultEnum.Ok)
+			if (ret == (int)FTPResultEnum.Success)
 			{
 				if (await MainViewModel.FTPClient.FTPGetDataList(Constant.ScreenshotFolderName, MainViewModel.FTPScreenshotDataList) == FTPResultEnum.ErrNotConnect)
 				{
 					ret = (int)FTPResultEnum.ErrNotConnect;
 				}
 			}
-			if (ret == (int)FTPResultEnum.Ok)
+			if (ret == (int)FTPResultEnum.Success)
 			{
 				if (await MainViewModel.FTPClient.FTPGetDataList(Constant.EnvFolderName, MainViewModel.FTPEnvDataList) == FTPResultEnum.ErrNotConnect)
 				{
 					ret = (int)FTPResultEnum.ErrNotConnect;
 				}
 			}
-			if (ret == (int)FTPResultEnum.Ok)
+			if (ret == (int)FTPResultEnum.Success)
 			{
 				if (await MainViewModel.FTPClient.FTPGetDataList(Constant.CsvFolderName, MainViewModel.FTPCSVDataList) == FTPResultEnum.ErrNotConnect)
 				{
 					ret = (int)FTPResultEnum.ErrNotConnect;
 				}
 			}
-			if (ret == (int)FTPResultEnum.Ok)
+			if (ret == (int)FTPResultEnum.Success)
 			{
 				if (await MainViewModel.FTPClient.FTPGetDataList(Constant.PdfFolderName, MainViewModel.FTPPdfDataList) == FTPResultEnum.ErrNotConnect)
 				{
@@ -145,16 +145,16 @@ namespace Omniace.UserControls
 
 		private async Task<(int, bool)> FTPTargetCheckTask()
 		{
-			int ret = (int)FTPResultEnum.Ok;
+			int ret = (int)FTPResultEnum.Success;
 			bool CmdSupport = false;
 			await Dispatcher.RunTaskAsync(async () =>
 			{
-				if (ret == (int)FTPResultEnum.Ok)
+				if (ret == (int)FTPResultEnum.Success)
 				{
 					try
 					{
 						CmdResult cmdRes = new CmdResult(CmdResult.Result.TimeOut, CommandCode.BSY);
-						var (res, Cmdre) = await MainViewModel.MainControl.ComRACentral.MainUnitSendCmdBusyRetry(Constant.RA3100CmdPortNumber, MainViewModel.FTPClient.ConnectParam.IPAddress, CommandCode.I00);
+						var (res, Cmdre) = await MainViewModel.MainControl.ComRACentral.MainUnitSendCmdBusyRetry(Constant.RA3100CmdPortNumber, MainViewModel.FTPClient.ConnectParam.IPAddress, CommandCode.I00, string.Empty);
 						cmdRes = Cmdre;
 						switch (res)
 						{
@@ -165,7 +165,7 @@ namespace Omniace.UserControls
 								ret = 2;
 								break;
 							default:
-								if (cmdRes.Ret != (int)CmdResult.Result.Normal)
+								if (cmdRes.Ret != (int)CmdResult.Result.ACK)
 								{
 									ret = (int)FTPResultEnum.NGDataNotFound;
 								}
@@ -213,12 +213,12 @@ namespace Omniace.UserControls
 				}
 				// The FTP-server query runs only for firmware with command support; older
 				// supported units skip it and keep Ok.
-				if (ret == (int)FTPResultEnum.Ok && CmdSupport == true)
+				if (ret == (int)FTPResultEnum.Success && CmdSupport == true)
 				{
 					try
 					{
 						CmdResult cmdRes = new CmdResult(CmdResult.Result.TimeOut, CommandCode.BSY);
-						var (res, cmdR) = await MainViewModel.MainControl.ComRACentral.MainUnitSendCmdBusyRetry(Constant.RA3100CmdPortNumber, MainViewModel.FTPClient.ConnectParam.IPAddress, CommandCode.S56Q);
+						var (res, cmdR) = await MainViewModel.MainControl.ComRACentral.MainUnitSendCmdBusyRetry(Constant.RA3100CmdPortNumber, MainViewModel.FTPClient.ConnectParam.IPAddress, CommandCode.S56Q, string.Empty);
 						cmdRes = cmdR;
 						switch (res)
 						{
@@ -231,9 +231,9 @@ namespace Omniace.UserControls
 						}
 						// An unlisted connection result falls through to this check with ret still
 						// Ok.
-						if (ret == (int)FTPResultEnum.Ok)
+						if (ret == (int)FTPResultEnum.Success)
 						{
-							if (cmdRes.Ret != (int)CmdResult.Result.Normal)
+							if (cmdRes.Ret != (int)CmdResult.Result.ACK)
 							{
 								ret = (int)FTPResultEnum.NGDataNotFound;
 							}
@@ -261,7 +261,7 @@ namespace Omniace.UserControls
 												ret = 2;
 												break;
 											default:
-												if (cmdr.Ret != (int)CmdResult.Result.Normal)
+												if (cmdr.Ret != (int)CmdResult.Result.ACK)
 												{
 													ret = (int)FTPResultEnum.NGDataNotFound;
 												}

@@ -457,7 +457,7 @@ namespace Omniace.ViewModels
                         });
                     }
                     break;
-                case nameof(Omniace.Modules.Channel.InputRange):
+                case nameof(Omniace.Modules.ModuleRA30_101Channel.InputRange):
                     {
                         // Unlike the other cases, this runs without the dispatcher. UpdateMaxMin
                         // posts its own property updates to the UI thread.
@@ -1001,7 +1001,7 @@ namespace Omniace.ViewModels
                     continue;
                 }
 
-                if (slot.Module.Type == (int)Module.ModuleType.Unknown)
+                if (slot.Module is Modules.ModuleUnknown)
                 {
                     continue;
                 }
