@@ -15,14 +15,13 @@ namespace Omniace.ViewModels
     {
         /// <summary>
         /// The toggle is set back to unchecked only when the instrument does not return OK, so the
-        /// UI does not show correction as on after a failed send. The last argument sends the
-        /// correction type cast to int after three empty fields. SsdDataType.no maps to
-        /// WithoutSampleCorrection and every other value maps to IncludeSampleCorrection.
+        /// UI does not show the choice as on after a failed send. The last argument sends the
+        /// SSD data type (SampleDataType: Normal or PP) cast to int after three empty fields.
         /// </summary>
         private async void OnSampleCorrectionToggleButton_Checked(object sender, Windows.UI.Xaml.RoutedEventArgs e)
         {
             // コマンド送信.
-            var result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.S03, ",,," + (int)(this.SettingKirokuSsdDataType == SsdDataType.no ? SampleDataType.WithoutSampleCorrection : SampleDataType.IncludeSampleCorrection));
+            var result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.S03, ",,," + (int)this.SettingKirokuSsdDataType);
             // 送信失敗
             if (result.Ret != CmdResult.Result.ACK)
             {

@@ -220,30 +220,14 @@ namespace Omniace.ViewModels
             ShowSamplingFrequencySSD();
         }
 
-        public async void SSDDataTypeButton_Click(object sender, RoutedEventArgs e)
+        public void SSDDataTypeButton_Click(object sender, RoutedEventArgs e)
         {
-            if (SettingKirokuSsdIsActive)
-            {
-                var radioButton = sender as RadioButton;
-                var typeStr = (string)radioButton.Tag;
-
-                if (typeStr == "Columnar")
-                {
-                    if (SettingKirokuPreset == MainPageViewModel.PresetType.IntervalTime)
-                    {
-                        ViewModel.GUIDialogMessage = ResourceLoader.GetForCurrentView().GetString("NoticeRecordingSentings");
-                        await ((App)Windows.UI.Xaml.Application.Current).MasterDetailWindow.DisplayDialogAsync(ViewModel.GUIDialogMessage, Constant.DialogTitle);
-                    }
-                    // Choosing Columnar sets the maximum time to 864000000, ten times the value
-                    // used when SSD is off.
-                    ViewModel.GUISettingKirokuInfo.Constrain.RecordingMaxTime = 864000000;
-                }
-            }
+            OnSampleCorrectionToggleButton_Checked(sender, e);
         }
 
         public void MemorySamplingFreqButton_Click(object sender, RoutedEventArgs e)
         {
-            OnSamplingSpeedButton_Clicked(sender, e);
+            OnSamplingSpeedButton_Clicked(sender, EventArgs.Empty);
         }
 
         public void ThumbnailRecordTypeButton_Click(object sender, RoutedEventArgs e)
