@@ -651,7 +651,7 @@ namespace Omniace.Models
 
                         // The RA30_105 block is chosen by module type and the channel is cast with
                         // as. If Channels held another type, temp_channel would be null here.
-                        if (Slot[i].Module.Type == (int)Omniace.Modules.Module.ModuleType.RA30_105)
+                        if (Slot[i].Module.Type == (int)Constant.ModuleType.RA30_105)
                         {
                             var temp_channel = Slot[i].Module.Channels[j] as Omniace.Modules.ModuleRA30_105Channel;
 
@@ -1142,18 +1142,16 @@ namespace Omniace.Models
                                 {
                                     slots[i].Module.Channels[j].ConversionSetting.ConversionType = (Omniace.Modules.ConversionSetting.ConversionTypeEnum)(profile.GetProfileIntValue("Slot" + i, "ConversionType" + j, (int)slots[i].Module.Channels[j].ConversionSetting.ConversionType));
 
-                                    // Gain and offset are read only for Linear or Correnction. The
-                                    // two-point values are read only for Linear or Points. Keys
-                                    // for the other type stay in the file but are ignored.
-                                    if ((int)slots[i].Module.Channels[j].ConversionSetting.ConversionType == (int)Omniace.Modules.ConversionSetting.ConversionTypeEnum.Linear
-                                     || slots[i].Module.Channels[j].ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.Correnction)
+                                    // Gain and offset are read only for Correnction. The two-point
+                                    // values are read only for Points. Keys for the other type
+                                    // stay in the file but are ignored.
+                                    if (slots[i].Module.Channels[j].ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.Correnction)
                                     {
                                         slots[i].Module.Channels[j].ConversionSetting.ConversionGain = profile.GetProfileFloatValue("Slot" + i, "ConversionGain" + j, slots[i].Module.Channels[j].ConversionSetting.ConversionGain);
                                         slots[i].Module.Channels[j].ConversionSetting.ConversionOffset = profile.GetProfileFloatValue("Slot" + i, "ConversionOffset" + j, slots[i].Module.Channels[j].ConversionSetting.ConversionOffset);
                                     }
 
-                                    if ((int)slots[i].Module.Channels[j].ConversionSetting.ConversionType == (int)Omniace.Modules.ConversionSetting.ConversionTypeEnum.Linear
-                                     || slots[i].Module.Channels[j].ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.Points)
+                                    if (slots[i].Module.Channels[j].ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.Points)
                                     {
                                         slots[i].Module.Channels[j].ConversionSetting.BeforeValue1 = profile.GetProfileFloatValue("Slot" + i, "ConversionBeforeValue1" + j, slots[i].Module.Channels[j].ConversionSetting.BeforeValue1);
                                         slots[i].Module.Channels[j].ConversionSetting.BeforeValue2 = profile.GetProfileFloatValue("Slot" + i, "ConversionBeforeValue2" + j, slots[i].Module.Channels[j].ConversionSetting.BeforeValue2);
@@ -1173,7 +1171,7 @@ namespace Omniace.Models
 
                                 }
 
-                                if (tmpModuleType == (int)Omniace.Modules.Module.ModuleType.RA30_105)
+                                if (tmpModuleType == (int)Constant.ModuleType.RA30_105)
                                 {
                                     Omniace.Modules.ModuleRA30_105Channel temp_channel = slots[i].Module.Channels[j] as Omniace.Modules.ModuleRA30_105Channel;
 
@@ -1238,7 +1236,7 @@ namespace Omniace.Models
                             {
                                 if (0 < c.SheetNo)
                                 {
-                                    if (c.Type == (int)Omniace.Modules.Module.ModuleType.RA30_105)
+                                    if (c.Type == (int)Constant.ModuleType.RA30_105)
                                     {
                                         // An RA30_105 channel fills 8 wave places on its sheet,
                                         // and any other active channel fills 1. Only channels
@@ -1278,7 +1276,7 @@ namespace Omniace.Models
                                 // sheet 2. When no sheet has room, SheetNo stays 0.
                                 for (int k = 0; k < sheetNoUsedcount.Length; k++)
                                 {
-                                    if (m.Type == (int)Omniace.Modules.Module.ModuleType.RA30_105)
+                                    if (m.Type == (int)Constant.ModuleType.RA30_105)
                                     {
                                         // The test is on m.Type here, but the counting loop above
                                         // tests c.Type. Both have to agree for an RA30_105 channel
@@ -1703,7 +1701,7 @@ namespace Omniace.Models
                         // whatever GetArea returns for that name.
                         c.AssignedArea = graph.GetArea(c.AssignedAreaName);
 
-                        if (m.Type == (int)Omniace.Modules.Module.ModuleType.RA30_105)
+                        if (m.Type == (int)Constant.ModuleType.RA30_105)
                         {
                             Omniace.Modules.ModuleRA30_105Channel c2 = c as Omniace.Modules.ModuleRA30_105Channel;
 
@@ -2177,11 +2175,10 @@ namespace Omniace.Models
                     if (rA3100.Slot[idx].Status == Omniace.Models.Slot.SlotStatus.Inserted
                         || rA3100.Slot[idx].Status == Omniace.Models.Slot.SlotStatus.NewInserted)
                     {
-                        // NtdaqCh1 and RA30_105 modules do not take the custom unit list. Other
-                        // channels get the new list and refreshed unit texts. Each channel's
-                        // exceptions are caught so one channel cannot stop the rest.
-                        if (rA3100.Slot[idx].Module.Type != (int)Omniace.Modules.Module.ModuleType.NtdaqCh1
-                            && rA3100.Slot[idx].Module.Type != (int)Omniace.Modules.Module.ModuleType.RA30_105)
+                        // RA30_105 modules do not take the custom unit list. Other channels get
+                        // the new list and refreshed unit texts. Each channel's exceptions are
+                        // caught so one channel cannot stop the rest.
+                        if (rA3100.Slot[idx].Module.Type != (int)Constant.ModuleType.RA30_105)
                         {
                             for (int j = 0; j < rA3100.Slot[idx].Module.ChannelNum; j++)
                             {
@@ -2532,7 +2529,7 @@ namespace Omniace.Models
                 {
                     int moduleType = slot.Module.Type;
 
-                    if (moduleType == (int)Omniace.Modules.Module.ModuleType.RA30_105)
+                    if (moduleType == (int)Constant.ModuleType.RA30_105)
                     {
                         for (int j = 0; j < slot.Module.ChannelNum; j++)
                         {

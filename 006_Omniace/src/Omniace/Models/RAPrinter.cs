@@ -290,7 +290,7 @@ namespace Omniace.Models
                 // free space with margin (in 216-byte lines), and the remaining length. Example:
                 // 600 lines left and 40,000 bytes free gives 185 lines when the per-send cap is
                 // larger.
-                setlen = Math.Min(Constant.MaxSendDataSize/216, Math.Min((int)ResPrinter.AppBufferFreeSpaceSub / 216, (int)intPrintLength));
+                setlen = Math.Min(Constant.SendImageBufferSize/216, Math.Min((int)ResPrinter.AppBufferFreeSpaceSub / 216, (int)intPrintLength));
                 FeedMarginNoCeck(setlen);
 
                 printLength -= setlen;
@@ -313,11 +313,11 @@ namespace Omniace.Models
                 };
             } while ((ResPrinter.PaperLength < ResPrinter.HeadPosition));
 
-            UIInformationFile.OutputText(">>> ResPrinter.PaperLength "+ResPrinter.PaperLength);
-            UIInformationFile.OutputText(">>> ResPrinter.HeadPosition " + ResPrinter.HeadPosition);
+            UIErrorFile.OutputText(">>> ResPrinter.PaperLength "+ResPrinter.PaperLength);
+            UIErrorFile.OutputText(">>> ResPrinter.HeadPosition " + ResPrinter.HeadPosition);
 
 
-            UIInformationFile.OutputText($"Printer connection succeeded.({hostName}:{dataPort}/{hostName}:{commandPort})");
+            UIErrorFile.OutputText($"Printer connection succeeded.({hostName}:{dataPort}/{hostName}:{commandPort})");
             return 0;
         }
 
@@ -657,6 +657,7 @@ namespace Omniace.Models
                                             // data empty, data overflow, command error, head
                                             // temperature error, head lock, chart, record.
                                             var state = Convert.ToInt16(rst.Substring(8, index - 8));
+                                            ResPrinter.StateBits = state;
 
                                             ResPrinter.SetMotorDriverErr((state & 0x80) == 0x80);
                                             ResPrinter.DataEmpty = (state & 0x40) == 0x40;
@@ -771,7 +772,35 @@ namespace Omniace.Models
         /// transmitted again with its stored parameter and the new parameter is dropped. Otherwise
         /// a new entry is appended with the last id plus one, starting from 0 on an empty list.
         /// </summary>
-        public async Task SendCmd(CommandCode cmd, string parameter)
+        /// <summary>
+        /// Waits for the reply to cmd, which the receive handler signals on that command's event,
+        /// and rearms the event for the next command. Returns true when no reply came within
+        /// Constant.PrintDataRevWaitTimeout ms; resStatus then holds what the last reply left.
+        /// </summary>
+        private bool is_wait_response_cmd(CommandCode cmd)
+        {
+            CountdownEvent wait;
+            switch (cmd)
+            {
+                case CommandCode.P00: wait = WaitRevCmdP00; break;
+                case CommandCode.P01: wait = WaitRevCmdP01; break;
+                case CommandCode.P02: wait = WaitRevCmdP02; break;
+                case CommandCode.P03: wait = WaitRevCmdP03; break;
+                case CommandCode.P04: wait = WaitRevCmdP04; break;
+                case CommandCode.P05: wait = WaitRevCmdP05; break;
+                case CommandCode.P06: wait = WaitRevCmdP06; break;
+                case CommandCode.P09: wait = WaitRevCmdP09; break;
+                case CommandCode.P10: wait = WaitRevCmdP10; break;
+                case CommandCode.P11: wait = WaitRevCmdP11; break;
+                case CommandCode.P17: wait = WaitRevCmdP17; break;
+                default: throw new ArgumentOutOfRangeException(nameof(cmd), cmd, "no reply is awaited for this command");
+            }
+            var timedOut = !wait.Wait(Constant.PrintDataRevWaitTimeout);
+            wait.Reset();
+            return timedOut;
+        }
+
+        public async Task SendCmd(CommandCode cmd, string parameter = "")
         {
             ThreadPool.QueueUserWorkItem(val =>
             {
@@ -1126,7 +1155,7 @@ namespace Omniace.Models
                     stu_ChangePrintSpeed = false;
                     return;
                 }
-                UIInformationFile.OutputText(">>>paperlenth" + ResPrinter.PaperLength);
+                UIErrorFile.OutputText(">>>paperlenth" + ResPrinter.PaperLength);
 
 
                 await SendCmd(CommandCode.P04, "");
@@ -1391,7 +1420,7 @@ namespace Omniace.Models
                 var appBufCheckSize = appBufferSize * Constant.RAPrintBufferMargin;
 
                 var offset = 0;
-                var maxLine = Constant.MaxSendDataSize/ LINESIZE;
+                var maxLine = Constant.SendImageBufferSize/ LINESIZE;
                 while (lineCount > 0)
                 {
                     var setLine = Math.Min(lineCount, maxLine);
@@ -1409,10 +1438,10 @@ namespace Omniace.Models
                         {
                             UIPopupFile.AddMessageString($"{Constant.Printer.ErrorFeatureStatus.CommandTransmission.RecvNGAfterTenSeconds}");
                         }
-                        UIInformationFile.OutputText($"Feed wait append buffer appBuffer({appBufferSize}) {appBufCheckSize} > ({ResPrinter.AppBufferUsageSize}) setLine({setLine})");
+                        UIErrorFile.OutputText($"Feed wait append buffer appBuffer({appBufferSize}) {appBufCheckSize} > ({ResPrinter.AppBufferUsageSize}) setLine({setLine})");
                     }
                     SendData(new byte[LINESIZE * setLine], setLine);
-                    UIInformationFile.OutputText($"Feed Margin FPGAUsageSize({ResPrinter.AppBufferUsageSize}) setFeedLength({setLine})");
+                    UIErrorFile.OutputText($"Feed Margin FPGAUsageSize({ResPrinter.AppBufferUsageSize}) setFeedLength({setLine})");
                     lineCount -= setLine;
                     await Task.Delay((int)Constant.RAPrintMarginFeedInterval);
                 }
@@ -1484,12 +1513,12 @@ namespace Omniace.Models
                 // records get 35.
                 if (printCnt == 1)//Test For Start piece
                 {
-                    UIInformationFile.OutputText($">>>>FeedNoPrint 15mm");
+                    UIErrorFile.OutputText($">>>>FeedNoPrint 15mm");
                     FeedMargin(15);
                 }
                 else
                 {
-                    UIInformationFile.OutputText($">>>>FeedNoPrint 35mm");
+                    UIErrorFile.OutputText($">>>>FeedNoPrint 35mm");
                     FeedMargin(35);//35.82
                 }
             });

@@ -767,7 +767,7 @@ namespace Omniace.Modules
                 {
                     return (ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.UnknownDev, "", i);
                 }
-                if (rA3100.Slot[slotNo - 1].Module.Type != (int)Module.TYPE.RA30_105)
+                if (rA3100.Slot[slotNo - 1].Module.Type != (int)Models.Constant.ModuleType.RA30_105)
                 {
                     return (ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.UnknownDev, "", i);
                 }
@@ -874,11 +874,11 @@ namespace Omniace.Modules
                 }
                 else
                 {
-                    if ((rA3100.Slot[slotNo - 1].Status != Slot.SlotStatus.Inserted && rA3100.Slot[slotNo - 1].Status != Slot.SlotStatus.NewInserted) && (rA3100.Slot[slotNo - 1].Module.Type != (int)Module.TYPE.RA30_105))
+                    if ((rA3100.Slot[slotNo - 1].Status != Slot.SlotStatus.Inserted && rA3100.Slot[slotNo - 1].Status != Slot.SlotStatus.NewInserted) && (rA3100.Slot[slotNo - 1].Module.Type != (int)Models.Constant.ModuleType.RA30_105))
                     {
                         return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.FailExe, "", i);
                     }
-                    if (rA3100.Slot[slotNo - 1].Module.Type != (int)Module.TYPE.RA30_105)
+                    if (rA3100.Slot[slotNo - 1].Module.Type != (int)Models.Constant.ModuleType.RA30_105)
                     {
                         return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.FailExe, "", i);
                     }
@@ -1192,11 +1192,11 @@ namespace Omniace.Modules
                     }
                     else
                     {
-                        if ((rA3100.Slot[modSlotNo - 1].Status != Slot.SlotStatus.Inserted && rA3100.Slot[modSlotNo - 1].Status != Slot.SlotStatus.NewInserted) && (rA3100.Slot[modSlotNo - 1].Module.Type != (int)Module.TYPE.RA30_105))
+                        if ((rA3100.Slot[modSlotNo - 1].Status != Slot.SlotStatus.Inserted && rA3100.Slot[modSlotNo - 1].Status != Slot.SlotStatus.NewInserted) && (rA3100.Slot[modSlotNo - 1].Module.Type != (int)Models.Constant.ModuleType.RA30_105))
                         {
                             return;
                         }
-                        if (rA3100.Slot[modSlotNo - 1].Module.Type != (int)Module.TYPE.RA30_105)
+                        if (rA3100.Slot[modSlotNo - 1].Module.Type != (int)Models.Constant.ModuleType.RA30_105)
                         {
                             return;
                         }
@@ -1240,7 +1240,7 @@ namespace Omniace.Modules
                         }
                         if (modSlotNo > 0)
                         {
-                            if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Module.TYPE.RA30_105)
+                            if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                             {
                                 if (modChNo > 0)
                                 {
@@ -1282,7 +1282,7 @@ namespace Omniace.Modules
                             {
                                 if (rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.Inserted || rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.NewInserted)
                                 {
-                                    if (rA3100.Slot[SlotIndx].Module.Type == (int)Module.TYPE.RA30_105)
+                                    if (rA3100.Slot[SlotIndx].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                                     {
                                         if (modChNo > 0)
                                         {
@@ -1334,7 +1334,7 @@ namespace Omniace.Modules
                         // amplitude, again regardless of the Active flag.
                         if (modSlotNo > 0)
                         {
-                            if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Module.TYPE.RA30_105)
+                            if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                             {
                                 if (modChNo > 0)
                                 {
@@ -1371,7 +1371,7 @@ namespace Omniace.Modules
                             {
                                 if (rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.Inserted || rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.NewInserted)
                                 {
-                                    if (rA3100.Slot[SlotIndx].Module.Type == (int)Module.TYPE.RA30_105)
+                                    if (rA3100.Slot[SlotIndx].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                                     {
                                         if (modChNo > 0)
                                         {
@@ -1425,7 +1425,7 @@ namespace Omniace.Modules
                             }
                             if (modSlotNo > 0)
                             {
-                                if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Module.TYPE.RA30_105)
+                                if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                                 {
                                     if (modChNo > 0)
                                     {
@@ -1473,7 +1473,7 @@ namespace Omniace.Modules
                                 {
                                     if (rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.Inserted || rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.NewInserted)
                                     {
-                                        if (rA3100.Slot[SlotIndx].Module.Type == (int)Module.TYPE.RA30_105)
+                                        if (rA3100.Slot[SlotIndx].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                                         {
                                             if (modChNo > 0)
                                             {
@@ -1533,7 +1533,7 @@ namespace Omniace.Modules
                             }
                             if (modSlotNo > 0)
                             {
-                                if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Module.TYPE.RA30_105)
+                                if ((rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.Inserted || rA3100.Slot[modSlotNo - 1].Status == Slot.SlotStatus.NewInserted) && rA3100.Slot[modSlotNo - 1].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                                 {
                                     if (modChNo > 0)
                                     {
@@ -1576,7 +1576,7 @@ namespace Omniace.Modules
                                 {
                                     if (rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.Inserted || rA3100.Slot[SlotIndx].Status == Slot.SlotStatus.NewInserted)
                                     {
-                                        if (rA3100.Slot[SlotIndx].Module.Type == (int)Module.TYPE.RA30_105)
+                                        if (rA3100.Slot[SlotIndx].Module.Type == (int)Models.Constant.ModuleType.RA30_105)
                                         {
                                             if (modChNo > 0)
                                             {
