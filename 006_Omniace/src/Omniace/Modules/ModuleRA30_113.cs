@@ -48,6 +48,8 @@ namespace Omniace.Modules
 
     public class ModuleRA30_113Channel : Channel
     {
+        /// <summary>Channel.Type of this module's channels (the search side menu switches on it).</summary>
+        public const int CompareChType = 13;
         public RA30_113InputRangeEnum InputRange
         {
             get
