@@ -13,15 +13,6 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// チャンネル色の番号 (0～17、画面には 1～18)。選択パネルはこの型を渡されると色選択の表示になる。
-        /// </summary>
-        public enum ChannelColorEnum
-        {
-            Color1, Color2, Color3, Color4, Color5, Color6, Color7, Color8, Color9,
-            Color10, Color11, Color12, Color13, Color14, Color15, Color16, Color17, Color18,
-        }
-
-        /// <summary>
         /// チャンネル選択パネルで選べるチャンネル。Full (既定) は各チャンネルの有効表示どおり、
         /// ActiveOn はモジュールにあるチャンネル、Fft は FFT を使えるモジュールのチャンネル。
         /// </summary>
