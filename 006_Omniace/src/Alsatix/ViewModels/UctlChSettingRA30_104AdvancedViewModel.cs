@@ -845,7 +845,7 @@ namespace Omniace.ViewModels
                 object inputValue = (object)(this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo] as ModuleRA30_104Channel).GetCALValue();
                 object upperLimit = (object)(this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo] as ModuleRA30_104Channel).CalValueUpperLimit;
                 object lowerLimit = (object)(this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo] as ModuleRA30_104Channel).CalValueLowerLimit;
-                if (this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo].ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.Int32Value)
+                if (this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo].ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.None)
                 {
                     ucInputValuePanel.InputValueType = UctlInputValuePanel.InputValueTypeEnum.Int32;
                     upperLimit = (object)(Int32)(this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo] as ModuleRA30_104Channel).CalValueUpperLimit;
@@ -866,7 +866,7 @@ namespace Omniace.ViewModels
                     {
 
                         int calValue;
-                        if (this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo].ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.Int32Value)
+                        if (this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo].ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.None)
                         {
                             // Converts back to a raw count by dividing by the conversion gain and
                             // dropping the fraction. For example, entering 250 with gain 2.5 sends
@@ -978,7 +978,7 @@ namespace Omniace.ViewModels
 
             using (UctlInputValuePanel ucInputValuePanel = new UctlInputValuePanel(this.mainVM))
             {
-                if (this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo].ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.Int32Value)
+                if (this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo].ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.None)
                 {
                     ucInputValuePanel.DecimalPlace = 1;
                 }

@@ -448,9 +448,9 @@ namespace Omniace.ViewModels
                     await Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, () =>
                     {
                         Suspended.Add(true);
-                        // For Thrust conversion the limits are integers, to match the Int32 input
+                        // With no conversion (None) the limits are integers, to match the Int32 input
                         // box. Other conversion types keep them as doubles.
-                        if(Channel.ConversionSetting.ConversionType == ConversionType.Thrust)
+                        if(Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.None)
                             CALValueUpperLimit = (int)((ModuleRA30_104Channel)Channel).CalValueUpperLimit;
                         else
                             CALValueUpperLimit = (double)((ModuleRA30_104Channel)Channel).CalValueUpperLimit;
@@ -461,7 +461,7 @@ namespace Omniace.ViewModels
                     await Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, () =>
                     {
                         Suspended.Add(true);
-                        if (Channel.ConversionSetting.ConversionType == ConversionType.Thrust)
+                        if (Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.None)
                             CALValueLowerLimit = (int)((ModuleRA30_104Channel)Channel).CalValueLowerLimit;
                         else
                             CALValueLowerLimit = (double)((ModuleRA30_104Channel)Channel).CalValueLowerLimit;
@@ -555,16 +555,16 @@ namespace Omniace.ViewModels
                     {
                         Suspended.Add(true);
 
-                        // Thrust uses one decimal place for RFine and a whole number for CAL;
+                        // No conversion uses one decimal place for RFine and a whole number for CAL;
                         // other conversion types use four. The values are read again afterwards so
                         // they are shown in the new format.
-                        RFineFormat = (Channel.ConversionSetting.ConversionType == ConversionType.Thrust ? "F1" : "F4");
-                        RFineDecimalPlace = (Channel.ConversionSetting.ConversionType == ConversionType.Thrust ? 1 : 4);
+                        RFineFormat = (Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.None ? "F1" : "F4");
+                        RFineDecimalPlace = (Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.None ? 1 : 4);
                         RFine = ((ModuleRA30_104Channel)Channel).GetRFine();
 
-                        CALValueType = Channel.ConversionSetting.ConversionType == ConversionType.Thrust ? UctlInputValueBox.InputValueTypeEnum.Int32 : UctlInputValueBox.InputValueTypeEnum.Double;
-                        CALValueFormat = (Channel.ConversionSetting.ConversionType == ConversionType.Thrust ? "F0" : "F4");
-                        CALValueDecimalPlace = (Channel.ConversionSetting.ConversionType == ConversionType.Thrust ? 0 : 4);
+                        CALValueType = Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.None ? UctlInputValueBox.InputValueTypeEnum.Int32 : UctlInputValueBox.InputValueTypeEnum.Double;
+                        CALValueFormat = (Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.None ? "F0" : "F4");
+                        CALValueDecimalPlace = (Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.None ? 0 : 4);
                         CALValue = Convert.ToDouble(((ModuleRA30_104Channel)Channel).GetCALValue());
 
                         Suspended.RemoveAt(0);
