@@ -381,46 +381,46 @@ namespace Omniace.ViewModels
       ComRACentral.CmdResult ret;
       switch(Channel.Type)
       {
-        case (int)ChannelType.FlowControlUnit:
+        case (int)Constant.ModuleType.RA30_101:
           // Arguments are slot, channel and on/off state; the trailing empty fields differ per
           // command, so each format string must match its own command's field count.
-          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_FLOW_CONTROL_UNIT, 
+          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M01, 
             $"{SlotNoForView},{ChNoForView},{Active},,,,");
           break;
-        case (int)ChannelType.MFR:
-          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_MFR,
+        case (int)Constant.ModuleType.RA30_102:
+          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M02,
             $"{SlotNoForView},{ChNoForView},{Active},,,");
           break;
-        case (int)ChannelType.Actuator:
-          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_ACTUATOR,
+        case (int)Constant.ModuleType.RA30_103:
+          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M03,
             $"{SlotNoForView},{ChNoForView},{Active},,,");
           break;
-        case (int)ChannelType.MovingSource:
-          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_MOVING_SOURCE,
+        case (int)Constant.ModuleType.RA30_104:
+          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04,
             $"{SlotNoForView},{ChNoForView},{Active},,,,,,");
           break;
-        case (int)ChannelType.DischargePower:
-          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_DISCHARGE_POWER,
+        case (int)Constant.ModuleType.RA30_105:
+          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05,
             $"{SlotNoForView},{ChNoForView},{Active},,,,,,,");
           break;
-        case (int)ChannelType.DischargePSU:
-          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_DISCHARGE_PSU,
+        case (int)Constant.ModuleType.RA30_106:
+          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M06,
             $"{SlotNoForView},{ChNoForView},{Active},,,,,,,,");
           break;
-        case (int)ChannelType.DischargeLoad:
-          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_DISCHARGE_LOAD,
+        case (int)Constant.ModuleType.RA30_107:
+          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M07,
             $"{SlotNoForView},{ChNoForView},{Active},,,,");
           break;
-        case (int)ChannelType.HeatControl:
-          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_HEAT_CONTROL,
+        case (int)Constant.ModuleType.RA30_108:
+          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08,
             $"{SlotNoForView},{ChNoForView},{Active},,,,,,");
           break;
-        case (int)ChannelType.HeatFeed:
-          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_HEAT_FEED,
+        case (int)Constant.ModuleType.RA30_109:
+          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M09,
             $"{SlotNoForView},{ChNoForView},{Active},,,,,,,,");
           break;
-        case (int)ChannelType.UserControl:
-          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_USER_CONTROL,
+        case (int)Constant.ModuleType.RA30_113:
+          ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M13,
             $"{SlotNoForView},{ChNoForView},{Active},,,");
           break;
         default:
