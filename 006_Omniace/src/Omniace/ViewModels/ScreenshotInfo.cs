@@ -76,7 +76,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public async Task Save(MainPageViewModel mainViewModel, CanvasRenderTarget screenshot, string destinationFolderPath)
         {
-            await MainPageViewModel.SaveImageFromCanvasRenderTarget(screenshot, destinationFolderPath, this.Name);
+            await mainViewModel.SaveImageToFolder(destinationFolderPath, this.Name, screenshot);
         }
 
         private async Task<CmdResult> SetFileRemove(ComRACentral central, RA3100Status status, string path)
