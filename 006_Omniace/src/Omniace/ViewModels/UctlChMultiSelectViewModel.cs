@@ -160,10 +160,9 @@ namespace Omniace.ViewModels
                 {
                     SlotText[slotNo] = slot.Module.Name;
 
-                    // GP_IB and GPIB module types keep their slot disabled and their channels
-                    // untouched.
-                    if (slot.Module.Type != (int)ModuleType.GP_IB &&
-                        slot.Module.Type != (int)ModuleType.GPIB)
+                    // The RA30-112 (external I/O, no channels) keeps its slot disabled and its
+                    // channels untouched.
+                    if (slot.Module.Type != (int)Constant.ModuleType.RA30_112)
                     {
                         SlotIsEnabled[slotNo] = true;
                         // Only the module's own channels are written, so entries past ChannelNum

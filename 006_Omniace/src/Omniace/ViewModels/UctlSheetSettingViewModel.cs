@@ -604,7 +604,7 @@ namespace Omniace.ViewModels
                                              slotNo.ToString() + "," + chNo.ToString() + ",243," + (int)ChActiveState.Active + ",,,,,,,");
                                         break;
                                     // This module type sends no command but still marks isChanged.
-                                    case Constant.FioneMagModule:
+                                    case (int)Constant.ModuleType.RA30_112:
                                         break;
                                 }
                             }
@@ -659,7 +659,7 @@ namespace Omniace.ViewModels
                                         await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M99,
                                             slotNo.ToString() + "," + chNo.ToString() + ",243," + (int)ChActiveState.InActive + ",,,,,,,");
                                         break;
-                                    case Constant.FioneMagModule:
+                                    case (int)Constant.ModuleType.RA30_112:
                                         break;
                                 }
                             }

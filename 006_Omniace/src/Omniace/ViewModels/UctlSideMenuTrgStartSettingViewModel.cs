@@ -1066,7 +1066,7 @@ namespace Omniace.ViewModels
 				{
 					case Slot.SlotStatus.Inserted:
 					case Slot.SlotStatus.NewInserted:
-						if (slot.Module.Type == (int)ModuleType.REC)
+						if (slot.Module.Type == (int)Constant.ModuleType.RA30_112)
 						{
 							continue;
 						}
