@@ -411,12 +411,12 @@ namespace Omniace.UserControls
             this.cursolUpdateCnt++;
 
             // A change in the device's record-start counter means a new record was started. In
-            // interval control mode this arms recordStartFlg, which moves the state machine out of
-            // Monitoring. In other modes it sets mFGGetRecordStart instead.
+            // the R&D control mode this arms recordStartFlg, which moves the state machine out of
+            // Monitoring. In the MFG mode it sets mFGGetRecordStart instead.
             if (this.preRecStartNum != this.recStartNum)
             {
                 this.ViewModel.YTRecordClosedEvent = false;
-                if (recParams.ControlMode == RA3100RecordParameter.ControlMode.Interval)
+                if (recParams.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD)
                 {
                     this.recordStartFlg = true;
                 }
@@ -426,11 +426,12 @@ namespace Omniace.UserControls
                 }
             }
 
-            // In interval mode, edge transitions of the device status drive the measure state
+            // In the R&D control mode, edge transitions of the device status drive the measure state
+
             // while the control is between Monitoring and RecordStandby3. Each transition fires
             // only on the frame where the status first becomes that value, because preRecordStatus
             // is updated near the end of the method.
-            if (recParams.ControlMode == RA3100RecordParameter.ControlMode.Interval &&
+            if (recParams.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD &&
                 this.ytStatus >= UctlYt.RecordStatus.Monitoring && this.ytStatus <= UctlYt.RecordStatus.RecordStandby3)
             {
                 if (this.preRecordStatus != RA3100Status.Status.HeaderPrinting &&

@@ -153,7 +153,7 @@ namespace Omniace.UserControls
                 // nothing is playing back or recording; otherwise it requests recalculation at
                 // once.
                 case "WaveInversion": // 極性が変わった
-                    if(ViewModel.GUIDisplayState == default(GUIDisplayStateEnum))
+                    if(ViewModel.GUIDisplayState == default(MainPageViewModel.GUIDisplayStateEnum))
                     {
                         ReqRecalclationFlg = true;
                     }
