@@ -24,10 +24,9 @@ using Omniace.Modules;
 using System.Threading.Tasks;
 using Windows.Web.AtomPub;
 using Windows.System.Threading;
+using static Omniace.Models.Constant;
 using static Omniace.Models.Constant.GBMStructure;
 using static Omniace.Models.RA3100Structure;
-using static RA3100.Constant.FileSystemData;
-using static RA3100.RA3100Structure.Define;
 using Prism.Unity.Windows;
 using Unity;
 using MathNet.Numerics.LinearAlgebra.Double;
@@ -145,7 +144,7 @@ namespace Omniace.Models
                         // values. This happens for every recognised command, queries included.
                         GBMCheckTimer_Elapsed(null, null);
                         await MainPageViewModel.ProcTransitionMeasureState();
-                        await MainPageViewModel.UpdatePrintEnableStatus();
+                        await MainPageViewModel.UpdatePrintEnable();
 
                         try
                         {
