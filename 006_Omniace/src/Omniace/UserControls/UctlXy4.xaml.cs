@@ -13,13 +13,15 @@ using Windows.Storage.Pickers;
 using Windows.Storage.Streams;
 using Microsoft.Graphics.Canvas.UI.Xaml;
 using Omniace.ViewModels;
+using Prism.Events;
 
 
 namespace Omniace.UserControls
 {
     public sealed partial class UctlXy4 : Windows.UI.Xaml.Controls.UserControl
     {
-        public UctlXyViewModel ViewModel;
+        // A property, as the bindings ConnectPen and ConnectAxes make start their paths here.
+        public UctlXyViewModel ViewModel { get; private set; }
 
         public MainPageViewModel MainViewModel => this.DataContext as MainPageViewModel;
 
@@ -41,7 +43,48 @@ namespace Omniace.UserControls
             ViewModel.Dispatcher = this.Dispatcher;
 
             ViewModel.Initialize();
+
+            ConnectPen(1, Clear1, PenUp1, Grid1);
+            ConnectPen(2, Clear2, PenUp2, Grid2);
+            ConnectPen(3, Clear3, PenUp3, Grid3);
+            ConnectPen(4, Clear4, PenUp4, Grid4);
+            ConnectAxes(UnitTextX, UnitTextY, XyZoomCtl, Grid5,
+                new[] { ScaleTextY1, ScaleTextY2, ScaleTextY3, ScaleTextY4, ScaleTextY5 },
+                new[] { ScaleTextX1, ScaleTextX2, ScaleTextX3, ScaleTextX4, ScaleTextX5 },
+                MonitorZoom, SaiseiZoom, SaiseiZoomFactor, MonitorZoomFactor);
+            // The zoom scroller, the large chart and its grid, under the connection ids that
+            // ConnectViewModelEvents gives them.
+            ConnectViewModelEvents(46, XyZoomCtl);
+            ConnectViewModelEvents(48, Grid5);
+            ConnectViewModelEvents(49, Xy1_grid);
+
+            // The view model's timer and settings ask for redraws and zoom changes through these.
+            ViewModel.XyInvalidateRequest.GetEvent<PubSubEvent>().Subscribe(InvalidateCharts, true);
+            ViewModel.GridInvalidateRequest.GetEvent<PubSubEvent>().Subscribe(InvalidateGrids, true);
+            ViewModel.XyZoomChecgeRequest.GetEvent<PubSubEvent<ZoomInfo>>().Subscribe(ChangeZoom, true);
         }
+
+        private void InvalidateCharts()
+        {
+            Grid1.Invalidate();
+            Grid2.Invalidate();
+            Grid3.Invalidate();
+            Grid4.Invalidate();
+            Grid5.Invalidate();
+        }
+
+        private void InvalidateGrids()
+        {
+            InvalidateCharts();
+            Xy1_grid.Invalidate();
+        }
+
+        private async void ChangeZoom(ZoomInfo zoom)
+        {
+            await Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal,
+                () => XyZoomCtl.ChangeView(zoom.HorizontalOffset, zoom.VerticalOffset, zoom.ZoomFactor));
+        }
+
 
 
         public void UpdataBinding()
