@@ -1,3 +1,4 @@
+using System;
 using Windows.Foundation;
 using Windows.Foundation.Collections;
 using Windows.UI;
