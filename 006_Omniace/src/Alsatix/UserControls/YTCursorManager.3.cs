@@ -15,9 +15,10 @@ namespace Omniace.UserControls
     {
         private async Task UpdatePrintStatusAsync()
         {
-            // Marshals UpdatePrintStatus onto the UI thread; the returned task completes once the
+            // Marshals SetPrintStatusWaiting1 (the print key back to Waiting) onto the UI thread; the returned task completes once the
             // dispatcher has queued it, not necessarily after it has run.
-            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, UpdatePrintStatus);
+            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, SetPrintStatusWaiting1);
+
         }
 
         /// <summary>
