@@ -609,8 +609,8 @@ namespace Omniace.UserControls
                     UctlDataGrid_SelectedClear();
                     break;
                 case nameof(MainViewModel.MediaCopyMode):
-                    // Entering MediaCopyMode.In drops the media list held by ConfigFileManage.
-                    if (MainViewModel.MediaCopyMode == Constant.MediaCopyMode.In)
+                    // Entering the Config copy mode drops the media list held by ConfigFileManage.
+                    if (MainViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.Config)
                     {
                         MainViewModel.ConfigFileManage.MediaConfigInfos = null;
                     }
@@ -690,9 +690,9 @@ namespace Omniace.UserControls
         /// <param name="e">セル情報</param>
         private async void UctlDataGrid_SelectedCellChanged(object sender, UctlDataGridCellEventArgs e)
         {
-            // Selection only reacts in MediaCopyMode.In and on columns 1 and up; clicks in column
+            // Selection only reacts in the Config copy mode and on columns 1 and up; clicks in column
             // 0 are ignored.
-            if ((MainViewModel.MediaCopyMode != Constant.MediaCopyMode.In)
+            if ((MainViewModel.MediaCopyMode != MainPageViewModel.MediaCopyModeEnum.Config)
                 || (e.Cell.ColumnIndex < 1))
             {
                 return;

@@ -255,7 +255,7 @@ namespace Omniace.UserControls
                     columnWidth.Width = (MainViewModel.MediaCopyCsvVisibility == Visibility.Visible) ? new GridLength(0) : new GridLength(288);
                     break;
                 case nameof(MainViewModel.MediaCopyMode):
-                    if (MainViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeType.None)
+                    if (MainViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.None)
                     {
                         // This writes to CsvFileManage directly, not through MediaPageNo, so
                         // leaving copy mode starts no media reload. The next copy starts on page

@@ -277,7 +277,7 @@ namespace Omniace.UserControls
         private async void UctlDataGrid_SelectedCellChanged(object sender, UctlDataGridCellEventArgs e)
         {
             // Selection is ignored while media copy mode is on, and also for clicks in column 0.
-            if (MainViewModel.MediaCopyMode == Constant.PdfMediaCopyMode_Off && e.Cell.ColumnIndex >= 1)
+            if (MainViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.None && e.Cell.ColumnIndex >= 1)
             {
                 const int noColumn = 1;
 
@@ -331,7 +331,7 @@ namespace Omniace.UserControls
                     }
                     break;
                 case nameof(MainViewModel.MediaCopyMode):
-                    if (MainViewModel.MediaCopyMode == Constant.PdfMediaCopyMode_Off)
+                    if (MainViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.None)
                     {
                         // Leaving copy mode drops the media list and returns it to page 1 with the
                         // scroll at the top. The next time copy mode is entered, it starts fresh.
