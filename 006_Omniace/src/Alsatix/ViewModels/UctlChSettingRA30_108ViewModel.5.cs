@@ -27,7 +27,7 @@ namespace Omniace.ViewModels
                 // field, then the range index; the empty fields leave those settings unchanged.
                 // Example: slot 0, channel 2, range 3 sends "1,3,,3,,,,,".
                 var resultObj = await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,,,,");
-                int ret = resultObj.Ret;
+                var ret = resultObj.Ret;
             }
         }
         /// <summary>
@@ -49,7 +49,7 @@ namespace Omniace.ViewModels
                     typeof(InputRangeEnum_PowerFrequency), (int)InputRangePowerFrequency);
 
                 // Cancelling the panel leaves the range as it is and sends nothing.
-                if (result.ResultType == UctlChSettingSelectItem.ResultType.Decided)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdInputRangePowerFrequency((InputRangeEnum_PowerFrequency)result.SelectIndex);
                 }
@@ -71,7 +71,7 @@ namespace Omniace.ViewModels
                 // Clamps between 0 and the last range so the cast always yields a defined member;
                 // at either end the value repeats and the send is skipped.
                 if (nextValue < 0) nextValue = 0;
-                else if (nextValue > (int)InputRangeEnum_PowerFrequency._1MHzto200MHz) nextValue = (int)InputRangeEnum_PowerFrequency._1MHzto200MHz;
+                else if (nextValue > (int)InputRangeEnum_PowerFrequency.PM60Hz) nextValue = (int)InputRangeEnum_PowerFrequency.PM60Hz;
                 SendCmdInputRangePowerFrequency((InputRangeEnum_PowerFrequency)nextValue);
             });
         }
@@ -106,7 +106,7 @@ namespace Omniace.ViewModels
                 // Uses the same field position for the range as the frequency command, so which
                 // range kind is set depends on the channel's current mode.
                 var resultObj = await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,,,,");
-                int ret = resultObj.Ret;
+                var ret = resultObj.Ret;
             }
         }
         /// <summary>
@@ -127,7 +127,7 @@ namespace Omniace.ViewModels
 
                 // Only a decided result sends a command; a cancelled panel leaves the setting
                 // alone.
-                if (result.ResultType == UctlChSettingSelectItem.ResultType.Decided)
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {
                     SendCmdInputRangePulseIntegration((InputRangeEnum_PulseIntegration)result.SelectIndex);
                 }
@@ -145,7 +145,7 @@ namespace Omniace.ViewModels
                 nextValue = nextValue - e.Delta;
                 // Clamped to 0 through the largest pulse integration range.
                 if (nextValue < 0) nextValue = 0;
-                else if (nextValue > (int)InputRangeEnum_PulseIntegration._607_00msc_2147_484s) nextValue = (int)InputRangeEnum_PulseIntegration._607_00msc_2147_484s;
+                else if (nextValue > (int)InputRangeEnum_PulseIntegration.PM2000M) nextValue = (int)InputRangeEnum_PulseIntegration.PM2000M;
                 SendCmdInputRangePulseIntegration((InputRangeEnum_PulseIntegration)nextValue);
             });
         }
@@ -179,7 +179,7 @@ namespace Omniace.ViewModels
                 nextValue = nextValue - e.Delta;
                 // Clamped to 0 through the largest duty ratio range before it is sent.
                 if (nextValue < 0) nextValue = 0;
-                else if (nextValue > (int)InputRangeEnum_DutyRatio._614_0msc) nextValue = (int)InputRangeEnum_DutyRatio._614_0msc;
+                else if (nextValue > (int)InputRangeEnum_DutyRatio.PM1ms) nextValue = (int)InputRangeEnum_DutyRatio.PM1ms;
                 SendCmdInputRangeDutyRatio((InputRangeEnum_DutyRatio)nextValue);
             });
         }
@@ -196,7 +196,7 @@ namespace Omniace.ViewModels
                 // Smoothing mode and count occupy the seventh and eighth fields; every other field
                 // stays empty and is not altered.
                 var resultObj = await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,,,,{(int)smoothing},{numberOfSmoothing},,,");
-                int ret = resultObj.Ret;
+                var ret = resultObj.Ret;
             }
         }
 
@@ -212,7 +212,7 @@ namespace Omniace.ViewModels
                 // Pulse averaging mode and count occupy the ninth and tenth fields, after two
                 // empty smoothing fields.
                 var resultObj = await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,,,,,,{(int)pulseAverages},{numberOfPulseAverages},");
-                int ret = resultObj.Ret;
+                var ret = resultObj.Ret;
             }
         }
         #endregion

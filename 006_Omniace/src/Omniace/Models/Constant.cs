@@ -568,6 +568,8 @@ namespace Omniace.Models
         public static readonly int SettingOthersPivotIndex_Maintenance = 2;
         public static readonly int SettingOthersPivotIndex_History = 3;
         public static readonly int SettingOthersPivotIndex_Ver = 4;
+        public static readonly int SettingBodyPivotIndex_Connection = 1;
+        public static readonly int SettingBodyPivotIndex_Environment = 2;
         public static readonly int SettingChListPivotIndex_Common = 0;
         public static readonly int SettingChListPivotIndex_ConvertValue = 1;
         public static readonly int SettingChListPivotIndex_Graph = 2;
@@ -724,10 +726,16 @@ namespace Omniace.Models
 
         /// <summary>
         /// Values of the Mode property of the FFT and XY charts and settings: 0 for replay, 1 for
-        /// the monitor.
+        /// the monitor, 2 for an XY chart drawn as an interval graph.
         /// </summary>
         public static readonly int ModeSaisei = 0;
         public static readonly int ModeMonitor = 1;
+        public static readonly int ModeIntervalGraph = 2;
+
+        /// <summary>
+        /// Signals drawn from one RA30-105 channel in 8-channel mode: one per bit of its pulse byte.
+        /// </summary>
+        public static readonly int maxDisplayChCountInOneRafuCh = 8;
 
         /// <summary>
         /// Word offsets into the recorder's shared data blocks, one nested class per block. Most

@@ -8,6 +8,7 @@ using Windows.UI;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Media;
+using Omniace.ViewModels;
 using static Omniace.ViewModels.MainPageViewModel;
 using static Omniace.ViewModels.MainPageViewModel.RecDataPointRead;
 
@@ -478,7 +479,7 @@ namespace Omniace.Models
 		/// <param name="folderPath"></param>
 		/// <param name="option"></param>
 		/// <returns></returns>
-		public static async Task<StorageFolder> CreateFolderAsyncRetry(StorageFolder baseFolder, string folderPath, CreationCollisionOption option)
+		public static async Task<StorageFolder> CreateFolderAsyncRetry(this StorageFolder baseFolder, string folderPath, CreationCollisionOption option)
 		{
 			StorageFolder folder = null;
 			// Same retry rule as file creation: five attempts, rethrowing only the last failure.

@@ -362,14 +362,14 @@ namespace Omniace.UserControls
 
                         // No line is drawn for an empty slot, for an RA30_121 module or for an
                         // inactive trigger.
-                        if (ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type != ModuleType.None &&
-                            ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type != ModuleType.RA30_121 &&
+                        if (ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type != (int)Constant.ModuleType.None &&
+                            ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                         memoryTriggerCh.Active)
                         {
 
                             // A D16bit module is logic-only. The logic channel number is reported
                             // and no threshold line is drawn.
-                            if(ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type == ModuleType.D16bit)
+                            if(ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
                             {
                                 slotNo = memoryTriggerCh.AnalogSolot;
                                 chNo = memoryTriggerCh.LogicChannel;
@@ -420,12 +420,14 @@ namespace Omniace.UserControls
                                         width: Constant.YTChartWidth,
                                         height: Constant.YTChartHeight)))
                             {
-                                // Lower and hysteresis types draw only the lower line. Types not
-                                // listed draw nothing, yet true is still returned.
+                                // The single-level types (rising, falling) draw only the lower
+                                // line, the window types both lines. Types not listed draw
+                                // nothing, yet true is still returned.
+
                                 switch (memoryTriggerCh.AnalogType)
                                 {
-                                    case MemoryTriggerCh.AnalogTypeEnum.LowerThreshold:
-                                    case MemoryTriggerCh.AnalogTypeEnum.Hysteresis:
+                                    case MemoryTriggerCh.AnalogTypeEnum.Up:
+                                    case MemoryTriggerCh.AnalogTypeEnum.Down:
 
                                         //下限閾値
                                         if (ViewModel.TriggerLowerThresholdChanging)
@@ -451,8 +453,8 @@ namespace Omniace.UserControls
 
                                             
 
-                                    case MemoryTriggerCh.AnalogTypeEnum.LowerUpperThreshold:
-                                    case MemoryTriggerCh.AnalogTypeEnum.LowerUpperThresholdOut:
+                                    case MemoryTriggerCh.AnalogTypeEnum.WindowIn:
+                                    case MemoryTriggerCh.AnalogTypeEnum.WindouwOut:
 
 
                                         //下限閾値
@@ -532,11 +534,11 @@ namespace Omniace.UserControls
 
                         // Same gating as the memory trigger: empty or RA30_121 slots and inactive
                         // triggers draw nothing.
-                        if (strtStart.Slot[startTrigger.AnalogSolot].Module.Type != ModuleType.None &&
-                            strtStart.Slot[startTrigger.AnalogSolot].Module.Type != ModuleType.RA30_121 &&
+                        if (strtStart.Slot[startTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.None &&
+                            strtStart.Slot[startTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                             startTrigger.Active)
                         {
-                            if(strtStart.Slot[startTrigger.AnalogSolot].Module.Type == ModuleType.D16bit)
+                            if(strtStart.Slot[startTrigger.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
                             {
                                 slotNo = startTrigger.AnalogSolot;
                                 chNo = startTrigger.LogicChannel;
@@ -586,8 +588,8 @@ namespace Omniace.UserControls
                             {
                                 switch (startTrigger.AnalogType)
                                 {
-                                    case StartTrigger.AnalogTypeEnum.LowerThreshold:
-                                    case StartTrigger.AnalogTypeEnum.Hysteresis:
+                                    case StartTrigger.AnalogTypeEnum.Up:
+                                    case StartTrigger.AnalogTypeEnum.Down:
 
                                         //下限閾値
                                         if (ViewModel.TriggerLowerThresholdChanging)
@@ -612,8 +614,8 @@ namespace Omniace.UserControls
 
                                         break;
 
-                                    case StartTrigger.AnalogTypeEnum.LowerUpperThreshold:
-                                    case StartTrigger.AnalogTypeEnum.LowerUpperThresholdOut:
+                                    case StartTrigger.AnalogTypeEnum.WindowIn:
+                                    case StartTrigger.AnalogTypeEnum.WindouwOut:
 
                                         //下限閾値
                                         if ((!startTriggerChEntity.WaveInversion && ViewModel.TriggerLowerThresholdChanging) ||
@@ -688,12 +690,12 @@ namespace Omniace.UserControls
                         StopTrigger stopTrigger =
                             strtStop.RA3100TriggerParameter.StopTrigger;
 
-                        if (strtStop.Slot[stopTrigger.AnalogSolot].Module.Type != ModuleType.None &&
-                            strtStop.Slot[stopTrigger.AnalogSolot].Module.Type != ModuleType.RA30_121 &&
+                        if (strtStop.Slot[stopTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.None &&
+                            strtStop.Slot[stopTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                             stopTrigger.Active)
                         {
 
-                            if (strtStop.Slot[stopTrigger.AnalogSolot].Module.Type == ModuleType.D16bit)
+                            if (strtStop.Slot[stopTrigger.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
                             {
                                 slotNo = stopTrigger.AnalogSolot;
                                 chNo = stopTrigger.LogicChannel;
@@ -742,8 +744,8 @@ namespace Omniace.UserControls
                             {
                                 switch (stopTrigger.AnalogType)
                                 {
-                                    case StopTrigger.AnalogTypeEnum.LowerThreshold:
-                                    case StopTrigger.AnalogTypeEnum.Hysteresis:
+                                    case StopTrigger.AnalogTypeEnum.Up:
+                                    case StopTrigger.AnalogTypeEnum.Down:
 
                                         //下限閾値
                                         if (ViewModel.TriggerLowerThresholdChanging)
@@ -768,8 +770,8 @@ namespace Omniace.UserControls
 
                                         break;
 
-                                    case StopTrigger.AnalogTypeEnum.LowerUpperThreshold:
-                                    case StopTrigger.AnalogTypeEnum.LowerUpperThresholdOut:
+                                    case StopTrigger.AnalogTypeEnum.WindowIn:
+                                    case StopTrigger.AnalogTypeEnum.WindouwOut:
 
                                         //下限閾値
                                         if ((!stopTriggerChEntity.WaveInversion && ViewModel.TriggerLowerThresholdChanging) ||
@@ -861,15 +863,15 @@ namespace Omniace.UserControls
 
                 if (channel == null) return false;
 
-                if (ra3100.Slot[channel.SlotNo].Module.Type != ModuleType.None &&
-                            ra3100.Slot[channel.SlotNo].Module.Type != ModuleType.RA30_121 && channel.Active)
+                if (ra3100.Slot[channel.SlotNo].Module.Type != (int)Constant.ModuleType.None &&
+                            ra3100.Slot[channel.SlotNo].Module.Type != (int)Constant.ModuleType.RA30_121 && channel.Active)
                 {
                     slotNo = channel.SlotNo;
                     chNo = channel.No;
 
                     // For a D16bit channel the slot and channel numbers are reported, but no line
                     // is drawn.
-                    if(ra3100.Slot[channel.SlotNo].Module.Type == ModuleType.D16bit)
+                    if(ra3100.Slot[channel.SlotNo].Module.Type == (int)Constant.ModuleType.D16bit)
                     {
                         return false;
                     }
