@@ -130,7 +130,7 @@ namespace Omniace.UserControls
 
             var moduleType = App.UIFMode.Mode == UIFMode.mode.Standalone
                 ? ViewModel.MainControl.RA3100.Slot[8].Module.Type
-                : M6Series.ModuleType.UNKNOWN;
+                : (int)Constant.ModuleType.NONE;
 
             var isPP = ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.DataType ==
                 Omniace.Models.RA3100RecordParameter.SampleDataType.PP;
