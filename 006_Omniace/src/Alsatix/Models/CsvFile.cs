@@ -1474,7 +1474,7 @@ namespace Omniace.Models
 				for (int i = 0; i < FftManager.Analizer1Saisei.Plots.Length && i < FftManager.Analizer2Saisei.Plots.Length; i++)
 				{
 					// On a time axis, the last plot point is not written.
-					if (FftManager.Analizer1Saisei.FftSetting.XAxis != FFTSetting.XAxisType.TimeAxis || i != FftManager.Analizer1Saisei.Plots.Length - 1)
+					if (FftManager.Analizer1Saisei.FftSetting.XAxis != FFTSetting.XAxisType.Time || i != FftManager.Analizer1Saisei.Plots.Length - 1)
 					{
 						sb.Append(FftManager.Analizer1Saisei.Plots[i].ValueX.ToString("G").Replace(".", decimalSymbol) + separator + FftManager.Analizer1Saisei.Plots[i].ValueY.ToString("G").Replace(".", decimalSymbol) + separator + FftManager.Analizer2Saisei.Plots[i].ValueY.ToString("G").Replace(".", decimalSymbol)).Append(Environment.NewLine);
 					}
@@ -1490,7 +1490,7 @@ namespace Omniace.Models
 
 					for (int i = 0; i < FftManager.Analizer1Saisei.Plots.Length; i++)
 					{
-						if (FftManager.Analizer1Saisei.FftSetting.XAxis != FFTSetting.XAxisType.TimeAxis || i != FftManager.Analizer1Saisei.Plots.Length - 1)
+						if (FftManager.Analizer1Saisei.FftSetting.XAxis != FFTSetting.XAxisType.Time || i != FftManager.Analizer1Saisei.Plots.Length - 1)
 						{
 							sb.Append(FftManager.Analizer1Saisei.Plots[i].ValueX.ToString("G").Replace(".", decimalSymbol) + separator + FftManager.Analizer1Saisei.Plots[i].ValueY.ToString("G").Replace(".", decimalSymbol)).Append(Environment.NewLine);
 						}
@@ -1509,7 +1509,7 @@ namespace Omniace.Models
 
 					for (int i = 0; i < FftManager.Analizer2Saisei.Plots.Length; i++)
 					{
-						if (FftManager.Analizer2Saisei.FftSetting.XAxis != FFTSetting.XAxisType.TimeAxis || i != FftManager.Analizer2Saisei.Plots.Length - 1)
+						if (FftManager.Analizer2Saisei.FftSetting.XAxis != FFTSetting.XAxisType.Time || i != FftManager.Analizer2Saisei.Plots.Length - 1)
 						{
 							sb.Append(FftManager.Analizer2Saisei.Plots[i].ValueX.ToString("G").Replace(".", decimalSymbol) + separator + FftManager.Analizer2Saisei.Plots[i].ValueY.ToString("G").Replace(".", decimalSymbol)).Append(Environment.NewLine);
 						}
@@ -1538,7 +1538,7 @@ namespace Omniace.Models
 		private static string GetXAxisText(FFTSetting.XAxisType xAxis)
 		{
 			// Every axis type other than TimeAxis is labelled "Frequency".
-			if (xAxis == FFTSetting.XAxisType.TimeAxis)
+			if (xAxis == FFTSetting.XAxisType.Time)
 			{
 				return "Time";
 			}

@@ -1756,9 +1756,9 @@ namespace Omniace.Models
         private string GetChUnitText(Channel ch)
         {
             string unitString;
-            // With conversion set to Through, the channel's raw default unit is shown instead of
+            // With no conversion set, the channel's raw default unit is shown instead of
             // its converted unit text.
-            if (ch.ConversionSetting.ConversionType == Models.ConversionType.Through)
+            if (ch.ConversionSetting.ConversionType == Modules.ConversionSetting.ConversionTypeEnum.None)
             {
                 unitString = ch.ConversionSetting.DefaultUnitText;
             }

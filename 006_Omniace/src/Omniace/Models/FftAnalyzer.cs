@@ -17,7 +17,7 @@ namespace Omniace.Models
         //絶対にステップ数にしないとダメ
         private long preSamplingTimeNs = 0;
         private int preSamplingPoints = 0;
-        private FFTSetting.WindowType preWindow = FFTSetting.WindowType.Default;
+        private FFTSetting.WindowType preWindow = FFTSetting.WindowType.None;
 
         /// <summary>
         /// History for averaging. avgRingBuffer is the main ring; the numbered buffers hold the
@@ -250,7 +250,7 @@ namespace Omniace.Models
         {
             // Time-axis output shows the raw samples, so no window is applied there.
             if (FftSetting.Analyze == FFTSetting.AnalyzeType.TimeAxis) return;
-            if (FftSetting.Window == FFTSetting.WindowType.Default) return;
+            if (FftSetting.Window == FFTSetting.WindowType.None) return;
 
             fftData.Real = fftData.Real.Select((v, i) => v * (float)this.window[i]).ToArray();
         }

@@ -720,7 +720,7 @@ namespace Omniace.Models
             // plotNum 400 and hDiv 8, each division spans 50 points, so the pitch is 100 px times
             // M11.
             var hPitch = Plots == null ? wholeWidth / hDiv : //横分割は作った都合から(width/表示点数)*表示点数になるようにしないと、バーの高さがずれたり化ける。
-                (int)Setting.XAxis == FFTSetting.XAxisTypeNum.Time ?
+                Setting.XAxis == FFTSetting.XAxisType.Time ?
                 ((double)width / (double)(Plots.Length - 2) * ((double)plotNum / (double)hDiv) * mx.M11) :
                 ((double)width / (double)(Plots.Length - 1) * ((double)plotNum / (double)hDiv) * mx.M11);
 
@@ -1371,7 +1371,7 @@ namespace Omniace.Models
             var horizontalOffset = -mx.M31;
             // The divisor matches the point spacing in DrawTime (Length-2) and DrawLinear
             // (Length-1), so a cursor lands on the plotted point.
-            int divisor = (int)Setting.XAxis == FFTSetting.XAxisTypeNum.Time ?
+            int divisor = Setting.XAxis == FFTSetting.XAxisType.Time ?
                 (int)Plots.Length - 2 : (int)Plots.Length - 1;
             return ((wholeWidth /
                 divisor) *

@@ -572,7 +572,7 @@ namespace Omniace.Models
 		/// <param name="targetStatus"></param>
 		/// <param name="memoryBlockNo"></param>
 		/// <returns></returns>
-		public static (bool, string, string, int, int, DataTypeEnum, long, (int, SamplingTime)) GetRecordDataInfo(RecordType recordType, RA3100Structure rA3100, bool targetStatus, int memoryBlockNo)
+		public static (bool, string, string, int, int, DataTypeEnum, long, int, SamplingTime) GetRecordDataInfo(RecordType recordType, RA3100Structure rA3100, bool targetStatus, int memoryBlockNo)
 		{
 			bool IsRecord = true;
 			string FullFolderName = rA3100.RecordDataFolderName;
@@ -657,7 +657,7 @@ namespace Omniace.Models
 					break;
 			}
 			return (IsRecord, FullFolderName, RecordFileName, FileNum, OneSampleDataSize,
-									DataType, DataNum, (MemoryBlockNo, samplingTime));
+									DataType, DataNum, MemoryBlockNo, samplingTime);
 		}
 
 		public static long GetCursorSamplePos(Search.CursorEnum inCursorEnum, MainPageViewModel MainViewModel)

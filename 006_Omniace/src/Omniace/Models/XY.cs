@@ -622,7 +622,7 @@ namespace Omniace.Models
                                 if (dialogBox.Result == Omniace.UserControls.UctlDialogBox.DialogResult.Cancel ||
                                    (App.UIFMode.Mode == UIFMode.mode.Standalone &&
                                    (mainVM.MeasureState != MeasureStateEnum.Monitor ||
-                                   mainVM.MainControl.RA3100.RA3100Status.RecordStatus != ComRACentral.RA3100Status.Status.Monitoring ||
+                                   mainVM.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring ||
                                    mainVM.RecDataSelectedFolderName == string.Empty)))
                                 {
                                     return;
@@ -644,7 +644,7 @@ namespace Omniace.Models
                         if (dialogBox.Result == Omniace.UserControls.UctlDialogBox.DialogResult.Cancel ||
                            (App.UIFMode.Mode == UIFMode.mode.Standalone &&
                            (mainVM.MeasureState != MeasureStateEnum.Monitor ||
-                           mainVM.MainControl.RA3100.RA3100Status.RecordStatus != ComRACentral.RA3100Status.Status.Monitoring ||
+                           mainVM.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring ||
                            mainVM.RecDataSelectedFolderName == string.Empty)))
                         {
                             break;
@@ -699,18 +699,18 @@ namespace Omniace.Models
             readcnt = 0;
             dataSize = 0;
 
-            // Live monitor data is plotted only for SP data while the display is not in Record.
+            // Live monitor data is plotted only for Normal (not P-P) data while the display is not in Record.
             // Recorded-file plotting skips recordings that use the Window preset.
             if (MeasureState == MeasureStateEnum.Monitor && GUIDisplayState != GUIDisplayStateEnum.Record)
             {
-                if (MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.DataType == SampleDataType.SP)
+                if (MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.DataType == SampleDataType.Normal)
                 {
                     samplingTimeNs = GetSamplingTimeNs(1);
                     UpdateFromMonitor();
                 }
             }
             else if (MainControl.RA3100.RA3100RecordParameter != null &&
-                MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.DataType == SampleDataType.SP &&
+                MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.DataType == SampleDataType.Normal &&
                 !MainControl.RA3100.RA3100RecordParameter.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window))
             {
                 samplingTimeNs = GetSamplingTimeNs(2);
@@ -2527,9 +2527,8 @@ namespace Omniace.Models
             {
                 return (false, UICommandMode.NAK, UICommandErr.RangeOver, "", 3);
             }
-            else if (this.MainControl.RA3100.Slot[ySlot - 1].Status == Slot.SlotStatus.None ||
-                     this.MainControl.RA3100.Slot[ySlot - 1].Status == Slot.SlotStatus.Mounting ||
-                     this.MainControl.RA3100.Slot[ySlot - 1].Status == Slot.SlotStatus.Unknown)
+            else if (this.MainControl.RA3100.Slot[ySlot - 1].Status != Slot.SlotStatus.Inserted &&
+                     this.MainControl.RA3100.Slot[ySlot - 1].Status != Slot.SlotStatus.NewInserted)
             {
                 return (false, UICommandMode.NAK, UICommandErr.RangeOver, "", 3);
             }

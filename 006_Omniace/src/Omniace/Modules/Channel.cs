@@ -2268,8 +2268,8 @@ namespace Omniace.Modules
                                                  // name, e.g. 1 to G1. SetAssignedAreaName sets the
                                                  // Area object first, so UpdateView sees the new
                                                  // area.
-                                                 var name = GraphSetting.GetAreaName(GraphSetting.AreaType.G, areaVal);
-                                                 rA3100.Slot[slotNo - 1].Module.Channels[chNo - 1].SetAssignedAreaName(name, viewModel.GraphSetting_Monitor);
+                                                 var areaName = GraphSetting.GetAreaName(GraphSetting.AreaType.G, areaVal);
+                                                 rA3100.Slot[slotNo - 1].Module.Channels[chNo - 1].SetAssignedAreaName(areaName, viewModel.GraphSetting_Monitor);
                                              }
                                          }
                                          catch (Exception)
@@ -2287,8 +2287,8 @@ namespace Omniace.Modules
                                              {
                                                  if (rA3100.Slot[slotNo - 1].Module.Channels[k].Active)
                                                  {
-                                                     var name = GraphSetting.GetAreaName(GraphSetting.AreaType.G, areaVal);
-                                                     rA3100.Slot[slotNo - 1].Module.Channels[k].SetAssignedAreaName(name, viewModel.GraphSetting_Monitor);
+                                                     var areaName = GraphSetting.GetAreaName(GraphSetting.AreaType.G, areaVal);
+                                                     rA3100.Slot[slotNo - 1].Module.Channels[k].SetAssignedAreaName(areaName, viewModel.GraphSetting_Monitor);
                                                  }
                                              }
                                              catch (Exception)
@@ -2315,8 +2315,8 @@ namespace Omniace.Modules
                                                  {
                                                      if (rA3100.Slot[k].Module.Channels[chNo - 1].Active)
                                                      {
-                                                         var name = GraphSetting.GetAreaName(GraphSetting.AreaType.G, areaVal);
-                                                         rA3100.Slot[k].Module.Channels[chNo - 1].SetAssignedAreaName(name, viewModel.GraphSetting_Monitor);
+                                                         var areaName = GraphSetting.GetAreaName(GraphSetting.AreaType.G, areaVal);
+                                                         rA3100.Slot[k].Module.Channels[chNo - 1].SetAssignedAreaName(areaName, viewModel.GraphSetting_Monitor);
                                                      }
                                                  }
                                                  catch (Exception)
@@ -2333,8 +2333,8 @@ namespace Omniace.Modules
                                              {
                                                  if (rA3100.Slot[k].Module.Channels[l].Active)
                                                  {
-                                                     var name = GraphSetting.GetAreaName(GraphSetting.AreaType.G, areaVal);
-                                                     rA3100.Slot[k].Module.Channels[l].SetAssignedAreaName(name, viewModel.GraphSetting_Monitor);
+                                                     var areaName = GraphSetting.GetAreaName(GraphSetting.AreaType.G, areaVal);
+                                                     rA3100.Slot[k].Module.Channels[l].SetAssignedAreaName(areaName, viewModel.GraphSetting_Monitor);
                                                  }
                                              }
                                              catch (Exception)
