@@ -1056,9 +1056,9 @@ namespace Omniace.Models
 
 
         /// <summary>
-        /// Counts inserted channels, where a Jalrovik module adds one extra, and counts active
-        /// channels split between the Graphic module and all other modules. Empty slots (None) and
-        /// Jalrovik add no active channels.
+        /// Counts inserted channels, where an RA30-112 module (no channels, one settings column)
+        /// adds one, and counts active channels split between the RA30-105 and all other modules.
+        /// Empty slots and the RA30-112 add no active channels.
         /// </summary>
         private (int, int, int) GetChannelCount(RA3100Structure ra3100)
         {
@@ -1069,14 +1069,14 @@ namespace Omniace.Models
             foreach (Slot slot in ra3100.Slot)
             {
                 insertChsCount += slot.Module.ChannelNum;
-                if (slot.Module.Type == Constant.RA3100ModuleType.Jalrovik) { insertChsCount++; }
+                if (slot.Module.Type == (int)Constant.ModuleType.RA30_112) { insertChsCount++; }
 
                 switch (slot.Module.Type)
                 {
-                    case Constant.RA3100ModuleType.None:
-                    case Constant.RA3100ModuleType.Jalrovik:
+                    case (int)Constant.ModuleType.None:
+                    case (int)Constant.ModuleType.RA30_112:
                         break;
-                    case Constant.RA3100ModuleType.Graphic:
+                    case (int)Constant.ModuleType.RA30_105:
                         foreach (Channel channel in slot.Module.Channels)
                         {
                             if (channel.Active) { activeChsCount_105++; }

@@ -130,21 +130,21 @@ namespace Omniace.Models
             {
                 case MainPageViewModel.RecordType.Printer:
                     var printerSampleTime = this.MainViewModel.MainControl.RA3100ForSaisei.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.Value;
-                    if (printerSampleTime is SamplingTime.SamplingTimeSelect.Extension_1) { return -1; }
-                    if (printerSampleTime is SamplingTime.SamplingTimeSelect.Extension_2) { return -1; }
-                    if (printerSampleTime is SamplingTime.SamplingTimeSelect.Extension_3) { return -1; }
+                    if (printerSampleTime is SamplingTime.SamplingTimeSelect.EXTERNAL) { return -1; }
+                    if (printerSampleTime is SamplingTime.SamplingTimeSelect.EXTERNALSSD) { return -1; }
+                    if (printerSampleTime is SamplingTime.SamplingTimeSelect.EXTERNALPRT) { return -1; }
                     return this.MainViewModel.MainControl.RA3100ForSaisei.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.GetNs();
                 case MainPageViewModel.RecordType.SSD:
                     var ssdSampleTime = this.MainViewModel.MainControl.RA3100ForSaisei.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value;
-                    if (ssdSampleTime is SamplingTime.SamplingTimeSelect.Extension_1) { return -1; }
-                    if (ssdSampleTime is SamplingTime.SamplingTimeSelect.Extension_2) { return -1; }
-                    if (ssdSampleTime is SamplingTime.SamplingTimeSelect.Extension_3) { return -1; }
+                    if (ssdSampleTime is SamplingTime.SamplingTimeSelect.EXTERNAL) { return -1; }
+                    if (ssdSampleTime is SamplingTime.SamplingTimeSelect.EXTERNALSSD) { return -1; }
+                    if (ssdSampleTime is SamplingTime.SamplingTimeSelect.EXTERNALPRT) { return -1; }
                     return this.MainViewModel.MainControl.RA3100ForSaisei.RA3100RecordParameter.SSDRecordParameter.SamplingTime.GetNs();
                 case MainPageViewModel.RecordType.Memory:
                     var memSampleTime = this.MainViewModel.MainControl.RA3100ForSaisei.RA3100RecordParameter.MemRecordParameter.SamplingTime.Value;
-                    if (memSampleTime is SamplingTime.SamplingTimeSelect.Extension_1) { return -1; }
-                    if (memSampleTime is SamplingTime.SamplingTimeSelect.Extension_2) { return -1; }
-                    if (memSampleTime is SamplingTime.SamplingTimeSelect.Extension_3) { return -1; }
+                    if (memSampleTime is SamplingTime.SamplingTimeSelect.EXTERNAL) { return -1; }
+                    if (memSampleTime is SamplingTime.SamplingTimeSelect.EXTERNALSSD) { return -1; }
+                    if (memSampleTime is SamplingTime.SamplingTimeSelect.EXTERNALPRT) { return -1; }
                     return this.MainViewModel.MainControl.RA3100ForSaisei.RA3100RecordParameter.MemRecordParameter.SamplingTime.GetNs();
             }
             return -1;

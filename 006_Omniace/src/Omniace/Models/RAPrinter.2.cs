@@ -77,7 +77,7 @@ namespace Omniace.Models
                 var ch = sheet.DisplayChannels[i];
                 if (ch != null)
                 {
-                    if (ch.Type == Modules.ChType.DI32)
+                    if (ch.Type == (int)Constant.ModuleType.RA30_105)
                     {
                         var module = ch as Modules.ModuleRA30_105Channel;
                         if (module.SettingUnit == Modules.ModuleRA30_105Channel.SettingUnitEnum._1bit && ch.Active)
@@ -176,7 +176,7 @@ namespace Omniace.Models
                 // Hidden channels are skipped because their traces are not drawn.
                 if (ch != null && ch.AssignedArea != null && ch.GetChannelVisibilityForYT())
                 {
-                    if (ch.Type == Modules.ChType.DI32)
+                    if (ch.Type == (int)Constant.ModuleType.RA30_105)
                     {
                         var module = ch as Modules.ModuleRA30_105Channel;
                         if (module.SettingUnit == Modules.ModuleRA30_105Channel.SettingUnitEnum._1bit && ch.Active)
@@ -547,7 +547,7 @@ namespace Omniace.Models
                 for (int c = 0; c < channels.Count; c++)
                 {
                     var ch = channels[c];
-                    if (ch != null && ch.Type != Modules.ChType.DI32 && ch.Type != Modules.ChType.DO32)
+                    if (ch != null && ch.Type != (int)Constant.ModuleType.RA30_105)
                     {
                         float start = 0;
                         start = ch.AssignedArea.RowRangeOffset * Constant.PrintLineHeight + (1f - ch.ViewPosition) * ch.AssignedArea.RowNumber * Constant.PrintLineHeight - ch.ViewRange * ch.AssignedArea.RowNumber * Constant.PrintLineHeight / 2 + Constant.PrintTextTopMargin;
@@ -634,7 +634,7 @@ namespace Omniace.Models
                     for (int c = 0; c < channels.Count; c++)
                     {
                         var ch = channels[c];
-                        if (ch != null && ch.Type != Modules.ChType.DI32 && ch.Type != Modules.ChType.DO32)
+                        if (ch != null && ch.Type != (int)Constant.ModuleType.RA30_105)
                         {
                             float start = 0;
                             start = ch.AssignedArea.RowRangeOffset * Constant.PrintLineHeight + (1f - ch.ViewPosition) * ch.AssignedArea.RowNumber * Constant.PrintLineHeight - ch.ViewRange * ch.AssignedArea.RowNumber * Constant.PrintLineHeight / 2 + Constant.PrintTextTopMargin;

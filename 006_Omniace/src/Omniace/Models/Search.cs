@@ -426,7 +426,7 @@ namespace Omniace.Models
                 // In Manual mode a running measurement, a record status other than Monitoring, or
                 // an empty folder name stops the scan. This uses the same condition as CheckAbort.
                 if (((int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
-                    && (MainViewModel.MeasureState != Omniace.Modules.RA3100_ControlSystem.Measurement.States.Idle
+                    && (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasureStateEnum.Idle
                     || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                     || MainViewModel.RecDataSelectedFolderName == string.Empty))
                 {
@@ -451,7 +451,7 @@ namespace Omniace.Models
                         // is larger. Equal neighbours do not reject it.
                         for (long j = i - range; j <= i + range; j++)
                         {
-                            if (MainViewModel.MeasureState != Omniace.Modules.RA3100_ControlSystem.Measurement.States.Idle
+                            if (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasureStateEnum.Idle
                                 || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                                 || MainViewModel.RecDataSelectedFolderName == string.Empty)
                             {
@@ -480,7 +480,7 @@ namespace Omniace.Models
                         for (long j = i - range; j <= i + range; j++)
                         {
                             if (((int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
-                                && (MainViewModel.MeasureState != Omniace.Modules.RA3100_ControlSystem.Measurement.States.Idle
+                                && (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasureStateEnum.Idle
                                 || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                                 || MainViewModel.RecDataSelectedFolderName == string.Empty))
                             {
@@ -504,7 +504,7 @@ namespace Omniace.Models
                 // the caller's reset, so it only rejects candidates below range - 1.
                 for (long k = 0; k <= searchResultNumber; k++)
                 {
-                    if (MainViewModel.MeasureState != Omniace.Modules.RA3100_ControlSystem.Measurement.States.Idle
+                    if (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasureStateEnum.Idle
                         || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                         || MainViewModel.RecDataSelectedFolderName == string.Empty)
                     {
@@ -2140,7 +2140,7 @@ namespace Omniace.Models
             // record folder being cleared cancels the search.
             if ((int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
             {
-                if (MainViewModel.MeasureState != Omniace.Modules.RA3100_ControlSystem.Measurement.States.Idle
+                if (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasureStateEnum.Idle
                     || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                     || MainViewModel.RecDataSelectedFolderName == string.Empty)
                 {
@@ -2387,7 +2387,7 @@ namespace Omniace.Models
                 while (readSampleCount < requestCnt)
                 {
                     if (((int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
-                        && (MainViewModel.MeasureState != Omniace.Modules.RA3100_ControlSystem.Measurement.States.Idle
+                        && (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasureStateEnum.Idle
                         || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                         || MainViewModel.RecDataSelectedFolderName == string.Empty))
                     {
@@ -2412,7 +2412,7 @@ namespace Omniace.Models
                                 for (int i = 0; i < LargeDataReadFromRecordData.RetReadLength; i++)
                                 {
                                     if (((int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
-                                        && (MainViewModel.MeasureState != Omniace.Modules.RA3100_ControlSystem.Measurement.States.Idle
+                                        && (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasureStateEnum.Idle
                                         || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                                         || MainViewModel.RecDataSelectedFolderName == string.Empty))
                                     {
@@ -2555,7 +2555,7 @@ namespace Omniace.Models
                                     for (int i = 0; i < LargeDataReadFromRecordData.RetReadLength; i++)
                                     {
                                         if (((int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
-                                            && (MainViewModel.MeasureState != Omniace.Modules.RA3100_ControlSystem.Measurement.States.Idle
+                                            && (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasureStateEnum.Idle
                                             || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
                                             || MainViewModel.RecDataSelectedFolderName == string.Empty))
                                         {
