@@ -734,6 +734,18 @@ namespace Omniace.Models
         public static readonly int ModeIntervalGraph = 2;
 
         /// <summary>
+        /// Values of the RecordActive field of the printer, SSD and memory record parameters: off,
+        /// on, and 2 for the SSD's real-time (window) recording, which for the memory is the
+        /// endless recording.
+        /// </summary>
+        public static class RecordEnableFlag
+        {
+            public const int Disable = 0;
+            public const int Enable = 1;
+            public const int RealTimeRecord = 2;
+        }
+
+        /// <summary>
         /// Signals drawn from one RA30-105 channel in 8-channel mode: one per bit of its pulse byte.
         /// </summary>
         public static readonly int maxDisplayChCountInOneRafuCh = 8;

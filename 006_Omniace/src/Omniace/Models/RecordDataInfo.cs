@@ -266,7 +266,7 @@ namespace Omniace.Models
         public static RecordTargetEnum GetRecordTarget(RA3100Structure ra3100)
         {
             bool isValidPrintRecord = false;
-            if(ra3100.RA3100RecordParameter.PrinterRecordParameter.RecordActive == ConstantData.RecordEnableFlag.Enable)
+            if(ra3100.RA3100RecordParameter.PrinterRecordParameter.RecordActive == Constant.RecordEnableFlag.Enable)
             {
                 // Ext.の場合はそのまま返す
                 if (ra3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.Value == SamplingTime.SamplingTimeSelect.EXTERNALPRT ||
@@ -280,7 +280,7 @@ namespace Omniace.Models
                 isValidPrintRecord = true;
             }
 
-            if(ra3100.RA3100RecordParameter.SSDRecordParameter.RecordActive == ConstantData.RecordEnableFlag.RealTimeRecord)
+            if(ra3100.RA3100RecordParameter.SSDRecordParameter.RecordActive == Constant.RecordEnableFlag.RealTimeRecord)
             {
                 // A real-time SSD recording reports SSDWindow alone, even when printer recording
                 // was enabled.
@@ -288,7 +288,7 @@ namespace Omniace.Models
             }
 
             bool isValidSsdRecord = false;
-            if (ra3100.RA3100RecordParameter.SSDRecordParameter.RecordActive == ConstantData.RecordEnableFlag.Enable)
+            if (ra3100.RA3100RecordParameter.SSDRecordParameter.RecordActive == Constant.RecordEnableFlag.Enable)
             {
                 // Ext.の場合はそのまま返す
                 if (ra3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value == SamplingTime.SamplingTimeSelect.EXTERNALSSD ||
@@ -300,7 +300,7 @@ namespace Omniace.Models
                 isValidSsdRecord = true;
             }
 
-            bool isValidMemoryRecord = ra3100.RA3100RecordParameter.MemRecordParameter.RecordActive == ConstantData.RecordEnableFlag.Enable;
+            bool isValidMemoryRecord = ra3100.RA3100RecordParameter.MemRecordParameter.RecordActive == Constant.RecordEnableFlag.Enable;
 
             RecordTargetEnum recTarget = RecordTargetEnum.None;
             if (isValidPrintRecord) { recTarget |= RecordTargetEnum.Print; }
@@ -314,7 +314,7 @@ namespace Omniace.Models
             MainPageViewModel.SamplingDisplayModeEnum samplingDisplay)
         {
             var printerRecParameter = ra3100.RA3100RecordParameter.PrinterRecordParameter;
-            if (printerRecParameter.RecordActive == ConstantData.RecordEnableFlag.Enable)
+            if (printerRecParameter.RecordActive == Constant.RecordEnableFlag.Enable)
             {
                 // Digit type 2 is used whenever the printer's any-speed mode is on, regardless of
                 // the display mode. Otherwise display mode 0 gives 0 and any other mode gives 1.
@@ -332,7 +332,7 @@ namespace Omniace.Models
         public static (string text, string dataType) GetSSDSamplingTime(RA3100Structure ra3100,
             MainPageViewModel.SamplingDisplayModeEnum samplingDisplay)
         {
-            if (ra3100.RA3100RecordParameter.SSDRecordParameter.RecordActive == ConstantData.RecordEnableFlag.Enable)
+            if (ra3100.RA3100RecordParameter.SSDRecordParameter.RecordActive == Constant.RecordEnableFlag.Enable)
             {
                 return (ra3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.ToString((int)samplingDisplay == 0 ? 0 : 1),
                     Enum2TextConverter.GetEnumDescription(ra3100.RA3100RecordParameter.SSDRecordParameter.DataType));
@@ -345,7 +345,7 @@ namespace Omniace.Models
         {
             // Memory is treated as active for any state other than Disable. The printer and SSD
             // checks instead require exactly Enable.
-            if (ra3100.RA3100RecordParameter.MemRecordParameter.RecordActive != ConstantData.RecordEnableFlag.Disable)
+            if (ra3100.RA3100RecordParameter.MemRecordParameter.RecordActive != Constant.RecordEnableFlag.Disable)
             {
                 return (ra3100.RA3100RecordParameter.MemRecordParameter.SamplingTime.ToString((int)samplingDisplay == 0 ? 0 : 1),
                     ResourceLoader.GetForViewIndependentUse().GetString("SampleDataType_Normal_"),
