@@ -9,9 +9,7 @@ using Windows.UI.Popups;
 using Microsoft.Graphics.Canvas;
 using Windows.UI.Xaml;
 using static Omniace.Models.Constant;
-using static Omniace.Models.RAFileConverter;
 using static System.Math;
-using static Omniace.Interface.IUSB;
 using System.Runtime.CompilerServices;
 
 namespace Omniace.Models

@@ -459,12 +459,12 @@ namespace Omniace.Models
             {
                 if (slot.Status is Slot.SlotStatus.Inserted or Slot.SlotStatus.NewInserted)
                 {
-                    //動的モジュールは追加しない
-                    if (slot.Module.Type != Omniace.Modules.ModuleType.Dynamic)
+                    //動的モジュールは追加しない (the remote RA30-112 records no data; RA30-105 channels are on/off signals)
+                    if (slot.Module.Type != (int)Constant.ModuleType.RA30_112)
                     {
                         foreach (Channel ch in slot.Module.Channels)
                         {
-                            if (ch.Type != Omniace.Modules.ChannelType.OnOff && ch.Active)
+                            if (ch.Type != (int)Constant.ModuleType.RA30_105 && ch.Active)
                             {
                                 AllChannels.Add(ch);
                                 CustomChannels.Add(ch);
