@@ -31,36 +31,36 @@ namespace Omniace.ViewModels
 	{
 		private async Task LoadAllSettingDataAsync(StorageFolder folderPath)
 		{
-			await LoadGUIMonitorFile(folderPath);
+			await LoadGUIMonitorFile(folderPath, ParameterFolder);
 
 #if Monitor15slot
 #else
 			PramInitModule(MainControl.RA3100.Slot);
 #endif
-			await LoadGUISettingKiroku(folderPath);
-			await LoadGUISettingPrintFile(folderPath);
-			_ = await LoadGUISettingPrintHeaderFile(folderPath, @"GUISettingPrintHeader.txt");
-			_ = await LoadGUISettingPrintAnnotationFile(folderPath, @"GUISettingPrintAnnotation.txt");
-			_ = await LoadGUISettingPrintFooterFile(folderPath, @"GUISettingPrintFooter.txt");
-			await LoadGUISettingDisplayFile(folderPath);
-			await XyBase.LoadSettingFile(folderPath);
-			await FFT.LoadSettingFile(folderPath);
-			await GraphSetting_Monitor.LoadSettingFile(folderPath);
-			await ScaleSetting_Monitor.LoadSettingFile(folderPath);
-			await MainControl.RA3100.RA3100Server.LoadSettingFile(folderPath);
+			await LoadGUISettingKiroku(folderPath, ParameterFolder, 1);
+			await LoadGUISettingPrintFile(folderPath, 1, ParameterFolder);
+			_ = await LoadGUISettingPrintHeaderFile(folderPath, @"GUISettingPrintHeader.txt", 1, ParameterFolder);
+			_ = await LoadGUISettingPrintAnnotationFile(folderPath, @"GUISettingPrintAnnotation.txt", 1, ParameterFolder);
+			_ = await LoadGUISettingPrintFooterFile(folderPath, @"GUISettingPrintFooter.txt", 1, ParameterFolder);
+			await LoadGUISettingDisplayFile(folderPath, 1, ParameterFolder);
+			await XyBase.LoadSettingFile(folderPath, 1, ParameterFolder);
+			await FFT.LoadSettingFile(folderPath, 1, ParameterFolder);
+			await GraphSetting_Monitor.LoadSettingFile(folderPath, ParameterFolder);
+			await ScaleSetting_Monitor.LoadSettingFile(folderPath, ParameterFolder);
+			await MainControl.RA3100.RA3100Server.LoadSettingFile(folderPath, ParameterFolder);
 
 			MainControl.RA3100.MakeChannelGraphSetting(GraphSetting_Monitor);
 
-			await LoadGUISettingOther(folderPath);
-			await LoadGUISettingCommunicationFile(folderPath);
-			await LoadGUIUnitOtherFile(folderPath);
-			await DigitalView_Monitor.LoadSettingFile(folderPath);
+			await LoadGUISettingOther(folderPath, 1, ParameterFolder);
+			await LoadGUISettingCommunicationFile(folderPath, ParameterFolder);
+			await LoadGUIUnitOtherFile(folderPath, ParameterFolder);
+			await DigitalView_Monitor.LoadSettingFile(folderPath, ParameterFolder);
 		}
 
 		private async Task LoadAllSettingDataParameterAsync(StorageFolder folderPath)
 		{
 			await Models.RecordData.MakeSlotsGUIAsync(folderPath, MainControl.RA3100.Slot, 1, MainControl.RA3100.ConversionUnitsCustomList);
-			await LoadGUISettingKiroku(folderPath, ParameterFolder);
+			await LoadGUISettingKiroku(folderPath, ParameterFolder, 1);
 			await LoadGUISettingPrintFile(folderPath, 1, ParameterFolder);
 			_ = await LoadGUISettingPrintHeaderFile(folderPath, @"GUISettingPrintHeader.txt", 1, ParameterFolder);
 			_ = await LoadGUISettingPrintAnnotationFile(folderPath, @"GUISettingPrintAnnotation.txt", 1, ParameterFolder);
@@ -84,16 +84,16 @@ namespace Omniace.ViewModels
 				await Recovery(folderPath);
 
 			if (restorItems.HasFlag(UctlRestorSelectionDialog.RestorItemsEnum.Connection))
-				await MainControl.RA3100.RA3100Server.LoadSettingFile(folderPath);
+				await MainControl.RA3100.RA3100Server.LoadSettingFile(folderPath, ParameterFolder);
 
 			if (restorItems.HasFlag(UctlRestorSelectionDialog.RestorItemsEnum.DataTransfer))
-				await LoadGUISettingCommunicationFile(folderPath);
+				await LoadGUISettingCommunicationFile(folderPath, ParameterFolder);
 
 			if (restorItems.HasFlag(UctlRestorSelectionDialog.RestorItemsEnum.View))
-				await LoadGUISettingDisplayFile(folderPath);
+				await LoadGUISettingDisplayFile(folderPath, 1, ParameterFolder);
 
 			if (restorItems.HasFlag(UctlRestorSelectionDialog.RestorItemsEnum.Other))
-				await LoadGUIUnitOtherFile(folderPath);
+				await LoadGUIUnitOtherFile(folderPath, ParameterFolder);
 
 			if (restorItems.HasFlag(UctlRestorSelectionDialog.RestorItemsEnum.TimeZoom))
 				TimeZoneInfo.ClearCachedData();//登錄檔的timezone時間資料新版，舊的需要用這個方法刷資料

@@ -1,3 +1,5 @@
+using System.Text;
+using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
@@ -75,6 +77,16 @@ namespace Omniace.ViewModels
         #endregion
 
         #region 設定保存、設定読込のデリゲート
+        /// <summary>フォルダへ設定を保存する (target: 0 記録データ、1 ユーザ設定、2 記録フォルダ)</summary>
+        public delegate Task TaskStorageFolderDelegate(StorageFolder folder, int target);
+
+        /// <summary>フォルダから設定を読み込む (無ければ二番目のフォルダから、target は保存と同じ)</summary>
+        public delegate Task TaskStorageFolderStorageFolderBoolDelegate(StorageFolder folder, StorageFolder secondFolder, int target);
+
+        public delegate void VoidStringBuilderDeletate(StringBuilder sb);
+
+        public delegate void VoidProfileDeletate(Profile file);
+
         /// <summary>
         /// 保存デリゲート
         /// </summary>
