@@ -634,10 +634,10 @@ namespace Omniace.Models
                 if (App.UIFMode.Mode == UIFMode.mode.Standalone)
                 {
                     await RecordData.MakeSlotsGUIAsync(
-                        settingFolder: mainPaveViewModel.SettingFolder,
+                        folderPath: mainPaveViewModel.SettingFolder,
                          slots: rA3100.Slot,
-                         index: 0,
-                         conversionUnitsCustomList: rA3100.ConversionUnitsCustomList
+                         mode: 0,
+                         unitCustomList: rA3100.ConversionUnitsCustomList
                          );
                 }
 
