@@ -1782,6 +1782,27 @@ namespace Omniace.ViewModels
 
         int _RecordDataCount;
 
+        /// <summary>記録データ一覧の表示中のページ番号 (0 から)</summary>
+        public int RecordDataPageNo
+        {
+            get => _RecordDataPageNo;
+            set => SetProperty(ref _RecordDataPageNo, value);
+        }
+
+        /// <summary>記録データ一覧のページ数</summary>
+        public int RecordDataPageCount
+        {
+            get => _RecordDataPageCount;
+            set => SetProperty(ref _RecordDataPageCount, value);
+        }
+
+        /// <summary>記録データの件数</summary>
+        public int RecordDataCount
+        {
+            get => _RecordDataCount;
+            set => SetProperty(ref _RecordDataCount, value);
+        }
+
         /// <summary>
         /// ロードした記録データの範囲の表示用
         /// </summary>
