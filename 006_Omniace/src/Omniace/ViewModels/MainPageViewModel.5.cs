@@ -25,7 +25,6 @@ using Windows.UI.Xaml.Navigation;
 using UwpGBM;
 using path = System.IO.Path;
 using directory = System.IO.Directory;
-using file = System.IO.File;
 using Windows.Networking;
 using System.Net.NetworkInformation;
 using Microsoft.Graphics.Canvas.Geometry;
