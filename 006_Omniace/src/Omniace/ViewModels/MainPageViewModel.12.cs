@@ -532,7 +532,10 @@ namespace Omniace.ViewModels
         {
             Windows.ApplicationModel.Resources.ResourceLoader _rscLoader = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse();
             string title = _rscLoader.GetString("ErrSelRecForderTitle");
-            await Messages.CommonMessageDialog.ShowAsync(title, text);
+            using (UctlDialogBox dialog = new UctlDialogBox(this))
+            {
+                await dialog.ShowDialogAsync(title, text, UctlDialogBox.Buttons.OK, false);
+            }
 
             // After the error dialog, the storage folder is fetched again and the root is searched
             // again. A failure to get the folder is swallowed.
