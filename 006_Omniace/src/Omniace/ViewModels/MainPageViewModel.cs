@@ -1,3 +1,5 @@
+using System.Text;
+using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
@@ -75,6 +77,16 @@ namespace Omniace.ViewModels
         #endregion
 
         #region 設定保存、設定読込のデリゲート
+        /// <summary>フォルダへ設定を保存する (target: 0 記録データ、1 ユーザ設定、2 記録フォルダ)</summary>
+        public delegate Task TaskStorageFolderDelegate(StorageFolder folder, int target);
+
+        /// <summary>フォルダから設定を読み込む (無ければ二番目のフォルダから、target は保存と同じ)</summary>
+        public delegate Task TaskStorageFolderStorageFolderBoolDelegate(StorageFolder folder, StorageFolder secondFolder, int target);
+
+        public delegate void VoidStringBuilderDeletate(StringBuilder sb);
+
+        public delegate void VoidProfileDeletate(Profile file);
+
         /// <summary>
         /// 保存デリゲート
         /// </summary>
@@ -1769,6 +1781,27 @@ namespace Omniace.ViewModels
         int _RecordDataPageCount;
 
         int _RecordDataCount;
+
+        /// <summary>記録データ一覧の表示中のページ番号 (0 から)</summary>
+        public int RecordDataPageNo
+        {
+            get => _RecordDataPageNo;
+            set => SetProperty(ref _RecordDataPageNo, value);
+        }
+
+        /// <summary>記録データ一覧のページ数</summary>
+        public int RecordDataPageCount
+        {
+            get => _RecordDataPageCount;
+            set => SetProperty(ref _RecordDataPageCount, value);
+        }
+
+        /// <summary>記録データの件数</summary>
+        public int RecordDataCount
+        {
+            get => _RecordDataCount;
+            set => SetProperty(ref _RecordDataCount, value);
+        }
 
         /// <summary>
         /// ロードした記録データの範囲の表示用
