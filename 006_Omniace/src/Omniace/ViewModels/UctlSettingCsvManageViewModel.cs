@@ -357,7 +357,7 @@ namespace Omniace.ViewModels
         public async void UpdateMediaCsvInfos()
         {
             // 外部ドライブの場合
-            if (ViewModel.MediaSelectType == MediaSelectType.ExternalDrive)
+            if (ViewModel.MediaSelectType == MainPageViewModel.SelectMediaTypeEnum.Control)
             {
                 // メディアリストを更新する
                 await UpdateMediaList(ViewModel.CopyDestination, true);
@@ -507,7 +507,7 @@ namespace Omniace.ViewModels
         public async void SetCopyModeEvent()
         {
             // 外部ドライブとFTPで分ける
-            if (ViewModel.MediaSelectType == MediaSelectType.ExternalDrive)
+            if (ViewModel.MediaSelectType == MainPageViewModel.SelectMediaTypeEnum.Control)
             {
                 await UpdateMediaList(ViewModel.CopyDestination, true);
             }
@@ -617,7 +617,7 @@ namespace Omniace.ViewModels
                     firstViewFlag_MediaCsvList = false;
 
                     // 外部ドライブとFTPで分ける
-                    if (ViewModel.MediaSelectType == MediaSelectType.ExternalDrive)
+                    if (ViewModel.MediaSelectType == MainPageViewModel.SelectMediaTypeEnum.Control)
                     {
                         // Fire and forget: the pivot handler does not wait for the media list, and
                         // errors are logged inside the update method.

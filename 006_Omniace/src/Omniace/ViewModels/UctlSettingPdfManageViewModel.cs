@@ -204,7 +204,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public async void UpdateMediaPdfInfos()
         {
-            if (ViewModel.MediaSelectType == MediaSelectTypeEnum.Default)
+            if (ViewModel.MediaSelectType == MainPageViewModel.SelectMediaTypeEnum.Control)
                 await UpdateMediaList(ViewModel.CopyDestination, true);
             else
                 await UpdateFTPMediaList(1);
@@ -316,7 +316,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public async void SetCopyModeEvent()
         {
-            if (ViewModel.MediaSelectType == MediaSelectTypeEnum.Default)
+            if (ViewModel.MediaSelectType == MainPageViewModel.SelectMediaTypeEnum.Control)
                 await UpdateMediaList(ViewModel.CopyDestination, true);
             else
                 await UpdateFTPMediaList(1);
@@ -378,7 +378,7 @@ namespace Omniace.ViewModels
                     if (firstViewFlag_MediaPdfList)
                     {
                         firstViewFlag_MediaPdfList = false;
-                        if (ViewModel.MediaSelectType == MediaSelectTypeEnum.Default)
+                        if (ViewModel.MediaSelectType == MainPageViewModel.SelectMediaTypeEnum.Control)
                             UpdateMediaList(ViewModel.CopyDestination, true);
                         else
                             UpdateFTPMediaList(1);
