@@ -195,7 +195,7 @@ namespace Omniace.ViewModels
                         // for the current mode; in any other case the change is ignored.
                         if (ViewModel.VisibilitySettingKiroku == Visibility.Visible &&
                             ViewModel.KirokuPivotSelectedIndex == Constant.SettingKirokuPivotIndex_ChList &&
-                            ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(Constant.Module_RA30_113, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
+                            ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_113, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
                         {
                             UpdateView(); //表示値を更新する
                             UpdateIsReadOnly(); //ReadOnly状態の更新
@@ -203,14 +203,14 @@ namespace Omniace.ViewModels
                         break;
                     case nameof(MainPageViewModel.KirokuPivotSelectedIndex):
                         if (ViewModel.KirokuPivotSelectedIndex == Constant.SettingKirokuPivotIndex_ChList &&
-                            ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(Constant.Module_RA30_113, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
+                            ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_113, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
                         {
                             UpdateView(); //表示値を更新する
                             UpdateIsReadOnly(); //ReadOnly状態の更新
                         }
                         break;
                     case nameof(MainPageViewModel.SettingChListPivotSelectedIndex):
-                        if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(Constant.Module_RA30_113, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
+                        if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_113, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)))
                         {
                             UpdateView(); //表示値を更新する
                             UpdateIsReadOnly(); //ReadOnly状態の更新
@@ -239,7 +239,7 @@ namespace Omniace.ViewModels
             // This handler is shared by every module page, so it acts only when this module's
             // sub-pivot is current and a slot exists. It changes the model channels and not the
             // rows; the rows pick the change up on their next UpdateView.
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(Constant.Module_RA30_113, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)) && SlotNo != -1)
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_113, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)) && SlotNo != -1)
             {
                 Slot target_slot = Slots[SlotNo];
                 if (target_slot.Module.Type == Constant.Module_RA30_113)
@@ -262,7 +262,7 @@ namespace Omniace.ViewModels
         {
             // This is the release handler. It has the same guard as the select-all handler and
             // clears the batch mark on the model channels.
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(Constant.Module_RA30_113, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)) && SlotNo != -1)
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_113, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)) && SlotNo != -1)
             {
                 Slot target_slot = Slots[SlotNo];
                 if (target_slot.Module.Type == Constant.Module_RA30_113)

@@ -299,7 +299,7 @@ namespace Omniace.ViewModels
         private void ViewModel_SettingChListAllReleaceButtonClickEvent(object sender, EventArgs e)
         {
             // SlotNo -1 means this view has no slot, so there are no channels to touch.
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(Constant.Module.RA30_104, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && !(SlotNo is -1))
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_104, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && !(SlotNo is -1))
             {
                 Slot slot = Slots[SlotNo];
 
@@ -319,7 +319,7 @@ namespace Omniace.ViewModels
         /// </summary>
         private void ViewModel_SettingChListAllChoiceButtonClickEvent(object sender, EventArgs e)
         {
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(Constant.Module.RA30_104, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && !(SlotNo is -1))
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_104, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && !(SlotNo is -1))
             {
                 Slot slot = Slots[SlotNo];
 

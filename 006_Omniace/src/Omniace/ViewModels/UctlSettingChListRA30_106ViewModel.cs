@@ -665,7 +665,7 @@ namespace Omniace.ViewModels
                             // 記録 と チャネル一覧
                             if (ViewModel.VisibilitySettingKiroku == Visibility.Visible &&
                                 ViewModel.KirokuPivotSelectedIndex == Constant.SettingKirokuPivotIndex_ChList &&
-                                ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(Constant.SlotModuleType_RA30_106,
+                                ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_106,
                                 ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay))
                             {
                                 // Values are reloaded before the read-only flags are set, which
@@ -679,7 +679,7 @@ namespace Omniace.ViewModels
                         {
                             // 記録 と チャネル一覧
                             if (ViewModel.KirokuPivotSelectedIndex == Constant.SettingKirokuPivotIndex_ChList &&
-                               ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(Constant.SlotModuleType_RA30_106, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay))
+                               ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_106, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay))
                             {
                                 UpdateView();
                                 UpdateIsReadOnly();
@@ -689,7 +689,7 @@ namespace Omniace.ViewModels
                     case nameof(ViewModel.SettingChListPivotSelectedIndex):
                         {
                             // SlotNoと一致しているPivotが変更した場合に画面を更新する
-                            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(Constant.SlotModuleType_RA30_106, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay))
+                            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_106, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay))
                             {
                                 UpdateView();
                                 UpdateIsReadOnly();
@@ -706,7 +706,7 @@ namespace Omniace.ViewModels
         private void ViewModel_SettingChListAllReleaceButtonClickEvent(object sender, EventArgs e)
         {
             // SlotNoと一致しているPivotが選択されている場合
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(Constant.SlotModuleType_RA30_106, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay))
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_106, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay))
             {
                 // モジュール確認
                 if (SlotNo != -1)
@@ -714,7 +714,7 @@ namespace Omniace.ViewModels
                     Slot slot = Slots[SlotNo];
                     // Only an RA30-106 module is touched, because another module type can sit in
                     // the same slot.
-                    if (slot.Module.Type == Constant.SlotModuleType_RA30_106)
+                    if (slot.Module.Type == (int)Constant.ModuleType.RA30_106)
                     {
                         foreach (var item in slot.Module.Channels)
                         {
@@ -731,13 +731,13 @@ namespace Omniace.ViewModels
         private void ViewModel_SettingChListAllChoiceButtonClickEvent(object sender, EventArgs e)
         {
             // SlotNoと一致しているPivotが選択されている場合
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(Constant.SlotModuleType_RA30_106, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay))
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_106, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay))
             {
                 // モジュール確認
                 if (SlotNo != -1)
                 {
                     Slot slot = Slots[SlotNo];
-                    if (slot.Module.Type == Constant.SlotModuleType_RA30_106)
+                    if (slot.Module.Type == (int)Constant.ModuleType.RA30_106)
                     {
                         foreach (var item in slot.Module.Channels)
                         {
@@ -1110,7 +1110,7 @@ namespace Omniace.ViewModels
             Slot slot = Slots[SlotNo];
             // Only an RA30-106 slot is reloaded, because every Channel is cast to
             // ModuleRA30_106Channel below.
-            if (slot.Module.Type == Constant.SlotModuleType_RA30_106)
+            if (slot.Module.Type == (int)Constant.ModuleType.RA30_106)
             {
                 // 表示を更新する
                 for (int i = 0; i < Chs.Count; i++)
@@ -1155,7 +1155,7 @@ namespace Omniace.ViewModels
                 int moduleType = Slots[SlotNo].Module.Type;
                 // Is106 stays false for other module types, so their rows keep default setting
                 // values.
-                if (moduleType == Constant.SlotModuleType_RA30_106)
+                if (moduleType == (int)Constant.ModuleType.RA30_106)
                 {
                     Is106 = true;
                 }
@@ -1282,7 +1282,7 @@ namespace Omniace.ViewModels
             for (int i = 0; i < Constant.SlotNum; i++)
             {
                 // モジュール確認
-                if (Slots[i].Module.Type == Constant.SlotModuleType_RA30_106)
+                if (Slots[i].Module.Type == (int)Constant.ModuleType.RA30_106)
                 {
                     // チャネル設定確認
                     for (int j = 0; j < Slots[i].Module.Channels.Length; j++)
