@@ -242,7 +242,7 @@ namespace Omniace.ViewModels
             if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_113, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)) && SlotNo != -1)
             {
                 Slot target_slot = Slots[SlotNo];
-                if (target_slot.Module.Type == Constant.Module_RA30_113)
+                if (target_slot.Module.Type == (int)Constant.ModuleType.RA30_113)
                 {
                     foreach (var item in target_slot.Module.Channels)
                     {
@@ -265,7 +265,7 @@ namespace Omniace.ViewModels
             if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex((int)Constant.ModuleType.RA30_113, (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)) && SlotNo != -1)
             {
                 Slot target_slot = Slots[SlotNo];
-                if (target_slot.Module.Type == Constant.Module_RA30_113)
+                if (target_slot.Module.Type == (int)Constant.ModuleType.RA30_113)
                 {
                     foreach (var item in target_slot.Module.Channels)
                     {
@@ -290,7 +290,7 @@ namespace Omniace.ViewModels
 
             // Rows are refreshed only when this slot still holds this module type; the casts below
             // rely on that.
-            if (Slots[SlotNo].Module.Type == Constant.Module_RA30_113)
+            if (Slots[SlotNo].Module.Type == (int)Constant.ModuleType.RA30_113)
             {
                 for (int i = 0; i < Chs.Count; i++)
                 {
@@ -326,7 +326,7 @@ namespace Omniace.ViewModels
             }
 
             int type = Slots[SlotNo].Module.Type;
-            if (type == Constant.Module_RA30_113)
+            if (type == (int)Constant.ModuleType.RA30_113)
             {
                 Is113 = true;
             }
@@ -435,7 +435,7 @@ namespace Omniace.ViewModels
                     Modules.Channel channel = Slots[i].Module.Channels[j];
                     // Only channels whose own Type is this module and whose batch box is checked
                     // are sent; the rest are passed over silently.
-                    if (channel.Type != Constant.Module_RA30_113 || !channel.IsBatchChange)
+                    if (channel.Type != (int)Constant.ModuleType.RA30_113 || !channel.IsBatchChange)
                     {
                         continue;
                     }

@@ -303,7 +303,7 @@ namespace Omniace.ViewModels
             {
                 Slot slot = Slots[SlotNo];
 
-                if (slot.Module.Type == Constant.Module.RA30_104)
+                if (slot.Module.Type == (int)Constant.ModuleType.RA30_104)
                 {
                     foreach (Modules.Channel channel in slot.Module.Channels)
                     {
@@ -323,7 +323,7 @@ namespace Omniace.ViewModels
             {
                 Slot slot = Slots[SlotNo];
 
-                if (slot.Module.Type == Constant.Module.RA30_104)
+                if (slot.Module.Type == (int)Constant.ModuleType.RA30_104)
                 {
                     foreach (Modules.Channel channel in slot.Module.Channels)
                     {
@@ -399,7 +399,7 @@ namespace Omniace.ViewModels
                 return;
             }
 
-            if (Slots[SlotNo].Module.Type == Constant.Module.RA30_104)
+            if (Slots[SlotNo].Module.Type == (int)Constant.ModuleType.RA30_104)
             {
                 for (int ch = 0; ch < Chs.Count; ch++)
                 {
@@ -619,7 +619,7 @@ namespace Omniace.ViewModels
 
                         // Only channels that are both of type RA30_104 and marked for batch change
                         // are sent, so unmarked channels keep their values.
-                        if ((channel.Type == Constant.Module.RA30_104) && (channel.IsBatchChange == true))
+                        if ((channel.Type == (int)Constant.ModuleType.RA30_104) && (channel.IsBatchChange == true))
                         {
                             ComRACentral.CmdResult cmdResult;
 
