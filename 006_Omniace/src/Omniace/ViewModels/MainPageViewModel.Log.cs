@@ -19,5 +19,29 @@ namespace Omniace.ViewModels
         {
             _ = UIOutputTextFile.OutputText($"{DateTime.Now:yyyy/MM/dd HH:mm:ss.fff}\t{type}\t{pageInfo}\t{message}{Environment.NewLine}");
         }
+    
+
+        /// <summary>
+        /// テスト印字を始める。印字していないときだけ、印字監視ループに TestPrinting を渡す
+        /// (ループがヘッダー情報の取得、ヘッダー印字、パターン印字を進める)。
+        /// </summary>
+        public void StartTestPrint()
+        {
+            if (PrintStatus == PrintKeyStatusEnum.Waiting)
+            {
+                PrintStatus = PrintKeyStatusEnum.TestPrinting;
+            }
+        }
+
+        /// <summary>
+        /// テスト印字の停止を予約する。印字監視ループがパターン印字の区切りで閉じる。
+        /// </summary>
+        public void StopTestPrint()
+        {
+            if (PrintStatus == PrintKeyStatusEnum.TestPrinting)
+            {
+                reservedTestPrintStop = true;
+            }
+        }
     }
 }
