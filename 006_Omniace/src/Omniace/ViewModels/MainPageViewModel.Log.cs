@@ -19,7 +19,6 @@ namespace Omniace.ViewModels
         {
             _ = UIOutputTextFile.OutputText($"{DateTime.Now:yyyy/MM/dd HH:mm:ss.fff}\t{type}\t{pageInfo}\t{message}{Environment.NewLine}");
         }
-    
 
         /// <summary>
         /// テスト印字を始める。印字していないときだけ、印字監視ループに TestPrinting を渡す
