@@ -1169,7 +1169,7 @@ namespace Omniace.ViewModels
                 var Chs = new List<ChannelRA30_106>();
 
                 // Ver2.1.1対応 数設累算モジュール対応
-                if (Slots[SlotNo].Module.Type == Constant.SlotModuleType_S_SAN)
+                if (Slots[SlotNo].Module.Type == ModuleTestModule.TypeID)
                 {
                     ChannelRA30_106 ch = new ChannelRA30_106 {
                         UpdateView = new ChannelRA30_106.UpdateViewDelegate(UpdateView),
