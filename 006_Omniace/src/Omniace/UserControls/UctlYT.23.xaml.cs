@@ -21,7 +21,7 @@ namespace Omniace.UserControls
     {
         async void UpdateForThumbnailFromNextSaiseiPosition()
         {
-            var printer = ViewModel.MainControl.PrinterForSaisei;
+            var printer = ViewModel.MainControl.BuiltInPrinter;
 
             // P11 is sent only when the printer is found, idle with nothing queued, and replay is
             // stopped, so it never gets in the way of other commands.

@@ -181,7 +181,7 @@ namespace Omniace.UserControls
                         // ModuleRA30_105 channels carry 8 logic signals packed one per bit. Each
                         // signal is drawn as a step trace. All other channel types take the analog
                         // path below.
-                        if (sheet.DisplayChannels[sheetLoop].Type == Constant.DataFormatType.ModuleRA30_105)
+                        if (sheet.DisplayChannels[sheetLoop].Type == ModuleRA30_105Channel.CompareChType)
                         {
                             byte sampled = 0;
                             byte sampled_cal = 0;
@@ -640,7 +640,7 @@ namespace Omniace.UserControls
                         //アンド軸表示対応:06
                         startpos = ytXPos;
                         // Same logic-signal drawing as the main loop, for the selected channel.
-                        if (sheet.DisplayChannels[idx].Type == Constant.DataFormatType.ModuleRA30_105)
+                        if (sheet.DisplayChannels[idx].Type == ModuleRA30_105Channel.CompareChType)
                         {
                             byte sampled = 0;
                             byte sampled_cal = 0;

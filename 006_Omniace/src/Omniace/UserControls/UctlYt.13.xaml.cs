@@ -800,7 +800,7 @@ namespace Omniace.UserControls
                     // above 12, Date notation is shown as Time.
                     if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Display ||
                         (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record
-                        && ViewModel.MainControl.RA3100.RA3100RecordParameter.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window) && ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.RecordActive != RA3100Structure.PresetRecActiveEnum.Nothing
+                        && ViewModel.MainControl.RA3100.RA3100RecordParameter.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window) && ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.RecordActive != 0
                         && (int)ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value > 12))
                     {
                         xAxisViewMode = ViewModel.YTXAxisNotation == MainPageViewModel.XAxisNotationEnum.Date ?

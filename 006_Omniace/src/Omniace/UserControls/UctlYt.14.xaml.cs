@@ -71,7 +71,7 @@ namespace Omniace.UserControls
                 overFlg[1] = 0;
                 // Digital (RA30_105) channels are drawn as up to eight step traces, one per bit.
                 // Every other channel type is drawn as one analog trace.
-                if (sheet.DisplayChannels[i].Type == Channel.ChannelType.Module_RA30_105)
+                if (sheet.DisplayChannels[i].Type == ModuleRA30_105Channel.CompareChType)
                 {
                     byte upperData = 0, lowerData = 0;
                     int upperBitValue = 0, lowerBitValue = 0;
@@ -361,7 +361,7 @@ namespace Omniace.UserControls
                                 for (; k2 < sheet.ChannelCount; k2++)
                                 {
                                     GraphSetting.GraphName gName;
-                                    if (GraphSetting.ConvertAreaName2GraphName(sheet.DisplayChannels[k2].AssignedAreaName, out gName) && sheet.DisplayChannels[k2].ChannelVisibility && sheet.DisplayChannels[k2].Type != Channel.ChannelType.Module_RA30_105)
+                                    if (GraphSetting.ConvertAreaName2GraphName(sheet.DisplayChannels[k2].AssignedAreaName, out gName) && sheet.DisplayChannels[k2].ChannelVisibility && sheet.DisplayChannels[k2].Type != ModuleRA30_105Channel.CompareChType)
                                     {
                                         if ((int)gName < ViewModel.GraphSetting_Monitor.DivisionNumber)
                                         {
@@ -509,7 +509,7 @@ namespace Omniace.UserControls
                                         for (; k2 < sheet.ChannelCount; k2++)
                                         {
                                             GraphSetting.GraphName gName;
-                                            if (GraphSetting.ConvertAreaName2GraphName(sheet.DisplayChannels[k2].AssignedAreaName, out gName) && sheet.DisplayChannels[k2].ChannelVisibility && sheet.DisplayChannels[k2].Type != Channel.ChannelType.Module_RA30_105)
+                                            if (GraphSetting.ConvertAreaName2GraphName(sheet.DisplayChannels[k2].AssignedAreaName, out gName) && sheet.DisplayChannels[k2].ChannelVisibility && sheet.DisplayChannels[k2].Type != ModuleRA30_105Channel.CompareChType)
                                             {
                                                 if ((int)gName < ViewModel.GraphSetting_Monitor.DivisionNumber)
                                                 {
@@ -577,7 +577,7 @@ namespace Omniace.UserControls
                     // hidden ones.
                     for (int i = 0; i < sheet.ChannelCount; i++)
                     {
-                        if (sheet.DisplayChannels[i].Type == Channel.ChannelType.Module_RA30_105)
+                        if (sheet.DisplayChannels[i].Type == ModuleRA30_105Channel.CompareChType)
                         {
                             ModuleRA30_105Channel ch = sheet.DisplayChannels[i] as ModuleRA30_105Channel;
                             bool[] v = new bool[8] { false, false, false, false, false, false, false, false };

@@ -1400,7 +1400,7 @@ namespace Omniace.UserControls
                                     // that module type. The channel is cast with as, which gives
                                     // null for any other channel type.
                                     var module = draawingRA3100.Slot[this.ViewModel.ChPivotIndex].Module;
-                                    if (module.Type == (int)Omniace.Modules.Module.ModuleTypeEnum.RA30_108)
+                                    if (module.Type == (int)Constant.ModuleType.RA30_108)
                                     {
                                         var ra108Ch = module.Channels[slotIndex] as ModuleRA30_108Channel;
                                         this.DrawRA108Threshold(ds, this.yAxisMx, ra108Ch);
