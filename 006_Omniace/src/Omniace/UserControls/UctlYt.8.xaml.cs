@@ -379,11 +379,13 @@ namespace Omniace.UserControls
                 try
                 {
                   DateTime dt = DateTime.Now;
-                  // Reads are done in pages, and read_pos is the byte offset of startPoint within
-                  // its page. For example, with a page size of 1000, startPoint 2500 gives page 2,
-                  // page start 2000, and an offset of 500*sampleSize.
-                  int firstPageNo = (int)Math.Floor((double)startPoint / (double)Constant.LargeDataPage4ReadSampleSize);
-                  ulong pStPoint = (ulong)(Constant.LargeDataPage4ReadSampleSize * firstPageNo);
+                  // Reads are done in pages of one read buffer (ReadData) of samples, and read_pos
+                  // is the byte offset of startPoint within its page. For example, with a page size
+                  // of 1000, startPoint 2500 gives page 2, page start 2000, and an offset of
+                  // 500*sampleSize.
+                  int pageSampleSize = LargeDataReadFromRecordData.ReadData.Length / sampleSize;
+                  int firstPageNo = (int)Math.Floor((double)startPoint / (double)pageSampleSize);
+                  ulong pStPoint = (ulong)(pageSampleSize * firstPageNo);
                   bool successCount = await reduceYTData.RequestData(startPoint, futureLength, folderPath, fileHeader, fileNum, sampleSize, blockNo);
                   if (successCount)
                   {
@@ -439,9 +441,12 @@ namespace Omniace.UserControls
                           Debug.WriteLine("縮小データ生成時間：" + (DateTime.Now - dt).TotalMilliseconds + " [ms]");
                           Debug.WriteLine("総データ時間　　　：" + (viewDisplayYDen * (DateTime.Now - dt).TotalMilliseconds) + " [ms]");
 
-                          // Converts sample positions to chart time. The window runs from viewPos
+                          // Converts sample positions to chart time (seconds at the replayed
+                          // record's sampling interval). The window runs from viewPos
+
                           // to viewPos + YTChartHztPoint samples.
-                          double sampling = 1 / ViewModel.TimeDivisionFixedValue * Constant.BufferSampleInterval;
+                          double sampling = sampleInterval_usec / 1000000.0;
+
                           ChartStart = viewPos * sampling;
                           ChartEnd = (viewPos + Constant.YTChartHztPoint) * sampling;
 
