@@ -74,11 +74,11 @@ namespace Omniace.UserControls
                                     // Empty (Non) and CFC slots never supply a Y-axis channel. A
                                     // DIB slot uses its logic channel; other modules use the
                                     // analog channel.
-                                    if (RA3100ForDataVisualisation.Slot[ch.AnalogSolot].Module.Type != Models.ModuleTypeEnum.Non &&
-                                            RA3100ForDataVisualisation.Slot[ch.AnalogSolot].Module.Type != Models.ModuleTypeEnum.CFC &&
+                                    if (RA3100ForDataVisualisation.Slot[ch.AnalogSolot].Module.Type != (int)Constant.ModuleType.NONE &&
+                                            RA3100ForDataVisualisation.Slot[ch.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                                             ch.Active)
                                     {
-                                        if (RA3100ForDataVisualisation.Slot[ch.AnalogSolot].Module.Type == Models.ModuleTypeEnum.DIB)
+                                        if (RA3100ForDataVisualisation.Slot[ch.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
                                         {
                                             yAxsisSelectedSlotNo = ch.AnalogSolot;
                                             yAxsisSelectedChNo = ch.LogicChannel;
@@ -104,11 +104,11 @@ namespace Omniace.UserControls
                                 StartTrigger startTrigger = RA3100ForDataVisualisationStart.RA3100TriggerParameter.StartTrigger;
 
 
-                                if (RA3100ForDataVisualisationStart.Slot[startTrigger.AnalogSolot].Module.Type != Models.ModuleTypeEnum.Non &&
-                                           RA3100ForDataVisualisationStart.Slot[startTrigger.AnalogSolot].Module.Type != Models.ModuleTypeEnum.CFC &&
+                                if (RA3100ForDataVisualisationStart.Slot[startTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.NONE &&
+                                           RA3100ForDataVisualisationStart.Slot[startTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                                            startTrigger.Active)
                                 {
-                                    if (RA3100ForDataVisualisationStart.Slot[startTrigger.AnalogSolot].Module.Type == Models.ModuleTypeEnum.DIB)
+                                    if (RA3100ForDataVisualisationStart.Slot[startTrigger.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
                                     {
                                         yAxsisSelectedSlotNo = startTrigger.AnalogSolot;
                                         yAxsisSelectedChNo = startTrigger.LogicChannel;
@@ -132,11 +132,11 @@ namespace Omniace.UserControls
                                 }
                                 StopTrigger stopTrigger = RA3100ForDataVisualisationStop.RA3100TriggerParameter.StopTrigger;
 
-                                if (RA3100ForDataVisualisationStop.Slot[stopTrigger.AnalogSolot].Module.Type != Models.ModuleTypeEnum.Non &&
-                                           RA3100ForDataVisualisationStop.Slot[stopTrigger.AnalogSolot].Module.Type != Models.ModuleTypeEnum.CFC &&
+                                if (RA3100ForDataVisualisationStop.Slot[stopTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.NONE &&
+                                           RA3100ForDataVisualisationStop.Slot[stopTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                                            stopTrigger.Active)
                                 {
-                                    if (RA3100ForDataVisualisationStop.Slot[stopTrigger.AnalogSolot].Module.Type == Models.ModuleTypeEnum.DIB)
+                                    if (RA3100ForDataVisualisationStop.Slot[stopTrigger.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
                                     {
                                         yAxsisSelectedSlotNo = stopTrigger.AnalogSolot;
                                         yAxsisSelectedChNo = stopTrigger.LogicChannel;
