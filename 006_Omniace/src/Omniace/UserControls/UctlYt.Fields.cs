@@ -26,7 +26,12 @@ namespace Omniace.UserControls
         private enum TriggerModeEnum { Stop = 1, Start = 2, Memory = 3 }
         private enum VisTabToolsNoEnum { Search = 4 }
 
+        // The print LED modes MainPageViewModel.UpdatePrintLED writes: the idle display (0), printing
+        // (1) and the blinking stop check (2).
+        private enum UpdatePrintLEDColor { ON_NORMAL = 0, ON_OPR = 1, ON_BLINK = 2 }
+
         // The replayed record's parameters and status, read afresh from the replay structure.
+
 
 
         private PrinterRecordParameter prtRecParam => ViewModel.MainControl.RA3100ForSaisei.RA3100RecordParameter.PrinterRecordParameter;
