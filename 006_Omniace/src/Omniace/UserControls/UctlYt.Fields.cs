@@ -31,9 +31,6 @@ namespace Omniace.UserControls
         private enum UpdatePrintLEDColor { ON_NORMAL = 0, ON_OPR = 1, ON_BLINK = 2 }
 
         // The replayed record's parameters and status, read afresh from the replay structure.
-
-
-
         private PrinterRecordParameter prtRecParam => ViewModel.MainControl.RA3100ForSaisei.RA3100RecordParameter.PrinterRecordParameter;
         private SSDRecordParameter ssdRecParam => ViewModel.MainControl.RA3100ForSaisei.RA3100RecordParameter.SSDRecordParameter;
         private MemRecordParameter memRecParam => ViewModel.MainControl.RA3100ForSaisei.RA3100RecordParameter.MemRecordParameter;
