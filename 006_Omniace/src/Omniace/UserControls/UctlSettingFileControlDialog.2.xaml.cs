@@ -131,7 +131,7 @@ namespace Omniace.UserControls
                     {
                         // This checks FileControl.Sequence, which the director may have changed,
                         // and not the returned retSequence.
-                        if (FileControl.Sequence == FileControlSequence.enFileControlSequence.Import_Doing)
+                        if (FileControl.Sequence == (uint)FileControlSequence.enFileControlSequence.Import_Doing)
                         {
                             break;
                         }
@@ -682,11 +682,11 @@ namespace Omniace.UserControls
                     {
                         // A sequence still at Export_Doing is treated as in progress, so no
                         // message is shown.
-                        if (FileControl.Sequence == FileControlSequence.enFileControlSequence.Export_Doing)
+                        if (FileControl.Sequence == (uint)FileControlSequence.enFileControlSequence.Export_Doing)
                         {
                             break;
                         }
-                        else if (FileControl.Sequence == FileControlSequence.enFileControlSequence.Recovery_UpdateResults)
+                        else if (FileControl.Sequence == (uint)FileControlSequence.enFileControlSequence.Recovery_UpdateResults)
                         {
                             // 端末情報更新
                             string strRetDeviceInfo = MainViewModel.CurrentMainPageVM.SelectedDevice.DAQCommTCP.SQLDevCommand(MainViewModel.CurrentMainPageVM.SelectedDevice.TCPDeviceInfo);
@@ -720,7 +720,7 @@ namespace Omniace.UserControls
             string strRetMsg;
             // The sequence is forced to Export_Doing so that the director runs an export before
             // shutdown.
-            FileControl.Sequence = FileControlSequence.enFileControlSequence.Export_Doing;
+            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Export_Doing;
             string TCPDeviceInfo = string.Empty;
             (FileControlSequence.enFileControlSequence retSequence, string strErrMsg) = await Task.Run(() =>
             {
@@ -809,7 +809,7 @@ namespace Omniace.UserControls
                     {
                         // A sequence still at FileUpdate_Doing returns quietly without a cancel
                         // message.
-                        if (FileControl.Sequence == FileControlSequence.enFileControlSequence.FileUpdate_Doing)
+                        if (FileControl.Sequence == (uint)FileControlSequence.enFileControlSequence.FileUpdate_Doing)
                         {
                             return 0;
                         }
@@ -1078,15 +1078,15 @@ namespace Omniace.UserControls
         {
             switch (FileControl.Sequence)
             {
-                case FileControlSequence.enFileControlSequence.Recovery_Doing:
+                case (uint)FileControlSequence.enFileControlSequence.Recovery_Doing:
                     {
                         //NOP
                     }
                     break;
-                case FileControlSequence.enFileControlSequence.Recovery_Header:
-                case FileControlSequence.enFileControlSequence.Recovery_Done:
-                case FileControlSequence.enFileControlSequence.Recovery_NotSelected:
-                case FileControlSequence.enFileControlSequence.Recovery_UpdateResults:
+                case (uint)FileControlSequence.enFileControlSequence.Recovery_Header:
+                case (uint)FileControlSequence.enFileControlSequence.Recovery_Done:
+                case (uint)FileControlSequence.enFileControlSequence.Recovery_NotSelected:
+                case (uint)FileControlSequence.enFileControlSequence.Recovery_UpdateResults:
                     {
                         // The dialog stays open only when Language or PCName was among the
                         // restored items.

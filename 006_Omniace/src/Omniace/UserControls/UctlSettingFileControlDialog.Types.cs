@@ -1,4 +1,6 @@
+using System.Threading.Tasks;
 using Omniace.Models;
+using Windows.UI.Xaml;
 
 namespace Omniace.UserControls
 {
@@ -46,6 +48,23 @@ namespace Omniace.UserControls
             /// The kept answer to the continue question; null when none is kept.
             /// </summary>
             public bool? blnlatestSkipTF;
+        }
+
+        /// <summary>
+        /// Helpers of the dialog's input checks.
+        /// </summary>
+        private static class UtilMethod
+        {
+            /// <summary>
+            /// Hides the element, then shows it again after the given milliseconds, so a message
+            /// that is set again after each keystroke is seen to be renewed.
+            /// </summary>
+            public static async Task DelayVisible(UIElement element, int milliseconds)
+            {
+                element.Visibility = Visibility.Collapsed;
+                await Task.Delay(milliseconds);
+                element.Visibility = Visibility.Visible;
+            }
         }
     }
 }

@@ -391,7 +391,7 @@ namespace Omniace.UserControls
         private async void FileNameTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
             //入力チェック
-            string errMsg = UctlInputName.CheckInputExportName(FileNameTextBox.Text);
+            var (_, errMsg) = await Utility.IsValidFileName(FileNameTextBox.Text.Trim(), string.Empty, ".txt");
             if (errMsg == string.Empty)
             {
                 //OKボタン押下可能化
@@ -475,7 +475,7 @@ namespace Omniace.UserControls
                                 para.FileName = RecordDataInfos[i].Name;
                                 para.Text = ViewModel.FileNameString;
                                 para.StorageDevice = SaveDestination;
-                                para.Extension = RecordDataInfos[i].ExtensionName;
+                                para.Extension = Path.GetExtension(RecordDataInfos[i].Name);
                                 Event.GetEvent<PubSubEvent<EventMessageParameters>>().Publish(para);
                             }
                         }
@@ -488,7 +488,7 @@ namespace Omniace.UserControls
                             para.FileName = Path.GetFileNameWithoutExtension(RecordDataInfos[0].Name);
                             para.Text = ViewModel.FileNameString;
                             para.StorageDevice = SaveDestination;
-                            para.Extension = RecordDataInfos[0].ExtensionName;
+                            para.Extension = Path.GetExtension(RecordDataInfos[0].Name);
                             Event.GetEvent<PubSubEvent<EventMessageParameters>>().Publish(para);
                         }
                     }
@@ -716,7 +716,7 @@ namespace Omniace.UserControls
                     break;
                 case (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_FimeNameEnter:
                     //入力チェック
-                    string errMsg = UctlInputName.CheckInputSettingFileName(SettingFileNameTextBox.Text);
+                    var (_, errMsg) = await Utility.IsValidFileName(SettingFileNameTextBox.Text.Trim(), "d:\\Env\\", ".env");
                     if (errMsg == string.Empty)
                     {
                         // OK is disabled before the list is awaited, so a second click cannot
@@ -724,11 +724,9 @@ namespace Omniace.UserControls
                         SetOKIsEnabled(false);
                         TextBlock_Under_SettingFileNameString.Visibility = Visibility.Collapsed;
 
-                        UctlInternalForlderNameListSelection dlg = new UctlInternalForlderNameListSelection();
-                        dlg.Initialize(MainViewModel);
                         var inputName = SettingFileNameTextBox.Text;
                         string inputDir = inputName + "/";
-                        var existenceFileNameList = await dlg.GetSettingFileList();
+                        var existenceFileNameList = (await MainViewModel.ConfigFileManage.UpdateConfigInfos()).ToList();
                         // A setting file can appear either as a name or as a folder entry ending
                         // in '/', so both forms count as a clash.
                         var isExistence = (existenceFileNameList.Find(v => v.Name == inputName) != null) || (existenceFileNameList.Find(v => v.Name == inputDir) != null);
