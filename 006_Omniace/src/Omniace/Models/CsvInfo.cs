@@ -24,6 +24,11 @@ namespace Omniace.Models
         public String FolderName { get; set; }
 
         /// <summary>
+        /// The name the file control dialog shows: a CSV output is a folder, named by its folder.
+        /// </summary>
+        public String Name => FolderName;
+
+        /// <summary>
         /// チェックボックスON/OFF
         /// </summary>
         private bool _Checked;

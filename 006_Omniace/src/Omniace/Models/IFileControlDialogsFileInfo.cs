@@ -9,5 +9,9 @@ namespace Omniace.Models
         string Path { get; set; }
         string FolderName { get; set; }
         bool Checked { get; set; }
+        /// <summary>
+        /// The name the dialogs show and publish for the entry.
+        /// </summary>
+        string Name { get; }
     }
 }
