@@ -572,12 +572,12 @@ namespace Omniace.UserControls
                 case (uint)FileControlSequence.enFileControlSequence.Copy_ViewerConnectTypeSelect:
                     // These combo indices must match FTPConnectTask, which treats index 2 as FTP
                     // and any other as SMB.
-                    switch (SaveDestination.Type)
+                    switch (SaveDestination.DriveType)
                     {
-                        case enStorageDeviceType.Network:
+                        case DriveType.Network:
                             ConnectComboBox.SelectedIndex = 2;
                             break;
-                        case enStorageDeviceType.HDD:
+                        case DriveType.Fixed:
                             ConnectComboBox.SelectedIndex = 1;
                             break;
                         default:
