@@ -552,10 +552,10 @@ namespace Omniace.UserControls
                         IPAddress = info.GetIPAddressString();                                               // IPアドレス
                         WebServerActive = info.WebServerActive ? "ON" : "OFF";                             // Webサーバー機能
                         FTPServerActive = info.FTPServerActive ? "ON" : "OFF";                            // FTPサーバー機能
-                        // When ControlMode is Never, this shows "-" whatever DataTransferActive
+                        // When ControlMode is RandD (no data transfer), this shows "-" whatever DataTransferActive
                         // holds.
                         DataTransferActive
-                            = info.ControlMode == Constant.ControlMode.Never
+                            = info.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD
                                 ? "-"
                                 : (info.DataTransferActive ? "ON" : "OFF");                     // 接続時データ転送
                         AutoDelete = info.AutoDelete ? "ON" : "OFF";                                 // 自動削除

@@ -62,8 +62,8 @@ namespace Omniace.UserControls
             ViewModel = viewModel;
             viewModel.MainControl.RA3100.RA3100RecordParameter.ControlModeChangeEvent += ControlModeChange;
             // Sets the starting state, because the event only reports later mode changes. The
-            // cursor panel shows only in Static mode.
-            this.CursorPanel.Visibility = ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.Static ? Visibility.Visible : Visibility.Collapsed;
+            // cursor panel shows only in RandD mode.
+            this.CursorPanel.Visibility = ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD ? Visibility.Visible : Visibility.Collapsed;
         }
 
         private async Task ControlModeChange(RA3100RecordParameter.ControlModeEnum controlMode)
@@ -75,7 +75,7 @@ namespace Omniace.UserControls
                 {
                     // Reads the current ControlMode rather than the argument, so the panel follows
                     // the latest mode even if queued updates run late.
-                    this.CursorPanel.Visibility = ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.Static ? Visibility.Visible : Visibility.Collapsed;
+                    this.CursorPanel.Visibility = ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD ? Visibility.Visible : Visibility.Collapsed;
                 }
                 );
 

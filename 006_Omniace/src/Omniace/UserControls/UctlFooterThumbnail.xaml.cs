@@ -39,9 +39,9 @@ namespace Omniace.UserControls
 
             // 記録方式を変更する処理を登録
             this.ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlModeChangeEvent += ControlModeChange;
-            // The panel is shown only under local control. The same test runs again whenever the
+            // The panel is shown only in RandD mode. The same test runs again whenever the
             // control mode event fires.
-            this.ThumbnailPanel.Visibility = this.ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == Models.RA3100RecordParameter.ControlModeEnum.Local ? Visibility.Visible : Visibility.Collapsed;
+            this.ThumbnailPanel.Visibility = this.ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == Models.RA3100RecordParameter.ControlModeEnum.RandD ? Visibility.Visible : Visibility.Collapsed;
 
             // The canvas is redrawn and the progress visibility refreshed every 100 ms, rather
             // than on each data change.
@@ -57,7 +57,7 @@ namespace Omniace.UserControls
             // the dispatcher.
             await this.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, () =>
             {
-                this.ThumbnailPanel.Visibility = this.ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == Models.RA3100RecordParameter.ControlModeEnum.Local ? Visibility.Visible : Visibility.Collapsed;
+                this.ThumbnailPanel.Visibility = this.ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == Models.RA3100RecordParameter.ControlModeEnum.RandD ? Visibility.Visible : Visibility.Collapsed;
             });
         }
 

@@ -197,18 +197,18 @@ namespace Omniace.UserControls
             if (ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.MFG)
             {
                 string text = "";
-                switch (ViewModel.SampleDataSend.Status)
+                switch ((SampleDataSend.ConnStatus)ViewModel.SampleDataSend.Status)
                 {
-                    case SampleDataSend.SendStatus.Error:
+                    case SampleDataSend.ConnStatus.ConnFailed:
                         text += Constant.ErrorMark.ToString();
                         break;
-                    case SampleDataSend.SendStatus.NetworkAbnormality:
+                    case SampleDataSend.ConnStatus.WaitingForConn:
                         text += Constant.UnconnectedMark.ToString();
                         break;
-                    case SampleDataSend.SendStatus.Waiting:
+                    case SampleDataSend.ConnStatus.Connected:
                         text += Constant.StandbyMark.ToString();
                         break;
-                    case SampleDataSend.SendStatus.Transfering:
+                    case SampleDataSend.ConnStatus.Sending:
                         text += Constant.TransferringMark.ToString();
                         break;
                 }
