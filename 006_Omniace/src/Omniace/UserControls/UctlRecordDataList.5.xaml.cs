@@ -102,36 +102,5 @@ namespace Omniace.UserControls
 
 			return FolderSize;
 		}
-		public async void SetPaging(int pageNo)
-		{
-			MainViewModel.RecordDataPageNo = pageNo;
-			// The page number must be set before the refresh so the update reads the new page.
-			await MainViewModel.UpdateRecordDataInfos(true, false);
-		}
-		public async Task EventAfterLoaded(UctlDataGridAfterLoadedEventArgs e)
-		{
-			await Dispatcher.RunTaskAsync(() =>
-			{
-				var listView2 = e.Sender.FindDescendant<Microsoft.Toolkit.Uwp.UI.Controls.DataGrid>();
-				// Removing first keeps the handler attached once when this runs again after a
-				// later load.
-				listView2.CellEditEnded -= ListView2_CellEditEnded;
-				listView2.CellEditEnded += ListView2_CellEditEnded;
-				return Task.CompletedTask;
-			});
-		}
-
-		public async void NextPage(int pageNo)
-		{
-			if (MainViewModel.MediaSelectType == MainViewModel.MediaSelect.Local)
-			{
-				// Local media ignore pageNo; only the remote list is paged.
-				await UpdateMediaList(MainViewModel.CopyDestination, false);
-			}
-			else
-			{
-				await UpdateFTPMediaList(pageNo);
-			}
-		}
 	}
 }
