@@ -36,7 +36,7 @@ namespace Omniace.ViewModels
                 // Every load here reads from the record folder, with ParameterFolder passed as a
                 // second source; the mode argument 2 matches the one passed to the saves.
                 await XyBase.LoadSettingFile(folder, 2, ParameterFolder);
-                await FFT.LoadSettingFile(folder, 2, ParameterFolder);
+                await FFT.InitializeFFTSetting(folder, ParameterFolder, 2);
 
                 // 記録フォルダのparamatarファイルを読み込む
                 await LoadGUISettingKiroku.Invoke(folder, ParameterFolder, 2);

@@ -39,7 +39,7 @@ namespace Omniace.ViewModels
                 {
                     targetFolder = await RecordFolder.GetFolderAsync(recDataSelectedFolderName);
                     await XyBase.LoadSettingFile(targetFolder, 0, ParameterFolder);
-                    await FFT.LoadSettingFile(targetFolder, 0, ParameterFolder);
+                    await FFT.InitializeFFTSetting(targetFolder, ParameterFolder, 0);
                     await LoadGUISettingKiroku.Invoke(targetFolder, ParameterFolder, 0);
                 }
             }

@@ -32,7 +32,7 @@ namespace Omniace.ViewModels
             // The value 2 is passed to every shared loader here, and each of them also gets
             // ParameterFolder.
             await XyBase.LoadSettingFile(TargetFolder, 2, ParameterFolder);
-            await FFT.LoadSettingFile(TargetFolder, 2, ParameterFolder);
+            await FFT.InitializeFFTSetting(TargetFolder, ParameterFolder, 2);
 
             await LoadGUISettingKiroku(TargetFolder, ParameterFolder, 2);
             await LoadGUISettingPrintFile(TargetFolder, 2, ParameterFolder);

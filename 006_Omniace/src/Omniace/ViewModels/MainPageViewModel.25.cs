@@ -44,7 +44,7 @@ namespace Omniace.ViewModels
 			_ = await LoadGUISettingPrintFooterFile(folderPath, @"GUISettingPrintFooter.txt", 1, ParameterFolder);
 			await LoadGUISettingDisplayFile(folderPath, 1, ParameterFolder);
 			await XyBase.LoadSettingFile(folderPath, 1, ParameterFolder);
-			await FFT.LoadSettingFile(folderPath, 1, ParameterFolder);
+			await FFT.InitializeFFTSetting(folderPath, ParameterFolder, 1);
 			await GraphSetting_Monitor.LoadSettingFile(folderPath, ParameterFolder);
 			await ScaleSetting_Monitor.LoadSettingFile(folderPath, ParameterFolder);
 			await MainControl.RA3100.RA3100Server.LoadSettingFile(folderPath, ParameterFolder);
@@ -66,7 +66,7 @@ namespace Omniace.ViewModels
 			_ = await LoadGUISettingPrintAnnotationFile(folderPath, @"GUISettingPrintAnnotation.txt", 1, ParameterFolder);
 			_ = await LoadGUISettingPrintFooterFile(folderPath, @"GUISettingPrintFooter.txt", 1, ParameterFolder);
 			await XyBase.LoadSettingFile(folderPath, 1, ParameterFolder);
-			await FFT.LoadSettingFile(folderPath, 1, ParameterFolder);
+			await FFT.InitializeFFTSetting(folderPath, ParameterFolder, 1);
 			await GraphSetting_Monitor.LoadSettingFile(folderPath, ParameterFolder);
 			await ScaleSetting_Monitor.LoadSettingFile(folderPath, ParameterFolder);
 			MainControl.RA3100.MakeChannelGraphSetting(GraphSetting_Monitor);

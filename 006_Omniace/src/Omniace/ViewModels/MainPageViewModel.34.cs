@@ -155,7 +155,7 @@ namespace Omniace.ViewModels
                 ErrorCheckLoopTimer.Elapsed += ErrorCheckLoopTimer_Elapsed;
                 ErrorCheckLoopTimer.Start();
             }
-            FFT.Initialize(this, MainControl, Dispatcher);
+            FFT.Initialize(Dispatcher, MainControl, this);
             if (MainControl.RA3100.RA3100Event.OverRange != 0)
             {
                 OverRangeVisibility = Visibility.Visible;
