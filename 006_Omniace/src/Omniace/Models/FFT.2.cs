@@ -164,18 +164,17 @@ namespace Omniace.Models
 
         public async void DrawGraph(Microsoft.Graphics.Canvas.CanvasDrawingSession ds, Matrix3x2 mx, int index)
         {
-            await Chart1.DrawGraph(ds, mx, index);
-            await Chart2.DrawGraph(ds, mx, index);
+            Draw(ds, mx, index);
         }
 
         public async void DrawHalfGraph1(Microsoft.Graphics.Canvas.CanvasDrawingSession ds, Matrix3x2 mx)
         {
-            await Chart1.DrawGraph(ds, mx, 1);
+            Draw1(ds, mx);
         }
 
         public async void DrawHalfGraph2(Microsoft.Graphics.Canvas.CanvasDrawingSession ds, Matrix3x2 mx)
         {
-            await Chart2.DrawGraph(ds, mx, 2);
+            Draw2(ds, mx);
         }
 
         public void UpdatePeakText()

@@ -501,7 +501,7 @@ namespace Omniace.Models
 
             if (App.UIFMode.Mode == 0)
             {
-                await LoadSettingFile(mainVM.SettingFolder, 1, mainVM.ParameterFolder);// FFT設定のロード
+                await InitializeFFTSetting(mainVM.SettingFolder, mainVM.ParameterFolder, 1);// FFT設定のロード
             }
 
             // Periodic updates every 0.25 s for monitor and replay are started only in
