@@ -732,6 +732,10 @@ namespace Omniace.Models
         public static readonly int ModeSaisei = 0;
         public static readonly int ModeMonitor = 1;
         public static readonly int ModeIntervalGraph = 2;
+        /// <summary>
+        /// Mode 2 of the FFT chart: the analysis runs on the data being recorded.
+        /// </summary>
+        public static readonly int RecordMode = 2;
 
         /// <summary>
         /// Values of the RecordActive field of the printer, SSD and memory record parameters: off,
