@@ -242,7 +242,7 @@ namespace Omniace.Models
         public void MoveCenterToCursor(MainPageViewModel.FftWindowCursorEnum windowCursor)
         {
 
-            if ((int)FftSetting1.NumGraphDisplay == (int)FftDisplayChange1.FftDisplayChangeEnum.OneWindow)
+            if (FftSetting1.NumGraphDisplay == FFTSetting.NumGraphDisplayed.One)
             {
                 double position = Chart1.GetPositionFromIndex(CursorManager.GetIndex((int)FftCursorManager.CursorTargetChart.OneWindow), FftMx);
                 // Shift needed so the cursor's screen position lands at the horizontal centre of
@@ -341,7 +341,7 @@ namespace Omniace.Models
         /// </summary>
         public void MoveCursorToCenter(MainPageViewModel.FftWindowCursorEnum windowCursor)
         {
-            if ((int)FftSetting1.NumGraphDisplay == (int)FftDisplayChange1.FftDisplayChangeEnum.OneWindow)
+            if (FftSetting1.NumGraphDisplay == FFTSetting.NumGraphDisplayed.One)
             {
                 var pos = GetIndexFromPositionOfChart1(Constant.FftChartWidth / 2, FftMx);
                 SetCursorIndex(pos, (int)FftCursorManager.CursorTargetChart.OneWindow);
@@ -394,7 +394,7 @@ namespace Omniace.Models
             Chart1.Clear(mode);
             Chart2.Clear(mode);
 
-            if (mode == Constant.AnalizeMode)    //解析モード
+            if (mode == Constant.ModeSaisei)    //解析モード
             {
                 InitializeAnalyzeRangeRingBufferSaisei();
 
@@ -547,7 +547,7 @@ namespace Omniace.Models
                             }
                         }
                     }
-                    else if (Mode == Constant.AnalizeMode)
+                    else if (Mode == Constant.ModeSaisei)
                     {
                         if (AnalyzeRangeRingBufferSaisei == null) return;
                         // The replay range buffer is read under lockobject so it is not changed
@@ -596,7 +596,7 @@ namespace Omniace.Models
         /// </summary>
         public async Task AnalyzeAtPause()
         {
-            if (Mode == Constant.AnalizeMode)
+            if (Mode == Constant.ModeSaisei)
             {
                 // Nothing is recomputed unless all four chart arrays exist.
                 if (Chart1.Plots == null)
@@ -692,7 +692,7 @@ namespace Omniace.Models
         }
         private void UpdateCh()
         {
-            if (Mode != Constant.AnalizeMode)
+            if (Mode != Constant.ModeSaisei)
             {
                 FftSetting1Monitor.UpdateCh(MainControl.RA3100.Slot);
                 FftSetting2Monitor.UpdateCh(MainControl.RA3100.Slot);
@@ -746,12 +746,12 @@ namespace Omniace.Models
                 }
 
             }
-            else if (mode == Constant.AnalizeMode || mode == Constant.RecordMode)
+            else if (mode == Constant.ModeSaisei || mode == Constant.RecordMode)
             {
                 ulong currentWholeSamplingCount;
                 ulong preWholeSamplingCount;
 
-                if (mode == Constant.AnalizeMode)
+                if (mode == Constant.ModeSaisei)
                 {
                     currentWholeSamplingCount = (ulong)mainVM.ThumbnailSSDCurrentSamplingCountSaisei;
                     preWholeSamplingCount = _preThumbnailCurrentSamplingCountForReplay;
@@ -769,7 +769,7 @@ namespace Omniace.Models
 
                 if (elapsedCount >= 1)
                 {
-                    if (mode == Constant.AnalizeMode)
+                    if (mode == Constant.ModeSaisei)
                     {
                         // Only whole blocks are consumed, so in the example above 20000 is added
                         // and the remaining 5000 samples count toward the next block.

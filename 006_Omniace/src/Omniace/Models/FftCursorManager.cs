@@ -27,6 +27,16 @@ namespace Omniace.Models
         }
 
         /// <summary>
+        /// Pane selector of GetIndex/SetIndex: both panes, the upper pane or the lower pane.
+        /// </summary>
+        public enum CursorTargetChart
+        {
+            OneWindow = 0,
+            Chart1 = 1,
+            Chart2 = 2,
+        }
+
+        /// <summary>
         /// Starts in single-cursor A mode; TransitMode cycles A to B to AB and back to A.
         /// </summary>
         private CursorMoveMode _MoveMode = CursorMoveMode.A;
