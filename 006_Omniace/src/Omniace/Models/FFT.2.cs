@@ -468,17 +468,7 @@ namespace Omniace.Models
             IsEbabledCursorTartget = PauseFlag && isOperationPossible;
         }
 
-        public async Task UpdateRecordDataForReplay(string recordFolderPath,uint oneSampleDataSize)
-        {
-            await Task.Run(async () => await mainVM.FFT.Analizer1Saisei.UpdateDataForReplayBySense());
-            await Task.Run(async () => await mainVM.FFT.Analizer2Saisei.UpdateDataForReplayBySense());
-        }
 
-        public async Task UpdateRecordDataForRecord(string recordFolderPath)
-        {
-            await Task.Run(async () => await mainVM.FFT.Analizer1Monitor.UpdateDataForRecordBySense());
-            await Task.Run(async () => await mainVM.FFT.Analizer2Monitor.UpdateDataForRecordBySense());
-        }
 
         public void DrawThumbnail(Microsoft.Graphics.Canvas.CanvasDrawingSession ds, double width, double height, ulong wholeSamplingCount, Color color, YTThumbnail footerThnumbnail)
         {
@@ -591,46 +581,6 @@ namespace Omniace.Models
             }
         }
 
-        /// <summary>
-        /// ポーズ時の再計算
-        /// </summary>
-        public async Task AnalyzeAtPause()
-        {
-            if (Mode == Constant.ModeSaisei)
-            {
-                // Nothing is recomputed unless all four chart arrays exist.
-                if (Chart1.Plots == null)
-                {
-                    return;
-                }
-
-                if (Chart1.Averages == null)
-                {
-                    return;
-                }
-
-                if (Chart1.Peaks == null)
-                {
-                    return;
-                }
-
-                if (Chart1.Sections == null)
-                {
-                    return;
-                }
-
-                float[] plots = Chart1.Plots.Clone() as float[];
-                float[] averages = Chart1.Averages.Clone() as float[];
-                float[] peaks = Chart1.Peaks.Clone() as float[];
-                float[] sections = Chart1.Sections.Clone() as float[];
-
-                await Task.Run(async () => await mainVM.FFT.Analizer1Saisei.UpdateDataForReplayByNonSense(
-                    Chart1.Peaks,
-                    Chart1.Sections
-                ));
-                await Chart1.DrawGraph(MakeCt(), MakeMatrx(FftMx), 0);
-            }
-        }
 
         public async Task UpdateSaiseiDate()
         {

@@ -14,8 +14,8 @@ using Prism.Mvvm;
 using Microsoft.Toolkit.Uwp.UI.Controls;
 using System.Runtime;
 
-// Members of FFT.cs that nothing calls, subscribes or wires; they are written against
-// another FFT interface and stay out of the build (see README "Files left out of the build").
+// Members of FFT.cs that nothing calls, subscribes or wires and that do not compile
+// (written against another FFT interface, or calling such members); they stay out of the build (see README "Files left out of the build").
 namespace Omniace.Models
 {
     partial class FFTAnalyzeRange
