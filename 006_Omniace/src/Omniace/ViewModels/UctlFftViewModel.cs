@@ -1955,7 +1955,7 @@ namespace Omniace.ViewModels
 
                 // The cursor button states are refreshed only after the replay data has finished
                 // loading, because they depend on it.
-                await FftCtrl.UpdateSaiseiDate();
+                await FftCtrl.UpdateReplayFileSelection();
                     
                 FftCtrl.UpdateCenterToCursorEnabled();
                 FftCtrl.UpdateCursorToCenterEnabled();
