@@ -68,5 +68,64 @@ namespace Omniace.Models
                 await Chart1.DrawGraph(MakeCt(), MakeMatrx(FftMx), 0);
             }
         }
+
+        public async Task UpdateSaiseiDate()
+        {
+            if (Chart1.Plots == null)
+            {
+                return;
+            }
+
+            if (Chart1.Averages == null)
+            {
+                return;
+            }
+
+            if (Chart1.Peaks == null)
+            {
+                return;
+            }
+
+            if (Chart1.Sections == null)
+            {
+                return;
+            }
+
+            float[] plots = Chart1.Plots.Clone() as float[];
+            float[] averages = Chart1.Averages.Clone() as float[];
+            float[] peaks = Chart1.Peaks.Clone() as float[];
+            float[] sections = Chart1.Sections.Clone() as float[];
+
+
+            await Task.Run(async () => await mainVM.FFT.Analizer1Saisei.UpdateDataForRecordByNonSense(
+                                                Chart1.Peaks,
+                                                Chart1.Sections
+                                            ));
+
+            await Chart1.DrawGraph(MakeCt(), MakeMatrx(FftMx), 0);
+
+            // Chart 2 is redone only after chart 1 has finished, and only if all of chart 2's
+            // arrays exist.
+            if (Chart2.Plots == null) return;
+
+            if (Chart2.Averages == null) return;
+
+            if (Chart2.Peaks == null) return;
+
+            if (Chart2.Sections == null) return;
+
+            plots = Chart2.Plots.Clone() as float[];
+            averages = Chart2.Averages.Clone() as float[];
+            peaks = Chart2.Peaks.Clone() as float[];
+            sections = Chart2.Sections.Clone() as float[];
+
+            await Task.Run(async () => await mainVM.FFT.Analizer2Saisei.UpdateDataForRecordByNonSense(
+                Chart2.Peaks,
+                Chart2.Sections
+            ));
+
+            await Chart2.DrawGraph(MakeCt(), MakeMatrx(FftMx), 0);
+
+        }
     }
 }

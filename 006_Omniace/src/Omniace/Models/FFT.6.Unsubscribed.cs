@@ -256,41 +256,6 @@ namespace Omniace.Models
 
         }
 
-        public async Task UpdateReplayFileSelection()
-        {
-            // A new file resets the replay position to 0; an empty path clears both settings and
-            // the data and loads nothing.
-            if (DifferentFileSelected)
-            {
-                if (RecordDataFolderPathForReplay == string.Empty)
-                {
-                    FftSetting1Saisei.Initialize();
-                    FftSetting2Saisei.Initialize();
-
-                    ClearData(0);
-
-                    await UpdateRecordDataForReplay(string.Empty, 0);
-                }
-                else
-                {
-                    await UpdateRecordDataForReplay(MainControl.RA3100ForSaisei.RecordDataFolderName, (uint)MainControl.RA3100ForSaisei.RA3100Status.SSDRecordStatus.OneSampleDataSize);
-                }
-
-                _preThumbnailViewSamplingCountForReplay = 0;
-
-                DifferentFileSelected = false;
-            }
-
-            // Reselecting the same file only rewinds the reader, leaving settings and loaded data
-            // as they are.
-            if (SameFileSelected)
-            {
-                RecordDataFileForReplay.Restart();
-
-                SameFileSelected = false;
-            }
-        }
-
         /// <summary>
         /// Async void: callers cannot await this or see its exceptions, and the catch below drops
         /// every error. updateLock keeps runs from overlapping.
