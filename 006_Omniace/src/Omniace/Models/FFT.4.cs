@@ -498,7 +498,7 @@ namespace Omniace.Models
         public void MoveCursor(double point, UctlFftViewModel.Frame frame)
         {
             // かんたん表示
-            if (FftSetting1.NumGraphDisplay == NumGraphDisplay.One)
+            if (FftSetting1.NumGraphDisplay == FFTSetting.NumGraphDisplayed.One)
             {
                 // 指定された値から配列の位置を取得し、
                 int index = GetIndexFromPositionOfChart1(point, FftMx);
