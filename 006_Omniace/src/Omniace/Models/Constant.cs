@@ -738,6 +738,27 @@ namespace Omniace.Models
         public static readonly int RecordMode = 2;
 
         /// <summary>
+        /// Remote (S42, S42?) codes of the FFT analysis point count, as FFTSetting.UICommandSetting reads them.
+        /// </summary>
+        public enum FftSetting1Monitor_Sampling
+        {
+            Sampling1000 = 0,
+            Sampling2000 = 1,
+            Sampling5000 = 2,
+            Sampling10000 = 3,
+        }
+
+        /// <summary>
+        /// Remote (S42, S42?) codes of the FFT window function, as FFTSetting.UICommandSetting reads them.
+        /// </summary>
+        public enum FftSetting1Monitor_Window
+        {
+            Hanning = 0,
+            Hanming = 1,
+            Nothing = 2,
+        }
+
+        /// <summary>
         /// Values of the RecordActive field of the printer, SSD and memory record parameters: off,
         /// on, and 2 for the SSD's real-time (window) recording, which for the memory is the
         /// endless recording.
