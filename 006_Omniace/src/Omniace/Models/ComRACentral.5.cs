@@ -468,7 +468,7 @@ namespace Omniace.Models
                                     {
                                         try
                                         {
-                                            await MainPageViewModel.FFT.UICommandSetting(paraS42);
+                                            await MainPageViewModel.FFT.GetSamplingDataMonitor(paraS42);
                                         }
                                         catch
                                         {
