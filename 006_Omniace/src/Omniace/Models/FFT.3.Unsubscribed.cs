@@ -1,0 +1,667 @@
+using static Omniace.Models.ComRACentral;
+using System;
+using System.ComponentModel;
+using System.Threading.Tasks;
+
+// Members of FFT.3.cs that nothing calls, subscribes or wires; they are written against
+// another FFT interface and stay out of the build (see README "Files left out of the build").
+namespace Omniace.Models
+{
+    public partial class FFT
+    {
+        /// <summary>
+        /// UIからのコマンド「FFT設定」の受付
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <returns></returns>
+        public async Task UICommandSetting(string[] paramArray)
+        {
+            //グラフ表示数に対する計算が重くならないように、後から表示数を変更する。
+
+            if (paramArray.Length == 0)
+            {
+                return;
+            }
+
+            // This is set only when a change affects the analysis range. It triggers one chart
+            // reinitialisation after all fields have been applied, not one per field.
+            bool rangeChangeFlag = false;
+
+            if (paramArray[0] != string.Empty)
+            {
+                // Enum.TryParse also accepts enum names as well as numbers. Text that does not
+                // parse is ignored silently rather than rejected.
+                if (Enum.TryParse(paramArray[0], out FFTSetting.NumGraphDisplayEnum numGraphDisplay))
+                {
+                    FftSetting1.NumGraphDisplay = numGraphDisplay;
+                }
+            }
+
+            if (paramArray[1] != string.Empty)
+            {
+                if (Enum.TryParse(paramArray[1], out FFTSetting.GraphPlacementEnum graphPlacement))
+                {
+                    FftSetting1.GraphPlacement = graphPlacement;
+                }
+            }
+
+            if (paramArray[2] != string.Empty)
+            {
+                if (Enum.TryParse(paramArray[2], out FFTSetting.AnalyzeSelectEnum analyzeSelect))
+                {
+                    FftSetting1.AnalyzeSelect = analyzeSelect;
+                }
+            }
+
+            if (paramArray[3] != string.Empty)
+            {
+                if (Enum.TryParse(paramArray[3], out FFTSetting.SamplingPointsEnum samplingPoints))
+                {
+                    // Sampling points only flag a range change when the value actually differs.
+                    if (FftSetting1.SamplingPoints != samplingPoints)
+                    {
+                        FftSetting1.SamplingPoints = samplingPoints;
+                        rangeChangeFlag = true;
+                    }
+                }
+            }
+
+            if (paramArray[4] != string.Empty)
+            {
+                if (Enum.TryParse(paramArray[4], out FFTSetting.NumAdditionsEnum numAdditions))
+                {
+                    FftSetting1.NumAdditions = numAdditions;
+                }
+            }
+
+            // This branches on the number of graphs after the update above, so a command that
+            // switches layout applies the field positions of the new layout.
+            if (FftSetting1.NumGraphDisplay == FFTSetting.NumGraphDisplayEnum.One)
+            {
+                if (paramArray[1] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[1], out FFTSetting.GraphPlacementEnum graphPlacement))
+                    {
+                        FftSetting1.GraphPlacement = graphPlacement;
+                    }
+                }
+
+                if (paramArray[5] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[5], out FFTSetting.AnalyzeEnum analyze1))
+                    {
+                        if (FftSetting1.Analyze != analyze1)
+                        {
+                            FftSetting1.Analyze = analyze1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                // In the one-graph layout, the view selection comes from index 14.
+                if (paramArray[14] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[14], out FFTSetting.ViewSelectEnum viewSelect1))
+                    {
+                        FftSetting1.ViewSelect = viewSelect1;
+                    }
+                }
+
+                if (paramArray[6] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[6], out FFTSetting.WindowEnum window))
+                    {
+                        if (FftSetting1.Window != window)
+                        {
+                            FftSetting1.Window = window;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[7] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[7], out FFTSetting.XAxisEnum xAxis1))
+                    {
+                        if (FftSetting1.XAxis != xAxis1)
+                        {
+                            FftSetting1.XAxis = xAxis1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[8] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[8], out FFTSetting.YAxisEnum yAxis1))
+                    {
+                        if (FftSetting1.YAxis != yAxis1)
+                        {
+                            FftSetting1.YAxis = yAxis1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                // Index 20 is read here as the phase.
+                if (paramArray[20] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[20], out FFTSetting.PhaseEnum phase1))
+                    {
+                        if (FftSetting1.Phase != phase1)
+                        {
+                            FftSetting1.Phase = phase1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[9] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[9], out FFTSetting.OVLLModeEnum OVLLMode1))
+                    {
+                        FftSetting1.OVLLMode = OVLLMode1;
+                    }
+                }
+
+                if (paramArray[10] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[10], out FFTSetting.OVLLReloadEnum OVLLReload1))
+                    {
+                        FftSetting1.OVLLReload = OVLLReload1;
+                    }
+                }
+
+                if (paramArray[11] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[11], out FFTSetting.OVLLJudgeEnum OVLLJudge1))
+                    {
+                        FftSetting1.OVLLJudge = OVLLJudge1;
+                    }
+                }
+
+                if (paramArray[12] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[12], out OVLLAlarmTypeEnum OVLLAlarmType1))
+                    {
+                        FftSetting1.OVLLAlarmType = OVLLAlarmType1;
+                    }
+                }
+
+                if (paramArray[13] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[13], out FFTSetting.ResultOVLLJudgeEnum resultOVLLJudge1))
+                    {
+                        FftSetting1.ResultOVLLJudge = resultOVLLJudge1;
+                    }
+                }
+                // The activeChannelNo variables collect the slot and channel used below to choose
+                // a fallback channel when none is sent.
+                UInt16 activeChannelNo1 = 0;
+                if (paramArray[15] == string.Empty)
+                {
+                    activeChannelNo1 = FftSetting1.Ch1.SlotNo;
+
+                }
+                else if (Enum.TryParse(paramArray[15], out FFTSetting.SlotNoEnum ch1Slot1))
+                {
+                    FftSetting1.Ch1.SlotNo = (UInt16)ch1Slot1;
+                    // The stored slot is zero-based, and one is added to get the 1-based number
+                    // used below. For example, stored slot 2 gives 3, which indexes Slot[2].
+                    activeChannelNo1 = (UInt16)(FftSetting1.Ch1SlotNo + 1);
+                }
+                UInt16 activeChannelNo2 = 0;
+                if (paramArray[16] == string.Empty)
+                {
+                    // With no channel given for Ch1, channel 1 is assumed for the fallback check.
+                    activeChannelNo2 = 1;
+                }
+                else if (Enum.TryParse(paramArray[16], out FFTSetting.ChannelNoEnum ch1Channel))
+                {
+                    FftSetting1.Ch1.ChannelNo = (UInt16)ch1Channel;
+                    activeChannelNo2 = (UInt16)ch1Channel;
+                }
+                if (paramArray[21] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[21], out FFTSetting.AbsoluteRelativeEnum absoluteRelative))
+                    {
+                        FftSetting1.AbsoluteRelative = absoluteRelative;
+                    }
+                }
+                if (paramArray[17] != string.Empty)
+                {
+                    // A display limit can be sent either as one of the named FloatNaNEnum values,
+                    // which are converted by ConvertToFloatMaxValue, or as a number.
+                    if (Enum.TryParse(paramArray[17], out Constant.FloatNaNEnum maxDisplay))
+                    {
+                        FftSetting1.Ch1.MaxDisplay = FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[17]) && Convert.ToSingle(paramArray[17]) <= Constant.FloatMaxValue)
+                    {
+                        FftSetting1.Ch1.MaxDisplay = Convert.ToSingle(paramArray[17]);
+                    }
+                }
+
+                if (paramArray[18] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[18], out Constant.FloatNaNEnum minDisplay))
+                    {
+                        FftSetting1.Ch1.MinDisplay = FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[18]) && Convert.ToSingle(paramArray[18]) <= Constant.FloatMaxValue)
+                    {
+                        FftSetting1.Ch1.MinDisplay = Convert.ToSingle(paramArray[18]);
+                    }
+                }
+
+                UInt16 activeChannelNo3 = 0;
+                if (paramArray[19] == string.Empty)
+                {
+                    activeChannelNo3 = FftSetting1.Ch2.SlotNo;
+                }
+                else if (Enum.TryParse(paramArray[19], out FFTSetting.SlotNoEnum ch2Slot1))
+                {
+                    FftSetting1.Ch2.SlotNo = (UInt16)ch2Slot1;
+                    // The 1-based slot number is derived directly from the parsed enum value. For
+                    // example, 0 gives 1.
+                    activeChannelNo3 = (UInt16)((UInt16)ch2Slot1 + 1);
+                }
+                UInt16 activeChannelNo4 = 0;
+                if (paramArray[20] == string.Empty)
+                {
+                    activeChannelNo4 = FftSetting1.Ch2.ChannelNo;
+                }
+                else if (Enum.TryParse(paramArray[20], out FFTSetting.ChannelNoEnum ch2Channel))
+                {
+                    FftSetting1.Ch2.ChannelNo = (UInt16)ch2Channel;
+                    activeChannelNo4 = (UInt16)ch2Channel;
+                }
+                if (paramArray[22] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[22], out Constant.FloatNaNEnum maxDisplay))
+                    {
+                        FftSetting1.Ch2.MaxDisplay = FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[22]) && Convert.ToSingle(paramArray[22]) <= Constant.FloatMaxValue)
+                    {
+                        FftSetting1.Ch2.MaxDisplay = Convert.ToSingle(paramArray[22]);
+                    }
+                }
+
+                if (paramArray[23] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[23], out Constant.FloatNaNEnum minDisplay))
+                    {
+                        FftSetting1.Ch2.MinDisplay = FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[23]) && Convert.ToSingle(paramArray[23]) <= Constant.FloatMaxValue)
+                    {
+                        FftSetting1.Ch2.MinDisplay = Convert.ToSingle(paramArray[23]);
+                    }
+                }
+
+                // Graph channel uses index 24 in the one-graph layout.
+                if (paramArray[24] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[24], out FFTSetting.GraphChannelEnum graphChannel))
+                    {
+                        FftSetting1.GraphChannel = graphChannel;
+                    }
+                }
+
+                //RangeChangeチェック
+                if (rangeChangeFlag == true)
+                {
+                    //グラフエリアの描画更新
+                    await Chart1.InitializeGraph(Mode);
+                    // Both charts are reinitialised even in the one-graph layout.
+                    await Chart2.InitializeGraph(Mode);
+
+                    //再生停止中は波形1面グラフを描画してAnalyzeをリセットする
+                    if (PauseFlag == true)
+                    {
+                        PreThumbnailViewSamplingCount = 0;
+                        Chart1.Clear(Mode);
+                    }
+                }
+
+                //使用するチャンネルが未定で、また引数指定でもない場合は使用するチャンネルを決める
+                if (paramArray[15] == string.Empty && paramArray[19] == string.Empty)
+                {
+                    UInt16 slotNo;
+                    UInt16 channelNo;
+                    // Ch1 is kept if its module has enough channels. Otherwise Ch2 is used, unless
+                    // its module has the listed MAC address. Failing both, the first connected
+                    // channel is used.
+                    if (MainControl.RA3100.Slot[activeChannelNo1 - 1].Module.ChannelNum >= activeChannelNo2)
+                    {
+                        // activeChannelNo1 is 1-based, so one is subtracted to store the
+                        // zero-based slot.
+                        slotNo = (UInt16)(activeChannelNo1 - 1);
+                        channelNo = activeChannelNo2;
+                    }
+                    //中継BOXについている子BOXがChannelNum=4のものに対応していないので修正
+                    else if (MainControl.RA3100.Slot[activeChannelNo3 - 1].Module.ChannelNum >= activeChannelNo4 && MainControl.RA3100.Slot[activeChannelNo3 - 1].Module.MacAddress != 0x000000001B00u)
+                    {
+                        slotNo = (UInt16)(activeChannelNo3 - 1);
+                        channelNo = activeChannelNo4;
+                    }
+                    else
+                    {
+                        (UInt16 slotNo, UInt16 channelNo) slotInfo = MainControl.RA3100.FindFirstConnectedCh();
+                        slotNo = slotInfo.slotNo;
+                        channelNo = slotInfo.channelNo;
+                    }
+                    // The chosen slot and channel always end up in Ch1.
+                    FftSetting1.Ch1.SlotNo = slotNo;
+                    FftSetting1.Ch1.ChannelNo = channelNo;
+                }
+            }
+            else if (FftSetting1.NumGraphDisplay == FFTSetting.NumGraphDisplayEnum.Two)
+            {
+                if (paramArray[1] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[1], out FFTSetting.GraphPlacementEnum graphPlacement))
+                    {
+                        FftSetting1.GraphPlacement = graphPlacement;
+                        FftSetting2.GraphPlacement = graphPlacement;
+                    }
+                }
+
+                // The two-graph layout uses a different field map: analysis at 17, window at 18, X
+                // axis at 19, Y axis at 20, view select at 26, phase at 32.
+                if (paramArray[17] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[17], out FFTSetting.AnalyzeEnum analyze1))
+                    {
+                        if (FftSetting1.Analyze != analyze1)
+                        {
+                            FftSetting1.Analyze = analyze1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[26] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[26], out FFTSetting.ViewSelectEnum viewSelect1))
+                    {
+                        FftSetting1.ViewSelect = viewSelect1;
+                        FftSetting2.ViewSelect = viewSelect1;
+                    }
+                }
+
+                if (paramArray[18] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[18], out FFTSetting.WindowEnum window))
+                    {
+                        // Change detection compares only against FftSetting1. FftSetting2 is
+                        // overwritten together with it.
+                        if (FftSetting1.Window != window)
+                        {
+                            FftSetting1.Window = window;
+                            FftSetting2.Window = window;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[19] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[19], out FFTSetting.XAxisEnum xAxis1))
+                    {
+                        if (FftSetting1.XAxis != xAxis1)
+                        {
+                            FftSetting1.XAxis = xAxis1;
+                            FftSetting2.XAxis = xAxis1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[20] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[20], out FFTSetting.YAxisEnum yAxis1))
+                    {
+                        if (FftSetting1.YAxis != yAxis1)
+                        {
+                            FftSetting1.YAxis = yAxis1;
+                            FftSetting2.YAxis = yAxis1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[32] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[32], out FFTSetting.PhaseEnum phase1))
+                    {
+                        if (FftSetting1.Phase != phase1)
+                        {
+                            FftSetting1.Phase = phase1;
+                            FftSetting2.Phase = phase1;
+                            rangeChangeFlag = true;
+                        }
+                    }
+                }
+
+                if (paramArray[21] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[21], out FFTSetting.OVLLModeEnum OVLLMode1))
+                    {
+                        FftSetting1.OVLLMode = OVLLMode1;
+                        FftSetting2.OVLLMode = OVLLMode1;
+                    }
+                }
+
+                if (paramArray[22] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[22], out FFTSetting.OVLLReloadEnum OVLLReload1))
+                    {
+                        FftSetting1.OVLLReload = OVLLReload1;
+                        FftSetting2.OVLLReload = OVLLReload1;
+                    }
+                }
+
+                if (paramArray[23] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[23], out FFTSetting.OVLLJudgeEnum OVLLJudge1))
+                    {
+                        FftSetting1.OVLLJudge = OVLLJudge1;
+                        FftSetting2.OVLLJudge = OVLLJudge1;
+                    }
+                }
+
+                if (paramArray[24] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[24], out OVLLAlarmTypeEnum OVLLAlarmType1))
+                    {
+                        FftSetting1.OVLLAlarmType = OVLLAlarmType1;
+                        FftSetting2.OVLLAlarmType = OVLLAlarmType1;
+                    }
+                }
+
+                if (paramArray[25] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[25], out FFTSetting.ResultOVLLJudgeEnum resultOVLLJudge1))
+                    {
+                        FftSetting1.ResultOVLLJudge = resultOVLLJudge1;
+                        FftSetting2.ResultOVLLJudge = resultOVLLJudge1;
+                    }
+                }
+
+                // Slot and channel fields for this layout are at 27 to 30, and display limits are
+                // at 33 to 36.
+                UInt16 activeChannelNo1 = 0;
+                if (paramArray[27] == string.Empty)
+                {
+                    activeChannelNo1 = FftSetting1.Ch1.SlotNo;
+                }
+                else if (Enum.TryParse(paramArray[27], out FFTSetting.SlotNoEnum ch1Slot1))
+                {
+                    FftSetting1.Ch1.SlotNo = (UInt16)ch1Slot1;
+                    activeChannelNo1 = (UInt16)(FftSetting1.Ch1SlotNo + 1);
+                }
+                UInt16 activeChannelNo2 = 0;
+                if (paramArray[28] == string.Empty)
+                {
+                    activeChannelNo2 = FftSetting1.Ch1.ChannelNo;
+                }
+                else if (Enum.TryParse(paramArray[28], out FFTSetting.ChannelNoEnum ch1Channel))
+                {
+                    FftSetting1.Ch1.ChannelNo = (UInt16)ch1Channel;
+                    activeChannelNo2 = (UInt16)ch1Channel;
+                }
+                UInt16 activeChannelNo3 = 0;
+                if (paramArray[29] == string.Empty)
+                {
+                    activeChannelNo3 = FftSetting1.Ch2.SlotNo;
+                }
+                else if (Enum.TryParse(paramArray[29], out FFTSetting.SlotNoEnum ch2Slot1))
+                {
+                    FftSetting1.Ch2.SlotNo = (UInt16)ch2Slot1;
+                    activeChannelNo3 = (UInt16)((UInt16)ch2Slot1 + 1);
+                }
+                UInt16 activeChannelNo4 = 0;
+                if (paramArray[30] == string.Empty)
+                {
+                    activeChannelNo4 = FftSetting1.Ch2.ChannelNo;
+                }
+                else if (Enum.TryParse(paramArray[30], out FFTSetting.ChannelNoEnum ch2Channel))
+                {
+                    FftSetting1.Ch2.ChannelNo = (UInt16)ch2Channel;
+                    activeChannelNo4 = (UInt16)ch2Channel;
+                }
+                //Ch1-2を一度に設定できるのはView1面のみ
+                if (FftSetting1.Analyze == FFTSetting.AnalyzeEnum.Spectrum || FftSetting1.Analyze == FFTSetting.AnalyzeEnum.Octave
+                    || FftSetting1.Analyze == FFTSetting.AnalyzeEnum.OneThird || FftSetting1.Analyze == FFTSetting.AnalyzeEnum.Cepstrum)
+                {
+                    if (paramArray[31] != string.Empty)
+                    {
+                        if (Enum.TryParse(paramArray[31], out FFTSetting.AbsoluteRelativeEnum absoluteRelative))
+                        {
+                            FftSetting1.AbsoluteRelative = absoluteRelative;
+                            FftSetting2.AbsoluteRelative = absoluteRelative;
+                        }
+                    }
+                }
+                else
+                {
+                    FftSetting1.AbsoluteRelative = FFTSetting.AbsoluteRelativeEnum.Absolute;
+                    FftSetting2.AbsoluteRelative = FFTSetting.AbsoluteRelativeEnum.Absolute;
+                }
+
+                if (paramArray[33] != string.Empty)
+                {
+                    // Both settings receive the same converted limit.
+                    if (Enum.TryParse(paramArray[33], out Constant.FloatNaNEnum maxDisplay))
+                    {
+                        FftSetting1.Ch1.MaxDisplay = FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                        FftSetting2.Ch1.MaxDisplay = FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[33]) && Convert.ToSingle(paramArray[33]) <= Constant.FloatMaxValue)
+                    {
+                        FftSetting1.Ch1.MaxDisplay = Convert.ToSingle(paramArray[33]);
+                        FftSetting2.Ch1.MaxDisplay = Convert.ToSingle(paramArray[33]);
+                    }
+                }
+
+                if (paramArray[34] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[34], out Constant.FloatNaNEnum minDisplay))
+                    {
+                        FftSetting1.Ch1.MinDisplay = FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                        FftSetting2.Ch1.MinDisplay = FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[34]) && Convert.ToSingle(paramArray[34]) <= Constant.FloatMaxValue)
+                    {
+                        FftSetting1.Ch1.MinDisplay = Convert.ToSingle(paramArray[34]);
+                        FftSetting2.Ch1.MinDisplay = Convert.ToSingle(paramArray[34]);
+                    }
+                }
+
+                if (paramArray[35] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[35], out Constant.FloatNaNEnum maxDisplay))
+                    {
+                        FftSetting1.Ch2.MaxDisplay = FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                        FftSetting2.Ch2.MaxDisplay = FftSetting1.ConvertToFloatMaxValue(maxDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[35]) && Convert.ToSingle(paramArray[35]) <= Constant.FloatMaxValue)
+                    {
+                        FftSetting1.Ch2.MaxDisplay = Convert.ToSingle(paramArray[35]);
+                        FftSetting2.Ch2.MaxDisplay = Convert.ToSingle(paramArray[35]);
+                    }
+                }
+
+                if (paramArray[36] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[36], out Constant.FloatNaNEnum minDisplay))
+                    {
+                        FftSetting1.Ch2.MinDisplay = FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                        FftSetting2.Ch2.MinDisplay = FftSetting1.ConvertToFloatMaxValue(minDisplay);
+                    }
+                    else if (Constant.FloatMinValue <= Convert.ToSingle(paramArray[36]) && Convert.ToSingle(paramArray[36]) <= Constant.FloatMaxValue)
+                    {
+                        FftSetting1.Ch2.MinDisplay = Convert.ToSingle(paramArray[36]);
+                        FftSetting2.Ch2.MinDisplay = Convert.ToSingle(paramArray[36]);
+                    }
+                }
+
+                // Graph channel uses index 37 in the two-graph layout.
+                if (paramArray[37] != string.Empty)
+                {
+                    if (Enum.TryParse(paramArray[37], out FFTSetting.GraphChannelEnum graphChannel))
+                    {
+                        FftSetting1.GraphChannel = graphChannel;
+                        FftSetting2.GraphChannel = graphChannel;
+                    }
+                }
+
+                //RangeChangeチェック
+                if (rangeChangeFlag == true)
+                {
+                    //グラフエリアの描画更新
+                    await Chart1.InitializeGraph(Mode);
+                    await Chart2.InitializeGraph(Mode);
+
+                    //再生停止中は波形1面グラフを描画してAnalyzeをリセットする
+                    if (PauseFlag == true)
+                    {
+                        PreThumbnailViewSamplingCount = 0;
+                        Chart1.Clear(Mode);
+                    }
+                }
+
+                //使用するチャンネルが未定で、また引数指定でもない場合は使用するチャンネルを決める
+                if (paramArray[27] == string.Empty && paramArray[28] == string.Empty && paramArray[29] == string.Empty && paramArray[30] == string.Empty)
+                {
+                    UInt16 slotNo;
+                    UInt16 channelNo;
+                    if (MainControl.RA3100.Slot[activeChannelNo1 - 1].Module.ChannelNum >= activeChannelNo2)
+                    {
+                        slotNo = (UInt16)(activeChannelNo1 - 1);
+                        channelNo = activeChannelNo2;
+                    }
+                    //中継BOXについている子BOXがChannelNum=4のものに対応していないので修正
+                    else if (MainControl.RA3100.Slot[activeChannelNo3 - 1].Module.ChannelNum >= activeChannelNo4 && MainControl.RA3100.Slot[activeChannelNo3 - 1].Module.MacAddress != 0x000000001B00u)
+                    {
+                        slotNo = (UInt16)(activeChannelNo3 - 1);
+                        channelNo = activeChannelNo4;
+                    }
+                    else
+                    {
+                        (UInt16 slotNo, UInt16 channelNo) slotInfo = MainControl.RA3100.FindFirstConnectedCh();
+                        slotNo = slotInfo.slotNo;
+                        channelNo = slotInfo.channelNo;
+                    }
+                    // The chosen channel is written to Ch1 of both settings.
+                    FftSetting1.Ch1.SlotNo = slotNo;
+                    FftSetting1.Ch1.ChannelNo = channelNo;
+                    FftSetting2.Ch1.SlotNo = slotNo;
+                    FftSetting2.Ch1.ChannelNo = channelNo;
+                }
+            }
+        }
+    }
+}
