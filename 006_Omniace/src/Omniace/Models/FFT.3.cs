@@ -480,7 +480,7 @@ namespace Omniace.Models
             {
                 Slot.SlotStatus status = MainControl.RA3100.Slot[slotNo - 1].Status;
                 // A slot that is empty or in either NG state cannot be selected.
-                if (status == Slot.SlotStatus.None || status == Slot.SlotStatus.NG1 || status == Slot.SlotStatus.NG2)
+                if (status == Slot.SlotStatus.Uninserted || status == Slot.SlotStatus.NotSupportedID || status == Slot.SlotStatus.NotSupportedVer)
                 {
                     return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex);
                 }
@@ -1213,7 +1213,7 @@ namespace Omniace.Models
 
             // This runs for every property change, not only the listed ones. In Thumbnail mode the
             // chart is cleared, and the sample count restarts while paused.
-            if (Mode == Constant.SignalViewMode.Thumbnail)
+            if (Mode == (int)ModeType.Thumbnail)
             {
                 Chart1.Clear(Mode);
                 if (PauseFlag)
@@ -1249,7 +1249,7 @@ namespace Omniace.Models
             }
 
             // In Thumbnail mode, the setting-2 handler clears chart 2 instead of chart 1.
-            if (Mode == Constant.SignalViewMode.Thumbnail)
+            if (Mode == (int)ModeType.Thumbnail)
             {
                 Chart2.Clear(Mode);
                 if (PauseFlag)
