@@ -88,7 +88,7 @@ namespace Omniace.ViewModels
         /// when folderPath is null or any read fails. secondFolderPath is only touched when the
         /// primary file is missing, so it may be null as long as the primary file exists.
         /// </summary>
-        async Task<int> GetFileData(StorageFolder folderPath, string fileName, StorageFolder secondFolderPath, int tartget)
+        public async Task<int> LoadGUISettingPrintHeaderFile(StorageFolder folderPath, string fileName, int tartget, StorageFolder secondFolderPath)
         {
             Profile _profileData = new Profile();
             if (folderPath != null)
@@ -200,11 +200,11 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// Same flow as GetFileData, but it fills the annotation lists from
+        /// Same flow as LoadGUISettingPrintHeaderFile, but it fills the annotation lists from
         /// PrintAnnotationViewModel and PrintAnnotationTextListComp. It uses the same return codes,
         /// the same fallback rule and the same 60-character cut.
         /// </summary>
-        async Task<int> GetFileDataQueueAnnotation(StorageFolder folderPath, string fileName, StorageFolder secondFolderPath, int tartget)
+        public async Task<int> LoadGUISettingPrintAnnotationFile(StorageFolder folderPath, string fileName, int tartget, StorageFolder secondFolderPath)
         {
             Profile _profileData = new Profile();
             if (folderPath != null)
@@ -302,11 +302,11 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// Footer counterpart of GetFileData, writing to PrintFooterViewModel and
+        /// Footer counterpart of LoadGUISettingPrintHeaderFile, writing to PrintFooterViewModel and
         /// PrintFooterTextListComp. It returns 0 on success and -1 when folderPath is null, when
         /// both files are missing or when a read fails.
         /// </summary>
-        async Task<int> GetFileDataQueueFooter(StorageFolder folderPath, string fileName, StorageFolder secondFolderPath, int tartget)
+        public async Task<int> LoadGUISettingPrintFooterFile(StorageFolder folderPath, string fileName, int tartget, StorageFolder secondFolderPath)
         {
             Profile _profileData = new Profile();
             if (folderPath != null)

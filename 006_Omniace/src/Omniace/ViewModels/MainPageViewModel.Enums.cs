@@ -304,11 +304,13 @@ namespace Omniace.ViewModels
             Fft,
         }
 
-        /// <summary>編集する印字メニュー</summary>
+        /// <summary>
+        /// 印字テキストを読み込む先 (設定ファイルの target と同じ: 1 モニタ、0 再生、それ以外は比較用)
+        /// </summary>
         public enum EditPrintMenuMode
         {
-            EditPrintAnnotation,
-            EditPrintSaisei,
+            EditPrintSaisei = 0,
+            EditPrintAnnotation = 1,
         }
 
         /// <summary>
