@@ -13,6 +13,12 @@ namespace Omniace.Models
     static class Constant
     {
         /// <summary>
+        /// The settings-file target that LoadGUISettingDisplayFile reads: the user settings
+        /// (monitor) load, which every caller passes as 1.
+        /// </summary>
+        public const int SystemSettingTarget_1_0 = 1;
+
+        /// <summary>
         /// Maps a module type code and the replay flag to the channel-list pivot tab for that
         /// module. Types 81/82 and 91/92 are sub-variants sharing one family. Unknown codes return
         /// -1, and a known code also yields -1 until its index field has been assigned.

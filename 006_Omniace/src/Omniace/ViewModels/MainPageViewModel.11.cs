@@ -42,25 +42,26 @@ namespace Omniace.ViewModels
         public async Task SaveGUISettingDisplayFile(StorageFolder folderPath)
         {
             //モニタ書込み
-            Profile file = new Profile(folderPath.Path + @"\DisplayMonitor.ini");
+            Profile file = new Profile();
             // The grid color index is stored as written, and also as a YTGridDrawEnable flag that
             // is true only when the index is 0.
-            file.WriteProfileString("YTDisplay", "YTGridColor", YTGridColorIndex.ToString());
-            file.WriteProfileString("YTDisplay", "YTGridAuxiliaryLine", YTGridAuxiliaryLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTGridColor", YTGridColorIndex.ToString());
+            file.SetProfileValue("YTDisplay", "YTGridAuxiliaryLine", YTGridAuxiliaryLineEnable.ToString());
             if (YTGridColorIndex == 0)
             {
-                file.WriteProfileString("YTDisplay", "YTGridDrawEnable", Convert.ToBoolean("true").ToString());
+                file.SetProfileValue("YTDisplay", "YTGridDrawEnable", Convert.ToBoolean("true").ToString());
             }
             else
             {
-                file.WriteProfileString("YTDisplay", "YTGridDrawEnable", Convert.ToBoolean("false").ToString());
+                file.SetProfileValue("YTDisplay", "YTGridDrawEnable", Convert.ToBoolean("false").ToString());
             }
-            file.WriteProfileString("YTDisplay", "YTTriggerLineEnable", YTTriggerLineEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTMarkLineEnable", YTMarkLineEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTFollowCursorEnable", YTFollowCursorEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTSearchResultLineEnable", YTSearchResultLineEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTDispTSPBPSEnable", GraphSetting_Monitor.YTDispTSPBPSEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTXAxisNotation", ((int)YTXAxisNotationMonitor).ToString());
+            file.SetProfileValue("YTDisplay", "YTTriggerLineEnable", YTTriggerLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTMarkLineEnable", YTMarkLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTFollowCursorEnable", YTFollowCursorEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTSearchResultLineEnable", YTSearchResultLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTDispTSPBPSEnable", GraphSetting_Monitor.YTDispTSPBPSEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTXAxisNotation", ((int)YTXAxisNotationMonitor).ToString());
+            await file.Save(folderPath, "DisplayMonitor.ini");
 
             //モニタ読込み
             YTGridColorIndex = file.GetProfileIntValue("YTDisplay", "YTGridColor", 1);
@@ -73,14 +74,15 @@ namespace Omniace.ViewModels
             GraphSetting_Monitor.YTDispTSPBPSEnable = file.GetProfileBoolValue("YTDisplay", "YTDispTSPBPSEnable", false);
 
             //コンプ書き込み
-            file = new Profile(folderPath.Path + @"\DisplayComparison.ini");
-            file.WriteProfileString("YTDisplay", "YTGridColor", YTGridColorIndex.ToString());
-            file.WriteProfileString("YTDisplay", "YTGridAuxiliaryLine", YTGridAuxiliaryLineEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTTriggerLineEnable", YTTriggerLineEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTMarkLineEnable", YTMarkLineEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTSearchResultLineEnable", YTSearchResultLineEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTXAxisNotation", ((int)YTXAxisNotationComp).ToString());
-            file.WriteProfileString("YTDisplay", "YTDispTSPBPSEnable", GraphSetting_Comp.YTDispTSPBPSEnable.ToString());
+            file = new Profile();
+            file.SetProfileValue("YTDisplay", "YTGridColor", YTGridColorIndex.ToString());
+            file.SetProfileValue("YTDisplay", "YTGridAuxiliaryLine", YTGridAuxiliaryLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTTriggerLineEnable", YTTriggerLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTMarkLineEnable", YTMarkLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTSearchResultLineEnable", YTSearchResultLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTXAxisNotation", ((int)YTXAxisNotationComp).ToString());
+            file.SetProfileValue("YTDisplay", "YTDispTSPBPSEnable", GraphSetting_Comp.YTDispTSPBPSEnable.ToString());
+            await file.Save(folderPath, "DisplayComparison.ini");
 
             //コンプ読込み
             YTXAxisNotationComp = (XAxisNotationEnum)file.GetProfileIntValue("YTDisplay", "YTXAxisNotation", 0);
@@ -112,7 +114,8 @@ namespace Omniace.ViewModels
                         StorageFile attachedFile = await folderPath.GetFileAsync(@"DisplayMonitor.ini");
 
                         // ファイル読み込み
-                        file = new Profile(attachedFile.Path);
+                        file = new Profile();
+                        await file.Open(attachedFile);
                         
                         LoadGUISettingDisplayFile1_0(file, 1);
                     }
@@ -126,7 +129,8 @@ namespace Omniace.ViewModels
                         StorageFile attachedFile = await folderPath.GetFileAsync(@"DisplayComparison.ini");
 
                         // ファイル読み込み
-                        file = new Profile(attachedFile.Path);
+                        file = new Profile();
+                        await file.Open(attachedFile);
                         
                         LoadGUISettingDisplayFile1_0(file, 2);
                     }
@@ -144,7 +148,8 @@ namespace Omniace.ViewModels
                             StorageFile attachedFile = await secondFolderPath.GetFileAsync(@"DisplayMonitor.ini");
 
                             // ファイル読み込み
-                            file = new Profile(attachedFile.Path);
+                            file = new Profile();
+                        await file.Open(attachedFile);
                             
                             LoadGUISettingDisplayFile1_0(file, 1);
                         }
@@ -158,7 +163,8 @@ namespace Omniace.ViewModels
                             StorageFile attachedFile = await secondFolderPath.GetFileAsync(@"DisplayComparison.ini");
 
                             // ファイル読み込み
-                            file = new Profile(attachedFile.Path);
+                            file = new Profile();
+                        await file.Open(attachedFile);
                             
                             LoadGUISettingDisplayFile1_0(file, 2);
                         }
