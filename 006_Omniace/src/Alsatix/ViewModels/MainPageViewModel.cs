@@ -209,10 +209,12 @@ namespace Omniace.ViewModels
 		//モニタ設定
 		public async Task SaveGUIMonitorFile()
 		{
+			await SaveGUISettingMonitorFile(SettingFolder);
 		}
 
 		public async Task LoadGUIMonitorFile(StorageFolder folderPath, StorageFolder secondFolderPath)
 		{
+			await LoadGUISettingMonitorFile(folderPath, secondFolderPath);
 		}
 
 		private void LoadGUIMonitorFile1_0(Profile file)
@@ -363,10 +365,12 @@ namespace Omniace.ViewModels
 		//共通
 		public async Task SaveGUIUnitOterFile(StorageFolder folderPath)
 		{
+			await SaveGUISettingOtherFile(folderPath);
 		}
 
 		public async Task LoadGUIUnitOtherFile(StorageFolder folderPath, StorageFolder secondFolderPath)
 		{
+			await LoadGUISettingOtherFile(folderPath, secondFolderPath);
 		}
 
 		//コメント、セッティング

@@ -244,6 +244,7 @@ namespace Omniace.ViewModels
         /// <param name="target"></param>
         public async Task LoadGUISettingOther(StorageFolder folderPath, int target, StorageFolder secondFolderPath)
         {
+            await LoadGUISettingOtherFile(folderPath, secondFolderPath, target);
         }
         #endregion
 
