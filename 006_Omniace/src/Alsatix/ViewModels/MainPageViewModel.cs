@@ -204,6 +204,7 @@ namespace Omniace.ViewModels
 		//共通
 		public async Task LoadRAFile(StorageFolder folderPath, StorageFolder secondFolderPath)
 		{
+			await SetSaveFileConstant(folderPath, secondFolderPath);
 		}
 
 		//モニタ設定

@@ -263,7 +263,9 @@ namespace Omniace.ViewModels
         /// </summary>
         /// <param name="folderPath"></param>
         public async Task SaveGUISettingViewerFile(StorageFolder folderPath)
-        { }
+        {
+            await SaveBandFilesAsync(folderPath);
+        }
         #endregion
 
         #region LoadGUISettingViewerFile
@@ -273,6 +275,7 @@ namespace Omniace.ViewModels
         /// <param name="folderPath"></param>
         public async Task LoadGUISettingViewerFile(StorageFolder folderPath, StorageFolder secondFolderPath)
         {
+            await Restore(folderPath, secondFolderPath);
         }
         #endregion
 
