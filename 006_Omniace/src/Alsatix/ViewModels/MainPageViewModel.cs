@@ -377,14 +377,12 @@ namespace Omniace.ViewModels
 		//コメント、セッティング
 		public async Task SaveGUISettingCommentFile()
 		{
+			await SaveSettingComment();
 		}
 
 		public async Task LoadGUISettingCommentFile(StorageFolder folderPath, StorageFolder secondFolderPath)
 		{
-		}
-
-		public async Task SaveGUISettingPrintFile(StorageFolder folderPath, int tartget)
-		{
+			await LoadSettingComment(folderPath, secondFolderPath);
 		}
 
 	}

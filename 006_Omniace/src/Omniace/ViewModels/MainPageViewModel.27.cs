@@ -30,7 +30,7 @@ namespace Omniace.ViewModels
         /// ...Comp properties. Only the .ini content depends on tartget; the three text files are
         /// written the same way for every mode.
         /// </summary>
-        public async Task appPrintSettingWrite(int tartget=1)
+        public async Task SaveGUISettingPrintFile(StorageFolder folderPath, int tartget=1)
         {
             // Any failure while building or writing the .ini is swallowed here, and the text files
             // below are still attempted, so the .ini and the text files can end up out of step.
