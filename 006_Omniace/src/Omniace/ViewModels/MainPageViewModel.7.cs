@@ -321,8 +321,13 @@ namespace Omniace.ViewModels
             ThumbnailViewPointUpdateEvent?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// After a record-type toggle the thumbnail shows another record's view point, so its
+        /// listeners are told at once.
+        /// </summary>
         public void UpdateThumbnailViewPoint()
         {
+            OnUpdateThumbnailViewPoint();
         }
 
         /// <summary>
