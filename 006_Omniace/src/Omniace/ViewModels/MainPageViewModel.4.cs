@@ -1078,10 +1078,10 @@ namespace Omniace.ViewModels
         {
             // The list returned depends on SamplingDisplayMode. The setter stores into the list
             // for the current mode, so switching modes does not overwrite the other list.
-            get => (SamplingDisplayMode == SamplingDisplayModEnum.Frequency) ? _DivSecListFrequency : _DivSecListPeriod;
+            get => (SamplingDisplayMode == SamplingDisplayModeEnum.Frequency) ? _DivSecListFrequency : _DivSecListPeriod;
             set
             {
-                if (SamplingDisplayMode == SamplingDisplayModEnum.Frequency)
+                if (SamplingDisplayMode == SamplingDisplayModeEnum.Frequency)
                 {
                     this.SetProperty(ref _DivSecListFrequency, value); ;
                 }

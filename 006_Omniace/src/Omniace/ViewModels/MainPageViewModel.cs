@@ -1809,6 +1809,9 @@ namespace Omniace.ViewModels
         string _LoadedRecordDataRange;
 
         bool StopUpdateRecordDataInfos;
+
+        /// <summary>記録データ一覧の更新中 (一覧の画面も読む)</summary>
+        public bool updatingRecordDataInfos;
         bool WaitingUpdateRecordDataInfos;
 
         /// <summary>
