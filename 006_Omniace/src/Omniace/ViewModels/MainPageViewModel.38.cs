@@ -96,6 +96,21 @@ namespace Omniace.ViewModels
             }
         }
 
+        /// <summary>
+        /// A random owner password of letters and digits (it goes into a quoted command line, so no
+        /// quote or space can occur); nobody is told it, it only locks the PDF's permissions.
+        /// </summary>
+        private static string GeneratePassword(int length)
+        {
+            const string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
+            var password = new System.Text.StringBuilder(length);
+            for (int i = 0; i < length; i++)
+            {
+                password.Append(chars[System.Security.Cryptography.RandomNumberGenerator.GetInt32(chars.Length)]);
+            }
+            return password.ToString();
+        }
+
         public async Task<bool> EncryptPdfFile()
         {
             string cmdParam = "";
