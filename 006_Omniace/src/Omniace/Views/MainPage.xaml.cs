@@ -115,11 +115,6 @@ namespace Omniace.Views
             ViewModel.MainControl.ComRACentral?.Dispatcher = this.Dispatcher;
             ViewModel.PortableStorageManager.Dispatcher = this.Dispatcher;
 
-            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
-            {
-
-                ViewModel.PortableStorageManager.StartDeviceWatch(ViewModel.ParameterFolder);
-            }          
 
             ViewModel.RA3100FinishedInitialization += ViewModel_RA3100FinishedInitialization;
 
@@ -216,7 +211,9 @@ namespace Omniace.Views
             //Viewer(1) or Omnilyzer(2)
             if(App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
-
+                // The device watch reads the SD card ID from the parameter folder, which the view
+                // model sets up only after this page is built, so it starts here.
+                ViewModel.PortableStorageManager.StartDeviceWatch(ViewModel.ParameterFolder);
 
                 await ViewModel.LoadGUISettingPrintFile(ViewModel.SettingFolder, 1, ViewModel.ParameterFolder);
                 await ViewModel.LoadGUISettingPrintHeaderFile(ViewModel.SettingFolder, "GUISettingPrintHeader.txt", 1, ViewModel.ParameterFolder);                       
