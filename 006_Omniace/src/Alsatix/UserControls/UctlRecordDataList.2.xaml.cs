@@ -149,38 +149,6 @@ namespace Omniace.UserControls
             }
         }
 
-        private async void LoadData_Click(object sender, RoutedEventArgs e)
-        {
-            if (this.RecordDataInfos.Count > 0)
-            {
-                RecordDataInfo selRdi =
-                    this.RecordDataInfos.FirstOrDefault(o => o.Select);
-
-                if (selRdi != null)
-                {
-                    // The full data folder is RecordDataPath\SavedPath\Saved, the reverse of the
-                    // split done in CatRecordData.
-                    string savedPath =
-                        $@"{this.MainViewModel.RecordDataPath}\{selRdi.SavedPath}\{selRdi.Saved}";
-
-                    ResultDataBase rdb = UctlAnalysisList.LoadData(savedPath);
-
-                    // The loaded result is staged in SelectedAnalysisResultData so Header and
-                    // SavedPath can be set on it before it is handed on.
-                    this.MainViewModel.SelectedAnalysisResultData = rdb;
-                    this.MainViewModel.SelectedAnalysisResultData.Header = selRdi.Saved;
-                    // Only the parent folder segment is stored here, not the full path built
-                    // above.
-                    this.MainViewModel.SelectedAnalysisResultData.SavedPath = $@"{selRdi.SavedPath}";
-
-                    await this.MainViewModel.AddAnalysisResultViewModel(this.MainViewModel.SelectedAnalysisResultData);
-                    // Cleared only after the await completes, so the staged result stays set while
-                    // AddAnalysisResultViewModel runs. If that call throws, the value is left set.
-                    this.MainViewModel.SelectedAnalysisResultData = null;
-                }
-            }
-        }
-
         private void PopupClose(object sender, RoutedEventArgs e)
         {
             this.PopuprRecordDataDesc.IsOpen = false;
@@ -220,19 +188,6 @@ namespace Omniace.UserControls
                 // The popup closes whenever the list has rows, whether or not a row was selected
                 // or anything was saved.
                 this.PopuprRecordDataDesc.IsOpen = false;
-            }
-        }
-
-        private void RefreshData(object sender, RoutedEventArgs e)
-        {
-            // The path is re-read from the option settings on every refresh, so a changed setting
-            // takes effect here.
-            this.MainViewModel.RecordDataPath = SettingDatas.OptionData.RecordPath;
-
-            // An empty path skips the listing, and the previous rows stay on screen.
-            if (this.MainViewModel.RecordDataPath.Length > 0)
-            {
-                this.CatRecordData();
             }
         }
 
