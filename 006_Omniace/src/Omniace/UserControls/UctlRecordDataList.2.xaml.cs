@@ -16,7 +16,7 @@ namespace Omniace.UserControls
     public sealed partial class UctlRecordDataList : UserControl
     {
 
-        private async Task UpdateMediaRecordDataInfos(StorageDevice SaveDestination, bool readTotalCount)
+        public async Task UpdateMediaList(StorageDevice SaveDestination, bool readTotalCount)
         {
             // A call arriving while another call already waits to restart is dropped, because the
             // waiting call will start a fresh pass anyway.

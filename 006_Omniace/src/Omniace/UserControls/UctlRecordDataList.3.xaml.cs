@@ -22,7 +22,7 @@ namespace Omniace.UserControls
         /// Loads one page of recordings from FTPRecordDataList into MediaRecordDataInfos. Page
         /// numbers start at 1, so a value below 1 does nothing.
         /// </summary>
-        public async Task OpenMessageDialogBox(int pageNo)
+        public async Task UpdateFTPMediaList(int pageNo)
         {
             if (pageNo >= 1)
             {
@@ -72,8 +72,8 @@ namespace Omniace.UserControls
                             if (no < 0) return;
                             if (StopUpdateMediaRecordDataInfos) return;
                             if (WorkMediaRecordDataInfo.Count >= Constant.MaxDataCount_OnePage || no >= MainViewModel.FTPRecordDataList.Count) break;
-                            var errorInfo = await GetFTPRecordInfoTask(no);
-                            // Any nonzero result from GetFTPRecordInfoTask is treated as a lost
+                            var errorInfo = await GetFTPRecordInfo(no);
+                            // Any nonzero result from GetFTPRecordInfo is treated as a lost
                             // connection. The page is still published with the entries read so
                             // far.
                             if (errorInfo != 0)
@@ -139,7 +139,7 @@ namespace Omniace.UserControls
         /// Constant.XyFolderName. Every entry starts checked. The list is empty when there is no
         /// export folder.
         /// </summary>
-        public async Task<ObservableCollection<IFileControlDialogsFileInfo>> GetMoveDestinationLists(StorageDevice SaveDestination, MainPageViewModel mainViewModel)
+        public static async Task<ObservableCollection<IFileControlDialogsFileInfo>> GetAllMediaList(StorageDevice SaveDestination, MainPageViewModel mainViewModel)
         {
             var rdlist = new ObservableCollection<IFileControlDialogsFileInfo>();
             int ListOffset = -100;
