@@ -24,18 +24,12 @@ using Windows.UI.Xaml.Navigation;
 
 namespace Omniace.UserControls
 {
-    // Moved unchanged from UctlRecordDataList.5.xaml.cs: SetPaging, EventAfterLoaded and NextPage
-    // have no caller and no XAML wiring (grep), and use names this program does not hold
-    // (MainPageViewModel.RecordDataPageNo/MediaSelect, e.Sender, ListView2_CellEditEnded).
+    // Moved unchanged from UctlRecordDataList.5.xaml.cs: EventAfterLoaded has no caller and no
+    // XAML wiring (grep), and uses names this program does not hold (e.Sender,
+    // ListView2_CellEditEnded).
     // The file is left out of the build.
     public sealed partial class UctlRecordDataList : UserControl
     {
-		public async void SetPaging(int pageNo)
-		{
-			MainViewModel.RecordDataPageNo = pageNo;
-			// The page number must be set before the refresh so the update reads the new page.
-			await MainViewModel.UpdateRecordDataInfos(true, false);
-		}
 		public async Task EventAfterLoaded(UctlDataGridAfterLoadedEventArgs e)
 		{
 			await Dispatcher.RunTaskAsync(() =>
@@ -47,19 +41,6 @@ namespace Omniace.UserControls
 				listView2.CellEditEnded += ListView2_CellEditEnded;
 				return Task.CompletedTask;
 			});
-		}
-
-		public async void NextPage(int pageNo)
-		{
-			if (MainViewModel.MediaSelectType == MainViewModel.MediaSelect.Local)
-			{
-				// Local media ignore pageNo; only the remote list is paged.
-				await UpdateMediaList(MainViewModel.CopyDestination, false);
-			}
-			else
-			{
-				await UpdateFTPMediaList(pageNo);
-			}
 		}
     }
 }

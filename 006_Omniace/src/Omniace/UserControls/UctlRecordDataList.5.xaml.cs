@@ -102,5 +102,24 @@ namespace Omniace.UserControls
 
 			return FolderSize;
 		}
+		public async void SetPaging(int pageNo)
+		{
+			MainViewModel.RecordDataPageNo = pageNo;
+			// The page number must be set before the refresh so the update reads the new page.
+			await MainViewModel.UpdateRecordDataInfos(true, false);
+		}
+
+		public async void NextPage(int pageNo)
+		{
+			if (MainViewModel.MediaSelectType == ViewModels.MainPageViewModel.SelectMediaTypeEnum.LocalDrive)
+			{
+				// Local media ignore pageNo; only the remote list is paged.
+				await UpdateMediaList(MainViewModel.CopyDestination, false);
+			}
+			else
+			{
+				await UpdateFTPMediaList(pageNo);
+			}
+		}
 	}
 }

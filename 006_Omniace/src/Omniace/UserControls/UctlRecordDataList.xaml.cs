@@ -56,12 +56,12 @@ namespace Omniace.UserControls
 			}
 			set
 			{
-				// MovePageProc runs only when the page actually changes, and the backing field is
+				// SetPaging runs only when the page actually changes, and the backing field is
 				// already updated when it runs.
 				if (_PageNo != value)
 				{
 					_PageNo = value;
-					MovePageProc(value);
+					SetPaging(value);
 				}
 			}
 		}
@@ -77,7 +77,7 @@ namespace Omniace.UserControls
 				if (_MediaPageNo != value)
 				{
 					_MediaPageNo = value;
-					MoveMediaPageProc(value);
+					NextPage(value);
 				}
 			}
 		}
@@ -438,7 +438,7 @@ namespace Omniace.UserControls
 				if (MainViewModel.MediaCopyMode == Constant.MediaCopyMode.Copied)
 				{
 					// Writing the backing field directly resets to the first page without going
-					// through MoveMediaPageProc. Clearing the list and scroll offset leaves the
+					// through NextPage. Clearing the list and scroll offset leaves the
 					// grid empty until UpdateMediaList fills it again.
 					MediaRecordDataInfos = null;
 					_MediaPageNo = 1;
