@@ -204,15 +204,18 @@ namespace Omniace.ViewModels
 		//共通
 		public async Task LoadRAFile(StorageFolder folderPath, StorageFolder secondFolderPath)
 		{
+			await SetSaveFileConstant(folderPath, secondFolderPath);
 		}
 
 		//モニタ設定
 		public async Task SaveGUIMonitorFile()
 		{
+			await SaveGUISettingMonitorFile(SettingFolder);
 		}
 
 		public async Task LoadGUIMonitorFile(StorageFolder folderPath, StorageFolder secondFolderPath)
 		{
+			await LoadGUISettingMonitorFile(folderPath, secondFolderPath);
 		}
 
 		private void LoadGUIMonitorFile1_0(Profile file)
@@ -363,23 +366,23 @@ namespace Omniace.ViewModels
 		//共通
 		public async Task SaveGUIUnitOterFile(StorageFolder folderPath)
 		{
+			await SaveGUISettingOtherFile(folderPath);
 		}
 
 		public async Task LoadGUIUnitOtherFile(StorageFolder folderPath, StorageFolder secondFolderPath)
 		{
+			await LoadGUISettingOtherFile(folderPath, secondFolderPath);
 		}
 
 		//コメント、セッティング
 		public async Task SaveGUISettingCommentFile()
 		{
+			await SaveSettingComment();
 		}
 
 		public async Task LoadGUISettingCommentFile(StorageFolder folderPath, StorageFolder secondFolderPath)
 		{
-		}
-
-		public async Task SaveGUISettingPrintFile(StorageFolder folderPath, int tartget)
-		{
+			await LoadSettingComment(folderPath, secondFolderPath);
 		}
 
 	}

@@ -30,132 +30,6 @@ namespace Omniace.ViewModels
     {
         #region LoadGUISettingPrintFile
 
-        /// <summary>
-        /// ヘッダーファイルを開いて存在するかチェックします。
-        /// </summary>
-        /// <param name="folderPath"></param>
-        /// <param name="tartget"></param>
-        public async Task<int> LoadGUISettingPrintHeaderFile(StorageFolder folderPath, string fileName, int tartget, StorageFolder secondFolderPath)
-        {
-            try
-            {
-                StorageFile headerFile = await folderPath.GetFileAsync(fileName);
-
-                Profile file = new Profile(headerFile.Path);
-
-                string strTemp = file.GetProfileString("Print", "Header");
-                string strTemp2 = file.GetProfileString("Print", "HeaderBk");
-
-                // An empty or missing Header clears the saved HeaderBk as well, even when HeaderBk
-                // has a value in the file.
-                if (string.IsNullOrEmpty(strTemp) == false)
-                {
-                    PrintHeaderMarkup = strTemp;
-
-                    if (string.IsNullOrEmpty(strTemp2) == false)
-                        GraphSetting_Monitor.PrintHeaderMarkupBk = strTemp2;
-                    else
-                        GraphSetting_Monitor.PrintHeaderMarkupBk = "";
-                }
-                else
-                {
-                    PrintHeaderMarkup = "";
-                    GraphSetting_Monitor.PrintHeaderMarkupBk = "";
-                }
-            }
-            catch (Exception)
-            {
-                PrintHeaderMarkup = "";
-                GraphSetting_Monitor.PrintHeaderMarkupBk = "";
-            }
-
-            // The result is always 0, whether the load succeeded or not.
-            return 0;
-        }
-
-        /// <summary>
-        /// アノテーションファイルを開いて存在するかチェックします。
-        /// </summary>
-        /// <param name="folderPath"></param>
-        /// <param name="tartget"></param>
-        public async Task<int> LoadGUISettingPrintAnnotationFile(StorageFolder folderPath, string fileName, int tartget, StorageFolder secondFolderPath)
-        {
-            try
-            {
-                StorageFile attachedFile = await folderPath.GetFileAsync(fileName);
-
-                // ファイル読み込み
-                Profile file = new Profile(attachedFile.Path);
-
-
-                string strTemp = file.GetProfileString("Print", "Annotation");
-                string strTemp2 = file.GetProfileString("Print", "AnnotationBk");
-
-                // An empty Annotation clears AnnotationBk as well.
-                if (string.IsNullOrEmpty(strTemp) == false)
-                {
-                    PrintAnnotationMarkup = strTemp;
-
-                    if (string.IsNullOrEmpty(strTemp2) == false)
-                        GraphSetting_Monitor.PrintAnnotationMarkupBk = strTemp2;
-                    else
-                        GraphSetting_Monitor.PrintAnnotationMarkupBk = "";
-                }
-                else
-                {
-                    PrintAnnotationMarkup = "";
-                    GraphSetting_Monitor.PrintAnnotationMarkupBk = "";
-                }
-            }
-            catch (Exception)
-            {
-                PrintAnnotationMarkup = "";
-                GraphSetting_Monitor.PrintAnnotationMarkupBk = "";
-            }
-
-            return 0;
-        }
-
-        /// <summary>
-        /// フッターファイルを開いて存在するかチェックします。
-        /// </summary>
-        /// <param name="folderPath"></param>
-        /// <param name="tartget"></param>
-        public async Task<int> LoadGUISettingPrintFooterFile(StorageFolder folderPath, string fileName, int tartget, StorageFolder secondFolderPath)
-        {
-            try
-            {
-                StorageFile footerFile = await folderPath.GetFileAsync(fileName);
-
-                Profile file = new Profile(footerFile.Path);
-
-                string strTemp = file.GetProfileString("Print", "Footer");
-                string strTemp2 = file.GetProfileString("Print", "FooterBk");
-                
-                // An empty Footer clears FooterBk as well.
-                if (string.IsNullOrEmpty(strTemp) == false)
-                {
-                    PrintFooterMarkup = strTemp;
-                    
-                    if (string.IsNullOrEmpty(strTemp2) == false)
-                        GraphSetting_Monitor.PrintFooterMarkupBk = strTemp2;
-                    else
-                        GraphSetting_Monitor.PrintFooterMarkupBk = "";
-                }
-                else
-                {
-                    PrintFooterMarkup = "";
-                    GraphSetting_Monitor.PrintFooterMarkupBk = "";
-                }
-            }
-            catch (Exception)
-            {
-                PrintFooterMarkup = "";
-                GraphSetting_Monitor.PrintFooterMarkupBk = "";
-            }
-
-            return 0;
-        }
 
         #endregion
 
@@ -168,25 +42,26 @@ namespace Omniace.ViewModels
         public async Task SaveGUISettingDisplayFile(StorageFolder folderPath)
         {
             //モニタ書込み
-            Profile file = new Profile(folderPath.Path + @"\DisplayMonitor.ini");
+            Profile file = new Profile();
             // The grid color index is stored as written, and also as a YTGridDrawEnable flag that
             // is true only when the index is 0.
-            file.WriteProfileString("YTDisplay", "YTGridColor", YTGridColorIndex.ToString());
-            file.WriteProfileString("YTDisplay", "YTGridAuxiliaryLine", YTGridAuxiliaryLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTGridColor", YTGridColorIndex.ToString());
+            file.SetProfileValue("YTDisplay", "YTGridAuxiliaryLine", YTGridAuxiliaryLineEnable.ToString());
             if (YTGridColorIndex == 0)
             {
-                file.WriteProfileString("YTDisplay", "YTGridDrawEnable", Convert.ToBoolean("true").ToString());
+                file.SetProfileValue("YTDisplay", "YTGridDrawEnable", Convert.ToBoolean("true").ToString());
             }
             else
             {
-                file.WriteProfileString("YTDisplay", "YTGridDrawEnable", Convert.ToBoolean("false").ToString());
+                file.SetProfileValue("YTDisplay", "YTGridDrawEnable", Convert.ToBoolean("false").ToString());
             }
-            file.WriteProfileString("YTDisplay", "YTTriggerLineEnable", YTTriggerLineEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTMarkLineEnable", YTMarkLineEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTFollowCursorEnable", YTFollowCursorEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTSearchResultLineEnable", YTSearchResultLineEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTDispTSPBPSEnable", GraphSetting_Monitor.YTDispTSPBPSEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTXAxisNotation", ((int)YTXAxisNotationMonitor).ToString());
+            file.SetProfileValue("YTDisplay", "YTTriggerLineEnable", YTTriggerLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTMarkLineEnable", YTMarkLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTFollowCursorEnable", YTFollowCursorEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTSearchResultLineEnable", YTSearchResultLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTDispTSPBPSEnable", GraphSetting_Monitor.YTDispTSPBPSEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTXAxisNotation", ((int)YTXAxisNotationMonitor).ToString());
+            await file.Save(folderPath, "DisplayMonitor.ini");
 
             //モニタ読込み
             YTGridColorIndex = file.GetProfileIntValue("YTDisplay", "YTGridColor", 1);
@@ -199,14 +74,15 @@ namespace Omniace.ViewModels
             GraphSetting_Monitor.YTDispTSPBPSEnable = file.GetProfileBoolValue("YTDisplay", "YTDispTSPBPSEnable", false);
 
             //コンプ書き込み
-            file = new Profile(folderPath.Path + @"\DisplayComparison.ini");
-            file.WriteProfileString("YTDisplay", "YTGridColor", YTGridColorIndex.ToString());
-            file.WriteProfileString("YTDisplay", "YTGridAuxiliaryLine", YTGridAuxiliaryLineEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTTriggerLineEnable", YTTriggerLineEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTMarkLineEnable", YTMarkLineEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTSearchResultLineEnable", YTSearchResultLineEnable.ToString());
-            file.WriteProfileString("YTDisplay", "YTXAxisNotation", ((int)YTXAxisNotationComp).ToString());
-            file.WriteProfileString("YTDisplay", "YTDispTSPBPSEnable", GraphSetting_Comp.YTDispTSPBPSEnable.ToString());
+            file = new Profile();
+            file.SetProfileValue("YTDisplay", "YTGridColor", YTGridColorIndex.ToString());
+            file.SetProfileValue("YTDisplay", "YTGridAuxiliaryLine", YTGridAuxiliaryLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTTriggerLineEnable", YTTriggerLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTMarkLineEnable", YTMarkLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTSearchResultLineEnable", YTSearchResultLineEnable.ToString());
+            file.SetProfileValue("YTDisplay", "YTXAxisNotation", ((int)YTXAxisNotationComp).ToString());
+            file.SetProfileValue("YTDisplay", "YTDispTSPBPSEnable", GraphSetting_Comp.YTDispTSPBPSEnable.ToString());
+            await file.Save(folderPath, "DisplayComparison.ini");
 
             //コンプ読込み
             YTXAxisNotationComp = (XAxisNotationEnum)file.GetProfileIntValue("YTDisplay", "YTXAxisNotation", 0);
@@ -238,7 +114,8 @@ namespace Omniace.ViewModels
                         StorageFile attachedFile = await folderPath.GetFileAsync(@"DisplayMonitor.ini");
 
                         // ファイル読み込み
-                        file = new Profile(attachedFile.Path);
+                        file = new Profile();
+                        await file.Open(attachedFile);
                         
                         LoadGUISettingDisplayFile1_0(file, 1);
                     }
@@ -252,7 +129,8 @@ namespace Omniace.ViewModels
                         StorageFile attachedFile = await folderPath.GetFileAsync(@"DisplayComparison.ini");
 
                         // ファイル読み込み
-                        file = new Profile(attachedFile.Path);
+                        file = new Profile();
+                        await file.Open(attachedFile);
                         
                         LoadGUISettingDisplayFile1_0(file, 2);
                     }
@@ -270,7 +148,8 @@ namespace Omniace.ViewModels
                             StorageFile attachedFile = await secondFolderPath.GetFileAsync(@"DisplayMonitor.ini");
 
                             // ファイル読み込み
-                            file = new Profile(attachedFile.Path);
+                            file = new Profile();
+                        await file.Open(attachedFile);
                             
                             LoadGUISettingDisplayFile1_0(file, 1);
                         }
@@ -284,7 +163,8 @@ namespace Omniace.ViewModels
                             StorageFile attachedFile = await secondFolderPath.GetFileAsync(@"DisplayComparison.ini");
 
                             // ファイル読み込み
-                            file = new Profile(attachedFile.Path);
+                            file = new Profile();
+                        await file.Open(attachedFile);
                             
                             LoadGUISettingDisplayFile1_0(file, 2);
                         }
@@ -364,6 +244,7 @@ namespace Omniace.ViewModels
         /// <param name="target"></param>
         public async Task LoadGUISettingOther(StorageFolder folderPath, int target, StorageFolder secondFolderPath)
         {
+            await LoadGUISettingOtherFile(folderPath, secondFolderPath, target);
         }
         #endregion
 
@@ -382,7 +263,9 @@ namespace Omniace.ViewModels
         /// </summary>
         /// <param name="folderPath"></param>
         public async Task SaveGUISettingViewerFile(StorageFolder folderPath)
-        { }
+        {
+            await SaveBandFilesAsync(folderPath);
+        }
         #endregion
 
         #region LoadGUISettingViewerFile
@@ -392,6 +275,7 @@ namespace Omniace.ViewModels
         /// <param name="folderPath"></param>
         public async Task LoadGUISettingViewerFile(StorageFolder folderPath, StorageFolder secondFolderPath)
         {
+            await Restore(folderPath, secondFolderPath);
         }
         #endregion
 
