@@ -454,7 +454,8 @@ namespace Omniace.Models
             }
 
             // Printer Record
-            moduleParameter = this.rA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.OperationForce ? allCount : activeCount;
+            // This unit has no OperationForce control mode (only R&D and MFG), so active channels count.
+            moduleParameter = activeCount;
             // The 2-unit header is added only when at least one channel is counted. With no
             // channels the size is 0, not 2.
             headerSize = moduleParameter == 0 ? 0 : 2;
@@ -464,9 +465,9 @@ namespace Omniace.Models
             this.rA3100.RA3100RecordParameter.PrinterRecordParameter.OneSampleDataSizeFromModuleParameter = moduleParameter * 4 + headerSize;
 
             // SSD Record
-            moduleParameter = this.rA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.OperationForce ? allCount : activeCount;
-            // SSD width per channel is 2 for data type Ver_01 and 4 for any other type.
-            dataType = this.rA3100.RA3100RecordParameter.SSDRecordParameter.DataType == RA3100RecordParameter.SSDRecordParameterClass.DataTypeItemEnum.Ver_01 ? 2 : 4;
+            moduleParameter = activeCount;
+            // SSD width per channel is 2 for Normal data and 4 for PP (peak pair) data.
+            dataType = this.rA3100.RA3100RecordParameter.SSDRecordParameter.DataType == RA3100RecordParameter.SampleDataType.Normal ? 2 : 4;
             headerSize = moduleParameter == 0 ? 0 : 2;
 
             // Example: 3 counted channels with Ver_01 give 3 * 2 + 2 = 8, and with another type 3
@@ -474,12 +475,10 @@ namespace Omniace.Models
             this.rA3100.RA3100RecordParameter.SSDRecordParameter.OneSampleDataSizeFromModuleParameter = moduleParameter * dataType + headerSize;
 
             // Mem Record
-            moduleParameter = (this.rA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.OperationForce && (int)(this.rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime.Value) >= 22) ||
-                                this.rA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.MFG ? activeCount : allCount;
+            moduleParameter = this.rA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.MFG ? activeCount : allCount;
 
             // Memory record has no header and 2 units per channel. Active channels are counted in
-            // MFG mode, and in OperationForce mode when the sampling time value is 22 or more.
-            // Otherwise all channels are counted. Example: 5 channels give 10.
+            // MFG mode, otherwise all channels are counted. Example: 5 channels give 10.
             this.rA3100.RA3100RecordParameter.MemRecordParameter.OneSampleDataSizeFromModuleParameter = moduleParameter * 2;
 
         }
