@@ -762,7 +762,7 @@ namespace Omniace.Models
                                     {
                                         try
                                         {
-                                            await MainPageViewModel.UICommandResetPaperRemaining(paraE13Q, rA3100, Dispatcher, MainPageViewModel);
+                                            await MainPageViewModel.ComCommandPaperSetting(paraE13Q, MainPageViewModel, Dispatcher);
                                         }
                                         catch (Exception)
                                         {
@@ -999,12 +999,25 @@ namespace Omniace.Models
                                     (var isOKU01, var cmdModeU01, var cmdErrU01, var cmdStrU01, var cmdErrChIdU01) = MainPageViewModel.UICommandChangedDataFormatCheck(paraU01);
                                     if (isOKU01)
                                     {
-                                        // The conversion is started without being awaited, and no
-                                        // ACK is sent on success. Only a failed check produces a
-                                        // reply. Any exception from the task is not observed here.
-                                        _ = Task.Run(async () =>
+                                        // Runs in the background: the new format is taken, then the
+                                        // ACK waits up to 10 s until the monitor poll (UctlYT)
+                                        // cancels U01SendTokenSource.
+                                        _ = Task.Run(() =>
                                         {
-                                            await RA30_105.ChangedBinaryDataToCsv(Dispatcher, MainPageViewModel);
+                                            try
+                                            {
+                                                MainPageViewModel.DataFormatChangedStatus = MainPageViewModel.UICommandChangedDataFormat(paraU01, MainPageViewModel);
+                                                using (U01SendTokenSource = new System.Threading.CancellationTokenSource())
+                                                {
+                                                    U01SendTokenSource.Token.WaitHandle.WaitOne(10 * 1000);
+                                                }
+                                                U01SendTokenSource = null;
+                                                SendUICmdAck(socket, UICommandMode.ACK, uiCmdCode, UICommandErr.None, "", 0);
+                                            }
+                                            catch (Exception)
+                                            {
+                                                SendUICmdAck(socket, UICommandMode.NAK, uiCmdCode, UICommandErr.FailExe, "", -1);
+                                            }
                                         });
                                     }
                                     else

@@ -596,7 +596,7 @@ namespace Omniace.Models
                     if (PdfOutputResult == ResultTypeEnum.Successed)
                     {
                         // Encryption is requested from the recorder only after a successful write.
-                        bool isSuccess = await MainViewModel.SendCmdEncryptPDF();
+                        bool isSuccess = await MainViewModel.EncryptPdfFile();
                         if (!isSuccess)
                         {
                             // Thrown so the catch below records this as Failed with a logged
