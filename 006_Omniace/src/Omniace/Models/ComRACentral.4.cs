@@ -111,6 +111,8 @@ namespace Omniace.Models
 				return -1;
 			}
 
+			// The connection open before (the one Connect keeps) comes back at MainUnitClose.
+			this.connectionBeforeOpen = (this.socket, this.HostName, this.Port);
 			this.socket = socket;
 			this.HostName = host;
 			this.Port = connectedPort;
@@ -123,6 +125,12 @@ namespace Omniace.Models
 		/// </summary>
 		public async Task MainUnitClose()
 		{
+			// Nothing to close when MainUnitConnect opened no socket.
+			if (this.connectionBeforeOpen == null)
+			{
+				return;
+			}
+
 			// Closing waits, polling every 100 ms, until the receive callback is not processing,
 			// so the socket and buffers are not reset mid-parse.
 			while (this.IsProcessing_ReceiveCallback)
@@ -141,9 +149,11 @@ namespace Omniace.Models
 
 			this.bufWritePoint = 0;
 
-			HostName = null;
-			Port = 0;
+			(this.socket, HostName, Port) = this.connectionBeforeOpen.Value;
+			this.connectionBeforeOpen = null;
 		}
+
+		private (Socket socket, Windows.Networking.HostName hostName, int port)? connectionBeforeOpen;
 
 		public async Task<(int openRet, CmdResult cmdResult)> SendCmdRetWithOpenResult(int port, IPAddress ipAddress, CommandCode cmd, string parameter)
 		{
@@ -265,7 +275,8 @@ namespace Omniace.Models
 
 			try
 			{
-				var res = await this.MainUnitConnect(this.Port, this.IPAddress);
+				// An open connection is used as it is; MainUnitClose then has nothing to close.
+				var res = this.socket != null ? 0 : await this.MainUnitConnect(this.Port, this.IPAddress);
 
 				if (res != 0)
 				{
@@ -310,7 +321,7 @@ namespace Omniace.Models
 
 			try
 			{
-				openRet = await this.MainUnitConnect(this.Port, this.IPAddress);
+				openRet = this.socket != null ? 0 : await this.MainUnitConnect(this.Port, this.IPAddress);
 
 				if (openRet != 0)
 				{
