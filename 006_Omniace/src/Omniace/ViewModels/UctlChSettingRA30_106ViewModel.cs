@@ -428,7 +428,7 @@ namespace Omniace.ViewModels
                 sel.SetItemName(1, GetTCInputRangeValue(TCSensorType, TCRangeEnum.Middle).ToString() + " ℃");
                 sel.SetItemName(2, GetTCInputRangeValue(TCSensorType, TCRangeEnum.Low).ToString() + " ℃");
 
-                ret = await sel.ShowCustomSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), (int)TCRange);
+                ret = await sel.Open(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), (int)TCRange);
             }
 
             if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
@@ -514,7 +514,7 @@ namespace Omniace.ViewModels
                 sel.SetItemName(1, GetRTDInputRangeValue(RTDSensorType, RTDRangeEnum.Middle).ToString() + " ℃");
                 sel.SetItemName(2, GetRTDInputRangeValue(RTDSensorType, RTDRangeEnum.Low).ToString() + " ℃");
 
-                ret = await sel.ShowCustomSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), (int)RTDRange);
+                ret = await sel.Open(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"), (int)RTDRange);
             }
 
             if (ret.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)

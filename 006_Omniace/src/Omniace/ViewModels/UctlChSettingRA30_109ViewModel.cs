@@ -332,7 +332,7 @@ namespace Omniace.ViewModels
                     for (int i = 0; i < 9; i++)
                         uctlChSettingSelectItem.SetItemName(i, Enum2TextConverter.GetEnumDescription((Enum)Enum.ToObject(inputRangeType, indexMinLimit + i)));
 
-                    selectItemPanelResult = await uctlChSettingSelectItem.ShowCustomSelectItemPanelAsync(
+                    selectItemPanelResult = await uctlChSettingSelectItem.Open(
                         ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"),
                         (int)InputRange - indexMinLimit);
                 }
