@@ -1772,8 +1772,6 @@ namespace Omniace.ViewModels
 
         bool SendCmdSamplingTimeEnable;
         private bool firstUpdatedRecordDataInfos;
-        /// <summary>UpdateRecordDataInfos が記録データ一覧を読込み中の間 true (一覧画面のページボタンを止める)</summary>
-        public bool updatingRecordDataInfos;
 
         public bool folderchanged;
         bool kirokuManageUpdated;
