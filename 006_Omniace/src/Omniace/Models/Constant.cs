@@ -623,6 +623,11 @@ namespace Omniace.Models
         /// </summary>
         public static readonly int CmdTimeOut_60s = 60000;
         public static readonly int CmdTimeOut_600s = 600000;
+        /// <summary>
+        /// Record stop (E11 "3,STOP") is sent with the usual command timeout and retry spacing.
+        /// </summary>
+        public static readonly int TIMEOUT_RA3100_REC_STOP = CmdTimeOut_60s;
+        public static readonly int Interval_RA3100_REC_STOP = RetryInterval;
         public static readonly int ScreenShotHeight = 1480;
 
         public static readonly int GBMMemoryFrameBufferiNumberChannels = 73;
