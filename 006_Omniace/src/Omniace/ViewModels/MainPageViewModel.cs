@@ -1772,6 +1772,8 @@ namespace Omniace.ViewModels
 
         bool SendCmdSamplingTimeEnable;
         private bool firstUpdatedRecordDataInfos;
+        /// <summary>UpdateRecordDataInfos が記録データ一覧を読込み中の間 true (一覧画面のページボタンを止める)</summary>
+        public bool updatingRecordDataInfos;
 
         public bool folderchanged;
         bool kirokuManageUpdated;
@@ -1809,6 +1811,9 @@ namespace Omniace.ViewModels
         string _LoadedRecordDataRange;
 
         bool StopUpdateRecordDataInfos;
+
+        /// <summary>記録データ一覧の更新中 (一覧の画面も読む)</summary>
+        public bool updatingRecordDataInfos;
         bool WaitingUpdateRecordDataInfos;
 
         /// <summary>
