@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Omniace.ViewModels;
+using Omniace.Views;
+using Windows.UI.Popups;
+
+namespace Omniace.Models
+{
+    public partial class RAPrinter
+    {
+        /// <summary>
+        /// Starts the closing feed on a background task and returns at once. It waits for queued
+        /// data to drain and for the record bit, then 2 s more. It then polls until FPGA free space
+        /// exceeds 30000, ends the record with P02, and feeds blank lines.
+        /// </summary>
+        public async Task FeedAtPrintClosed()
+        {
+            _ = Task.Run(async () =>
+            {
+                while (SendDataCount > 0)
+                {
+                    await Task.Delay(1);
+                }
+                while (!ResPrinter.RecordStatus)
+                {
+                    await Task.Delay(1);
+                }
+                await Task.Delay(2000);
+                while (true)
+                {
+                    await SendCmd(CommandCode.P11, ""); 
+                    if (is_wait_response_cmd(CommandCode.P11))
+                    { }
+                    else if (resStatus < 0)
+                    { }
+                    else if (ResPrinter.FPGABufferFreeSpace > 30000 )
+                    {
+                        await SendCmd(CommandCode.P02, "");
+                        if (is_wait_response_cmd(CommandCode.P02))
+                        {
+                            Status = PrinterFuncStatus.RecordClosingError;
+                            stu_SetPrintClose = false;
+                            return;
+                        }
+                        if (resStatus < 0)
+                        {
+                            Status = PrinterFuncStatus.RecordClosingError;
+                            stu_SetPrintClose = false;
+                            return;
+                        }
+
+                        break;
+                    }
+                    else
+                    {
+                        Debug.WriteLine($"Wait WaitPrinterBufferEmpty.P11");
+                    }
+                    await Task.Delay((int)(Constant.RAPrintFeedPolling2Interval / 2));
+                }
+                // Only the first P06 since construction gets the shorter 15-line feed; later
+                // records get 35.
+                if (printCnt == 1)//Test For Start piece
+                {
+                    UIErrorFile.OutputText($">>>>FeedNoPrint 15mm");
+                    FeedMargin(15);
+                }
+                else
+                {
+                    UIErrorFile.OutputText($">>>>FeedNoPrint 35mm");
+                    FeedMargin(35);//35.82
+                }
+            });
+        }
+    }
+}
