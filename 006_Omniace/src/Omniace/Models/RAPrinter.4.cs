@@ -7,8 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Collections.Concurrent;
-using static Omniace.Models.StatusEnum;
-using static Omniace.ViewModels.PrintConditionControlViewModel;
 using Timer = System.Timers.Timer;
 using Prism.Mvvm;
 using Windows.Foundation;
