@@ -560,8 +560,9 @@ namespace Omniace.Models
         }
 
         /// <summary>
-        /// This returns null and 0 for a null sheet. Output, inactive, hidden and unassigned
-        /// channels are skipped, as are areas that do not map to a graph slot within range.
+        /// This returns null and 0 for a null sheet. Inactive, hidden and unassigned channels are
+        /// skipped (this unit has no output channels), as are areas that do not map to a graph
+        /// slot within range.
         /// channelCount is the size of the largest slot.
         /// </summary>
         public static (List<Channel>[] channelSet, int channelCount) MakeChannelSetForGraph(Sheet sheet)
@@ -583,7 +584,7 @@ namespace Omniace.Models
             {
                 var C = sheet.DisplayChannels[i];
  
-                if (C.Type == Channel.ChannelType.Op_Volt || C.Type == Channel.ChannelType.Op_Current || !C.Active || !C.ChannelVisibility || C.AssignedArea == null)
+                if (!C.Active || !C.ChannelVisibility || C.AssignedArea == null)
                 {
                     continue;
                 }
