@@ -13,6 +13,12 @@ namespace Omniace.Models
     static class Constant
     {
         /// <summary>
+        /// The settings-file target that LoadGUISettingDisplayFile reads: the user settings
+        /// (monitor) load, which every caller passes as 1.
+        /// </summary>
+        public const int SystemSettingTarget_1_0 = 1;
+
+        /// <summary>
         /// Maps a module type code and the replay flag to the channel-list pivot tab for that
         /// module. Types 81/82 and 91/92 are sub-variants sharing one family. Unknown codes return
         /// -1, and a known code also yields -1 until its index field has been assigned.
@@ -623,6 +629,11 @@ namespace Omniace.Models
         /// </summary>
         public static readonly int CmdTimeOut_60s = 60000;
         public static readonly int CmdTimeOut_600s = 600000;
+        /// <summary>
+        /// Record stop (E11 "3,STOP") is sent with the usual command timeout and retry spacing.
+        /// </summary>
+        public static readonly int TIMEOUT_RA3100_REC_STOP = CmdTimeOut_60s;
+        public static readonly int Interval_RA3100_REC_STOP = RetryInterval;
         public static readonly int ScreenShotHeight = 1480;
 
         public static readonly int GBMMemoryFrameBufferiNumberChannels = 73;
