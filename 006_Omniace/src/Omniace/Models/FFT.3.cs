@@ -239,36 +239,36 @@ namespace Omniace.Models
                     // its own is validated against the mode that will remain in effect.
                     switch ((analyze != -1 ? analyze : (int)setting.Analyze))
                     {
-                        case (int)FFTSetting.AnalyzeEnum.TimeWaveform:
-                            // Time waveform only allows the Time X axis.
-                            if (xAxis != (int)FFTSetting.XAxisEnum.Time)
+                        case (int)FFTSetting.AnalyzeType.TimeAxis:
+                            // The time axis analysis only allows the Time X axis.
+                            if (xAxis != (int)FFTSetting.XAxisType.Time)
                             {
                                 return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 1);
                             }
                             break;
-                        case (int)FFTSetting.AnalyzeEnum.Spectrum:
-                        case (int)FFTSetting.AnalyzeEnum.Cepstrum:
-                        case (int)FFTSetting.AnalyzeEnum.TransferFunction:
-                        case (int)FFTSetting.AnalyzeEnum.FreqResponce:
-                        case (int)FFTSetting.AnalyzeEnum.SPLFreqWeighting:
-                        case (int)FFTSetting.AnalyzeEnum.OneThird:
-                        case (int)FFTSetting.AnalyzeEnum.FFTNoAVG:
+                        case (int)FFTSetting.AnalyzeType.Linear:
+                        case (int)FFTSetting.AnalyzeType.RMS:
+                        case (int)FFTSetting.AnalyzeType.Power:
+                        case (int)FFTSetting.AnalyzeType.PowerDensity:
+                        case (int)FFTSetting.AnalyzeType.CrossPower:
+                        case (int)FFTSetting.AnalyzeType.TransferFunction:
+                        case (int)FFTSetting.AnalyzeType.Coherence:
                             // Frequency-domain analyses allow only the Linear or Log X axis.
-                            if (xAxis != (int)FFTSetting.XAxisEnum.Linear && xAxis != (int)FFTSetting.XAxisEnum.Log)
+                            if (xAxis != (int)FFTSetting.XAxisType.LinearHz && xAxis != (int)FFTSetting.XAxisType.LogHz)
                             {
                                 return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 1);
                             }
                             break;
-                        case (int)FFTSetting.AnalyzeEnum.Oscilloscope:
-                            // Oscilloscope only allows the Degree X axis.
-                            if (xAxis != (int)FFTSetting.XAxisEnum.Degree)
+                        case (int)FFTSetting.AnalyzeType.Octave:
+                            // Octave only allows the octave band X axis.
+                            if (xAxis != (int)FFTSetting.XAxisType.Oct)
                             {
                                 return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 1);
                             }
                             break;
-                        case (int)FFTSetting.AnalyzeEnum.Octave:
-                            // Octave only allows the Band X axis.
-                            if (xAxis != (int)FFTSetting.XAxisEnum.Band)
+                        case (int)FFTSetting.AnalyzeType.OneThirdOctave:
+                            // 1/3 octave only allows the 1/3 octave band X axis.
+                            if (xAxis != (int)FFTSetting.XAxisType.OneThirdOct)
                             {
                                 return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 1);
                             }
@@ -299,36 +299,36 @@ namespace Omniace.Models
                 {
                     switch ((analyze != -1 ? analyze : (int)setting.Analyze))
                     {
-                        case (int)FFTSetting.AnalyzeEnum.TimeWaveform:
-                            // Time waveform requires SignalLevel on the Y axis.
-                            if (yAxis != (int)FFTSetting.YAxisEnum.SignalLevel)
+                        case (int)FFTSetting.AnalyzeType.TimeAxis:
+                            // The time axis analysis requires LinMag on the Y axis.
+                            if (yAxis != (int)FFTSetting.YAxisType.LinMag)
                             {
                                 return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 2);
                             }
                             break;
-                        case (int)FFTSetting.AnalyzeEnum.Spectrum:
-                        case (int)FFTSetting.AnalyzeEnum.Cepstrum:
-                        case (int)FFTSetting.AnalyzeEnum.SPLFreqWeighting:
-                        case (int)FFTSetting.AnalyzeEnum.OneThird:
-                            // These analyses accept any Y axis in range except SignalLevel.
-                            if (yAxis == (int)FFTSetting.YAxisEnum.SignalLevel)
+                        case (int)FFTSetting.AnalyzeType.Linear:
+                        case (int)FFTSetting.AnalyzeType.RMS:
+                        case (int)FFTSetting.AnalyzeType.CrossPower:
+                        case (int)FFTSetting.AnalyzeType.TransferFunction:
+                            // These analyses accept any Y axis in range except LinMag.
+                            if (yAxis == (int)FFTSetting.YAxisType.LinMag)
                             {
                                 return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 2);
                             }
                             break;
-                        case (int)FFTSetting.AnalyzeEnum.TransferFunction:
-                        case (int)FFTSetting.AnalyzeEnum.FreqResponce:
-                        case (int)FFTSetting.AnalyzeEnum.Oscilloscope:
-                        case (int)FFTSetting.AnalyzeEnum.Octave:
-                            // These analyses accept only Power or LeveldB on the Y axis.
-                            if (yAxis != (int)FFTSetting.YAxisEnum.Power && yAxis != (int)FFTSetting.YAxisEnum.LeveldB)
+                        case (int)FFTSetting.AnalyzeType.Power:
+                        case (int)FFTSetting.AnalyzeType.PowerDensity:
+                        case (int)FFTSetting.AnalyzeType.Octave:
+                        case (int)FFTSetting.AnalyzeType.OneThirdOctave:
+                            // These analyses accept only LinAmp or LogAmp on the Y axis.
+                            if (yAxis != (int)FFTSetting.YAxisType.LinAmp && yAxis != (int)FFTSetting.YAxisType.LogAmp)
                             {
                                 return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 2);
                             }
                             break;
-                        case (int)FFTSetting.AnalyzeEnum.FFTNoAVG:
-                            // FFTNoAVG accepts only Power on the Y axis.
-                            if (yAxis != (int)FFTSetting.YAxisEnum.Power)
+                        case (int)FFTSetting.AnalyzeType.Coherence:
+                            // Coherence accepts only LinAmp on the Y axis.
+                            if (yAxis != (int)FFTSetting.YAxisType.LinAmp)
                             {
                                 return (false, ComRACentral.UICommandMode.NAK, ComRACentral.UICommandErr.RangeOver, "", startIndex + 2);
                             }
