@@ -663,5 +663,71 @@ namespace Omniace.Models
                 }
             }
         }
+
+        /// <summary>
+        /// コントロールモード変更時の動作
+        /// </summary>
+        /// <param name="controlMode"></param>
+        /// <returns></returns>
+        private async Task ControlModeChange(RA3100RecordParameter.ControlModeEnum controlMode)
+        {
+            // Control-mode states not listed here do nothing.
+            switch (controlMode)
+            {
+                //計測開始時
+                case RA3100RecordParameter.ControlModeEnum.Measure_Freq:
+                    {
+                        //計測一時停止解除⇒UDPバッファ情報の取得⇒Statusで計測記録のクリア⇒検出開始条件に合致時に解析データ記録
+                        MainControl.RA3100.IsTransmitting = true;
+                        break;
+                    }
+                //Measure後の通常に戻す
+                case RA3100RecordParameter.ControlModeEnum.Idle_Freq:
+                    {
+                        MainControl.RA3100.IsTransmitting = true;
+
+                        //Viewタイプによって、描画物を変更する
+                        if (MainControl.RA3100.RA3100Status.ViewType == 1 || (MainControl.RA3100.RA3100Status.ViewType == 2 && PauseFlag))
+                        {
+                            //２面（計測後のデジタルビュー＝Freq.analysisで表示したい）はデジタルビューを表示
+                            await MainControl.View.FrameBuffer2Measure();
+                        }
+                        else
+                        {
+                            //Graph表示数の確認（v3.3.0で3面は変えられなくなり、Graph表示数と一致していない可能性がある）
+                            Constant.SignalViewMode signalViewMode2 = Constant.SignalViewMode.Time2x2;
+                            switch (FftSetting1.NumGraphDisplay)
+                            {
+                                case FFTSetting.NumGraphDisplayEnum.One:
+                                    {
+                                        //フレームバッファにサムネイル表示を準備して表示する
+                                        //グラフ描画用一括変数を計算
+                                        FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft1x1;
+                                        signalViewMode2 = Constant.SignalViewMode.Fft1x1;
+                                        break;
+                                    }
+                                case FFTSetting.NumGraphDisplayEnum.Two:
+                                    {
+                                        //フレームバッファにサムネイル表示を準備して表示する
+                                        //グラフ描画用一括変数を計算
+                                        FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft2x2;
+                                        signalViewMode2 = Constant.SignalViewMode.Fft2x2;
+                                        break;
+                                    }
+                            }
+
+                            if (signalViewMode2 != Mode)
+                            {
+                                Mode = signalViewMode2;
+                            }
+
+                            // The control mode is set to Idle_Freq only on the graph path.
+                            MainControl.RA3100.RA3100RecordParameter.ControlMode = RA3100RecordParameter.ControlModeEnum.Idle_Freq;
+                        }
+                        break;
+                    }
+
+            }
+        }
     }
 }

@@ -283,8 +283,8 @@ namespace Omniace.Models
                 gBMFFTSampleDataArray = new UwpGBM.GBMSampleDataArray<byte>(gBMFFTBuffer.iNumberChannels, gBMFFTBuffer.iNumberChannelElements * 2, 1);
                 MainControl.ComRACentral.ComResR02Recieved += ComRACentral_ComResR02Recieved;
                 mainControl.RA3100ForSaisei.PropertyChanged += RA3100ForSaisei_PropertyChanged;
-                mainControl.RA3100.RA3100RecordParameter.ControlModeChangeEvent += ControlModeChange;
-                if (mainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.TaskControlMode.Standby_EventEnd_Mode)
+                mainControl.RA3100.RA3100RecordParameter.ControlModeChangeEvent += RecordControlModeChanged;
+                if (mainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD)
                 {
                     MainControl.RA3100.RA3100Status.RecordStadbyEvent += RA3100Status_RecordStadbyEvent;
                     MainControl.RA3100.RA3100Status.RecordClosingEvent += RA3100Status_RecordClosingEvent;
@@ -335,8 +335,9 @@ namespace Omniace.Models
             }
 
             // Periodic updates every 0.25 s for monitor and replay are started only in
-            // Standby_EventEnd mode; pt marks the start time used for interval judgement.
-            if (mainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.TaskControlMode.Standby_EventEnd_Mode)
+            // RandD control mode (RecordControlModeChanged starts or cancels them when the mode
+            // changes); pt marks the start time used for interval judgement.
+            if (mainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD)
             {
                 pt = DateTime.Now;
                 _updateTimer = ThreadPoolTimer.CreatePeriodicTimer(this._updateTimerEvent, TimeSpan.FromSeconds(0.25));
