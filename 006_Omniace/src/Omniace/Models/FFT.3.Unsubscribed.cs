@@ -729,5 +729,373 @@ namespace Omniace.Models
 
             }
         }
+
+        /// <summary>
+        /// When recording ends, transmission is paused. It resumes only through an explicit unpause
+        /// or a mode change.
+        /// </summary>
+        private void RA3100Status_RecordEndEvent(object sender, RA3100Status.RecordClosingEventArgs e)
+        {
+            //計測終了命令があった時は、測定記録終了処理が開始するので、測定記録終了を一時停止する（一時停止解除かモード変更の操作が必要）
+            MainControl.RA3100.IsTransmitting = false;
+        }
+
+        private async void RA3100Status_RecordClosingEvent(object sender, RA3100Status.RecordClosingEventArgs e)
+        {
+            System.Diagnostics.Debug.WriteLine("RA3100Status_RecordEndEvent: " + e.RecordFolderPath);
+
+            // The mode before this handler runs is kept to label the result graph, because Mode
+            // may be changed below.
+            Constant.SignalViewMode previousMode = Mode;
+
+            Task<bool> fftAnalyzeTask = null;
+            Task<bool> phaseTask = null;
+
+
+            long seekPoint1 = e.SeekPoint1;
+            long seekPoint2 = e.SeekPoint2;
+            (long, long) seekPoints = e.SeekPoints;
+
+            // Chart 1 is cleared before new scaling and analysis tasks start, so they do not mix
+            // with old data.
+            Chart1.Clear(Mode);
+            //UpdateScaling変更取り込み
+            Task updateScalingTask = Chart1.UpdateScaling(Mode);
+            switch (MainControl.RA3100.FftSetting1.Analyze)
+            {
+                case FFTSetting.AnalyzeEnum.TimeWaveform:
+                    {
+                        Task<bool> FFTScaleTask = Chart1.SetTimeWaveformScaleNew(Mode, FFTSetting.YAxisEnum.SignalLevel);
+                        await Task.WhenAll(updateScalingTask, FFTScaleTask);
+                        break;
+                    }
+                case FFTSetting.AnalyzeEnum.Oscilloscope:
+                case FFTSetting.AnalyzeEnum.FFTNoAVG:
+                    {
+                        if (FftSetting1.Analyze == FFTSetting.AnalyzeEnum.FFTNoAVG)
+                        {
+                            // FFTNoAVG serves Constant.WindowMax + 1 points.
+                            fftAnalyzeTask = Chart1.ServeCh((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2, Constant.WindowMax + 1, FFTSetting.AnalyzeEnum.FFTNoAVG);
+                        }
+                        else
+                        {
+                            // Oscilloscope serves a quarter of the maximum sampling points for the
+                            // large setting and an eighth otherwise, plus one.
+                            if (FftSetting1.SamplingPoints == FFTSetting.SamplingPointsEnum.large)
+                            {
+                                fftAnalyzeTask = Chart1.ServeCh((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2, Constant.SamplingPointsMax / 4 + 1, FFTSetting.AnalyzeEnum.Oscilloscope);
+                            }
+                            else
+                            {
+                                fftAnalyzeTask = Chart1.ServeCh((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2, Constant.SamplingPointsMax / 8 + 1, FFTSetting.AnalyzeEnum.Oscilloscope);
+                            }
+                        }
+
+                        Task<bool> FFTScaleTask = Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.RMS);
+                        await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
+                        // The cursor is shown only after the analysis and scaling have completed.
+                        Chart1.ShowCursorHideBar();
+                        break;
+                    }
+                case FFTSetting.AnalyzeEnum.Spectrum:
+                    {
+                        fftAnalyzeTask = Chart1.ServeSpectrum((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+
+                        // The window length is set after the analysis task has started but before
+                        // the scale task is created.
+                        Chart1.SetWindowLength();
+
+                        Task<bool> FFTScaleTask = Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.LeveldB);
+                        await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
+                        Chart1.ShowCursorHideBar();
+                        break;
+                    }
+                case FFTSetting.AnalyzeEnum.Cepstrum:
+                    {
+                        fftAnalyzeTask = Chart1.ServeCepstrum((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+
+                        Chart1.SetWindowLength();
+                        Task<bool> FFTScaleTask = Chart1.SetTimeWaveformScaleNew(Mode, FFTSetting.YAxisEnum.SignalLevel);
+                        await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
+                        Chart1.ShowCursorHideBar();
+                        break;
+                    }
+                case FFTSetting.AnalyzeEnum.SPLFreqWeighting:
+                    {
+                        fftAnalyzeTask = Chart1.ServeSpectrum((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+
+                        Chart1.SetWindowLength();
+
+                        Task<bool> FFTScaleTask = Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.LeveldB);
+                        await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
+                        Chart1.ShowCursorHideBar();
+                        break;
+                    }
+                case FFTSetting.AnalyzeEnum.OneThird:
+                    {
+                        fftAnalyzeTask = Chart1.ServeSpectrum((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+
+                        Chart1.SetWindowLength();
+
+                        Task<bool> FFTScaleTask = Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.LeveldB);
+                        await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
+                        Chart1.ShowCursorHideBar();
+                        break;
+                    }
+                case FFTSetting.AnalyzeEnum.TransferFunction:
+                    {
+                        // With the Phase Y axis, a separate phase task runs alongside the
+                        // transfer-function task and uses the TF scale.
+                        if (FftSetting1.YAxis == FFTSetting.YAxisEnum.Phase)
+                        {
+                            fftAnalyzeTask = Chart1.ServeTF((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+                            phaseTask = Chart1.ServePhase((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2, FFTSetting.AnalyzeEnum.TransferFunction);
+
+                            Chart1.SetWindowLength();
+                            Task<bool> FFTScaleTask = Chart1.SetTFScale(Mode, FFTSetting.YAxisEnum.Phase);
+                            await Task.WhenAll(updateScalingTask, fftAnalyzeTask, phaseTask, FFTScaleTask);
+                            Chart1.ShowCursorHideBar();
+                        }
+                        else
+                        {
+                            fftAnalyzeTask = Chart1.ServeTF((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+
+                            Chart1.SetWindowLength();
+
+                            // PowerSpectrum maps to the Power scale. Any other Y axis maps to the
+                            // LeveldB scale.
+                            Task<bool> FFTScaleTask = FftSetting1.YAxis == FFTSetting.YAxisEnum.PowerSpectrum
+                                ? Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.Power)
+                                : Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.LeveldB);
+                            await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
+                            Chart1.ShowCursorHideBar();
+                        }
+                        break;
+                    }
+                case FFTSetting.AnalyzeEnum.FreqResponce:
+                    {
+                        if (FftSetting1.YAxis == FFTSetting.YAxisEnum.Phase)
+                        {
+                            fftAnalyzeTask = Chart1.ServeFreqResp((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+                            phaseTask = Chart1.ServePhase((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2, FFTSetting.AnalyzeEnum.FreqResponce);
+
+                            Chart1.SetWindowLength();
+                            Task<bool> FFTScaleTask = Chart1.SetTFScale(Mode, FFTSetting.YAxisEnum.Phase);
+                            await Task.WhenAll(updateScalingTask, fftAnalyzeTask, phaseTask, FFTScaleTask);
+                            Chart1.ShowCursorHideBar();
+                        }
+                        else
+                        {
+                            fftAnalyzeTask = Chart1.ServeFreqResp((UInt16)seekPoints.Item1, (UInt16)seekPoints.Item2);
+
+                            Chart1.SetWindowLength();
+
+                            Task<bool> FFTScaleTask = FftSetting1.YAxis == FFTSetting.YAxisEnum.PowerSpectrum
+                                ? Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.Power)
+                                : Chart1.SetFftScaleNew(Mode, FFTSetting.YAxisEnum.LeveldB);
+                            await Task.WhenAll(updateScalingTask, fftAnalyzeTask, FFTScaleTask);
+                            Chart1.ShowCursorHideBar();
+                        }
+                        break;
+                    }
+            }
+
+            //記録ファイルのシークポイントを更新する
+            MainControl.RA3100.RA3100Status.UpdateSavedDataSeekPoint(seekPoint1, seekPoint2);
+
+            //Graph表示数の確認（v3.3.0で3面は変えられなくなり、Graph表示数と一致していない可能性がある）
+            Constant.SignalViewMode signalViewMode1 = Constant.SignalViewMode.Time2x2;
+            // The graph count decides the FFT view mode here as well.
+            switch (FftSetting1.NumGraphDisplay)
+            {
+                case FFTSetting.NumGraphDisplayEnum.One:
+                    {
+                        //フレームバッファにサムネイル表示を準備して表示する
+                        //グラフ描画用一括変数を計算
+                        FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft1x1;
+                        signalViewMode1 = Constant.SignalViewMode.Fft1x1;
+                        break;
+                    }
+                case FFTSetting.NumGraphDisplayEnum.Two:
+                    {
+                        //フレームバッファにサムネイル表示を準備して表示する
+                        //グラフ描画用一括変数を計算
+                        FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft2x2;
+                        signalViewMode1 = Constant.SignalViewMode.Fft2x2;
+                        break;
+                    }
+            }
+
+            if (signalViewMode1 != Mode)
+            {
+                Mode = signalViewMode1;
+            }
+
+            // Only an Idle or MFG state moves to Idle_Freq and gets a new record folder name.
+            if (MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.Idle || MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.MFG)
+            {
+                MainControl.RA3100.RA3100RecordParameter.ControlMode = RA3100RecordParameter.ControlModeEnum.Idle_Freq;
+
+                DateTime now = DateTime.UtcNow.ToLocalTime();
+                // Folder names use local time down to hundredths of a second, in the format
+                // Record_yyyy-MM-dd_HH-mm-ss_ff.
+                string timestampStr = now.ToString("yyyy-MM-dd_HH-mm-ss_ff");
+                MainControl.RA3100.RA3100Status.RecordFolderPath = "Record_" + timestampStr;
+
+                //表示の更新
+                string pmode = "";
+                // The label comes from the mode before the switch. Modes not listed give an empty
+                // label.
+                switch (previousMode)
+                {
+                    case Constant.SignalViewMode.Oscilloscope1x1:
+                        pmode = "Oscilloscope";
+                        break;
+                    case Constant.SignalViewMode.Time1x3:
+                    case Constant.SignalViewMode.Time2x2:
+                        pmode = "Time";
+                        break;
+                    case Constant.SignalViewMode.Fft1x1:
+                    case Constant.SignalViewMode.Fft2x2:
+                        pmode = "Frequency";
+                        break;
+                }
+
+                await MainControl.View.DrawResultGraph(1, pmode, Mode == Constant.SignalViewMode.Thumbnail);
+            }
+        }
+
+        private async void RA3100Status_RecordClosingNotRecordEvent(object sender, RA3100Status.RecordClosingEventArgs e)
+        {
+        }
+
+        private async void RA3100Status_RecordClosedEvent(object sender, RA3100Status.RecordClosedEventArgs e)
+        {
+            RA3100RecordParameter.ControlModeEnum controlMode = MainControl.RA3100.RA3100RecordParameter.ControlMode;
+            // Only these control states react to the recording closing. Any other state leaves
+            // everything unchanged.
+            if (controlMode == RA3100RecordParameter.ControlModeEnum.Idle || 
+                controlMode == RA3100RecordParameter.ControlModeEnum.Idle_Freq || 
+                controlMode == RA3100RecordParameter.ControlModeEnum.MFG || 
+                controlMode == RA3100RecordParameter.ControlModeEnum.PreRecord_MFG || 
+                controlMode == RA3100RecordParameter.ControlModeEnum.Measure_Freq) 
+            {
+                //計測終了ファイル操作中の時は、明示的な操作か計測開始操作が必要
+                MainControl.RA3100.IsTransmitting = false;
+
+                if (FftSetting1.Analyze != FFTSetting.AnalyzeEnum.FFTNoAVG)
+                {
+                    // FFTNoAVG skips the analysis-range reset.
+                    await Chart1.InitializeAnalyzeRange(PauseFlag, Constant.WindowMax + 1);
+                }
+
+                //TimeWaveformは飛ばしてAnalize計算
+                if (FftSetting1.Analyze == FFTSetting.AnalyzeEnum.FFTNoAVG)
+                {
+                    // MFG and PreRecord_MFG keep their control mode and do not redraw the result.
+                    if (MainControl.RA3100.RA3100RecordParameter.ControlMode != RA3100RecordParameter.ControlModeEnum.MFG && MainControl.RA3100.RA3100RecordParameter.ControlMode != RA3100RecordParameter.ControlModeEnum.PreRecord_MFG)
+                    {
+                        MainControl.RA3100.RA3100RecordParameter.ControlMode = RA3100RecordParameter.ControlModeEnum.Idle_Freq;
+                        await MainControl.View.DrawResultGraph(0, "Frequency", false);
+                    }
+
+                    // The second analyzer is saved only when both channels A and B are graphed.
+                    Analizer1Saisei.Save2RootCh((UInt16)Analizer1Saisei.SeekPoint1, (UInt16)Analizer1Saisei.SeekPoint2, Constant.WindowMax + 1,
+                           FFTSetting.AnalyzeEnum.FFTNoAVG);
+                    if (FftSetting1.GraphChannel == FFTSetting.GraphChannelEnum.ChanelAB)
+                    {
+                        Analizer2Saisei.Save2RootCh((UInt16)Analizer2Saisei.SeekPoint1, (UInt16)Analizer2Saisei.SeekPoint2, Constant.WindowMax + 1,
+                               FFTSetting.AnalyzeEnum.FFTNoAVG);
+                    }
+                }
+                else
+                {
+                    if (MainControl.RA3100.RA3100RecordParameter.ControlMode != RA3100RecordParameter.ControlModeEnum.MFG && MainControl.RA3100.RA3100RecordParameter.ControlMode != RA3100RecordParameter.ControlModeEnum.PreRecord_MFG)
+                    {
+                        MainControl.RA3100.RA3100RecordParameter.ControlMode = RA3100RecordParameter.ControlModeEnum.Idle_Freq;
+                        await MainControl.View.DrawResultGraph(0, "Time", false);
+                    }
+
+                    // Other analyses reset the display range to the defaults for the current
+                    // analysis, window and Y axis.
+                    FftSetting1.Ch1.MaxDisplay = FftSetting1.DefaultMax[(int)FftSetting1.Analyze, (int)FftSetting1.Window, (int)FftSetting1.YAxis];
+                    FftSetting1.Ch1.MinDisplay = FftSetting1.DefaultMin[(int)FftSetting1.Analyze, (int)FftSetting1.Window, (int)FftSetting1.YAxis];
+                    if (FftSetting1.GraphChannel == FFTSetting.GraphChannelEnum.ChanelAB)
+                    {
+                        FftSetting1.Ch2.MaxDisplay = FftSetting1.DefaultMax[(int)FftSetting1.Analyze, (int)FftSetting1.Window, (int)FftSetting1.YAxis];
+                        FftSetting1.Ch2.MinDisplay = FftSetting1.DefaultMin[(int)FftSetting1.Analyze, (int)FftSetting1.Window, (int)FftSetting1.YAxis];
+                    }
+                }
+            }
+        }
+
+        private async void RA3100Status_RecordStadbyEvent(object sender, RA3100Status.RecordStandbyEventArgs e)
+        {
+            // Standby is handled only while measuring in frequency mode.
+            if (MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.Measure_Freq)
+            {
+                //AutoSave解除　そもそもオートセーブ機能全く実装されていない。
+                bool autoSaveFlag = e.AutoSaveFlag;
+
+                //記録ファイルパスが設定されていなかったら、設定  
+                string recordFolderPath;
+                // A Ch1 slot number of 254 selects the second folder-path method.
+                if (FftSetting1.Ch1.SlotNo != 254)
+                {
+                    recordFolderPath = MainControl.RA3100.RA3100Status.SetRecordFolderPath();
+                }
+                else
+                {
+                    recordFolderPath = MainControl.RA3100.RA3100Status.SetRecordFolderPath2();
+                }
+
+                //計測記録時の事前準備
+                await RecordPreProc(recordFolderPath);
+            }
+        }
+
+        /// <summary>
+        /// 記録処理前に、記録ファイルパスの指定、Viewの表示変更、未補正FFT解析準備
+        /// </summary>
+        /// <param name="recordFolderPath"></param>
+        /// <returns></returns>
+        private async Task RecordPreProc(string recordFolderPath)
+        {
+            //合成用データ記録準備
+            await MainControl.RA3100.DataAnalyze.PrepareToRecord(recordFolderPath);
+
+            //未補正FFT解析準備
+            MainControl.RA3100.FftAnalyze.ClearNomalFFT();
+
+            //表示の更新
+            if (MainControl.RA3100.RA3100Status.Mode == (int)Constant.ModeEnum.Fft1x1 || MainControl.RA3100.RA3100Status.Mode == (int)Constant.ModeEnum.Fft2x2)
+            {
+                if (MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.Measure_Freq)
+                {
+                    await MainControl.View.Draw1x1Disp(LongCmdMode.Common.RecordStatusEnum.Record, 0, 0);
+                    // With record mode 1, the record status is drawn on panels 1 to 3 as well.
+                    if (MainControl.View.DataOutput.RecMode==1)
+                    {
+                        await MainControl.View.Draw1x1Disp(LongCmdMode.Common.RecordStatusEnum.Record, 1, 0);
+                        await MainControl.View.Draw1x1Disp(LongCmdMode.Common.RecordStatusEnum.Record, 2, 0);
+                        await MainControl.View.Draw1x1Disp(LongCmdMode.Common.RecordStatusEnum.Record, 3, 0);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 記録処理を終了するのに際しての準備
+        /// </summary>
+        /// <returns></returns>
+        private async Task RecordEndProc()
+        {
+            //中間ファイルのcloseと合成波形ファイルのheader作成
+            await MainControl.RA3100.DataAnalyze.WaveformDataIntegrateSrv();
+            //解析データファイルのclose
+            MainControl.RA3100.DataAnalyze.RecordEnd();
+            //未補正FFT解析ファイルのclose
+            await MainControl.RA3100.FftAnalyze.RecordEnd();
+        }
     }
 }

@@ -286,11 +286,11 @@ namespace Omniace.Models
                 mainControl.RA3100.RA3100RecordParameter.ControlModeChangeEvent += RecordControlModeChanged;
                 if (mainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD)
                 {
-                    MainControl.RA3100.RA3100Status.RecordStadbyEvent += RA3100Status_RecordStadbyEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosingEvent += RA3100Status_RecordClosingEvent;
-                    MainControl.RA3100.RA3100Status.RecordEndEvent += RA3100Status_RecordEndEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosingNotRecordEvent += RA3100Status_RecordClosingNotRecordEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosedEvent += RA3100Status_RecordClosedEvent;
+                    MainControl.RA3100.RA3100Status.RecordStadbyEvent += RecordStandbyEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosingEvent += RecordFileChangeEvent;
+                    MainControl.RA3100.RA3100Status.RecordEndEvent += RecordCloseCheckEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosingNotRecordEvent += RecordFileCloseEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosedEvent += RecordCloseCheck;
                 }
             }
 

@@ -191,14 +191,6 @@ namespace Omniace.Models
             }
         }
 
-        public async Task FFTSettingForm1ForRecord(string recordFolderPath)
-        {
-            Analizer1Monitor.Clear();
-            Analizer2Monitor.Clear();
-            // Monitor analysers and the record-side data are cleared before the record file is
-            // opened, so old results are not mixed with the new recording.
-            ClearData(2);
-            await UpdateRecordDataForRecord(recordFolderPath);
-        }
+
     }
 }

@@ -44,7 +44,7 @@ namespace Omniace.Models
 
         }
 
-        public async void RecordCloseCheckEvent()
+        public async void RecordCloseCheckEvent(object sender, RA3100Status.RecordClosingEventArgs e)
         {
             mainVM.FFTRecordCloedEvent = false;
             // Polls every 100 ms until RecordStandbyEvent has finished preparing, since close-out
@@ -53,10 +53,10 @@ namespace Omniace.Models
             {
                 await Task.Delay(100);
             }
-            await RecordEndProc();
+            await RefreshRecordData();
             this.RecordCloseEnd = true;
         }
-        public async void RecordFileChangeEvent()
+        public async void RecordFileChangeEvent(object sender, RA3100Status.RecordClosingEventArgs e)
         {
             mainVM.FFTRecordCloedEvent = false;
             while (this.recordPreProcEnd == false)
@@ -65,23 +65,23 @@ namespace Omniace.Models
             }
             // Clearing the flag makes the next file change wait for its own preparation to finish.
             this.recordPreProcEnd = false;
-            await RecordEndProc();
+            await RefreshRecordData();
             this.RecordCloseEnd = true;
         }
-        public async void RecordFileCloseEvent()
+        public async void RecordFileCloseEvent(object sender, RA3100Status.RecordClosingEventArgs e)
         {
             mainVM.FFTRecordCloedEvent = false;
             while (this.recordPreProcEnd == false)
             {
                 await Task.Delay(100);
             }
-            // Close-out is only signalled here; RecordEndProc is not run.
+            // Close-out is only signalled here; RefreshRecordData is not run.
             this.RecordCloseEnd = true;
         }
         /// <summary>
         /// 記録停止
         /// </summary>
-        private async void RecordCloseCheck()
+        private async void RecordCloseCheck(object sender, RA3100Status.RecordClosedEventArgs e)
         {
             // Waits for one of the close events above to finish, then resets the flag and raises
             // the closed event.
@@ -95,9 +95,19 @@ namespace Omniace.Models
 
         public async void RecordStandbyEvent(object sender, RA3100Status.RecordStandbyEventArgs e)
         {
-            await RecordPreProc(e.RecordFolderPath);
+            await FFTSettingForm1ForRecord(e.RecordFolderPath);
             // Set only after preparation completes; the close events above wait on this flag.
             this.recordPreProcEnd = true;
+        }
+
+        public async Task FFTSettingForm1ForRecord(string recordFolderPath)
+        {
+            Analizer1Monitor.Clear();
+            Analizer2Monitor.Clear();
+            // Monitor analysers and the record-side data are cleared before the record file is
+            // opened, so old results are not mixed with the new recording.
+            ClearData(2);
+            await InitializeRecordDataFile(recordFolderPath);
         }
     }
 }

@@ -18,11 +18,7 @@ namespace Omniace.Models
 {
     public partial class FFT
     {
-        private async Task RefreshRecordData()
-        {
-            // An empty string is passed as the argument.
-            await UpdateRecordDataForRecord(string.Empty);
-        }
+
 
         private async Task Redraw_to_Timer(FFTSetting fftSetting1, long samplingTimeNs, FftAnalyzer analizer1, FFTSetting fftSetting2, FftAnalyzer analizer2, bool updateDraw, int mode, bool updateAnalyzeRangeRingBuffer, AddAnalyzeRangeRingBufferDelegate addAnalyzeRangeRingBuffer)
         {

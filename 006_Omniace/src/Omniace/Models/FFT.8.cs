@@ -94,11 +94,11 @@ namespace Omniace.Models
             {
                 case RA3100RecordParameter.ControlModeEnum.RandD:
                     // 記録中処理のイベントをバインド
-                    MainControl.RA3100.RA3100Status.RecordStadbyEvent += RA3100Status_RecordStadbyEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosingEvent += RA3100Status_RecordClosingEvent;
-                    MainControl.RA3100.RA3100Status.RecordEndEvent += RA3100Status_RecordEndEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosingNotRecordEvent += RA3100Status_RecordClosingNotRecordEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosedEvent += RA3100Status_RecordClosedEvent;
+                    MainControl.RA3100.RA3100Status.RecordStadbyEvent += RecordStandbyEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosingEvent += RecordFileChangeEvent;
+                    MainControl.RA3100.RA3100Status.RecordEndEvent += RecordCloseCheckEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosingNotRecordEvent += RecordFileCloseEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosedEvent += RecordCloseCheck;
                     pt = DateTime.Now;
                     // Both refresh timers fire every 0.25 s, four times a second.
                     _updateTimer = ThreadPoolTimer.CreatePeriodicTimer(_updateTimerEvent, TimeSpan.FromSeconds(0.25));
@@ -106,11 +106,11 @@ namespace Omniace.Models
                     break;
                 case RA3100RecordParameter.ControlModeEnum.MFG:
                     // 記録中処理のイベントをアンバインド
-                    MainControl.RA3100.RA3100Status.RecordStadbyEvent -= RA3100Status_RecordStadbyEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosingEvent -= RA3100Status_RecordClosingEvent;
-                    MainControl.RA3100.RA3100Status.RecordEndEvent -= RA3100Status_RecordEndEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosingNotRecordEvent -= RA3100Status_RecordClosingNotRecordEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosedEvent -= RA3100Status_RecordClosedEvent;
+                    MainControl.RA3100.RA3100Status.RecordStadbyEvent -= RecordStandbyEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosingEvent -= RecordFileChangeEvent;
+                    MainControl.RA3100.RA3100Status.RecordEndEvent -= RecordCloseCheckEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosingNotRecordEvent -= RecordFileCloseEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosedEvent -= RecordCloseCheck;
                     pt = DateTime.Now;
 
                     // These timers are the ones created in the RandD branch.
@@ -184,6 +184,12 @@ namespace Omniace.Models
 
                 break;
             }
+        }
+
+        private async Task RefreshRecordData()
+        {
+            // An empty string is passed as the argument.
+            await InitializeRecordDataFile(string.Empty);
         }
 
         private delegate void AddAnalyzeRangeRingBufferDelegate(FFTAnalyzeRange ar);
