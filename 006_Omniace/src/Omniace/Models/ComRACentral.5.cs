@@ -306,7 +306,7 @@ namespace Omniace.Models
                                             // This catch and the other bare catch blocks behave
                                             // the same as catch (Exception). Any failure of the
                                             // setter becomes NAK/FailExe.
-                                            await MainPageViewModel.UICommandThumbnailSetting(paraS35);
+                                            await MainPageViewModel.UIFThumbnailTask(paraS35);
                                         }
                                         catch
                                         {
