@@ -437,7 +437,7 @@ namespace Omniace.UserControls
         /// Cycles A → B → AB → A. None only leads into the cycle and is never returned to. Any
         /// other value leaves the mode unchanged.
         /// </summary>
-        private void ChangeCursorMoveMode()
+        public void ChangeCursorMoveMode()
         {
             switch (this.MoveMode)
             {
