@@ -87,6 +87,16 @@ namespace Omniace.ViewModels
             RemoveExpandControlRequest.GetEvent<PubSubEvent>().Publish();
         }
 
+        /// <summary>
+        /// Answer of the XY clear dialog (OK or Cancel).
+        /// </summary>
+        public event EventHandler<DialogBoxOkCancelBtnClickEventArgs> DialogBoxOKCancelBtnClick;
+
+        private void OnDialogBoxOKCancelBtnClick(DialogBoxOkCancelBtnClickEventArgs e)
+        {
+            DialogBoxOKCancelBtnClick?.Invoke(this, e);
+        }
+
         public void CloseDialogBoxOK()
         {
             DialogBoxXyClearFlg = 1;
@@ -463,7 +473,7 @@ namespace Omniace.ViewModels
 
             // カーソルを指定状態に遷移させる
             // 状態遷移
-            ytCursorManager.TransitMode(YtCursorMode);
+            ytCursorManager.ChangeCursorMoveMode();
 
             // 状態を表示に反映
             SetYtCursorModeImage();
@@ -1099,18 +1109,14 @@ namespace Omniace.ViewModels
 
         public async void NormalBtn_Click(object sender, RoutedEventArgs e)
         {
-            NormalBtnChecked = true;
-            int memoryModeSetting = MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.Get(RA3100RecordParameter.MemoryRecordParameter.MemoryRecordParameterIndex.RecordMode);
-            // 受信
-            MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.Set(RA3100RecordParameter.MemoryRecordParameter.MemoryRecordParameterIndex.RecordMode, (int)RA3100RecordParameter.MemoryRecordParameter.RecordModeEnum.LargeCapacity);
+            // Normal is InputDataType == Normal (the button's IsChecked); InputDataTypeChange sets
+            // it and sends the data type to the unit.
+            InputDataTypeChange(sender);
         }
 
         public async void PpBtn_Click(object sender, RoutedEventArgs e)
         {
-            NormalBtnChecked = false;
-            int memoryModeSetting = MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.Get(RA3100RecordParameter.MemoryRecordParameter.MemoryRecordParameterIndex.RecordMode);
-            // 受信
-            MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.Set(RA3100RecordParameter.MemoryRecordParameter.MemoryRecordParameterIndex.RecordMode, (int)RA3100RecordParameter.MemoryRecordParameter.RecordModeEnum.ExpandCPP);
+            InputDataTypeChange2(sender);
         }
 
         public void YTButton_Click(object sender, RoutedEventArgs e)
@@ -1146,7 +1152,7 @@ namespace Omniace.ViewModels
         {
             CanvasRenderTarget image = null;
 
-            if (FFT.FftSetting1Monitor.NumGraphDisplay == RA3100.RA3100FileConverter.GraphDisplayNum.One)
+            if (FFT.FftSetting1Monitor.NumGraphDisplay == FFTSetting.NumGraphDisplayed.One)
             {
                 // 1窓
                 image = FFT.MakePrintImage1Window(new Matrix3x2(1f, 0, 0, 1f, 0, 0), FftPivotIndex);
@@ -1228,8 +1234,8 @@ namespace Omniace.ViewModels
             }
             catch (Exception)
             {
-                DivTextMonitor = "";
-                PenRecDivTextMonitor = "";
+                DivTextKiroku = "";
+                PenRecDivTextKiroku = "";
             }
         }
 
@@ -1402,12 +1408,12 @@ namespace Omniace.ViewModels
                     {
                         case GUIDisplayStateEnum.Monitor:
                         case GUIDisplayStateEnum.Record:
-                            InputDataType = MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.DataType == RA3100RecordParameter.SSDRecordParameter.SSDDataType.Normal ? DataType.Normal : DataType.PP;
+                            InputDataType = MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.DataType == RA3100RecordParameter.SampleDataType.Normal ? DataType.Normal : DataType.PP;
                             break;
                         case GUIDisplayStateEnum.Replay:
                             if (MainControl.RA3100ForSaisei.RA3100RecordParameter != null)
                             {
-                                InputDataType = MainControl.RA3100ForSaisei.RA3100RecordParameter.SSDRecordParameter.DataType == RA3100RecordParameter.SSDRecordParameter.SSDDataType.Normal ? DataType.Normal : DataType.PP;
+                                InputDataType = MainControl.RA3100ForSaisei.RA3100RecordParameter.SSDRecordParameter.DataType == RA3100RecordParameter.SampleDataType.Normal ? DataType.Normal : DataType.PP;
                             }
                             break;
                     }
