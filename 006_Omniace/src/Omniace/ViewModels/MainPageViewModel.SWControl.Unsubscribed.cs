@@ -456,5 +456,41 @@ namespace Omniace.ViewModels
                 }
             }
         }
+
+        /// <summary>
+        /// 0 starts printing and 1 stops it. Both run on the UI thread, and an empty or unparsable
+        /// value does nothing.
+        /// </summary>
+        public static async Task UICommandControlMode(string[] paramArray, MainPageViewModel viewModel, CoreDispatcher dispatcher)
+        {
+
+            int mode = 0;
+            if (paramArray[mode + 0] != "")
+            {
+                int tmp = 0;
+                if (Int32.TryParse(paramArray[mode + 0], out tmp) == true)
+                {
+
+
+                    if (tmp == 0)
+                    {
+                        await viewModel.CallDispatcherRunAsync(async () =>
+                        {
+                            await viewModel.UIWritePrintAsync();
+                        });
+                    }
+
+
+                    else
+                    {
+                        await viewModel.CallDispatcherRunAsync(() =>
+                        {
+                            viewModel.UIStopPrint();
+                        });
+
+                    }
+                }
+            }
+        }
     }
 }
