@@ -603,7 +603,7 @@ namespace Omniace.Models
                                     {
                                         try
                                         {
-                                            await MainPageViewModel.UICommandControlMode(paraS48, MainPageViewModel, Dispatcher);
+                                            await MainPageViewModel.UIFCommandControlModeTask(paraS48, MainPageViewModel);
                                         }
                                         catch (Exception)
                                         {
