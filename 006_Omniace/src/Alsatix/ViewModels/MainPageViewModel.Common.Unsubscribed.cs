@@ -232,5 +232,23 @@ namespace Omniace.ViewModels
                 return;
             }
         }
+
+        /// <summary>
+        /// 測定状態モードによるDisplayStatusRecordの表示の更新を行います。
+        /// </summary>
+        private void UpdateGUIDisplayStatusRecord()
+        {
+            switch (MeasureState)
+            {
+                case MeasureStateEnum.Monitor:
+                    // 非表示
+                    this.GUIDisplayStatusRecord = false;
+                    break;
+                case MeasureStateEnum.Record:
+                    // 表示
+                    this.GUIDisplayStatusRecord = true;
+                    break;
+            }
+        }
     }
 }

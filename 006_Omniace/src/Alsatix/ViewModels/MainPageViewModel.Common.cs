@@ -999,24 +999,6 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// 測定状態モードによるDisplayStatusRecordの表示の更新を行います。
-        /// </summary>
-        private void UpdateGUIDisplayStatusRecord()
-        {
-            switch (MeasureState)
-            {
-                case MeasureStateEnum.Monitor:
-                    // 非表示
-                    this.GUIDisplayStatusRecord = false;
-                    break;
-                case MeasureStateEnum.Record:
-                    // 表示
-                    this.GUIDisplayStatusRecord = true;
-                    break;
-            }
-        }
-
-        /// <summary>
         /// SettingBtnの活性/非活性を更新します。
         /// </summary>
         private void UpdateSettingBtnEnabled()
