@@ -590,7 +590,7 @@ namespace Omniace.ViewModels
                 this.BAL.Check(this.MainControl);
                 this.Bridge.Check(this.MainControl);
 
-                this.UpdateGUIDisplayStatusRecord();
+                this.RecordStatusUpdate();
             }
             finally
             {
