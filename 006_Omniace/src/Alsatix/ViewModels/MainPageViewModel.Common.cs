@@ -893,7 +893,7 @@ namespace Omniace.ViewModels
             {
                 case MeasureStateEnum.Monitor:
                     await this.UpdateMainValue();
-                    if (this.SelectedMainPanel == 1)   // XYのMonitor
+                    if (this.VisibilityXYBase == Visibility.Visible)   // XYのMonitor
                     {
                         // MonitorModeなので初期表示（１回だけ）　Measure時は逐次アップデートがかかっているかも
                         DispMainXY(xyMonitorBufferToGraph);
@@ -919,7 +919,7 @@ namespace Omniace.ViewModels
                     // sync update is still in progress.
                     this.UpdateRecordDataSyncAsync();
 
-                    if (this.SelectedMainPanel == 0)      // YTモードのRecord
+                    if (this.VisibilityYT == Visibility.Visible)      // YTモードのRecord
                     {
                         // PrinterもしくはSSD記録開始中なら、会費用モードへ
                         if (MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.RecordActive != RA3100RecordParameter.RecordActiveType.Disable
@@ -967,7 +967,7 @@ namespace Omniace.ViewModels
                             ResumeMeasureYT();
                         }
                     }
-                    else if (this.SelectedMainPanel == 1)      // XYモードのRecord
+                    else if (this.VisibilityXYBase == Visibility.Visible)      // XYモードのRecord
                     {
                         // リングバッファ リセット
                         xyRecordBufferToGraph.Reset(RecordState.Start);
