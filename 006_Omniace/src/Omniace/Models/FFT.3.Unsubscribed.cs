@@ -965,9 +965,6 @@ namespace Omniace.Models
             }
         }
 
-        private async void RA3100Status_RecordClosingNotRecordEvent(object sender, RA3100Status.RecordClosingEventArgs e)
-        {
-        }
 
         private async void RA3100Status_RecordClosedEvent(object sender, RA3100Status.RecordClosedEventArgs e)
         {

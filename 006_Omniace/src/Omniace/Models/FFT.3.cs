@@ -705,6 +705,9 @@ namespace Omniace.Models
 
 
 
+        private async void RA3100Status_RecordClosingNotRecordEvent(object sender, RA3100Status.RecordClosingEventArgs e)
+        {
+        }
         private void RA3100ForSaisei_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
         }
