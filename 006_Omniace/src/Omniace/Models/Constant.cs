@@ -488,6 +488,7 @@ namespace Omniace.Models
         public static readonly int TestPrintHeaderHeight = 20;
         public static readonly int TestPrintWidth = 1728;
         public static readonly string SheetTitleHeader = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("SHEET_");
+        public static readonly string PrinterErrorMessage = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("PrinterErrorMessage");
         public static readonly int PrintTextTopMargin = 4;
         public static readonly int PrintTextLeftMargin = 8;
         public static readonly int PrintTextRightMargin = PrintTextLeftMargin;
