@@ -483,11 +483,8 @@ namespace Omniace.UserControls
                 this.printerStatusCheckTime = this.sw.ElapsedMilliseconds;
                 this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                 {
-                    if (printer.Status == Omniace.Models.RAPrinter.PrinterFuncStatus.NotFound ||
-                        printer.Status == Omniace.Models.RAPrinter.PrinterFuncStatus.UsbDisconnected ||
-                        printer.Status == Omniace.Models.RAPrinter.PrinterFuncStatus.PaperEmpty ||
-                        printer.Status == Omniace.Models.RAPrinter.PrinterFuncStatus.PaperJam ||
-                        printer.Status == Omniace.Models.RAPrinter.PrinterFuncStatus.CoverOpen)
+                    if (printer.Status == Omniace.Models.RAPrinter.PrinterFuncStatus.NoneDevice ||
+                        Omniace.Models.RAPrinter.CheckError(printer.ResPrinter))
                     {
                         this.ViewModel.PrinterErrorDialogOpened = true;
                     }
