@@ -85,10 +85,8 @@ namespace Omniace.UserControls
         }
         private void DrawChannelViewRangeMask(CanvasDrawingSession ds, Slot[] slots, int slotIndex, int chIndex, Matrix3x2 mx)
         {
-            // Slots that are not inserted, and the RA30_NT and RA31_AWG module types, get the
-            // whole chart dimmed instead of a view range.
-            if (!(slots[slotIndex].Status == Slot.SlotStatus.Inserted || slots[slotIndex].Status == Slot.SlotStatus.NewInserted) ||
-                slots[slotIndex].Module.Type == (int)Constant.ModuleType.RA30_NT || slots[slotIndex].Module.Type == (int)Constant.ModuleType.RA31_AWG)
+            // Slots that are not inserted get the whole chart dimmed instead of a view range.
+            if (!(slots[slotIndex].Status == Slot.SlotStatus.Inserted || slots[slotIndex].Status == Slot.SlotStatus.NewInserted))
             {
                 // The dimming colour is black, with an alpha of 255 × YtDownColorBrightness.
                 ds.FillRectangle(0, Constant.YTChartCursorHeight + 1, Constant.YTChartWidth, Constant.YTChartHeight, Color.FromArgb((byte)(255 * Constant.YtDownColorBrightness), 0, 0, 0));

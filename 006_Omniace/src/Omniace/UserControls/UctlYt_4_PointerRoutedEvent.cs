@@ -75,10 +75,9 @@ namespace Omniace.UserControls
                                     // DIB slot uses its logic channel; other modules use the
                                     // analog channel.
                                     if (RA3100ForDataVisualisation.Slot[ch.AnalogSolot].Module.Type != (int)Constant.ModuleType.NONE &&
-                                            RA3100ForDataVisualisation.Slot[ch.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                                             ch.Active)
                                     {
-                                        if (RA3100ForDataVisualisation.Slot[ch.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
+                                        if (RA3100ForDataVisualisation.Slot[ch.AnalogSolot].Module.Type == (int)Constant.ModuleType.RA30_105)
                                         {
                                             yAxsisSelectedSlotNo = ch.AnalogSolot;
                                             yAxsisSelectedChNo = ch.LogicChannel;
@@ -105,10 +104,9 @@ namespace Omniace.UserControls
 
 
                                 if (RA3100ForDataVisualisationStart.Slot[startTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.NONE &&
-                                           RA3100ForDataVisualisationStart.Slot[startTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                                            startTrigger.Active)
                                 {
-                                    if (RA3100ForDataVisualisationStart.Slot[startTrigger.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
+                                    if (RA3100ForDataVisualisationStart.Slot[startTrigger.AnalogSolot].Module.Type == (int)Constant.ModuleType.RA30_105)
                                     {
                                         yAxsisSelectedSlotNo = startTrigger.AnalogSolot;
                                         yAxsisSelectedChNo = startTrigger.LogicChannel;
@@ -133,10 +131,9 @@ namespace Omniace.UserControls
                                 StopTrigger stopTrigger = RA3100ForDataVisualisationStop.RA3100TriggerParameter.StopTrigger;
 
                                 if (RA3100ForDataVisualisationStop.Slot[stopTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.NONE &&
-                                           RA3100ForDataVisualisationStop.Slot[stopTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                                            stopTrigger.Active)
                                 {
-                                    if (RA3100ForDataVisualisationStop.Slot[stopTrigger.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
+                                    if (RA3100ForDataVisualisationStop.Slot[stopTrigger.AnalogSolot].Module.Type == (int)Constant.ModuleType.RA30_105)
                                     {
                                         yAxsisSelectedSlotNo = stopTrigger.AnalogSolot;
                                         yAxsisSelectedChNo = stopTrigger.LogicChannel;

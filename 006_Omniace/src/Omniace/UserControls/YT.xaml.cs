@@ -360,16 +360,15 @@ namespace Omniace.UserControls
                         MemoryTriggerCh memoryTriggerCh = ra3100.RA3100TriggerParameter.MemoryTrigger.MemoryTriggerChes[ViewModel.MemTrgSelectedCh - 1];
 
 
-                        // No line is drawn for an empty slot, for an RA30_121 module or for an
+                        // No line is drawn for an empty slot or for an
                         // inactive trigger.
                         if (ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type != (int)Constant.ModuleType.None &&
-                            ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                         memoryTriggerCh.Active)
                         {
 
                             // A D16bit module is logic-only. The logic channel number is reported
                             // and no threshold line is drawn.
-                            if(ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
+                            if(ra3100.Slot[memoryTriggerCh.AnalogSolot].Module.Type == (int)Constant.ModuleType.RA30_105)
                             {
                                 slotNo = memoryTriggerCh.AnalogSolot;
                                 chNo = memoryTriggerCh.LogicChannel;
@@ -532,13 +531,12 @@ namespace Omniace.UserControls
                         StartTrigger startTrigger =
                             strtStart.RA3100TriggerParameter.StartTrigger;
 
-                        // Same gating as the memory trigger: empty or RA30_121 slots and inactive
+                        // Same gating as the memory trigger: empty slots and inactive
                         // triggers draw nothing.
                         if (strtStart.Slot[startTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.None &&
-                            strtStart.Slot[startTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                             startTrigger.Active)
                         {
-                            if(strtStart.Slot[startTrigger.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
+                            if(strtStart.Slot[startTrigger.AnalogSolot].Module.Type == (int)Constant.ModuleType.RA30_105)
                             {
                                 slotNo = startTrigger.AnalogSolot;
                                 chNo = startTrigger.LogicChannel;
@@ -691,11 +689,10 @@ namespace Omniace.UserControls
                             strtStop.RA3100TriggerParameter.StopTrigger;
 
                         if (strtStop.Slot[stopTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.None &&
-                            strtStop.Slot[stopTrigger.AnalogSolot].Module.Type != (int)Constant.ModuleType.RA30_121 &&
                             stopTrigger.Active)
                         {
 
-                            if (strtStop.Slot[stopTrigger.AnalogSolot].Module.Type == (int)Constant.ModuleType.D16bit)
+                            if (strtStop.Slot[stopTrigger.AnalogSolot].Module.Type == (int)Constant.ModuleType.RA30_105)
                             {
                                 slotNo = stopTrigger.AnalogSolot;
                                 chNo = stopTrigger.LogicChannel;
@@ -863,15 +860,14 @@ namespace Omniace.UserControls
 
                 if (channel == null) return false;
 
-                if (ra3100.Slot[channel.SlotNo].Module.Type != (int)Constant.ModuleType.None &&
-                            ra3100.Slot[channel.SlotNo].Module.Type != (int)Constant.ModuleType.RA30_121 && channel.Active)
+                if (ra3100.Slot[channel.SlotNo].Module.Type != (int)Constant.ModuleType.None && channel.Active)
                 {
                     slotNo = channel.SlotNo;
                     chNo = channel.No;
 
                     // For a D16bit channel the slot and channel numbers are reported, but no line
                     // is drawn.
-                    if(ra3100.Slot[channel.SlotNo].Module.Type == (int)Constant.ModuleType.D16bit)
+                    if(ra3100.Slot[channel.SlotNo].Module.Type == (int)Constant.ModuleType.RA30_105)
                     {
                         return false;
                     }
