@@ -668,9 +668,6 @@ namespace Omniace.UserControls
                                 {
                                     switch (ViewModel.MainControl.RA3100ForSaisei.Slot[Module_no].Module.Type)
                                     {
-                                        // Time modules have no channel values to show.
-                                        case ModuleType.Time:
-                                            break;
                                         default:
                                             for (int Channel_no = 0; Channel_no < ViewModel.MainControl.RA3100ForSaisei.Slot[Module_no].Module.ChannelNum; Channel_no++)
                                             {
@@ -766,8 +763,6 @@ namespace Omniace.UserControls
                                 {
                                     switch (ViewModel.MainControl.RA3100ForSaisei.Slot[Module_no].Module.Type)
                                     {
-                                        case ModuleType.Time:
-                                            break;
                                         default:
                                             for (int Channel_no = 0; Channel_no < ViewModel.MainControl.RA3100ForSaisei.Slot[Module_no].Module.ChannelNum; Channel_no++)
                                             {
