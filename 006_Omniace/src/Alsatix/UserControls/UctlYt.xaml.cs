@@ -412,9 +412,9 @@ namespace Omniace.UserControls
                 if (ViewModel.MainControl.RA3100.RA3100RecordParameter.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window) &&
                     ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.RecordActive != 0)
                 {
-                    // Above the Tus200 setting e.Point is used as it is; at or below it the point
+                    // Above the S500kHz (200us/div) setting e.Point is used as it is; at or below it the point
                     // is taken relative to CursorManagerMonitor.MinSamplePos.
-                    if((int)ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value > (int)SamplingTime.SamplingTimeSelect.Tus200)
+                    if((int)ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value > (int)SamplingTime.SamplingTimeSelect.S500kHz)
                     {
                         startPoint = e.Point;
                     }

@@ -39,12 +39,8 @@ namespace Omniace.UserControls
 
             if (!forSaisei)
             {   //Window設定 装着時 サンプリング周期８秒以上となったら、表示形態を時刻にしてしまう
-                // && binds tighter than ||, so the Init state alone satisfies this condition; only
-                // the Record state needs the preset, sampling and SSD checks as well.
-                if (ViewModel.GUIDisplayState == GUIDisplayStateEnum.Init || ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record &&
-                    ViewModel.MainControl.RA3100.RA3100RecordParameter.ContainsPreset(RecordModeItemEnum.Window) &&   //Windowのテンプレをロードして、かつ
-                    ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value > SamplingTimeValue.Sec8 &&  //サンプリング周期８秒以上
-                    ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.RecordActive != 0)//SSD記録が有効
+                // This unit has no sampling period of 8 s or more, so only the Init state applies.
+                if (ViewModel.GUIDisplayState == GUIDisplayStateEnum.Init)
                 {
                     // Only the Date notation is replaced, and only for this call; the view model's
                     // setting is left unchanged.

@@ -1220,12 +1220,9 @@ namespace Omniace.UserControls
                     // X軸グリッド マニュアルサンプリング
                      MainPageViewModel.XAxisNotationEnum XAxisNotation; 
 
-                    // When recording to a window with the SSD active at a sampling period above
-                    // one hour, or during replay, a date axis is shown as time.
-                    if((ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record &&
-                        ViewModel.MainControl.RA3100.RA3100RecordParameter.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window)  &&
-                        ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.RecordActive != 0 && 
-                        ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value.CompareTo(SamplingPeriodEnum._1hour) > 0) || ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay){
+                    // During replay a date axis is shown as time (this unit has no sampling
+                    // period above one hour, the other case).
+                    if(ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay){
 
                         XAxisNotation = ViewModel.YTXAxisNotation == MainPageViewModel.XAxisNotationEnum.Date ? MainPageViewModel.XAxisNotationEnum.Time : ViewModel.YTXAxisNotation;
                     }else{

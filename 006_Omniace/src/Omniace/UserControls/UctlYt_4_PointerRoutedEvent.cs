@@ -747,7 +747,7 @@ namespace Omniace.UserControls
                             case MainPageViewModel.RecordType.SSD:
                                 if (ViewModel.MainControl.RA3100.RA3100RecordParameter.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window)
                                     && ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.RecordActive != 0  // OFF
-                                    && (int)ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value > (int)RA3100RecordParameter.SamplingUnitEnum.us200
+                                    && (int)ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value > (int)SamplingTime.SamplingTimeSelect.S500kHz
                                     )
                                 {
                                     currentPos = pauseSsdReadCnt;
