@@ -522,9 +522,9 @@ namespace Omniace.UserControls
             });
             recStopNum = ViewModel.MainControl.RA3100.RA3100Status.NumberOfRecordStop;
 
-            // The end flag is set here for any mode other than REC, while the two handlers below
-            // set it only in MON.
-            if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus != ControlModeItemEnum.REC)
+            // The end flag is set here for any mode other than MFG (production), while the two
+            // handlers below set it only in RandD.
+            if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus != ControlModeItemEnum.MFG)
             {
                 recordEndFlg = true;
             }
@@ -532,7 +532,7 @@ namespace Omniace.UserControls
 
         private void RA3100Status_RecordEndEvent(object sender, RA3100Status.RecordClosingEventArgs e)
         {
-            if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == ControlModeItemEnum.MON)
+            if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == ControlModeItemEnum.RandD)
             {
                 recordEndFlg = true;
             }
@@ -540,7 +540,7 @@ namespace Omniace.UserControls
 
         private void RA3100Status_RecordClosingEvent(object sender, RA3100Status.RecordClosingEventArgs e)
         {
-            if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == ControlModeItemEnum.MON)
+            if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == ControlModeItemEnum.RandD)
             {
                 recordEndFlg = true;
             }
