@@ -170,9 +170,9 @@ namespace Omniace.UserControls
                 && (oneDataSampleSize > 0))
             {
                 // External trigger edges are checked only outside the recorder states that lie
-                // after Record and up to TriggerDirectOn, and never while WaitRecordProhibite is
-                // set.
-                if ((emStatus.RecordStatus <= RA3100Status.Status.Record) || (emStatus.RecordStatus > RA3100Status.Status.TriggerDirectOn))
+                // after Record and up to RecordClosing (the closing of a record), and never while
+                // WaitRecordProhibite is set.
+                if ((emStatus.RecordStatus <= RA3100Status.Status.Record) || (emStatus.RecordStatus > RA3100Status.Status.RecordClosing))
                 {
                     if (emStatus.RecordStatus != RA3100Status.Status.WaitRecordProhibite)
                     {
@@ -313,9 +313,9 @@ namespace Omniace.UserControls
                             // When the Doring start flag is set, the STOP command is left out and
                             // only the flag is cleared. If STOP fails, the state is reset to
                             // Waiting from the background task.
-                            if (ViewModel.Doring_UICommandPrintControl_Start)
+                            if (ViewModel.Doring_UICommandPrintControl_PENREC)
                             {
-                                ViewModel.Doring_UICommandPrintControl_Start = false;
+                                ViewModel.Doring_UICommandPrintControl_PENREC = false;
                             }
                             else
                             {
@@ -415,9 +415,9 @@ namespace Omniace.UserControls
                             // YTフォームの記録停止シーケンス開始
                             _ = Task.Run(async () =>
                             {
-                                if (ViewModel.Doring_UICommandPrintControl_Start)
+                                if (ViewModel.Doring_UICommandPrintControl_PENREC)
                                 {
-                                    ViewModel.Doring_UICommandPrintControl_Start = false;
+                                    ViewModel.Doring_UICommandPrintControl_PENREC = false;
                                 }
                                 else
                                 {
@@ -542,9 +542,9 @@ namespace Omniace.UserControls
                     {
                         _ = Task.Run(async () =>
                         {
-                            if (ViewModel.Doring_UICommandPrintControl_Start)
+                            if (ViewModel.Doring_UICommandPrintControl_PENREC)
                             {
-                                ViewModel.Doring_UICommandPrintControl_Start = false;
+                                ViewModel.Doring_UICommandPrintControl_PENREC = false;
                             }
                             else
                             {
