@@ -22,7 +22,6 @@ namespace Omniace.UserControls
   using Omniace.Models;
   using Omniace.ViewModels;
   using static Omniace.Models.RA3100RecordParameter;
-  using UnitType = Omniace.Models.SensorInfo.UnitType;
   using static Omniace.Models.RecordData;
 
   public sealed partial class UctlYt : UserControl
@@ -544,7 +543,7 @@ namespace Omniace.UserControls
           var ch = sheet.DisplayChannels[i];
           // Event channel number 1 is skipped here and in both accumulation loops, so its slot in
           // the output buffer is left as it was.
-          if (ch.Type == (int)UnitType.Event && ch.No == 1)
+          if (ch.Type == (int)Constant.ModuleType.RA30_105 && ch.No == 1)
           {
             continue;
           }
@@ -591,7 +590,7 @@ namespace Omniace.UserControls
           for (int j = 0; j < sheet.ChannelCount; j++)
           {
             var ch = sheet.DisplayChannels[j];
-            if (ch.Type == (int)UnitType.Event && ch.No == 1)
+            if (ch.Type == (int)Constant.ModuleType.RA30_105 && ch.No == 1)
             {
               continue;
             }
@@ -603,7 +602,7 @@ namespace Omniace.UserControls
                 min = BitConverter.ToInt16(data, i * this.originalSampleSize + ch.PacketPosNormal);
                 // For Normal data an event channel keeps its bits as min and clears max. Later
                 // samples then collect bit changes into max.
-                if (ch.Type == (int)UnitType.Event)
+                if (ch.Type == (int)Constant.ModuleType.RA30_105)
                 {
                   lasts[ch.SlotNo, (pt)] = min;
                   lasts[ch.SlotNo, (pt + 1)] = 0;
@@ -631,7 +630,7 @@ namespace Omniace.UserControls
           for (int j = 0; j < sheet.ChannelCount; j++)
           {
             var ch = sheet.DisplayChannels[j];
-            if (ch.Type == (int)UnitType.Event && ch.No == 1)
+            if (ch.Type == (int)Constant.ModuleType.RA30_105 && ch.No == 1)
             {
               continue;
             }
@@ -641,7 +640,7 @@ namespace Omniace.UserControls
               //比較する利用の上下限とってくる
               if (this.displayDataType == SampleDataType.Normal)
               {
-                if (ch.Type == (int)UnitType.Event)
+                if (ch.Type == (int)Constant.ModuleType.RA30_105)
                 {
                   short ll1 = lasts[ch.SlotNo, (pt)];
                   short ll2 = BitConverter.ToInt16(data, i * this.originalSampleSize + ch.PacketPosNormal);
@@ -662,7 +661,7 @@ namespace Omniace.UserControls
               }
               else
               {
-                if (ch.Type == (int)UnitType.Event)
+                if (ch.Type == (int)Constant.ModuleType.RA30_105)
                 {
                   short ll1 = lasts[ch.SlotNo, (pt)];
                   short ll2 = BitConverter.ToInt16(data, i * this.originalSampleSize + ch.PacketPosPP);
