@@ -384,10 +384,9 @@ namespace Omniace.UserControls
             for (i = 0; i < sheet.ChannelCount; i++)
             {
                 GraphSetting.GraphName gName;
-                // The first channel that is shown in an area below the current division count, is
-                // visible, and is not a digital output, gives the channel mark.
+                // The first channel that is shown in an area below the current division count and is
+                // visible gives the channel mark (this unit has no output channels).
                 if (GraphSetting.ConvertAreaName2GraphName(sheet.DisplayChannels[i].AssignedAreaName, out gName) &&
-                    sheet.DisplayChannels[i].Type != RA3100.DataType.DigitalOutput &&
                     sheet.DisplayChannels[i].ChannelVisibility &&
                     (int)gName < maxDivN)
                 {//指定エリアに表示している
