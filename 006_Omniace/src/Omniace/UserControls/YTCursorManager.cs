@@ -381,15 +381,12 @@ namespace Omniace.UserControls
 
         /// <summary>
         /// Runs on a thread-pool thread, not the UI dispatcher. The deferred request is carried out
-        /// only when no data is playing back and none is recording.
+        /// only when no data is playing back and none is recording (this unit has no bench test
+        /// data play).
         /// </summary>
         private async void CulcTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            if(ViewModel.TestDataPlay == false)
-            {
-                await BenchTestPlay();
-            }
-            if (ReqRecalclationFlg == true && ViewModel.Status.PlayingBackData == null && ViewModel.Status.RecordingData == null)
+            if (ReqRecalclationFlg == true && ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay && ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
             {
                 this.ReqRecalclationFlg = false;
                 this.RequestReCulc();
