@@ -11,5 +11,14 @@ namespace Omniace.ViewModels
         /// <summary>再生表示していないとき: YT 画面が再生データを破棄する</summary>
         public event EventHandler RequestDisposeReplayData;
         private void OnRequestDisposeReplayData() => RequestDisposeReplayData?.Invoke(this, EventArgs.Empty);
+
+        /// <summary>
+        /// 再生中の記録のトリガ時刻 [s]（記録開始から）: メモリ記録は表示ブロックのトリガ点（CSV の
+        /// TriggeredTime と同じ）、SSD/プリンタ記録はトリガ点を持たず記録開始がトリガ (0)
+        /// </summary>
+        public double TriggerTime => SelectedRecordType == RecordType.Memory
+            ? (MainControl.RA3100ForSaisei.RA3100MemStatus.MemoryRecordBlocks[MemoryBlockViewNo - 1].TriggerPointFromRecordStart - 1)
+                * MainControl.RA3100ForSaisei.RA3100RecordParameter.MemRecordParameter.SamplingTime.GetNs() / 1e9
+            : 0;
     }
 }
