@@ -423,14 +423,14 @@ namespace Omniace.ViewModels
 
                     Chs[ch].CALValueUpperLimit = ((ModuleRA30_104Channel)Chs[ch].Channel).CalValueUpperLimit;
 
-                    // mV/V conversion shows the CAL value as a whole number (F0, float); every
-                    // other conversion shows 4 decimals as a double. The format, type and decimal
-                    // place must agree.
-                    Chs[ch].CALValueFormat = (Chs[ch].Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? "F0" : "F4";
+                    // The CAL value shows 4 decimals as a double; the format, type and decimal place
+                    // must agree. (Another model's mV/V conversion showed it as a whole number; this
+                    // model's ConversionTypeEnum has only None, Correnction and Points.)
+                    Chs[ch].CALValueFormat = "F4";
 
-                    Chs[ch].CALValueType = (Chs[ch].Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? UctlInputValueBox.InputValueTypeEnum.Float : UctlInputValueBox.InputValueTypeEnum.Double;
+                    Chs[ch].CALValueType = UctlInputValueBox.InputValueTypeEnum.Double;
 
-                    Chs[ch].CALValueDecimalPlace = (Chs[ch].Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? 0 : 4;
+                    Chs[ch].CALValueDecimalPlace = 4;
 
                     Chs[ch].CALValueSIPrefixes = Chs[ch].Channel.ValueSIPrefixes;
 
@@ -444,11 +444,11 @@ namespace Omniace.ViewModels
 
                     Chs[ch].RFineUpperLimit = ((ModuleRA30_104Channel)Chs[ch].Channel).RFineUpperLimit;
 
-                    // Fine balance shows 1 decimal under mV/V and 4 otherwise, in line with the
-                    // one-decimal truncation used when sending it.
-                    Chs[ch].RFineFormat = (Chs[ch].Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? "F1" : "F4";
+                    // Fine balance shows 4 decimals (1 decimal only under another model's mV/V
+                    // conversion, which this model does not have).
+                    Chs[ch].RFineFormat = "F4";
 
-                    Chs[ch].RFineDecimalPlace = (Chs[ch].Channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? 1 : 4;
+                    Chs[ch].RFineDecimalPlace = 4;
 
                     Chs[ch].RFineSIPrefixes = Chs[ch].Channel.ValueSIPrefixes;
 
@@ -533,11 +533,11 @@ namespace Omniace.ViewModels
 
                 ch.CALValueUpperLimit = ((ModuleRA30_104Channel)channel).CalValueUpperLimit;
 
-                ch.CALValueFormat = (channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? "F0" : "F4";
+                ch.CALValueFormat = "F4";
 
-                ch.CALValueType = (channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? UctlInputValueBox.InputValueTypeEnum.Float : UctlInputValueBox.InputValueTypeEnum.Double;
+                ch.CALValueType = UctlInputValueBox.InputValueTypeEnum.Double;
 
-                ch.CALValueDecimalPlace = (channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? 0 : 4;
+                ch.CALValueDecimalPlace = 4;
 
                 ch.CALValueSIPrefixes = channel.ValueSIPrefixes;
 
@@ -551,9 +551,9 @@ namespace Omniace.ViewModels
 
                 ch.RFineUpperLimit = ((ModuleRA30_104Channel)channel).RFineUpperLimit;
 
-                ch.RFineFormat = (channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? "F1" : "F4";
+                ch.RFineFormat = "F4";
 
-                ch.RFineDecimalPlace = (channel.ConversionSetting.ConversionType == ConversionSetting.ConversionTypeEnum.mV_V) ? 1 : 4;
+                ch.RFineDecimalPlace = 4;
 
                 ch.RFineSIPrefixes = channel.ValueSIPrefixes;
 
