@@ -914,11 +914,9 @@ namespace Omniace.ViewModels
                 SheetComboBox.IsEnabled = true;
                 GraphComboBox.IsEnabled = true;
                 WaveDispComboBox.IsEnabled = true;
-                // These three module types never get the inversion dropdown enabled, even when the
-                // row is active.
-                if ((Channel.Type == (uint)Constant.ModuleType.RA30_105)
-                    || (Channel.Type == (uint)Channel.ModuleTypeName.CT_AILS)
-                    || (Channel.Type == (uint)Channel.ModuleTypeName.CT_MESC))
+                // The logic module (RA30-105) never gets the inversion dropdown enabled, even when the
+                // row is active. (Another model's CT_AILS/CT_MESC modules do not exist here.)
+                if (Channel.Type == (uint)Constant.ModuleType.RA30_105)
                 {
                     WaveInversionComboBox.IsEnabled = false;
                 }

@@ -868,14 +868,8 @@ namespace Omniace.ViewModels
                                     result = false;
                                 }
                                 break;
-
-                            // This mode cannot run on a memory record.
-                            case (int)SearchParameters.SearchModeEnum.SpikeNoisePP:
-                                if (MainViewModel.SelectedRecordType == MainPageViewModel.RecordType.Memory)
-                                {
-                                    result = false;
-                                }
-                                break;
+                            // (Another model's spike-noise P-P search, barred on memory records,
+                            // has no SearchModeEnum value here.)
                         }
                         ExecuteIsEnabled = result;
                     }

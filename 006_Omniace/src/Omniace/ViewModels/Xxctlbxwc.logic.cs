@@ -59,18 +59,9 @@ namespace Omniace.ViewModels
                         {
                             Suspended.Add(true);
                             InputMode = ((ModuleRA30_107Channel)Channel).InputMode;
-                            // The range list is rebuilt here only when the range is MIXED.
-                            // Otherwise the list is rebuilt when the "InputRange" notification
-                            // arrives.
-                            if (((ModuleRA30_107Channel)Channel).InputRange == ModuleRA30_107Channel.InputRangeEnum.MIXED)
-                            {
-                                //表示データない
-                                InputRangeItems = MakeInputRangeItems(InputMode, ((ModuleRA30_107Channel)Channel).InputRange);
-                                // ItemsSource is replaced with a new list instance so the ComboBox
-                                // picks up the new items.
-                                InputRangeCombo.ItemsSource = InputRangeItems;
-                                UpdateInputRangeSelectedIndex(((ModuleRA30_107Channel)Channel).InputRange);
-                            }
+                            // The range list is rebuilt when the "InputRange" notification arrives.
+                            // (Another model rebuilt it here for a MIXED range; this model's
+                            // InputRangeEnum has no such value.)
                             Suspended.RemoveAt(0);
                         });
                     break;
@@ -302,8 +293,8 @@ namespace Omniace.ViewModels
                 };
             }
             // If the current range is not among the standard choices, it is appended so the
-            // selection can still show it. MIXED is never appended.
-            if (inputRangeItemsWk.FindIndex(n => n.InputRange == inputRange) < 0 && inputRange != ModuleRA30_107Channel.InputRangeEnum.MIXED)
+            // selection can still show it.
+            if (inputRangeItemsWk.FindIndex(n => n.InputRange == inputRange) < 0)
             {
                 Type inputRangeEnumType;
                 if (inputMode == ModuleRA30_107Channel.InputModeEnum.DC)
