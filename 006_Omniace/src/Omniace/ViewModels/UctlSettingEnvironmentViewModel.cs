@@ -119,13 +119,15 @@ namespace Omniace.ViewModels
         public bool BuzzerSound { get => _BuzzerSound; set => SetProperty(ref _BuzzerSound, value); }
 
         /// <summary>
-        /// Only a FieldEngineer logon may edit the computer name. Others see the comment text
-        /// instead. The backing fields are set directly, so no change notification is raised here.
+        /// Only the R&D control mode may edit the computer name (this model has no user logon; its
+        /// production mode MFG refuses UI setting commands, and the computer name dialog closes on
+        /// a control mode change). Others see the comment text instead. The backing fields are set
+        /// directly, so no change notification is raised here.
         /// </summary>
         public async Task Initialize(MainPageViewModel viewModel)
         {
             //Computer Name
-            if ( viewModel.MainControl.LogonUser == RA3100Device.User.FieldEngineer )
+            if ( viewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == RA3100RecordParameter.ControlModeEnum.RandD )
             { 
                 _ComputerNameCommentVisibility = Visibility.Collapsed;
                 _ComputerNameIsEnabled = true;

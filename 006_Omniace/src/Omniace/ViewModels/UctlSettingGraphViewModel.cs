@@ -210,10 +210,10 @@ namespace Omniace.ViewModels
             {
                 case nameof(MainViewModel.GUIDisplayState):
                 case nameof(MainViewModel.RecDataSelectedFolderName):
-                    // The graph model is rebound and redrawn only while the recorder's control
-                    // mode is Monitor. Display-state or folder changes in any other control mode
-                    // leave the binding as it was.
-                    if (MainViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == RA3100.Models.RA3100Status.ControlModeEnum.Monitor)
+                    // The graph model is rebound and redrawn only while the recorder is monitoring.
+                    // Display-state or folder changes in any other measure state leave the binding
+                    // as it was. (Monitor is a measure state here, not a control mode.)
+                    if (MainViewModel.MeasureState == MainPageViewModel.MeasureStateEnum.Monitor)
                     {
                         GetGraphItems();
                         GraphPreviewInvalidateRequest.GetEvent<PubSubEvent>().Publish();

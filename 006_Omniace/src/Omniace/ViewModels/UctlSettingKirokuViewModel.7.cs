@@ -296,11 +296,8 @@ namespace Omniace.ViewModels
             UctlSelectItemDialog.Result result;
             using (var dialogBox = new UctlSelectItemDialog(ViewModel, ResourceLoader.GetForViewIndependentUse().GetString("SamplingSpeed__"), type, GetSamplingIndex(Target.SSD, RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime)))
             {
-                if(SettingKirokuSsdDataType == RA3100RecordParameter.SampleDataType.PP)
-                {
-                    // In PP data mode the 0.5 Hz entry is disabled because PP does not allow it.
-                    dialogBox.SetItemDisable((int)SSDSamplingFreq.Hz_0_5); //PPは「1分0.5回」以下はNG
-                }
+                // (Another model disabled its 0.5 Hz entry for PP data; this model's SSD list has
+                // no such entry.)
                 result = await dialogBox.ShowDialogAsync();
             }
 

@@ -182,9 +182,10 @@ namespace Omniace.ViewModels
             switch (e.PropertyName)
             {
                 case "GUIDisplayState":
-                    // Display state changes are acted on only while the device is in file control
-                    // mode; in other modes the panel keeps its previous values.
-                    if (mainVM.MainControl.RA3100.RA3100Status.ControlModeStatus == Controls.RACentralControls.RA3100.ControlModeEnum.File)
+                    // Display state changes are acted on only while the device is in the control
+                    // mode that allows replay (R&D; this model has no separate file control mode,
+                    // and MFG refuses replay); in MFG the panel keeps its previous values.
+                    if (mainVM.MainControl.RA3100.RA3100Status.ControlModeStatus == RA3100RecordParameter.ControlModeEnum.RandD)
                     {
                         if (mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay)
                         {

@@ -198,7 +198,8 @@ namespace Omniace.ViewModels
             {
                 case nameof(MainPageViewModel.GUIDisplayState):
                 case nameof(MainPageViewModel.RecDataSelectedFolderName):
-                    if (mainVM.MainControl.RA3100.RA3100Status.ControlModeStatus == Models.RA3100.ControlModeStatusEnum.Stop)
+                    // Stop is a measure state here, not a control mode.
+                    if (mainVM.MeasureState == MainPageViewModel.MeasureStateEnum.Stop)
                     {
                         await dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                         {

@@ -318,8 +318,8 @@ namespace Omniace.ViewModels
             switch (e.PropertyName)
             {
                 case nameof(MainPageViewModel.GUIDisplayState):
-                    if (mainVM.MainControl.RA3100.RA3100Status.ControlModeStatus != Omniace.Models.RA3100RecordParameter.ControlModeEnum.REM
-                        && mainVM.MainControl.RA3100.RA3100Status.ControlModeStatus != Omniace.Models.RA3100RecordParameter.ControlModeEnum.MFG)
+                    // (Another model's REM is this model's MFG.)
+                    if (mainVM.MainControl.RA3100.RA3100Status.ControlModeStatus != Omniace.Models.RA3100RecordParameter.ControlModeEnum.MFG)
                     {
                         break;
                     }
