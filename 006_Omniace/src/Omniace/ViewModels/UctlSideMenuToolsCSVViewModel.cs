@@ -342,8 +342,8 @@ namespace Omniace.ViewModels {
         } else {
           // Pending replay changes are written back before export, so the CSV reflects the data
           // currently shown.
-          if (await MainViewModel.CheckSaiseiDataChanged()) {
-            await MainViewModel.OverwriteSaisei();
+          if (await MainViewModel.LoadSaiseiRA3100FromCompAsync()) {
+            await MainViewModel.SaveGUISettingFiles(0);
           }
 
           // The token source is handed to the dialog so the dialog can cancel the export. It is
