@@ -203,7 +203,7 @@ namespace Omniace.ViewModels
                     // stored settings.
                     if (result == UctlDialogBox.DialogResult.OK)
                     {
-                        await OverwriteSaisei();
+                        await SaveGUISettingFiles(0);
                     }
                 }
             }
