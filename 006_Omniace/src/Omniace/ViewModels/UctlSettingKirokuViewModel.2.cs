@@ -419,6 +419,10 @@ namespace Omniace.ViewModels
         public async Task Initialize(MainPageViewModel viewModel)
         {
             ViewModel = viewModel;
+            // The main view model saves and loads GUISettingKirokuFile.ini through these delegates
+            // (as StatisticalCalculation hands it SaveFile/LoadFile).
+            ViewModel.SaveGUISettingKiroku = SaveGUISettingKirokuData;
+            ViewModel.LoadGUISettingKiroku = GetGUISettingFromFile;
 
             // The handler is added on every call. Calling Initialize twice would make each
             // parameter update refresh the screen twice.
