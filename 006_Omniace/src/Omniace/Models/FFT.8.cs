@@ -94,11 +94,11 @@ namespace Omniace.Models
             {
                 case RA3100RecordParameter.ControlModeEnum.RandD:
                     // 記録中処理のイベントをバインド
-                    MainControl.RA3100.RA3100Status.RecordStadbyEvent += RA3100Status_RecordStadbyEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosingEvent += RA3100Status_RecordClosingEvent;
-                    MainControl.RA3100.RA3100Status.RecordEndEvent += RA3100Status_RecordEndEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosingNotRecordEvent += RA3100Status_RecordClosingNotRecordEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosedEvent += RA3100Status_RecordClosedEvent;
+                    MainControl.RA3100.RA3100Status.RecordStadbyEvent += RecordStandbyEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosingEvent += RecordFileChangeEvent;
+                    MainControl.RA3100.RA3100Status.RecordEndEvent += RecordCloseCheckEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosingNotRecordEvent += RecordFileCloseEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosedEvent += RecordCloseCheck;
                     pt = DateTime.Now;
                     // Both refresh timers fire every 0.25 s, four times a second.
                     _updateTimer = ThreadPoolTimer.CreatePeriodicTimer(_updateTimerEvent, TimeSpan.FromSeconds(0.25));
@@ -106,11 +106,11 @@ namespace Omniace.Models
                     break;
                 case RA3100RecordParameter.ControlModeEnum.MFG:
                     // 記録中処理のイベントをアンバインド
-                    MainControl.RA3100.RA3100Status.RecordStadbyEvent -= RA3100Status_RecordStadbyEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosingEvent -= RA3100Status_RecordClosingEvent;
-                    MainControl.RA3100.RA3100Status.RecordEndEvent -= RA3100Status_RecordEndEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosingNotRecordEvent -= RA3100Status_RecordClosingNotRecordEvent;
-                    MainControl.RA3100.RA3100Status.RecordClosedEvent -= RA3100Status_RecordClosedEvent;
+                    MainControl.RA3100.RA3100Status.RecordStadbyEvent -= RecordStandbyEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosingEvent -= RecordFileChangeEvent;
+                    MainControl.RA3100.RA3100Status.RecordEndEvent -= RecordCloseCheckEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosingNotRecordEvent -= RecordFileCloseEvent;
+                    MainControl.RA3100.RA3100Status.RecordClosedEvent -= RecordCloseCheck;
                     pt = DateTime.Now;
 
                     // These timers are the ones created in the RandD branch.
@@ -123,10 +123,73 @@ namespace Omniace.Models
             }
         }
 
+
+
+        /// <summary>
+        /// R0/R2を計算して送信するコマンド
+        /// </summary>
+        /// <returns></returns>
+        private async Task ChangeR02Command()
+        {
+            long samplingTimeNs = GetSamplingTimeNs(1);
+            double R0time;
+            // Below 1000 ns, when not measuring, or with no Ch1 on either monitor setting, the
+            // window is sent as 0.
+            if ((samplingTimeNs >= 1000) && MeasureActiveMonitor && (FftSetting1Monitor.Ch1 != null || FftSetting2Monitor.Ch1 != null))
+            {
+                // SamplingTimeNs / 1,000,000 is milliseconds per sample, so this is the window
+                // length in ms. For example, 10,000 ns × 2048 points = 20.48, truncated to 20 and
+                // then raised to the 200 floor. 1,000,000 ns × 1024 points gives 1024.
+                R0time = samplingTimeNs / 1000000.0 * FftSetting1Monitor.SamplingPoints;
+                R0time = (int)R0time;
+                if (R0time < 200)
+                {
+                    R0time = 200;
+                }
+            }
+            else
+            {
+                R0time = 0;
+            }
+
+            // The command is skipped when neither the window nor the point count changed since the
+            // last accepted send.
+            if ((preTime == R0time) && (preSamplingPoints == FftSetting1Monitor.SamplingPoints))
+            {
+                return;
+            }
+
+            int count = 0;
+
+            // The command is tried at most 10 times, 100 ms apart, while the device answers busy.
+            // If all 10 replies are busy, preTime and preSamplingPoints stay unchanged, so the
+            // next call sends again.
+            while (count < 10)
+            {
+                ComRACentral.CmdResult crd = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.R02, FftSetting1Monitor.SamplingPoints.ToString() + "," + R0time);
+                // RA3100がBusy状態ならばwhileループを継続させる
+                if (crd.Ret == ComRACentral.CmdResult.Result.NAK && crd.CmdCode == ComRACentral.CommandCode.BSY)
+                {
+                    // RA3100がビジー状態なので周期を遅らせる
+                    ++count;
+                    await Task.Delay(100);
+                    continue;
+                }
+                else
+                {
+                    // Any reply other than busy, including other NAKs, is recorded as sent.
+                    preTime = R0time;
+                    preSamplingPoints = FftSetting1Monitor.SamplingPoints;
+                }
+
+                break;
+            }
+        }
+
         private async Task RefreshRecordData()
         {
             // An empty string is passed as the argument.
-            await UpdateRecordDataForRecord(string.Empty);
+            await InitializeRecordDataFile(string.Empty);
         }
 
         private async Task Redraw_to_Timer(FFTSetting fftSetting1, long samplingTimeNs, FftAnalyzer analizer1, FFTSetting fftSetting2, FftAnalyzer analizer2, bool updateDraw, int mode, bool updateAnalyzeRangeRingBuffer, AddAnalyzeRangeRingBufferDelegate addAnalyzeRangeRingBuffer)
@@ -192,67 +255,6 @@ namespace Omniace.Models
             }
             catch (Exception)
             {
-            }
-        }
-
-        /// <summary>
-        /// R0/R2を計算して送信するコマンド
-        /// </summary>
-        /// <returns></returns>
-        private async Task ChangeR02Command()
-        {
-            long samplingTimeNs = GetSamplingTimeNs(1);
-            double R0time;
-            // Below 1000 ns, when not measuring, or with no Ch1 on either monitor setting, the
-            // window is sent as 0.
-            if ((samplingTimeNs >= 1000) && MeasureActiveMonitor && (FftSetting1Monitor.Ch1 != null || FftSetting2Monitor.Ch1 != null))
-            {
-                // SamplingTimeNs / 1,000,000 is milliseconds per sample, so this is the window
-                // length in ms. For example, 10,000 ns × 2048 points = 20.48, truncated to 20 and
-                // then raised to the 200 floor. 1,000,000 ns × 1024 points gives 1024.
-                R0time = samplingTimeNs / 1000000.0 * FftSetting1Monitor.SamplingPoints;
-                R0time = (int)R0time;
-                if (R0time < 200)
-                {
-                    R0time = 200;
-                }
-            }
-            else
-            {
-                R0time = 0;
-            }
-
-            // The command is skipped when neither the window nor the point count changed since the
-            // last accepted send.
-            if ((preTime == R0time) && (preSamplingPoints == FftSetting1Monitor.SamplingPoints))
-            {
-                return;
-            }
-
-            int count = 0;
-
-            // The command is tried at most 10 times, 100 ms apart, while the device answers busy.
-            // If all 10 replies are busy, preTime and preSamplingPoints stay unchanged, so the
-            // next call sends again.
-            while (count < 10)
-            {
-                ComRACentral.CmdResult crd = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.R02, FftSetting1Monitor.SamplingPoints.ToString() + "," + R0time);
-                // RA3100がBusy状態ならばwhileループを継続させる
-                if (crd.Ret == ComRACentral.CmdResult.Result.NAK && crd.CmdCode == ComRACentral.CommandCode.BSY)
-                {
-                    // RA3100がビジー状態なので周期を遅らせる
-                    ++count;
-                    await Task.Delay(100);
-                    continue;
-                }
-                else
-                {
-                    // Any reply other than busy, including other NAKs, is recorded as sent.
-                    preTime = R0time;
-                    preSamplingPoints = FftSetting1Monitor.SamplingPoints;
-                }
-
-                break;
             }
         }
 
