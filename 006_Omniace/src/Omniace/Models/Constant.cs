@@ -235,6 +235,15 @@ namespace Omniace.Models
         public static readonly int YTScrollSampleDataNum = 100;
         public static readonly long YTFrameUpdateInterval = 250;
         public static readonly int YTChartLeftMargin = 10;
+        /// <summary>
+        /// Y-T surface layout (UctlYt.22 B_CanvasControl_CreateResources), from where ChartYT_Update draws:
+        /// the plot sits YTChartLeftMargin in from the left (the vertical-axis strip); the black information
+        /// background right of the plot is YTChartLeftMargin + 33 wide (plus GraphScaleWidth when the scale is
+        /// shown); the time labels start one 15 px line below the cursor strip and plot and take one line.
+        /// </summary>
+        public static readonly int GridVarticalAxisWidth = YTChartLeftMargin;
+        public static readonly int InfomationAreaWidth = YTChartLeftMargin + 33;
+        public static readonly int YTChartTimeAreaHeight = 2 * 15;
 
         public static readonly int SideMenuWidth = 271;
 
