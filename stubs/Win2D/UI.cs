@@ -23,8 +23,45 @@ namespace Microsoft.Graphics.Canvas.UI.Xaml
     {
     }
 
+    public sealed class CanvasAnimatedDrawEventArgs
+    {
+        internal CanvasAnimatedDrawEventArgs(CanvasDrawingSession drawingSession) => DrawingSession = drawingSession;
+
+        public CanvasDrawingSession DrawingSession { get; }
+    }
+
+    /// <summary>Once loaded, runs the game loop on a worker thread until unloaded: Update then Draw every
+    /// 1/60 s (Win2D's default TargetElapsedTime), one pass at a time, with a drawing session that draws nothing.</summary>
     public sealed class CanvasAnimatedControl : UserControl, ICanvasAnimatedControl
     {
+        private readonly object loopLock = new object();
+        private System.Threading.Timer gameLoop;
+
+        public CanvasAnimatedControl()
+        {
+            Loaded += (sender, e) => gameLoop = gameLoop ?? new System.Threading.Timer(_ => Step(), null, TimeSpan.Zero, TimeSpan.FromTicks(TimeSpan.TicksPerSecond / 60));
+            Unloaded += (sender, e) => { gameLoop?.Dispose(); gameLoop = null; };
+        }
+
+        public event TypedEventHandler<ICanvasAnimatedControl, CanvasAnimatedUpdateEventArgs> Update;
+
+        public event TypedEventHandler<ICanvasAnimatedControl, CanvasAnimatedDrawEventArgs> Draw;
+
+        private void Step()
+        {
+            // A pass still running when the next tick comes makes that tick skip, as Win2D drops frames.
+            if (!System.Threading.Monitor.TryEnter(loopLock)) return;
+            try
+            {
+                Update?.Invoke(this, new CanvasAnimatedUpdateEventArgs());
+                using (var session = new CanvasDrawingSession(null))
+                    Draw?.Invoke(this, new CanvasAnimatedDrawEventArgs(session));
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(loopLock);
+            }
+        }
     }
 
     public sealed class CanvasDrawEventArgs
