@@ -25,6 +25,22 @@ namespace Omniace.UserControls
 
     public sealed partial class UctlYt : UserControl
     {
+        /// <summary>
+        /// Shows the frame ChartYT_Update composed on ytCurrentSurface, under the same renderLock.
+        /// </summary>
+        private void ChartYT_Draw(ICanvasAnimatedControl sender, CanvasAnimatedDrawEventArgs args)
+        {
+            if (this.ytCurrentSurface == null)
+            {
+                return;
+            }
+
+            lock (this.renderLock)
+            {
+                args.DrawingSession.DrawImage(this.ytCurrentSurface);
+            }
+        }
+
         private void ChartYT_Update(ICanvasAnimatedControl sender, CanvasAnimatedUpdateEventArgs args)
         {
             if (this.initializeSeq < 2)

@@ -640,6 +640,7 @@ namespace Omniace.UserControls
         public UctlYt()
         {
             InitializeComponent();
+            ConnectChart();
             // The printer-stream matrices and replay chart are the initial active view. The fields
             // alias those objects instead of copying them, so the view starts on the printer data
             // until another stream is chosen.
@@ -650,6 +651,27 @@ namespace Omniace.UserControls
             // Arms the one-shot status capture. FirstGetStatus swaps itself out after its first
             // run.
             _oneTimeGetStatus = FirstGetStatus;
+        }
+
+        // InitializeComponent (UctlYt.21, the XAML compiler's, checked in) only loads UctlYt.xaml; the
+        // element hook-up was not checked in. As in UctlXy4, the named elements are looked up and their
+        // handlers hooked here, in code, so UctlYt.xaml carries no event attributes.
+        private void ConnectChart()
+        {
+            B_CanvasControl = (CanvasControl)FindName(nameof(B_CanvasControl));
+            canvasReplay = (CanvasControl)FindName(nameof(canvasReplay));
+            ChartYT = (CanvasAnimatedControl)FindName(nameof(ChartYT));
+            CursorValuePanel = (UctlCursorValuePanel)FindName(nameof(CursorValuePanel));
+            B_CanvasControl.CreateResources += B_CanvasControl_CreateResources;
+            ChartYT.Update += ChartYT_Update;
+            ChartYT.Draw += ChartYT_Draw;
+            ChartYT.PointerEntered += ChartYT_PointerEntered;
+            ChartYT.PointerExited += ChartYT_PointerExited;
+            ChartYT.PointerPressed += ChartYT_PointerPressed;
+            ChartYT.PointerMoved += ChartYT_PointerMoved;
+            ChartYT.PointerReleased += ChartYT_PointerReleased;
+            ChartYT.PointerWheelChanged += ChartYT_PointerWheelChanged;
+            ChartYT.ManipulationDelta += ChartYT_ManipulationDelta;
         }
 
         private void FirstGetStatus(byte[] sampleData, int sampleSize)
