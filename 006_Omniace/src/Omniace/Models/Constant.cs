@@ -239,11 +239,12 @@ namespace Omniace.Models
         /// Y-T surface layout (UctlYt.22 B_CanvasControl_CreateResources), from where ChartYT_Update draws:
         /// the plot sits YTChartLeftMargin in from the left (the vertical-axis strip); the black information
         /// background right of the plot is YTChartLeftMargin + 33 wide (plus GraphScaleWidth when the scale is
-        /// shown); the time labels start one 15 px line below the cursor strip and plot and take one line.
+        /// shown); the time labels start one 15 px line below the cursor strip and plot, and the lowest, the
+        /// two-line date labels (DateTimeToString.Paragraph.two), start 3 px higher and take two lines.
         /// </summary>
         public static readonly int GridVarticalAxisWidth = YTChartLeftMargin;
         public static readonly int InfomationAreaWidth = YTChartLeftMargin + 33;
-        public static readonly int YTChartTimeAreaHeight = 2 * 15;
+        public static readonly int YTChartTimeAreaHeight = 15 - 3 + 2 * 15;
 
         public static readonly int SideMenuWidth = 271;
 
