@@ -40,6 +40,12 @@ namespace Omniace.ViewModels
             ErrorCheckLoopTimer = new Timer();
             PrintKeyLongClickCheckTimer = new Timer();
             StorageRemainingUpdateTimer = new Timer(1000d);
+            // The record-data pre-read timers: RecordPreProc starts them for a new recording and
+            // each pass stops and re-arms its own timer.
+            PrinterRecordDataPreReadTimer = new Timer();
+            PrinterRecordDataPreReadTimer.Elapsed += (sender, e) => PrinterRecordDataPreRead();
+            SSDRecordDataPreReadTimer = new Timer();
+            SSDRecordDataPreReadTimer.Elapsed += SSDRecordDataPreReadTimer_Tick;
 
             MainControl = new MainControl();
             MainControl.FinishedInitialization += MainControl_FinishedInitialization;
