@@ -746,7 +746,7 @@ namespace Omniace.ViewModels
                             MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.SubtractionOnly = false;
                         }
 
-                        if (MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeedActive)
+                        if (MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.AnySpeedActive)
                         {
                             // FR/ストローク設定
                             if (MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.Kind == RA3100.RA3100FileConverter.StrokeOrFR.FR)
@@ -828,7 +828,7 @@ namespace Omniace.ViewModels
                             MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.SubtractionOnly = false;
                         }
 
-                        if (MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeedActive)
+                        if (MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.AnySpeedActive)
                         {
                             // FR/ストローク設定
                             if (MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.Kind == RA3100.RA3100FileConverter.StrokeOrFR.FR)
@@ -902,7 +902,7 @@ namespace Omniace.ViewModels
                             MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.SubtractionOnly = false;
                         }
 
-                        if (MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeedActive)
+                        if (MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.AnySpeedActive)
                         {
                             // FR/ストローク設定
                             if (MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.Kind == RA3100.RA3100FileConverter.StrokeOrFR.FR)
