@@ -601,7 +601,7 @@ namespace Omniace.ViewModels
                             // true:減算 false:加減算
                             FBDecreaseModeChecked = MainControl.RA3100ForSaisei.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.SubtractionOnly;
                             // 任意時 記録値のPPサンプリング速度を表示
-                            DivTextMonitor = MainControl.RA3100ForSaisei.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.ToString(" ");
+                            DivText = MainControl.RA3100ForSaisei.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.ToString(" ");
                         }
                         else
                         {
@@ -619,7 +619,7 @@ namespace Omniace.ViewModels
                                 FBDecreaseModeChecked = false;
                             }
                             // 任意時 記録値のPPサンプリング速度を表示
-                            DivTextMonitor = MainControl.RA3100ForSaisei.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.ToString(" ");
+                            DivText = MainControl.RA3100ForSaisei.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.ToString(" ");
                         }
 
                         // 逆転チェック
@@ -657,7 +657,7 @@ namespace Omniace.ViewModels
                         // 逆転ボタン非表示
                         MEANVisibility = Visibility.Collapsed;
 
-                        DivTextMonitor = FeedSpeed[(int)MainControl.RA3100ForSaisei.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.Value];
+                        DivText = FeedSpeed[(int)MainControl.RA3100ForSaisei.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.Value];
                     }
                 }
                 else
@@ -797,14 +797,14 @@ namespace Omniace.ViewModels
                             }
 
                             // 任意時 記録設定のPPサンプリング速度を表示
-                            DivTextMonitor = MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.ToString(" ");
+                            DivText = MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.ToString(" ");
                         }
                         else
                         {
                             // FR/ストローク設定
                             FBFRModeChecked = true; // true:FR false:ストローク
                             FBDecreaseModeChecked = false; // true:減算 false:加減算
-                            DivTextMonitor = FeedSpeed[(int)MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.Value];
+                            DivText = FeedSpeed[(int)MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.Value];
                         }
                         break;
 
@@ -879,14 +879,14 @@ namespace Omniace.ViewModels
                             }
 
                             // 任意時 記録設定のPPサンプリング速度を表示
-                            DivTextMonitor = MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.ToString(" ");
+                            DivText = MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.ToString(" ");
                         }
                         else
                         {
                             // FR/ストローク設定
                             FBFRModeChecked = true; // true:FR false:ストローク
                             FBDecreaseModeChecked = false; // true:減算 false:加減算
-                            DivTextMonitor = FeedSpeed[(int)MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.Value];
+                            DivText = FeedSpeed[(int)MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.Value];
                         }
                         break;
 
@@ -953,14 +953,14 @@ namespace Omniace.ViewModels
                             }
 
                             // 任意時 記録設定のPPサンプリング速度を表示
-                            DivTextMonitor = MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.ToString(" ");
+                            DivText = MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed.ToString(" ");
                         }
                         else
                         {
                             // FR/ストローク設定
                             FBFRModeChecked = true; // true:FR false:ストローク
                             FBDecreaseModeChecked = false; // true:減算 false:加減算
-                            DivTextMonitor = FeedSpeed[(int)MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.Value];
+                            DivText = FeedSpeed[(int)MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.Value];
                         }
                         break;
 
@@ -1019,7 +1019,7 @@ namespace Omniace.ViewModels
 
             FBChangeButtonVisibility = Visibility.Collapsed;
 
-            DivTextMonitor = MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.ToString((int)ChkDec.DecGSELECT, false);
+            DivText = MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.ToString((int)ChkDec.DecGSELECT, false);
 
 #if SAISEIADD20201202
             if (MainControl.RA3100ForSaisei.RecordDataInfo != null)
@@ -1072,7 +1072,7 @@ namespace Omniace.ViewModels
 
             FBChangeButtonVisibility = Visibility.Collapsed;
 
-            DivTextMonitor = MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.ToString((int)ChkDec.DecMSELECT, false);
+            DivText = MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.ToString((int)ChkDec.DecMSELECT, false);
 
 #if SAISEIADD20201202
             if (MainControl.RA3100ForSaisei.RecordDataInfo != null)
