@@ -131,9 +131,9 @@ namespace Omniace.UserControls
 
         private async Task ControlModeChange(RA3100RecordParameter.ControlModeEnum controlMode)
         {
-            switch (controlMode)
+            switch (MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus)
             {
-                case RA3100RecordParameter.ControlModeEnum.Recoding:
+                case RA3100Status.Status.Record:
                     await WaitRecordFolderCountChange();
                     break;
             }
