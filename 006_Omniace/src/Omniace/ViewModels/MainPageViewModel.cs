@@ -1385,6 +1385,7 @@ namespace Omniace.ViewModels
 		UctlSettingPrintDet.enPrintSelect _MediaCopyPrintSelect;
 
         public EventAggregator FTPListUpdateEvent;
+        public EventAggregator MediaModeToInitializeEvent = new EventAggregator();
 
         #region FTPList更新状態
         Visibility _ListUpdateVisibility;
