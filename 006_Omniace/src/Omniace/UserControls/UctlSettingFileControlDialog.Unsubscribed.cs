@@ -1,0 +1,545 @@
+using Microsoft.Graphics.Canvas;
+using Omniace.Models;
+using static Omniace.Models.FTPClient;
+using Omniace.ViewModels;
+using Prism.Events;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Windows.ApplicationModel.Resources;
+using Windows.Storage;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Controls;
+using Windows.UI.Xaml.Input;
+
+namespace Omniace.UserControls
+{
+    public sealed partial class UctlSettingFileControlDialog : UserControl , IDisposable
+    {
+        /// <summary>
+        /// フォルダに含まれている全てのファイルの合計サイズを求める
+        /// </summary>
+        public async Task<ulong> GetFolderSize(StorageFolder folder)
+        {
+            ulong size = 0;
+            //folderを保存先にして、ファイルを作成
+            StorageFolder rootFolder = await folder.GetFolderAsync("RecordData");
+            StorageFolder subFolder;
+            foreach (StorageFolder eachFolder in await rootFolder.GetFoldersAsync())
+            {
+                // On cancel the loop stops and the size summed so far is returned. On the record
+                // screen it also moves to the cancel prompt.
+                if (InterruptionFlag == true)
+                {
+                    if (MainViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                    {
+                        FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.OperationCancelAlert;
+                    }
+                    break;
+                }
+                // With All, the enumerated folder is used directly. Otherwise it is fetched again
+                // by name from RecordData.
+                switch (RestorItems)
+                {
+                    case UctlRestorSelectionDialog.RestorItemsEnum.All:
+                        subFolder = eachFolder;
+                        break;
+                    default:
+                        subFolder = await rootFolder.GetFolderAsync(eachFolder.Name);
+                        break;
+                }
+                foreach (StorageFile eachFile in await subFolder.GetFilesAsync())
+                {
+                    size += await Utl3100Wav.GetStorageFileSize(eachFile);
+                    // The sub text shows ExeCount over MainUnitListCount. It is refreshed for each
+                    // file but not incremented here.
+                    SetDialogSubText(ExeCount.ToString() + " / " + MainUnitListCount.ToString());
+                }
+            }
+            return size;
+        }
+
+        /// <summary>
+        /// 保管先リスト作成
+        /// </summary>
+        private async Task MakeDestinationList()
+        {
+            // On the record screen the list is left untouched, not cleared.
+            if (MainViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+            {
+                return;
+            }
+
+            SaveDestinationList.Clear();
+            StorageDevice item;
+
+            //外付けディスク
+            foreach (DriveInformation driveInfo in MainViewModel.ExternalDriveInfo.driveInfo)
+            {
+                item = new StorageDevice();
+                item.Name = driveInfo.DriveLetter;
+                item.Capacity = driveInfo.TotalSize;
+                item.FreeSpace = driveInfo.FreeSpace;
+                item.Type = enStorageDeviceType.HDD;
+                item.StorageFolder = MainViewModel.ExternalDriveInfo.GetStorageFolder(item, enSourceOrDestination.Destination);
+                item.Directory = MainViewModel.ExternalDriveInfo.GetDirectory(item, enSourceOrDestination.Destination);
+                SaveDestinationList.Add(item);
+            }
+            //Network
+            foreach (var network in MainViewModel.NetWorkList)
+            {
+                item = new StorageDevice();
+                item.Host = network.HostName;
+                item.Name = network.Name;
+                item.Type = enStorageDeviceType.Network;
+                item.StorageFolder = MainViewModel.NetWorkList.GetStorageFolder(item, enSourceOrDestination.Destination);
+                item.Directory = MainViewModel.NetWorkList.GetDirectory(item, enSourceOrDestination.Destination);
+                SaveDestinationList.Add(item);
+            }
+            //USB
+            char drivename = 'D';       //ドライブ名を配置する文字コードのための変数
+            foreach (StorageFolder usbFolder in MainViewModel.USBFolderQueryResult)
+            {
+                item = new StorageDevice();
+                item.Name = drivename.ToString();
+                item.Type = enStorageDeviceType.USB;
+                var size = await UtlHardDiskSpace.GetTotalSize(item);
+                item.Capacity = (ulong)size.Capacity;
+                item.FreeSpace = (ulong)size.FreeSpace;
+
+                item.StorageFolder = usbFolder;
+                item.Directory = MainViewModel.USBFolderQueryResult.GetDirectory(item, enSourceOrDestination.Destination);
+                drivename++;
+                StorageFolder sf = await usbFolder.GetFolderAsync(MainParams.ProgramTRecModeLocalSaveDir);
+                // Only USB devices that have the record-mode folder are offered as destinations.
+                if (sf != null)
+                {//記録モードフォルダが存在
+                    SaveDestinationList.Add(item);
+                }
+            }
+
+            await MainViewModel.WaitWhileTwoColumnsAsync();
+        }
+
+        public async Task<int> MediaSelectTask()
+        {
+            SetCancelIsEnabled(true);
+
+            // The dialog is closed, which fires the close callback, before the media picker opens.
+            // The picker's result is returned as an enUserResponse value.
+            CloseDialog();
+
+            var ret = await MainViewModel.MediaSelectDialog.OpenLocalDialog();
+            if (ret == true)
+            {
+                SaveDestination = MainViewModel.MediaSelectDialog.SaveDestination;
+            }
+            else
+            {
+                return (int)enUserResponse.Cancel;
+            }
+            return (int)enUserResponse.OK;
+        }
+
+        public async Task<int> FTPDataExclusion(string type, List<FTPItemInfo> itemList)
+        {
+            bool ret = await MainViewModel.MediaSelectDialog.OpenExternalFTPListConfirmationDialog(type, itemList);
+            if (ret == true)
+            {
+                return (int)enUserResponse.OK;
+            }
+            else
+            {
+                return (int)enUserResponse.Cancel;
+            }
+        }
+
+        public async Task<int> FTPConnectTask()
+        {
+            ConnectType connectType;
+            switch (ConnectComboBox.SelectedIndex)
+            {
+                case 2: connectType = ConnectType.FTP; break;
+                default: connectType = ConnectType.SMB; break;
+            }
+            var ret = await MainViewModel.MediaSelectDialog.FTPConnectCheck(connectType);
+            if (ret == true)
+            {
+                return (int)enUserResponse.OK;
+            }
+            return (int)enUserResponse.Cancel;
+        }
+
+        private async Task<int> ExportCheckExistenceTask(string exportItemName, string exportFolder)
+        {
+            int ret = (int)enUserResponse.OK;
+            MediaSelectFolder msf = null;
+            switch (SaveDestination.Type)
+            {
+                case enStorageDeviceType.HDD:
+                    msf = new MediaSelectHDDFolder();
+                    break;
+                case enStorageDeviceType.Network:
+                    msf = new MediaSelectNetworkFolder();
+                    break;
+                case enStorageDeviceType.USB:
+                    msf = new MediaSelectUSBFolder();
+                    break;
+            }
+
+            // For device types without a folder class, no check is made and OK is returned.
+            if (msf != null)
+            {
+                FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Export_ContentsExistence;
+
+                msf.Device = SaveDestination;
+                await msf.SetContentsAsync();
+
+                string[] nameList;
+                string item;
+                // This strips one trailing '/' so that folder names compare the same way as file
+                // names. Example: "a/b/" becomes "a/b".
+                if (exportItemName.LastIndexOf("/") + 1 == exportItemName.Length)
+                {
+                    exportItemName = exportItemName.Remove(exportItemName.Length - 1);
+                }
+                if (exportFolder != String.Empty)
+                {
+                    // parent keeps everything up to and including the last '/'. With no '/', index
+                    // is -1 and parent is empty.
+                    int index = exportItemName.LastIndexOf('/');
+                    var parent = exportItemName.Substring(0, index + 1);
+                    // The listing is reloaded for exportFolder so the name check looks inside that
+                    // folder.
+                    await msf.SetContentsAsync(exportFolder);
+                    // exportFolder is inserted between the parent and the last path segment.
+                    // Example: "a/b" with folder "F" becomes "a/F/b".
+                    item = parent + exportFolder + "/" + exportItemName.Substring(exportItemName.LastIndexOf('/') + 1);
+                }
+                else
+                {
+                    switch (SaveDestination.Type)
+                    {
+                        case enStorageDeviceType.Network:
+                            // For network targets with no folder, the configured initial directory
+                            // is added to the path list before names are read.
+                            msf.PathList.Add(MainViewModel.FtpWriteParam.InitialDirectory);
+                            break;
+                    }
+                    item = exportItemName;
+                }
+                // フォルダの場合には、最後の更新日時を比較に使用
+                if (SaveDestination.Type == enStorageDeviceType.HDD && Directory.Exists(item))
+                    item += "/" + Directory.GetLastWriteTime(item).ToString("yyyyMMdd-HHmmss");
+                else if (SaveDestination.Type == enStorageDeviceType.Network)
+                {
+                    var dir = msf.Contents.Where(c => c.Type == enExportImportObjectType.Directory && c.Name == Path.GetFileName(item)).FirstOrDefault();
+                    if ( dir != null)
+                        item += "/" + dir.LastUpdate;
+                }
+
+                var wavFlag = false;
+                // wavFlag only changes the text shown for multi-item exports. It applies to
+                // network targets sending disk data plus wav.
+                if ( (SaveDestination.Type == enStorageDeviceType.Network) && MainViewModel.MediaSelectDialog.FTPTransmitType == MediaSelectDialogSaveParameterEnum.DiskAndWav)
+                {
+                    wavFlag = true;
+                }
+
+                nameList = msf.GetItemNames();
+
+                // A hit with neither a skip mode nor an overwrite mode set stops at the
+                // Export_Overwrite prompt. An overwrite mode passes through with ret still OK.
+                if (nameList.Contains(item) == true)
+                {
+                    //同名ファイルある
+                    if (ExistenceMode == enExistenceMode.SkipAll || ExistenceMode == enExistenceMode.Skip)
+                    {
+                        ret = (int)enUserResponse.Item_Skip;
+                    }
+                    else if (ExistenceMode != enExistenceMode.OverwriteAll && ExistenceMode != enExistenceMode.Overwrite)
+                    {
+                        SetExistenceModeVisibility(Visibility.Visible);
+                        // A single item shows the full name. Several items show only the file
+                        // name, or the matching wav entries when wavFlag is set.
+                        if (RecordDataInfos.Count == 1)
+                        {
+                            ExistenceName = exportItemName;
+                        }
+                        else
+                        {
+                            if (wavFlag == true)
+                            {
+                                var ids = nameList.Where(a => a.IndexOf(exportItemName) >= 0).Select(a => Path.GetFileName(a)).Select(a => Path.GetExtension(a).ToLower().Substring(1, a.Length - 5));
+                                ExistenceName = String.Join(',', ids);
+                                ExistenceName = exportItemName + " ( Wav in folder:" + ExistenceName + ")";
+                            }
+                            else
+                                ExistenceName = Path.GetFileName(exportItemName);
+                        }
+                        SetDialogText(ExistenceName);
+                        SetCancelIsEnabled(true);
+                        MainViewModel.PlaySoundFileRequest(MainViewModel.ConfirmationSound);
+                        // This is the step that waits for the user's Overwrite, Skip or Cancel
+                        // choice.
+                        FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Export_Overwrite;
+                    }
+                    if (ExistenceMode == enExistenceMode.SkipAll || ExistenceMode == enExistenceMode.OverwriteAll)
+                    {
+                        if (nameList != null)
+                        {
+                            nameList = null;
+                        }
+                    }
+                }
+                else
+                {
+                    //同名ファイルない
+                    if (RecordDataInfos.Count == 1)
+                    {
+                        ExistenceName = item;
+                    }
+                    else
+                    {
+                        if (wavFlag == true)
+                        {
+                            var ids = nameList.Where(a => a.IndexOf(exportItemName) >= 0).Select(a => Path.GetFileName(a)).Select(a => Path.GetExtension(a).ToLower().Substring(1, a.Length - 5));
+                            ExistenceName = String.Join(',', ids);
+                            ExistenceName = exportItemName + " ( Wav in folder:" + ExistenceName + ")";
+                        }
+                        else
+                            ExistenceName = Path.GetFileName(exportItemName);
+                    }
+                }
+                // The folder helper is disposed on every path through this block.
+                msf.Dispose();
+            }
+
+            return ret;
+        }
+
+        public async Task<int> ExportCheckExistenceTask(IFileControlDialogsFileInfo info)
+        {
+            // Yield makes the rest of this method run as a continuation rather than synchronously
+            // inside the caller's call.
+            await Task.Yield();
+
+            var ret = (int)enUserResponse.OK;
+            var dir = String.Empty;
+
+            // The do/while(false) runs exactly once.
+            do
+            {
+                if (info is SiRecordFileInfo)
+                {
+                    if (MainViewModel.FtpWriteParam.InitialDirectory != String.Empty)
+                    {
+                        if (MainViewModel.FtpWriteParam.InitialDirCorrespondencePositionHundreds)
+                        {
+                            if (MainViewModel.FtpWriteParam.AddFolderNameTimeStamp != String.Empty)
+                            {
+                                //初期フォルダ指定あり  
+                                dir = MainViewModel.FtpWriteParam.InitialDirectory + '/';
+                                //接続先リモートフォルダの右端の１の位から６桁をトレースする
+                                int revision = info.FolderName.Length - ((info.FolderName.Length / 100) * 100);
+                                // Substring(Length - revision, revision) takes the last revision
+                                // characters. With revision equal to Length % 100 this is the full
+                                // name whenever it is under 100 characters long.
+                                dir = dir + info.FolderName.Substring(info.FolderName.Length - revision, revision);
+                                //拡張子有無に関係なく、接続先リモートフォルダの上３桁を削除する
+                                dir = dir.Substring(3);
+                                //上位３桁目を１の位とみなして１０の位を削除して２桁目を取り出す
+                                int revision2 = dir.Length - ((dir.Length / 10) * 10);
+                                // This keeps the first character plus the last revision2
+                                // characters. With dir.Length = 23, the result is 1 + 3 = 4
+                                // characters. If the length is a multiple of 10, revision2 is 0
+                                // and only the first character is left.
+                                dir = dir.Substring(0, 1) + dir.Substring(dir.Length - revision2);
+                                //.walか.s1kならば、ディレクトリを１段上げ、上位３桁を１の位とみなして更に２０の位を削除して２桁目の取り出し処理を行うので、拡張子チェックが必要
+                                switch (info.ExtensionName)
+                                {
+                                    // Only these two extensions get the extra step. Every other
+                                    // extension keeps dir as computed above.
+                                    case ".wav":
+                                    case ".s1k":
+                                        // This inserts '/' after the first two characters and then
+                                        // trims again with the same modulo-10 rule. It needs dir
+                                        // to be at least two characters long, or Substring throws.
+                                        dir = dir.Substring(0, 2) + '/' + dir.Substring(2);
+                                        //２０の位を削除する
+                                        revision2 = dir.Length - ((dir.Length / 10) * 10);
+                                        dir = dir.Substring(0, 1) + dir.Substring(dir.Length - revision2);
+                                        break;
+                                    default:
+                                        break;
+                                }
+
+                                // This appends the part of FolderName after the first '_', minus
+                                // its last three characters. For example, "AB_12345" (length 8,
+                                // '_' at 2) gives start 3 and length 8 - 3 - 1 - 2 = 2, so the
+                                // suffix is "12". Only this branch, where AddFolderNameTimeStamp
+                                // is set, adds the suffix.
+                                dir = dir + '_' + info.FolderName.Substring(info.FolderName.IndexOf("_") + 1, info.FolderName.Length - 3 - 1 - info.FolderName.IndexOf("_"));
+                            }
+                            else
+                            {
+                                //初期フォルダ指定あり  
+                                dir = MainViewModel.FtpWriteParam.InitialDirectory + '/';
+                                //接続先リモートフォルダの右端の１の位から６桁をトレースする
+                                int revision = info.FolderName.Length - ((info.FolderName.Length / 100) * 100);
+                                dir = dir + info.FolderName.Substring(info.FolderName.Length - revision, revision);
+                                //拡張子有無に関係なく、接続先リモートフォルダの上３桁を削除する
+                                dir = dir.Substring(3);
+                                //上位３桁目を１の位とみなして１０の位を削除して２桁目を取り出す
+                                int revision2 = dir.Length - ((dir.Length / 10) * 10);
+                                dir = dir.Substring(0, 1) + dir.Substring(dir.Length - revision2);
+                                //.walか.s1kならば、ディレクトリを１段上げ、上位３桁を１の位とみなして更に２０の位を削除して２桁目の取り出し処理を行うので、拡張子チェックが必要
+                                switch (info.ExtensionName)
+                                {
+                                    case ".wav":
+                                    case ".s1k":
+                                        dir = dir.Substring(0, 2) + '/' + dir.Substring(2);
+                                        //２０の位を削除する
+                                        revision2 = dir.Length - ((dir.Length / 10) * 10);
+                                        dir = dir.Substring(0, 1) + dir.Substring(dir.Length - revision2);
+                                        break;
+                                    default:
+                                        break;
+                                }
+                            }
+                        }
+                        else
+                        {
+                            //初期フォルダ指定あり  
+                            dir = MainViewModel.FtpWriteParam.InitialDirectory + '/';
+                            //接続先リモートフォルダの右端の１の位から６桁をトレースする
+                            int revision = info.FolderName.Length - ((info.FolderName.Length / 100) * 100);
+                            dir = dir + info.FolderName.Substring(info.FolderName.Length - revision, revision);
+                            //拡張子有無に関係なく、接続先リモートフォルダの上３桁を削除する
+                            dir = dir.Substring(3);
+                            //上位３桁目を１の位とみなして１０の位を削除して２桁目を取り出す
+                            int revision2 = dir.Length - ((dir.Length / 10) * 10);
+                            dir = dir.Substring(0, 1) + dir.Substring(dir.Length - revision2);
+                            //.walか.s1kならば、ディレクトリを１段上げ、上位３桁を１の位とみなして更に２０の位を削除して２桁目の取り出し処理を行うので、拡張子チェックが必要
+                            switch (info.ExtensionName)
+                            {
+                                case ".wav":
+                                case ".s1k":
+                                    dir = dir.Substring(0, 2) + '/' + dir.Substring(2);
+                                    //２０の位を削除する
+                                    revision2 = dir.Length - ((dir.Length / 10) * 10);
+                                    dir = dir.Substring(0, 1) + dir.Substring(dir.Length - revision2);
+                                    break;
+                                default:
+                                    break;
+                            }
+                        }
+                    }
+                    else
+                    {
+                        //初期フォルダ指定ない
+                    }
+                }
+
+                // dir stays String.Empty for any info that is not a SiRecordFileInfo, and when no
+                // initial directory is set. The check then runs against the destination root.
+                ret = await ExportCheckExistenceTask(info.WriteFileName, dir);
+                // The revision check runs only when the name check returned OK. A skip or an
+                // existing-name prompt bypasses it.
+                if (ret == (int)enUserResponse.OK)
+                {
+                    if (ArchiveFlag == true && RevisionFlag == false)
+                    {
+                        //リビジョンチェック
+                        var size = info as SiRecordFileInfo;
+                        if (size != null)
+                        {
+                            try
+                            {
+                                MediaSelectFolder msf = GetMediaSelectTargetFolder();
+                                if (msf != null)
+                                {
+                                    ret = await msf.RevisionValidateCheckTask(dir, info.WriteFileName);
+                                    if (ret == (int)MediaSelectFolder.RevisionValidateCheckResult.Higher)
+                                    {
+                                        //書き込み対象フォルダーが上位リビジョン
+                                        FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.System_Revision_AlertAll;
+                                        // This polls every 20 ms for as long as the revision alert
+                                        // is the current step. It ends only when the sequence
+                                        // moves on or a cancel sets InterruptionFlag. Either way
+                                        // the item is then skipped.
+                                        while (FileControl.Sequence == (uint)FileControlSequence.enFileControlSequence.System_Revision_AlertAll && InterruptionFlag == false)
+                                        {
+                                            await Task.Delay(20);
+                                        }
+                                        ret = (int)enUserResponse.Item_Skip;
+                                    }
+                                }
+                            }
+                            catch { }
+                        }
+                    }
+                }
+                else if (ExistenceMode == enExistenceMode.SkipAll || ExistenceMode == enExistenceMode.OverwriteAll)
+                {
+                    ret = (int)enUserResponse.OK;
+                }
+            } while (false);
+
+            return ret;
+        }
+
+        public async Task<int> ImportCheckExistenceTask(IFileControlDialogsFileInfo info)
+        {
+            await Task.Yield();
+
+            int ret = (int)enUserResponse.OK;
+            ret = await ImportCheckExistenceTask(info.WriteFileName, String.Empty);
+            if (ret == (int)enUserResponse.OK)
+            {
+                // The revision check runs only on an OK name check, for SiRecordFileInfo, and in
+                // Import copy mode.
+                if (ArchiveFlag == true && RevisionFlag == false)
+                {
+                    //リビジョンチェック
+                    var size = info as SiRecordFileInfo;
+                    if (size != null)
+                    {
+                        if (MainViewModel.MediaCopyMode == MainPageViewModel.enMediaCopyMode.Import)
+                        {
+                            MediaSelectFolder msf = GetMediaSelectTargetFolder();
+                            if (msf != null)
+                            {
+                                if (RevisionFlag == false)
+                                {
+                                    ret = await msf.RevisionValidateCheckTask(String.Empty, info.WriteFileName);
+                                    if (ret == (int)MediaSelectFolder.RevisionValidateCheckResult.Higher)
+                                    {
+                                        //書き込み対象フォルダーが上位リビジョン
+                                        FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.System_Revision_AlertAll;
+                                        // This is the same 20 ms wait as in export. It ends when
+                                        // the alert step is left or a cancel is requested, and the
+                                        // item is then skipped.
+                                        while (FileControl.Sequence == (uint)FileControlSequence.enFileControlSequence.System_Revision_AlertAll && InterruptionFlag == false)
+                                        {
+                                            await Task.Delay(20);
+                                        }
+                                        ret = (int)enUserResponse.Item_Skip;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            else if (ExistenceMode == enExistenceMode.SkipAll || ExistenceMode == enExistenceMode.OverwriteAll)
+            {
+                ret = (int)enUserResponse.OK;
+            }
+            return ret;
+        }
+    }
+}
