@@ -488,6 +488,7 @@ namespace Omniace.Models
         public static readonly int TestPrintHeaderHeight = 20;
         public static readonly int TestPrintWidth = 1728;
         public static readonly string SheetTitleHeader = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("SHEET_");
+        public static readonly string PrinterErrorMessage = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("PrinterErrorMessage");
         public static readonly int PrintTextTopMargin = 4;
         public static readonly int PrintTextLeftMargin = 8;
         public static readonly int PrintTextRightMargin = PrintTextLeftMargin;
@@ -747,6 +748,27 @@ namespace Omniace.Models
         /// Mode 2 of the FFT chart: the analysis runs on the data being recorded.
         /// </summary>
         public static readonly int RecordMode = 2;
+
+        /// <summary>
+        /// Remote (S42, S42?) codes of the FFT analysis point count, as FFTSetting.UICommandSetting reads them.
+        /// </summary>
+        public enum FftSetting1Monitor_Sampling
+        {
+            Sampling1000 = 0,
+            Sampling2000 = 1,
+            Sampling5000 = 2,
+            Sampling10000 = 3,
+        }
+
+        /// <summary>
+        /// Remote (S42, S42?) codes of the FFT window function, as FFTSetting.UICommandSetting reads them.
+        /// </summary>
+        public enum FftSetting1Monitor_Window
+        {
+            Hanning = 0,
+            Hanming = 1,
+            Nothing = 2,
+        }
 
         /// <summary>
         /// Values of the RecordActive field of the printer, SSD and memory record parameters: off,
