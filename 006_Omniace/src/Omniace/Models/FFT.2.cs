@@ -608,15 +608,16 @@ namespace Omniace.Models
                 {
                     return;
                 }
-                if (!_isAcquisitionEnabled)
+                if (!recordPreProcEnd)
                 {
                     return;
                 }
             }
-            JudgeIntervalSamplingCount(Mode);
+            CalcFFT();
         }
         private async void _updateTimerSaiseiEvent(Windows.System.Threading.ThreadPoolTimer timer)
         {
+            UpdateMonitor();
         }
 
         private double JudgeIntervalSamplingCount(int mode)

@@ -54,7 +54,7 @@ namespace Omniace.Models
 
                     int add;
 
-                    if (FftSetting1Saisei.AVG == FFTSetting.AVGType.OFF)
+                    if (FftSetting1Saisei.AVG == FFTSetting.AVGType.None)
                         add = 1;
                     else
                         add = (int)FftSetting1Saisei.NumAdditions;
@@ -107,7 +107,7 @@ namespace Omniace.Models
                             // last sample analysed and is saved as the replay position below.
                             _TmpThumbnailCurrentSamplingCountForReplay += (ulong)FftSetting1Saisei.SamplingPoints;
 
-                            await Update(0, true, true, GetSamplingTimeNs(0), FftSetting1Saisei, FftSetting2Saisei, Analizer1Saisei, Analizer2Saisei, AddAnalyzeRangeRingBufferSaisei);
+                            await Redraw_to_Timer(FftSetting1Saisei, GetSamplingTimeNs(0), Analizer1Saisei, FftSetting2Saisei, Analizer2Saisei, true, 0, true, AddAnalyzeRangeRingBufferSaisei);
                         }
                     }
 
@@ -143,7 +143,7 @@ namespace Omniace.Models
 
                     int add;
 
-                    if (FftSetting1Monitor.AVG == FFTSetting.AVGType.OFF)
+                    if (FftSetting1Monitor.AVG == FFTSetting.AVGType.None)
                         add = 1;
                     else
                         add = (int)FftSetting1Monitor.NumAdditions;
@@ -166,10 +166,12 @@ namespace Omniace.Models
                     //周波数分析の初期化
                     var analyzer1 = new FftAnalyzer();
                     analyzer1.FftSetting = FftSetting1Monitor;
+                    analyzer1.SamplingTimeNs = GetSamplingTimeNs(2);
                     analyzer1.InitializeAVGRingBuffer();
 
                     var analyzer2 = new FftAnalyzer();
                     analyzer2.FftSetting = FftSetting2Monitor;
+                    analyzer2.SamplingTimeNs = GetSamplingTimeNs(2);
                     analyzer2.InitializeAVGRingBuffer();
                     for (int m = 0; m < add; m++)
                     {
@@ -194,9 +196,7 @@ namespace Omniace.Models
                                 //サンプリング点数の違うFTTが混ざっていた場合は、処理せず次にすすむ。
                                 if (analyzer1.FftSetting.SamplingPoints == samplingData.SamplingCount)
                                 {
-                                    analyzer1.Data(samplingData.Data, (int)samplingData.SizeOfOneSampling);
-
-                                    analyzer1.Update();
+                                    analyzer1.Analize(samplingData);
 
                                     //平均回数分ためて、一致しなかったら、やり直し
                                     if (!analyzer1.IsValidArrayData)
@@ -218,9 +218,7 @@ namespace Omniace.Models
                                 //サンプリング点数の違うFTTが混ざっていた場合は、処理せず次にすすむ。
                                 if (analyzer2.FftSetting.SamplingPoints == samplingData.SamplingCount)
                                 {
-                                    analyzer2.Data(samplingData.Data, (int)samplingData.SizeOfOneSampling);
-
-                                    analyzer2.Update();
+                                    analyzer2.Analize(samplingData);
 
                                     //平均回数分ためて、一致しなかったら、やり直し
                                     if (!analyzer2.IsValidArrayData)
@@ -372,7 +370,7 @@ namespace Omniace.Models
                             samplingDataSize = CalcSamplingDataSize();
 
 
-                            if (Mode != (int)ModeType.Record && MeasureState == MeasureStateEnum.Idle)
+                            if (Mode != (int)ModeType.Record && MeasureState == ViewModels.MainPageViewModel.MeasureStateEnum.Idle)
                             {
                                 requiredTimeSamplingCount = JudgeIntervalSamplingCount(1);
 
@@ -381,7 +379,7 @@ namespace Omniace.Models
                                 if (requiredTimeSamplingCount >= 1)
                                 {
                                     if (await UpdateSamplingDataAsync(1, requiredTimeSamplingCount))
-                                        await Update(1, !PauseFlagMonitor && Mode == (int)ModeType.Monitor, false, samplingTimeNs, FftSetting1Monitor, FftSetting2Monitor, Analizer1Monitor, Analizer2Monitor);
+                                        await Redraw_to_Timer(FftSetting1Monitor, samplingTimeNs, Analizer1Monitor, FftSetting2Monitor, Analizer2Monitor, !PauseFlagMonitor && Mode == (int)ModeType.Monitor, 1, false, null);
 
                                 }
                             }
@@ -396,7 +394,7 @@ namespace Omniace.Models
                                 {
 
                                     if (RecordDataFileForRecord.SSDFolder != null)
-                                        await AnalyzeAtPause();
+                                        await CaptureReplayPosition();
 
                                 }
 
@@ -406,7 +404,7 @@ namespace Omniace.Models
                                 if (requiredTimeSamplingCount >= 1)
                                 {
                                     if (await UpdateSamplingDataAsync(2, requiredTimeSamplingCount))
-                                        await Update(2, !PauseFlagMonitor, true, samplingTimeNs, FftSetting1Monitor, FftSetting2Monitor, Analizer1Monitor, Analizer2Monitor, AddAnalyzeRangeRingBuffer);
+                                        await Redraw_to_Timer(FftSetting1Monitor, samplingTimeNs, Analizer1Monitor, FftSetting2Monitor, Analizer2Monitor, !PauseFlagMonitor, 2, true, AddAnalyzeRangeRingBuffer);
 
 
                                 }

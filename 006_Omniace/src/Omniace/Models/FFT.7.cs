@@ -25,7 +25,7 @@ namespace Omniace.Models
                 try
                 {
                     // Below 1000 ns of sampling time no replay refresh is attempted at all.
-                    long samplingTime = GetSamplingTimeNs((int)FFTModel.Replay);
+                    long samplingTime = GetSamplingTimeNs((int)ModeType.Thumbnail);
 
                     // Any exception during a refresh is swallowed below, so a failed read simply
                     // skips this frame.
@@ -39,13 +39,13 @@ namespace Omniace.Models
                             //再生時、停止がされている
                             if ((PauseFlagSaisei == true) && (RecordDataFileForReplay.SSDFolder != null))
                             {//停止時の処理
-                                await AnalyzeAtPause();
+                                await CaptureReplayPosition();
                             }
                             else
                             {//再生時の処理
                                 // Number of sampling blocks that have elapsed since the last
                                 // refresh; under one block there is nothing new to draw.
-                                double SamplingCount = JudgeIntervalSamplingCount((int)FFTModel.Replay);
+                                double SamplingCount = JudgeIntervalSamplingCount((int)ModeType.Thumbnail);
 
                                 if (SamplingCount >= 1) //Thumbのサンプリング間隔である1より大きい場合
                                 {
@@ -55,7 +55,7 @@ namespace Omniace.Models
                                     status = await UpdateSamplingDataAsync(0, SamplingCount);
                                     if (status == true)
                                     {
-                                        await Update(0, true, true, samplingTime, FftSetting1Saisei, FftSetting2Saisei, Analizer1Saisei, Analizer2Saisei, AddAnalyzeRangeRingBufferSaisei);
+                                        await Redraw_to_Timer(FftSetting1Saisei, samplingTime, Analizer1Saisei, FftSetting2Saisei, Analizer2Saisei, true, 0, true, AddAnalyzeRangeRingBufferSaisei);
                                     }
                                 }
                             }
@@ -116,7 +116,7 @@ namespace Omniace.Models
                     samplingData.SizeOfOneSampling = samplingDataSize;
                     // When every monitor channel is active the block is tagged All so it is
                     // decoded with the all-channel layout.
-                    samplingData.Type= (SamplingData.ContentDataType)(MainControl.RA3100.RA3100Status.SSDRecordStatus.MonitorActiveChType==RA3100Status.MonitorActiveChTypeEnum.AllOn ? SamplingData.ContentDataType.All : SamplingData.ContentDataType.Normal);
+                    samplingData.Type= (SamplingData.ContentDataType)(MainControl.RA3100.RA3100Status.SSDRecordStatus.MonitorActiveChType==RA3100Status.MonitorActiveChTypeEnum.AllOn ? SamplingData.ContentDataType.AllOnNormal : SamplingData.ContentDataType.Normal);
                     break;
                 case 2://記録モード
                     if (RecordDataFileForRecord == null)

@@ -142,6 +142,12 @@ namespace Omniace.Models
         }
 
         /// <summary>
+        /// True when the last pass gave a result and every spectrum kept for averaging has the
+        /// result's length; otherwise the averaging history no longer matches and must start over.
+        /// </summary>
+        public bool IsValidArrayData => this.Plots != null && (this.avgRingBuffer == null || this.avgRingBuffer.All(d => d == null || d.Length == this.Plots.Length));
+
+        /// <summary>
         /// Must be called before any pass that averages, and again whenever the averaging type or
         /// NumAdditions changes. Simple average and peak hold keep NumAdditions - 1 past spectra,
         /// because the current spectrum makes up the last one. The exponential average keeps
