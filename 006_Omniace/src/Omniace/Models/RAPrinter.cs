@@ -1408,47 +1408,6 @@ namespace Omniace.Models
         }
 
         /// <summary>
-        /// Feeds blank lines (all-zero raster) in chunks no larger than the per-send cap. Each
-        /// chunk waits until the margin-scaled free space covers it. A wait longer than
-        /// RAPrintRecvTimeout raises a popup but keeps waiting.
-        /// </summary>
-        private async Task FeedMargin(int lineCount)
-        {
-            if (lineCount > 0)
-            {
-                var appBufferSize = ResPrinter.AppBufferSize;
-                var appBufCheckSize = appBufferSize * Constant.RAPrintBufferMargin;
-
-                var offset = 0;
-                var maxLine = Constant.SendImageBufferSize/ LINESIZE;
-                while (lineCount > 0)
-                {
-                    var setLine = Math.Min(lineCount, maxLine);
-
-
-
-                    // setLine is in lines but AppBufferFreeSpaceSub is in bytes, so this waits for
-                    // at least setLine bytes of free space.
-                    while (ResPrinter.AppBufferFreeSpaceSub < setLine)
-                    {
-                        await SendCmd(CommandCode.P11, "");
-                        using var ctsTimeout = new CancellationTokenSource(Constant.RAPrintRecvTimeout);
-                        await Task.Delay(Constant.RAPrintFeedPollingInterval);
-                        if (ctsTimeout.IsCancellationRequested)
-                        {
-                            UIPopupFile.AddMessageString($"{Constant.Printer.ErrorFeatureStatus.CommandTransmission.RecvNGAfterTenSeconds}");
-                        }
-                        UIErrorFile.OutputText($"Feed wait append buffer appBuffer({appBufferSize}) {appBufCheckSize} > ({ResPrinter.AppBufferUsageSize}) setLine({setLine})");
-                    }
-                    SendData(new byte[LINESIZE * setLine], setLine);
-                    UIErrorFile.OutputText($"Feed Margin FPGAUsageSize({ResPrinter.AppBufferUsageSize}) setFeedLength({setLine})");
-                    lineCount -= setLine;
-                    await Task.Delay((int)Constant.RAPrintMarginFeedInterval);
-                }
-            }
-        }
-
-        /// <summary>
         /// Queues blank lines with no free-space check. Zero or negative counts send nothing.
         /// </summary>
         private void FeedMarginNoCeck(int lineCount)
