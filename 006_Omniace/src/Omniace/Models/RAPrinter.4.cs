@@ -464,7 +464,7 @@ namespace Omniace.Models
         /// </summary>
         public async Task ResetPrintProcess()
         {
-            ProcCheckTimer?.Stop();
+            procCheckTimer.Stop();
             ResetPrintProcessStatus(Constant.ResetPrintProcessTimeout);
             var startProcTime = DateTime.Now;
 
@@ -484,10 +484,57 @@ namespace Omniace.Models
             await WaitPrintProcEnd(5000, startProcTime);
 
             await ResetPrintProcReturnToNormal();
-            // The timer is disposed, so ProcCheckTimer cannot be restarted after a reset.
-            ProcCheckTimer?.Dispose();
+            // The constructor makes the one check timer and later sequences restart it, so it is
+            // only stopped here (disposing it would make every later Start throw).
+            procCheckTimer.Stop();
 
             UIErrorFile.OutputText("ResetPrintProcess-End");
+        }
+
+        private int bufferAnalysisCount;
+
+        /// <summary>
+        /// Marks the printer as resetting: ResetStatus, on which the chart's printer status poll
+        /// and SetPrintClose hold off. Should the reset not return to normal within timeout ms,
+        /// the mark is cleared then, so closing is not blocked for good.
+        /// </summary>
+        private void ResetPrintProcessStatus(int timeout)
+        {
+            ResetStatus = true;
+            var resetStart = resetPrintProcessStart = DateTime.Now;
+            _ = Task.Delay(timeout).ContinueWith(t =>
+            {
+                if (resetPrintProcessStart == resetStart)
+                {
+                    ResetStatus = false;
+                }
+            });
+        }
+
+        private DateTime resetPrintProcessStart;
+
+        /// <summary>
+        /// Waits, as printChart does before it sets the printer up again, until the queued raster
+        /// data has gone out (SendDataCount 0), but no longer than timeout ms after start.
+        /// </summary>
+        private async Task WaitPrintProcEnd(int timeout, DateTime start)
+        {
+            while (SendDataCount > 0 && (DateTime.Now - start).TotalMilliseconds < timeout)
+            {
+                await Task.Delay(100);
+            }
+        }
+
+        /// <summary>
+        /// Ends the reset: the resetting mark is cleared and the printer is idle again
+        /// (DeviceFound, the state the print sequences start from).
+        /// </summary>
+        private Task ResetPrintProcReturnToNormal()
+        {
+            resetPrintProcessStart = DateTime.MinValue;
+            ResetStatus = false;
+            Status = PrinterFuncStatus.DeviceFound;
+            return Task.CompletedTask;
         }
 
         /// <summary>
