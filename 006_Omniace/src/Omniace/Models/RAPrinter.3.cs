@@ -922,7 +922,7 @@ namespace Omniace.Models
         public async Task PrintAnotationPage(string printText,int feedLength)
         {
             const int barcodeAreaControlWidth = 32; //Normal printer 32dot    0.07952mm
-            const int contentWidth = PrintYTChartWidth;           //84mm 
+            int contentWidth = PrintYTChartWidth;           //84mm 
 
             
 

@@ -954,6 +954,17 @@ namespace Omniace.Models
 
 
         /// <summary>
+        /// Queues the same lineCount lines repeat times over, e.g. one raster line printed taller.
+        /// </summary>
+        public void SendData(byte[] data, int lineCount, int repeat)
+        {
+            for (int i = 0; i < repeat; i++)
+            {
+                SendData(data, lineCount);
+            }
+        }
+
+        /// <summary>
         /// Drains the buffer under sendlock in chunks of at most 216000 bytes (1000 lines). The
         /// timer is stopped around each chunk so ticks do not pile up during a send.
         /// </summary>
