@@ -189,7 +189,7 @@ namespace Omniace.Models
             }
         }
 
-        async Task EmitteringData(int lineCount)
+        public async Task EmitteringData(int lineCount)
         {
             // Zero or negative lineCount sends nothing.
             if (lineCount > 0)
@@ -228,7 +228,7 @@ namespace Omniace.Models
             }
         }
 
-        async Task AddDataSequential(int lineCount)
+        public async Task AddDataSequential(int lineCount)
         {
             try
             {
