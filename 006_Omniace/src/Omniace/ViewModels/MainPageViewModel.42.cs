@@ -144,7 +144,7 @@ namespace Omniace.ViewModels
                         await viewModel.MainControl.BuiltInPrinter.FeedStart(false);
                         // The length is scaled by 40 before it is passed to Feed. For example, a
                         // length of 5 becomes 200.
-                        await viewModel.MainControl.BuiltInPrinter.Feed(feedLength * 40);
+                        await viewModel.MainControl.BuiltInPrinter.EmitteringData(feedLength * 40);
                         await viewModel.MainControl.BuiltInPrinter.FeedStop();
                         // After the feed, waits up to about 1 s for feeding to report enabled
                         // again. Thread.Sleep is acceptable here because this runs on a pool

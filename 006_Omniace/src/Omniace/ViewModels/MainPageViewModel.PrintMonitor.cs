@@ -388,7 +388,7 @@ namespace Omniace.ViewModels
                                                 int printerFeedLineCout = (int)(this.printSw.ElapsedMilliseconds - this.printPt) * 2;
                                                 this.printPt = this.printSw.ElapsedMilliseconds;
 
-                                                await this.MainControl.BuiltInPrinter.Feed(Math.Min(printerFeedLineCout, Constant.FeedMaxLineCout));
+                                                await this.MainControl.BuiltInPrinter.EmitteringData(Math.Min(printerFeedLineCout, Constant.FeedMaxLineCout));
                                             }
                                         }
                                         else
@@ -410,7 +410,7 @@ namespace Omniace.ViewModels
                                         int printerFeedLineCout = (int)(this.printSw.ElapsedMilliseconds - this.printPt) * 2;
                                         this.printPt = this.printSw.ElapsedMilliseconds;
 
-                                        await this.MainControl.BuiltInPrinter.Feed(Math.Min(printerFeedLineCout, Constant.FeedMaxLineCout));
+                                        await this.MainControl.BuiltInPrinter.EmitteringData(Math.Min(printerFeedLineCout, Constant.FeedMaxLineCout));
                                     }
                                     break;
                                 case FeedStatusEnum.Closeing:
@@ -429,7 +429,7 @@ namespace Omniace.ViewModels
 
                                         // The remaining lines are fed before FeedStop, so paper
                                         // advanced during the last interval is not lost.
-                                        await this.MainControl.BuiltInPrinter.Feed(Math.Min(printerFeedLineCout, Constant.FeedMaxLineCout));
+                                        await this.MainControl.BuiltInPrinter.EmitteringData(Math.Min(printerFeedLineCout, Constant.FeedMaxLineCout));
                                         await this.MainControl.BuiltInPrinter.FeedStop();
                                         await this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                                         {
@@ -522,7 +522,7 @@ namespace Omniace.ViewModels
                                         long tzan = (long)(tp / 1.6);
 
                                         this.printPt = this.printSw.ElapsedMilliseconds - tzan;
-                                        await this.MainControl.BuiltInPrinter.PrintTestPattern(ti);
+                                        await this.MainControl.BuiltInPrinter.AddDataSequential(ti);
 
                                         // Closing is triggered by reservedTestPrintStop. The end
                                         // margin is set after the last pattern chunk of this pass.
