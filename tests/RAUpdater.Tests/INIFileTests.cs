@@ -8,7 +8,7 @@ namespace RAUpdater.Tests
     public class INIFileTests
     {
         [Fact]
-        public void ReadsTheUpdatersOwnIni()
+        public void ReadsTheUpdatersOwnIni_AnyCase_DefaultWhenMissing()
         {
             INIFile ini = new INIFile(Path.Combine(AppContext.BaseDirectory, "RAUpdater.ini"));
 
@@ -19,27 +19,11 @@ namespace RAUpdater.Tests
             Assert.True(Convert.ToBoolean(ini.GetValue("UpdateFunction", "UpdatePrinterFPGA", "false")));
             Assert.False(Convert.ToBoolean(ini.GetValue("ModuleUpdateFunction", "UpdatePrinterFPGA", "x")));
             Assert.True(Convert.ToBoolean(ini.GetValue("ModuleUpdateFunction", "UpdateModuleFPGA", "x")));
-        }
-
-        [Fact]
-        public void MatchesAnyCase_AndGivesTheDefaultForMissingKeySectionOrFile()
-        {
-            string path = Path.GetTempFileName();
-            File.WriteAllText(path, "; RAPrinter.ini\r\n[SOCKET]\r\nCMD_SOCKET_PORT_NUMBER = 6000 \r\n[Printer]\r\nDEVICE_ID_INTERNAL=0dbc0014\r\n");
-            try
-            {
-                INIFile ini = new INIFile(path);
-
-                Assert.Equal("6000", ini.GetValue("Socket", "cmd_socket_port_number", "***"));
-                Assert.Equal("0dbc0014", ini.GetValue("PRINTER", "DEVICE_ID_INTERNAL", "***"));
-                Assert.Equal("***", ini.GetValue("PRINTER", "CMD_SOCKET_PORT_NUMBER", "***"));
-                Assert.Equal("***", ini.GetValue("Version", "Major", "***"));
-                Assert.Equal("***", new INIFile(path + ".none").GetValue("Socket", "CntPortNumber", "***"));
-            }
-            finally
-            {
-                File.Delete(path);
-            }
+            // Names match in any case; a missing key, section or file gives the default.
+            Assert.Equal("C:\\AND\\RA\\", ini.GetValue("PARAMETER", "rafolder", "x"));
+            Assert.Equal("***", ini.GetValue("Parameter", "NoSuchKey", "***"));
+            Assert.Equal("***", ini.GetValue("NoSuchSection", "RAFolder", "***"));
+            Assert.Equal("***", new INIFile(Path.Combine(AppContext.BaseDirectory, "none.ini")).GetValue("Parameter", "RAFolder", "***"));
         }
     }
 }

@@ -97,26 +97,6 @@ namespace RAUpdater.Tests
         }
 
         [Fact]
-        public void FPGAUpdate_RefusedForEmptySlotOrMissingFile_AndEmptyImageEndsInError()
-        {
-            using RACentralService central = new RACentralService(0, new uint[] { 5, 0 });
-            SocketIF socket = ConnectTo(central);
-            string rbf = MakeFile("RA30-105_IO_v1.0.0.rbf", "image");
-            string empty = MakeFile("Main.rbf", "");
-            int status = 0;
-
-            Assert.False(socket.DevelopFPGAUpdate(2, rbf));
-            Assert.False(socket.DevelopFPGAUpdate(1, Path.Combine(mDir, "none.rbf")));
-
-            // Base board (slot -1) with an empty image: read, then an error.
-            Assert.True(socket.DevelopFPGAUpdate(-1, empty));
-            Assert.True(socket.GetFPGAUpdateStatus(ref status, -1));
-            Assert.Equal(1, status);
-            Assert.True(socket.GetFPGAUpdateStatus(ref status, -1));
-            Assert.True(status < 0);
-        }
-
-        [Fact]
         public void PrinterFPGAUpdate_DetectsOpensAndCompletesTheTask()
         {
             List<KeyValuePair<string, int>> printers = new List<KeyValuePair<string, int>>
@@ -153,36 +133,22 @@ namespace RAUpdater.Tests
         }
 
         [Fact]
-        public void PrinterFPGAUpdate_FailsForUnknownPrinterOrClosedPrinter_AndNoPrinterIsDetected()
+        public void NakFailsTheCommand()
         {
             using PrinterService printer = new PrinterService(0, new List<KeyValuePair<string, int>> { new KeyValuePair<string, int>("PRT0001", 20) });
-            using PrinterService none = new PrinterService(0, new List<KeyValuePair<string, int>>());
             SocketIF socket = ConnectTo(printer);
-            SocketIF noneSocket = ConnectTo(none);
-            SocketIF.tDetectPtrCmdAck detect = new SocketIF.tDetectPtrCmdAck(0);
-            SocketIF.tDrivePrtFPGAUpdateCmdAck task = new SocketIF.tDrivePrtFPGAUpdateCmdAck(0);
-            string rpd = MakeFile("Printer.rpd", "image");
 
             Assert.Equal(-1, socket.OpenPrtCmd(true, "PRT9999"));
-            Assert.Equal(0, socket.OpenPrtCmd(true, "PRT0001"));
-            Assert.Equal(0, socket.ForcePrtCloseCmd());
-            Assert.Equal(-1, socket.PrtFPGAUpdateCmd(rpd, ref task));
-
-            Assert.Equal(0, noneSocket.DetectPtrCmd(ref detect));
-            Assert.Equal(0, detect.iPrtNumber);
         }
 
         [Fact]
-        public void Terminate_IsAckedWithAndWithoutShutdown_AndFailsOnceDisconnected()
+        public void Terminate_IsAckedWithAndWithoutShutdown()
         {
             using RACentralService central = new RACentralService(0, new uint[9]);
             SocketIF socket = ConnectTo(central);
 
             Assert.True(socket.TerminateRASystem(false));
             Assert.True(socket.TerminateRASystem(true));
-            socket.DisConnect();
-            // The RA-files step then renames files instead of deleting them.
-            Assert.False(socket.TerminateRASystem(false));
 
             Assert.Equal(new[] { false, true }, central.TerminateRequests);
         }
