@@ -39,16 +39,16 @@ namespace RA3100FileConverterWPF
         }
 
 		/// <summary>
-		/// Iniファイルを読み込み、空行とコメント行以外を格納する
-		/// </summary>
-		/// <param name="path">Iniファイルのパス</param>
-		/// <param name="encoding">環境依存のエンコーディングを指定する場合は null を指定する</param>
-		/// <summary>
 		/// Opens the file for reading through Windows.Storage (the file access a UWP caller has).
 		/// Tests that run without WinRT point it at System.IO.
 		/// </summary>
 		internal static Func<string, Task<Stream>> OpenReadAsync = async path => (await (await StorageFile.GetFileFromPathAsync(path)).OpenReadAsync()).AsStreamForRead();
 
+		/// <summary>
+		/// Iniファイルを読み込み、空行とコメント行以外を格納する
+		/// </summary>
+		/// <param name="path">Iniファイルのパス</param>
+		/// <param name="encoding">環境依存のエンコーディングを指定する場合は null を指定する</param>
 		public async Task Read(string path, Encoding encoding = null)
 		{
 			if (encoding == null)
