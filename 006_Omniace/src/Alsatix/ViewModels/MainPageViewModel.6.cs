@@ -24,7 +24,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public async Task UpdateAll()
         {
-            await UpdatePrintFeedingEnabled();
+            UpdatePrintFeedingEnabled();
             await UpdatePrintScreenShotEnable();
             await UpdateTextPrintingEnabled();
             // Not awaited, so the feed button may update after the maintenance flag below.
@@ -295,7 +295,7 @@ namespace Omniace.ViewModels
             }
 
             // 不正な指定の場合は機器から設定を再読み出しして、画面を機器の実際の値に戻す。
-            if ((result != null) && (result.Ret != ComRACentral.RetVal.Normal))
+            if ((result != null) && (result.Ret != ComRACentral.CmdResult.Result.ACK))
             {
                 // 不正な指定アプリで再読み出し
                 UpdateParameterFromGBM();

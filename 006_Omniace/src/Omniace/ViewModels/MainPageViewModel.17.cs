@@ -38,7 +38,6 @@ using Windows.Foundation.Diagnostics;
 using Windows.ApplicationModel;
 using Windows.ApplicationModel.Core;
 using Windows.UI.Xaml.Media.Imaging;
-using Microsoft.VisualBasic.Devices;
 using Windows.System.Threading;
 using Windows.Devices.Power;
 using Windows.Graphics.Display;

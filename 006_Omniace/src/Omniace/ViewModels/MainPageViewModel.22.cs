@@ -27,8 +27,6 @@ using DataGrid = Microsoft.Toolkit.Uwp.UI.Controls.DataGrid;
 using Windows.ApplicationModel;
 using System.Collections.Concurrent;
 using Prism.Windows.Navigation;
-using static Omniace.Views.Footer;
-using Log = Omniace.Common.Log;
 using System.Xml.Serialization;
 using Omniace.ViewModels;
 using static Omniace.Models.RA3100RecordParameter;
@@ -552,7 +550,7 @@ namespace Omniace.ViewModels
 		/// </summary>
 		async private void SsdRecordDataPreRead()
 		{
-			Log.TraceIn("[SSDRecordDataPreRead_Enter]");
+			WriteLogDefault(LoggerWrapper.LoggingType.INFO, new PageInfo(), "[SSDRecordDataPreRead_Enter]");
 
 			if (!SSDRecordDataPreReadTimer_Stop)
 			{
@@ -735,7 +733,7 @@ namespace Omniace.ViewModels
 				}
 			}
 
-			Log.TraceOut("[SSDRecordDataPreRead_Exit]");
+			WriteLogDefault(LoggerWrapper.LoggingType.INFO, new PageInfo(), "[SSDRecordDataPreRead_Exit]");
 		}
 	}
 }

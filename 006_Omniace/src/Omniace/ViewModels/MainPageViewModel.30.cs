@@ -16,7 +16,6 @@ using static Omniace.Models.FTPClient;
 using Omniace.Converters;
 using Windows.UI.Notifications;
 using static Omniace.Models.Constant.GBMStructure;
-using static Omniace.Models.Constant.GlobalConstant;
 using Windows.Storage.Search;
 using System.Linq;
 

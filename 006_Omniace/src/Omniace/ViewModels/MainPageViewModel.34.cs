@@ -138,6 +138,10 @@ namespace Omniace.ViewModels
 
             InitializeTriggerSetting();
             MainControl.RA3100.RA3100Event.PowerKeyChanged += RA3100Event_PowerKeyChanged;
+            MainControl.RA3100.RA3100Event.ExtPrintStart += SetPrintStartState;
+            MainControl.RA3100.RA3100Event.ExtPrintStop += SetPrintState;
+            MainControl.RA3100.RA3100Event.ExtFeedChanged += SetFeedStatus;
+            MainControl.RA3100.RA3100Event.OverRangeChanged += SetOverRange;
             TrigSyncBtnChecked = MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.MonitorTriggerSyncActive;
             ZeroCancel.Initialize(this, MainControl, Dispatcher);
             TEDSReading.Initialize(this, Dispatcher);

@@ -76,7 +76,7 @@ namespace Omniace.ViewModels
                                 // the sampling time is external or longer than
                                 // PrintStartSelectThresholdMin. A CH1 panel signal at a faster
                                 // sampling time is ignored.
-                                if ((e.Source == ExtPrintEventArgs.SourceEnum.CH1Panel &&
+                                if ((e.Source == ExtPrintEventArgs.SourceEnum.RA30_112_PrintIn &&
                                         (st.GetNs() > Constant.PrintStartSelectThresholdMin ||
                                         st.Value == SamplingTime.SamplingTimeSelect.EXTERNAL)) ||
                                     e.Source == ExtPrintEventArgs.SourceEnum.Command ||
@@ -163,7 +163,7 @@ namespace Omniace.ViewModels
                             // handler. Here, though, a Maintenance record status lets the start
                             // through instead of a zero sample data size.
                             if (GUIDisplayState != GUIDisplayStateEnum.Record &&
-                                ((e.Source == ExtPrintEventArgs.SourceEnum.CH1Panel &&
+                                ((e.Source == ExtPrintEventArgs.SourceEnum.RA30_112_PrintIn &&
                                     (st.GetNs() > Constant.PrintStartSelectThresholdMin ||
                                     st.Value == SamplingTime.SamplingTimeSelect.EXTERNAL)) ||
                                  e.Source == ExtPrintEventArgs.SourceEnum.Command ||
@@ -195,7 +195,7 @@ namespace Omniace.ViewModels
                             // In this state only a CH1 panel signal that passes the sampling-time
                             // check is accepted. Command-sourced starts are ignored.
                             if (GUIDisplayState != GUIDisplayStateEnum.Record &&
-                                e.Source == ExtPrintEventArgs.SourceEnum.CH1Panel &&
+                                e.Source == ExtPrintEventArgs.SourceEnum.RA30_112_PrintIn &&
                                 (st.GetNs() > Constant.PrintStartSelectThresholdMin ||
                                  st.Value == SamplingTime.SamplingTimeSelect.EXTERNAL))
                             {
@@ -227,7 +227,7 @@ namespace Omniace.ViewModels
                             // feeding is ignored.
                             if (!MainControl.RA3100.RA3100Event.ExtFeed &&
                                 GUIDisplayState != GUIDisplayStateEnum.Record &&
-                                e.Source == ExtPrintEventArgs.SourceEnum.CH1Panel &&
+                                e.Source == ExtPrintEventArgs.SourceEnum.RA30_112_PrintIn &&
                                 (st.GetNs() > Constant.PrintStartSelectThresholdMin ||
                                  st.Value == SamplingTime.SamplingTimeSelect.EXTERNAL))
                             {
@@ -265,7 +265,7 @@ namespace Omniace.ViewModels
 
                 // This refreshes the enabled state of the print controls after every start signal,
                 // except on the early returns above.
-                await UpdatePrintEnableStatus();
+                await UpdatePrintEnable();
             }
         }
 

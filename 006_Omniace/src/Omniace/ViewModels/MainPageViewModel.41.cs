@@ -21,7 +21,6 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Imaging;
-using static Omniace.ViewModels.PopupEventData;
 #if _UWP
 using Windows.Devices.SerialCommunication;
 using Windows.Storage.Streams;

@@ -122,7 +122,7 @@ namespace Omniace.ViewModels
                         {
                             // Waits up to 60000 ms per try, with 10 tries 1000 ms apart.
                             result = await MainControl.ComRACentral.SendCmdRetRetry(CommandCode.E28, "", 60000, 10, 1000);
-                            if (result.Ret != CmdRetType.OK)
+                            if (result.Ret != CmdResult.Result.ACK)
                             {
                                 await UIErrorFile.OutputText("Failed to make record folder.");
                             }

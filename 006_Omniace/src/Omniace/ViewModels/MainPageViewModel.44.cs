@@ -117,7 +117,7 @@ namespace Omniace.ViewModels
                             var commandCode = CommandCode.E28;
                             // N462181:フォルダが作れない障害対策 レスポンス返ってこない場合は10回ほどResendする
                             result = await viewModel.MainControl.ComRACentral.SendCmdRetRetry(commandCode, "", 60000, 10, 1000);
-                            if (result.Ret != RA3100CommunicationService.ReceiveDataResult.OK)
+                            if (result.Ret != CmdResult.Result.ACK)
                             {
                                 await UIErrorFile.OutputText("Failed to make record folder.");
                             }

@@ -170,8 +170,8 @@ namespace Omniace.ViewModels
                         // Any current selection is cleared before the new folder is selected, so
                         // loading always starts from an empty selection.
                         if (RecDataSelectedFolderName != string.Empty)
-                            await SetRecDataSelectedFolderName(string.Empty);
-                        await SetRecDataSelectedFolderName(folder);
+                            await SetRecDataSelectedFolderName(string.Empty, false);
+                        await SetRecDataSelectedFolderName(folder, false);
                         PauseChecked = true;
                     }
                 // An empty selection here means no folder was named and none was already chosen,

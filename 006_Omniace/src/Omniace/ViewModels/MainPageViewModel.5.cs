@@ -488,7 +488,7 @@ namespace Omniace.ViewModels {
             }
         }
 
-        public FftCursorManager.CursorMoveMode FftCursorMode { get; set; } = FftCursorManager.CursorMoveMode.Ok;
+        public FftCursorManager.CursorMoveMode FftCursorMode { get; set; } = FftCursorManager.CursorMoveMode.A;
 
         BitmapImage _YtCursorImg = new BitmapImage(new Uri("ms-appx:///Image/cursor.png"));
         public BitmapImage YtCursorImg {
@@ -605,34 +605,6 @@ namespace Omniace.ViewModels {
             }
         }
 
-        /// <summary>
-        /// The extension method binds to the ": " literal only, not to the resource text. Only the
-        /// separator is converted, and the localized label stays as it is.
-        /// </summary>
-        string _YtCursor_MaxText = Strings.Resources.DataGrid_Max + ": ".zenkaku2hankaku();
-        public string YtCursor_MaxText {
-            get { return _YtCursor_MaxText; }
-            set {
-                SetProperty(ref _YtCursor_MaxText, value);
-            }
-        }
-
-        string _YtCursor_MinText = Strings.Resources.DataGrid_Min + ": ".zenkaku2hankaku();
-        public string YtCursor_MinText {
-            get { return _YtCursor_MinText; }
-            set {
-                SetProperty(ref _YtCursor_MinText, value);
-            }
-        }
-
-        string _YtCursor_AVGText = Strings.Resources.DataGrid_Avg + ": ".zenkaku2hankaku();
-        public string YtCursor_AVGText {
-            get { return _YtCursor_AVGText; }
-            set {
-                SetProperty(ref _YtCursor_AVGText, value);
-            }
-        }
-
         string _DialogTitle = "OMNIACE";
         public string DialogTitle {
             get { return _DialogTitle; }
@@ -706,7 +678,7 @@ namespace Omniace.ViewModels {
             }
         }
 
-        SamplingTime _DivsecPreset0 = SamplingTime.SampTime_1M;
+        SamplingTime _DivsecPreset0 = new SamplingTime(SamplingTime.SamplingTimeSelect.S100kHz);
         public SamplingTime DivsecPreset0 {
             get { return _DivsecPreset0; }
             set {

@@ -400,5 +400,22 @@ namespace Omniace.ViewModels
 
             KILO_SPS = Frequency,
         }
+
+        /// <summary>ダイアログで押されたボタン (DialogBoxOkCancelBtnClickEventArgs)</summary>
+        public enum OkCancel
+        {
+            OK,
+            Cancel,
+        }
+
+        /// <summary>
+        /// UI コマンドで受けたデータ形式変更の対象 (メモリ、SSD、プリンタ)。true の記録先が変更される。
+        /// </summary>
+        public class DMADataFormatChangedStatus
+        {
+            public bool Memory { get; set; }
+            public bool SSD { get; set; }
+            public bool Printer { get; set; }
+        }
     }
 }
