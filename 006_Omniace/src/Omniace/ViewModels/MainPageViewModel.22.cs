@@ -130,7 +130,7 @@ namespace Omniace.ViewModels
 					UpdateThumbnailCursorString();
 					// XyBase receives the display state only while the device is in Main control
 					// mode.
-					if (MainControl.RA3100.RA3100Status.ControlModeStatus == RA3100Status.ControlMode.Main)
+					if (MainControl.RA3100.RA3100Status.ControlModeStatus == RA3100RecordParameter.ControlModeEnum.RandD)
 					{
 						XyBase.GUIDisplayState = GUIDisplayState;
 					}
@@ -537,7 +537,7 @@ namespace Omniace.ViewModels
 			SsdPreReadFinishFlg = false;
 			FooterThumbnail?.DisposeFile();
 
-			if (MainControl.RA3100.RA3100Status.ControlModeStatus == RA3100Status.ControlMode.Main)
+			if (MainControl.RA3100.RA3100Status.ControlModeStatus == RA3100RecordParameter.ControlModeEnum.RandD)
 			{
 				// The YT record closed event is raised only in Main control mode.
 				YTRecordClosedEvent = true;

@@ -272,12 +272,11 @@ namespace Omniace.ViewModels
 
                     switch (status)
                     {
-                        case RA3100Status.Status.WaitRecord:
-                        case RA3100Status.Status.RecordOnProgress:
-                        case RA3100Status.Status.RecordTimeover:
-                        case RA3100Status.Status.RealTimeAnalyze:
-                        case RA3100Status.Status.RecordFolderCreateAnalyzeFail:
-                        case RA3100Status.Status.Recordable:
+                        case RA3100Status.Status.RecordTimeWait:
+                        case RA3100Status.Status.RecortTriggerWait:
+                        case RA3100Status.Status.RecordStundby:
+                        case RA3100Status.Status.Record:
+                        case RA3100Status.Status.RecordClosing:
                         case RA3100Status.Status.WaitRecordProhibite:
                             continue;
                         default:
