@@ -80,11 +80,6 @@ namespace Omniace.ViewModels
             }
         }
 
-        // 強制開始スイッチが切り替わったとき
-        public async Task ForceStartSwitchChanged()
-        {
-            await SendCmdTrigSyncChange();
-        }
 
         /// <summary>
         /// Only a change to RecordDataFolderName is handled; the dispatched action is empty, so it

@@ -17,6 +17,57 @@ namespace Omniace.ViewModels
 {
     public partial class MainPageViewModel : Prism.Windows.Mvvm.ViewModelBase
     {
+        public async void InputDataTypeChange(object sender)
+        {
+            // Pressing the already-active type does not toggle it off: the button is forced back
+            // to checked so exactly one of Normal and peak-to-peak stays selected, and no command
+            // is sent.
+            if (InputDataType != DataType.Normal)
+            {
+                InputDataType = DataType.Normal;
+                // The device is told of the new data type before the XY/FFT buttons are
+                // re-enabled, since their availability depends on the type.
+                await SendCmdDataTypeChange();
+
+                UpdateXyFftBtnIsEnabled();
+            }
+            else
+            {
+                (sender as Windows.UI.Xaml.Controls.Primitives.ToggleButton).IsChecked = true;
+            }
+        }
+
+        /// <summary>
+        /// Mirror of InputDataTypeChange for peak-to-peak; same keep-checked rule.
+        /// </summary>
+        public async void InputDataTypeChange2(object sender)
+        {
+            if (InputDataType != DataType.PP)
+            {
+                InputDataType = DataType.PP;
+                await SendCmdDataTypeChange();
+
+                UpdateXyFftBtnIsEnabled();
+            }
+            else
+            {
+                (sender as Windows.UI.Xaml.Controls.Primitives.ToggleButton).IsChecked = true;
+            }
+        }
+
+        /// <summary>
+        /// 入力データ種別 (通常 / P-P) を機器へ送る (S03 の 4 番目 = SSD 記録のデータ種別)。
+        /// 拒否 (NAK) されたときは機器から設定を読み直して画面を戻す。
+        /// </summary>
+        private async Task SendCmdDataTypeChange()
+        {
+            var cmdResult = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S03, ",,," + (int)InputDataType);
+            if (cmdResult.Ret == ComRACentral.CmdResult.Result.NAK)
+            {
+                UpdateParameterFromGBM();
+            }
+        }
+
         private async void DivSecUpdate()
         {
             // Captions are bound to the UI, so they are set on the dispatcher thread.

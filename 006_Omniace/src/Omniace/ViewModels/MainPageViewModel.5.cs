@@ -605,6 +605,34 @@ namespace Omniace.ViewModels {
             }
         }
 
+        /// <summary>
+        /// The extension method binds to the ": " literal only, not to the resource text. Only the
+        /// separator is converted, and the localized label stays as it is.
+        /// </summary>
+        string _YtCursor_MaxText = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("DataGrid_Max") + ": ".zenkaku2hankaku();
+        public string YtCursor_MaxText {
+            get { return _YtCursor_MaxText; }
+            set {
+                SetProperty(ref _YtCursor_MaxText, value);
+            }
+        }
+
+        string _YtCursor_MinText = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("DataGrid_Min") + ": ".zenkaku2hankaku();
+        public string YtCursor_MinText {
+            get { return _YtCursor_MinText; }
+            set {
+                SetProperty(ref _YtCursor_MinText, value);
+            }
+        }
+
+        string _YtCursor_AVGText = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("DataGrid_Avg") + ": ".zenkaku2hankaku();
+        public string YtCursor_AVGText {
+            get { return _YtCursor_AVGText; }
+            set {
+                SetProperty(ref _YtCursor_AVGText, value);
+            }
+        }
+
         string _DialogTitle = "OMNIACE";
         public string DialogTitle {
             get { return _DialogTitle; }

@@ -1009,14 +1009,6 @@ namespace Omniace.ViewModels
             get => _LogicTriggerMode;
             set => SetProperty(ref _LogicTriggerMode, value);
         }
-        /// <summary>
-        /// トリガデータ取得先
-        /// </summary>
-        public TriggerSlotTypeEnum TriggerSlotType
-        {
-            get => _TriggerSlotType;
-            set => SetProperty(ref _TriggerSlotType, value);
-        }
 
         /// <summary>
         /// 記録トリガ検出閾値上限値スライドバーが操作中か

@@ -899,15 +899,10 @@ namespace Omniace.ViewModels
             try
             {
                 // Switching to USB or UDP control stops data transfer; any other mode leaves
-                // DataTransferActive as it is.
+                // DataTransferActive as it is. This unit has no USB or UDP control mode (only R&D
+                // and MFG), so no mode here stops it.
                 switch (controlMode)
                 {
-                    case RA3100RecordParameter.ControlModeEnum.Usb:  // ポータブルストレージ.
-                        DataTransferActive = false;
-                        break;
-                    case RA3100RecordParameter.ControlModeEnum.Udp:  // Ethernet.
-                        DataTransferActive = false;
-                        break;
                     default:
                         break;
                 }

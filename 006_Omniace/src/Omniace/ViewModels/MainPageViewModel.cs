@@ -1252,7 +1252,6 @@ namespace Omniace.ViewModels
 
         TriggerModeEnum _LogicTriggerMode;
 
-        TriggerSlotTypeEnum _TriggerSlotType;
         #endregion
 
         #region Tools
