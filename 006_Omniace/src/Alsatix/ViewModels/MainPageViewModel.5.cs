@@ -74,7 +74,7 @@ namespace Omniace.ViewModels
                     else
                     {
                         PrintStatus = PrintKeyStatusEnum.YTScrollCursorPrinting;
-                        YtCursorManagerReplay.Print();
+                        YtCursorManagerReplay.StartYtCursor2();
                     }
                 }
                 else if (GUIDisplayState == GUIDisplayStateEnum.Record)
@@ -89,7 +89,7 @@ namespace Omniace.ViewModels
                         if (PauseChecked && (MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.RecordActive != 1 || !MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.PrintActive))
                         {
                             PrintStatus = PrintKeyStatusEnum.YTScrollCursorPrinting;
-                            YtCursorManagerMonitor.Print();
+                            YtCursorManagerMonitor.StartYtCursor2();
                         }
                         else
                         {
@@ -150,7 +150,7 @@ namespace Omniace.ViewModels
                         return 0;
                     }
                     PrintStatus = PrintKeyStatusEnum.XYPrinting;
-                    PrintXYChart();
+                    MakePrintImagexy();
                 }
                 else
                 {
@@ -170,7 +170,7 @@ namespace Omniace.ViewModels
                         return 0;
                     }
                     PrintStatus = PrintKeyStatusEnum.FFTPrinting;
-                    PrintFFTChart();
+                    MakePrintImagefft();
                 }
                 else
                 {
@@ -194,8 +194,24 @@ namespace Omniace.ViewModels
             // A failed send resets the status at once, but the handler stays subscribed until the
             // long press ends.
             CmdResult cmdRes = await MainControl.ComRACentral.SendCmdRet(CommandCode.E10, "");
-            if (cmdRes.Ret != RetCode.OK)
+            if (cmdRes.Ret != CmdResult.Result.ACK)
             {
+                PrintStatus = PrintKeyStatusEnum.Waiting;
+            }
+        }
+
+        /// <summary>
+        /// E10 (画面コピー) の応答。ACK なら画面コピーを取りに行き、NAK なら長押しを終えて待機に戻す。
+        /// </summary>
+        private void ComRACentral_ComResE10Recieved(object sender, RecieveCmdResponseEventArgs e)
+        {
+            if (e.Ret == RecieveCmdResponseEventArgs.Result.ACK)
+            {
+                LongPressedEnded();
+            }
+            else
+            {
+                MainControl.ComRACentral.ComResE10Recieved -= ComRACentral_ComResE10Recieved;
                 PrintStatus = PrintKeyStatusEnum.Waiting;
             }
         }

@@ -84,7 +84,7 @@ namespace Omniace.ViewModels
 			{
 				// Status is compared with Inserted or NewInserted, so only those two states get
 				// reset; the Empty test adds nothing beyond that.
-				if (slots[m].Status != Slot.SlotStatus.Empty &&
+				if (slots[m].Status != Slot.SlotStatus.Uninserted &&
 				    (slots[m].Status == Slot.SlotStatus.Inserted || slots[m].Status == Slot.SlotStatus.NewInserted))
 				{
 					for (var c = 0; c < slots[m].Module.Channels.Length; c++)
@@ -132,7 +132,7 @@ namespace Omniace.ViewModels
 							slots[m].Module.Channels[c].UpdateUnitText();
 						}
 
-						if (slots[m].Module.Type == Module.ModuleTypeEnum.RA30_105)
+						if (slots[m].Module.Type == (int)Constant.ModuleType.RA30_105)
 						{
 							// For RA30_105 modules every channel object is expected to be a
 							// ModuleRA30_105Channel; the as cast gives null otherwise and the next
@@ -168,38 +168,6 @@ namespace Omniace.ViewModels
 		{
 		}
 
-		private async Task SaveFileToRecordDataFolder(StorageFolder recordFolderName)
-		{
-			bool recpath = false;
-
-			//レコード
-			DeleteFileSafe(recordFolderName, "Record.xml");
-
-			StorageFolder recordFolder;
-			try
-			{
-				// The first attempt writes Record.xml straight into the given folder; if that
-				// throws, a Record subfolder is opened or created there and the file is written
-				// into that instead.
-				recordFolder = await StorageFolder.GetFolderFromPathAsync(recordFolderName.Path);
-				await DetailSettingViewModel.CreateFile(recordFolder, "Record.xml");
-				recpath = true;
-			}
-			catch
-			{
-				try
-				{
-					var folder = await StorageFolder.GetFolderFromPathAsync(recordFolderName.Path);
-					recordFolder = await folder.CreateFolderAsync("Record", CreationCollisionOption.OpenIfExists);
-					await DetailSettingViewModel.CreateFile(recordFolder, "Record.xml");
-
-					recpath = true;
-				}
-				catch (Exception e)
-				{
-				}
-			}
-		}
 
 		//共通
 		public async Task LoadRAFile(StorageFolder folderPath, StorageFolder secondFolderPath)
