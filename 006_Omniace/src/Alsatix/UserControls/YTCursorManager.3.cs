@@ -24,7 +24,7 @@ namespace Omniace.UserControls
         /// <summary>
         /// YTカーソル２位置
         /// </summary>
-        private async void StartYtCursor2()
+        public async void StartYtCursor2()
         {
             ReplayPrintRecType = ViewModel.SelectedRecordType;
             var isAnySpeed = false;
