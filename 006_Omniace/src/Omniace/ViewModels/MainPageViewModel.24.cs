@@ -278,21 +278,6 @@ namespace Omniace.ViewModels
 
 
 
-        /// <summary>
-        /// Gathers the full paths of the folder's top-level files (subfolders are not included) and
-        /// sends them to the fixed FTP folder on the recorder.
-        /// </summary>
-        private async Task GetFtpFolder( StorageFolder folderPath )
-        {
-            List<string> fStrings = new List<string>( );
-            DirectoryInfo di = new DirectoryInfo( folderPath.Path );
-            foreach ( var aFile in di.GetFiles( ).Select( f => f.FullName ).ToList( ) )
-            {
-                fStrings.Add( aFile );
-            }
-
-            await DisplayAllFiles( "ftp://192.168.3.7:50021/Main SSD/TEST/", fStrings );
-        }
 
 
     }

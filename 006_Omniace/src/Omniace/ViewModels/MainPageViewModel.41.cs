@@ -56,7 +56,7 @@ namespace Omniace.ViewModels
 
                     if (Convert.ToInt32(paramArray[methodNo]) == 0)
                     {
-                        while (viewModel.SampleDataSend.Status != SampleDataSendViewModel.SendStatus.Stop)
+                        while (viewModel.SampleDataSend.Status != (int)Omniace.Models.SampleDataSend.ConnStatus.PortClose)
                         {
                             if (cnt < 0) return (false, UICommandMode.NAK, UICommandErr.FailExe, "", methodNo);
                             cnt--;
@@ -65,7 +65,7 @@ namespace Omniace.ViewModels
                     }
                     else
                     {
-                        while (viewModel.SampleDataSend.Status == SampleDataSendViewModel.SendStatus.Stop)
+                        while (viewModel.SampleDataSend.Status == (int)Omniace.Models.SampleDataSend.ConnStatus.PortClose)
                         {
                             if (cnt < 0) return (false, UICommandMode.NAK, UICommandErr.FailExe, "", methodNo);
                             cnt--;

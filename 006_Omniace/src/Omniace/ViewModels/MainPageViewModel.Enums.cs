@@ -401,6 +401,13 @@ namespace Omniace.ViewModels
             KILO_SPS = Frequency,
         }
 
+        /// <summary>UI コマンドのメッセージを囲む制御文字 (STX で始まり ETX で終わる)</summary>
+        public enum AsciiEnum
+        {
+            Stx = 0x02,
+            Etx = 0x03,
+        }
+
         /// <summary>ダイアログで押されたボタン (DialogBoxOkCancelBtnClickEventArgs)</summary>
         public enum OkCancel
         {
