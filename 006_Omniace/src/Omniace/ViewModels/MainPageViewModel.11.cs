@@ -281,6 +281,10 @@ namespace Omniace.ViewModels
 
         #region ShutDownProc
 
+        /// <summary>終了処理に入ったら true (2 回目以降の ShutDownProc を素通りさせる)</summary>
+        bool ShutDownFlg;
+        readonly object LockObj_ShutDown = new object();
+
         public async Task ShutDownProc()
         {
             // The flag is tested and set under the lock, so only the first caller gets past this

@@ -636,11 +636,11 @@ namespace Omniace.ViewModels
                         {
                             if (printDataSpeedType == 0)
                             {
-                                viewModel.PrintDataSpeedTypeMonitor = PrintDataSpeedType.Off;
+                                viewModel.PrintDataSpeedTypeMonitor = PrintDataSpeedType.OFF;
                             }
                             else
                             {
-                                viewModel.PrintDataSpeedTypeMonitor = PrintDataSpeedType.On;
+                                viewModel.PrintDataSpeedTypeMonitor = PrintDataSpeedType.ON;
                             }
                         }
                     }

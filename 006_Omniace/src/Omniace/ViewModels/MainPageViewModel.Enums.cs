@@ -401,6 +401,12 @@ namespace Omniace.ViewModels
             KILO_SPS = Frequency,
         }
 
+        /// <summary>選択中の Div/Sec プリセットボタン (SetDivsecPresetBtnFromNo の番号、1 から)</summary>
+        public enum PenrecSelectBtn
+        {
+            ON_Div1 = 1,
+        }
+
         /// <summary>UI コマンドのメッセージを囲む制御文字 (STX で始まり ETX で終わる)</summary>
         public enum AsciiEnum
         {
