@@ -95,7 +95,7 @@ namespace Omniace.ViewModels
             {
                 SaiseiBtnChecked = true;
             }
-            UpdateRecordDataCount();
+            UpdateRecordData();
             CsvFileManage.UpdateCsvCount();
             PdfFileManage.UpdatePdfCount();
             MainControl.ComRACentral.WriteUIFParameter(Models.Constant.GBMStructure.GBMUIFParameter.CSVSize, (long)CsvOutput.GetCsvFileSizeForAfterRecord());

@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using Omniace.Models;
+using Omniace.Modules;
+using Omniace.UserControls;
+using Prism.Windows.Mvvm;
+using Windows.ApplicationModel.Core;
+using Windows.Foundation.Metadata;
+using Windows.Networking.Connectivity;
+using Windows.Networking.Sockets;
+using Windows.Storage;
+using Windows.UI.ViewManagement;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Controls.Primitives;
+using Windows.UI.Xaml.Media;
+using Windows.UI.Xaml.Shapes;
+
+namespace Omniace.ViewModels
+{
+    public partial class MainPageViewModel
+    {
+        // 記録データリストを取得
+        public async Task UpdateRecordDataCount()
+        {
+            int pageNo = SettingRecordViewModel.PageNo;
+            // A memory type that is not handled, or a USB device that is missing, gives null, and
+            // that takes the error path below.
+            StorageFolder sourceFolder = SettingRecordViewModel.MemoryType switch
+            {
+                SettingRecordViewModel.MemoryTypeEnum.Internal => await Controllers.Record.GetRecordDataSubFolder(),    // EMMCユーザ領域
+                SettingRecordViewModel.MemoryTypeEnum.USB1 => (await Record.GetExternalDevicesFolder(0))?.folderType1,  // 外部メモリのフォルダを取得
+                SettingRecordViewModel.MemoryTypeEnum.USB2 => (await Record.GetExternalDevicesFolder(1))?.folderType1,  // 外部メモリのフォルダを取得
+                _ => null,
+            };
+
+            // 記録データフォルダにアクセスできない場合
+            if (sourceFolder is null) 
+            {
+                // Both lists are cleared so that no stale entries from another medium stay on
+                // screen.
+                RecordDataList.Clear();
+                ThumbnailList.Clear();
+                FeedBackManager.Sound.PlayCancel();         // エラー音
+                WaitCursorControl(false);
+                return;
+            }
+
+            // 記録データリストを取得
+            (List<StorageFolder> recordDataList, _, _, _, _) = await GetRecordDataList(
+                sourceFolder: sourceFolder,
+                totalCount: 0,
+                readTotalCount: false,
+                pageNo: pageNo,
+                mainControl: MainControl
+                );
+
+            // GetRecordDataList always returns a list, so this branch is always taken and an empty
+            // page gives an empty list.
+            if (recordDataList is not null )
+            {
+                // サムネイルを記録データリストの順に設定
+                RecordDataList = recordDataList;
+            }
+            else
+            {
+                // 記録データフォルダの中にある記録データを設定
+                await Controllers.Record.ReadOrCreateFileList(RecordDataList, sourceFolder);
+            }
+            }
+    }
+}
