@@ -186,7 +186,7 @@ namespace Omniace.ViewModels
             // Record status is tested first. The print-key state is reported only when the
             // recorder is in none of the listed record states, so an active recording always wins
             // over printing.
-            if (MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Idle ||
+            if (MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Boot ||
                 MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Shutdown ||
                 MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Maintenance ||
                 MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.MainFPGAUnSupport ||
@@ -363,25 +363,6 @@ namespace Omniace.ViewModels
             return;
         }
 
-        public async Task GoToSaiseiFromKiroku(bool force)
-        {
-            //波形をすべて消去する
-            Sheet ActiveSheet = SheetSettingArrayReplay[MainControl.RA3100ForSaisei.RA3100Status.ActiveGUISheet];
-            // Only the waveforms on the active replay sheet are cleared.
-            for (int i = 0; i < ActiveSheet.ChannelCount; i++)
-            {
-                ActiveSheet.DisplayChannels[i].Clear();
-            }
-
-            // A high-temperature replay record triggers ZCal on the live unit before its files are
-            // deleted.
-            if (MainControl.RA3100ForSaisei.MemoryInfo.IsHighTemperatureRecord == true)
-            { 
-                await MainControl.RA3100.ZCal();
-            }
-
-            await MainControl.RA3100ForSaisei.MemoryInfo.DeleteRecorDataAndMemoryInfoFiles();
-        }
 
 
         public int GetAddingSheetNumber(int chType, bool SheetSelect)
@@ -1138,30 +1119,5 @@ namespace Omniace.ViewModels
             }
         }
 
-        #region [RA3100Event]
-
-        private async void RA3100Event_PrintKeyOffChanged(object sender, EventArgs e)
-        {
-            // The queued message is read before the view check, so it is taken even when the event
-            // is then ignored.
-            MainControl.QueueMessage.GetMessage(Constant.QueueMessage);
-            // A print-key release is ignored in search, replay, XY, FFT, send and print-test
-            // views.
-            if (MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewSearch ||
-                MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewSaisei ||
-                MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewXY ||
-                MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewFFTAmp ||
-                MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewFFTPhase ||
-                MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewSend2SSD ||
-                MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewSend2DM ||
-                MainControl.RA3100.RA3100Status.ViewStatus == Constant.ViewStatus.viewPrintBoardPrintTest)
-            {
-                return;
-            }
-
-            // Commands that override after online access (Also commands with ExSigIF enabled)
-            await MainControl.RA3100SubProc.ConMenuCmdReceive();
-        }
-        #endregion
     }
 }
