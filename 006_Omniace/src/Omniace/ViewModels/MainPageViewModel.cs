@@ -1809,6 +1809,8 @@ namespace Omniace.ViewModels
 
         bool StopUpdateRecordDataInfos;
 
+        /// <summary>記録データ一覧の更新中 (一覧の画面も読む)</summary>
+        public bool updatingRecordDataInfos;
         bool WaitingUpdateRecordDataInfos;
 
         /// <summary>
