@@ -179,7 +179,7 @@ namespace Omniace.ViewModels
             CheckSaiseiDisableFlag = true;
             try
             {
-                if (await CheckSaiseiDataChanged())
+                if (await LoadSaiseiRA3100FromCompAsync())
                 {
                     UctlDialogBox dialogBox = null;
                     // The dialog and its button texts are created on the UI thread. The dialog is
