@@ -342,7 +342,7 @@ namespace Omniace.ViewModels {
         } else {
           // Pending replay changes are written back before export, so the CSV reflects the data
           // currently shown.
-          if (await MainViewModel.CheckSaiseiDataChanged()) {
+          if (await MainViewModel.LoadSaiseiRA3100FromCompAsync()) {
             await MainViewModel.OverwriteSaisei();
           }
 
