@@ -287,7 +287,7 @@ namespace Omniace.ViewModels
                 if ((SelectedRecordType == RecordType.SSD) &&
                     (InputDataType == MainPageViewModel.DataType.Normal) &&
                     (DisplaySearchControl == false) &&
-                    (MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.Normal))
+                    (MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD))
                 {
                     XyBtnIsEnabled = true;
                     FftBtnIsEnabled = true;
