@@ -306,7 +306,7 @@ namespace Omniace.Models
                                             // This catch and the other bare catch blocks behave
                                             // the same as catch (Exception). Any failure of the
                                             // setter becomes NAK/FailExe.
-                                            await MainPageViewModel.UICommandThumbnailSetting(paraS35);
+                                            await MainPageViewModel.UIFThumbnailTask(paraS35);
                                         }
                                         catch
                                         {
@@ -468,7 +468,7 @@ namespace Omniace.Models
                                     {
                                         try
                                         {
-                                            await MainPageViewModel.FFT.UICommandSetting(paraS42);
+                                            await MainPageViewModel.FFT.GetSamplingDataMonitor(paraS42);
                                         }
                                         catch
                                         {
@@ -603,7 +603,7 @@ namespace Omniace.Models
                                     {
                                         try
                                         {
-                                            await MainPageViewModel.UICommandControlMode(paraS48, MainPageViewModel, Dispatcher);
+                                            await MainPageViewModel.UIFCommandControlModeTask(paraS48, MainPageViewModel);
                                         }
                                         catch (Exception)
                                         {
