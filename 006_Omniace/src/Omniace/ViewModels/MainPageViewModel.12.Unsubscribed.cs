@@ -76,5 +76,16 @@ namespace Omniace.ViewModels
             await MainControl.RA3100SubProc.ConMenuCmdReceive();
         }
         #endregion
+            public async Task ResetPaperRemaining()
+        {
+            // Every paper-remaining counter is zeroed locally before the device reset command is
+            // sent.
+            MainControl.PaperRemaining = 0;
+            MainControl.PaperMonitorRemaining = 0;
+            MainControl.PaperMonitoringTime = TimeSpan.Zero;
+            MainControl.RA3100.RA3100RecordParameter.RecordData.PaperRemaining = 0;
+            // The device status returned by the command is not checked here.
+            int OutputStatus = await MainControl.RA3100.ExecuteProc(RA3100Receive.CommandReceive.cResetPaperRemaining, false);
+        }
     }
 }

@@ -1047,26 +1047,17 @@ namespace Omniace.ViewModels
         {
             string Message = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ResetPaperRemainingConfirmation");
             bool isOK = false;
-            isOK = await UctlMessageDialogBox.OpenDialog(Message, "",
-                    UctlMessageDialogBox.enRMessageDialogMode.OK_CANCEL);
+            using (UctlDialogBox dialog = new UctlDialogBox(this))
+            {
+                isOK = await dialog.ShowDialogAsync(Message, "", UctlDialogBox.Buttons.OKCancel, false) == UctlDialogBox.DialogResult.OK;
+            }
             // The reset runs only after the user confirms with OK.
             if (isOK)
             {
-                await ResetPaperRemaining();
+                await ResetPaperRemainingAsync();
             }
         }
 
-        public async Task ResetPaperRemaining()
-        {
-            // Every paper-remaining counter is zeroed locally before the device reset command is
-            // sent.
-            MainControl.PaperRemaining = 0;
-            MainControl.PaperMonitorRemaining = 0;
-            MainControl.PaperMonitoringTime = TimeSpan.Zero;
-            MainControl.RA3100.RA3100RecordParameter.RecordData.PaperRemaining = 0;
-            // The device status returned by the command is not checked here.
-            int OutputStatus = await MainControl.RA3100.ExecuteProc(RA3100Receive.CommandReceive.cResetPaperRemaining, false);
-        }
 
         #endregion
 

@@ -185,7 +185,7 @@ namespace Omniace.ViewModels
                 }
             });
 
-            await viewModel.ResetPaperRemaining();
+            await viewModel.ResetPaperRemainingAsync();
         }
 
         /// <summary>
