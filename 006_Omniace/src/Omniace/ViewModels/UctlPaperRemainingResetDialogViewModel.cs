@@ -156,7 +156,7 @@ namespace Omniace.ViewModels
         private async System.Threading.Tasks.Task ResetPaperLength()
         {
             // 紙残量をリセット
-            await mainVM.ResetPaperRemaining();
+            await mainVM.ResetPaperRemainingAsync();
         }
     }
 }
