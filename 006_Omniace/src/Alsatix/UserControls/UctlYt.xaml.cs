@@ -412,9 +412,9 @@ namespace Omniace.UserControls
                 if (ViewModel.MainControl.RA3100.RA3100RecordParameter.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window) &&
                     ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.RecordActive != 0)
                 {
-                    // Above the Tus200 setting e.Point is used as it is; at or below it the point
+                    // Above the S500kHz (200us/div) setting e.Point is used as it is; at or below it the point
                     // is taken relative to CursorManagerMonitor.MinSamplePos.
-                    if((int)ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value > (int)SamplingTime.SamplingTimeSelect.Tus200)
+                    if((int)ViewModel.MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value > (int)SamplingTime.SamplingTimeSelect.S500kHz)
                     {
                         startPoint = e.Point;
                     }
@@ -522,9 +522,9 @@ namespace Omniace.UserControls
             });
             recStopNum = ViewModel.MainControl.RA3100.RA3100Status.NumberOfRecordStop;
 
-            // The end flag is set here for any mode other than REC, while the two handlers below
-            // set it only in MON.
-            if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus != ControlModeItemEnum.REC)
+            // The end flag is set here for any mode other than MFG (production), while the two
+            // handlers below set it only in RandD.
+            if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus != ControlModeItemEnum.MFG)
             {
                 recordEndFlg = true;
             }
@@ -532,7 +532,7 @@ namespace Omniace.UserControls
 
         private void RA3100Status_RecordEndEvent(object sender, RA3100Status.RecordClosingEventArgs e)
         {
-            if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == ControlModeItemEnum.MON)
+            if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == ControlModeItemEnum.RandD)
             {
                 recordEndFlg = true;
             }
@@ -540,7 +540,7 @@ namespace Omniace.UserControls
 
         private void RA3100Status_RecordClosingEvent(object sender, RA3100Status.RecordClosingEventArgs e)
         {
-            if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == ControlModeItemEnum.MON)
+            if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == ControlModeItemEnum.RandD)
             {
                 recordEndFlg = true;
             }

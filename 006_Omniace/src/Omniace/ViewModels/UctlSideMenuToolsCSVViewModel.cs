@@ -343,7 +343,7 @@ namespace Omniace.ViewModels {
           // Pending replay changes are written back before export, so the CSV reflects the data
           // currently shown.
           if (await MainViewModel.LoadSaiseiRA3100FromCompAsync()) {
-            await MainViewModel.OverwriteSaisei();
+            await MainViewModel.SaveGUISettingFiles(0);
           }
 
           // The token source is handed to the dialog so the dialog can cancel the export. It is
