@@ -41,12 +41,12 @@ namespace Omniace.ViewModels
             {
                 // 上書き確認
                 MessageDialog dlg = new MessageDialog("Verify Overwrite", "Welbetor Omniace Web Application");
-                // Choosing Yes runs OverwriteSaiseiCommand. The dialog itself writes nothing, so
+                // Choosing Yes runs SaveGUISettingFiles. The dialog itself writes nothing, so
                 // all saving depends on that command.
                 dlg.Commands.Add(new UICommand("Yes", yesButton =>
                 {
                     // 上書きして閉じる
-                    this.OverwriteSaiseiCommand.Execute();
+                    _ = SaveGUISettingFiles(0);
                 }));
                 // No has an empty handler, so declining leaves both the saved files and the
                 // in-memory settings as they are.
