@@ -287,7 +287,7 @@ namespace Omniace.ViewModels
         /// Each settings file is saved in its own try so one failing save does not stop the rest;
         /// failures are silently ignored, so a partial set of files can result.
         /// </summary>
-        private async Task SaveForRyakuteki()
+        public async Task SaveForRyakuteki()
         {
             try
             {

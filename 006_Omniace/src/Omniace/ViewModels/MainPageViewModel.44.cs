@@ -191,7 +191,7 @@ namespace Omniace.ViewModels
 
         public static async Task ThreadSaveFileToSettingFolder(MainPageViewModel viewModel)
         {
-            await viewModel.SaveFileToSettingFolder();
+            await viewModel.SaveForRyakuteki();
         }
     }
 }
