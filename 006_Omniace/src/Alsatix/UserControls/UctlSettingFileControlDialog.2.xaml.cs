@@ -141,7 +141,7 @@ namespace Omniace.UserControls
 
         public async Task SetReportFolder(bool DetailedReport)
         {
-            await MainViewModel.SaveFileToSettingFolder();
+            await MainViewModel.SaveForRyakuteki();
             string power = "0";
             if(DetailedReport) power = "1";
 
