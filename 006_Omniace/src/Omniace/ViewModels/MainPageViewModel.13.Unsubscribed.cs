@@ -70,5 +70,67 @@ namespace Omniace.ViewModels
                 await Controllers.Record.ReadOrCreateFileList(RecordDataList, sourceFolder);
             }
             }
+            public async Task ShowPrintPreviewDialog()
+        {
+            if (GUIDisplayState != GUIDisplayStateEnum.Replay)
+            {
+                if (!RA.Model.IsEnablePrint)
+                {
+                    // 印字機能だめ
+                    if (RA.Model.IsMounted)
+                    {
+                        // 印字機能故障
+                        await ShowErrorMessageAsync("Common_PringErr");
+                    }
+                    // 印字機能なし
+
+                }
+                else if (ChBtnChecked && ScaleBtnChecked)
+                {
+                    //モニタ画面 Ch、など
+                    var dlg = new Windows.UI.Xaml.Controls.SplitView();
+
+                    // Utility
+                    var utility = new Utility();
+                    string todayTime = utility.ToDayTime();
+
+                    // 記録紙なし確認
+                    int ret = await MainControl.BuiltInPrinter.PrintSheetExistCommandAsync();
+                    // Anything other than SheetExist, including communication errors, is shown
+                    // through the same error message call.
+                    if (ret != (int)RAPrinter.CommandReturn.SheetExist)
+                    {
+                        await ShowErrorMessageAsync(ret);
+                    }
+                    else
+                    {
+                        // サムネイル画像生成
+                        await DispatcherTask.Begin(() =>
+                        {
+                            dlg.Content = new PrintPreview(ContentFrame, MainPage.Current.ContentDialog, "Monitor",
+                                todayTime, MainPage.Current.thumbnail_area, MainPage.Current.WaveSurface, new AnnotationInfo());
+                        });
+                    }
+                }
+                else
+                {
+                    // サムネイル画像生成
+                    if (UIElementToImage.BackgroundColor == null)
+                    {
+                        return;
+                    }
+
+                    // サムネイル作成
+                    FrameworkElement fe = UIElementToImage.Create(RootPanel);
+
+                    // 白背景にする
+                    DispatcherTask.Begin(() =>
+                    {
+                        UIElementToImage.BackgroundColor = ((SolidColorBrush)Resources["White"]).Color;
+                    });
+                }
+            }
+        }
+
     }
 }
