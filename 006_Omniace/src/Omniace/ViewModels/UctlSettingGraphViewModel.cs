@@ -422,7 +422,7 @@ namespace Omniace.ViewModels
         public async void PrintPreviewBtn_Click(object sender, RoutedEventArgs e)
         {
             // MainPageに印刷プレビュー表示要求を送る
-            await MainViewModel.ShowPrintPreviewDialog();
+            await MainViewModel.PrintPreviewDialog();
         }
 
         // 初期化
