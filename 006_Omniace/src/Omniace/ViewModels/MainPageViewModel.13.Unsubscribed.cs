@@ -132,5 +132,12 @@ namespace Omniace.ViewModels
             }
         }
 
+            public async Task ShowDialogAsyncAutoDeleteActive()
+        {
+            var vm = new UctlUnitConfiguration(MainControl.RA3100);
+            vm.Initialize(this);
+            AddControl(vm);
+        }
+
     }
 }

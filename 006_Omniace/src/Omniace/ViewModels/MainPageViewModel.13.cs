@@ -804,11 +804,12 @@ namespace Omniace.ViewModels
             }
         }
 
+        /// <summary>
+        /// 自動削除が有効になったら警告ダイアログを出す (BackGroundSearch が 2 秒まで状態を待って表示する)。
+        /// </summary>
         public async Task ShowDialogAsyncAutoDeleteActive()
         {
-            var vm = new UctlUnitConfiguration(MainControl.RA3100);
-            vm.Initialize(this);
-            AddControl(vm);
+            await BackGroundSearch();
         }
 
         public static (Models.ComRACentral.UICommandMode, Models.ComRACentral.UICommandErr, string, int) UIGetCommandAnnotationTextSetting(string[] paramArray, RA3100Structure rA3100, MainPageViewModel viewModel)
