@@ -281,6 +281,10 @@ namespace Omniace.ViewModels
 
         #region ShutDownProc
 
+        /// <summary>終了処理に入ったら true (2 回目以降の ShutDownProc を素通りさせる)</summary>
+        bool ShutDownFlg;
+        readonly object LockObj_ShutDown = new object();
+
         public async Task ShutDownProc()
         {
             // The flag is tested and set under the lock, so only the first caller gets past this
@@ -290,87 +294,6 @@ namespace Omniace.ViewModels
                 if (ShutDownFlg == true)
                     return;
                 ShutDownFlg = true;
-            }
-        }
-        #endregion
-
-        #region SaveFileToSettingFolder
-
-        public async Task SaveFileToSettingFolder()
-        {
-            if (SheetAutoSaveEnableFlag == true)
-            {
-                bool bUSBLost = false;
-                
-                //シート
-                if (SheetSetting.SettingChangeChecked)
-                {
-                    // The sheet is not saved while CheckCommunicationStatus returns true.
-                    // SettingChangeChecked stays set in that case, so a later call tries again.
-                    if (MainControl.CheckCommunicationStatus())
-                    {
-                        bUSBLost = true;
-                    }
-                    else
-                    {
-                        //シートが変更されていたら
-                        await SheetSetting.SaveSheetSettingAsync();
-                        // The change flag is cleared only after the save has been awaited.
-                        SheetSetting.SettingChangeChecked = false;
-                    }
-                }
-
-                //ビュー
-                if (GlobalViewerSetting.SettingChangeChecked)
-                {
-                    //ディスプレイ設定ファイルを書き込みます
-                    await SaveGUISettingDisplayFile(setting_folder);
-
-                    // The viewer change flag is cleared only once the display file has been
-                    // written.
-                    GlobalViewerSetting.SettingChangeChecked = false;
-                }
-
-                //その他
-                if (GlobalUnitSetting.SettingChangeChecked)
-                {
-                    //その他設定１ファイルを書き込みます
-                    await SaveGUISettingOtherFile(setting_folder, 0);
-                }
-
-                //通信設定
-                if (GlobalCommunicationSetting.SettingChangeChecked)
-                {
-                    // The communication settings follow the same rule as the sheet: nothing is
-                    // written while CheckCommunicationStatus returns true.
-                    if (MainControl.CheckCommunicationStatus())
-                    {
-                        bUSBLost = true;
-                    }
-                    else
-                    {
-                        //通信設定ファイルを書き込みます
-                        await SaveGUISettingCommunicationFile(setting_folder);
-                    }
-                }
-
-                // A single message is shown even when both the sheet and the communication
-                // settings were skipped.
-                if (bUSBLost == true)
-                {
-                    // If the communication settings are still pending, the localized error is
-                    // shown. Otherwise only the sheet was skipped, and a warning is shown.
-                    if (GlobalCommunicationSetting.SettingChangeChecked == true)
-                    {
-                        Message.Enqueue(MessageGenerator.GenerateMessageErr(
-                            ResourceLoader.GetForViewIndependentUse().GetString("WCD0397")));
-                    }
-                    else
-                    {
-                        Message.Enqueue(MessageGenerator.GenerateMessageWar("設定ファイルに保存されませんでした。"
-                            + "\r\n通信を終了した後に変更を適用してください。"));
-                    }
-                }
             }
         }
         #endregion

@@ -101,7 +101,7 @@ namespace Omniace.ViewModels
             {
                 SaiseiBtnChecked = true;
             }
-            UpdateRecordDataCount();
+            UpdateRecordData();
             CsvFileManage.UpdateCsvCount();
             PdfFileManage.UpdatePdfCount();
             MainControl.ComRACentral.WriteUIFParameter(Models.Constant.GBMStructure.GBMUIFParameter.CSVSize, (long)CsvOutput.GetCsvFileSizeForAfterRecord());
@@ -144,6 +144,10 @@ namespace Omniace.ViewModels
 
             InitializeTriggerSetting();
             MainControl.RA3100.RA3100Event.PowerKeyChanged += RA3100Event_PowerKeyChanged;
+            MainControl.RA3100.RA3100Event.ExtPrintStart += SetPrintStartState;
+            MainControl.RA3100.RA3100Event.ExtPrintStop += SetPrintState;
+            MainControl.RA3100.RA3100Event.ExtFeedChanged += SetFeedStatus;
+            MainControl.RA3100.RA3100Event.OverRangeChanged += SetOverRange;
             TrigSyncBtnChecked = MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.MonitorTriggerSyncActive;
             ZeroCancel.Initialize(this, MainControl, Dispatcher);
             TEDSReading.Initialize(this, Dispatcher);

@@ -21,7 +21,6 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Media.Imaging;
-using static Omniace.ViewModels.PopupEventData;
 #if _UWP
 using Windows.Devices.SerialCommunication;
 using Windows.Storage.Streams;
@@ -57,7 +56,7 @@ namespace Omniace.ViewModels
 
                     if (Convert.ToInt32(paramArray[methodNo]) == 0)
                     {
-                        while (viewModel.SampleDataSend.Status != SampleDataSendViewModel.SendStatus.Stop)
+                        while (viewModel.SampleDataSend.Status != (int)Omniace.Models.SampleDataSend.ConnStatus.PortClose)
                         {
                             if (cnt < 0) return (false, UICommandMode.NAK, UICommandErr.FailExe, "", methodNo);
                             cnt--;
@@ -66,7 +65,7 @@ namespace Omniace.ViewModels
                     }
                     else
                     {
-                        while (viewModel.SampleDataSend.Status == SampleDataSendViewModel.SendStatus.Stop)
+                        while (viewModel.SampleDataSend.Status == (int)Omniace.Models.SampleDataSend.ConnStatus.PortClose)
                         {
                             if (cnt < 0) return (false, UICommandMode.NAK, UICommandErr.FailExe, "", methodNo);
                             cnt--;
@@ -186,7 +185,7 @@ namespace Omniace.ViewModels
                 }
             });
 
-            await viewModel.ResetPaperRemaining();
+            await viewModel.ResetPaperRemainingAsync();
         }
 
         /// <summary>
