@@ -17,16 +17,6 @@ namespace Omniace.ViewModels
 {
     public partial class MainPageViewModel : Prism.Windows.Mvvm.ViewModelBase
     {
-        private async void YtCursorModeChange(object sender)
-        {
-            // Monitor and replay cursor managers advance together so both views stay in the same
-            // cursor mode before the image is refreshed.
-            await YtCursorManagerMonitor.TransitMode();
-            await YtCursorManagerReplay.TransitMode();
-
-            SetYtCursorModeImage();
-        }
-
         public async void InputDataTypeChange(object sender)
         {
             // Pressing the already-active type does not toggle it off: the button is forced back
@@ -62,6 +52,19 @@ namespace Omniace.ViewModels
             else
             {
                 (sender as Windows.UI.Xaml.Controls.Primitives.ToggleButton).IsChecked = true;
+            }
+        }
+
+        /// <summary>
+        /// 入力データ種別 (通常 / P-P) を機器へ送る (S03 の 4 番目 = SSD 記録のデータ種別)。
+        /// 拒否 (NAK) されたときは機器から設定を読み直して画面を戻す。
+        /// </summary>
+        private async Task SendCmdDataTypeChange()
+        {
+            var cmdResult = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S03, ",,," + (int)InputDataType);
+            if (cmdResult.Ret == ComRACentral.CmdResult.Result.NAK)
+            {
+                UpdateParameterFromGBM();
             }
         }
 
@@ -284,7 +287,7 @@ namespace Omniace.ViewModels
         /// Each settings file is saved in its own try so one failing save does not stop the rest;
         /// failures are silently ignored, so a partial set of files can result.
         /// </summary>
-        private async Task SaveForRyakuteki()
+        public async Task SaveForRyakuteki()
         {
             try
             {

@@ -40,6 +40,12 @@ namespace Omniace.ViewModels
             ErrorCheckLoopTimer = new Timer();
             PrintKeyLongClickCheckTimer = new Timer();
             StorageRemainingUpdateTimer = new Timer(1000d);
+            // The record-data pre-read timers: RecordPreProc starts them for a new recording and
+            // each pass stops and re-arms its own timer.
+            PrinterRecordDataPreReadTimer = new Timer();
+            PrinterRecordDataPreReadTimer.Elapsed += (sender, e) => PrinterRecordDataPreRead();
+            SSDRecordDataPreReadTimer = new Timer();
+            SSDRecordDataPreReadTimer.Elapsed += SSDRecordDataPreReadTimer_Tick;
 
             MainControl = new MainControl();
             MainControl.FinishedInitialization += MainControl_FinishedInitialization;
@@ -95,7 +101,7 @@ namespace Omniace.ViewModels
             {
                 SaiseiBtnChecked = true;
             }
-            UpdateRecordDataCount();
+            UpdateRecordData();
             CsvFileManage.UpdateCsvCount();
             PdfFileManage.UpdatePdfCount();
             MainControl.ComRACentral.WriteUIFParameter(Models.Constant.GBMStructure.GBMUIFParameter.CSVSize, (long)CsvOutput.GetCsvFileSizeForAfterRecord());
@@ -138,6 +144,10 @@ namespace Omniace.ViewModels
 
             InitializeTriggerSetting();
             MainControl.RA3100.RA3100Event.PowerKeyChanged += RA3100Event_PowerKeyChanged;
+            MainControl.RA3100.RA3100Event.ExtPrintStart += SetPrintStartState;
+            MainControl.RA3100.RA3100Event.ExtPrintStop += SetPrintState;
+            MainControl.RA3100.RA3100Event.ExtFeedChanged += SetFeedStatus;
+            MainControl.RA3100.RA3100Event.OverRangeChanged += SetOverRange;
             TrigSyncBtnChecked = MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.MonitorTriggerSyncActive;
             ZeroCancel.Initialize(this, MainControl, Dispatcher);
             TEDSReading.Initialize(this, Dispatcher);

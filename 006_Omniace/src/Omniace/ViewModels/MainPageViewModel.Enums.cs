@@ -400,5 +400,35 @@ namespace Omniace.ViewModels
 
             KILO_SPS = Frequency,
         }
+
+        /// <summary>選択中の Div/Sec プリセットボタン (SetDivsecPresetBtnFromNo の番号、1 から)</summary>
+        public enum PenrecSelectBtn
+        {
+            ON_Div1 = 1,
+        }
+
+        /// <summary>UI コマンドのメッセージを囲む制御文字 (STX で始まり ETX で終わる)</summary>
+        public enum AsciiEnum
+        {
+            Stx = 0x02,
+            Etx = 0x03,
+        }
+
+        /// <summary>ダイアログで押されたボタン (DialogBoxOkCancelBtnClickEventArgs)</summary>
+        public enum OkCancel
+        {
+            OK,
+            Cancel,
+        }
+
+        /// <summary>
+        /// UI コマンドで受けたデータ形式変更の対象 (メモリ、SSD、プリンタ)。true の記録先が変更される。
+        /// </summary>
+        public class DMADataFormatChangedStatus
+        {
+            public bool Memory { get; set; }
+            public bool SSD { get; set; }
+            public bool Printer { get; set; }
+        }
     }
 }

@@ -1252,7 +1252,6 @@ namespace Omniace.ViewModels
 
         TriggerModeEnum _LogicTriggerMode;
 
-        TriggerSlotTypeEnum _TriggerSlotType;
         #endregion
 
         #region Tools
@@ -1385,6 +1384,7 @@ namespace Omniace.ViewModels
 		UctlSettingPrintDet.enPrintSelect _MediaCopyPrintSelect;
 
         public EventAggregator FTPListUpdateEvent;
+        public EventAggregator MediaModeToInitializeEvent = new EventAggregator();
 
         #region FTPList更新状態
         Visibility _ListUpdateVisibility;
