@@ -250,20 +250,5 @@ namespace Omniace.ViewModels
                     break;
             }
         }
-
-        public async Task RA3100Status_RecordStadbyEvent(object sender, EventArgs e)
-        {
-            MainControl.SettingPrinterChannel = false;
-            MainControl.SettingSsdChannel = false;
-
-            switch (MeasureState)
-            {
-                case MeasureStateEnum.Record:
-                    await this.UpdateMainValue();
-                    break;
-                default:
-                    break;
-            }
-        }
     }
 }

@@ -823,6 +823,21 @@ namespace Omniace.ViewModels
             }
         }
 
+        public async Task RA3100Status_RecordStadbyEvent(object sender, EventArgs e)
+        {
+            MainControl.SettingPrinterChannel = false;
+            MainControl.SettingSsdChannel = false;
+
+            switch (MeasureState)
+            {
+                case MeasureStateEnum.Record:
+                    await this.UpdateMainValue();
+                    break;
+                default:
+                    break;
+            }
+        }
+
         private void UpdateGUIDisplayState()
         {
             // 状態遷移に伴い、UI表示モードを更新
