@@ -17,6 +17,8 @@ namespace Microsoft.Graphics.Canvas.Text
 
     public enum CanvasTextDirection { TopToBottomThenRightToLeft = 4 }
 
+    public enum CanvasTextTrimmingGranularity { Character = 1 }
+
     public sealed class CanvasTextFormat : IDisposable
     {
         public string FontFamily { get; set; } = "Segoe UI";
@@ -28,6 +30,7 @@ namespace Microsoft.Graphics.Canvas.Text
         public CanvasVerticalAlignment VerticalAlignment { get; set; }
         public CanvasWordWrapping WordWrapping { get; set; }
         public CanvasTextDirection Direction { get; set; }
+        public CanvasTextTrimmingGranularity TrimmingGranularity { get; set; }
 
         public static string[] GetSystemFontFamilies() => Array.Empty<string>();
 
