@@ -256,6 +256,11 @@ namespace Omniace.Models
 
         }
 
+        /// <summary>
+        /// Number of presets (PresetEnum.Normal .. PresetEnum.Custom).
+        /// </summary>
+        public const int MaxPresetMode = (int)PresetEnum.Custom + 1;
+
         public enum ControlModeEnum
         {
             [Description("R&D")] RandD,
