@@ -136,7 +136,7 @@ namespace Omniace.UserControls
                     }
                 }
                 //拒否状態
-                if (rA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.GUI)
+                if (rA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD)
                 {
                     ViewModel.ItemIsEnabled[presetIndex] = true;
                 }
@@ -340,12 +340,12 @@ namespace Omniace.UserControls
             // Any other control mode rebuilds nothing but still sends the parameters below.
             switch (controlMode)
             {
-                case RA3100RecordParameter.ControlModeEnum.Remote:
-                    // Remote mode rebuilds the presets and shows the selected one in red while the
-                    // waiting flag is on.
-                    CreatePresetItem(MainViewModel.RA3100Status.RecordParameter, MainViewModel.RA3100Status.MultiStatus.RecordControl.WaitingFlag.IsOn());//文字作成
+                case RA3100RecordParameter.ControlModeEnum.MFG:
+                    // MFG mode rebuilds the presets and shows the selected one in red while the
+                    // device reports a record-mode start error.
+                    CreatePresetItem(MainViewModel.MainControl.RA3100.RA3100RecordParameter, MainViewModel.MainControl.RA3100.RA3100Status.RecordStartErrorStatsu.RecordMode);//文字作成
                     break;
-                case RA3100RecordParameter.ControlModeEnum.GUI:
+                case RA3100RecordParameter.ControlModeEnum.RandD:
                     // Enables all presets before CreatePresetItem runs. ItemIsEnabled must already
                     // hold at least MaxPresetMode entries, or this indexer throws.
                     for (int i = 0; i < RA3100RecordParameter.MaxPresetMode; i++)
@@ -354,7 +354,7 @@ namespace Omniace.UserControls
                     }
                     // Unlocks the settings first, then rebuilds the list with no error state.
                     MainViewModel.UnlockSetting();
-                    CreatePresetItem(MainViewModel.RA3100Status.RecordParameter, false);
+                    CreatePresetItem(MainViewModel.MainControl.RA3100.RA3100RecordParameter, false);
                     if (ViewModel != null)
                     {
                         // The range check keeps the cast to PresetEnum inside the valid presets.
