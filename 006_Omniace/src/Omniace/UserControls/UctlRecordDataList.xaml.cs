@@ -435,7 +435,7 @@ namespace Omniace.UserControls
 			if ("MediaCopyMode" == e.PropertyName)
 			{
 				// メディア取り込み→レコードデータリストに戻ってきたとき
-				if (MainViewModel.MediaCopyMode == Constant.MediaCopyMode.Copied)
+				if (MainViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.None)
 				{
 					// Writing the backing field directly resets to the first page without going
 					// through NextPage. Clearing the list and scroll offset leaves the
@@ -756,7 +756,7 @@ namespace Omniace.UserControls
 			// checkboxes are shown and at column 0 otherwise.
 			if (CheckBoxColVisibility == Visibility.Visible)
 			{
-				i = (int)Constant.SDFileColumns.RecordDataName;
+				i = 1; // the name column, right of the checkbox column (as in ChangeBackgroundColor)
 			}
 			else
 			{
@@ -773,7 +773,7 @@ namespace Omniace.UserControls
 					// selection itself is always cleared afterwards.
 					if (selectedIndex < rowCells.Count)
 					{
-						((TextBlock)rowCells[selectedIndex][j].Children[(int)Constant.SDFileColumnParts.DataText]).Foreground = new SolidColorBrush(Color.FromArgb(255, 153, 226, 255));
+						((TextBlock)rowCells[selectedIndex][j].Children[1]).Foreground = new SolidColorBrush(Color.FromArgb(255, 153, 226, 255));
 						rowCells[selectedIndex][j].Background = new SolidColorBrush(Color.FromArgb(0, 41, 151, 195));
 					}
 
