@@ -93,6 +93,16 @@ namespace Omniace.Models
         public string Slot9ModuleVersion { get; set; }
 
         public int UpdateCount { get; set; }
+
+        // List columns of the record data list (UctlRecordDataList.xaml; set by its CatRecordData/CatMediaData,
+        // Comment edited in its popup and written back by RecordDataSave).
+        private string _Saved, _SavedPath, _Edit, _Call, _Trigger, _Comment;
+        public string Saved { get => _Saved; set => SetProperty(ref _Saved, value); }
+        public string SavedPath { get => _SavedPath; set => SetProperty(ref _SavedPath, value); }
+        public string Edit { get => _Edit; set => SetProperty(ref _Edit, value); }
+        public string Call { get => _Call; set => SetProperty(ref _Call, value); }
+        public string Trigger { get => _Trigger; set => SetProperty(ref _Trigger, value); }
+        public string Comment { get => _Comment; set => SetProperty(ref _Comment, value); }
         #endregion
 
         #region structure and function
