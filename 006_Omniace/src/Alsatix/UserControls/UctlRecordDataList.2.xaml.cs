@@ -121,7 +121,7 @@ namespace Omniace.UserControls
                 // Only the first checked row is used, even when several rows or the select-all box
                 // are checked.
                 RecordDataInfo selRdi =
-                    this.RecordDataInfos.FirstOrDefault(o => o.Checked);
+                    this.RecordDataInfos.FirstOrDefault(o => o.Checked) as RecordDataInfo;
 
                 if (selRdi != null)
                 {
@@ -159,7 +159,7 @@ namespace Omniace.UserControls
             if (this.RecordDataInfos.Count > 0)
             {
                 RecordDataInfo selRdi =
-                    this.RecordDataInfos.FirstOrDefault(o => o.Checked);
+                    this.RecordDataInfos.FirstOrDefault(o => o.Checked) as RecordDataInfo;
 
                 if (selRdi != null)
                 {
@@ -233,7 +233,7 @@ namespace Omniace.UserControls
         {
             // Only the first checked record row is packed, even when several are checked.
             RecordDataInfo selRisFirstOrDefault =
-                this.RecordDataInfos.FirstOrDefault(o => o.Checked);
+                this.RecordDataInfos.FirstOrDefault(o => o.Checked) as RecordDataInfo;
 
             if (selRisFirstOrDefault != null)
             {
@@ -267,7 +267,7 @@ namespace Omniace.UserControls
             if (this.MediaRecordDataInfos.Count > 0)
             {
                 RecordDataInfo selRisFirstOrDefault =
-                    this.MediaRecordDataInfos.FirstOrDefault(o => o.Checked);
+                    this.MediaRecordDataInfos.FirstOrDefault(o => o.Checked) as RecordDataInfo;
 
                 if (selRisFirstOrDefault != null)
                 {
@@ -305,7 +305,7 @@ namespace Omniace.UserControls
                 if (this.MediaRecordDataInfos.Count > 0)
                 {
                     RecordDataInfo selRisFirstOrDefault =
-                        this.MediaRecordDataInfos.FirstOrDefault(o => o.Checked);
+                        this.MediaRecordDataInfos.FirstOrDefault(o => o.Checked) as RecordDataInfo;
 
                     if (selRisFirstOrDefault != null)
                     {
