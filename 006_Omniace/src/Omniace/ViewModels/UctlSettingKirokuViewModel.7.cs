@@ -255,7 +255,7 @@ namespace Omniace.ViewModels
             UctlChSettingSelectItem.Result result;
             using (var ctl = new UctlChSettingSelectItem(ViewModel))
             {
-                result = await ctl.ShowSelectPresetPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("RecordMode_"), RA3100.RA3100RecordParameter, RA3100.RA3100Status.RecordStartErrorStatsu.RecordMode);
+                result = await ctl.OpenPreset(ResourceLoader.GetForViewIndependentUse().GetString("RecordMode_"), RA3100.RA3100RecordParameter, RA3100.RA3100Status.RecordStartErrorStatsu.RecordMode);
             }
 
             if (result.ResultType != UctlChSettingSelectItem.Result.ResultTypeEnum.OK) return;
