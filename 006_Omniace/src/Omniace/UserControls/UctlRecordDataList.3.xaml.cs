@@ -165,5 +165,23 @@ namespace Omniace.UserControls
             }
             return rdlist;
         }
+        private async void OnStartUpdateList()
+        {
+            StartUpdateList?.Invoke(this, new EventArgs());
+            UpdateEnabledPageBtn();
+            MaskVisibility = Visibility.Visible;
+            MainViewModel.ListUpdateEnable = false;
+            // A new progress dialog is created over Mask for each update. Any earlier instance is
+            // replaced.
+            mdb = new UctlMessageDialogBox();
+            mdb.Initialize(MainViewModel);
+            mdb.OpenDialogCustom(
+                Mask,
+                ResourceLoader.GetForViewIndependentUse().GetString("RecordDataList"),
+                ResourceLoader.GetForViewIndependentUse().GetString("Updating"),
+                false,
+                UctlMessageDialogBox.enRMessageDialogMode.ProgressRing
+            );
+        }
     }
 }

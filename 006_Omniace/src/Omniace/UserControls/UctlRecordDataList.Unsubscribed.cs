@@ -33,6 +33,8 @@ namespace Omniace.UserControls
 	// .2), UpdateFTPMediaList (was OpenMessageDialogBox, .3), GetAllMediaList (was
 	// GetMoveDestinationLists, .3). These copies use an FTP client and members this program does
 	// not hold (FtpClient, GigaMediaFileInfo, IListQueue …). The file is left out of the build.
+	// OnStartUpdateList below (moved unchanged from UctlRecordDataList.xaml.cs) is the FTP-polling copy;
+	// the copy written with this program's members (first commit's UctlRecordDataList.3) is the built one.
 	public sealed partial class UctlRecordDataList : UserControl
 	{
 		/// <summary>
@@ -280,6 +282,150 @@ namespace Omniace.UserControls
 
 			ObservableCollection<IFileControlDialogsFileInfo> mdList = IFileControlDialogsFileInfo.MockObservable(FileList);
 			return mdList;
+		}
+
+		/// <summary>
+		/// レコードデータ取得処理を開始
+		/// </summary>
+		private async void OnStartUpdateList()
+		{
+			MainViewModel.ListBackgroundImage = null;
+			MainViewModel.ListBackgroundVisibility = Visibility.Collapsed;
+
+			CheckBoxColVisibility = Visibility.Visible;
+
+			if (MainViewModel.FTPisUse == false)
+			{
+				// A null URI list, or a non-empty one, starts an update. An empty list starts
+				// nothing.
+				if (MainViewModel.UpdateRecordDataInfoURIs == null || MainViewModel.UpdateRecordDataInfoURIs.Count() != 0)
+				{
+					StartUpdateList?.Invoke(this, new EventArgs());
+				}
+			}
+			else
+			{
+				ListUpdateEvent();
+			}
+
+			ListDataGrid.PageNo = MainViewModel.RecordDataPageNo;
+			ListDataGrid.ItemTotalCount = MainViewModel.RecordDataCount;
+
+			// ProgressRingを非表示
+			MainViewModel.ProgressRingIsActive = false;
+
+			// Fresh task lists are handed to the view model on every start, so work queued by an
+			// earlier run is not awaited again.
+			var IList = new List<Task>();
+			MainViewModel.IListQueue = IList;
+			var IListStart = new List<Task>();
+			MainViewModel.IListStart = IListStart;
+			var IListQueue = new List<Task>();
+
+			if (MainViewModel.FTPisUse)
+			{
+				int i = 0;
+				UpdateEnabledPageBtn();
+				// When FTP is used, the list is polled up to 10 times, one second apart. A full
+				// record reload is started only on even passes, and the other passes only signal
+				// the FTP start.
+				while (i < 10)
+				{
+					MainViewModel.FolderListSaved = RecordDataInfoController.GetWaybillLogInfoList();
+
+					bool pingResult = MainViewModel.FtpClient.Check();
+					bool pingResult2 = MainViewModel.FtpClient.CheckListAsync(0);
+
+					// ProgressRingを非表示
+					MainViewModel.ProgressRingIsActive = false;
+
+					if (i == 0)
+					{
+						MainViewModel.ListBackgroundImage = null;
+					}
+					// A failed first check shows the no-connection image and marks the login as
+					// failed, but the loop still waits for the list check below.
+					if (!pingResult)
+					{
+						// ダメでしたので
+						MainViewModel.ListBackgroundImage = AppCommon.IconImageNoConnect;
+						MainViewModel.ListBackgroundVisibility = Visibility.Visible;
+						MainViewModel.IsLoginSuccessed = false;
+					}
+					// This inner loop blocks the pass until the list check succeeds, retrying
+					// every second. Only the first check result can end the outer loop through the
+					// break below.
+					while (!pingResult2)
+					{
+						pingResult = MainViewModel.FtpClient.CheckPingAsync();
+						pingResult2 = MainViewModel.FtpClient.CheckListAsync(0);
+						await Task.Delay(1000);
+					}
+
+					if (pingResult && pingResult2)
+					{
+						if ((MainViewModel.UpdateRecordDataInfoURIs == null || MainViewModel.UpdateRecordDataInfoURIs.Count() != 0) && (MainViewModel.ListUpdateCancel != true) && i % 2 == 0)
+						{
+							// The reload is started without awaiting it. The bindings are set
+							// right after so the grid follows RecordDataInfos and its read path
+							// and index as they change.
+							Task.Run(() => MainViewModel.UpdateRecordDataInfos(MainViewModel.UpdateRecordDataInfoURIs));
+							BindingOperations.SetBinding(ListDataGrid, UctlDataGrid.RecordDataInfosProperty, new Binding() { Path = new PropertyPath("RecordDataInfos"), Source = MainViewModel });
+							BindingOperations.SetBinding(ListDataGrid, UctlDataGrid.RecordDataInfosReadPathProperty, new Binding() { Path = new PropertyPath("RecordDataInfosReadPath"), Source = MainViewModel });
+							BindingOperations.SetBinding(ListDataGrid, UctlDataGrid.RecordDataInfosReadIndexProperty, new Binding() { Path = new PropertyPath("RecordDataInfosReadIndex"), Source = MainViewModel });
+						}
+						else
+						{
+							if ((MainViewModel.UpdateRecordDataInfoURIs == null || MainViewModel.UpdateRecordDataInfoURIs.Count() != 0) && (MainViewModel.ListUpCancel == false))
+							{
+								MainViewModel.FTPUpdateEvent.Publish(Constant.FTPUpdateViewList.FTPStart);
+							}
+						}
+					}
+					else
+					{
+						break;
+					}
+
+					// Either cancel flag ends the polling loop. The queued tasks are only observed
+					// here and are not waited on before the method continues.
+					if (MainViewModel.ListUpdateCancel == true)
+					{
+						IList.ForEach(async (item) => await item);
+						IListStart.ForEach(async (item) => await item);
+						break;
+					}
+
+					if (MainViewModel.ListUpCancel == true)
+					{
+						IListQueue.ForEach(async (item) => await item);
+						MainViewModel.IListQueue.ForEach(async (item) => await item);
+						i = 0;
+						break;
+					}
+
+					IListQueue = MainViewModel.IListQueue;
+					i++;
+					progress = 1; // 見栄え用
+					MainViewModel.FTPUpdateEvent.Publish(Constant.FTPUpdateViewList.RecordCount);
+
+					await Task.Delay(1000);
+				}
+			}
+			else
+			{
+				if ((MainViewModel.UpdateRecordDataInfoURIs == null || MainViewModel.UpdateRecordDataInfoURIs.Count() != 0) && (MainViewModel.ListUpdateCancel != true))
+				{
+					await Task.Run(() => MainViewModel.UpdateRecordDataInfos(MainViewModel.UpdateRecordDataInfoURIs));
+				}
+				else
+				{
+					if ((MainViewModel.UpdateRecordDataInfoURIs == null || MainViewModel.UpdateRecordDataInfoURIs.Count() != 0) && !MainViewModel.ListCancle)
+					{
+						MainViewModel.FTPUpdateEvent.Publish(Constant.FTPUpdateViewList.FTPStart);
+					}
+				}
+			}
 		}
 	}
 }
