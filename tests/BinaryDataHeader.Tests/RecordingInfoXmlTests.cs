@@ -183,7 +183,7 @@ namespace BinaryDataHeader.Tests
             Assert.Equal(new[] { "MeasurementModule", "MeasurementModule", "MeasurementModule" }, slots.Select(s => (string)s.Attribute(Xsi + "type")));
             var specifics = slots.SelectMany(s => s.Descendants("Module-Specific")).Select(m => (string)m.Attribute(Xsi + "type"));
             Assert.Equal(new[] { "RA30-106", "RA30-106", "RA30-108_InputVolt", "RA30-108_Measure", "RA30-108_Measure", "RA30-108_Measure", "RA30-109", "RA30-109" }, specifics);
-            // The enum members renamed to 006's names keep the header's XML text.
+            // The enum members renamed to 006's names keep the header's XML text; RecordTimeWhen is written under its new names.
             Assert.Equal("AfterTrig", (string)doc.Root.Element("RecordInfo").Element("RecordTime").Attribute("When"));
             Assert.Equal("Internal", (string)doc.Descendants("RJC").Single());
             Assert.Equal("P-P", (string)doc.Root.Element("PrinterInfo").Element("DataFormat"));
