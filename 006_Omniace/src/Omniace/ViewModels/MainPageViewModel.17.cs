@@ -66,6 +66,273 @@ namespace Omniace.ViewModels
                 PP
             } // ここまで
 
+            public async Task<RecDataPointRead> FinalReadPointData(MainPageViewModel mpvm, bool fileSizeUpdate)
+            {
+                // The recorded size is captured once before the background work so the whole read
+                // uses one consistent value even if recording updates it meanwhile.
+                long wroteFileSize = mpvm.wroteFileSize;
+
+                await Task.Run(async () =>
+                {
+                    ulong processReadLength = 0;
+                    totalReadSampleCount = ReadLengthPlus + ReadLengthMinus;
+
+                    // A positive MemoryBlockNo names a single block file to read; otherwise the
+                    // recording is treated as numbered files starting at 1 and the start file is
+                    // computed.
+                    if (0 < MemoryBlockNo)
+                    {
+                        bool openflg = false;
+                        string readFileName = FileHeader + Convert.ToString(MemoryBlockNo) + ".bin";
+                        // The file is opened and FileSize refreshed only when requested; otherwise
+                        // the FileSize from a previous call is reused.
+                        if (fileSizeUpdate == true)
+                        {
+                            try
+                            {
+                                openflg = await recFile.OpenRecordedDataFile(RecordDirectly, readFileName);
+                            }
+                            catch (Exception)
+                            {
+                                // Any failure leaves RetReadLength at 0 and status Error, so
+                                // callers check ReadStatus before using ReadData.
+                                ReadStatus = StatusEnum.Error;
+                                RetReadLength = 0;
+                                return;
+                            }
+                            if (!openflg)
+                            {
+                                ReadStatus = StatusEnum.Error;
+                                RetReadLength = 0;
+                                return;
+                            }
+                            // 再生中に書き込みが行われていた場合 wroteFileSizeに0以上の値が入る
+                            if (wroteFileSize < 0)
+                            {
+                                this.FileSize = await recFile.GetFileSize();
+                            }
+                            else
+                            {
+                                this.FileSize = (ulong)wroteFileSize;
+                            }
+                        }
+
+                        //ファイルサイズが取れない場合、読み取りエラー
+                        FileNum = MemoryBlockNo;
+                        // FileSize is unsigned, so this only catches zero; a zero size would make
+                        // the modulo below divide by zero.
+                        if (this.FileSize <= 0)
+                        {
+                            ReadStatus = StatusEnum.Error;
+                            RetReadLength = 0;
+                            return;
+                        }
+
+                        //始まりの位置の計算
+                        startPointFileNum = MemoryBlockNo;
+                        // The byte offset of startPos within one file is the remainder of its
+                        // absolute byte position; e.g. startPos 1000, DataSize 8, FileSize 4096
+                        // gives byte 8000, offset 3904 in the block.
+                        startPointFilePoint = (ulong)((long)this.startPos * DataSize) % this.FileSize;
+                        if (startPointFilePoint > FileSize)
+                        {
+                            ReadStatus = StatusEnum.Error;
+                            RetReadLength = 0;
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        bool openflg = false;
+                        string readFileName;
+
+                        if (fileSizeUpdate == true)
+                        {
+                            openflg = false;
+                            readFileName = FileHeader + @"1.bin";
+                            try
+                            {
+                                openflg = await recFile.OpenRecordedDataFile(RecordDirectly, readFileName);
+                            }
+                            catch (Exception)
+                            {
+                                ReadStatus = StatusEnum.Error;
+                                RetReadLength = 0;
+                                return;
+                            }
+                            if (!openflg)
+                            {
+                                ReadStatus = StatusEnum.Error;
+                                RetReadLength = 0;
+                                return;
+                            }
+                            // 再生中に書き込みが行われていた場合 wroteFileSizeに0以上の値が入る
+                            if (wroteFileSize < 0)
+                            {
+                                this.FileSize = await recFile.GetFileSize();
+                            }
+                            else
+                            {
+                                this.FileSize = (ulong)wroteFileSize;
+                            }
+                        }
+
+                        //ファイルサイズが取れない場合、読み取りエラー
+                        if (this.FileSize <= 0)
+                        {
+                            ReadStatus = StatusEnum.Error;
+                            RetReadLength = 0;
+                            return;
+                        }
+
+                        //始まりの位置の計算
+                        startPointFileNum = (int)(Math.Floor((double)this.startPos * DataSize / this.FileSize)) + 1;
+                        // A start beyond the last file (FileNum) cannot be read and is reported as
+                        // an error rather than opening a nonexistent file.
+                        if (startPointFileNum > FileNum)
+                        {
+                            ReadStatus = StatusEnum.Error;
+                            RetReadLength = 0;
+                            return;
+                        }
+                        startPointFilePoint = (ulong)((long)this.startPos * DataSize) % this.FileSize;
+                        if (startPointFilePoint > FileSize)
+                        {
+                            ReadStatus = StatusEnum.Error;
+                            RetReadLength = 0;
+                            return;
+                        }
+                    }
+
+                    // 読み込むデータが1以上あれば
+                    if (0 < ReadLengthPlus)
+                    {
+                        //未来のデータからサンプル数を計算
+                        futurePoint = startPos + totalReadSampleCount;
+
+                        //未来をもとに始まりの位置を計算
+                        startPointFilePoint = (ulong)((long)this.startPos * DataSize) % this.FileSize;
+
+                        //読み込むデータのサイズをサンプル数計算
+                        ulong readDataSize = futurePoint - startPos;
+
+                        //読み込むデータの長さを格納（実際に読み込んだ長さをここから引いていく）
+                        ulong totalReadSize = readDataSize * (ulong)DataSize;
+
+                        string readFileName;
+                        bool openflg;
+
+                        while (0 < totalReadSize)
+                        {
+                            readFileName = FileHeader + Convert.ToString(startPointFileNum) + ".bin";
+
+                            openflg = false;
+                            // The file is reopened only when the directory or name differs from
+                            // the one already open, so reads within the same file reuse the open
+                            // handle.
+                            if (recFile.ReadDirectry != RecordDirectly || recFile.ReadFileName != readFileName)
+                            {
+                                try
+                                {
+                                    openflg = await recFile.OpenRecordedDataFile(RecordDirectly, readFileName);
+                                }
+                                catch (Exception)
+                                {
+                                    ReadStatus = StatusEnum.Error;
+                                    RetReadLength = 0;
+                                    return;
+                                }
+                                if (!openflg)
+                                {
+                                    ReadStatus = StatusEnum.Error;
+                                    RetReadLength = 0;
+                                    return;
+                                }
+                            }
+
+                            // 複数ファイルの読み込みをせずともいい状況の場合
+                            if (FileNum == startPointFileNum)
+                            {
+                                ulong fileRead = 0;
+
+                                // ファイルサイズを越えて読み込まない場合
+                                if (startPointFilePoint + totalReadSize <= FileSize)
+                                {
+                                    // The destination offset is processReadLength samples times
+                                    // DataSize bytes, so each read appends after the bytes already
+                                    // placed in ReadData.
+                                    uint readBytes = (uint)(await recFile.ReadBinData(this.ReadData, (uint)totalReadSize, (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize));
+                                    fileRead = readBytes;
+                                }
+                                else
+                                {
+                                    // Only the bytes left in this file are read when the request
+                                    // runs past its end, so the returned length may be shorter
+                                    // than requested.
+                                    uint readBytes = (uint)(await recFile.ReadBinData(this.ReadData, (uint)(FileSize - startPointFilePoint), (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize));
+                                    fileRead = readBytes;
+                                }
+                                // Counts are kept in samples, so a partial trailing sample from
+                                // the read is dropped by the integer division.
+                                processReadLength += fileRead / (ulong)DataSize;
+                            }
+                            else
+                            {
+                                ulong fileRead = 0;
+                                // When the request crosses into the next file, this file is read
+                                // to its end, the offset resets to 0 and the file number advances
+                                // so the next pass continues in the following file.
+                                if (startPointFilePoint + totalReadSize > FileSize)
+                                {
+                                    uint readBytes = (uint)(await recFile.ReadBinData(this.ReadData, (uint)(FileSize - startPointFilePoint), (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize));
+                                    fileRead = readBytes;
+                                    processReadLength += fileRead / (ulong)DataSize;
+                                    startPointFilePoint = 0;
+                                    startPointFileNum = startPointFileNum + 1;
+                                    totalReadSize -= fileRead;
+
+                                    // Only in the multi-file case (MemoryBlockNo not positive)
+                                    // does the loop continue into the next file; with a single
+                                    // block the read stops after this file.
+                                    if (MemoryBlockNo <= 0)
+                                    {
+                                        continue;
+                                    }
+                                }
+                                else
+                                {
+                                    uint readBytes = (uint)(await recFile.ReadBinData(this.ReadData, (uint)totalReadSize, (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize));
+                                    fileRead = readBytes;
+                                    processReadLength += fileRead / (ulong)DataSize;
+                                }
+                            }
+
+                            // Every path that does not continue ends the loop after one read, so
+                            // at most the current file and those reached through continue are
+                            // read.
+                            break;
+                        }
+                    }
+                    else
+                    {
+                        // Nothing is read when ReadLengthPlus is zero, yet the call still finishes
+                        // with status Finished and length 0.
+                        futurePoint = startPos;
+                        processReadLength = 0;
+                    }
+
+                    RetReadLength = (long)processReadLength;
+
+                    // 最後に到達したスタートポイントを更新する
+                    StartPoint = startPos;
+                    // 読み込み状態を完了にする
+                    ReadStatus = StatusEnum.Finished;
+                });
+
+                // Returns this instance once the background read has finished, so the caller reads
+                // ReadStatus and RetReadLength from it.
+                return await Task.Run(() => { return this; });
+            } // ここまで
         }
 
         /// <summary>
