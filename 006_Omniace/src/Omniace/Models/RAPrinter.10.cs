@@ -290,6 +290,8 @@ namespace Omniace.Models
             P5mmSTD = 3,
 
             P5mm = 4,
+
+            Major = 5,
         }
 
         public enum PrintDataSpeedType
