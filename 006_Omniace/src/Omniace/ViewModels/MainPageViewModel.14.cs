@@ -497,13 +497,11 @@ namespace Omniace.ViewModels
                             // check acknowledged them.
                             switch ((GridPatterTypeEnum)printGridPatternType)
                             {
-                                case GridPatterTypeEnum.Off:
-                                    viewModel.PrintGridPatternMonitor = GridPatterTypeEnum.Off;
+                                case GridPatterTypeEnum.OFF:
+                                    viewModel.PrintGridPatternMonitor = GridPatterTypeEnum.OFF;
                                     break;
                                 case GridPatterTypeEnum.Major:
                                     viewModel.PrintGridPatternMonitor = GridPatterTypeEnum.Major;
-                                    break;
-                                case GridPatterTypeEnum.Max:
                                     break;
                             }
                         }
