@@ -40,7 +40,7 @@ namespace Omniace.ViewModels
         /// as a request instead. Any other parameter value changes no state, but the wait loop
         /// still runs.
         /// </summary>
-        static async Task TextPrintingEnabledMonitorProcess(string[] paramArray, MainPageViewModel viewModel, CoreDispatcher dispatcher)
+        public static async Task TextPrintingEnabledMonitorProcess(string[] paramArray, MainPageViewModel viewModel, CoreDispatcher dispatcher)
         {
             int param;
             int paramIndex = 0;
@@ -191,7 +191,7 @@ namespace Omniace.ViewModels
         /// given: index 0 for Active and index 1 for Authentication. MaxConnections is always
         /// carried over unchanged. Returns 0 on success and -1 on failure.
         /// </summary>
-        static async Task<int> CommandSettingFtpServerProcess(string[] paramArray, MainPageViewModel viewModel, CoreDispatcher dispatcher)
+        public static async Task<int> CommandSettingFtpServerProcess(string[] paramArray, MainPageViewModel viewModel, CoreDispatcher dispatcher)
         {
             int result = 0;
 
@@ -251,7 +251,7 @@ namespace Omniace.ViewModels
         /// press, and 3 acts as a long key press. Returns -1 if the command is rejected. During
         /// maintenance, every command is rejected.
         /// </summary>
-        static async Task<int> OnPrintingKeyShortPressed_exec(MainPageViewModel viewModel, string[] paramArray, CoreDispatcher dispatcher)
+        public static async Task<int> OnPrintingKeyShortPressed_exec(MainPageViewModel viewModel, string[] paramArray, CoreDispatcher dispatcher)
         {
             int printCtrl = 0;
             if (viewModel.MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Maintenance)
