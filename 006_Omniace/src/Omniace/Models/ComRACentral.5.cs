@@ -696,7 +696,7 @@ namespace Omniace.Models
                                             // The setter returns a status code, not a tuple, so
                                             // success is decided by resultIcf75FtpUpload == 0
                                             // below.
-                                            resultIcf75FtpUpload = await MainPageViewModel.UICommandFtpServerSetting(paraS56, Dispatcher, MainPageViewModel);
+                                            resultIcf75FtpUpload = await MainPageViewModel.CommandSettingFtpServerProcess(paraS56, MainPageViewModel, Dispatcher);
                                         }
                                         catch (Exception)
                                         {
@@ -789,7 +789,7 @@ namespace Omniace.Models
                                         {
                                             try
                                             {
-                                                resultE15 = await MainPageViewModel.UICommandFeed(paraE15, MainPageViewModel);
+                                                resultE15 = await MainPageViewModel.MakeTextFeedingTask(MainPageViewModel, paraE15, Dispatcher);
                                             }
                                             catch (Exception)
                                             {
@@ -826,7 +826,7 @@ namespace Omniace.Models
                                     {
                                         try
                                         {
-                                            await MainPageViewModel.UICommandTextPrinting(paraE16, MainPageViewModel);
+                                            await MainPageViewModel.TextPrintingEnabledMonitorProcess(paraE16, MainPageViewModel, Dispatcher);
                                         }
                                         catch (Exception)
                                         {
@@ -859,7 +859,7 @@ namespace Omniace.Models
                                                 SendUICmdAck(socket, UICommandMode.ACK, uiCmdCode, UICommandErr.None, "", 0);
                                                 await Task.Delay(200);
                                             }
-                                            resultE19 = await MainPageViewModel.UICommandPrintControl(paraE19, MainPageViewModel);
+                                            resultE19 = await MainPageViewModel.OnPrintingKeyShortPressed_exec(MainPageViewModel, paraE19, Dispatcher);
                                         }
                                         catch (Exception)
                                         {
@@ -912,7 +912,7 @@ namespace Omniace.Models
                                             // the controller.
                                             SendUICmdAck(socket, UICommandMode.ACK, uiCmdCode, UICommandErr.None, "", 0);
                                             await Task.Delay(200);
-                                            await MainPageViewModel.UICommandDeleteRecordData(paraE27, MainPageViewModel);
+                                            await MainPageViewModel.ThreadRecDel(MainPageViewModel, paraE27);
                                         }
                                         catch (Exception ex)
                                         {
