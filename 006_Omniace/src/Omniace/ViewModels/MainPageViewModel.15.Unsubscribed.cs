@@ -95,5 +95,120 @@ namespace Omniace.ViewModels
                 }
             }
         }
+
+        //共通プリント系入力関数
+        public static async Task<int> UICommandPrintControl(string[] paramArray, MainPageViewModel viewModel)
+        {
+            // Every early exit returns 0, the same as success, so callers can't tell from the
+            // return value whether the command ran. The NAK result from the check is dropped.
+            var result_value = UICommandPrintControlCheck(paramArray, viewModel);
+            if (!result_value.boolResult)
+            {
+                return 0;
+            }
+            // The check accepts only "0" to "3", so cases "4" and "5" are never reached through
+            // this path. An empty first element is already rejected as ParamDefect.
+            switch (paramArray[0])
+            {
+                case "0":
+                    viewModel.MainControl.BuiltInPrinter.PrintCancel(viewModel.MainControl.RA3100);
+                    break;
+                case "1":
+                    viewModel.MainControl.BuiltInPrinter.PrintResume(viewModel.MainControl.RA3100);
+                    break;
+                case "2":
+                    // The matching enable flag is cleared before the print starts, so a repeated
+                    // "2" command fails the check with Busy until something sets the flag again.
+                    viewModel.PrintByPrintBtnClickEnable = false;
+                    // ReleaseProcRequest is raised before each print action. Case "5" does not
+                    // raise it.
+                    viewModel.MainControl.RA3100.RA3100Server.ReleaseProcRequest = true;
+                    // RecordEndNumber is treated as a count, so the last record's index is one
+                    // less. With a count of 0 this passes -1.
+                    viewModel.MainControl.Print(viewModel.MainControl.RA3100.RA3100Status.RecordEndNumber - 1);
+                    break;
+                case "3":
+                    viewModel.PrintByExtPrintInEnable = false;
+                    viewModel.MainControl.RA3100.RA3100Server.ReleaseProcRequest = true;
+                    viewModel.MainControl.PrintStart();
+                    break;
+                case "4":
+                    viewModel.PrintStopByExtPrintInEnable = false;
+                    viewModel.MainControl.RA3100.RA3100Server.ReleaseProcRequest = true;
+                    viewModel.MainControl.PrintStop();
+                    break;
+                case "5":
+                    // This is the only case that awaits its work. The other cases start the action
+                    // and return at once.
+                    await viewModel.MainControl.RA3100.RA3100Server.ProxyOpenScreenShotDialog(null);
+                    break;
+            }
+
+            return 0;
+        }
+
+        /// <summary>
+        /// ftpサーバ設定入力 AVJ未定義 rp0
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <param name="dispatcher"></param>
+        /// <param name="viewModel"></param>
+        /// <returns></returns>
+        public static async Task<int> UICommandFtpServerSetting(string[] paramArray, CoreDispatcher dispatcher, MainPageViewModel viewModel)
+        {
+            var result_value = UICommandFtpServerSettingCheck(paramArray);
+            if (!result_value.boolResult)
+            {
+                return 0;
+            }
+
+            // The current values are copied first, so an empty or missing parameter leaves that
+            // setting as it is. For example, ",1" keeps Active and sets only Authentication.
+            Data ftpServerParam = new Data()
+            {
+                Active = viewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Active,
+                Authentication = viewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Authentication,
+            };
+
+            if (paramArray.Length > 0)
+            {
+                if (!(paramArray[0] == string.Empty))
+                {
+                    // int.Parse is safe here only because the check has already limited this value
+                    // to "0" or "1". If the check changes, this line can throw.
+                    ftpServerParam.Active = (FtpServerActive)Enum.ToObject(typeof(FtpServerActive), int.Parse(paramArray[0]));
+                }
+            }
+
+            if (paramArray.Length > 1)
+            {
+                if (!(paramArray[1] == string.Empty))
+                {
+                    ftpServerParam.Authentication = (FtpServerAuthentication)Enum.ToObject(typeof(FtpServerAuthentication), int.Parse(paramArray[1]));
+                }
+            }
+
+            viewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Active = ftpServerParam.Active;
+            viewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Authentication = ftpServerParam.Authentication;
+
+            // The settings are written only after both fields are assigned, so a single write
+            // covers both changes.
+            viewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Write(dispatcher);
+            return 0;
+        }
+
+        //記録データ削除入力
+        public static async Task UICommandDeleteRecordData(string[] paramArray, MainPageViewModel viewModel)
+        {
+            var result_value = await UICommandDeleteRecordDataCheck(paramArray, viewModel);
+            if (!result_value.boolResult)
+            {
+                return;
+            }
+
+            // This only raises a request flag. The deletion itself is carried out wherever
+            // RequestDeleteFile is read.
+            viewModel.MainControl.RA3100.RA3100Server.RequestDeleteFile = true;
+        }
     }
 }
