@@ -332,7 +332,7 @@ namespace Omniace.ViewModels
         public static (bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum) UICommandDataTransferManualControlCheck(string[] paramArray, MainPageViewModel viewModel)
         {
             // 記録
-            if (viewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == ControlMode.Thumbnail)
+            if (viewModel.GUIDisplayState == GUIDisplayStateEnum.Replay || viewModel.GUIDisplayState == GUIDisplayStateEnum.Saisei)
             {
                 return (false, UICommandMode.NAK, UICommandErr.FailExe, string.Empty, -3);
             }
