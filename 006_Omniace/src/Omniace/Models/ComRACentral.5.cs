@@ -937,7 +937,7 @@ namespace Omniace.Models
                                     {
                                         try
                                         {
-                                            await MainPageViewModel.UICommandDataTransferManualControl(paraE29, MainPageViewModel, Dispatcher);
+                                            await MainPageViewModel.ThreadDataTransferManualControl(paraE29, MainPageViewModel, Dispatcher);
                                         }
                                         catch (Exception)
                                         {
