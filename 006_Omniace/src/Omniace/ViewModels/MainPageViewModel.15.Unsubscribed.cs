@@ -210,5 +210,29 @@ namespace Omniace.ViewModels
             // RequestDeleteFile is read.
             viewModel.MainControl.RA3100.RA3100Server.RequestDeleteFile = true;
         }
+
+        /// <summary>
+        /// データ転送手動コントロール入力
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <param name="dispatcher"></param>
+        /// <param name="viewModel"></param>
+        /// <returns></returns>
+        public static async Task UICommandDataTransferManualControl(string[] paramArray, MainPageViewModel viewModel, CoreDispatcher dispatcher)
+        {
+            var result_value = UICommandDataTransferManualControlCheck(paramArray, viewModel);
+            if (result_value.boolResult)
+            {
+                // ボタン関係のUIは全て無効にする
+                await UiUpdateHelpers.UpdateUIFromMainThreadAsync(dispatcher, () =>
+                {
+                    // The manual transfer action runs on the UI thread through the dispatcher. The
+                    // parameter value itself is not passed on.
+                    viewModel.MainControl.RA3100.RA3100ModelIf.dataTransfer_Manual_UICommand.DoAction();
+                });
+            }
+
+            return;
+        }
     }
 }

@@ -364,30 +364,6 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// データ転送手動コントロール入力
-        /// </summary>
-        /// <param name="paramArray"></param>
-        /// <param name="dispatcher"></param>
-        /// <param name="viewModel"></param>
-        /// <returns></returns>
-        public static async Task UICommandDataTransferManualControl(string[] paramArray, MainPageViewModel viewModel, CoreDispatcher dispatcher)
-        {
-            var result_value = UICommandDataTransferManualControlCheck(paramArray, viewModel);
-            if (result_value.boolResult)
-            {
-                // ボタン関係のUIは全て無効にする
-                await UiUpdateHelpers.UpdateUIFromMainThreadAsync(dispatcher, () =>
-                {
-                    // The manual transfer action runs on the UI thread through the dispatcher. The
-                    // parameter value itself is not passed on.
-                    viewModel.MainControl.RA3100.RA3100ModelIf.dataTransfer_Manual_UICommand.DoAction();
-                });
-            }
-
-            return;
-        }
-
-        /// <summary>
         /// DMAフォーマット変更入力可否チェック関数 AVJ未定義
         /// </summary>
         /// <param name="paramArray"></param>
