@@ -360,7 +360,7 @@ namespace Omniace.Models
                                     {
                                         try
                                         {
-                                            await MainPageViewModel.UICommandAnnotationTextSetting(paraS37, rA3100, Dispatcher, MainPageViewModel);
+                                            await MainPageViewModel.UIFMsgThumbnailTask(paraS37, MainPageViewModel, Dispatcher);
                                         }
                                         catch (Exception)
                                         {
