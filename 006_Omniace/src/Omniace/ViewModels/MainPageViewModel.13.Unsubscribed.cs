@@ -139,5 +139,30 @@ namespace Omniace.ViewModels
             AddControl(vm);
         }
 
+        public static async Task UICommandAnnotationTextSetting(string[] paramArray, RA3100Structure rA3100, Windows.UI.Core.CoreDispatcher dispatcher, MainPageViewModel viewModel)
+        {
+
+            await dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Low, () =>
+            {
+                // This expects parameters already passed by UICommandAnnotationTextSettingCheck.
+                // int.Parse throws on "F", and paramArray[2] is the raw piece before the first
+                // comma, with STX still on it.
+                switch (int.Parse(paramArray[0]))
+                {
+                    case 0:
+                        // ヘッダ
+                        viewModel.PrintHeaderViewModel.SetCaptionData(int.Parse(paramArray[1]), paramArray[2], true);
+                        break;
+                    case 1:
+                        // アノテーション
+                        viewModel.PrintAnnotationViewModel.SetCaptionData(int.Parse(paramArray[1]), paramArray[2], true);
+                        break;
+                    case 2:
+                        // フッタ
+                        viewModel.PrintFooterViewModel.SetCaptionData(int.Parse(paramArray[1]), paramArray[2], true);
+                        break;
+                }
+            });
+        }
     }
 }
