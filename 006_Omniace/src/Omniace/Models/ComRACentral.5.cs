@@ -954,7 +954,7 @@ namespace Omniace.Models
                                 case UICommandCode.E30: //Excution Save User Folder
                                     try
                                     {
-                                        await MainPageViewModel.UICommandSaveUserFolder(MainPageViewModel, Dispatcher);
+                                        await MainPageViewModel.ThreadSaveFileToSettingFolder(MainPageViewModel);
                                     }
                                     catch (Exception)
                                     {
