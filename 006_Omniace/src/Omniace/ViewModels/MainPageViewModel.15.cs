@@ -489,30 +489,6 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// ユーザーフォルダ保存 AVJ未定義 rp2
-        /// </summary>
-        /// <param name="viewModel"></param>
-        /// <param name="dispatcher"></param>
-        /// <returns></returns>
-        public static async Task UICommandSaveUserFolder(MainPageViewModel viewModel, CoreDispatcher dispatcher)
-        {
-            // The save runs only in the Monitor, HeaderPrinting, RecordWait and Replay states. In
-            // any other state it returns silently, with no error.
-            if (viewModel.MeasureState == MeasureStateEnum.Monitor ||
-                viewModel.MeasureState == MeasureStateEnum.HeaderPrinting ||
-                viewModel.MeasureState == MeasureStateEnum.RecordWait ||
-                viewModel.MeasureState == MeasureStateEnum.Replay
-                )
-            {
-                // ユーザーUSB・SDフォルダへ記録データを書き込む
-                await UiUpdateHelpers.UpdateUIFromMainThreadAsync(dispatcher, () =>
-                {
-                    viewModel.MainControl.RA3100.RA3100ModelIf.saveUserFolder_UICommand.DoAction();
-                });
-            }
-        }
-
-        /// <summary>
         /// 再生波形の修成＆CSV出力を入力するための入力可否チェック関数
         /// </summary>
         /// <param name="paramArray"></param>
