@@ -819,5 +819,69 @@ namespace Omniace.ViewModels
                 MediaName = SetAnotationStr(false, true);
             }
         }
+
+        /// <summary>
+        /// This rebuilds both the memory sheet and the replay sheet as a single default page, then
+        /// plots the trigger sync file onto each.
+        /// </summary>
+        public async Task ChangeTrigSyncMode()
+        {
+            // ParameterFolder must be set; a missing file makes GetFileFromPathAsync throw, and
+            // both sheets are then left unchanged.
+            var file = await StorageFile.GetFileFromPathAsync(ParameterFolder.Path + "\\TriggerSyncSettingForPro2U.txt");
+
+            var sps = new Dictionary<int, SheetParameter>();
+            sps[0] = new SheetParameter()
+            {
+                Brush = new SolidColorBrush(Colors.White), // 20230116 表紙色は白に変更
+                HorizontalAnnotation = SheetParameter.HorizontalAnnotationEnum.Left,
+                VerticalAnnotation = SheetParameter.VerticalAnnotationEnum.Bottom,
+                XRatioOfLeft = 0.6,
+                YRatioOfBottom = 0.01,
+                Anotation = "",
+                XRatioOfCenter = 0.5,
+                YRatioOfHeight = 0.98,
+                Spec3Conditions = "",
+                SheetHistoryList = new List<string>()
+                        {
+                            DateTime.Now.ToString("yyyy/M/d")
+                        },
+                Spec3Manufacturer = "Example Instruments Inc.",
+                Spec3Company = "OMNIAC",
+
+                Spec3Model = "RA3100",
+                Replay3DModel = false,
+                UseTemperatureConverter = false,
+                UseNewReplay3D = false,
+                TemperatureSlope = 1,
+                TemperatureIntercept = 0,
+                TemperatureCelsius = false,
+                YearIsDesignation = false,
+                AnnotationTimeSelect = true //印刷設定にて「計測日時」を出力するかの設定用
+            };
+            this.SheetSetting = new Sheet(sps);
+            // Both sheets are built from the same dictionary instance, so unless Sheet copies it,
+            // a change to one sheet's page parameters shows in the other.
+            this.SheetSettingReplay = new Sheet(sps);
+
+            // Each writer's stream is detached before the using block ends, so disposing the
+            // writer does not close the stream the sheet still holds.
+            using (var sider = this.SheetSetting.DataWriter)
+            {
+                // 解析データをシートにプロットする.
+                this.SheetSetting.SupplySheet(sider, file.Path);
+
+                // 使用時にdispose.
+                sider.DetachStream();
+            }
+            using (var replayer = this.SheetSettingReplay.DataWriter)
+            {
+                // 解析データをシートにプロットする.
+                this.SheetSettingReplay.SupplySheet(replayer, file.Path);
+
+                // 使用時にdispose.
+                replayer.DetachStream();
+            }
+        }
     }
 }
