@@ -32,6 +32,12 @@ namespace Omniace.Models
         }
 
         /// <summary>
+        /// Printer/SSD channel-setting flags; MainPageViewModel.RA3100Status_RecordStadbyEvent clears them.
+        /// </summary>
+        public bool SettingPrinterChannel { get; set; }
+        public bool SettingSsdChannel { get; set; }
+
+        /// <summary>
         /// RA3000本体通信
         /// </summary>
         public ComRACentral ComRACentral
