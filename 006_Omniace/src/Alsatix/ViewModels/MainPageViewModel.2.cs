@@ -544,6 +544,19 @@ namespace Omniace.ViewModels
             }
         }
 
+        // State of the FR/stroke panel that the device-select handlers below set.
+        int fbType;
+        bool _FBFRModeChecked;
+        public bool FBFRModeChecked { get => _FBFRModeChecked; set => SetProperty(ref _FBFRModeChecked, value); }
+        bool _FBDecreaseModeChecked;
+        public bool FBDecreaseModeChecked { get => _FBDecreaseModeChecked; set => SetProperty(ref _FBDecreaseModeChecked, value); }
+        Visibility _FBChangeButtonVisibility;
+        public Visibility FBChangeButtonVisibility { get => _FBChangeButtonVisibility; set => SetProperty(ref _FBChangeButtonVisibility, value); }
+        Visibility _MEANVisibility;
+        public Visibility MEANVisibility { get => _MEANVisibility; set => SetProperty(ref _MEANVisibility, value); }
+        string _DivRatioTextEnd;
+        public string DivRatioTextEnd { get => _DivRatioTextEnd; set => SetProperty(ref _DivRatioTextEnd, value); }
+
         public async void PrinterBtn_Checked(object sender, RoutedEventArgs e)
         {
 #if SAISEIADD20201202

@@ -823,6 +823,10 @@ namespace Omniace.ViewModels
             }
         }
 
+        // Forward read indexes of the printer and SSD record data; UpdateMeasurState resets them.
+        int playFowardIndexPrinter;
+        int playFowardIndexSSD;
+
         public async Task RA3100Status_RecordStadbyEvent(object sender, EventArgs e)
         {
             MainControl.SettingPrinterChannel = false;
