@@ -183,7 +183,7 @@ namespace Omniace.ViewModels
         /// <summary>
         /// SelectRecFIleForLoad 条件分
         /// </summary>
-        private async void selectRecordForLoad()
+        public async void selectRecordForLoad()
         {
             FolderPicker openPicker = new FolderPicker();
             // デスクトップを開く

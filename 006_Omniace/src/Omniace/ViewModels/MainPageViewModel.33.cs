@@ -14,7 +14,7 @@ namespace Omniace.ViewModels
         ///     録画データ格納フォルダ選択ボタンクリック時の処理
         /// </summary>
         /// <returns></returns>
-        private async void OnClickDataSelBtn()
+        public async void OnClickDataSelBtn()
         {
             // フォルダ選択ダイアログを開く
             var folderPicker = new Windows.Storage.Pickers.FolderPicker();
@@ -212,7 +212,7 @@ namespace Omniace.ViewModels
         /// Because the method is async void, the caller does not wait for these steps, and
         /// exceptions escape to the synchronization context.
         /// </summary>
-        protected async void BeforeCloseForCancel()
+        public async void BeforeCloseForCancel()
         {
             if (App.UIFMode.Mode == UIFMode.mode.Viewer)
             {
