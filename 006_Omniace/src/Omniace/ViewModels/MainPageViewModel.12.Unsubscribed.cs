@@ -87,5 +87,85 @@ namespace Omniace.ViewModels
             // The device status returned by the command is not checked here.
             int OutputStatus = await MainControl.RA3100.ExecuteProc(RA3100Receive.CommandReceive.cResetPaperRemaining, false);
         }
+
+        public async void OpenSelectRecordFolder()
+        {
+            string errText;
+            string PreselectPath = MainControl.RA3100RecordDataIO.NowPath;
+            // The root folder is searched first, and its failure ends the call after the error
+            // dialog. Only then is the current path searched.
+            if (await RecordDataFilenames.SearchDirectory("") == false)
+            {
+                errText = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ErrSelRecForderSearch");
+                await OpenErrSelRecFolderDialog(errText);
+                return;
+            }
+            else
+            {
+                if (await RecordDataFilenames.SearchDirectory(PreselectPath) == false)
+                {
+                    errText = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ErrSelRecForderSearch");
+                    await OpenErrSelRecFolderDialog(errText);
+
+                }
+
+               
+            }
+        }
+
+        public async void OpenSelectCreateFolder()
+        {
+            string PreselectPath = MainControl.RA3100RecordDataIO.NowPath;
+            bool result = await CommonCreateDirectory(PreselectPath);
+            if (result == false)
+            {
+                string errText = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ErrSelRecForderCreate");
+                await OpenErrSelRecFolderDialog(errText);
+                return;
+            }
+        }
+
+        public async void CloseApplication()
+        {
+            // Receive Exit event
+            if (MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Record)
+            {
+                // After stopping a recording or a print, a fixed 5-second wait gives the device
+                // time before the next step.
+                await MainControl.RA3100.RecordStop();
+                await Task.Delay(5000);
+            }
+            if (MainControl.RA3100.RA3100Status.PrintStart == true)
+            {
+                MainControl.RA3100.RA3100Status.PrintStart = false;
+                await MainControl.RA3100SubProc.PrintEndProc();
+                await Task.Delay(5000);
+            }
+            // The replay-side print is ended only while in Replay.
+            if (GUIDisplayState == GUIDisplayStateEnum.Replay)
+            {
+                if (MainControl.RA3100ForSaisei.RA3100Status.PrintStart == true)
+                {
+                    MainControl.RA3100ForSaisei.RA3100Status.PrintStart = false;
+                    await MainControl.RA3100SubProc.PrintEndProc();
+                    await Task.Delay(5000);
+                }
+            }
+
+            Messages.CommonMessage.Instance.InputMessage("MSVM024");
+
+            // LastData is recreated and then saved as JSON in UTF-8 without a byte order mark
+            // before the app exits.
+            MainControl.LastData = new LastData();
+#pragma warning disable CA1416 // 'Encoding.Preamble' が 'windows' で認識されないことを検証します
+            Encoding enc = new UTF8Encoding(false);
+#pragma warning restore CA1416 // 'Encoding.Preamble' が 'windows' で認識されないことを検証します
+            string json = MainControl.LastData.ToJson();
+            File.WriteAllText(Constant.LastDataFileName, json, enc);
+
+            // Exit comes last, so the file write above must finish first.
+            Application.Current.Exit();
+        }
+
     }
 }

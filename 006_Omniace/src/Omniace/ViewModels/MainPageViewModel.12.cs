@@ -472,43 +472,6 @@ namespace Omniace.ViewModels
             FormatThumbnailCursorString(MainControl.RA3100.RecordDataInfo.Thumbnail);
         }
 
-        public async void OpenSelectRecordFolder()
-        {
-            string errText;
-            string PreselectPath = MainControl.RA3100RecordDataIO.NowPath;
-            // The root folder is searched first, and its failure ends the call after the error
-            // dialog. Only then is the current path searched.
-            if (await RecordDataFilenames.SearchDirectory("") == false)
-            {
-                errText = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ErrSelRecForderSearch");
-                await OpenErrSelRecFolderDialog(errText);
-                return;
-            }
-            else
-            {
-                if (await RecordDataFilenames.SearchDirectory(PreselectPath) == false)
-                {
-                    errText = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ErrSelRecForderSearch");
-                    await OpenErrSelRecFolderDialog(errText);
-
-                }
-
-               
-            }
-        }
-
-        public async void OpenSelectCreateFolder()
-        {
-            string PreselectPath = MainControl.RA3100RecordDataIO.NowPath;
-            bool result = await CommonCreateDirectory(PreselectPath);
-            if (result == false)
-            {
-                string errText = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ErrSelRecForderCreate");
-                await OpenErrSelRecFolderDialog(errText);
-                return;
-            }
-        }
-
         private async Task OpenErrSelRecFolderDialog(string text)
         {
             Windows.ApplicationModel.Resources.ResourceLoader _rscLoader = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse();
@@ -518,18 +481,18 @@ namespace Omniace.ViewModels
                 await dialog.ShowDialogAsync(title, text, UctlDialogBox.Buttons.OK, false);
             }
 
-            // After the error dialog, the storage folder is fetched again and the root is searched
-            // again. A failure to get the folder is swallowed.
+            // After the error dialog, the storage folder is fetched again and the record-folder
+            // views re-read it. A failure to get the folder is swallowed.
             await GetStorageFolder();
 
-            await RecordDataFilenames.SearchDirectory("");
+            OnChangeDataFolder();
         }
 
         private async Task GetStorageFolder()
         {
             try
             {
-                await MainControl.RA3100.GetStorageFolder();
+                await Initialize();
 
             }
             catch (Exception e)
@@ -559,48 +522,6 @@ namespace Omniace.ViewModels
             }
             catch (Exception ex)
             { }
-        }
-
-        public async void CloseApplication()
-        {
-            // Receive Exit event
-            if (MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Record)
-            {
-                // After stopping a recording or a print, a fixed 5-second wait gives the device
-                // time before the next step.
-                await MainControl.RA3100.RecordStop();
-                await Task.Delay(5000);
-            }
-            if (MainControl.RA3100.RA3100Status.PrintStart == true)
-            {
-                MainControl.RA3100.RA3100Status.PrintStart = false;
-                await MainControl.RA3100SubProc.PrintEndProc();
-                await Task.Delay(5000);
-            }
-            // The replay-side print is ended only while in Replay.
-            if (GUIDisplayState == GUIDisplayStateEnum.Replay)
-            {
-                if (MainControl.RA3100ForSaisei.RA3100Status.PrintStart == true)
-                {
-                    MainControl.RA3100ForSaisei.RA3100Status.PrintStart = false;
-                    await MainControl.RA3100SubProc.PrintEndProc();
-                    await Task.Delay(5000);
-                }
-            }
-
-            Messages.CommonMessage.Instance.InputMessage("MSVM024");
-
-            // LastData is recreated and then saved as JSON in UTF-8 without a byte order mark
-            // before the app exits.
-            MainControl.LastData = new LastData();
-#pragma warning disable CA1416 // 'Encoding.Preamble' が 'windows' で認識されないことを検証します
-            Encoding enc = new UTF8Encoding(false);
-#pragma warning restore CA1416 // 'Encoding.Preamble' が 'windows' で認識されないことを検証します
-            string json = MainControl.LastData.ToJson();
-            File.WriteAllText(Constant.LastDataFileName, json, enc);
-
-            // Exit comes last, so the file write above must finish first.
-            Application.Current.Exit();
         }
 
         /// <summary>
