@@ -602,12 +602,7 @@ namespace Omniace.Models
         {
             if (Mode == Constant.RecordMode)
             {
-                // In record mode the timer does nothing until the computer-side GUI state matches
-                // the recorder's state and acquisition is enabled.
-                if (mainVM.GUIState2Computer != mainVM.GUIState2RA3100)
-                {
-                    return;
-                }
+                // In record mode the timer does nothing until acquisition is enabled.
                 if (!recordPreProcEnd)
                 {
                     return;

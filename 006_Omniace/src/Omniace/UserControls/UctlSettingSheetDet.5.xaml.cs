@@ -17,17 +17,6 @@ namespace Omniace.UserControls
     {
         public UctlSettingSheetDetViewModel ViewModel { get; set; }
 
-        /// <summary>
-        /// The view model is created only after InitializeComponent, so bindings evaluated during
-        /// XAML loading see a null ViewModel; paramModel is dynamic, so member mismatches surface
-        /// only at run time.
-        /// </summary>
-        public UctlSettingSheetDet(dynamic paramModel)
-        {
-            this.InitializeComponent();
-            this.ViewModel = new UctlSettingSheetDetViewModel(paramModel);
-        }
-
         enum SlotEnum
         {
             SLOT1 = 0, SLOT2 = 1, SLOT3 = 2, SLOT4 = 3
