@@ -452,24 +452,6 @@ namespace Omniace.UserControls
 		/// </summary>
 		private async void MainViewModel_StartUpdateRecordDataInfos(object sender, EventArgs e)
 		{
-			// メディア取り込みが終了したとき
-			if (MainViewModel.MediaCopyMode == Constant.MediaCopyMode.Copied)
-			{
-				// レコードデータの更新を再開
-				if (WaitingUpdateMediaRecordDataInfos)
-				{
-					UpdateMediaList(MainViewModel.CopyDestination, true);
-				}
-
-				return;
-			}
-
-			// メディア取り込みが中止されたとき
-			if (MainViewModel.MediaCopyMode == Constant.MediaCopyMode.Aborted)
-			{
-				return;
-			}
-
 			// ファイル管理画面以外の場合
 			if (MainViewModel.SettingOthersPivotSelectedIndex != Constant.SettingOthersPivotIndex_FileManagement)
 			{
@@ -477,18 +459,7 @@ namespace Omniace.UserControls
 			}
 
 			// ファイル個別削除以外の場合はメイン画面の更新
-			if (!(MainViewModel.FileDeleteMode == Constant.FileDeleteMode.DeleteOneFile && MainViewModel.FileDeleteResult == Constant.DownloadResults.Deleted) &&
-				!(MainViewModel.FileDeleteMode == Constant.FileDeleteMode.DeleteAllFile && MainViewModel.FileDeleteResult == Constant.DownloadResults.Deleted))
-			{
-				if (!(MainViewModel.FileDeleteMode == Constant.FileDeleteMode.DeleteOneFile && MainViewModel.FileDeleteResult == Constant.DownloadResults.Canceled))
-				{
-					UpdateEnabledPageBtn();
-					return;
-				}
-			}
-
-			// ここからファイル個別削除した場合の処理
-			// 特に何もしない
+			UpdateEnabledPageBtn();
 		}
 
 		/// <summary>
@@ -496,12 +467,6 @@ namespace Omniace.UserControls
 		/// </summary>
 		private async void MainViewModel_EndUpdateRecordDataInfos(object sender, EventArgs e)
 		{
-			// メディア取り込みが終了したときで、メインがレコードデータの場合
-			if (MainViewModel.MediaCopyMode == Constant.MediaCopyMode.Copied)
-			{
-				return;
-			}
-
 			// ファイル管理画面以外の場合はメイン画面の更新
 			if (MainViewModel.SettingOthersPivotSelectedIndex != Constant.SettingOthersPivotIndex_FileManagement)
 			{
@@ -509,17 +474,8 @@ namespace Omniace.UserControls
 			}
 
 			// ファイル個別削除以外の場合はメイン画面の更新
-			if (!(MainViewModel.FileDeleteMode == Constant.FileDeleteMode.DeleteOneFile && MainViewModel.FileDeleteResult == Constant.DownloadResults.Deleted) &&
-				!(MainViewModel.FileDeleteMode == Constant.FileDeleteMode.DeleteAllFile && MainViewModel.FileDeleteResult == Constant.DownloadResults.Deleted))
-			{
-				UpdateEnabledPageBtn();
-				OnEndUpdateList();
-				return;
-			}
-
-			// ここからファイル個別削除した場合の処理
+			UpdateEnabledPageBtn();
 			OnEndUpdateList();
-			MainViewModel.OnUpdateRecordDataCommand(null);
 		}
 
 		/// <summary>
