@@ -781,6 +781,15 @@ namespace Omniace.Models
         }
 
         /// <summary>
+        /// Column indexes of the record data list's grid (UctlRecordDataList.xaml: check box, Call, Edit,
+        /// then the data name column, recordDataNameColumn).
+        /// </summary>
+        public enum SDFileColumns
+        {
+            RecordDataFolderName = 3,
+        }
+
+        /// <summary>
         /// Values of the RecordActive field of the printer, SSD and memory record parameters: off,
         /// on, and 2 for the SSD's real-time (window) recording, which for the memory is the
         /// endless recording.
