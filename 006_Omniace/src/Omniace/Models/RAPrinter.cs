@@ -1202,8 +1202,8 @@ namespace Omniace.Models
         }
 
         /// <summary>
-        /// Starts a YT scroll record with P06. Option 1 prints the 16 lines when setFinishYtScroll
-        /// is set. It returns at once while any printer error is set or a previous start is still
+        /// Starts a YT scroll record with P06 option 0 (without the 16 printed lines). It returns
+        /// at once while any printer error is set or a previous start is still
         /// flagged; the flag stays set after success.
         /// </summary>
         public void SetYTScrollPrintReady(AnnotationInfo info, DataSpeed dataSpeed)
@@ -1218,7 +1218,7 @@ namespace Omniace.Models
 
             var task = Task.Run(async () =>
             {
-                var option = info.ApplicableConditionInfo.setFinishYtScroll ? 1 : 0;
+                var option = 0;
                 await SendCmd(CommandCode.P06, $"{option}");
                 if (is_wait_response_cmd(CommandCode.P06))
                 {
