@@ -130,6 +130,7 @@ namespace Omniace.Models
             Sending,    // 送信中
             WaitRes,    // 送信完了受信待ち
             WaitUnderFlow,
+            SendApp,    // 画像送信中 (SendPrintImage)
         }
 
         private bool seqflg = false;
