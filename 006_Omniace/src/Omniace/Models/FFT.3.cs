@@ -580,9 +580,125 @@ namespace Omniace.Models
         /// <param name="e"></param>
         private async void FFT_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // (Another model re-chose the FFT channels here when a slot's "Slot"/"ChannelNo"
-            // changed, pausing its UDP transfer; FFT raises neither name and this model has no
-            // such slot check or transfer.)
+            //v3.3.0 main2 #16697 から3面グラフでは使用チャンネルが送られてこないように修正を反映
+            if (e.PropertyName == "Slot" || e.PropertyName == "ChannelNo")
+            {
+                // Only slots flagged for a connection check are handled, and the flag is cleared
+                // first so each slot is handled once per flag.
+                foreach (Slot slot in MainControl.RA3100.Slot)
+                {
+                    if (slot.ConnectChannelCheckFlag == true)
+                    {
+                        slot.ConnectChannelCheckFlag = false;
+                        // The current mode is captured before any awaits, so it can be compared
+                        // after transmission is paused and resumed.
+                        Constant.SignalViewMode signalViewMode1 = Mode;
+                        if (MainControl.RA3100.IsTransmitting == true)
+                        {
+                            // Transmission is paused while the slot is handled. It is resumed only
+                            // for view types and modes that need continuous data.
+                            MainControl.RA3100.IsTransmitting = false;
+                            //UDPを送信しなければならないViewTypeの時、一時停止解除
+                            //この処理、スロットチェックが終わる前にUDPを送ってしまい、画像が取れないViewになることがある、
+                            //よそで設定してもほかが影響を起こすのでここに置く
+                            if (MainControl.RA3100.ViewType == 1)
+                            {
+                                // View type 1 always resumes transmission.
+                                MainControl.RA3100.IsTransmitting = true;
+                            }
+                            else if (MainControl.RA3100.ViewType == 2)
+                            {
+                                // View type 2 resumes transmission only in Thumbnail mode.
+                                if (signalViewMode1 == Constant.SignalViewMode.Thumbnail)
+                                {
+                                    MainControl.RA3100.IsTransmitting = true;
+                                }
+                            }
+                            else
+                            {
+                                // Other view types resume transmission in Thumbnail or XYplot
+                                // mode.
+                                if (signalViewMode1 == Constant.SignalViewMode.Thumbnail || signalViewMode1 == Constant.SignalViewMode.XYplot)
+                                {
+                                    MainControl.RA3100.IsTransmitting = true;
+                                }
+                            }
+                        }
+
+                        if (signalViewMode1 != Mode)
+                        {
+                            //Graph表示数の確認（v3.3.0で3面は変えられなくなり、Graph表示数と一致していない可能性がある）
+                            Constant.SignalViewMode signalViewMode2 = Constant.SignalViewMode.Time2x2;
+                            // The graph count decides the FFT view mode. Any other count leaves
+                            // Time2x2 as the target.
+                            switch (FftSetting1.NumGraphDisplay)
+                            {
+                                case FFTSetting.NumGraphDisplayEnum.One:
+                                    FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft1x1;
+                                    signalViewMode2 = Constant.SignalViewMode.Fft1x1;
+                                    break;
+                                case FFTSetting.NumGraphDisplayEnum.Two:
+                                    FftSetting1.SignalViewMode = Constant.SignalViewMode.Fft2x2;
+                                    signalViewMode2 = Constant.SignalViewMode.Fft2x2;
+                                    break;
+                            }
+                            if (signalViewMode2 != Mode)
+                            {
+                                Mode = signalViewMode2;
+                            }
+                        }
+
+                        //グラフエリアの描画更新
+                        await Chart1.InitializeGraph(Mode);
+                        await Chart2.InitializeGraph(Mode);
+
+                        //使用するチャンネルが未定で、引数指定でもない場合は使用するチャンネルを決める
+                        if (slot.Module.ChannelNum >= FftSetting1.Ch1.ChannelNo)
+                        {
+                            slot.ConnectedChannelNo = FftSetting1.Ch1.ChannelNo;
+                        }
+                        else
+                        {
+                            //中継BOXについている子BOXがChannelNum=4のものに対応していないので修正
+                            if (slot.Module.MacAddress != 0x000000001B00u)
+                            {
+                                // Ch2.SlotNo is zero-based and is used directly as the slot index.
+                                int slotNo = FftSetting1.Ch2.SlotNo;
+                                if (MainControl.RA3100.Slot[slotNo].Module.ChannelNum >= FftSetting1.Ch2.ChannelNo)
+                                {
+                                    slot.ConnectedChannelNo = FftSetting1.Ch2.ChannelNo;
+                                }
+
+                                // In the auto-mode states only Ch2 moves to this slot. Otherwise
+                                // both channels move to it.
+                                if (slot.Status == Slot.SlotStatus.AutoMode || slot.Status == Slot.SlotStatus.AutoModeConfirm)
+                                {
+                                    // slot.Number is 1-based. The stored slot is zero-based.
+                                    FftSetting1.Ch2.SlotNo = (UInt16)(slot.Number - 1);
+                                }
+                                else
+                                {
+                                    FftSetting1.Ch1.SlotNo = (UInt16)(slot.Number - 1);
+                                    FftSetting1.Ch2.SlotNo = (UInt16)(slot.Number - 1);
+                                }
+                            }
+
+                            UInt16 ch1No = FftSetting1.Ch1.ChannelNo;
+                            UInt16 ch2No = FftSetting1.Ch2.ChannelNo;
+
+                            // Channels are reset to 1 and 2, which every module reached here is
+                            // taken to have.
+                            FftSetting1.Ch1.ChannelNo = 1;
+                            FftSetting1.Ch2.ChannelNo = 2;
+
+                            // Channel 1 is chosen unless Ch1 was already on 1. In that case 2 is
+                            // chosen if Ch2 was not on 2, and otherwise 1. For example, ch1=1 and
+                            // ch2=3 gives 2.
+                            slot.ConnectedChannelNo = (UInt16)(ch1No != 1 ? 1 : ch2No != 2 ? 2 : 1);
+                        }
+                    }
+                }
+            }
         }
 
 
