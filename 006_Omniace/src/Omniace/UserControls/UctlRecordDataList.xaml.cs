@@ -452,15 +452,13 @@ namespace Omniace.UserControls
 		/// </summary>
 		private async void MainViewModel_StartUpdateRecordDataInfos(object sender, EventArgs e)
 		{
-			// (Another model resumed or stopped the media list here on its Copied/Aborted copy
-			// modes; MediaCopyModeEnum has neither.)
 			// ファイル管理画面以外の場合
 			if (MainViewModel.SettingOthersPivotSelectedIndex != Constant.SettingOthersPivotIndex_FileManagement)
 			{
 				return;
 			}
 
-			// ファイル個別削除以外の場合はメイン画面の更新 (this model has no per-file delete mode)
+			// ファイル個別削除以外の場合はメイン画面の更新
 			UpdateEnabledPageBtn();
 		}
 
@@ -475,8 +473,7 @@ namespace Omniace.UserControls
 				return;
 			}
 
-			// ファイル個別削除以外の場合はメイン画面の更新 (this model has no per-file delete mode,
-			// whose end re-ran the record data update)
+			// ファイル個別削除以外の場合はメイン画面の更新
 			UpdateEnabledPageBtn();
 			OnEndUpdateList();
 		}
