@@ -308,5 +308,27 @@ namespace Omniace.Models
             Center,
             Right,
         }
+
+        // Default print positions (1..86 across the paper) of the printed items, as the preset
+        // file reader uses them for the same keys.
+        public enum PrintDateRecordNameLocation
+        {
+            PrintLeft = 1,
+        }
+
+        public enum PrintTriggerMarkLocation
+        {
+            PrintBottom = 2,
+        }
+
+        public enum PrintXAxisLocation
+        {
+            PrintNormalPosition = 84,
+        }
+
+        public enum PrintDataSpeedLocation
+        {
+            PrintNormalPosition = 86,
+        }
     }
 }
