@@ -47,9 +47,9 @@ namespace Omniace.ViewModels
             {
                 return (false, UICommandMode.NAK, UICommandErr.UnknownDev, "", clmNo);
             }
-            // An inserted module is still rejected when its type is invalid or a dual-bridge
-            // amplifier, reported as UnknownDev against column 0.
-            if ((rA3100.Slot[slotNo - 1].Module.Type == (uint)ModuleTypeEnum.TypeOfInvalid) || (rA3100.Slot[slotNo - 1].Module.Type == (uint)ModuleTypeEnum.TypeOfDivAmpDualBridge))
+            // An inserted module is still rejected when its type is invalid (a module id this
+            // program does not know), reported as UnknownDev against column 0.
+            if (rA3100.Slot[slotNo - 1].Module is Modules.ModuleUnknown)
             {
                 return (false, UICommandMode.NAK, UICommandErr.UnknownDev, "", clmNo);
             }
@@ -79,8 +79,8 @@ namespace Omniace.ViewModels
             // of the work is synchronous.
             await Task.Delay(1);
 
-            // This re-validates the slot number only. The channel column checked by
-            // UICommandGetCoefficientToPhysicalCheck is not passed to the calculation.
+            // This re-validates the slot number only; the channel column was checked by
+            // UICommandGetCoefficientToPhysicalCheck.
             if (paramArray.Length >= 1)
             {
                 if (paramArray[0] != string.Empty)
@@ -92,7 +92,7 @@ namespace Omniace.ViewModels
                             CalcProcClass calc = new CalcProcClass();
 
                             (bool check, double mul, double ofs, string unit) res
-                            = calc.GetCoefficientToPhysicalValue(slotNo, rA3100);
+                            = calc.GetCoefficientToPhysicalValue(slotNo, int.Parse(paramArray[1]), rA3100);
 
                             // Formatted with the current culture, so the decimal separator in mul
                             // and ofs follows the device locale. The check flag from

@@ -310,5 +310,45 @@ namespace Omniace.ViewModels
                 UpdateParameterFromGBM();
             });
         }
+
+        /// <summary>
+        /// Number of RA3100ErrorInfo.ErrorList entries the error check has already reported.
+        /// </summary>
+        private int errorCheckReportedCount = 0;
+
+        /// <summary>
+        /// The error check timer (100 ms, started in standalone mode): each recorder error that
+        /// ComRACentral has added to RA3100ErrorInfo.ErrorList since the last pass is written to the
+        /// error file and shown in an error dialog, one after the other. The timer is stopped while
+        /// a pass runs, as in PrintMonitorLoop, so an open dialog holds the next pass back.
+        /// </summary>
+        private async void ErrorCheckLoopTimer_Elapsed(object sender, ElapsedEventArgs e)
+        {
+            this.ErrorCheckLoopTimer.Stop();
+            try
+            {
+                var errorList = this.MainControl.RA3100.RA3100ErrorInfo.ErrorList;
+                while (this.errorCheckReportedCount < errorList.Count)
+                {
+                    RA3100ErrorInfo.ErrorInfo error = errorList[this.errorCheckReportedCount];
+                    this.errorCheckReportedCount++;
+                    // Type names the error kind; Number and Date are the slot/channel number and
+                    // the date the recorder reports with it.
+                    string errorText = ((RA3100ErrorInfo.enRACentralError)error.Type).ToString() + " " + error.Number + " " + error.Date;
+                    await UIErrorFile.OutputText("RA3100ErrorInfo " + errorText);
+                    await Dispatcher.RunTaskAsync(async () =>
+                    {
+                        using (UctlDialogBox dialog = new UctlDialogBox(this))
+                        {
+                            await dialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Error_"), ResourceLoader.GetForViewIndependentUse().GetString("ErrorHasBeenDetected") + Environment.NewLine + errorText, UctlDialogBox.Buttons.OK, false);
+                        }
+                    });
+                }
+            }
+            finally
+            {
+                this.ErrorCheckLoopTimer.Start();
+            }
+        }
     }
 }
