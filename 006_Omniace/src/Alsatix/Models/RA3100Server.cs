@@ -61,6 +61,9 @@ namespace Omniace.Models
             }
         }
 
+        /// <summary>ファイル削除要求 (set by the E32 UI command)</summary>
+        public bool RequestDeleteFile { get; set; }
+
 
         private readonly string[] UsernameNotUseFtp =
         {
