@@ -40,9 +40,6 @@ namespace Omniace.UserControls
                 case 6:
                     ((Button)target).Click += (sender, e) => MainViewModel.SettingChListAllReleaseButton_Click(sender, e);
                     break;
-                case 7:
-                    ((Button)target).Click += (sender, e) => MainViewModel.SettingPrintInitializeButton_Click(sender, e);
-                    break;
                 // These five ids share one handler, so PivotButton_Click has to tell its buttons
                 // apart from the sender alone.
                 case 8:

@@ -164,5 +164,92 @@ namespace Omniace.ViewModels
                 }
             });
         }
+
+        public async void SettingPrintInitializeButton_Click(object sender, RoutedEventArgs e)
+        {
+            UIMessage.SetDisplay(UIMessage.Message.Execute, null, UIMessage.ModalResult.None);
+            // The callback runs off the UI thread for each value the printer reports, so the
+            // property updates are queued to the dispatcher. Only the value 1 means enabled.
+            int ret = await MainControl.BuiltInPrinter.PrintThicknessInitializeCommand((RAPrinter.ThicknessValue index, int receivedValue) =>
+            {
+                switch (index)
+                {
+                    case RAPrinter.ThicknessValue.Scale:
+                        DispatcherTask.Begin(() =>
+                        {
+                            if (receivedValue == 1)
+                            {
+                                SettingPrintScaleEnable = true;
+                            }
+                            else
+                            {
+                                SettingPrintScaleEnable = false;
+                            }
+                        });
+                        break;
+                    case RAPrinter.ThicknessValue.Annotation:
+                        DispatcherTask.Begin(() =>
+                        {
+                            if (receivedValue == 1)
+                            {
+                                SettingPrintAnnotationChNameEnable = true;
+                            }
+                            else
+                            {
+                                SettingPrintAnnotationChNameEnable = false;
+                            }
+                        });
+                        break;
+                    case RAPrinter.ThicknessValue.TimeMarker:
+                        DispatcherTask.Begin(() =>
+                        {
+                            if (receivedValue == 1)
+                            {
+                                SettingPrintTimeMarkerEnable = true;
+                            }
+                            else
+                            {
+                                SettingPrintTimeMarkerEnable = false;
+                            }
+                        });
+                        break;
+                    default:
+                        break;
+                }
+            });
+            RAPrinter.CommandReturn commandReturn = (RAPrinter.CommandReturn)ret;
+            // The progress message is cleared before any error dialog so that it does not stay
+            // behind the dialog.
+            UIMessage.SetDisplay(UIMessage.Message.None, null, UIMessage.ModalResult.None);
+
+            switch (commandReturn)
+            {
+                case RAPrinter.CommandReturn.AccessError:
+                    await ShowDeviceErrorMessageAsync();
+                    break;
+                case RAPrinter.CommandReturn.DeserializeError:
+                    await ShowErrorMessageAsync("MainPage_DeviceDeserializeError");
+                    break;
+                case RAPrinter.CommandReturn.RaPrinterStatus1AlarmStateFFF:
+                    await ShowErrorMessageAsync("MainPage_RaPrinterStatus1AlarmStateFFF");
+                    break;
+                case RAPrinter.CommandReturn.RaPrinterStatusNAK:
+                    await ShowErrorMessageAsync("MainPage_RaPrinterStatusNAK");
+                    break;
+                case RAPrinter.CommandReturn.RaPrinterSettingFFF:
+                    await ShowErrorMessageAsync("MainPage_RaPrinterSettingFFF");
+                    break;
+                case RAPrinter.CommandReturn.NAK:
+                    await ShowErrorMessageAsync("MainPage_PrintThicknessCommandErr");
+                    break;
+                // None is treated as no reply from the printer.
+                case RAPrinter.CommandReturn.None:
+                    await ShowErrorMessageAsync("MainPage_DeviceCommunicationTimeout");
+                    break;
+                default:
+                    break;
+            }
+
+        }
     }
 }

@@ -298,16 +298,12 @@ namespace Omniace.ViewModels
         //記録データ削除入力可否チェック関数
         public static async Task<(bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum)> UICommandDeleteRecordDataCheck(string[] paramArray, MainPageViewModel viewModel)
         {
-            // ファイル削除前処理
-            await viewModel.MainControl.RA3100.RA3100Server.ProxyFileDeletePreProcess();
             return (true, UICommandMode.ACK, UICommandErr.None, string.Empty, 0);
         }
 
         //削除系入力可否チェック関数 AVJ未定義
         public static async Task<(bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum)> UICommandDeleteDataCheck(string[] paramArray, MainPageViewModel viewModel)
         {
-            // ファイル削除前処理
-            await viewModel.MainControl.RA3100.RA3100Server.ProxyFileDeletePreProcess();
             return (true, UICommandMode.ACK, UICommandErr.None, string.Empty, 0);
         }
 
@@ -647,7 +643,7 @@ namespace Omniace.ViewModels
             }
 
             // ボタン関係のUIは全て無効にする
-            await UiUpdateHelpers.UpdateUIFromMainThreadAsync(dispatcher, () =>
+            await dispatcher.RunTaskAsync(() =>
             {
                 // 再生＊Tiffイメージファイルの生成
                 // とCSV
