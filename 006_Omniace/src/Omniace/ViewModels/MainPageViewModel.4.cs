@@ -93,103 +93,16 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// Sets the selected folder, and when saiseiFromKirokuFlg is true, copies that folder's
-        /// recorder-info files into the local "Saisei" folder, then checks for differences. The
-        /// copies are written only while the correction panel is the frame content.
+        /// Sets the selected folder, and when saiseiFromKirokuFlg is true, checks the replay
+        /// settings against the saved ones (CheckSaiseiDataChangedDialog).
         /// </summary>
         public async Task SetRecDataSelectedFolderName(string recDataSelectedFolderName, bool saiseiFromKirokuFlg)
         {
             this.RecDataSelectedFolderName = recDataSelectedFolderName;
 
-            // When the flag is false, only the property is set. No files are copied and no dialog
-            // is shown.
+            // When the flag is false, only the property is set and no dialog is shown.
             if (saiseiFromKirokuFlg)
             {
-                // 一時保存場所を空白にしておく
-                this.RecDataSelectedFolderNameSaiseiTemp = "";
-
-                // 元ファイルを上書きコピー
-                if (MainPageModel.MainPage.RARecordFrame.Content is SaiseiSettingPanelView)
-                {
-                    // The recorder folder is looked up under the Videos library. GetFolderAsync
-                    // throws if either the system folder or the named subfolder does not exist,
-                    // and this method does not catch it.
-                    StorageFolder rASystemFolder = await KnownFolders.VideosLibrary.GetFolderAsync(MainPageModel.RASystemFolderName);
-
-                    StorageFile sourceFile;
-
-                    StorageFolder folderPath;
-
-                    folderPath = await rASystemFolder.GetFolderAsync(recDataSelectedFolderName);
-
-                    string recName;
-
-                    // The presence of RA3RecInfo.xml decides the recorder format. Without it, the
-                    // folder is treated as the RA2 layout, and the RA2 files below must all exist.
-                    if (File.Exists(folderPath.Path + @"\RA3RecInfo.xml"))
-                    {
-                        // The current settings are saved before the file is copied, so the copy
-                        // picks up what SaveGeneral just wrote rather than an older file on disk.
-                        RA3100.SaveGeneral(this.RA3100);
-                        sourceFile = await StorageFile.GetFileFromPathAsync(folderPath.Path + @"\RA3RecInfo.xml");
-                        recName = "SAISEI_RA3RecInfo";
-                    }
-                    else
-                    {
-                        // FolderPath has to be set before Save so the consolidated settings are
-                        // written into this recording folder, and RA2RecInfo.xml is then read from
-                        // it.
-                        Consolidate2.FolderPath = folderPath.Path;
-                        Consolidate2.Save(this.ConsolidatedSetting2);
-
-                        sourceFile = await StorageFile.GetFileFromPathAsync(folderPath.Path + @"\RA2RecInfo.xml");
-                        recName = "SAISEI_RA2RecInfo";
-                    }
-
-                    // OpenIfExists reuses the folder across calls. Copies with the same number
-                    // replace earlier ones.
-                    StorageFolder saiseiFolder = await ApplicationData.Current.LocalFolder.CreateFolderAsync("Saisei", CreationCollisionOption.OpenIfExists);
-
-                    // The file suffix defaults to "1". It is taken from the entry before Current
-                    // only when Current is at least 1 and that entry's number is not empty.
-                    // Example: Current = 3 with SaiseiList[2].SaiseiNumber = "4" gives
-                    // SAISEI_RA3RecInfo4.XML.
-                    string _saiseiNum = "1";
-                    if (Current - 1 >= 0)
-                    {
-                        var saiseiNum = SaiseiList[Current - 1].SaiseiNumber;
-                        if (saiseiNum != "")
-                        {
-                            _saiseiNum = saiseiNum;
-                        }
-                    }
-
-                    // ReplaceExisting overwrites any previous correction copy with the same
-                    // number. The format string is built from recName, so it must not contain
-                    // braces.
-                    await sourceFile.CopyAsync(saiseiFolder, String.Format(recName + "{0}.XML", _saiseiNum), NameCollisionOption.ReplaceExisting);
-
-                    // Only the RA2 layout has the separate adxel and TRG files. For RA3 the single
-                    // recorder-info copy is the whole set.
-                    if (File.Exists(folderPath.Path + @"\RA3RecInfo.xml"))
-                    {
-                    }
-                    else
-                    {
-                        // These RA2 files are copied under the same number suffix as the
-                        // recorder-info copy, so one number identifies a matching set.
-                        sourceFile = await StorageFile.GetFileFromPathAsync(folderPath.Path + @"\RA2adxel.xml");
-
-                        await sourceFile.CopyAsync(saiseiFolder, String.Format("SAISEI_RA2adxel{0}.XML", _saiseiNum), NameCollisionOption.ReplaceExisting);
-
-                        sourceFile = await StorageFile.GetFileFromPathAsync(folderPath.Path + @"\RA2TRG.xml");
-
-                        await sourceFile.CopyAsync(saiseiFolder, String.Format("SAISEI_RA2TRG{0}.XML", _saiseiNum), NameCollisionOption.ReplaceExisting);
-                    }
-                }
-
-                // Runs only in the flag branch, after the copies are written, so the comparison
-                // sees the files just produced.
                 await CheckSaiseiDataChangedDialog();
             }
         }
