@@ -127,6 +127,23 @@ namespace Omniace.Models
 
         public long MarginSSDSize { get; private set; }
 
+        private ulong _CapacityOfRecordStorage;
+        /// <summary>
+        /// Capacity and free space of the record library's drive, as the UI reads them itself.
+        /// </summary>
+        public ulong CapacityOfRecordStorage
+        {
+            get { return _CapacityOfRecordStorage; }
+            set { SetProperty(ref this._CapacityOfRecordStorage, value); }
+        }
+
+        private ulong _FreeSpaceOfRecordStorage;
+        public ulong FreeSpaceOfRecordStorage
+        {
+            get { return _FreeSpaceOfRecordStorage; }
+            set { SetProperty(ref this._FreeSpaceOfRecordStorage, value); }
+        }
+
         public int FileControlStatus { get; private set; }
 
         /// <summary>
