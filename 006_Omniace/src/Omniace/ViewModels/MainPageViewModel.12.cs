@@ -218,7 +218,7 @@ namespace Omniace.ViewModels
                 MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordStatus,
                 (int)Constant.GBMKind.GBMSTATE_RECORD_STATE.GBM_STS_RECORDING_STATUS);
             }
-            else if (MainControl.ComRACentral.GetUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive) == (int)UwpGBMKind.enEnableKind.EnableOn)
+            else if (MainControl.ComRACentral.GetUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive) == 1)
             {
                 MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordStatus,
                     (int)Constant.GBMKind.GBMSTATE_RECORD_STATE.GBM_STS_IDLE_MEASUREMENT);
@@ -469,7 +469,15 @@ namespace Omniace.ViewModels
 
         private async void UpdateThumbnailCursorString()
         {
-            FormatThumbnailCursorString(MainControl.RA3100.RecordDataInfo.Thumbnail);
+            // The thumbnail and cursor target texts of the shown side: replay or monitor.
+            if (GUIDisplayState == GUIDisplayStateEnum.Replay)
+            {
+                UpdateReplayChannelTexts();
+            }
+            else
+            {
+                UpdateMonitorChannelTexts();
+            }
         }
 
         private async Task OpenErrSelRecFolderDialog(string text)
@@ -533,22 +541,10 @@ namespace Omniace.ViewModels
             int retVal = 0;
 
             //Measureチェック
-            if (MainControl.RA3100.RA3100Status.ViewStatus >= Constant.ViewStatus.viewStartUp)
+            // (The random-monitor and drawer-operation checks, 1 and 2, read a monitor operation
+            // state that this recorder never has, so none is ever in progress here.)
+            if (MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Boot)
             {
-                //SSD機能演算中(ランダムモニタ)
-                if (MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.Monitor ||
-                    MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.ReMonitor ||
-                    MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.ReMonitorEnd)
-                {
-                    retVal = 1;
-                    return retVal;
-                }
-                //引き出し操作中
-                if (MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.Action)
-                {
-                    retVal = 2;
-                    return retVal;
-                }
                 return retVal;
             }
             return retVal;
@@ -560,63 +556,17 @@ namespace Omniace.ViewModels
         /// <returns>Task(戻り値はint型)　0:設定可能 1:ランダムモニタ中 2:引出操作中 5:モニタ応答エラー 6:モジュールランダムモニタ中</returns>
         public async Task<int> SetCheckRecParam(int delayTime)
         {
-            int i = 0;
             int retVal = 5;
 
             //Measureチェック
-            if (MainControl.RA3100.RA3100Status.ViewStatus >= Constant.ViewStatus.viewStartUp)
+            // Once the recorder is out of its boot state nothing is left to wait for: the
+            // random-monitor, drawer and module-monitor operations (1, 2, 6) that were polled here
+            // every 100 ms, up to delayTime, are another recorder's and never run on this one.
+            if (MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Boot)
             {
-                // The loop polls every 100 ms, and i counts the elapsed milliseconds. It leaves
-                // only through the return 0 once no operation is active, so it keeps waiting for
-                // as long as an operation stays active.
-                while (true)
-                {
-                    bool bOperationFlg = false;
-
-                    //SSD機能演算中(ランダムモニタ)
-                    if (MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.Monitor ||
-                        MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.ReMonitor ||
-                        MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.ReMonitorEnd)
-                    {
-                        bOperationFlg = true;
-                        retVal = 1;
-                    }
-                    //引き出し操作中
-                    if (MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.Action)
-                    {
-                        bOperationFlg = true;
-                        retVal = 2;
-                    }
-                    //モジュールランダムモニタ中
-                    if (MainControl.RA3100.RA3100Status.MonOperationSSD == MonitorModeKind.MonitorMeasureModesys.ModuleMoni)
-                    {
-                        bOperationFlg = true;
-                        retVal = 6;
-                        // Once more than delayTime ms have passed in module random monitor while
-                        // still Monitoring, the status is switched to Record and the displays are
-                        // refreshed. Polling then continues.
-                        if (i > delayTime && MainControl.RA3100SubProc.OperationStatus == RA3100SubProc.OperationStatusEnum.Monitoring)
-                        {
-                            MainControl.RA3100.RA3100Status.ViewStatus = Constant.ViewStatus.viewRecord;
-                            MainControl.RA3100SubProc.OperationStatus = RA3100SubProc.OperationStatusEnum.Record;
-                            returnOfMonitorsMonitor2Aa(MainControl.RA3100);
-                            await updateModData(MainControl.RA3100.Module);
-                        }
-                    }
-
-                    if (bOperationFlg)
-                    {
-                        await Task.Delay(100);
-                        i = i + 100;
-                    }
-                    else
-                    {
-                        return 0;
-                    }
-                }
+                return 0;
             }
-            // Five is returned only when ViewStatus is below viewStartUp, because the loop above
-            // never falls through to this line.
+            // Five (no answer from the monitor) is returned while the recorder is still booting.
             return retVal;
         }
         #region[イベントハンドラ]
@@ -628,37 +578,23 @@ namespace Omniace.ViewModels
         {
             if (PrinterAviable == true)
             {
-                if ((System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(OSPlatform.Windows)) &&
-                    ((App.PrintAviableByChkUserFile == true) || (App.PrintAviableByPrinterName == true)))
+                if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
                 {
 
-                    // Printing is handled only when a printer is available, on Windows, and when
-                    // printing is allowed by the user file or the printer name.
+                    // Printing is handled only when a printer is available and on Windows.
+                    // Start and stop go through the print loop's reservation, as a command's
+                    // print start/stop does; the loop's PrintStatus keeps the other print
+                    // buttons out while printing, and it starts and stops the built-in printer.
                     if (e.PropertyName == "PrintStart")
                     {
-                        //印字中に他の印字ボタンを押せないように
-                        MainControl.RA3100.RA3100Status.PrintStart = true;
-                        PrinterClass classObject = new PrinterClass();
-                        classObject.PrintReceipt();
-                        //papersize send to printer
-                        await MainControl.RA3100SubProc.PrinterUnit1Dot1ClockWrite((byte)MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.PaperSize.Value);
-                        //開始かける
-                        if (MainControl.RA3100.RA3100Status.RecordStatus == RA3100Status.Status.Idle)
-                        {
-                            await MainControl.RA3100.RecordStart();
-                        }
-                        Mouse.SouceMouse = e.PropertyName;
+                        SetPrintStartState(this, new ExtPrintEventArgs(ExtPrintEventArgs.SourceEnum.Command));
 
-                        this.WriteUIFsParameter();
-
-                        //中破タイマ起動
-                        MainControl.ComRACentral.StartTimer(Constant.GBMKind.TIMERKIND.GBM_TIMER_PRINTSTART);
+                        this.UpdateUIFsParameter();
                      }
 
                     if (e.PropertyName == "PrintStop")
                     {
-                        PrinterClass classObject = new PrinterClass();
-                        await classObject.PrintStop();
+                        SetPrintState(this, new ExtPrintEventArgs(ExtPrintEventArgs.SourceEnum.Command));
                     }
                 }
             }
@@ -681,82 +617,21 @@ namespace Omniace.ViewModels
         {
             if (e.PropertyName == "PrintStart")
             {
-                // Close_Transition_flg is held true while the record data is saved and the state
-                // is set to Idle. It is cleared before the memory parameters are reloaded.
-                MainControl.RA3100.RA3100Status.Close_Transition_flg = true;
-                MainControl.RA3100SubProc.UpdateMenu = true;
-                //処理を中断
-                MainControl.RA3100SubProc.RecordDataSave();
-#pragma warning disable CS0612 // 'RA3100SubProc.OperationStatus' は推奨されていません
-                //サブコントロールで現状の状態を保持、終了、終了完了
-                MainControl.RA3100SubProc.OperationStatus = RA3100SubProc.OperationStatusEnum.Idle;
-#pragma warning restore CS0612 // 'RA3100SubProc.OperationStatus' は推奨されていません
-                MainControl.RA3100SubProc.IsUpdateViewGraph = false;
-                MainControl.Output(eOutputDeviceScope.Display);
+                // (Another recorder ended its memory record here through its own sub-process:
+                // operation and view states, close-transition flag, Z calibration after a
+                // high-temperature record, module random monitor, sheet and header requests. This
+                // recorder's device does those steps itself and reports them through GBM; the
+                // view is refreshed from there.)
 
-                MainControl.RA3100.RA3100Status.ViewStatus = Constant.ViewStatus.viewRecord;
-                //ReMonitor -> Idle	再初期化へ
-                MainControl.RA3100.RA3100Status.MonOperationSSD = MonitorModeKind.MonitorMeasureModesys.Idle;
-                MainControl.RA3100.RA3100Status.MonOperationPrint = MonitorModeKind.MonitorMeasureModesys.Idle;
-#pragma warning disable CS0612 // 'RA3100SubProc.FonitorZkeiHandle' は推奨されていません
-                MainControl.RA3100SubProc.FonitorZkeiHandle = 0;
-#pragma warning restore CS0612 // 'RA3100SubProc.FonitorZkeiHandle' は推奨されていません
-                MainControl.RA3100SubProc.OperationStatus = RA3100SubProc.OperationStatusEnum.Record;
-
-                //メイン側で演算終了に伴い設定の再読み込み関係
-
-                MainControl.RA3100.RA3100Status.Close_Transition_flg = false;
                 // 収録条件を更新
-                await MainControl.RA3100.RecordDataIO.RecordParameterReadSelected(RA3100Config.RecordTypeEnum.Memory);
+                UpdateParameterFromGBM();
 
                 //画面更新
-                updateMonitorsRecivedDataSet(MainControl.RA3100);
-                returnOfRecordsMonitor2Aa(MainControl.RA3100);
-                await updateModData(MainControl.RA3100.Module);
-#pragma warning disable CS0612 // 'RA3100SubProc.FonitorZkeiHandle' は推奨されていません
-                MainControl.RA3100SubProc.FonitorZkeiHandle |= RA3100SubProc.MODULE_MONI_CH;
-#pragma warning restore CS0612 // 'RA3100SubProc.FonitorZkeiHandle' は推奨されていません
-                // ZCal runs only for high-temperature memory records, and then the record data and
-                // memory info files are deleted.
-                if (MainControl.RA3100.MemoryInfo.IsHighTemperatureRecord == true)
-                {
-                    await MainControl.RA3100.ZCal();
-                }
-                await MainControl.RA3100.MemoryInfo.DeleteRecorDataAndMemoryInfoFiles();
-                MainControl.RA3100SubProc.IsUpdateViewGraph = true;
-                MainControl.RA3100.RA3100Status.ViewStatus = Constant.ViewStatus.viewMonitor;
-                MainControl.RA3100SubProc.OperationStatus = RA3100SubProc.OperationStatusEnum.Monitoring;
-                MainControl.RA3100.RA3100Status.MonOperationSSD = MonitorModeKind.MonitorMeasureModesys.Monitor;
-                MainControl.RA3100.RA3100Status.MonOperationPrint = MonitorModeKind.MonitorMeasureModesys.Monitor;
-#pragma warning disable CS0612 // 'RA3100SubProc.FonitorZkeiHandle' は推奨されていません
-                MainControl.RA3100SubProc.FonitorZkeiHandle |= RA3100SubProc.MODULE_MONI_CH;
-#pragma warning restore CS0612 // 'RA3100SubProc.FonitorZkeiHandle' は推奨されていません
-
-                //表示用データセット変更
-                updateMonitorsRecivedDataSet(MainControl.RA3100);
-                returnOfMonitorsMonitor2Aa(MainControl.RA3100);
-                await updateModData(MainControl.RA3100.Module);
-                // Graph updates are paused around Output and the module monitor switch, then
-                // resumed.
-                MainControl.RA3100SubProc.IsUpdateViewGraph = false;
-                MainControl.Output(eOutputDeviceScope.Display);
-
-                //モジュールランダムモニタのOn／Off
-                await MainControl.RA3100.ModuleMonitorOnOff(MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.
-                    ModuleRandumMonitor.Value, false);
-
-                MainControl.RA3100SubProc.IsUpdateViewGraph = true;
+                UpdateChannelView(MainControl.RA3100);
 
                 //画面反映
-                this.UpdateUI();
-                this.UpdateTrigger();
                 this.UpdateRecordDataInfo();
-                // シート情報を更新する。
-                MakeSheetSettingForKiroku();
-                this.UpdateRecordFolderName();
-                //SheetのUPDATEイベント発火
-                MainControl.RA3100.RA3100Status.ActiveGUISheet = 0;
-                MainControl.RA3100.RA3100Status.RequestInfo.HeaderUpdate = true;
+                this.UpdateUIFsParameter();
             }
         }
 
@@ -767,17 +642,11 @@ namespace Omniace.ViewModels
         {
             if (e.PropertyName == "PrintStart")
             {
-                // SSDサンプリングタイムを再設定
-                MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime.AnySpeed =
-                    MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.SelectedSamplingTime.AnySpeed;
-                // The chosen any-speed value is copied into SamplingTime before saving, so the
-                // stored value matches the selection.
-                await MainControl.RA3100.SettingDataIO.WriteMemorySamplingTimeDataAsync(MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime.Value);
-
+                // (Another recorder copied its selected sampling time here and saved it to its
+                // settings file; this recorder's sampling time is the device's, sent by
+                // SendCmdSamplingTimeChange when the user picks it.)
                 UpdateParameterFromGBM();
-                updateMonitorsRecivedDataSet(MainControl.RA3100);
-                returnOfRecordsMonitor2Aa(MainControl.RA3100);
-                await updateModData(MainControl.RA3100.Module);
+                UpdateChannelView(MainControl.RA3100);
             }
         }
 
@@ -789,15 +658,8 @@ namespace Omniace.ViewModels
         {
             if (e.PropertyName == "PrintStart")
             {
-                MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.AnySpeed =
-                    MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SelectedSamplingTime.AnySpeed;
-                await MainControl.RA3100.SettingDataIO.WritePrinterSamplingTimeDataAsync(
-                    MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.Value);
-                
                 UpdateParameterFromGBM();
-                updateMonitorsRecivedDataSet(MainControl.RA3100);
-                returnOfRecordsMonitor2Aa(MainControl.RA3100);
-                await updateModData(MainControl.RA3100.Module);
+                UpdateChannelView(MainControl.RA3100);
             }
         }
 
@@ -806,7 +668,8 @@ namespace Omniace.ViewModels
         /// </summary>
         private async void SSDRecordParameter_ParameterUpdateEvent(object sender, EventArgs e)
         {
-            MainControl.RA3100.ExStsWrite();
+            // The device's new SSD settings (sampling time, data type) are shown on the UI thread.
+            UpdateParameterFromGBMOnDispatcher();
         }
 
 
@@ -817,14 +680,8 @@ namespace Omniace.ViewModels
         {
             if (e.PropertyName == "PrintStart")
             {
-                MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.AnySpeed =
-                    MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SelectedSamplingTime.AnySpeed;
-                await MainControl.RA3100.SettingDataIO.WriteSSDSamplingTimeDataAsync(MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value);
-
                 UpdateParameterFromGBM();
-                updateMonitorsRecivedDataSet(MainControl.RA3100);
-                returnOfRecordsMonitor2Aa(MainControl.RA3100);
-                await updateModData(MainControl.RA3100.Module);
+                UpdateChannelView(MainControl.RA3100);
             }
         }
 
@@ -948,20 +805,10 @@ namespace Omniace.ViewModels
 
         private async void RA3100Event_PowerKeyChanged(object sender, EventArgs e)
         {
-            MainControl.Output(eOutputDeviceScope.Display);
-
-            // The power key shuts down only on a high fan temperature. The closing transition runs
-            // first, then the driver, cyclic processing and device are finished before the app
-            // exits.
-            if (MainControl.RA3100.RA3100Status.FanHighTemperature == true)
-            {
-                await MainControl.RA3100SubProc.ClosingActionTransition();
-
-                MainControl.ComRACentral.FinishRA3100Driver();
-                MainControl.ComRACentral.StopCyclicProc();
-                MainControl.RA3100.FinishRA3100();
-                Application.Current.Exit();
-            }
+            // The power key shuts the recorder down: ShutDown asks first (a second press while
+            // asking shuts down at once), then ShutDownProc ends the app's work and E04 tells the
+            // device.
+            ShutDown();
         }
 
         public async void OpenResetPaperRemainingDlg()
