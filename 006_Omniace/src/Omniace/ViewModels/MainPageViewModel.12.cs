@@ -561,7 +561,8 @@ namespace Omniace.ViewModels
             //Measureチェック
             // Once the recorder is out of its boot state nothing is left to wait for: the
             // random-monitor, drawer and module-monitor operations (1, 2, 6) that were polled here
-            // every 100 ms, up to delayTime, are another recorder's and never run on this one.
+            // every 100 ms while they lasted (delayTime timed the module monitor's switch to
+            // record) are another recorder's and never run on this one.
             if (MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Boot)
             {
                 return 0;
