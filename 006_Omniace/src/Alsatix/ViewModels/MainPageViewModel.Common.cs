@@ -835,7 +835,7 @@ namespace Omniace.ViewModels
             switch (MeasureState)
             {
                 case MeasureStateEnum.Record:
-                    await this.UpdateMainValue();
+                    await this.UpdateDisplayState(MeasureState);
                     break;
                 default:
                     break;
@@ -866,12 +866,6 @@ namespace Omniace.ViewModels
             // update is sent.
             if (prev == next)
                 return;
-            // 遷移可能かをチェックし、遷移
-            if (!MeasureStateTransitionEnabled || !TransitionMeasureStateEnable(next))
-            {
-                Debug.WriteLine($"設定モード中のため、{next.ToString()}を{prev.ToString()}へ遷移することはできません。");
-                return;
-            }
 
             // 計測状態を更新
             this.MeasureState = next;
@@ -881,10 +875,15 @@ namespace Omniace.ViewModels
             await UpdateMeasurState();
 
 
-            // もしREC状態で停止した場合はデータを巻き戻して保存
-            if (MainControl.RA3100.RecordTrigger != null)
+            // 記録側へ移ったら記録データの読み出しを準備する（stateChanged と同じ条件: Monitor から
+            // Saving 以外へ、または記録側どうしで本体の記録開始回数が変わったとき）
+            bool recordSide(MeasureStateEnum s) => s >= MeasureStateEnum.HeaderPrinting && s <= MeasureStateEnum.Saving && s != MeasureStateEnum.RecordPreProc;
+            if (recordSide(next)
+                && ((prev == MeasureStateEnum.Monitor && next != MeasureStateEnum.Saving)
+                    || (recordSide(prev) && numberOfRecordStart != MainControl.RA3100.RA3100Status.NumberOfRecordStart)))
             {
-                await MainControl.RA3100.AddRecordTriggerChanged(prev, next);
+                numberOfRecordStart = MainControl.RA3100.RA3100Status.NumberOfRecordStart;
+                await RecordPreProc();
             }
         }
 
@@ -896,12 +895,7 @@ namespace Omniace.ViewModels
             switch (MeasureState)
             {
                 case MeasureStateEnum.Monitor:
-                    await this.UpdateMainValue();
-                    if (this.VisibilityXYBase == Visibility.Visible)   // XYのMonitor
-                    {
-                        // MonitorModeなので初期表示（１回だけ）　Measure時は逐次アップデートがかかっているかも
-                        DispMainXY(xyMonitorBufferToGraph);
-                    }
+                    await this.UpdateDisplayState(MeasureState);
                     // Enabled is set false and then true around the checked update, so that
                     // setting the checked state from the parameter is not taken as a user toggle.
                     this.TrigSyncBtnEnabled = false;
@@ -913,15 +907,8 @@ namespace Omniace.ViewModels
                         this.SsdPreReadStatus = RecodDataPreReadStatus.StopeRequest;
                     }
                     this.PauseChecked = false;
-
-                    // 8.5inch版
-                    this.PcSetViewModel.InputEnabled = true;
                     break;
                 case MeasureStateEnum.Record:
-
-                    // This call is not awaited, so the rest of the Record branch runs while the
-                    // sync update is still in progress.
-                    this.UpdateRecordDataSyncAsync();
 
                     if (this.VisibilityYT == Visibility.Visible)      // YTモードのRecord
                     {
@@ -942,15 +929,14 @@ namespace Omniace.ViewModels
                                 this.PrinterRecordDataPreReadTimer.Stop();
                                 this.PrtPreReadStatus = RecodDataPreReadStatus.StopeRequest;
                             }
-                            this.PlayRangeSelectorMain.CurrentBeforPointTime = 0;
                             this.playFowardIndexPrinter = 0;
                             this.playFowardIndexSSD = 0;
                         }
-                        if (this.SSD_SSD_Pause)
+                        if (this.PauseChecked)
                         {
                             if (this.VisibilityFFT == Visibility.Collapsed)
                             {
-                                ResumeMeasureYT();
+                                PauseChecked = false;
                             }
                             else
                             {
@@ -960,7 +946,7 @@ namespace Omniace.ViewModels
                                 null);
                                 if (res == InformationModel.DialogResult.Yes)
                                 {
-                                    ResumeMeasureYT();
+                                    PauseChecked = false;
                                 }
                             }
                         }
@@ -968,15 +954,13 @@ namespace Omniace.ViewModels
                         // answered No.
                         if (this.VisibilityFFT == Visibility.Visible)
                         {
-                            ResumeMeasureYT();
+                            PauseChecked = false;
                         }
                     }
                     else if (this.VisibilityXYBase == Visibility.Visible)      // XYモードのRecord
                     {
                         // リングバッファ リセット
-                        xyRecordBufferToGraph.Reset(RecordState.Start);
-                        // サンプリング開始時
-                        UpdateXYMaxValue(true);
+                        XyBase.AllClear(2);
                     }
                     break;
                 default:
