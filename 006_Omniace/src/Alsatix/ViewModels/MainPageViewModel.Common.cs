@@ -862,8 +862,7 @@ namespace Omniace.ViewModels
         {
             MeasureStateEnum prev = MeasureState;
 
-            // A transition to the current state is a no-op. No UI refresh runs and no trigger
-            // update is sent.
+            // A transition to the current state is a no-op. No UI refresh runs.
             if (prev == next)
                 return;
 
@@ -873,18 +872,6 @@ namespace Omniace.ViewModels
             // UI更新
             UpdateGUIDisplayState();
             await UpdateMeasurState();
-
-
-            // 記録側へ移ったら記録データの読み出しを準備する（stateChanged と同じ条件: Monitor から
-            // Saving 以外へ、または記録側どうしで本体の記録開始回数が変わったとき）
-            bool recordSide(MeasureStateEnum s) => s >= MeasureStateEnum.HeaderPrinting && s <= MeasureStateEnum.Saving && s != MeasureStateEnum.RecordPreProc;
-            if (recordSide(next)
-                && ((prev == MeasureStateEnum.Monitor && next != MeasureStateEnum.Saving)
-                    || (recordSide(prev) && numberOfRecordStart != MainControl.RA3100.RA3100Status.NumberOfRecordStart)))
-            {
-                numberOfRecordStart = MainControl.RA3100.RA3100Status.NumberOfRecordStart;
-                await RecordPreProc();
-            }
         }
 
         /// <summary>
