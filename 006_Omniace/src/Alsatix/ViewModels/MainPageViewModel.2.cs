@@ -607,7 +607,8 @@ namespace Omniace.ViewModels
 #else
             UpdateDivSecMonitor();
 #endif
-            DivText = DivSecList[(int)MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value];
+            // 26 を超える値 (任意・外部) は UpdateDivSecKiroku と同じく最後の項目を表示
+            DivText = DivSecList[Math.Min((int)MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.Value, 26)];
 
 #if SAISEIADD20201202
             if (MainControl.RA3100ForSaisei.RecordDataInfo != null)
@@ -651,7 +652,8 @@ namespace Omniace.ViewModels
             UpdateDivSecMonitor();
 #endif
 
-            DivText = DivSecList[(int)MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime.Value];
+            // 26 を超える値 (任意・外部) は UpdateDivSecKiroku と同じく最後の項目を表示
+            DivText = DivSecList[Math.Min((int)MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime.Value, 26)];
 
 #if SAISEIADD20201202
             if (MainControl.RA3100ForSaisei.RecordDataInfo != null)
