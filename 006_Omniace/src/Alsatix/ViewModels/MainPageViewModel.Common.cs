@@ -927,13 +927,13 @@ namespace Omniace.ViewModels
                             }
                             else
                             {
-                                var res = await InformationModel.ShowDialog(InformationModel.DialogType.YesOrNo,
-                                InformationModel.DialogClass.Message51,
-                                null,
-                                null);
-                                if (res == InformationModel.DialogResult.Yes)
+                                using (UserControls.UctlDialogBox dialog = new UserControls.UctlDialogBox(this))
                                 {
-                                    PauseChecked = false;
+                                    var res = await dialog.ShowDialogAsync("", Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("Message51"), UserControls.UctlDialogBox.Buttons.OKCancel);
+                                    if (res == UserControls.UctlDialogBox.DialogResult.OK)
+                                    {
+                                        PauseChecked = false;
+                                    }
                                 }
                             }
                         }

@@ -806,6 +806,22 @@ namespace Omniace.Models
         /// </summary>
         public static readonly int maxDisplayChCountInOneRafuCh = 8;
 
+        public static class GBMKind
+        {
+            /// <summary>
+            /// The recorder state that the UI reports in GBMUIFParameter.RecordStatus. Idle is 0,
+            /// the value SaveGUIMonitorFileAsync writes at shutdown.
+            /// </summary>
+            public enum GBMSTATE_RECORD_STATE
+            {
+                GBM_STS_IDLE_MEASUREMENT = 0,
+                GBM_STS_BUSY_STATUS,
+                GBM_STS_CLOSEING_STATUS,
+                GBM_STS_RECORDING_STATUS,
+                GBM_STS_MEASURING_STATUS,
+            }
+        }
+
         /// <summary>
         /// Word offsets into the recorder's shared data blocks, one nested class per block. Most
         /// fields are chained from the previous field, so inserting or resizing one shifts every

@@ -1595,6 +1595,8 @@ namespace Omniace.ViewModels
         #region Private members.
         // Storage card remaining size update timer
         private Timer StorageRemainingUpdateTimer;
+        // Stored as capacity and free space when the drive cannot be read: no drive has this size.
+        private const ulong cUnknownSpaceValue = ulong.MaxValue;
 
         // 印字データ保持変数
         public byte[] PrinterRecordDataBuffer;
