@@ -12,6 +12,7 @@ namespace Omniace.Models {
 		/// Tells which part of the version differs and in which direction.
 		/// </summary>
 		public FPGASupportStatus FPGAStatus { get; set; }
+		public bool                   ConnectChannelCheckFlag { get; set; }
 
 		public Slot(int no, Modules.Module module, SlotStatus status, FPGASupportStatus fpgaStatus) {
 			No = no;
