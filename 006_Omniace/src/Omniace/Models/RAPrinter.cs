@@ -144,7 +144,7 @@ namespace Omniace.Models
         /// Runs the connection sequence P00, P01, P03, P04, P11, P05, P06 "1", P09 "0", then feeds
         /// blank lines. Each step waits for its reply. On failure it returns the negated sum of
         /// that step's error status and resStatus, so a NAK (resStatus -1) returns -(Error - 1). It
-        /// returns 0 only after paper length reaches the head position.
+        /// returns 0 once a P11 reply shows the record, chart and head-lock bits clear.
         /// </summary>
         public async Task<int> Connect(string hostName, int dataPort, int commandPort, DataSpeed printDataSpeed)
         {
@@ -304,17 +304,13 @@ namespace Omniace.Models
             // Sends whatever whole lines remain after the loop, with no free-space check.
             FeedMarginNoCeck((int)intPrintLength); //1pattern 1ms 200Pattern 200msec 200Pattern = 12000 pixel 12000/216 = 55.55 line
 
-            do
+            await SendCmd(CommandCode.P11, "");
+            lastLen = printLength;
+            while ((is_wait_response_cmd(CommandCode.P11)) || ((ResPrinter.StateBits & 0x7) != 0))
             {
-                await SendCmd(CommandCode.P11, "");
-                lastLen = printLength;
-                while ((is_wait_response_cmd(CommandCode.P11)) || ((ResPrinter.StateBits & 0x7) != 0))
-                {
-                };
-            } while ((ResPrinter.PaperLength < ResPrinter.HeadPosition));
+            };
 
             UIErrorFile.OutputText(">>> ResPrinter.PaperLength "+ResPrinter.PaperLength);
-            UIErrorFile.OutputText(">>> ResPrinter.HeadPosition " + ResPrinter.HeadPosition);
 
 
             UIErrorFile.OutputText($"Printer connection succeeded.({hostName}:{dataPort}/{hostName}:{commandPort})");
