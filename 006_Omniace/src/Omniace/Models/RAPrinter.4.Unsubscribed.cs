@@ -183,5 +183,281 @@ namespace Omniace.Models
                 await SendCmd(CommandCode.IU, "1");
             }
         }
+
+        public async Task SendPrintImage(CanvasRenderTarget image, int lineCount, bool enableMargin, int scale, int feedLength)
+        {
+           sendDataStatus = SendDataStatus.SendApp;
+
+            UIErrorFile.OutputText("1---SendPrintImage");
+            // This resets the printer and sends the whole parameter set. The parameters are in
+            // place before NS, NL and LENGTH are sent for this image.
+            await ReadySendPrintImage(scale);
+
+            ResPrinter.DataEmpty = false;
+            PrintingAddLine = 0;
+
+            int lengthCorrection = 0;
+
+            if(enableMargin)
+            {
+                if(scale == 0 || scale == 3)
+                {
+                    // Scales 0 and 3 add a fixed correction constant, with 0 treated as factor 1.
+                    // Other scales use the coefficient times the scale when a margin is used, and
+                    // no correction without one.
+                    lengthCorrection = (int)((Constant.RAPrintCoefficient * ((scale == 0) ? 1.0 : (double)scale)) + Constant.RAPrintLengthCorrectionConstant);
+                }
+                else
+                {
+                    lengthCorrection = (int)(Constant.RAPrintCoefficient * (double)scale);
+                }
+            }
+            else
+            {
+                
+                if (scale == 0 || scale == 3)
+                {
+                    lengthCorrection = (int)((Constant.RAPrintCoefficient * ((scale == 0) ? 1.0 : (double)scale)) + Constant.RAPrintLengthCorrectionConstant);
+                }
+                else
+                {
+                    lengthCorrection = 0;
+                }
+            }
+
+            // NS, NL and OW are only sent when there are lines to print. With a zero total the
+            // printer would be asked for an empty length.
+            if(lineCount + lengthCorrection != 0)
+            {
+                await SendCmd(CommandCode.NS, "");
+                await SendCmd(CommandCode.NL, (lineCount + lengthCorrection).ToString());
+                await SendCmd(CommandCode.OW, Constant.PrintTimeout.ToString());
+            }
+
+            var token = new CancellationTokenSource();
+
+            if (Constant.PrintTimeout != 0)
+            {
+                // This waits for the printer timeout that was just sent with OW before the paper
+                // length is read. The token is never cancelled, so the wait always runs in full.
+                await Task.Run(() => Thread.Sleep(Constant.PrintTimeout * 1000), token.Token);
+            }
+
+            if (paperLength == 0)
+            {
+                ErrorProc("paperLength==0 ", true);
+                WaitSendData.Reset();
+                return;
+            }
+            // A mismatch here means the paper count changed between two receive callbacks, so the
+            // length figures cannot be trusted for this print.
+            if ((paperLength + AddPaperLength) != PaperUsedLength)
+            {
+                ErrorProc("not paperLength+AddPaperLength==PaperUsedLength", true);
+                WaitSendData.Reset();
+                return;
+            }
+
+            //// LENGTH印字長さの設定（0-65535）
+            bool newInc = true;
+            int inc = 1;
+            
+            if(lineCount + lengthCorrection > 0)
+            {
+                if (newInc == true)
+                {
+                    // LENGTH takes values from 0 to 65535, so the step is chosen to keep the line
+                    // count within that range. For example, 70000 lines gives ceil(70000 / 65535)
+                    // = 2.
+                    inc = (int)Math.Ceiling((double)(lineCount+lengthCorrection) / (double)65535);
+                }
+            }
+
+            int pixCount = 0;
+            
+            await SendCmd(CommandCode.LENGTH, (lineCount + lengthCorrection).ToString());
+
+            int position = 0;
+
+
+            bool existsImgData = false;
+
+            if (enableMargin)
+            {
+                for (int i = position; i < Constant.RAPrintInitialFeedLength; i++)
+                {
+                    pixCount = await SendImageLine(null, pixCount, 0, ++position, Constant.RAPrintInitialFeedLength, inc);
+                    if(lineCount + lengthCorrection != 0)
+                        existsImgData = true;
+                }
+                UIErrorFile.OutputText("2---SendPrintImage");
+            }
+
+            if (image != null)
+            {
+
+                //// print data
+                if (lineCount + lengthCorrection != 0)
+                    existsImgData = true;
+
+
+                for (int i = 0; i < lineCount + lengthCorrection; i++)
+                {
+
+                    pixCount = await SendImageLine(image, pixCount, i, ++position, lineCount + lengthCorrection, inc);
+                }
+                UIErrorFile.OutputText("3---SendPrintImage");
+            }
+
+            if (enableMargin)
+            {
+                // The end feed starts at position when fewer than 96 lines have gone out so far,
+                // and at 0 otherwise. This lets a short print reuse the lines already sent toward
+                // the end feed length.
+                for (int i = (position < 96 ? position : 0); i < Constant.RAPrintEndFeedLength; i++)
+                {
+                    pixCount = await SendImageLine(null, pixCount, 0, ++position, Constant.RAPrintEndFeedLength, inc);
+                    if (lineCount + lengthCorrection != 0)
+                        existsImgData = true;
+                }
+            }
+            UIErrorFile.OutputText("4---SendPrintImage");
+            // The job counts as having data if any margin or image lines were sent for a nonzero
+            // length. If none were, the print process is reset without marking a system error.
+            if(existsImgData == false)
+            {
+                ErrorProc("Not exitst print data.", false);
+            }
+            UIErrorFile.OutputText("5---SendPrintImage");
+
+            // This blocks until the receive callback signals that the printer has taken the data
+            // or has reported a buffer error. A timeout is treated as a system error.
+            if (WaitSendData.Wait(Constant.WaitSendDataTimeout) == false)
+            {
+                ErrorProc("WaitSendData.WaitOne(Constant.WaitSendDataTimeout) == false", true);
+
+                return;
+            }
+            UIErrorFile.OutputText("6---SendPrintImage");
+            // On overflow the print process is reset and the method returns before the paper
+            // checks that follow.
+            if (ResPrinter.DataOverflow == true)
+            {
+                ErrorProc("ResPrinter.DataOverflow == true. no use  error", false);
+                return;
+            }
+
+            // The paper checks are run again under Lock, because the receive callback updates
+            // paperLength and AddPaperLength on another thread while the image is being sent.
+            lock (Lock)
+            {
+                if (paperLength == 0)
+                {
+                    ErrorProc("Lock---> paperLength==0 ", true);
+                    WaitSendData.Reset();
+                    return;
+                }
+                if ((paperLength + AddPaperLength) != PaperUsedLength)
+                {
+                    ErrorProc("Lock---> not paperLength+AddPaperLength==PaperUsedLength", true);
+                    WaitSendData.Reset();
+                    return;
+                }
+            }
+        }
+
+        private async Task ReadySendPrintImage(int scale)
+        {
+
+            // These counters are cleared before the reset so that counts left over from the last
+            // job cannot release WaitSendData early.
+            NextPhyLength = 0;
+            RevSendLength = 0;
+
+            await ResetPrinter();
+
+
+
+            UIErrorFile.OutputText("----------SendCmd Sttart--------");
+            // AP internal buffer flush
+            await SendCmd(CommandCode.BF, "");
+
+            //// PH パラメータ格納
+            await SendCmd(CommandCode.SC, "0");
+            await SendCmd(CommandCode.SC, "17");
+            await SendCmd(CommandCode.SC, "1");
+            await SendCmd(CommandCode.SC, "0");
+
+            //// PH パラメータ格納有効化
+            await SendCmd(CommandCode.PH, "");
+
+            //// Print Origin
+            await SendCmd(CommandCode.PO, string.Empty); // 製品版 
+
+         
+            //// Print Scale
+            await SendCmd(CommandCode.PR, scale.ToString() + ",1000");
+
+            //// Printaxisscale (0, 1)
+            await SendCmd(CommandCode.AS, "1");
+            ////
+
+            //// Print Settings
+            await SendCmd(CommandCode.ST, "0");
+
+
+            //// RecordStatus (0, 1)
+            await SendCmd(CommandCode.RV, "0");
+
+            //// EnableDataEmpty
+            await SendCmd(CommandCode.EN, "7");
+
+            await SendCmd(CommandCode.IU, "1");
+
+            UIErrorFile.OutputText("----------End--------");
+            // A-MODE印字ビット深度の設定（0:1bit,非対応:1 ビット多値印字 変更済み;
+            if (Program_RA3100.Util.Convert.ConvertLinearityColor2DotMap)
+            {
+                await SendCmd(CommandCode.MODE, "3");
+            }
+            else
+            {
+                await SendCmd(CommandCode.MODE, "2");
+            }
+        }
+
+        /// <summary>
+        /// The check timer is stopped first so it cannot start a second reset while this one runs.
+        /// Recording is then switched off, the stream is stopped and the status is reset, waiting
+        /// for the print process to end both before and after.
+        /// </summary>
+        public async Task ResetPrintProcess()
+        {
+            procCheckTimer.Stop();
+            ResetPrintProcessStatus(Constant.ResetPrintProcessTimeout);
+            var startProcTime = DateTime.Now;
+
+
+            UIErrorFile.OutputText("1");
+            bufferAnalysisCount = 0;
+
+            await WaitPrintProcEnd(Constant.MaxWaitPrintProcTime * 1000, startProcTime);
+
+            await SendCmd(CommandCode.RV, "0");
+
+            await SendCmd(CommandCode.NS, "");
+
+            // F-STステータスリセット
+            await SendCmd(CommandCode.RESET, "");
+
+            await WaitPrintProcEnd(5000, startProcTime);
+
+            await ResetPrintProcReturnToNormal();
+            // The constructor makes the one check timer and later sequences restart it, so it is
+            // only stopped here (disposing it would make every later Start throw).
+            procCheckTimer.Stop();
+
+            UIErrorFile.OutputText("ResetPrintProcess-End");
+        }
     }
 }

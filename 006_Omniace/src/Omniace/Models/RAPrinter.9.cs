@@ -201,6 +201,38 @@ namespace Omniace.Models
 
         #region その他
 
+        /// <summary>
+        /// 明示的な印刷中断処理・・・
+        /// </summary>
+        /// <returns></returns>
+        public async Task ResetPrintProcess()
+        {
+            // A reset that is already in progress makes any further calls return at once; the
+            // finally block clears the flag even when the stop throws.
+            if (ResetStatus) { return; }
+
+            try
+            {
+                ResetStatus = true;
+                try
+                {
+                    await StopRecordForce();
+                    Status = PrinterFuncStatus.DeviceFound;
+                }
+                catch (Exception e)
+                {
+                    // Errors during the forced stop are logged rather than rethrown, so the caller
+                    // always gets normal completion.
+                    await UIErrorFile.OutputText("ResetPrintProcessで例外発生: " + e);
+                }
+            }
+            finally
+            {
+                //リセットしたよーフラグ解除
+                ResetStatus = false;
+            }
+        }
+
         #endregion
 
         #region プリンタタイマー
