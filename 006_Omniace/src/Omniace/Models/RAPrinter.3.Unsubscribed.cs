@@ -387,5 +387,109 @@ namespace Omniace.Models
             SendEndOfPrint();
         }
 
+        /// <summary>
+        /// Renders printText centred and sends it column by column from right to left. Each printed
+        /// line packs PRINTSIZE_ONE image columns.
+        /// </summary>
+        public async Task PrintAnotationPage(string printText,int feedLength)
+        {
+            const int barcodeAreaControlWidth = 32; //Normal printer 32dot    0.07952mm
+            int contentWidth = PrintYTChartWidth;           //84mm 
+
+            
+
+            int height = -1;
+            int width = -1;
+            byte[] line = new byte[LINESIZE];
+
+
+
+
+
+            //バイトマッピングされたデータを展開して画像から180度回転したものをプリンターのバッファにイメージ転送する。
+            //一時的に書き込むバッファを用意
+            byte[] rotbufData = new byte[LINESIZE * 8];
+
+            using (var target = new CanvasRenderTarget(CanvasDevice.GetSharedDevice(), Constant.PrintYTChartWidth, Constant.PrintTextHeight * PRINTSIZE_ONE, (float)Constant.Dpi))
+            {
+                //あとで回転させるので、様々な値を削除。
+                using (CanvasTextFormat textFormat = new CanvasTextFormat()
+                {
+                    FontSize =100,
+                    FontFamily = Constant.PrintFontFamily,
+                    FontWeight = new FontWeight() { Weight = 250 },
+                    LineSpacing = (int)Constant.PrintFontSize,
+                    HorizontalAlignment = CanvasHorizontalAlignment.Center
+                })
+                {
+                    using (CanvasDrawingSession ds = target.CreateDrawingSession())
+                    {
+                        ds.Clear(Colors.White);
+                        ds.DrawText(printText, Constant.PrintYTChartWidth / 2, 0, Colors.Black, textFormat);
+                    }
+
+                    // The width and height names are swapped to match the rotated output.
+                    height = target.SizeInPixels.Width;
+                    width = target.SizeInPixels.Height;
+
+
+                    //180度回転して出力
+                    int j = 0; //最終出力行を形成するまでのライン
+                    int k = 0; //最終出力行数が1に達するまでのライン
+                    for (int i = 0; i < PrintYTChartWidth; i++, j++)
+                    {
+                        // A full line is sent every PRINTSIZE_ONE columns. Sending stops once more
+                        // than PrintTextHeight lines have gone out.
+                        if (j == PRINTSIZE_ONE)
+                        {
+                            WaitSendData.Reset();
+                            SendData(line, 1);
+                            Array.Clear(line, 0, LINESIZE);
+                            j = 0;
+                            k++;
+
+                            if ((k % 300) == 0)
+                            {
+                               WaitSendData.Wait(Constant.PrintDataRevWaitTimeout);
+                                WaitSendData.Reset(300);
+                            }
+                            if (k > PrintTextHeight)
+                            {
+                                break;
+                            }
+                        }
+                        // Reads one whole column, starting from the rightmost, so the output is
+                        // mirrored across the width.
+                        target.GetPixelBytes(rotbufData.AsBuffer(), PrintYTChartWidth - i - 1, 0, 1, Constant.PrintTextHeight * PRINTSIZE_ONE);
+
+                        for (int x = 0; x < LINESIZE; x++)
+                        {
+                            for (int b = 0; b < 8; b++)
+                            {
+                                int index = (barcodeAreaControlWidth + x * 8 + b) / 8;
+                                int hindex = (barcodeAreaControlWidth + x * 8 + b) % 8;
+                                byte szdot = (byte)((rotbufData[PRINTSIZE_ONE * x + j] << hindex) & 0x80);
+                                line[index] = (byte)((line[index] & (~(0x80 >> hindex))) + (szdot >> hindex));
+                            }
+                        }
+                    }
+
+                    //取りこぼしたラインがあれば出力
+                    if (j != 0)
+                    {
+                        Array.Clear(line, 0, LINESIZE);
+                        WaitSendData.Reset();
+                        SendData(line, 1, j);
+                        if ((k % 300) == 0)
+                        {
+                            WaitSendData.Wait(Constant.PrintDataRevWaitTimeout);
+                            WaitSendData.Reset(300);
+                        }
+
+                    }
+                }
+            }
+            SendEndOfPrint();
+        }
     }
 }
