@@ -182,7 +182,7 @@ namespace Omniace.ViewModels
                 }
                 // Each case joins its lines with newlines into one block, so a single call prints
                 // the whole section.
-                await this.MainControl.BuiltInPrinter.PrintAnotationPage(text, length);
+                await this.MainControl.BuiltInPrinter.PrintText(text, length);
             }
             finally
             {
