@@ -291,13 +291,6 @@ namespace Omniace.ViewModels {
 
 
 
-        /// <summary>
-        /// Forwards the update to the monitor recorder and not to the replay recorder.
-        /// </summary>
-        public async Task<CmdResult> UpdateFile(SimpleRecordDataInfoForList info) {
-            return await MainControl.RA3100.UpdateFile(info);
-        }
-
         public FFT FFT {
             get;
             set;
