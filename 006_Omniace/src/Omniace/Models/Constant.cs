@@ -338,6 +338,12 @@ namespace Omniace.Models
         public static readonly int PrintAnotaionInterval = 3000;
 
         public static readonly double RAPrintBufferMargin = 0.8;
+        /// <summary>
+        /// Poll intervals of RAPrinter.WaitPrinterBufferEmpty. No value is given anywhere: the
+        /// printer command wait time and, for the second, the reply timeout are used.
+        /// </summary>
+        public static readonly double RAPrintCheckPrintInterval = PrinterCmdWaitTime;
+        public static readonly double RAPrintCheckPrintInterval2 = PrintDataRevWaitTimeout;
 
         public static readonly string SdDeviceIdDefault = @"\\?\STORAGE#Volume#_??_USBSTOR#Disk&Ven_Generic&Prod_MassStorageClass&Rev_2907#000000002907&0#{53f56307-b6bf-11d0-94f2-00a0c91efb8b}#{53f5630d-b6bf-11d0-94f2-00a0c91efb8b}";
 
