@@ -39,6 +39,14 @@ namespace Omniace.UserControls
             DependencyProperty.Register("MediaPageNo", typeof(int), typeof(UctlRecordDataList), new PropertyMetadata(0));
 
         /// <summary>
+        /// Folder of the media archives: the export folder on the medium chosen as copy
+        /// destination (MainPageViewModel.CopyDestination, the folder UpdateMediaList lists);
+        /// empty while no medium is chosen.
+        /// </summary>
+        private string MediaPath =>
+            this.MainViewModel.CopyDestination == null ? string.Empty : System.IO.Path.Combine(this.MainViewModel.CopyDestination.Folder.Path, Constant.ExportFolder);
+
+        /// <summary>
         /// 데이터 폴더 리스트
         /// </summary>
         private void CatRecordData()
@@ -46,7 +54,7 @@ namespace Omniace.UserControls
             // Clearing first makes each call a full rebuild from disk. Rows are never merged with
             // earlier ones, so earlier Select and Comment values on rows are dropped.
             this.RecordDataInfos.Clear();
-            foreach (string dataPath in FileControl.EnumerateDataFolder(this.MainViewModel.RecordDataPath))
+            foreach (string dataPath in System.IO.Directory.EnumerateDirectories(this.MainViewModel.RecordFolder.Path))
             {
                 // The folder path is split on backslashes. The last segment becomes Saved and the
                 // one before it becomes SavedPath, so every enumerated path must contain at least
@@ -94,15 +102,15 @@ namespace Omniace.UserControls
             // MediaPath are listed, and unlike the record list, no placeholder row is added when
             // none are found.
             this.MediaRecordDataInfos.Clear();
-            foreach (string dataPath in FileControl.EnumerateDataFiles(this.MainViewModel.MediaPath, "zip"))
+            foreach (string dataPath in System.IO.Directory.EnumerateFiles(this.MediaPath, "*.zip"))
             {
                 // Saved holds the file name and SavedPath the containing directory. Other handlers
                 // rebuild the full path from MediaPath and Saved, not from SavedPath.
                 this.MediaRecordDataInfos.Add(
                     new RecordDataInfo
                     {
-                        Saved = FileControl.GetFileName(dataPath),
-                        SavedPath = FileControl.GetDirectoryName(dataPath),
+                        Saved = System.IO.Path.GetFileName(dataPath),
+                        SavedPath = System.IO.Path.GetDirectoryName(dataPath),
                         Edit = "-",
                         Call = "저장됨",
                         Trigger = "-",
@@ -158,32 +166,10 @@ namespace Omniace.UserControls
         {
             if (this.RecordDataInfos.Count > 0)
             {
-                RecordDataInfo selRdi =
-                    this.RecordDataInfos.FirstOrDefault(o => o.Checked) as RecordDataInfo;
-
-                if (selRdi != null)
-                {
-                    string savedPath =
-                        $@"{this.MainViewModel.RecordDataPath}\{selRdi.SavedPath}\{selRdi.Saved}";
-
-                    // The metadata file sits directly inside the data folder under the name given
-                    // by FileControl.MetaDataName.
-                    string metaPath = $@"{savedPath}\{FileControl.MetaDataName}";
-                    // If the metadata file is absent, nothing is written and the edited comment
-                    // exists only in memory. It is lost at the next refresh, because CatRecordData
-                    // rebuilds every row with a dash comment.
-                    if (FileControl.CheckFile(metaPath))
-                    {
-                        // Load, change and save keep every other metadata field as it was on disk;
-                        // only Comment is replaced.
-                        MetaData metaData = FileControl.LoadMetaData(metaPath);
-                        metaData.Comment = selRdi.Comment;
-                        FileControl.SaveMetaData(metaData, metaPath);
-                        // The list is rebuilt after saving, so every row's Comment shows as a dash
-                        // again and selections are cleared.
-                        this.CatRecordData();
-                    }
-                }
+                // The edited Comment already stands in the checked row (the popup edits that row
+                // itself). Another product wrote it here into a metadata file of the data folder,
+                // only when that file existed; this program's record folders hold no such file, so
+                // the comment stays in memory until the next CatRecordData rebuilds the rows.
 
                 // The popup closes whenever the list has rows, whether or not a row was selected
                 // or anything was saved.
@@ -193,11 +179,8 @@ namespace Omniace.UserControls
 
         private void RefreshMediaData(object sender, RoutedEventArgs e)
         {
-            // Same pattern as RefreshData, using the media path setting.
-            this.MainViewModel.MediaPath = SettingDatas.OptionData.MediaPath;
-
             // An empty media path leaves the existing archive rows untouched.
-            if (this.MainViewModel.MediaPath.Length > 0)
+            if (this.MediaPath.Length > 0)
             {
                 this.CatMediaData();
             }
@@ -216,12 +199,11 @@ namespace Omniace.UserControls
 
             if (file != null)
             {
-                // The target folder comes straight from the setting, not from
-                // MainViewModel.MediaPath. An archive with the same name in that folder is
-                // overwritten without a prompt.
+                // The target folder is the media folder. An archive with the same name in that
+                // folder is overwritten without a prompt.
                 StorageFile copiedFile = await file.CopyAsync(
                                              await StorageFolder.GetFolderFromPathAsync(
-                                                 SettingDatas.OptionData.MediaPath), file.Name,
+                                                 this.MediaPath), file.Name,
                                              NameCollisionOption.ReplaceExisting);
                 this.MediaRecordDataInfos.Clear();
                 // The list is re-read from disk so the copied archive appears.
@@ -239,13 +221,12 @@ namespace Omniace.UserControls
             {
                 // Same folder layout as in LoadData_Click: RecordDataPath\SavedPath\Saved.
                 string savedDataPath =
-                    $@"{this.MainViewModel.RecordDataPath}\{selRisFirstOrDefault.SavedPath}\{selRisFirstOrDefault.Saved}";
+                    $@"{this.MainViewModel.DataFolder.Path}\{selRisFirstOrDefault.SavedPath}\{selRisFirstOrDefault.Saved}";
                 // The archive is named after the data folder with ".zip" appended and is placed in
-                // the media folder from the settings.
-                StorageFile file = await FileControl.CreateNewStorageFile(
+                // the media folder, replacing one of the same name.
+                StorageFile file = await (await StorageFolder.GetFolderFromPathAsync(this.MediaPath)).CreateFileAsyncRetry(
                                        selRisFirstOrDefault.Saved + ".zip",
-                                       SettingDatas.OptionData.MediaPath,
-                                       true);
+                                       CreationCollisionOption.ReplaceExisting);
                 // The whole data folder, including its metadata file, goes into the archive. This
                 // call blocks the UI thread until compression finishes.
                 ZipFile.CreateFromDirectory(savedDataPath, file.Path);
@@ -271,16 +252,16 @@ namespace Omniace.UserControls
 
                 if (selRisFirstOrDefault != null)
                 {
-                    // The source is built from the settings media path and the archive file name.
-                    string dataPath = $@"{SettingDatas.OptionData.MediaPath}\{selRisFirstOrDefault.Saved}";
+                    // The source is built from the media path and the archive file name.
+                    string dataPath = $@"{this.MediaPath}\{selRisFirstOrDefault.Saved}";
                     // If the archive was removed after the list was loaded, the handler does
                     // nothing and gives no message.
-                    if (FileControl.CheckFile(dataPath))
+                    if (System.IO.File.Exists(dataPath))
                     {
                         FileSavePicker savePicker = new FileSavePicker();
                         // Suggesting the source file pre-fills the picker with the archive's own
                         // name.
-                        savePicker.SuggestedSaveFile = await FileControl.GetFile(dataPath);
+                        savePicker.SuggestedSaveFile = await StorageFile.GetFileFromPathAsync(dataPath);
                         // Only the zip file type is offered, so the saved copy keeps the zip
                         // extension.
                         savePicker.FileTypeChoices.Add("zip", new List<string> {".zip"});
@@ -289,7 +270,7 @@ namespace Omniace.UserControls
                         {
                             // Runs only when the user confirms a destination; cancelling leaves
                             // everything unchanged.
-                            await FileControl.SaveFile(dataPath, file.Path);
+                            await (await StorageFile.GetFileFromPathAsync(dataPath)).CopyAndReplaceAsync(file);
                         }
                     }
                 }
@@ -298,56 +279,23 @@ namespace Omniace.UserControls
 
         private async void ShareData(object sender, RoutedEventArgs e)
         {
-            // Sending is attempted only while at least one port is open. With none, the handler
-            // only hides the mask and shows no message.
-            if (MessageCenter.Ports.Count > 0)
+            // Another product sent the checked archive here to the peers connected on its
+            // message ports (MessageCenter, NetServer) and confirmed it with the archive's size;
+            // this program has no such ports, so only the prompt for a missing choice stays.
+            if (this.MediaRecordDataInfos.Count > 0)
             {
-                if (this.MediaRecordDataInfos.Count > 0)
+                RecordDataInfo selRisFirstOrDefault =
+                    this.MediaRecordDataInfos.FirstOrDefault(o => o.Checked) as RecordDataInfo;
+
+                if (selRisFirstOrDefault == null)
                 {
-                    RecordDataInfo selRisFirstOrDefault =
-                        this.MediaRecordDataInfos.FirstOrDefault(o => o.Checked) as RecordDataInfo;
-
-                    if (selRisFirstOrDefault != null)
-                    {
-                        // This path uses MainViewModel.MediaPath, which RefreshMediaData copies
-                        // from the settings.
-                        string savedDataPath =
-                            $@"{this.MainViewModel.MediaPath}\{selRisFirstOrDefault.Saved}";
-
-                        StorageFile file = await FileControl.GetFile(savedDataPath);
-
-                        // The file size is read before sending, so the confirmation can show it.
-                        BasicProperties baseProp = await file.GetBasicPropertiesAsync();
-
-                        string fileSize = UctlFileControl.GetSize(baseProp.Size);
-
-                        // The file is sent by path; the StorageFile above is used only for its
-                        // size.
-                        HERROR errorCode = NetServer.SendFilePath(savedDataPath);
-
-                        // The confirmation appears only on ERROR_SUCCESS. Any other code returns
-                        // silently.
-                        if (errorCode == HERROR.ERROR_SUCCESS)
-                        {
-                            var messageDialog =
-                                new MessageDialog(
-                                    $"바이너리 파일 {selRisFirstOrDefault.Saved}({fileSize})를 1개 보냈습니다.",
-                                    "확인");
-                            // The dialog is not awaited, so the handler goes on and hides the mask
-                            // while the dialog is still open.
-                            var ignore = messageDialog.ShowAsync();
-                        }
-                    }
-                    else
-                    {
-                        // This prompt is shown only when archives are listed but none is checked.
-                        // An empty list produces no message.
-                        var messageDialog =
-                            new MessageDialog(
-                                $"전송할 파일을 선택 후 리퀘스트 해주십시오.",
-                                "확인");
-                        var ignore = messageDialog.ShowAsync();
-                    }
+                    // This prompt is shown only when archives are listed but none is checked.
+                    // An empty list produces no message.
+                    var messageDialog =
+                        new MessageDialog(
+                            $"전송할 파일을 선택 후 리퀘스트 해주십시오.",
+                            "확인");
+                    var ignore = messageDialog.ShowAsync();
                 }
             }
 
