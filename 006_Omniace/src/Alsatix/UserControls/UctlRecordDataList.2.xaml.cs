@@ -219,7 +219,8 @@ namespace Omniace.UserControls
 
             if (selRisFirstOrDefault != null)
             {
-                // Same folder layout as in LoadData_Click: RecordDataPath\SavedPath\Saved.
+                // The data folder is DataFolder\SavedPath\Saved, SavedPath being the record folder's
+                // name as CatRecordData splits it.
                 string savedDataPath =
                     $@"{this.MainViewModel.DataFolder.Path}\{selRisFirstOrDefault.SavedPath}\{selRisFirstOrDefault.Saved}";
                 // The archive is named after the data folder with ".zip" appended and is placed in
@@ -227,8 +228,8 @@ namespace Omniace.UserControls
                 StorageFile file = await (await StorageFolder.GetFolderFromPathAsync(this.MediaPath)).CreateFileAsyncRetry(
                                        selRisFirstOrDefault.Saved + ".zip",
                                        CreationCollisionOption.ReplaceExisting);
-                // The whole data folder, including its metadata file, goes into the archive. This
-                // call blocks the UI thread until compression finishes.
+                // The whole data folder goes into the archive. This call blocks the UI thread until
+                // compression finishes.
                 ZipFile.CreateFromDirectory(savedDataPath, file.Path);
                 this.MediaRecordDataInfos.Clear();
                 // Re-reading the media folder makes the new archive visible in the lower list.
