@@ -352,26 +352,23 @@ namespace Omniace.UserControls
                     {
                         ViewModel.ItemIsEnabled[i] = true;
                     }
-                    // Unlocks the settings first, then rebuilds the list with no error state.
-                    MainViewModel.UnlockSetting();
+                    // Unlocks the settings first (UpdateParameterFromGBM re-enables the record
+                    // target buttons, memory recording only in R&D, and re-reads the parameters),
+                    // then rebuilds the list with no error state.
+                    MainViewModel.UpdateParameterFromGBM();
                     CreatePresetItem(MainViewModel.MainControl.RA3100.RA3100RecordParameter, false);
-                    if (ViewModel != null)
-                    {
-                        // The range check keeps the cast to PresetEnum inside the valid presets.
-                        // Any other index leaves the GUI preset selection unchanged.
-                        if (ViewModel.SelectIndex >= 0 && ViewModel.SelectIndex < RA3100RecordParameter.MaxPresetMode)
-                        {
-                            MainViewModel.SelectPresetGUIMode((RA3100RecordParameter.PresetEnum)ViewModel.SelectIndex);
-                            MainViewModel.RecvCallback(MainViewModel.RecvCallbackName.Setting_GUIPreset);
-                        }
-                    }
                     break;
             }
-            // Sends the parameters twice, one second apart. The caller's await therefore lasts at
-            // least about a second.
-            await MainViewModel.SendParameter();
-            await Task.Delay(1000);
-            await MainViewModel.SendParameter();
+            // Sends the selected preset to the device twice, one second apart, with S01 as the
+            // preset panel's OK does (SLOT2SLOT). The caller's await therefore lasts at least about
+            // a second. The range check keeps the index inside the valid presets; any other index
+            // sends nothing.
+            if (ViewModel != null && ViewModel.SelectIndex >= 0 && ViewModel.SelectIndex < RA3100RecordParameter.MaxPresetMode)
+            {
+                await MainViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S01, ViewModel.SelectIndex + ",,,,,,,,,,,,");
+                await Task.Delay(1000);
+                await MainViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.S01, ViewModel.SelectIndex + ",,,,,,,,,,,,");
+            }
         }
 
         private void OKButton_Click(object sender, RoutedEventArgs e)
