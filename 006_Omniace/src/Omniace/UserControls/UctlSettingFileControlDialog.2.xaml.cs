@@ -168,52 +168,11 @@ namespace Omniace.UserControls
         /// <param name="e"></param>
         private async void Status_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            // (Another product switched its USB/FTP panels here when its setting control's
+            // radio buttons raised "Value". The FileControlSequence this handler is subscribed to
+            // raises only "Sequence", and this dialog has no such radio buttons.)
             switch (e.PropertyName)
             {
-                case nameof(Status.Value):
-                    {
-                        // Only the "enUSB" and "enFTP" values change the layout; any other value
-                        // does nothing.
-                        switch (uctlSetting.FileInfoRadioButtons.Value)
-                        {
-                            case "enUSB":
-                                {
-                                    DefFont2.FontSize = 20;
-                                    panel.Visibility = Visibility.Visible;
-
-                                    SettingFileNameTextBox.Visibility = Visibility.Visible;
-                                    spSaveDestination.Visibility = Visibility.Visible;
-                                    spSaveDestination2.Visibility = Visibility.Visible;
-
-                                    // USB mode shows the save destination panels and then lists
-                                    // mass storage devices.
-                                    await uctlSetting.GetUSBMassStorage();
-                                    break;
-                                }
-
-                            case "enFTP":
-                                {
-                                    panel.Visibility = Visibility.Visible;
-
-                                    SettingFileNameTextBox.Visibility = Visibility.Collapsed;
-
-                                    await uctlSetting.GetDAQFTPDeviceFileName();
-                                    spSaveDestination.Visibility = Visibility.Collapsed;
-                                    spSaveDestination2.Visibility = Visibility.Collapsed;
-                                    // FTP mode needs no local destination, so OK is enabled
-                                    // without checking the media list.
-                                    SetOKIsEnabled(true);
-
-                                    break;
-                                }
-
-                            default:
-                                {
-                                    break;
-                                }
-                        }
-                    }
-                    break;
                 default:
                     {
                         //NOP

@@ -552,7 +552,8 @@ namespace Omniace.UserControls
                     }
                     break;
                 case (uint)FileControlSequence.enFileControlSequence.Screenshot_External_Save_Select:
-                    _ = MainViewModel.MediaSelectDialog.OpenLocalDialog();
+                    // Saves the screenshot into the image export folder of the chosen destination.
+                    await CreateCaptureScreenshotFolder();
                     FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
                     break;
                 case (uint)FileControlSequence.enFileControlSequence.Import_DestinationFolder_Complete:
@@ -584,7 +585,7 @@ namespace Omniace.UserControls
                             ConnectComboBox.SelectedIndex = 0;
                             break;
                     }
-                    MainViewModel.MediaSelectDialog.OpenExternalDropDown();
+                    ConnectComboBox.IsDropDownOpen = true;
                     FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Copy_FTPListConfirmation;
                     break;
                 case (uint)FileControlSequence.enFileControlSequence.Copy_FTPListConfirmation:
