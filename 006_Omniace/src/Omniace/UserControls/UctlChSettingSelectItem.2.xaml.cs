@@ -337,7 +337,7 @@ namespace Omniace.UserControls
         /// </summary>
         private async Task ControlModeChange(RA3100RecordParameter.ControlModeEnum controlMode)
         {
-            // Any other control mode rebuilds nothing but still sends the parameters below.
+            // Any other control mode rebuilds nothing but still sends the selected preset below.
             switch (controlMode)
             {
                 case RA3100RecordParameter.ControlModeEnum.MFG:
