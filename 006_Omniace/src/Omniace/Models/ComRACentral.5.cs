@@ -1032,36 +1032,6 @@ namespace Omniace.Models
                                     WriteUIFParameter(GBMUIFParameter.CSVSize, (long)cmdParamU02);
                                     SendUICmdAck(socket, UICommandMode.ACK, uiCmdCode, UICommandErr.None, "", 0);
                                     break;
-                                case UICommandCode.D22: //Execution Load Playback Data And CSV Output
-                                    var paraD22 = cmdParam.Split(',');
-                                    (var isOKD22, var cmdModeD22, var cmdErrD22, var cmdStrD22, var cmdErrChIdD22) = await MainPageViewModel.UICommandLoadSaiseiAndCsvOutputCheck(paraD22, MainPageViewModel);
-                                    if (isOKD22)
-                                    {
-                                        try
-                                        {
-                                            (isOKD22, cmdModeD22, cmdErrD22, cmdStrD22, cmdErrChIdD22) = await MainPageViewModel.UICommandLoadSaiseiAndCsvOutput(paraD22, MainPageViewModel, Dispatcher);
-                                            if (isOKD22)
-                                            {
-                                                SendUICmdAck(socket, UICommandMode.ACK, uiCmdCode, UICommandErr.None, "", 0);
-                                            }
-                                            else
-                                            {
-                                                SendUICmdAck(socket, cmdModeD22, uiCmdCode, cmdErrD22, cmdStrD22, cmdErrChIdD22);
-                                            }
-                                        }
-                                        catch (Exception ex)
-                                        {
-                                            // The NAK is sent first and then the error is logged,
-                                            // so the reply does not wait on the file write.
-                                            SendUICmdAck(socket, UICommandMode.NAK, uiCmdCode, UICommandErr.FailExe, "", -1);
-                                            await UIErrorFile.OutputText(ex.Message + Environment.NewLine + ex.StackTrace);
-                                        }
-                                    }
-                                    else
-                                    {
-                                        SendUICmdAck(socket, cmdModeD22, uiCmdCode, cmdErrD22, cmdStrD22, cmdErrChIdD22);
-                                    }
-                                    break;
                                 default:
                                     // This covers enum members that have no case here. The reply
                                     // is NAK/UnknownCmd with -1, which differs from a parse

@@ -258,5 +258,175 @@ namespace Omniace.ViewModels
                 });
             }
         }
+
+        // D22 (load replay data and CSV output): another product's sweep measurement (Sweep_X_GBM, MeasModule, RA3100ModelIf) that exists nowhere here; ComRACentral.5 answers D22 as an unknown command.
+        /// <summary>
+        /// 再生波形の修成＆CSV出力を入力するための入力可否チェック関数
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <param name="mainViewModel"></param>
+        /// <returns></returns>
+        public static async Task<(bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum)> UICommandLoadSaiseiAndCsvOutputCheck(string[] paramArray, MainPageViewModel mainViewModel)
+        {
+            int paramNum = 0;
+
+            // アッセンブリチェック
+            // 次EX
+            if (mainViewModel.MeasureState != MeasureStateEnum.Replay)
+            {
+                return (false, UICommandMode.NAK, UICommandErr.FailExe, string.Empty, 0);
+            }
+
+            // Replay
+            if (mainViewModel.Sweep_X_GBM == null)
+            {
+                return (false, UICommandMode.NAK, UICommandErr.FailExe, string.Empty, 0);
+            }
+            if (mainViewModel.Sweep_X_GBM.ElementCount <= 0)
+            {
+                return (false, UICommandMode.NAK, UICommandErr.FailExe, string.Empty, 0);
+            }
+
+            // A missing or empty mode defaults to "LOAD", so CSV validation is skipped.
+            string mode = "LOAD";
+
+            // 1
+            paramNum = 0;
+            if (paramArray.Length > paramNum)
+            { // Mode
+                if (!(paramArray[paramNum] == string.Empty))
+                {
+                    mode = paramArray[paramNum];
+
+                    // Modes are matched case-sensitively against this list.
+                    string[] modeArray = new string[] { "LOAD", "LOADRULER", "LOADBOTH", "LOADALL", "SAVECSV", "SAVECSVRULER", "SAVECSVBOTH", "SAVECSVALL", "OPENREPLAY", "STOPREPLAY" };
+
+                    bool notFindFlag = true;
+                    foreach (var check_mode in modeArray)
+                    {
+                        if (mode == check_mode)
+                        {
+                            notFindFlag = false;
+                            break;
+                        }
+                    }
+
+                    if (notFindFlag)
+                    {
+                        return (false, default(UICommandMode), UICommandErr.RangeOver, string.Empty, paramNum);
+                    }
+                }
+            }
+
+            FileInfo fileInfoCsv = null;
+            if (mode.StartsWith("SAVECSV"))
+            {
+                // paramErr is set to 2 and then stays fixed. Every CSV failure below reports
+                // parameter 2, even when the file name parameter (index 1) caused it.
+                int paramErr = paramNum = 2;
+                // 変数初期化
+                int constructorNumNext = RA3100Server.CONSTRUCTOR_NUM_ERR;
+                int constructorNumNow = RA3100Server.CONSTRUCTOR_NUM_ERR;
+                int eventCount = RA3100Server.EVENTCOUNT_ERR;
+                long sizeData = RA3100Server.SIZEDATA_ERR;
+                int sampledataFirstPosition = RA3100Server.SAMPLEDATA_FIRST_POSITION_ERR;
+
+                // 2
+                paramNum = 1;
+                if (paramArray.Length > paramNum)
+                { // FileName
+                    if (!(paramArray[paramNum] == string.Empty))
+                    {
+                        // 拡張子判定
+                        string extension = Path.GetExtension(paramArray[paramNum]);
+                        // The path is accepted if it ends in ".csv" (in any letter case) or starts
+                        // with "~". Substring(0, 1) is safe here because the string is not empty.
+                        if (!(!extension.ToLower().EndsWith(".csv") && paramArray[paramNum].Substring(0, 1) != "~"))
+                        {
+                            fileInfoCsv = new FileInfo(paramArray[paramNum]);
+                        }
+                        else
+                        {
+                            constructorNumNext = -3; // 出力元ファイルパス確認エラー
+                        }
+                    }
+                    else
+                    {
+                        constructorNumNext = -1; // 出力元指定パラメータ確認エラー
+                    }
+                }
+                else
+                {
+                    constructorNumNext = -1;
+                }
+
+                MeasModule MEAS_SOURCE = new MeasModule();
+                // A failed Read returns default, whose boolResult is false, so the caller exits
+                // with a default mode and error.
+                if (!mainViewModel.Sweep_X_MEAS.Read(mainViewModel.Sweep_X_GBM.X, mainViewModel.Sweep_X_GBM.XScale, mainViewModel.Sweep_X_GBM.XOffset, ref constructorNumNext))
+                {
+                    return default((bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum));
+                }
+                if (!MEAS_SOURCE.Read(mainViewModel.Y_GBM.X, mainViewModel.Y_GBM.XScale, mainViewModel.Y_GBM.XOffset, ref constructorNumNext))
+                {
+                    return default((bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum));
+                }
+
+                if (fileInfoCsv != null)
+                {
+                    // If the directory exists, this also returns default (false), so a CSV save
+                    // reaches the final ACK only when neither code was changed from
+                    // CONSTRUCTOR_NUM_ERR.
+                    if (await RA3100Server.CheckForDirectroyExist(fileInfoCsv))
+                    {
+                        return default((bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum));
+                    }
+                    else
+                    {
+                        constructorNumNow = -2; // 出力先ファイルパスフォルダ確認エラー
+                    }
+                }
+                else
+                {
+                    constructorNumNow = -1;
+                }
+                // Any code moved away from CONSTRUCTOR_NUM_ERR, such as -1, -2 or -3, means a
+                // failure.
+                if (constructorNumNext != RA3100Server.CONSTRUCTOR_NUM_ERR || constructorNumNow != RA3100Server.CONSTRUCTOR_NUM_ERR)
+                {
+                    return (false, default(UICommandMode), UICommandErr.FailExe, string.Empty, paramErr);
+                }
+            }
+
+            return (true, UICommandMode.ACK, UICommandErr.None, string.Empty, 0);
+        }
+
+        /// <summary>
+        /// 再生波形の修成＆CSV出力、再生表示画面起動を入力 AVJ未定義 rp3
+        /// </summary>
+        /// <param name="paramArray"></param>
+        /// <param name="mainViewModel"></param>
+        /// <param name="dispatcher"></param>
+        /// <returns></returns>
+        public static async Task<(bool boolResult, UICommandMode commandMode, UICommandErr err, string receiveString, int errParamNum)> UICommandLoadSaiseiAndCsvOutput(string[] paramArray, MainPageViewModel mainViewModel, CoreDispatcher dispatcher)
+        {
+            var result_value = await UICommandLoadSaiseiAndCsvOutputCheck(paramArray, mainViewModel);
+            if (!result_value.boolResult)
+            {
+                // The check's result is passed back unchanged, so the caller sees the real NAK
+                // reason.
+                return result_value;
+            }
+
+            // ボタン関係のUIは全て無効にする
+            await dispatcher.RunTaskAsync(() =>
+            {
+                // 再生＊Tiffイメージファイルの生成
+                // とCSV
+                mainViewModel.MainControl.RA3100.RA3100ModelIf.FunctionSaiseiAndCsvOutputSub_UICommand.DoAction();
+            });
+
+            return (true, UICommandMode.ACK, UICommandErr.None, string.Empty, 0);
+        }
     }
 }
