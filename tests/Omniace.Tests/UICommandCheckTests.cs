@@ -1,0 +1,39 @@
+using Omniace.Models;
+using Omniace.ViewModels;
+using Xunit;
+using static Omniace.Models.ComRACentral;
+
+namespace Omniace.Tests
+{
+    // The remote controller's set commands: UICmdReceiveCallback splits the parameters and answers
+    // NAK with the failing column when a check refuses them.
+    public class UICommandCheckTests
+    {
+        [Fact]
+        public void FeedSetting_AcceptsZeroToHundredOrBlank()
+        {
+            Assert.True(MainPageViewModel.UICommandFeedSettingCheck(new[] { "100" }).check);
+            Assert.True(MainPageViewModel.UICommandFeedSettingCheck(new[] { "" }).check);
+            Assert.Equal((false, UICommandMode.NAK, UICommandErr.RangeOver, "", 0), MainPageViewModel.UICommandFeedSettingCheck(new[] { "101" }));
+            Assert.Equal((false, UICommandMode.NAK, UICommandErr.RangeOver, "", 0), MainPageViewModel.UICommandFeedSettingCheck(new[] { "x" }));
+        }
+
+        [Fact]
+        public void FtpServerSetting_NamesTheColumnOutOfRange()
+        {
+            Assert.True(MainPageViewModel.UICommandFtpServerSettingCheck(new[] { "1", "" }).boolResult);
+            Assert.Equal((false, UICommandMode.NAK, UICommandErr.RangeOver, "", 1), MainPageViewModel.UICommandFtpServerSettingCheck(new[] { "0", "2" }));
+        }
+
+        [Fact]
+        public void RecordProhibited_HoldsWhileAnyScreenHoldsIt()
+        {
+            ComRACentral central = new ComRACentral();
+
+            Assert.Equal(1, central.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.Setting, 1));
+            Assert.Equal(1, central.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.PDF, 1));
+            Assert.Equal(1, central.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.Setting, 0));
+            Assert.Equal(0, central.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.PDF, 0));
+        }
+    }
+}
