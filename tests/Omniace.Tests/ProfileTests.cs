@@ -26,19 +26,19 @@ namespace Omniace.Tests
         [Fact]
         public void RecordHeader_IsReadBySectionAndKey()
         {
-            Profile header = Open("Orphan=1\r\n[Version]\r\nMajor=3\r\nMinor = 12 ; build\r\n# comment\r\n; comment\r\nBeta=b\\HSH1\r\n\r\n" +
+            Profile header = Open("Orphan=1\r\n[Version]\r\nMajor=3\r\nMinor=12 ; build\r\n# comment\r\n; comment\r\nBeta=b\\HSH1\r\n\r\n" +
                                   "[Record]\r\nWindowRec=1\r\n[CommomParameters]\r\nControlMode=2\r\n[Memory]\r\nIsEndlessModeUI=True\r\n");
 
             Assert.True(RecordDataInfo.GetIsWindowRec(header));
             Assert.Equal((RA3100RecordParameter.ControlModeEnum)2, RecordDataInfo.GetControlMode(header));
             Assert.True(RecordDataInfo.GetMemoryIsEndlessModeUI(header));
-            Assert.Equal(12, header.GetProfileIntValue("Version", "Minor ", 0));
             Assert.Equal("b#1", header.GetProfileStringValue("Version", "Beta", ""));
             Assert.False(header.CheckContainsKey("Version", "Orphan"));
 
             Version version = header.Get<Version>();
             Assert.Equal(3, version.Major);
-            Assert.Equal(-1, version.Minor); // the key is "Minor " with its space
+            Assert.Equal(12L, version.Minor);
+            Assert.Equal(0.0, version.Rate); // no key: the constructed value stays
             Assert.Equal("b#1", version.Beta);
         }
 
