@@ -39,5 +39,23 @@ namespace Omniace.Tests
             // 10, 50 and 90 lie in the 10 %..90 % band, and the sample that leaves it ends the rise.
             Assert.Equal("4", result.RiseFallValueString);
         }
+
+        [Fact]
+        public void Deviation_DividesByNForSDn_AndIsZeroForOneSampleWithSDn1()
+        {
+            Result population = new Result { ChannelItem = new ChannelItem { Ch = new ModuleRA30_105Channel(0, 2, 0, 0) } };
+            Result single = new Result { ChannelItem = population.ChannelItem };
+            foreach (short value in new short[] { 1, 2, 3 })
+            {
+                population.AddValue(value, 0, OperationItemEnum.SDn);
+            }
+            single.AddValue(5, 0, OperationItemEnum.SDn1);
+
+            population.UpdateResult(OperationItemEnum.SDn, MainPageViewModel.XAxisNotationEnum.Point, null);
+            single.UpdateResult(OperationItemEnum.SDn1, MainPageViewModel.XAxisNotationEnum.Point, null);
+
+            Assert.Equal(System.Math.Sqrt(2.0 / 3), population.SdValue, 9);
+            Assert.Equal(0.0, single.SdValue);
+        }
     }
 }

@@ -26,6 +26,13 @@ namespace Omniace.Tests
         }
 
         [Fact]
+        public void ChangedDataFormat_WantsAllThreeParameters()
+        {
+            Assert.Equal((false, UICommandMode.NAK, UICommandErr.ParamNumOver, "", -1), MainPageViewModel.UICommandChangedDataFormatCheck(new[] { "1", "0" }));
+            Assert.True(MainPageViewModel.UICommandChangedDataFormatCheck(new[] { "1", "", "0" }).boolResult);
+        }
+
+        [Fact]
         public void RecordProhibited_HoldsWhileAnyScreenHoldsIt()
         {
             ComRACentral central = new ComRACentral();
