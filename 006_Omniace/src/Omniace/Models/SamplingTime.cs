@@ -125,14 +125,15 @@ namespace Omniace.Models
 
         public SamplingTime()
         {
+            // The field starts at S0_167Hz, which the setter skips: its display scale is set here.
+            SamplingTimeConvertDisplayScale();
         }
 
         /// <summary>
         /// The constructor routes the value through the property setter, so the display unit and
-        /// scale are filled in. The exception is S0_167Hz: it equals the field's default, so the
-        /// setter skips the update.
+        /// scale are filled in.
         /// </summary>
-        public SamplingTime(SamplingTimeSelect select)
+        public SamplingTime(SamplingTimeSelect select) : this()
         {
             Value = select;
         }
@@ -150,8 +151,6 @@ namespace Omniace.Models
             }
             set
             {
-                // The field starts at 0, which is S0_167Hz. Assigning that value first therefore
-                // skips the conversion, and DisplayUnit stays null until a different value is set.
                 if (this._Value != value)
                 {
                     this._Value = value;

@@ -342,10 +342,8 @@ namespace Omniace.Models
                 EDecimal offset = EDecimal.FromString(ChannelItem.Ch.ConversionOffset.ToString());
                 EContext context = EContext.ForPrecisionAndRounding(50, ERounding.Down);
                 // Expands the sum of squares of scaled values from raw AD counts: sum((s*x+o)^2) =
-                // s^2*sum(x^2) + 2*s*o*sum(x) + n*o^2. The middle term here is built as sum(x) *
-                // Count * s * o, so it matches the expansion only when that product equals
-                // 2*s*o*sum(x).
-                tmpVal1 = tmpVal1.Multiply(scale.Pow(2, context), context).Add(tmpVal2.Multiply(EDecimal.FromInt64(Count), context).Multiply(scale, context).Multiply(offset, context), context).Add(offset.Pow(2, context).Multiply(Count), context);
+                // s^2*sum(x^2) + 2*s*o*sum(x) + n*o^2.
+                tmpVal1 = tmpVal1.Multiply(scale.Pow(2, context), context).Add(tmpVal2.Multiply(EDecimal.FromInt32(2), context).Multiply(scale, context).Multiply(offset, context), context).Add(offset.Pow(2, context).Multiply(Count), context);
                 // Sum of the converted values, s*sum(x) + n*o, which the standard deviation below
                 // uses as its sum term.
                 tmpVal2 = tmpVal2.Multiply(scale, context).Add(offset.Multiply(Count), context);
