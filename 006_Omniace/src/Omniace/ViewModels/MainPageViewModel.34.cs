@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.Timers;
 using Omniace.Models;
 using System.Threading.Tasks;
@@ -34,6 +35,11 @@ namespace Omniace.ViewModels
             CsvOutput = new CsvOutput(this);
             PdfOutput = new PDFOutput(this);
             FFT = new FFT();
+            // The time-axis texts, indexed by SamplingTimeSelect value: frequency and period notation, and feed speed.
+            var samplingTimes = Enumerable.Range(0, (int)SamplingTime.SamplingTimeSelect.EXTERNALPRT + 1);
+            _DivSecListFrequency = samplingTimes.Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i).ToString(0)).ToList();
+            _DivSecListPeriod = samplingTimes.Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i).ToString(1)).ToList();
+            _FeedSpeedList = samplingTimes.Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i).ToString(2)).ToList();
             DigitalView_Monitor = new DigitalView();
             PrintErrorDialog = new UctlPrintErrorDialogBox();
             PrintLoopTimer = new Timer();
@@ -136,6 +142,11 @@ namespace Omniace.ViewModels
                 MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.PropertyChanged += SSDSamplingTime_PropertyChanged;
                 MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime.PropertyChanged += MemorySamplingTime_PropertyChanged;
                 MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.PropertyChanged += MemRecordParameter_PropertyChanged;
+                // The device's sampling times (printer, SSD, memory) and the trigger-sync state are shown as they change.
+                MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.SamplingTime.PropertyChanged += GBMParameter1_PropertyChanged;
+                MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.PropertyChanged += GBMParameter2_PropertyChanged;
+                MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime.PropertyChanged += GBMParameter3_PropertyChanged;
+                MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.PropertyChanged += MainControl_PropertyChanged;
                 // The parameters are read after the handlers are attached, so changes made during
                 // the read also go through the handlers.
                 UpdateParameterFromGBM();
