@@ -66,6 +66,8 @@ namespace Omniace.ViewModels
                              }
                              break;
 
+                         // Idle, the state before the first transition, moves like Monitor.
+                         case MeasureStateEnum.Idle:
                          case MeasureStateEnum.Monitor:
                              switch (next)
                              {

@@ -770,8 +770,10 @@ namespace Omniace.ViewModels
                 case RecodDataPreReadStatus.StopedRead:
                     //うごいてないので無視
                     break;
-                // In WaitingRead no pass is running, so the timer is stopped here and the status
-                // moves at once to StopingRead.
+                // In WaitingRead, and in StopeRequest (UpdateMeasurState has stopped the timer), no
+                // pass is running, so the timer is stopped here and the status moves at once to
+                // StopingRead.
+                case RecodDataPreReadStatus.StopeRequest:
                 case RecodDataPreReadStatus.WaitingRead:
                     this.PrinterRecordDataPreReadTimer_Stop = true;
                     this.ReqPrtPreReadStop = true;
@@ -803,6 +805,7 @@ namespace Omniace.ViewModels
                     //うごいてないので無視
                     break;
                 // This matches StopPrtPreReadTimer for the SSD pre-read.
+                case RecodDataPreReadStatus.StopeRequest:
                 case RecodDataPreReadStatus.WaitingRead:
                     this.SSDRecordDataPreReadTimer_Stop = true;
                     this.ReqSsdPreReadStop = true;
@@ -866,12 +869,11 @@ namespace Omniace.ViewModels
             if (prev == next)
                 return;
 
-            // 計測状態を更新
-            this.MeasureState = next;
+            // 計測状態を更新 (stateChanged: UpdateMeasurState, and RecordPreProc when a recording starts)
+            await stateChanged(next);
 
             // UI更新
             UpdateGUIDisplayState();
-            await UpdateMeasurState();
         }
 
         /// <summary>
