@@ -1598,8 +1598,9 @@ namespace Omniace.ViewModels
         // Stored as capacity and free space when the drive cannot be read: no drive has this size.
         private const ulong cUnknownSpaceValue = ulong.MaxValue;
 
-        // 印字データ保持変数
-        public byte[] PrinterRecordDataBuffer;
+        // 印字データ保持変数 (the ring and the staging read buffer have ReplayDataRead's sizes: the
+        // same recorded files, read the same way)
+        public byte[] PrinterRecordDataBuffer = new byte[5800000];
 
         // 印刷用記録データ を作成した最大記録長
         public long PrinterRecordReadSize;
@@ -1610,12 +1611,8 @@ namespace Omniace.ViewModels
         public int prtRecDataIndex;
         int prtRecDataFileIndex;
         int prtRecReadIndex;
-        /// <summary>
-        /// This lock object is not created in its declaration; locking on it while it is still null
-        /// throws ArgumentNullException.
-        /// </summary>
-        object prtRecordDataBufferlock;
-        byte[] prtReadBuf;
+        object prtRecordDataBufferlock = new object();
+        byte[] prtReadBuf = new byte[2900000];
         /// <summary>
         /// The read position is ulong while the sizes beside it are long or int, so arithmetic
         /// mixing them needs explicit casts, and a negative long cast to ulong wraps to a very
@@ -1635,19 +1632,15 @@ namespace Omniace.ViewModels
 
 
         // SSD用記録データ保持変数
-        public byte[] SSDRecordDataBuffer;
+        public byte[] SSDRecordDataBuffer = new byte[5800000];
         public long SSDRecordReadSize;
         // SDD用の再生YT記録データ保持変数
         public long SSDRecordYTReadSize;
         public int ssdRecDataIndex;
         int ssdRecDataFileIndex;
         int ssdRecReadIndex;
-        /// <summary>
-        /// This lock object is not created in its declaration; locking on it while it is still null
-        /// throws ArgumentNullException.
-        /// </summary>
-        object ssdRecordDataBufferlock;
-        byte[] ssdReadBuf;
+        object ssdRecordDataBufferlock = new object();
+        byte[] ssdReadBuf = new byte[2900000];
         /// <summary>
         /// The read position is ulong while the sizes beside it are long or int, so arithmetic
         /// mixing them needs explicit casts, and a negative long cast to ulong wraps to a very
