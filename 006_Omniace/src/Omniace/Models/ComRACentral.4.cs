@@ -299,7 +299,8 @@ namespace Omniace.Models
 
 			catch
 			{
-
+				// A connect that throws (no address before Connect) is a failure too.
+				ret = -1;
 			}
 
 			finally
