@@ -35,6 +35,8 @@ namespace Omniace.ViewModels
             CsvOutput = new CsvOutput(this);
             PdfOutput = new PDFOutput(this);
             FFT = new FFT();
+            // The data-transfer sender; the Y-T chart's update (SocketDataTransfer) gives it the settings and switches it on.
+            _SampleDataSend = new SampleDataSend();
             // The time-axis texts, indexed by SamplingTimeSelect value: frequency and period notation, and feed speed.
             var samplingTimes = Enumerable.Range(0, (int)SamplingTime.SamplingTimeSelect.EXTERNALPRT + 1);
             _DivSecListFrequency = samplingTimes.Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i).ToString(0)).ToList();
@@ -147,6 +149,9 @@ namespace Omniace.ViewModels
                 MainControl.RA3100.RA3100RecordParameter.SSDRecordParameter.SamplingTime.PropertyChanged += GBMParameter2_PropertyChanged;
                 MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime.PropertyChanged += GBMParameter3_PropertyChanged;
                 MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.PropertyChanged += MainControl_PropertyChanged;
+                // The printer's record/print/any-speed flags and the record status come from the GBM timer thread; their handlers run on the dispatcher.
+                MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.PropertyChanged += async (o, args) => await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () => RecordPropertyChanged(o, args));
+                MainControl.RA3100.RA3100Status.PropertyChanged += async (o, args) => await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () => RecordPropertyChanged_Status(o, args));
                 // The parameters are read after the handlers are attached, so changes made during
                 // the read also go through the handlers.
                 UpdateParameterFromGBM();
