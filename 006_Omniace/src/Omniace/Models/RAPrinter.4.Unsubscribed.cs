@@ -459,5 +459,10 @@ namespace Omniace.Models
 
             UIErrorFile.OutputText("ResetPrintProcess-End");
         }
+
+        public async Task ResetPrinter()
+        {
+            await SendCmd(CommandCode.RESET, "");
+        }
     }
 }

@@ -20,7 +20,7 @@ namespace Omniace.Models
     {
         public async Task ResetPrinter()
         {
-            await SendCmd(CommandCode.RESET, "");
+            await SendCmd(CommandCode.P09, "0");
         }
 
         public void ResetPaperLength()
