@@ -35,11 +35,12 @@ namespace Omniace.ViewModels
             CsvOutput = new CsvOutput(this);
             PdfOutput = new PDFOutput(this);
             FFT = new FFT();
-            // The time-axis texts, indexed by SamplingTimeSelect value: frequency and period notation, and feed speed.
-            var samplingTimes = Enumerable.Range(0, (int)SamplingTime.SamplingTimeSelect.EXTERNALPRT + 1);
-            _DivSecListFrequency = samplingTimes.Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i).ToString(0)).ToList();
-            _DivSecListPeriod = samplingTimes.Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i).ToString(1)).ToList();
-            _FeedSpeedList = samplingTimes.Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i).ToString(2)).ToList();
+            // The time-axis texts in frequency and period notation: the fixed rates 0-25, then, at 26, external
+            // sampling (the callers show 26 for the values above). The feed speeds are indexed by SamplingTimeSelect value.
+            var divSecTimes = Enumerable.Range(0, 26).Append((int)SamplingTime.SamplingTimeSelect.EXTERNAL);
+            _DivSecListFrequency = divSecTimes.Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i).ToString(0)).ToList();
+            _DivSecListPeriod = divSecTimes.Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i).ToString(1)).ToList();
+            _FeedSpeedList = Enumerable.Range(0, (int)SamplingTime.SamplingTimeSelect.EXTERNALPRT + 1).Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i).ToString(2)).ToList();
             DigitalView_Monitor = new DigitalView();
             PrintErrorDialog = new UctlPrintErrorDialogBox();
             PrintLoopTimer = new Timer();
