@@ -172,17 +172,6 @@ namespace UwpGBM
 
         public List<GBMChannelElement> ChannelList { get; set; }
 
-        public GlobalBufferManagerEx() { }
-
-        /// <summary>
-        /// A manager whose layout (channels, elements per channel) is known before any connect;
-        /// holders made from it take this layout. GBMConnect replaces it with the server's.
-        /// </summary>
-        public GlobalBufferManagerEx(int iNumberChannels, int iNumberChannelElements)
-        {
-            this.iNumberChannels = iNumberChannels;
-            this.iNumberChannelElements = iNumberChannelElements;
-        }
 
 
         /// <summary>

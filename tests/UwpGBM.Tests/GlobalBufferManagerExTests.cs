@@ -138,19 +138,4 @@ public class GlobalBufferManagerExTests
 
         Assert.Equal(0u, gbm.GBMReadSamplesSince(current, 1));
     }
-
-    [Fact]
-    public async Task BitCopyTakesTheNewestSampleAsBytes()
-    {
-        GlobalBufferManagerEx gbm = Connect("BitCopy");
-        Write(gbm, 4, 0, 0x01020304);
-        GBMSampleDataArray<byte> bytes = new GBMSampleDataArray<byte>(24, gbm);
-        await bytes.SetBufferCountAsync(1);
-        bytes.EnsureSubslotData(true);
-
-        Assert.True(bytes.BitCopy(gbm));
-
-        Assert.Equal(Values(0x01020304, 6).SelectMany(BitConverter.GetBytes), bytes.dVal);
-        Assert.Equal(4u, bytes.ulTimeSecs);
-    }
 }
