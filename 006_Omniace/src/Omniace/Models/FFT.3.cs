@@ -580,6 +580,7 @@ namespace Omniace.Models
         /// <param name="e"></param>
         private async void FFT_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            ChangeMode(e);
             //v3.3.0 main2 #16697 から3面グラフでは使用チャンネルが送られてこないように修正を反映
             if (e.PropertyName == "Slot" || e.PropertyName == "ChannelNo")
             {

@@ -308,6 +308,8 @@ namespace Omniace.Models
 
             FftSetting1Monitor.PropertyChanged += FftSetting1_PropertyChanged;
             FftSetting2Monitor.PropertyChanged += FftSetting2_PropertyChanged;
+            FftSetting1Monitor.PropertyChanged += MainPageModel_PropertyChanged;
+            FftSetting2Monitor.PropertyChanged += MainPageModel_PropertyChanged;
 
             Analizer1Monitor.FftSetting = FftSetting1Monitor;
             Analizer2Monitor.FftSetting = FftSetting2Monitor;

@@ -176,6 +176,43 @@ namespace Omniace.Models
             }); ;
 
         }
+        public async void ChangeMode(PropertyChangedEventArgs e)
+        {
+            switch (e.PropertyName)
+            {
+                case "Mode":
+                    // Each chart is pointed at the analyser set of the current mode, so replay and
+                    // monitor results are never mixed.
+                    if (Mode == Constant.ModeSaisei)
+                    {
+                        Chart1.Analyzer = Analizer1Saisei;
+                        Chart2.Analyzer = Analizer2Saisei;
+                    }
+                    else
+                    {
+                        Chart1.Analyzer = Analizer1Monitor;
+                        Chart2.Analyzer = Analizer2Monitor;
+                    }
+                    break;
+                case "MeasureActive":
+                    if (MeasureActive)
+                    {
+                        // Restarting measurement resets the thumbnail baseline so the first
+                        // elapsed-count reads from zero.
+                        PreThumbnailViewSamplingCount = 0;
+                    }
+                    else
+                    {
+                        ClearData();
+                    }
+                    break;
+                case "MeasureActiveMonitor":
+                    await ChangeR02Command();
+                    break;
+                default:
+                    break;
+            }
+        }
 
         public async void RecordCloseCheckEvent(object sender, RA3100Status.RecordClosingEventArgs e)
         {

@@ -451,9 +451,10 @@ namespace Omniace.Models
                         // is larger. Equal neighbours do not reject it.
                         for (long j = i - range; j <= i + range; j++)
                         {
-                            if (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasureStateEnum.Idle
+                            if (((int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
+                                && (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasureStateEnum.Idle
                                 || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
-                                || MainViewModel.RecDataSelectedFolderName == string.Empty)
+                                || MainViewModel.RecDataSelectedFolderName == string.Empty))
                             {
                                 break;
                             }
@@ -504,9 +505,10 @@ namespace Omniace.Models
                 // the caller's reset, so it only rejects candidates below range - 1.
                 for (long k = 0; k <= searchResultNumber; k++)
                 {
-                    if (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasureStateEnum.Idle
+                    if (((int)App.UIFMode.Mode == (int)UIFMode.mode.Standalone)
+                        && (MainViewModel.MeasureState != Omniace.ViewModels.MainPageViewModel.MeasureStateEnum.Idle
                         || MainViewModel.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring
-                        || MainViewModel.RecDataSelectedFolderName == string.Empty)
+                        || MainViewModel.RecDataSelectedFolderName == string.Empty))
                     {
                         break;
                     }

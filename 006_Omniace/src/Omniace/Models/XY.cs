@@ -1315,7 +1315,7 @@ namespace Omniace.Models
                     var centerPos = footerThnumbnail.CenterPos - ((footerThnumbnail.BorderScaleMatrix.M31 / footerThnumbnail.BorderScaleMatrix.M11) + 1000) + (2000 / (footerThnumbnail.BorderScaleMatrix.M11) / 2);
                     var drawImageSingleLeftPos = 0.0;
 
-                    if (Mode == Constant.ModeMonitor)
+                    if (Mode == Constant.RecordMode)
                     {
                         drawImageSingleLeftPos = (footerThnumbnail.ImageWidth / 2f) + ((IntervalGraphStartPos - centerPos) / 2000 * scale);
                     }
@@ -1325,7 +1325,7 @@ namespace Omniace.Models
                     }
                     // While recording is paused, the rectangle uses the end position captured when
                     // the pause began, not the live end.
-                    if (Mode == Constant.ModeMonitor && PauseFlag)
+                    if (Mode == Constant.RecordMode && PauseFlag)
                     {
                         // An end position of 0 means nothing has been read yet, so no rectangle is
                         // drawn.
@@ -1339,7 +1339,7 @@ namespace Omniace.Models
                         ds.DrawRectangle((float)(0.5 + drawImageSingleLeftPos), Constant.ThumbnailMarkHeight + (float)0.5, rectWidth, (float)footerThnumbnail.ImageHeight + 1,
                             color);
                     }
-                    else if (Mode == Constant.ModeMonitor)
+                    else if (Mode == Constant.RecordMode)
                     {
                         if (IntervalGraphEndPos == 0)
                         {
@@ -1734,11 +1734,11 @@ namespace Omniace.Models
                 _Mode = value;
                 UpdateChartMode();
                 UpdateFunctionEnabled();
-                if (!(_beforMode == Constant.ModeMonitor && Mode == Constant.ModeMonitor))
+                if (!(_beforMode == Constant.RecordMode && Mode == Constant.ModeMonitor))
                 {
                     if (Mode == Constant.ModeSaisei ||
                        (_beforMode == Constant.ModeSaisei && Mode == Constant.ModeMonitor) ||
-                       (_beforMode == Constant.ModeSaisei && Mode == Constant.ModeMonitor))
+                       (_beforMode == Constant.ModeSaisei && Mode == Constant.RecordMode))
                         UpdateChView();
                 }
                 // Mode-dependent properties are re-announced because their getters now return the
@@ -1899,7 +1899,7 @@ namespace Omniace.Models
         private void UpdateCh()
         {
             Slot[] slot;
-            if (Mode == Constant.ModeMonitor ||  Mode == Constant.ModeMonitor)
+            if (Mode == Constant.ModeMonitor ||  Mode == Constant.RecordMode)
             {
                 slot = this.MainControl.RA3100.Slot;
             }

@@ -284,8 +284,9 @@ namespace Omniace.UserControls
             reduceYTData = new LargeDataReadFromRecordData(ViewModel);
 
             // The calculation timer polls every 100 ms from Initialize on; ViewModel must be set
-            // before it fires because the handler reads it.
+            // before it fires because the handlers read it.
             culcTimer.Elapsed += CulcTimer_Elapsed;
+            culcTimer.Elapsed += CulcTimer_TickAsync;
 
             culcTimer.Interval = 100;
             culcTimer.Start();
