@@ -273,10 +273,27 @@ namespace Omniace.Models
 		{
 			int ret = 0;
 
+			// On the open connection the command is only queued and its id comes back at once;
+			// the reply arrives later as the command's ComRes...Recieved event carrying that id.
+			if (this.socket != null)
+			{
+				CommandInfo ci;
+				ci.commandCode = cmd;
+				ci.param = parameter;
+				ci.id = ++lastId;
+				ci.prc = false;
+				// The default wait is 60000 ms, one minute.
+				ci.timeout = 60000;
+
+				SendList.Add(ci);
+				TcpSendCmd();
+				return ci.id;
+			}
+
 			try
 			{
-				// An open connection is used as it is; MainUnitClose then has nothing to close.
-				var res = this.socket != null ? 0 : await this.MainUnitConnect(this.Port, this.IPAddress);
+				// With none open, one is made for this command and closed after its reply.
+				var res = await this.MainUnitConnect(this.Port, this.IPAddress);
 
 				if (res != 0)
 				{

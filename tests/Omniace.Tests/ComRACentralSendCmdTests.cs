@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Concurrent;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+using Omniace.Models;
+using Xunit;
+
+namespace Omniace.Tests
+{
+    // SendCmd on the open connection: the command is queued, its id comes back at once, and the
+    // reply event carries that id (the RA30-240…243 wave-type setters match their reply by it).
+    public class ComRACentralSendCmdTests
+    {
+        [Fact]
+        public async Task SendCmd_OnOpenConnection_ReturnsIdAtOnce_ReplyEventCarriesIt()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var com = new ComRACentral();
+            using var client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+            using var device = listener.AcceptSocket();
+            listener.Stop();
+
+            // The open connection as MainUnitSocketConnect joins it (socket, receive into RevBuffer
+            // through ReceiveCallback); its WinRT HostName cannot be made off Windows.
+            const BindingFlags np = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(ComRACentral).GetField("socket", np).SetValue(com, client);
+            var revBuffer = (byte[])typeof(ComRACentral).GetProperty("RevBuffer", np).GetValue(com);
+            var callback = typeof(ComRACentral).GetMethod("ReceiveCallback", np).CreateDelegate<AsyncCallback>(com);
+            client.BeginReceive(revBuffer, 0, revBuffer.Length, SocketFlags.None, callback, client);
+
+            var replies = new BlockingCollection<ComRACentral.RecieveCmdResponseEventArgs>();
+            com.ComResM99Recieved += (s, e) => replies.Add(e);
+
+            var first = com.SendCmd(ComRACentral.CommandCode.M99, "1,2,240,,1,,,,,,");
+            var second = com.SendCmd(ComRACentral.CommandCode.M99, "1,2,240,,0,,,,,,");
+            Assert.True(first.IsCompleted && second.IsCompleted);
+            Assert.Equal(await first + 1, await second);
+
+            // One command on the wire at a time: the second goes out after the first's reply.
+            Assert.Equal("M99 1,2,240,,1,,,,,,\r\n", ReadLine(device));
+            device.Send(Encoding.ASCII.GetBytes("NAK M99\r\n"));
+            Assert.Equal("M99 1,2,240,,0,,,,,,\r\n", ReadLine(device));
+            device.Send(Encoding.ASCII.GetBytes("ACK M99\r\n"));
+
+            Assert.True(replies.TryTake(out var r1, 5000));
+            Assert.True(replies.TryTake(out var r2, 5000));
+            Assert.Equal((await first, ComRACentral.RecieveCmdResponseEventArgs.Result.NAK), (r1.ID, r1.Ret));
+            Assert.Equal((await second, ComRACentral.RecieveCmdResponseEventArgs.Result.ACK), (r2.ID, r2.Ret));
+            Assert.Empty(com.SendList);
+        }
+
+        private static string ReadLine(Socket device)
+        {
+            device.ReceiveTimeout = 5000;
+            var line = new StringBuilder();
+            var one = new byte[1];
+            while (!line.ToString().EndsWith("\r\n") && device.Receive(one) == 1)
+            {
+                line.Append((char)one[0]);
+            }
+            return line.ToString();
+        }
+    }
+}
