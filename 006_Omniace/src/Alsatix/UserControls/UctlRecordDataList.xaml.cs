@@ -75,9 +75,9 @@ namespace Omniace.UserControls
         /// Default list width is 384.
         /// </summary>
         public static readonly DependencyProperty ListWidthProperty = DependencyProperty.Register(nameof(ListWidth),
-                                                                                                    typeof(int),
+                                                                                                    typeof(double),
                                                                                                     typeof(UctlRecordDataList),
-                                                                                                    new PropertyMetadata(384));
+                                                                                                    new PropertyMetadata(384d));
 
         /// <summary>
         /// ScrollMaxHeight and ScrollHeight both default to 473.

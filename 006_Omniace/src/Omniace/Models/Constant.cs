@@ -168,6 +168,30 @@ namespace Omniace.Models
 
         public static readonly Windows.UI.Xaml.Media.Brush BasicBorderColorBrush = new Windows.UI.Xaml.Media.SolidColorBrush(Windows.UI.Color.FromArgb(255, 78, 178, 210));
 
+        /// <summary>
+        /// The record data list's popup buttons (UctlRecordDataList.xaml): the title row on the border colour and the
+        /// choices on the popup's own dark grey, white text, across the popup's width.
+        /// </summary>
+        public static readonly Windows.UI.Xaml.Style PopupBasicTitleBtnStyleX = new Windows.UI.Xaml.Style(typeof(Windows.UI.Xaml.Controls.Button))
+        {
+            Setters =
+            {
+                new Windows.UI.Xaml.Setter(Windows.UI.Xaml.Controls.Control.BackgroundProperty, BasicBorderColorBrush),
+                new Windows.UI.Xaml.Setter(Windows.UI.Xaml.Controls.Control.ForegroundProperty, new SolidColorBrush(Colors.White)),
+                new Windows.UI.Xaml.Setter(Windows.UI.Xaml.FrameworkElement.HorizontalAlignmentProperty, Windows.UI.Xaml.HorizontalAlignment.Stretch),
+            },
+        };
+
+        public static readonly Windows.UI.Xaml.Style PopupBasicBtnStyleX = new Windows.UI.Xaml.Style(typeof(Windows.UI.Xaml.Controls.Button))
+        {
+            Setters =
+            {
+                new Windows.UI.Xaml.Setter(Windows.UI.Xaml.Controls.Control.BackgroundProperty, new SolidColorBrush(Color.FromArgb(255, 43, 43, 43))),
+                new Windows.UI.Xaml.Setter(Windows.UI.Xaml.Controls.Control.ForegroundProperty, new SolidColorBrush(Colors.White)),
+                new Windows.UI.Xaml.Setter(Windows.UI.Xaml.FrameworkElement.HorizontalAlignmentProperty, Windows.UI.Xaml.HorizontalAlignment.Stretch),
+            },
+        };
+
         public static readonly int RetryTimes = 15;
 
         /// <summary>

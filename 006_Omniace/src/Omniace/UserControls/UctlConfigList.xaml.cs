@@ -50,10 +50,10 @@ namespace Omniace.UserControls
             get => GetValue(SelectedItemProperty);
             set => SetValue(SelectedItemProperty, value);
         }
-        public static readonly DependencyProperty ListWidthProperty = DependencyProperty.Register("ListWidth", typeof(int), typeof(UctlConfigList), new PropertyMetadata(382));
-        public int ListWidth
+        public static readonly DependencyProperty ListWidthProperty = DependencyProperty.Register("ListWidth", typeof(double), typeof(UctlConfigList), new PropertyMetadata((double)382));
+        public double ListWidth
         {
-            get => (int)GetValue(ListWidthProperty);
+            get => (double)GetValue(ListWidthProperty);
             set => SetValue(ListWidthProperty, value);
         }
         public static readonly DependencyProperty ScrollMaxHeightProperty = DependencyProperty.Register("ScrollMaxHeight", typeof(double), typeof(UctlConfigList), new PropertyMetadata((double)498));

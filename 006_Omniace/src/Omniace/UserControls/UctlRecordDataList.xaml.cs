@@ -112,9 +112,9 @@ namespace Omniace.UserControls
 			get { return (Visibility)GetValue(CheckBoxColVisibilityProperty); }
 			set { SetValue(CheckBoxColVisibilityProperty, value); }
 		}
-		public int ListWidth
+		public double ListWidth
 		{
-			get { return (int)GetValue(ListWidthProperty); }
+			get { return (double)GetValue(ListWidthProperty); }
 			set { SetValue(ListWidthProperty, value); }
 		}
 		public double ScrollMaxHeight

@@ -32,7 +32,7 @@ using Omniace.ViewModels;
 
 namespace Omniace.UserControls
 {
-    public sealed partial class UctlYt : UserControl, Windows.UI.Xaml.Markup.IComponentConnector2
+    public sealed partial class UctlYt : UserControl
     {
         #region Additional Method
         private void ManipulationMove(Matrix3x2 move)
@@ -678,47 +678,6 @@ namespace Omniace.UserControls
             public RingBuffer<byte> data = new RingBuffer<byte>(146 * Constant.YTChartHztPoint * 3);
         }
         #endregion Additional Class
-
-        /// <summary>
-        /// InitializeComponent()
-        /// </summary>
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Windows.UI.Xaml.Build.Tasks", " 10.0.17.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-                return;
-
-            _contentLoaded = true;
-
-            // Call LoadComponent on ms-appx:///UserControls/UctlYt.xaml
-            global::Windows.UI.Xaml.Application.LoadComponent(this, new global::System.Uri("ms-appx:///UserControls/UctlYt.xaml"), global::Windows.UI.Xaml.Controls.Primitives.ComponentResourceLocation.Application);
-        }
-
-        /// <summary>
-        /// GetBindingConnector(int connectionId, object target)
-        /// </summary>
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Windows.UI.Xaml.Build.Tasks", " 10.0.17.0")]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public Windows.UI.Xaml.Markup.IComponentConnector GetBindingConnector(int connectionId, object target)
-        {
-            Windows.UI.Xaml.Markup.IComponentConnector returnValue = null;
-            switch(connectionId)
-            {
-            case 1:
-                {
-                    global::Windows.UI.Xaml.Controls.UserControl element1 = (global::Windows.UI.Xaml.Controls.UserControl)target;
-                    UctlYt_obj1_Bindings bindings = new UctlYt_obj1_Bindings();
-                    returnValue = bindings;
-                    bindings.SetDataRoot(this);
-                    bindings.SetConverterLookupRoot(this);
-                    this.Bindings = bindings;
-                    element1.Loading += bindings.Loading;
-                }
-                break;
-            }
-            return returnValue;
-        }
 
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Windows.UI.Xaml.Build.Tasks", " 10.0.17.0")]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

@@ -2,7 +2,7 @@
 
 namespace Omniace.UserControls
 {
-    public sealed partial class UctlYt : global::Windows.UI.Xaml.Controls.UserControl, global::Windows.UI.Xaml.Markup.IComponentConnector2
+    public sealed partial class UctlYt : global::Windows.UI.Xaml.Controls.UserControl
     {
         private partial class UctlYt_obj1_Bindings :
             global::Windows.UI.Xaml.Markup.IComponentConnector,

@@ -95,8 +95,8 @@ namespace Omniace.ViewModels
         /// <summary>
         /// NumberOfAveragesの粗調整値のプロパティ
         /// </summary>
-        private int _CoarseAdjustValue;
-        public int CoarseAdjustValue
+        private double _CoarseAdjustValue;
+        public double CoarseAdjustValue
         {
             get { return _CoarseAdjustValue; }
             set { SetProperty(ref _CoarseAdjustValue, value); }

@@ -37,20 +37,20 @@ namespace Omniace.ViewModels
         private RecordDataInfo recordDataInfo;
         private SamplingTime samplingTime;
         private DateTime dateTime;
-        private float _PreviewWidth;
-        public float PreviewWidth
+        private double _PreviewWidth;
+        public double PreviewWidth
         {
             get { return _PreviewWidth; }
             set { SetProperty(ref _PreviewWidth, value); }
         }
-        private float _Preview2Width;
-        public float Preview2Width
+        private double _Preview2Width;
+        public double Preview2Width
         {
             get { return _Preview2Width; }
             set { SetProperty(ref _Preview2Width, value); }
         }
-        private float _Preview3Width;
-        public float Preview3Width
+        private double _Preview3Width;
+        public double Preview3Width
         {
             get { return _Preview3Width; }
             set { SetProperty(ref _Preview3Width, value); }
