@@ -193,7 +193,7 @@ namespace Omniace.ViewModels
                     });
 
                     var result = await dialogBox?.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("OverwriteSaiseiSetting"),
-                        ResourceLoader.GetForViewIndependentUse().GetString("DoYouOverwriteSaiseiSetting ") + Environment.NewLine + "　"
+                        ResourceLoader.GetForViewIndependentUse().GetString("DoYouOverwriteSaiseiSetting") + Environment.NewLine + "　"
                         + ResourceLoader.GetForViewIndependentUse().GetString("RecordDataName__") + " : " + MainControl.RA3100ForSaisei.RecordDataInfo.Name
                         + "\r\n　" + ResourceLoader.GetForViewIndependentUse().GetString("RecordDataDateTime_") + " : "
                         + MainControl.RA3100ForSaisei.RecordDataInfo.DateTimeForView, UctlDialogBox.Buttons.OKCancel, true);
