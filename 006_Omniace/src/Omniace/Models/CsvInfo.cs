@@ -230,7 +230,7 @@ namespace Omniace.Models
         /// <param name="FromPath">コピー元フォルダパス</param>
         /// <param name="ToPath">コピー先フォルダパス</param>
         /// <returns></returns>
-        private async Task<ComRACentral.CmdResult> SetFolderCopy(ComRACentral central, RA3100Status status, string FromPath, string ToPath)
+        internal static async Task<ComRACentral.CmdResult> SetFolderCopy(ComRACentral central, RA3100Status status, string FromPath, string ToPath)
         {
             ComRACentral.CmdResult cmdResult = null;
 

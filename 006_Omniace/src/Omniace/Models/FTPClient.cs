@@ -32,6 +32,20 @@ namespace Omniace.Models
             ErrNotConnect = 1,  // ERROR : 未接続
             ErrException = 2,   // ERROR : Exception
             Interruption = 3,   // 中断
+            // The FTP target check's outcomes, numbered as the dialog's connect step reports them
+            // (3: FTP failure, 4: firmware too old, 5: the user declined to start the FTP server).
+            NGDataNotFound = 3,
+            Mismatch = 4,
+            TargetExclusion = 5,
+        }
+
+        // ComRACentral.MainUnitSendCmdBusyRetry's first result: the unit's port did not open (-1), or
+        // the unit stayed busy through the retries (-2).
+        public enum ConnectResultEnum
+        {
+            Success = 0,
+            ErrNotConnect = -1,
+            ErrTimeOut = -2,
         }
 
         // 接続情報クラス
@@ -604,10 +618,7 @@ namespace Omniace.Models
                             // Folder内のファイルを全てDeleteする
                             await (await StorageFolder.GetFolderFromPathAsync(dataFolder.Path + "\\" + createFolder)).DeleteAsync(StorageDeleteOption.PermanentDelete);
                         }
-                        else
-                        {
-                            await dataFolder.CreateFolderAsync(createFolder);
-                        }
+                        await dataFolder.CreateFolderAsync(createFolder);
 
                         // FTPのFolderに存在するFile/Folderを1, 1ずつ回す 
                         var tempFtpItemList = new List<FTPItemInfo>();

@@ -613,45 +613,6 @@ namespace Omniace.Models
             this.RecordTargetText = null;
         }
 
-        /// <summary>
-        /// Removes the record folder at Path: on the recorder with F04 (as CsvInfo.Remove, waiting
-        /// while a file command is busy; status 5 afterwards is a NAK), in Viewer mode locally.
-        /// </summary>
-        public async Task<ComRACentral.CmdResult> Remove(MainPageViewModel mainViewModel)
-        {
-            ComRACentral.CmdResult cmdResult = null;
-            var status = mainViewModel.MainControl.RA3100.RA3100Status;
-            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
-            {
-                while (status.FileControlStatus >= 1 && status.FileControlStatus <= 4)
-                {
-                    await Task.Delay(30);
-                }
-                cmdResult = await mainViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.F04, Path);
-                await Task.Delay(200);
-                while (status.FileControlStatus >= 1 && status.FileControlStatus <= 4)
-                {
-                    await Task.Delay(30);
-                }
-                if (status.FileControlStatus == 5)
-                {
-                    cmdResult = new ComRACentral.CmdResult(ComRACentral.CmdResult.Result.NAK, ComRACentral.CommandCode.F04);
-                }
-            }
-            if (App.UIFMode.Mode == UIFMode.mode.Viewer)
-            {
-                try
-                {
-                    await (await StorageFolder.GetFolderFromPathAsync(Path)).DeleteAsync();
-                    cmdResult = new ComRACentral.CmdResult(ComRACentral.CmdResult.Result.ACK, ComRACentral.CommandCode.NON);
-                }
-                catch (Exception)
-                {
-                    cmdResult = new ComRACentral.CmdResult(ComRACentral.CmdResult.Result.NAK, ComRACentral.CommandCode.NON);
-                }
-            }
-            return cmdResult;
-        }
 
         /// <summary>
         /// Print, SSD and Memory are combinable bits. PrintExt, SSDExt and SSDWindow are separate

@@ -130,6 +130,102 @@ namespace Omniace.Models
             return true;
         }
 
+        /// <summary>
+        /// Removes the record folder at Path: on the recorder with F04 (as CsvInfo.Remove, waiting
+        /// while a file command is busy; status 5 afterwards is a NAK), in Viewer mode locally.
+        /// </summary>
+        public async Task<ComRACentral.CmdResult> Remove(ViewModels.MainPageViewModel mainViewModel)
+        {
+            ComRACentral.CmdResult cmdResult = null;
+            var status = mainViewModel.MainControl.RA3100.RA3100Status;
+            if (App.UIFMode.Mode == UIFMode.mode.Standalone)
+            {
+                while (status.FileControlStatus >= 1 && status.FileControlStatus <= 4)
+                {
+                    await Task.Delay(30);
+                }
+                cmdResult = await mainViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.F04, Path);
+                await Task.Delay(200);
+                while (status.FileControlStatus >= 1 && status.FileControlStatus <= 4)
+                {
+                    await Task.Delay(30);
+                }
+                if (status.FileControlStatus == 5)
+                {
+                    cmdResult = new ComRACentral.CmdResult(ComRACentral.CmdResult.Result.NAK, ComRACentral.CommandCode.F04);
+                }
+            }
+            if (App.UIFMode.Mode == UIFMode.mode.Viewer)
+            {
+                try
+                {
+                    await (await StorageFolder.GetFolderFromPathAsync(Path)).DeleteAsync();
+                    cmdResult = new ComRACentral.CmdResult(ComRACentral.CmdResult.Result.ACK, ComRACentral.CommandCode.NON);
+                }
+                catch (Exception)
+                {
+                    cmdResult = new ComRACentral.CmdResult(ComRACentral.CmdResult.Result.NAK, ComRACentral.CommandCode.NON);
+                }
+            }
+            return cmdResult;
+        }
+
+        /// <summary>
+        /// Copies the record folder into the record export folder under destinationFolderPath, as
+        /// CsvInfo.Export does for a CSV folder: a folder of the same name there is removed first,
+        /// and a refused copy removes what it left.
+        /// </summary>
+        public async Task<ComRACentral.CmdResult> Export(ViewModels.MainPageViewModel mainViewModel, string destinationFolderPath)
+        {
+            var destination = await Utility.CreateFolderAsyncRetry(await StorageFolder.GetFolderFromPathAsync(destinationFolderPath), Constant.ExportFolder, CreationCollisionOption.OpenIfExists);
+            var copy = new SimpleRecordDataInfoForList(destinationFolderPath + Constant.ExportFolder + "\\" + FolderName);
+            if (await destination.TryGetItemAsync(FolderName) != null)
+            {
+                var removed = await copy.Remove(mainViewModel);
+                if (removed.Ret == ComRACentral.CmdResult.Result.NAK)
+                {
+                    return removed;
+                }
+            }
+            return await CopyTo(mainViewModel, copy);
+        }
+
+        /// <summary>
+        /// Copies the record folder into the record folder under destinationFolderPath, as
+        /// CsvInfo.Import does for a CSV folder.
+        /// </summary>
+        public async Task<ComRACentral.CmdResult> Import(ViewModels.MainPageViewModel mainViewModel, string destinationFolderPath)
+        {
+            return await CopyTo(mainViewModel, new SimpleRecordDataInfoForList(destinationFolderPath + Constant.RecordFolderName + "\\" + FolderName));
+        }
+
+        private async Task<ComRACentral.CmdResult> CopyTo(ViewModels.MainPageViewModel mainViewModel, SimpleRecordDataInfoForList copy)
+        {
+            var cmdResult = await CsvInfo.SetFolderCopy(mainViewModel.MainControl.ComRACentral, mainViewModel.MainControl.RA3100.RA3100Status, Path, copy.Path);
+            if (cmdResult.Ret == ComRACentral.CmdResult.Result.NAK)
+            {
+                await copy.Remove(mainViewModel);
+            }
+            return cmdResult;
+        }
+
+        /// <summary>
+        /// Restores the recording settings kept in the record folder (MainPageViewModel.Recovery
+        /// with the recording items), for the file control dialog's restore step.
+        /// </summary>
+        public async Task<UserControls.UctlSettingFileControlDialog.FileControlSequence.enFileControlSequence> Recovery(ViewModels.MainPageViewModel mainViewModel)
+        {
+            try
+            {
+                await mainViewModel.Recovery(await StorageFolder.GetFolderFromPathAsync(Path), UserControls.UctlRestorSelectionDialog.RestorItemsEnum.Recording);
+                return UserControls.UctlSettingFileControlDialog.FileControlSequence.enFileControlSequence.Recovery_Done;
+            }
+            catch (Exception)
+            {
+                return UserControls.UctlSettingFileControlDialog.FileControlSequence.enFileControlSequence.Recovery_Err;
+            }
+        }
+
         private Profile OpenProfile(string fileName)
         {
             try

@@ -17,6 +17,72 @@ namespace Omniace.UserControls
     public sealed partial class UctlSettingFileControlDialog : UserControl
     {
         /// <summary>
+        /// The steps SequenceChanged shows, by their display names: each is the
+        /// FileControlSequence step the job methods and the OK handler set.
+        /// </summary>
+        private static class ControlSequence
+        {
+            public const uint FileNameSpecify = (uint)FileControlSequence.enFileControlSequence.Export_SetFileName;
+            public const uint ExportProcessing = (uint)FileControlSequence.enFileControlSequence.Export_Doing;
+            public const uint ExportCompleted = (uint)FileControlSequence.enFileControlSequence.Export_Done;
+            public const uint ExportFailed = (uint)FileControlSequence.enFileControlSequence.Export_Err;
+            public const uint ExportInterrupted = (uint)FileControlSequence.enFileControlSequence.Export_Interruption;
+            public const uint FileSelect = (uint)FileControlSequence.enFileControlSequence.Import_Select;
+            public const uint ImportProcessing = (uint)FileControlSequence.enFileControlSequence.Import_Doing;
+            public const uint ImportCompleted = (uint)FileControlSequence.enFileControlSequence.Import_Done;
+            public const uint ImportFailed = (uint)FileControlSequence.enFileControlSequence.Import_Err;
+            public const uint ImportInterrupted = (uint)FileControlSequence.enFileControlSequence.Import_Err_Format;
+            public const uint ImportInterruptedNotExistData = (uint)FileControlSequence.enFileControlSequence.Import_Err_None;
+            public const uint ImportInterruptedPersonNumber = (uint)FileControlSequence.enFileControlSequence.Import_Interruption;
+            public const uint ImportInterruptedPersonInformationNumber = (uint)FileControlSequence.enFileControlSequence.Import_Over_Interruption;
+            public const uint LogdeleteProcessing = (uint)FileControlSequence.enFileControlSequence.Remove_Doing;
+            public const uint LogdeleteCompleted = (uint)FileControlSequence.enFileControlSequence.Remove_Done;
+            public const uint LogdeleteFailed = (uint)FileControlSequence.enFileControlSequence.Remove_Err;
+            public const uint LogdeleteInterrupted = (uint)FileControlSequence.enFileControlSequence.Remove_Interruption;
+            public const uint LogAlldeleteProcessing = (uint)FileControlSequence.enFileControlSequence.AllRemove_Doing;
+            public const uint LogAlldeleteCompleted = (uint)FileControlSequence.enFileControlSequence.AllRemove_Done;
+            public const uint LogAlldeleteFailed = (uint)FileControlSequence.enFileControlSequence.AllRemove_Err;
+            public const uint SettingFileLoad = (uint)FileControlSequence.enFileControlSequence.Recovery_Doing;
+            public const uint SettingFileLoadCompleted = (uint)FileControlSequence.enFileControlSequence.Recovery_Done;
+            public const uint SettingFileLoadFailedFirmwareDifferent = (uint)FileControlSequence.enFileControlSequence.Recovery_Done_ModuleDiff;
+            public const uint SettingFileLoadFailed = (uint)FileControlSequence.enFileControlSequence.Recovery_Err;
+            public const uint SettingFileLoadFailedVersionDiffrent = (uint)FileControlSequence.enFileControlSequence.Recovery_Err_VerDiff;
+            public const uint SettingFileShutdown = (uint)FileControlSequence.enFileControlSequence.Recovery_Shutdown;
+            public const uint PrintPrinting = (uint)FileControlSequence.enFileControlSequence.ScreenshotPrint_Doing;
+            public const uint PrintCompleted = (uint)FileControlSequence.enFileControlSequence.ScreenshotPrint_Done;
+            public const uint PrintPreview = (uint)FileControlSequence.enFileControlSequence.ScreenshotPrint_Err;
+            public const uint SaveProcessing = (uint)FileControlSequence.enFileControlSequence.ScreenshotSave_Doing;
+            public const uint SaveCompleted = (uint)FileControlSequence.enFileControlSequence.ScreenshotSave_Done;
+            public const uint SaveFailed = (uint)FileControlSequence.enFileControlSequence.ScreenshotSave_Err;
+            public const uint SaveMediaSelect = (uint)FileControlSequence.enFileControlSequence.ScreenshotSaveExternal_MediaSelect;
+            public const uint ExternalSaveProcessing = (uint)FileControlSequence.enFileControlSequence.ScreenshotSaveExternal_Doing;
+            public const uint ExternalLogMediaSelect = (uint)FileControlSequence.enFileControlSequence.Copy_MediaSelect;
+            public const uint ExportSelectTargetNotConnected = (uint)FileControlSequence.enFileControlSequence.Copy_SetMode;
+            public const uint SelectConnection = (uint)FileControlSequence.enFileControlSequence.Copy_ViewerSelect;
+            public const uint ExportSelectTargetConnecting = (uint)FileControlSequence.enFileControlSequence.Copy_ViewerFTPConnecting;
+            public const uint DetailedReportExternalMedia = (uint)FileControlSequence.enFileControlSequence.OSInfoOutput_MediaSelect;
+            public const uint DetailedReportProcessing = (uint)FileControlSequence.enFileControlSequence.OSInfoOutput_Doing;
+            public const uint DetailedReportCompleted = (uint)FileControlSequence.enFileControlSequence.OSInfoOutput_Done;
+            public const uint DetailedReportInsufficientSpace = (uint)FileControlSequence.enFileControlSequence.OSInfoOutput_NotEnoughSpaceErr;
+            public const uint DetailedReportFailed = (uint)FileControlSequence.enFileControlSequence.OSInfoOutput_Err;
+            public const uint FileUpdatingProcessing = (uint)FileControlSequence.enFileControlSequence.FileUpdate_Doing;
+            public const uint FileUpdatingCompleted = (uint)FileControlSequence.enFileControlSequence.FileUpdate_Done;
+            public const uint FileUpdatingFailed = (uint)FileControlSequence.enFileControlSequence.FileUpdate_Err;
+            public const uint FileUpdatingInterrrupte = (uint)FileControlSequence.enFileControlSequence.FileUpdate_Interruption;
+            public const uint CreatingSettingFileSelect = (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_FimeNameEnter;
+            public const uint CreatingSettingFileOverwrite = (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_Overwrite;
+            public const uint CreatingSettingFileExecution = (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_Doing;
+            public const uint CreatingSettingFileCompleted = (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_Done;
+            public const uint CreatingSettingFileFailed = (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_Err;
+            public const uint SuspendProcessing = (uint)FileControlSequence.enFileControlSequence.SuspendedProcessing;
+            public const uint DownloadProcessing = (uint)FileControlSequence.enFileControlSequence.Download_Doing;
+            public const uint DownloadInterrupted = (uint)FileControlSequence.enFileControlSequence.Download_Interruption;
+            public const uint DownloadCompleted = (uint)FileControlSequence.enFileControlSequence.Download_Done;
+            public const uint DownloadFailed = (uint)FileControlSequence.enFileControlSequence.Download_Err;
+            public const uint NetworkConnectionFailed = (uint)FileControlSequence.enFileControlSequence.Download_Disconnected;
+        }
+
+        /// <summary>
         /// Sequenceプロパティの変更時の処理を定義。
         /// </summary>
         private async void SequenceChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
@@ -61,7 +127,7 @@ namespace Omniace.UserControls
                             // The ring is turned on before the awaited export so it spins for the
                             // whole task. The terminal states turn it off again.
                             this.SetProgressRingIsActive(true);
-                            await this.ExportTask();
+                            await this.ExportSequence();
                             break;
 
                         case ControlSequence.ExportCompleted:
@@ -119,7 +185,7 @@ namespace Omniace.UserControls
                             this.SetSelectVisibility(Visibility.Collapsed);
                             
                             this.SetProgressRingIsActive(true);
-                            await this.ImportTask();
+                            await this.ExecuteAsync();
                             break;
 
                         case ControlSequence.ImportCompleted:
@@ -264,7 +330,7 @@ namespace Omniace.UserControls
 
                             this.SetProgressRingIsActive(true);
 
-                            await this.RemoveTask();
+                            await this.RemoveRecord();
                             break;
 
                         case ControlSequence.LogdeleteCompleted:
@@ -298,7 +364,7 @@ namespace Omniace.UserControls
                             this.SetOKIsEnabled(false);
                             this.SetCancelIsEnabled(false);
                             this.SetProgressRingIsActive(true);
-                            await this.AllRemoveTask();
+                            await this.MakeRecord();
                             break;
 
                         case ControlSequence.LogAlldeleteCompleted:
@@ -324,7 +390,7 @@ namespace Omniace.UserControls
                             // disabled until RecoveryTask moves to the next state.
                             this.SetCancelIsEnabled(false);
                             this.SetProgressRingIsActive(true);
-                            await this.RecoveryTask();
+                            await this.Recovery();
                             break;
 
                         // The setting-file states do not publish the event; only the file-transfer
@@ -352,7 +418,7 @@ namespace Omniace.UserControls
                             this.SetOKIsEnabled(false);
                             this.SetCancelIsEnabled(false);
                             this.SetProgressRingIsActive(true);
-                            await this.ShutdownTask();
+                            await this.Save();
                             break;
 
                         case ControlSequence.SettingFileLoadFailed:
@@ -378,7 +444,7 @@ namespace Omniace.UserControls
                             // Waits 50 ms so the screen updates before rendering; the screenshot
                             // task would otherwise capture the dialog before it redraws.
                             await Task.Delay(50); //Render処理のため画面更新を待つ
-                            await this.ScreenshotPrintTask();
+                            await this.SaveCaptureProc();
                             break;
 
                         case ControlSequence.PrintCompleted:
@@ -402,7 +468,7 @@ namespace Omniace.UserControls
                             // cannot.
                             this.SetCancelIsEnabled(true);
                             this.SetProgressRingIsActive(true);
-                            await this.ScreenshotSaveTask();
+                            await this.CreateImageScreenshotFolder();
                             break;
 
                         case ControlSequence.SaveCompleted:
@@ -427,7 +493,7 @@ namespace Omniace.UserControls
                             // MediaSelectTask is awaited while OK is still disabled. The task is
                             // expected to enable OK or move Sequence on once media has been
                             // chosen.
-                            await this.MediaSelectTask();
+                            await this.UpdateStorageDevices();
                             break;
 
                         case ControlSequence.ExternalSaveProcessing:
@@ -439,7 +505,7 @@ namespace Omniace.UserControls
                             // Both combo boxes are hidden because the target media is already
                             // fixed by the time this state is reached.
                             this.SetProgressRingIsActive(true);
-                            await this.ScreenshotSaveExternalTask();
+                            await this.CreateCaptureScreenshotFolder();
                             break;
 
                         case ControlSequence.ExternalLogMediaSelect:
@@ -450,7 +516,7 @@ namespace Omniace.UserControls
                             this.SetExistenceModeVisibility(Visibility.Collapsed);
                             // This reuses the same MediaSelectTask as saving a screenshot; only
                             // the prompt text differs.
-                            await this.MediaSelectTask();
+                            await this.UpdateStorageDevices();
                             break;
 
                         case ControlSequence.ExportSelectTargetNotConnected:
@@ -476,9 +542,9 @@ namespace Omniace.UserControls
                             this.SetProgressRingIsActive(true);
                             this.SetDialogText(ResourceLoader.GetForViewIndependentUse().GetString("Connecting"));
                             await Task.Delay(10);
-                            // FTPConnectTask returns an int status code, not a bool; the branches
+                            // FTPGetDataListTask returns an int status code, not a bool; the branches
                             // below depend on its exact values.
-                            int isFTPConnect = await this.FTPConnectTask();
+                            int isFTPConnect = await this.FTPGetDataListTask();
 
                             // A result of 0 closes the dialog and publishes the event with no
                             // message box; any other result goes through the failure path below.
@@ -562,7 +628,7 @@ namespace Omniace.UserControls
                                 this.SetMediaComboBoxVisibility(Visibility.Visible);
                                 this.SetExistenceModeVisibility(Visibility.Collapsed);
                                 this.SetDetailedReportVisibility(Visibility.Visible);
-                                await this.MediaSelectTask();
+                                await this.UpdateStorageDevices();
                             }
 
                             break;
@@ -578,8 +644,8 @@ namespace Omniace.UserControls
                             this.SetFileNameVisibility(Visibility.Collapsed);
                             this.SetProgressRingIsActive(true);
                             // The DetailedReport value from the view model decides what
-                            // LogExternalTask writes to the chosen media.
-                            await this.LogExternalTask(this.ViewModel.DetailedReport);
+                            // SetReportFolder writes to the chosen media.
+                            await this.SetReportFolder(this.ViewModel.DetailedReport);
                             break;
 
                         case ControlSequence.DetailedReportCompleted:
@@ -616,7 +682,7 @@ namespace Omniace.UserControls
                             this.SetOKIsEnabled(false);
                             this.SetCancelIsEnabled(true);
                             this.SetProgressRingIsActive(true);
-                            await this.FileUpdateTask();
+                            await this.SelectedOverWrite();
                             break;
 
                         case ControlSequence.FileUpdatingCompleted:
@@ -661,7 +727,7 @@ namespace Omniace.UserControls
                             this.SetSettingFileNameVisibility(Visibility.Collapsed);
 
                             // 上書き確認ダイアログを表示
-                            await this.CreateSettingFileOverwriteTask();
+                            await this.GetIniFile();
 
                             break;
 
@@ -673,7 +739,7 @@ namespace Omniace.UserControls
                             this.SetCancelIsEnabled(false);
                             this.SetProgressRingIsActive(true);
 
-                            await this.CreateSettingFileTask();
+                            await this.LoadFileNameAsync();
 
                             break;
 

@@ -108,7 +108,7 @@ namespace Omniace.UserControls
 					// supports it.
 					if (CmdSupport)
 					{
-						ret = await FTPDataExclusion(Constant.RecordFolderName, MainViewModel.FTPRecordDataList);
+						ret = await FTPDelDataTask(Constant.RecordFolderName, MainViewModel.FTPRecordDataList);
 					}
 				}
 			}
@@ -318,7 +318,7 @@ namespace Omniace.UserControls
 		private async Task<int> CheckImportFile(string importFolder, string importItemName)
 		{
 			// Unlike the export check, errors here propagate to the caller.
-			if (await (await StorageFolder.GetFolderFromPathAsync($@"{LoadSource.Folder.Path}{importFolder}")).TryGetItemAsync(importItemName) != null) return 1;
+			if (await (await StorageFolder.GetFolderFromPathAsync($@"{SaveDestination.Folder.Path}{importFolder}")).TryGetItemAsync(importItemName) != null) return 1;
 			return 2;
 		}
 	}

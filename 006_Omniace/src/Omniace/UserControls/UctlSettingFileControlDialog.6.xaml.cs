@@ -73,7 +73,7 @@ namespace Omniace.UserControls
                     "\r\n　" + ResourceLoader.GetForViewIndependentUse().GetString("RecordDataDateTime_") + " : " + recordItem.DateTimeForView + " ";
 				// Names are lower-cased before the lookup, so an item that differs only in case
 				// counts as existing.
-				retv = await ExportCheckExistenceTask(recordItem.FolderName.ToLower(), Omniace.Models.Constant.ExportFolder);
+				retv = await CheckExporFile(Omniace.Models.Constant.ExportFolder, recordItem.FolderName.ToLower());
 				if (retv != 0)
                     return retv;
             }
@@ -81,7 +81,7 @@ namespace Omniace.UserControls
             {
                 ViewModels.ScreenshotInfo screenshotInfo = (ViewModels.ScreenshotInfo)info;
                 ExistenceName = "　" + ResourceLoader.GetForViewIndependentUse().GetString("Date_") + " : " + screenshotInfo.Name;
-				retv = await ExportCheckExistenceTask(screenshotInfo.FileName.ToLower(), Omniace.Models.Constant.ScreenshotExportFolder);
+				retv = await CheckExporFile(Omniace.Models.Constant.ScreenshotExportFolder, screenshotInfo.FileName.ToLower());
 				if (retv != 0)
                     return retv;
             }
@@ -91,7 +91,7 @@ namespace Omniace.UserControls
                 // Drops the last four characters, so "trace.png" shows as "trace". A name shorter
                 // than four characters throws here.
                 ExistenceName = "　" + ResourceLoader.GetForViewIndependentUse().GetString("File_") + " : " + printInfo.ExportFileName.Substring(0, printInfo.ExportFileName.Length - 4);
-				retv = await ExportCheckExistenceTask(printInfo.ExportFileName.ToLower(), Omniace.Models.Constant.PrintExportFolder);
+				retv = await CheckExporFile(Omniace.Models.Constant.PrintExportFolder, printInfo.ExportFileName.ToLower());
 				if (retv != 0)
                     return retv;
             }
@@ -99,7 +99,7 @@ namespace Omniace.UserControls
             {
                 Models.ConfigInfo configInfo = (Models.ConfigInfo)info;
                 ExistenceName = "　" + ResourceLoader.GetForViewIndependentUse().GetString("File_") + " : " + configInfo.Name;
-				retv = await ExportCheckExistenceTask(configInfo.FileName.ToLower(), Omniace.Models.Constant.EnvExportFolder);
+				retv = await CheckExporFile(Omniace.Models.Constant.EnvExportFolder, configInfo.FileName.ToLower());
 				if (retv != 0)
 					return retv;
 			}
@@ -107,7 +107,7 @@ namespace Omniace.UserControls
 			{
 				Models.CsvInfo csvInfo = (Models.CsvInfo)info;
 				ExistenceName = "　" + ResourceLoader.GetForViewIndependentUse().GetString("FolderName_") + " : " + csvInfo.FolderName;
-				retv = await ExportCheckExistenceTask(csvInfo.FolderName.ToLower(), Omniace.Models.Constant.CsvExportFolder);
+				retv = await CheckExporFile(Omniace.Models.Constant.CsvExportFolder, csvInfo.FolderName.ToLower());
 				if (retv != 0)
 					return retv;
 			}
@@ -115,7 +115,7 @@ namespace Omniace.UserControls
 			{
 				Models.PdfInfo pdfInfo = (Models.PdfInfo)info;
 				ExistenceName = "　" + ResourceLoader.GetForViewIndependentUse().GetString("File_") + " : " + pdfInfo.Name;
-				retv = await ExportCheckExistenceTask(pdfInfo.FileName.ToLower(), Omniace.Models.Constant.PdfExportFolder);
+				retv = await CheckExporFile(Omniace.Models.Constant.PdfExportFolder, pdfInfo.FileName.ToLower());
 				if (retv != 0)
 					return retv;
 			}
@@ -162,29 +162,6 @@ namespace Omniace.UserControls
                 return retv;
             }
             return (retv);
-        }
-
-        internal async Task<int> DictionaryCreateAsync()
-        {
-            // The list is rebuilt off the UI thread. The pause ring and the UI are restored in the
-            // continuation whether Create succeeds or fails, because the continuation runs in both
-            // cases.
-            await Dispatcher.RunTaskAsync(
-                async () =>
-                { await Task.Run(() => GammaDictionaryTableNameList.Create()).ContinueWith((task) => { PauseRing.IsActive = false; ChangeUI(true); }); },
-                CoreDispatcherPriority.Normal
-            );
-            return 0;
-        }
-
-        internal async Task<int> PreferencesCreateAsync()
-        {
-            await Dispatcher.RunTaskAsync(
-                async () =>
-                { await Task.Run(() => PreferencesNameList.Create()).ContinueWith((task) => { PauseRing.IsActive = false; ChangeUI(true); }); },
-                CoreDispatcherPriority.Normal
-            );
-            return 0;
         }
     }
 }

@@ -284,45 +284,5 @@ namespace Omniace.UserControls
                 return false;
             }
         }
-
-        private async Task<int> UpdateRecordInfoList()
-        {
-            await Dispatcher.RunTaskAsync(async () =>
-            {
-                // The list is emptied first, so an exception while reloading leaves it empty or
-                // partly filled.
-                RecordDataInfos.Clear();
-                // Throws if the data folder lacks this subfolder.
-                var Folder = await (await StorageFolder.GetFolderFromPathAsync(MainViewModel.DataFolder.Path)).GetFolderAsync("カスタムサービス");
-                var Files = await Folder.GetFilesAsync();
-                List<string> files = new List<string>();
-                foreach (var file in Files)
-                {
-                    files.Add(file.Path);
-                }
-                files.Sort();
-
-                // 結果を列挙し、リストに格納する
-                for (int i = files.Count - 1; i >= 0; i--)
-                {
-                    var result = await DirInfos.FileInfoConVertTemp(files[i]);
-                    if (result != null)
-                    {
-                        // ParseExact throws unless the value is exactly 14 digits in
-                        // yyyyMMddHHmmss form.
-                        DateTime dateTime = DateTime.ParseExact(result.DateTimeForSortOrder, "yyyyMMddHHmmss", System.Globalization.CultureInfo.CurrentCulture);
-                        // The parsed time has an unspecified kind, so DateTimeOffset reads it as
-                        // local time. The sort key becomes Unix seconds in that zone.
-                        string UnixTime = new DateTimeOffset(dateTime).ToUnixTimeSeconds().ToString();
-                        result.DateTimeForSortOrder = UnixTime;
-                        await Task.Delay(10);
-                        RecordDataInfos.Insert(0, result);
-                        await Task.Delay(10);
-                    }
-                }
-            });
-            // The result is always 0 and carries no status.
-            return 0;
-        }
     }
 }

@@ -54,7 +54,7 @@ namespace Omniace.UserControls
 				        {
 					        continue;
 				        }
-				        int checkResult = await ImportCheckExistenceTask(fileInfo);
+				        int checkResult = await ImportCheckExistence(fileInfo);
 				        if (InterruptionFlag)
 				        {
 					        sequence = 12u;
@@ -226,7 +226,7 @@ namespace Omniace.UserControls
 						        ExistenceMode = enExistenceMode.None;
 						        // Fetches the name to show in the prompt; FTP failures here stop
 						        // the run just like a failed transfer.
-						        FTPResultEnum fTPResultEnum = await GetDownloadExistenceName(fileControlDialogsFileInfo);
+						        FTPResultEnum fTPResultEnum = await checkFileExistence(fileControlDialogsFileInfo);
 						        switch (fTPResultEnum)
 						        {
 						        case FTPResultEnum.ErrException:
@@ -278,7 +278,7 @@ namespace Omniace.UserControls
 						        {
 							        await MainViewModel.SetRecDataSelectedFolderName(string.Empty, false);
 						        }
-						        switch (await FTPDownloadTask(fileControlDialogsFileInfo, ptrRecordDataPath))
+						        switch (await WindowsFileCopy(fileControlDialogsFileInfo, ptrRecordDataPath))
 						        {
 						        case FTPResultEnum.ErrException:
 							        file = 57u;
@@ -294,7 +294,7 @@ namespace Omniace.UserControls
 				        }
 				        else
 				        {
-					        switch (await FTPDownloadTask(fileControlDialogsFileInfo, ptrRecordDataPath))
+					        switch (await WindowsFileCopy(fileControlDialogsFileInfo, ptrRecordDataPath))
 					        {
 					        case FTPResultEnum.ErrException:
 						        file = 57u;

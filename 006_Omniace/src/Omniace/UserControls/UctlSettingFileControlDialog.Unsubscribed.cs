@@ -541,5 +541,78 @@ namespace Omniace.UserControls
             }
             return ret;
         }
+
+        internal async Task<int> DictionaryCreateAsync()
+        {
+            // The list is rebuilt off the UI thread. The pause ring and the UI are restored in the
+            // continuation whether Create succeeds or fails, because the continuation runs in both
+            // cases.
+            await Dispatcher.RunTaskAsync(
+                async () =>
+                { await Task.Run(() => GammaDictionaryTableNameList.Create()).ContinueWith((task) => { PauseRing.IsActive = false; ChangeUI(true); }); },
+                CoreDispatcherPriority.Normal
+            );
+            return 0;
+        }
+        internal async Task<int> PreferencesCreateAsync()
+        {
+            await Dispatcher.RunTaskAsync(
+                async () =>
+                { await Task.Run(() => PreferencesNameList.Create()).ContinueWith((task) => { PauseRing.IsActive = false; ChangeUI(true); }); },
+                CoreDispatcherPriority.Normal
+            );
+            return 0;
+        }
+
+        private async Task<int> UpdateRecordInfoList()
+        {
+            await Dispatcher.RunTaskAsync(async () =>
+            {
+                // The list is emptied first, so an exception while reloading leaves it empty or
+                // partly filled.
+                RecordDataInfos.Clear();
+                // Throws if the data folder lacks this subfolder.
+                var Folder = await (await StorageFolder.GetFolderFromPathAsync(MainViewModel.DataFolder.Path)).GetFolderAsync("カスタムサービス");
+                var Files = await Folder.GetFilesAsync();
+                List<string> files = new List<string>();
+                foreach (var file in Files)
+                {
+                    files.Add(file.Path);
+                }
+                files.Sort();
+
+                // 結果を列挙し、リストに格納する
+                for (int i = files.Count - 1; i >= 0; i--)
+                {
+                    var result = await DirInfos.FileInfoConVertTemp(files[i]);
+                    if (result != null)
+                    {
+                        // ParseExact throws unless the value is exactly 14 digits in
+                        // yyyyMMddHHmmss form.
+                        DateTime dateTime = DateTime.ParseExact(result.DateTimeForSortOrder, "yyyyMMddHHmmss", System.Globalization.CultureInfo.CurrentCulture);
+                        // The parsed time has an unspecified kind, so DateTimeOffset reads it as
+                        // local time. The sort key becomes Unix seconds in that zone.
+                        string UnixTime = new DateTimeOffset(dateTime).ToUnixTimeSeconds().ToString();
+                        result.DateTimeForSortOrder = UnixTime;
+                        await Task.Delay(10);
+                        RecordDataInfos.Insert(0, result);
+                        await Task.Delay(10);
+                    }
+                }
+            });
+            // The result is always 0 and carries no status.
+            return 0;
+        }
+
+		private async Task WaitCommunication()
+		{
+			// Loops while the sequence is in Export, Overwrite or Destination, refreshing the
+			// destination list every 100 ms.
+			while (FileControl.Sequence == eFileControlSequence.Export || FileControl.Sequence == eFileControlSequence.Overwrite || FileControl.Sequence == eFileControlSequence.Destination)
+			{
+				await MakeDestinationList();
+				await Task.Delay(100);
+			}
+		}
     }
 }

@@ -63,11 +63,11 @@ namespace Omniace.UserControls
 				{
 					if (fileInfo.Checked)
 					{
-						int result = await ExportCheckExistenceTask(fileInfo);
+						int result = await ExportCheckExistence(fileInfo);
 						// 中断
 						if (this.InterruptionFlag)
 						{
-							FileControl.Sequence = eFileControlSequence.Cancel;
+							FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Export_Interruption;
 							return;
 						}
 
@@ -100,7 +100,7 @@ namespace Omniace.UserControls
 								// 中止の場合
 								if (ExistenceMode == enExistenceMode.Cancel)
 								{
-									FileControl.Sequence = eFileControlSequence.Cancel;
+									FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Export_Interruption;
 									return;
 								}
 
@@ -120,7 +120,7 @@ namespace Omniace.UserControls
 								// 送受信エラーの場合
 								if (result2.Ret == CmdResult.Result.NAK)
 								{
-									FileControl.Sequence = eFileControlSequence.Error;
+									FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Export_Err;
 									return;
 								}
 							}
@@ -133,7 +133,7 @@ namespace Omniace.UserControls
 							// 送受信エラーの場合
 							if (result2.Ret == CmdResult.Result.NAK)
 							{
-								FileControl.Sequence = eFileControlSequence.Error;
+								FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Export_Err;
 								return;
 							}
 						}
@@ -142,23 +142,12 @@ namespace Omniace.UserControls
 						SetDialogText(ResourceLoader.GetForViewIndependentUse().GetString("Exporting1") + exeCount + "/" + ExeCount + ResourceLoader.GetForViewIndependentUse().GetString("Exporting2"));
 					}
 				}
-				FileControl.Sequence = eFileControlSequence.Finish;
+				FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Export_Done;
 			}
 			finally
 			{
 				MainViewModel.MainControl.ComRACentral.WriteUIFParameter(GBMUIFParameter.RecordProhibitedActive, MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.File, 0));
 				Crear_DistinationItemNameList();
-			}
-		}
-
-		private async Task WaitCommunication()
-		{
-			// Loops while the sequence is in Export, Overwrite or Destination, refreshing the
-			// destination list every 100 ms.
-			while (FileControl.Sequence == eFileControlSequence.Export || FileControl.Sequence == eFileControlSequence.Overwrite || FileControl.Sequence == eFileControlSequence.Destination)
-			{
-				await MakeDestinationList();
-				await Task.Delay(100);
 			}
 		}
 	}

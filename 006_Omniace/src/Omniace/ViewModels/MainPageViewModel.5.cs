@@ -291,6 +291,14 @@ namespace Omniace.ViewModels {
 
 
 
+        /// <summary>
+        /// Brings an older record's setting files up to the current format: they are read and
+        /// saved again in the record folder (GetSettingParameterAndReflect).
+        /// </summary>
+        public async Task<CmdResult> UpdateFile(SimpleRecordDataInfoForList info) {
+            return await GetSettingParameterAndReflect(info);
+        }
+
         public FFT FFT {
             get;
             set;
