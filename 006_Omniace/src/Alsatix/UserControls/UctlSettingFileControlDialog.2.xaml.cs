@@ -50,22 +50,6 @@ namespace Omniace.UserControls
             _ = await MainViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.E04, "1", 300000);
         }
 
-        public async Task<int> SaveProc()
-        {
-            int iRet = 0;
-            await Dispatcher.RunTaskAsync(async () =>
-            {
-                FileControl.Sequence = (uint)IMAGE_SAVE_SEQUENCE.WAIT_FOR_DLG_CLOSED;
-            });
-            return iRet;
-        }
-
-        private async Task<int> SavePDFProc()
-        {
-            await Dispatcher.RunTaskAsync(async () => FileControl.Sequence = (uint)FILE_EXPORT_SEQUENSE.ALBUM_EXPORT);
-            return 0;
-        }
-
         private async Task SaveCaptureProc()
         {
             if (ScreenshotCRT != null)

@@ -224,10 +224,7 @@ namespace Omniace.UserControls
                         //NOP
                     }
                     break;
-                case (uint)FileControlSequence.enFileControlSequence.Recovery_Header:
                 case (uint)FileControlSequence.enFileControlSequence.Recovery_Done:
-                case (uint)FileControlSequence.enFileControlSequence.Recovery_NotSelected:
-                case (uint)FileControlSequence.enFileControlSequence.Recovery_UpdateResults:
                     {
                         // The dialog stays open only when Language or PCName was among the
                         // restored items.

@@ -614,5 +614,315 @@ namespace Omniace.UserControls
 				await Task.Delay(100);
 			}
 		}
+
+        private async void OK_Click(object sender, RoutedEventArgs e)
+        {
+            switch (FileControl.Sequence)
+            {
+                case (uint)FileControlSequence.enFileControlSequence.Export_FileName:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Export_SelectSaveDestination;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Export_SelectSaveDestination:
+                    if (MainViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.Image)
+                    {   //フォルダ指定
+                        if (SaveDestination != null)
+                        {
+                            for (int i = 0; i < RecordDataInfos.Count; i++)
+                            {
+                                EventMessageParameters para = new EventMessageParameters();
+                                para.FileName = RecordDataInfos[i].Name;
+                                para.Text = ViewModel.FileNameString;
+                                para.StorageDevice = SaveDestination;
+                                para.Extension = Path.GetExtension(RecordDataInfos[i].Name);
+                                Event.GetEvent<PubSubEvent<EventMessageParameters>>().Publish(para);
+                            }
+                        }
+                    }
+                    else
+                    {   //Fileまで指定
+                        if (SaveDestination != null)
+                        {
+                            EventMessageParameters para = new EventMessageParameters();
+                            para.FileName = Path.GetFileNameWithoutExtension(RecordDataInfos[0].Name);
+                            para.Text = ViewModel.FileNameString;
+                            para.StorageDevice = SaveDestination;
+                            para.Extension = Path.GetExtension(RecordDataInfos[0].Name);
+                            Event.GetEvent<PubSubEvent<EventMessageParameters>>().Publish(para);
+                        }
+                    }
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.OperationCancelAlert:     //動作キャンセル確認
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Operation_Cancel;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Operation_Cancel:     //キャンセル実行
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Import_StoreConfirmation:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Import_SourceFolderDelete_Confirmation;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Sound_Import_StoreConfirmation:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Sound_Import_SourceFolderDelete_Confirmation;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Sound_Import_DestinationFolder_Confirmation:
+                case (uint)FileControlSequence.enFileControlSequence.Import_SourceFolderDelete_Confirmation:
+                case (uint)FileControlSequence.enFileControlSequence.Import_DestinationFolder_Confirmation:
+                case (uint)FileControlSequence.enFileControlSequence.Export_Confirmation:
+                    // Two assignments in a row. Whatever reacts to Sequence changes sees
+                    // BeforeProcessing before Processing is set.
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.BeforeProcessing;
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Processing;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.HardDiskSpaceShortage:
+                    // At the disk-space step, a prior Cancel choice resumes Processing. Any other
+                    // mode closes.
+                    switch(ExistenceMode)
+                    {
+                        case enExistenceMode.Cancel:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Processing;
+                            break;
+                        default:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                            break;
+                    }
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Screenshot_Save_Complete:
+                    switch (ExistenceMode)
+                    {
+                        // The Continue mode returns to selection for another screenshot. Otherwise
+                        // the dialog closes.
+                        case enExistenceMode.Continue:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Screenshot_Save_Select;
+                            break;
+                        default:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                            break;
+                    }
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Screenshot_External_Save_Complete:
+                    switch (ExistenceMode)
+                    {
+                        case enExistenceMode.Continue:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Screenshot_External_Save_Select;
+                            break;
+                        default:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                            break;
+                    }
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Screenshot_External_Save_Select:
+                    // Saves the screenshot into the image export folder of the chosen destination.
+                    await CreateCaptureScreenshotFolder();
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Import_DestinationFolder_Complete:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Sound_Import_Complete_ImportNeedConfirmation:
+                    // The same pattern applies here: the convert step is set, then its wait step.
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Sound_Import_WavConvert;
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Sound_Import_WavConvert_Wait;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Sound_Import_Complete_Close:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Copy_NoMedia:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Copy_AutherClose;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Copy_ViewerConnectTypeSelect:
+                    // These combo indices must match FTPConnectTask, which treats index 2 as FTP
+                    // and any other as SMB.
+                    switch (SaveDestination.DriveType)
+                    {
+                        case DriveType.Network:
+                            ConnectComboBox.SelectedIndex = 2;
+                            break;
+                        case DriveType.Fixed:
+                            ConnectComboBox.SelectedIndex = 1;
+                            break;
+                        default:
+                            ConnectComboBox.SelectedIndex = 0;
+                            break;
+                    }
+                    ConnectComboBox.IsDropDownOpen = true;
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Copy_FTPListConfirmation;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Copy_FTPListConfirmation:
+                    if (Event == MainViewModel.MediaModeToInitializeEvent)
+                    {
+                        // The same two-step set is used here, and only when the media-mode
+                        // initialise event opened the dialog. For other events OK does nothing at
+                        // this step.
+                        FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Copy_MediaModeToInitialize_PermanentCollectionRecordDataCheck;
+                        FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Copy_MediaModeToInitialize_PermanentCollectionRecordDataCheck_Wait;
+                    }
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Copy_MediaModeToInitialize_NoCopyClose:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Copy_AutherClose;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.PrintScreenshot_CheckStorageSpace:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Import_DestinationFolder_Overwrite:
+                    //転送先オーバーライト選択
+                    switch (ExistenceMode)
+                    {
+                        // Overwrite or Skip continues the import. No choice, or Cancel, closes the
+                        // dialog.
+                        case enExistenceMode.Overwrite:
+                        case enExistenceMode.Skip:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Import_DestinationFolder_Confirmation_Wait;
+                            break;
+                        default:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                            break;
+                    }
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Sound_Import_DestinationFolder_Overwrite:
+                    //転送先オーバーライト選択
+                    switch (ExistenceMode)
+                    {
+                        case enExistenceMode.Overwrite:
+                        case enExistenceMode.Skip:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Sound_Import_DestinationFolder_Confirmation_Wait;
+                            break;
+                        default:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                            break;
+                    }
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.RecordDataRemoveConfiramtion:   //記録データ削除開始
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.RecordDataRemoveProcessing;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.RecordDataRemovesComplete:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.CreateRecoveryFileFailure:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.PrintScreenshot_WaitProcessing:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Recovery_CreateRecoveryFile_Confirmation:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Recovery_CreateRecoveryFile_Processing;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Recovery_CreateRecoveryFile_Complete:
+                    switch (MainViewModel.GUIDisplayState)
+                    {
+                        case MainPageViewModel.GUIDisplayStateEnum.Init:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                            break;
+                        // On the record screen, Cancel ends recovery. Any other mode goes on to
+                        // pick the next record data.
+                        default:    //記録モード画面では続けて選択
+                            if (ExistenceMode == enExistenceMode.Cancel)
+                            {
+                                FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Recovery_ReplayComplete;
+                            }
+                            else
+                            {
+                                FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Recovery_ReplayRecordDataSelect;
+                            }
+                            break;
+                    }
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Recovery_CreateRecoveryFile_Failure:
+                    switch (MainViewModel.GUIDisplayState)
+                    {
+                        case MainPageViewModel.GUIDisplayStateEnum.Init:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                            break;
+                        default:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Recovery_ReplayRecordDataSelect;    //記録モード画面では続けて選択
+                            break;
+                    }
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Recovery_ReplayPossibilityFailure:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.RecordDataSelectAlert:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Recovery_ReplayComplete;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.FileUpdate_Confirmation:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.FileUpdate;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.FileUpdate_ImportComplete:
+                    switch (ExistenceMode)
+                    {
+                        // Any existence choice made during the update leads to the file-name
+                        // transfer confirmation. With none, the update completes directly.
+                        case enExistenceMode.OverwriteAll:
+                        case enExistenceMode.SkipAll:
+                        case enExistenceMode.Overwrite:
+                        case enExistenceMode.Skip:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.FilenameTransferConfirmation;
+                            break;
+                        default:
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.FileUpdate_UpdateCompleteSequence;
+                            break;
+                    }
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.FileUpdate_UpdateComplete:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Download_Confirmation_Complete:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Download_Confirmation_Wait;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_Complete:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.Close;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.Close:
+                    CloseDialog();
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_FimeNameEnter:
+                    //入力チェック
+                    var (_, errMsg) = await Utility.IsValidFileName(SettingFileNameTextBox.Text.Trim(), "d:\\Env\\", ".env");
+                    if (errMsg == string.Empty)
+                    {
+                        // OK is disabled before the list is awaited, so a second click cannot
+                        // start a second lookup.
+                        SetOKIsEnabled(false);
+                        TextBlock_Under_SettingFileNameString.Visibility = Visibility.Collapsed;
+
+                        var inputName = SettingFileNameTextBox.Text;
+                        string inputDir = inputName + "/";
+                        var existenceFileNameList = (await MainViewModel.ConfigFileManage.UpdateConfigInfos()).ToList();
+                        // A setting file can appear either as a name or as a folder entry ending
+                        // in '/', so both forms count as a clash.
+                        var isExistence = (existenceFileNameList.Find(v => v.Name == inputName) != null) || (existenceFileNameList.Find(v => v.Name == inputDir) != null);
+                        if (isExistence)
+                        {   //重複あり
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_Overwrite;
+                        }
+                        else
+                        {
+                            FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_Archive;
+                        }
+                    }
+                    else
+                    {
+                        //OKボタン押下抑止
+                        SetOKIsEnabled(false);
+
+                        //エラーメッセージ表示
+                        TextBlock_Under_SettingFileNameString.Text = errMsg;
+                        await UtilMethod.DelayVisible(TextBlock_Under_SettingFileNameString, 150);
+                    }
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_Overwrite_Close:
+                    SaveDestinationList.Clear();
+                    CloseDialog();
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_Overwrite:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_Archive;
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_Archive_NoCreate_Close:
+                    SaveDestinationList.Clear();
+                    CloseDialog();
+                    break;
+                case (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_CreateComplete:
+                    FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.CreateSettingFile_Complete;
+                    break;
+            }
+        }
     }
 }

@@ -10,16 +10,10 @@ namespace Omniace.ViewModels
     {
         public enum FILE_EXPORT_SEQUENSE : uint
         {
-            ALBUM_EXPORT = (uint)enFileControlSequence.AlbumExport,
             SCREENSHOT_PRINT_END = (uint)enFileControlSequence.ScreenshotPrint_Done,
             SCREENSHOT_PRINT_CANVAS_NULL = (uint)enFileControlSequence.ScreenshotPrint_Err,
             CANVAS_RENDER_TARGET_NULL = (uint)enFileControlSequence.ScreenshotSave_Err,
-            IMAGE_SAVE_START = (uint)enFileControlSequence.ImageSave_Start,
-        }
-
-        public enum IMAGE_SAVE_SEQUENCE : uint
-        {
-            WAIT_FOR_DLG_CLOSED = (uint)enFileControlSequence.ImageSave_WaitForDialogClosed,
+            IMAGE_SAVE_START = (uint)enFileControlSequence.ScreenshotSave_Done,
         }
 
         public enum IMAGE_REPORT_SEQUENCE : uint
