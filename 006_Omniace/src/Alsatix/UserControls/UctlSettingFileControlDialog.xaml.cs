@@ -123,8 +123,10 @@ namespace Omniace.UserControls
           break;
         #endregion
         case 35:
-          this.FileControl.Sequence = 36;
+          // Step 36 closes the dialog and publishes the copy-mode event at once; its handlers
+          // list the copy destination, so it is set first.
           MainViewModel.CopyDestination = this.SaveDestination;
+          this.FileControl.Sequence = 36;
           break;
         //ネットワークコピー
         case 37:
