@@ -166,6 +166,8 @@ namespace Omniace.ViewModels
 
 		public async Task Recovery(StorageFolder folderPath)
 		{
+			// The recording settings kept in the folder (a record's or a restored setting file's).
+			await LoadAllSettingDataParameterAsync(folderPath);
 		}
 
 
