@@ -359,7 +359,7 @@ namespace Omniace.UserControls
 
                         case ControlSequence.LogAlldeleteProcessing:
                             // Delete-all shows no count, and both buttons are disabled until
-                            // AllRemoveTask moves to the next state.
+                            // MakeRecord moves to the next state.
                             this.SetDialogText(ResourceLoader.GetForViewIndependentUse().GetString("Deleting"));
                             this.SetOKIsEnabled(false);
                             this.SetCancelIsEnabled(false);
@@ -387,7 +387,7 @@ namespace Omniace.UserControls
                             this.SetDialogText(ResourceLoader.GetForViewIndependentUse().GetString("SettingLoading"));
                             this.SetOKIsEnabled(false);
                             // Loading a setting file cannot be cancelled. Both buttons stay
-                            // disabled until RecoveryTask moves to the next state.
+                            // disabled until Recovery moves to the next state.
                             this.SetCancelIsEnabled(false);
                             this.SetProgressRingIsActive(true);
                             await this.Recovery();
@@ -414,7 +414,7 @@ namespace Omniace.UserControls
                         case ControlSequence.SettingFileShutdown:
                             this.SetDialogText(ResourceLoader.GetForViewIndependentUse().GetString("ShutDown"));
                             // During shutdown both buttons are disabled, so the user cannot leave
-                            // the dialog while ShutdownTask runs.
+                            // the dialog while Save runs.
                             this.SetOKIsEnabled(false);
                             this.SetCancelIsEnabled(false);
                             this.SetProgressRingIsActive(true);
@@ -490,9 +490,8 @@ namespace Omniace.UserControls
                             this.SetOKIsEnabled(false);
                             this.SetCancelIsEnabled(true);
                             this.SetMediaComboBoxVisibility(Visibility.Visible);
-                            // MediaSelectTask is awaited while OK is still disabled. The task is
-                            // expected to enable OK or move Sequence on once media has been
-                            // chosen.
+                            // UpdateStorageDevices lists the media and enables OK when there is
+                            // one to choose; OK then moves Sequence on.
                             await this.UpdateStorageDevices();
                             break;
 
@@ -514,7 +513,7 @@ namespace Omniace.UserControls
                             this.SetCancelIsEnabled(true);
                             this.SetMediaComboBoxVisibility(Visibility.Visible);
                             this.SetExistenceModeVisibility(Visibility.Collapsed);
-                            // This reuses the same MediaSelectTask as saving a screenshot; only
+                            // This reuses the same UpdateStorageDevices as saving a screenshot; only
                             // the prompt text differs.
                             await this.UpdateStorageDevices();
                             break;
@@ -676,7 +675,7 @@ namespace Omniace.UserControls
                             break;
 
                         case ControlSequence.FileUpdatingProcessing:
-                            // The update count starts at "0/" followed by ExeCount. FileUpdateTask
+                            // The update count starts at "0/" followed by ExeCount. SelectedOverWrite
                             // advances the count and sets the final state.
                             this.SetDialogText(ResourceLoader.GetForViewIndependentUse().GetString("FileUpdating1") + "0/" + this.ExeCount + ResourceLoader.GetForViewIndependentUse().GetString("FileUpdating2"));
                             this.SetOKIsEnabled(false);
