@@ -15,10 +15,10 @@ namespace Omniace.Models
     public partial class RAPrinter
     {
         /// <summary>
-        /// Queues one command and hands it to the id-based overload; the caller does not wait for
-        /// the device reply here.
+        /// Queues one command and hands it to TcpSendCmd, which writes it to the command socket;
+        /// the caller does not wait for the device reply here.
         /// </summary>
-        private async Task TcpSendCmd(CommandCode cmd, string parameter, int pos = 0)
+        public async Task SendCmd(CommandCode cmd, string parameter = "", int pos = 0)
         {
             int i = 0;
 

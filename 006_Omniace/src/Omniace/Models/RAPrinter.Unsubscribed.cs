@@ -17,6 +17,94 @@ namespace Omniace.Models
     public partial class RAPrinter
     {
         /// <summary>
+        /// Queues the command on the thread pool and returns at once, so the await does not wait
+        /// for queuing or sending. If an entry with the same code is already pending, that entry is
+        /// transmitted again with its stored parameter and the new parameter is dropped. Otherwise
+        /// a new entry is appended with the last id plus one, starting from 0 on an empty list.
+        /// </summary>
+        public async Task SendCmd(CommandCode cmd, string parameter = "")
+        {
+            ThreadPool.QueueUserWorkItem(val =>
+            {
+                lock (comLock)
+                {
+                    int lastId;
+                    lastId = SendList.Count - 1;
+                    if (lastId >= 0)
+                        lastId = SendList[lastId].id;
+
+                    // maxCmd is computed but not read.
+                    var maxCmd = CommandCode.P99;
+                    for (var c = 0; c < SendList.Count; c++)
+                    {
+                        if (maxCmd < (CommandCode)Enum.Parse(typeof(CommandCode), SendList[c].commandCode.ToString()))
+                            maxCmd = (CommandCode)Enum.Parse(typeof(CommandCode), SendList[c].commandCode.ToString());
+
+                        if (cmd == (CommandCode)Enum.Parse(typeof(CommandCode), SendList[c].commandCode.ToString()))
+                        {
+                            TcpSendCmd(SendList[c].id);
+                            return;
+                        }
+                    }
+
+                    var rc = new CommandInfo
+                    {
+                        commandCode = cmd,
+                        param = parameter,
+                        id = (lastId + 1)
+                    };
+                    SendList.Add(rc);
+                }
+            });
+            // printCnt counts P06 requests, whether or not they are queued or answered.
+            // FeedAtPrintClosed uses it to pick the 15-line or 35-line feed.
+            if(cmd == CommandCode.P06)
+            { 
+                printCnt++;
+            }
+        }
+
+        /// <summary>
+        /// Same as SendCmd, but stores pos on a new entry. pos 1 marks a periodic poll, whose P11
+        /// reply does not signal the waiter.
+        /// </summary>
+        public async Task SendCmd(CommandCode cmd, string parameter, int pos)
+        {
+            ThreadPool.QueueUserWorkItem(val =>
+            {
+                lock (comLock)
+                {
+                    int lastId;
+                    lastId = SendList.Count - 1;
+                    if (lastId >= 0)
+                        lastId = SendList[lastId].id;
+
+                    for (var c = 0; c < SendList.Count; c++)
+                    {
+                        if (cmd == (CommandCode)Enum.Parse(typeof(CommandCode), SendList[c].commandCode.ToString()))
+                        {
+                            TcpSendCmd(SendList[c].id);
+                            return;
+                        }
+                    }
+
+                    var rc = new CommandInfo
+                    {
+                        commandCode = cmd,
+                        param = parameter,
+                        id = (lastId + 1),
+                        pos = pos
+                    };
+                    SendList.Add(rc);
+                }
+            });
+            if (cmd == CommandCode.P06)
+            {
+                printCnt++;
+            }
+        }
+
+        /// <summary>
         /// Starts the closing feed on a background task and returns at once. It waits for queued
         /// data to drain and for the record bit, then 2 s more. It then polls until FPGA free space
         /// exceeds 30000, ends the record with P02, and feeds blank lines.
