@@ -103,7 +103,7 @@ namespace Omniace
             MainPageViewModel   = 0b_0000_0100,
             [Description("Omniace.Views.MainPage.MainPage()")]
             MainPage            = 0b_0000_1000,
-            [Description("Omniace.Models.RAPrinter.Connect(string hostName, int dataPort, int commandPort, DataSpeed printDataSpeed)")]
+            [Description("Omniace.Models.RAPrinter.ConnectPrinter(string hostName, int dataPort, int commandPort, DataSpeed printDataSpeed)")]
             RAPrinter           = 0b_0001_0000,
             [Description("Omniace.Models.ComRACentral.Connent(string hostName, int TcpPort, int TcpUICmdPort, int GbmPort, RA3100Structure rA3100, MainPageViewModel mainPaveViewModel)")]
             ComRACentral        = 0b_0010_0000,

@@ -136,7 +136,7 @@ namespace Omniace.Models
             {
                 // A nonzero printer result still creates ExtControl before returning, but skips
                 // the data server connection and the completion signal.
-                if (await BuiltInPrinter.Connect("127.0.0.1", 6001
+                if (await BuiltInPrinter.ConnectPrinter("127.0.0.1", 6001
                                             , 6000
                                             , printSpeed) != 0)
                 {

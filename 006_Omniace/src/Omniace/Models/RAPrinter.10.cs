@@ -99,27 +99,9 @@ namespace Omniace.Models
             /// </summary>
             RecordClosing,
 
-            // The steps of Connect and their failures, in sequence order; a failed step returns
-            // the negated error value (plus resStatus).
-            ConnectionComCheck,
-            ConnectionDataCheck,
-            ConnectionComError,
-            AllocDevice,
-            AllocDeviceError,
-            DLLChecking,
-            ChangeRecord,
-            ChangeRecordError,
-            GetBufferFreeSpace,
-            GetBufferFreeSpaceError,
-            GetPrintableTargetStatus,
-            GetPrintableTargetStatusError,
-            PrintCommandCheck,
-            CancelAtFpgaAbnormal,
-            CancelAtFpgaAbnormalError,
+            // A re-record start (ChangePrinterSpeed) or a record close that got no reply or a NAK.
             ReRecordStandbyError,
             RecordClosingError,
-            Operating,
-            Standby,
         }
 
         private enum SendDataStatus

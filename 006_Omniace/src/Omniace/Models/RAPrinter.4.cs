@@ -385,11 +385,6 @@ namespace Omniace.Models
             public bool RecordStatus;
 
             /// <summary>
-            /// The state byte of the last P11 reply as received; the flags above are its bits.
-            /// </summary>
-            public int StateBits;
-
-            /// <summary>
             /// FPGA内バッファ空き容量、低画素プリンタの場合サーマルヘッドのデータバッファサイズ
             /// </summary>
             public int FPGABufferSize;

@@ -17,6 +17,195 @@ namespace Omniace.Models
     public partial class RAPrinter
     {
         /// <summary>
+        /// Runs the connection sequence P00, P01, P03, P04, P11, P05, P06 "1", P09 "0", then feeds
+        /// blank lines. Each step waits for its reply. On failure it returns the negated sum of
+        /// that step's error status and resStatus, so a NAK (resStatus -1) returns -(Error - 1). It
+        /// returns 0 once a P11 reply shows the record, chart and head-lock bits clear.
+        /// </summary>
+        public async Task<int> Connect(string hostName, int dataPort, int commandPort, DataSpeed printDataSpeed)
+        {
+            HostName = hostName;
+            DataPort = dataPort;
+            CommandPort = commandPort;
+            PrintDataSpeed = printDataSpeed;
+
+            // Both sockets connect synchronously and start receiving before any command is queued,
+            // so the first reply cannot arrive with no receive posted.
+            DataPortConnect(hostName, dataPort);
+            CommandPortConnect(hostName, commandPort);
+
+            Status = PrinterFuncStatus.ConnectionComCheck;
+            Status = PrinterFuncStatus.ConnectionDataCheck;
+            await SendCmd(CommandCode.P00, "");
+            if (is_wait_response_cmd(CommandCode.P00))
+            {
+                return -((int)PrinterFuncStatus.ConnectionComError + resStatus);
+            }
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.ConnectionComError + resStatus);
+            }
+
+            Status = PrinterFuncStatus.AllocDevice;
+            await SendCmd(CommandCode.P01, "");
+            if (is_wait_response_cmd(CommandCode.P01))
+            {
+                return -((int)PrinterFuncStatus.AllocDeviceError + resStatus);
+            }
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.AllocDeviceError + resStatus);
+            }
+
+            Status = PrinterFuncStatus.DLLChecking;
+
+            Status = PrinterFuncStatus.ChangeRecord;
+            // The second P03 field is the speed code: the enum value for fixed speeds, 100 plus
+            // the unit for AnySpeed, and 200 for Ext. The first field is the resolution from
+            // GetPrintResolution, e.g. "2,200" for Ext, whose chart speed is 3000.
+            var index = (uint)PrintDataSpeed.SelectedDataSpeed;
+            if (PrintDataSpeed.SelectedDataSpeed == RAPrinter.DataSpeedEnum.AnySpeed)
+            {
+                index = 100 + (uint)PrintDataSpeed.AnySpeedSetting.SpeedUnit;
+            }
+            if (PrintDataSpeed.SelectedDataSpeed == RAPrinter.DataSpeedEnum.Ext)
+            {
+                index = 200;
+            }
+            await SendCmd(CommandCode.P03, $"{GetPrintResolution()},{index}");
+            if (is_wait_response_cmd(CommandCode.P03))
+            {
+                return -((int)PrinterFuncStatus.ChangeRecordError + resStatus);
+            }
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.ChangeRecordError + resStatus);
+            }
+            // paperLength is reset only after the printer accepts the new record settings.
+            paperLength = 0;
+
+            Status = PrinterFuncStatus.GetBufferFreeSpace;
+            await SendCmd(CommandCode.P04, "");
+            if (is_wait_response_cmd(CommandCode.P04))
+            {
+                return -((int)PrinterFuncStatus.GetBufferFreeSpaceError + resStatus);
+            }
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.GetBufferFreeSpaceError + resStatus);
+            }
+
+            Status = PrinterFuncStatus.GetPrintableTargetStatus;
+            await SendCmd(CommandCode.P11, "");
+            if (is_wait_response_cmd(CommandCode.P11))
+            {
+                return -((int)PrinterFuncStatus.GetPrintableTargetStatusError + resStatus);
+            }
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.GetPrintableTargetStatusError + resStatus);
+            }
+            // The paper length from this first P11 is kept as an offset. The P11 handler adds it
+            // to every later reading, so ResPrinter.PaperLength counts on from this value instead
+            // of from zero.
+            AddPaperLength = ResPrinter.PaperLength;
+            ResPrinter.PaperLength = 0;
+
+            Status = PrinterFuncStatus.PrintCommandCheck;
+
+            Status = PrinterFuncStatus.CancelAtFpgaAbnormal;
+            await SendCmd(CommandCode.P05, "");
+            if (is_wait_response_cmd(CommandCode.P05))
+            {
+                return -((int)PrinterFuncStatus.CancelAtFpgaAbnormalError + resStatus);
+            }
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.CancelAtFpgaAbnormalError + resStatus);
+            }
+
+            Status = PrinterFuncStatus.ReRecordStandby;
+            await SendCmd(CommandCode.P06, "1"); //Print 16lines
+            if (is_wait_response_cmd(CommandCode.P06))
+            {
+                return -((int)PrinterFuncStatus.ReRecordStandbyError + resStatus);
+            }
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.ReRecordStandbyError + resStatus);
+            }
+
+            Status = PrinterFuncStatus.RecordClosing;
+            await SendCmd(CommandCode.P09, "0");
+            if (is_wait_response_cmd(CommandCode.P09))
+            {
+                return -((int)PrinterFuncStatus.RecordClosingError + resStatus);
+            }
+            Status = PrinterFuncStatus.Operating;
+            if (resStatus < 0)
+            {
+                return -((int)PrinterFuncStatus.RecordClosingError + resStatus);
+            }
+
+            Status = PrinterFuncStatus.Standby;
+
+            // The first feed is as many blank lines as the chart speed value, e.g. 600 lines for
+            // S100Hz.
+            double printLength = this.GetChartSpeed();
+            double lastLen;
+            int setlen;
+            uint intPrintLength = (uint)printLength;
+            // Record start without the 16 printed lines, so the feed below leaves no marks.
+            await SendCmd(CommandCode.P06, "0"); //No print 16lines
+            do
+            {
+                await SendCmd(CommandCode.P11, "");
+                lastLen = printLength;
+
+                // Each chunk is the smallest of three limits: the per-send cap, the app buffer
+                // free space with margin (in 216-byte lines), and the remaining length. Example:
+                // 600 lines left and 40,000 bytes free gives 185 lines when the per-send cap is
+                // larger.
+                setlen = Math.Min(Constant.SendImageBufferSize/216, Math.Min((int)ResPrinter.AppBufferFreeSpaceSub / 216, (int)intPrintLength));
+                FeedMarginNoCeck(setlen);
+
+                printLength -= setlen;
+                intPrintLength = (uint)printLength;
+                // Busy-waits until the P11 reply arrives and the state bits differ from exactly
+                // 0x6 (chart and head-lock bits both set, record bit clear).
+                while ((is_wait_response_cmd(CommandCode.P11)) || (ResPrinter.StateBits == 0x6))
+                {
+                }
+            } while (lastLen > printLength);
+            // Sends whatever whole lines remain after the loop, with no free-space check.
+            FeedMarginNoCeck((int)intPrintLength); //1pattern 1ms 200Pattern 200msec 200Pattern = 12000 pixel 12000/216 = 55.55 line
+
+            await SendCmd(CommandCode.P11, "");
+            lastLen = printLength;
+            while ((is_wait_response_cmd(CommandCode.P11)) || ((ResPrinter.StateBits & 0x7) != 0))
+            {
+            };
+
+            UIErrorFile.OutputText(">>> ResPrinter.PaperLength "+ResPrinter.PaperLength);
+
+
+            UIErrorFile.OutputText($"Printer connection succeeded.({hostName}:{dataPort}/{hostName}:{commandPort})");
+            return 0;
+        }
+
+        /// <summary>
+        /// Queues blank lines with no free-space check. Zero or negative counts send nothing.
+        /// </summary>
+        private void FeedMarginNoCeck(int lineCount)
+        {
+            if (lineCount > 0)
+            {
+                byte[] feedData = new byte[216 * lineCount];
+                SendData(feedData, lineCount);
+            }
+        }
+
+        /// <summary>
         /// Queues the command on the thread pool and returns at once, so the await does not wait
         /// for queuing or sending. If an entry with the same code is already pending, that entry is
         /// transmitted again with its stored parameter and the new parameter is dropped. Otherwise
