@@ -18,6 +18,89 @@ namespace Omniace.Models
 {
     public partial class RAPrinter
     {
+        public async Task TestPrintStart(string headerText)
+        {
+            await ResetPrinter();
+
+            // AP internal buffer flush
+            await SendCmd(CommandCode.BF, "");
+
+            await SendCmd(CommandCode.MODE, "1");
+
+            //// PH パラメータ格納
+            await SendCmd(CommandCode.SC, "0");
+            await SendCmd(CommandCode.SC, "17");
+            await SendCmd(CommandCode.SC, "1");
+            await SendCmd(CommandCode.SC, "0");
+
+            //// PH パラメータ格納有効化
+            await SendCmd(CommandCode.PH, "");
+
+            //// 印刷原点座標のセット
+            await SendCmd(CommandCode.PO, "0,0");
+
+            //// 進退エンコーダのパルス幅
+            await SendCmd(CommandCode.AS, "0");
+
+            Thread.Sleep(100);
+            //// RV印刷スイッチのオン／オフ
+            await SendCmd(CommandCode.RV, "1");
+
+            //// NL印字長さの設定
+            await SendCmd(CommandCode.NL, "16");
+
+            //// 印刷モード
+            await SendCmd(CommandCode.ST, "0");
+        }
+
+
+
+        public async Task FeedStart(bool enableBuf)
+        {
+            await ResetPrinter();
+
+            if (enableBuf)
+            {
+                // AP internal buffer flush
+                await SendCmd(CommandCode.BF, "");
+            }
+
+            //// PH パラメータ格納
+            await SendCmd(CommandCode.SC, "0");
+            await SendCmd(CommandCode.SC, "17");
+            await SendCmd(CommandCode.SC, "0");
+            await SendCmd(CommandCode.SC, "0");
+
+            //// PH パラメータ格納有効化
+            await SendCmd(CommandCode.PH, "");
+
+            await SendCmd(CommandCode.IU, "1");
+
+            //// 印刷原点座標のセット
+            await SendCmd(CommandCode.PO, "0,0");
+
+            //// 進退エンコーダのパルス幅
+            await SendCmd(CommandCode.AS, "0");
+
+            //// RV印刷スイッチのオン／オフ
+            await SendCmd(CommandCode.RV, "1");
+
+            //// NL印字長さの設定
+            await SendCmd(CommandCode.NL, "100");
+
+            //// スピード設定
+            await SendCmd(CommandCode.ST, "2");
+
+            //// スキップ時間
+            await SendCmd(CommandCode.SKIP, "0");
+        }
+
+        public async Task FeedStop()
+        {
+            // RV印刷スイッチのオン／オフ
+            await SendCmd(CommandCode.RV, "0");
+        }
+
         private async Task PrintYAxsisForGraph(Sheet sheet)
         {
            

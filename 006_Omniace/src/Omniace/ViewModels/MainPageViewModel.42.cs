@@ -141,11 +141,11 @@ namespace Omniace.ViewModels
 
                     await Task.Run(async () =>
                     {
-                        await viewModel.MainControl.BuiltInPrinter.FeedStart(false);
+                        await viewModel.MainControl.BuiltInPrinter.PrintTestPattern_Rotary(false);
                         // The length is scaled by 40 before it is passed to Feed. For example, a
                         // length of 5 becomes 200.
                         await viewModel.MainControl.BuiltInPrinter.EmitteringData(feedLength * 40);
-                        await viewModel.MainControl.BuiltInPrinter.FeedStop();
+                        viewModel.MainControl.BuiltInPrinter.SetPrintClose(null, Constant.PrinterEndMargin);
                         // After the feed, waits up to about 1 s for feeding to report enabled
                         // again. Thread.Sleep is acceptable here because this runs on a pool
                         // thread, not the UI thread.

@@ -366,7 +366,7 @@ namespace Omniace.ViewModels
                                             this.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.E11, $"3,FEED START {FeedStartType.ToString()}");
 
                                             //フィードスタート信号をメカコンへ送る
-                                            await this.MainControl.BuiltInPrinter.FeedStart(true);
+                                            await this.MainControl.BuiltInPrinter.PrintTestPattern_Rotary(true);
                                             await this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                                             {
                                                 this.FeedBtnBorderBrush = new SolidColorBrush(Constant.CheckedColor);
@@ -427,10 +427,10 @@ namespace Omniace.ViewModels
                                         this.printPt = this.printSw.ElapsedMilliseconds;
 
 
-                                        // The remaining lines are fed before FeedStop, so paper
+                                        // The remaining lines are fed before the close, so paper
                                         // advanced during the last interval is not lost.
                                         await this.MainControl.BuiltInPrinter.EmitteringData(Math.Min(printerFeedLineCout, Constant.FeedMaxLineCout));
-                                        await this.MainControl.BuiltInPrinter.FeedStop();
+                                        this.MainControl.BuiltInPrinter.SetPrintClose(null, Constant.PrinterEndMargin);
                                         await this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                                         {
                                             this.FeedBtnBorderBrush = new SolidColorBrush(Constant.UnCheckedColor);
@@ -495,7 +495,7 @@ namespace Omniace.ViewModels
                                         string strHeader;
                                         strHeader = System.DateTime.Now.ToShortDateString() + " " + System.DateTime.Now.ToLongTimeString() + System.Environment.NewLine
                                             + this.testPrintHeaderString;
-                                        await this.MainControl.BuiltInPrinter.TestPrintStart(strHeader);
+                                        await this.MainControl.BuiltInPrinter.PrintTestPattern(strHeader);
 
                                         // Pattern timing starts after the header has been sent, so
                                         // header time does not count toward pattern output.
