@@ -23,36 +23,16 @@ namespace Omniace.Models
             await SendCmd(CommandCode.P09, "0");
         }
 
+        /// <summary>
+        /// Restarts the used paper length from zero: the printer's own count keeps running, and
+        /// the offset both readings add to it (the data-port status and the P11 reply) takes off
+        /// what has been counted so far. No command is sent and the status stays as it is.
+        /// </summary>
         public void ResetPaperLength()
         {
-            Status = PrinterFuncStatus.RecordClosing;
-            // This runs in the background and is not awaited. Status is set to RecordClosing at
-            // once, but the commands go out over about 1.5 s with pauses between them.
-            Task.Run(async () =>
-            {
-                Thread.Sleep(500);
-
-                //// A - PO印字原点の設定（0:Nomal,1:Reverse）
-                await SendCmd(CommandCode.PO, string.Empty);
-
-                await SendCmd(CommandCode.LPL, "0");
-
-                //// ST印刷設定（0:ストップモードでStandby ON、1:Sliceモードで高速CHARTモードON」
-                await SendCmd(CommandCode.ST, "0");
-
-                Thread.Sleep(500);
-
-                //// RV印刷スイッチのオン／オフ（0:OFF、1:ON）
-                await SendCmd(CommandCode.RV, "0");
-
-                //// EN(0～31:イネーブル項目・0:ALLOFF　1:DataEmpty　2:DataOverflow　4:CMDError)
-                await SendCmd(CommandCode.EN, "7");
-
-                Thread.Sleep(500);
-
-                //// A – IUリボン巻取り同期の設定（0:巻き取りOFF  1:巻き取りON)
-                await SendCmd(CommandCode.IU, "0");
-            });
+            AddPaperLength -= ResPrinter.PaperLength;
+            ResPrinter.PaperLength = 0;
+            PaperUsedLength = 0;
         }
 
 

@@ -1,0 +1,24 @@
+using Omniace.Models;
+using Xunit;
+
+namespace Omniace.Tests
+{
+    // The built-in printer's used paper length (shown as the used length, reset by the 30 m/200 m dialog,
+    // remote command E13 and the test print's end).
+    public class RAPrinterTests
+    {
+        [Fact]
+        public void ResetPaperLength_ZeroesUsedLengthAndKeepsStatus()
+        {
+            var printer = new RAPrinter();
+            printer.Status = RAPrinter.PrinterFuncStatus.DeviceFound;
+            printer.ResPrinter.PaperLength = 1500;
+
+            printer.ResetPaperLength();
+
+            Assert.Equal(0, printer.ResPrinter.PaperLength);
+            Assert.Equal(0, printer.PaperUsedLength);
+            Assert.Equal(RAPrinter.PrinterFuncStatus.DeviceFound, printer.Status);
+        }
+    }
+}
