@@ -20,27 +20,6 @@ namespace Omniace.Models
             P10,
             P11,
             P17,
-            // Printer control codes sent by the print jobs.
-            SC,
-            RV,
-            ST,
-            PO,
-            MODE,
-            PH,
-            NL,
-            LENGTH,
-            IU,
-            AS,
-            NS,
-            EN,
-            BF,
-            RESET,
-            OW,
-            LPL,
-            SKIP,
-            PW,
-            PR,
-            P99,
         }
 
         public struct CommandInfo

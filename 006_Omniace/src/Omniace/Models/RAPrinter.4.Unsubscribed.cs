@@ -18,6 +18,11 @@ namespace Omniace.Models
 {
     public partial class RAPrinter
     {
+        private async Task RecordStart()
+        {
+            await SendCmd(CommandCode.RV, "1");
+        }
+
         public void ResetPaperLength()
         {
             Status = PrinterFuncStatus.RecordClosing;

@@ -132,10 +132,6 @@ namespace Omniace.Models
             }
         }
 
-        private async Task RecordStart()
-        {
-            await SendCmd(CommandCode.RV, "1");
-        }
         #region ResPrinterStatus
 
         /// <summary>
