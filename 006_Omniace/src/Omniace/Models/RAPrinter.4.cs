@@ -522,7 +522,7 @@ namespace Omniace.Models
             // Reset Flag
             WaitRevCmdP00.Reset();
 
-            // This continues only when the P00 reply found a device. Otherwise the connection is
+            // This continues only when the P10 reply found a device. Otherwise the connection is
             // marked a system error and -1 is returned.
             if (PrinterList.Count > 0 && Status == PrinterFuncStatus.DeviceFound)
             {
