@@ -20,27 +20,6 @@ namespace Omniace.Models
             P10,
             P11,
             P17,
-            // Printer control codes sent by the print jobs.
-            SC,
-            RV,
-            ST,
-            PO,
-            MODE,
-            PH,
-            NL,
-            LENGTH,
-            IU,
-            AS,
-            NS,
-            EN,
-            BF,
-            RESET,
-            OW,
-            LPL,
-            SKIP,
-            PW,
-            PR,
-            P99,
         }
 
         public struct CommandInfo
@@ -99,27 +78,9 @@ namespace Omniace.Models
             /// </summary>
             RecordClosing,
 
-            // The steps of Connect and their failures, in sequence order; a failed step returns
-            // the negated error value (plus resStatus).
-            ConnectionComCheck,
-            ConnectionDataCheck,
-            ConnectionComError,
-            AllocDevice,
-            AllocDeviceError,
-            DLLChecking,
-            ChangeRecord,
-            ChangeRecordError,
-            GetBufferFreeSpace,
-            GetBufferFreeSpaceError,
-            GetPrintableTargetStatus,
-            GetPrintableTargetStatusError,
-            PrintCommandCheck,
-            CancelAtFpgaAbnormal,
-            CancelAtFpgaAbnormalError,
+            // A re-record start (ChangePrinterSpeed) or a record close that got no reply or a NAK.
             ReRecordStandbyError,
             RecordClosingError,
-            Operating,
-            Standby,
         }
 
         private enum SendDataStatus

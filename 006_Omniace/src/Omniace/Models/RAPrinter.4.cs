@@ -23,121 +23,18 @@ namespace Omniace.Models
             await SendCmd(CommandCode.P09, "0");
         }
 
+        /// <summary>
+        /// Restarts the used paper length from zero: the printer's own count keeps running, and
+        /// the offset both readings add to it (the data-port status and the P11 reply) takes off
+        /// what has been counted so far. No command is sent and the status stays as it is.
+        /// </summary>
         public void ResetPaperLength()
         {
-            Status = PrinterFuncStatus.RecordClosing;
-            // This runs in the background and is not awaited. Status is set to RecordClosing at
-            // once, but the commands go out over about 1.5 s with pauses between them.
-            Task.Run(async () =>
-            {
-                Thread.Sleep(500);
-
-                //// A - PO印字原点の設定（0:Nomal,1:Reverse）
-                await SendCmd(CommandCode.PO, string.Empty);
-
-                await SendCmd(CommandCode.LPL, "0");
-
-                //// ST印刷設定（0:ストップモードでStandby ON、1:Sliceモードで高速CHARTモードON」
-                await SendCmd(CommandCode.ST, "0");
-
-                Thread.Sleep(500);
-
-                //// RV印刷スイッチのオン／オフ（0:OFF、1:ON）
-                await SendCmd(CommandCode.RV, "0");
-
-                //// EN(0～31:イネーブル項目・0:ALLOFF　1:DataEmpty　2:DataOverflow　4:CMDError)
-                await SendCmd(CommandCode.EN, "7");
-
-                Thread.Sleep(500);
-
-                //// A – IUリボン巻取り同期の設定（0:巻き取りOFF  1:巻き取りON)
-                await SendCmd(CommandCode.IU, "0");
-            });
+            AddPaperLength -= ResPrinter.PaperLength;
+            ResPrinter.PaperLength = 0;
+            PaperUsedLength = 0;
         }
 
-
-        public async Task TestPrintStart(string headerText)
-        {
-            await ResetPrinter();
-
-            // AP internal buffer flush
-            await SendCmd(CommandCode.BF, "");
-
-            await SendCmd(CommandCode.MODE, "1");
-
-            //// PH パラメータ格納
-            await SendCmd(CommandCode.SC, "0");
-            await SendCmd(CommandCode.SC, "17");
-            await SendCmd(CommandCode.SC, "1");
-            await SendCmd(CommandCode.SC, "0");
-
-            //// PH パラメータ格納有効化
-            await SendCmd(CommandCode.PH, "");
-
-            //// 印刷原点座標のセット
-            await SendCmd(CommandCode.PO, "0,0");
-
-            //// 進退エンコーダのパルス幅
-            await SendCmd(CommandCode.AS, "0");
-
-            Thread.Sleep(100);
-            //// RV印刷スイッチのオン／オフ
-            await SendCmd(CommandCode.RV, "1");
-
-            //// NL印字長さの設定
-            await SendCmd(CommandCode.NL, "16");
-
-            //// 印刷モード
-            await SendCmd(CommandCode.ST, "0");
-        }
-
-
-
-        public async Task FeedStart(bool enableBuf)
-        {
-            await ResetPrinter();
-
-            if (enableBuf)
-            {
-                // AP internal buffer flush
-                await SendCmd(CommandCode.BF, "");
-            }
-
-            //// PH パラメータ格納
-            await SendCmd(CommandCode.SC, "0");
-            await SendCmd(CommandCode.SC, "17");
-            await SendCmd(CommandCode.SC, "0");
-            await SendCmd(CommandCode.SC, "0");
-
-            //// PH パラメータ格納有効化
-            await SendCmd(CommandCode.PH, "");
-
-            await SendCmd(CommandCode.IU, "1");
-
-            //// 印刷原点座標のセット
-            await SendCmd(CommandCode.PO, "0,0");
-
-            //// 進退エンコーダのパルス幅
-            await SendCmd(CommandCode.AS, "0");
-
-            //// RV印刷スイッチのオン／オフ
-            await SendCmd(CommandCode.RV, "1");
-
-            //// NL印字長さの設定
-            await SendCmd(CommandCode.NL, "100");
-
-            //// スピード設定
-            await SendCmd(CommandCode.ST, "2");
-
-            //// スキップ時間
-            await SendCmd(CommandCode.SKIP, "0");
-        }
-
-        public async Task FeedStop()
-        {
-            // RV印刷スイッチのオン／オフ
-            await SendCmd(CommandCode.RV, "0");
-        }
 
 
         /// <summary>
@@ -235,10 +132,6 @@ namespace Omniace.Models
             }
         }
 
-        private async Task RecordStart()
-        {
-            await SendCmd(CommandCode.RV, "1");
-        }
         #region ResPrinterStatus
 
         /// <summary>
@@ -383,11 +276,6 @@ namespace Omniace.Models
             /// 記録状態
             /// </summary>
             public bool RecordStatus;
-
-            /// <summary>
-            /// The state byte of the last P11 reply as received; the flags above are its bits.
-            /// </summary>
-            public int StateBits;
 
             /// <summary>
             /// FPGA内バッファ空き容量、低画素プリンタの場合サーマルヘッドのデータバッファサイズ
@@ -634,7 +522,7 @@ namespace Omniace.Models
             // Reset Flag
             WaitRevCmdP00.Reset();
 
-            // This continues only when the P00 reply found a device. Otherwise the connection is
+            // This continues only when the P10 reply found a device. Otherwise the connection is
             // marked a system error and -1 is returned.
             if (PrinterList.Count > 0 && Status == PrinterFuncStatus.DeviceFound)
             {
