@@ -66,8 +66,7 @@ namespace Omniace.ViewModels
                              }
                              break;
 
-                         // Idle, the state before the first transition, moves like Monitor.
-                         case MeasureStateEnum.Idle:
+                         // Idle is Monitor under another name.
                          case MeasureStateEnum.Monitor:
                              switch (next)
                              {

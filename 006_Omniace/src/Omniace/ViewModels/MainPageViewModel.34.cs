@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Timers;
@@ -44,17 +47,60 @@ namespace Omniace.ViewModels
             _DivSecListPeriod = divSecTimes.Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i).ToString(1)).ToList();
             _FeedSpeedList = Enumerable.Range(0, (int)SamplingTime.SamplingTimeSelect.EXTERNALPRT + 1).Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i).ToString(2)).ToList();
             DigitalView_Monitor = new DigitalView();
+            // The replay and comparison sets beside the live ones (see RA3100Comp).
+            DigitalView_Saisei = new DigitalView();
+            DigitalView_Comp = new DigitalView();
+            GraphSetting_Monitor = new GraphSetting();
+            GraphSetting_Saisei = new GraphSetting();
+            GraphSetting_Comp = new GraphSetting();
+            ScaleSetting_Monitor = new ScaleSetting();
+            ScaleSetting_Saisei = new ScaleSetting();
+            ScaleSetting_Comp = new ScaleSetting();
+            RA3100Comp = new RA3100Structure();
+            // The sampling choices of each record target, one SamplingTime for each DivSecList text.
+            _PrinterSamplingFreqList = new ObservableCollection<SamplingTime>(divSecTimes.Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i)));
+            _MemorySamplingFreqList = new ObservableCollection<SamplingTime>(divSecTimes.Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i)));
+            _SsdSamplingFreqList = new ObservableCollection<SamplingTime>(divSecTimes.Select(i => new SamplingTime((SamplingTime.SamplingTimeSelect)i)));
+            // The footer thumbnail scale choices, in GetThumbnailScaleIndex order (the selected index points into them).
+            ThumbnailScaleItems = Enum.GetValues(typeof(ThumbnailScaleEnum)).Cast<ThumbnailScaleEnum>().Select(scale => new ThumbnailScaleItem() { ThumbnailScale = scale }).ToList();
+            ThumbnailScaleItemsForSaisei = Enum.GetValues(typeof(ThumbnailScaleEnum)).Cast<ThumbnailScaleEnum>().Select(scale => new ThumbnailScaleItem() { ThumbnailScale = scale }).ToList();
+            // One sheet per sheet number, live and replay; MakeSheetSetting fills them (UpdateSheetSetting).
+            SheetSettingArray = new ObservableCollection<Sheet>(Enumerable.Range(0, Constant.SheetCount).Select(i => new Sheet()));
+            SheetSettingArrayReplay = new ObservableCollection<Sheet>(Enumerable.Range(0, Constant.SheetCount).Select(i => new Sheet()));
+            SheetSetting = SheetSettingArray[SelectedSheetNumber];
+            SheetSettingReplay = SheetSettingArrayReplay[SelectedSheetNumber];
+            // The channel each slot's side-menu page has selected, one entry a slot.
+            SideMenuChSelectedChannel = new ObservableCollection<int>(new int[Constant.SlotNum]);
+            Search = new Search();
+            Search.Initialize(this);
+            Jump = new Jump();
+            Jump.Initialize(this);
+            ZeroCancel = new ZeroCancel();
+            TEDSReading = new TEDSReading();
+            BAL = new BAL();
+            Bridge = new Bridge();
+            ConfigFileManage = new ConfigFileManage(this);
+            FTPClient = new FTPClient();
+            FTPRecordDataList = new List<FTPClient.FTPItemInfo>();
+            FTPScreenshotDataList = new List<FTPClient.FTPItemInfo>();
+            FTPEnvDataList = new List<FTPClient.FTPItemInfo>();
+            FTPCSVDataList = new List<FTPClient.FTPItemInfo>();
+            FTPPdfDataList = new List<FTPClient.FTPItemInfo>();
             PrintErrorDialog = new UctlPrintErrorDialogBox();
             PrintLoopTimer = new Timer();
             ErrorCheckLoopTimer = new Timer();
             PrintKeyLongClickCheckTimer = new Timer();
             StorageRemainingUpdateTimer = new Timer(1000d);
+            printSw = new Stopwatch();
             // The record-data pre-read timers: RecordPreProc starts them for a new recording and
             // each pass stops and re-arms its own timer.
             PrinterRecordDataPreReadTimer = new Timer();
             PrinterRecordDataPreReadTimer.Elapsed += (sender, e) => PrinterRecordDataPreRead();
             SSDRecordDataPreReadTimer = new Timer();
             SSDRecordDataPreReadTimer.Elapsed += SSDRecordDataPreReadTimer_Tick;
+
+            // The view model follows its own changes: display state, live/replay buttons, selected record data.
+            PropertyChanged += _onPropertyChanged;
 
             MainControl = new MainControl();
             MainControl.FinishedInitialization += MainControl_FinishedInitialization;
@@ -104,6 +150,16 @@ namespace Omniace.ViewModels
         /// </summary>
         private async void MainControl_FinishedInitialization(object sender, EventArgs e)
         {
+            // The footer thumbnails draw from the recorder's and the replay structure, which exist
+            // from here on; the display-state handlers below already read them.
+            FooterThumbnail = new YTThumbnail(this, MainControl.RA3100, false);
+            // UctlYt copies the memory record around the view into it: at most the largest
+            // thumbnail scale (Constant.ThumbnailScale) of chart widths of the largest sample.
+            FooterThumbnail.SampleDataBuffer = new byte[Constant.MemoryRecordMaxOneSampleSaize * Constant.YTChartHztPoint * Constant.ThumbnailScale];
+            FooterThumbnailforSaisei = new YTThumbnail(this, MainControl.RA3100ForSaisei, true);
+            // The record/config/CSV/PDF/screenshot manage pages all open this one dialog.
+            FileControlDialogForFileManagement = new UctlSettingFileControlDialog();
+            FileControlDialogForFileManagement.Initialize(this);
             // In Viewer mode the replay button starts checked. The network, timer and version
             // steps below only run in Normal mode.
             if (App.UIFMode.Mode == UIFMode.mode.Viewer)
@@ -157,6 +213,9 @@ namespace Omniace.ViewModels
                 // the read also go through the handlers.
                 UpdateParameterFromGBM();
                 UpdateUIFsParameter_Status();
+                // The recorder monitors from here on: the live (measure) button starts checked,
+                // as Viewer starts with the replay button checked.
+                MeasureBtnChecked = true;
             }
 
             InitializeTriggerSetting();

@@ -5,12 +5,12 @@ namespace Omniace.ViewModels
     public partial class MainPageViewModel
     {
         /// <summary>
-        /// 画面の表示状態。Normal (0) は計測も再生もしていない待機状態で、設定を編集できる。
+        /// 画面の表示状態。Normal は計測も再生もしていない待機状態で、設定を編集できる:
+        /// 本体はその間モニタしているので Monitor と同じ値 (UpdateGUIDisplayState が設定するのは Monitor)。
         /// Stop, Ready, Setting … はほかのファイルが同じ待機状態を呼ぶ名前。
         /// </summary>
         public enum GUIDisplayStateEnum
         {
-            Normal,
             Monitor,
             Record,
             Replay,
@@ -29,6 +29,7 @@ namespace Omniace.ViewModels
             Other,
             SubWindow,
 
+            Normal = Monitor,
             Stop = Normal,
             Ready = Normal,
             Disable = Normal,
@@ -92,12 +93,12 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// 計測状態。Idle (0) は計測していない状態。StartReady から EndSecond までが
+        /// 計測状態。Idle は記録していない状態: 本体はその間モニタしているので Monitor と同じ値
+        /// (遷移は Monitor へ戻る)。StartReady から EndSecond までが
         /// 記録開始中～記録終了前 (宣言順に意味がある)。
         /// </summary>
         public enum MeasureStateEnum
         {
-            Idle,
             Monitor,
             HeaderPrinting,
             RecordWait,
@@ -110,6 +111,7 @@ namespace Omniace.ViewModels
             Replay,
             Adjuster,
 
+            Idle = Monitor,
             Stop = Idle,
             STOP = Idle,
             MST0 = Idle,

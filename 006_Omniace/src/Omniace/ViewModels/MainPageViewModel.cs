@@ -120,7 +120,7 @@ namespace Omniace.ViewModels
         public bool Doring_UICommandPrintControl_PENREC;
         public bool ViewerConnectedFlag;
 
-        public EventAggregator UpdateDataListEvent;
+        public EventAggregator UpdateDataListEvent = new EventAggregator();
 
         #region Model, ViewModel
         int _PrisetIndex;
@@ -947,9 +947,9 @@ namespace Omniace.ViewModels
 
         XAxisNotationEnum YTXAxisNotationComp;
 
-        ObservableCollection<string> PrintHeaderTextListComp;
-        ObservableCollection<string> PrintAnnotationTextListComp;
-        ObservableCollection<string> PrintFooterTextListComp;
+        ObservableCollection<string> PrintHeaderTextListComp = new ObservableCollection<string>();
+        ObservableCollection<string> PrintAnnotationTextListComp = new ObservableCollection<string>();
+        ObservableCollection<string> PrintFooterTextListComp = new ObservableCollection<string>();
         #endregion
         #region UCtrl
 
@@ -1383,7 +1383,7 @@ namespace Omniace.ViewModels
 		/// </summary>
 		UctlSettingPrintDet.enPrintSelect _MediaCopyPrintSelect;
 
-        public EventAggregator FTPListUpdateEvent;
+        public EventAggregator FTPListUpdateEvent = new EventAggregator();
         public EventAggregator MediaModeToInitializeEvent = new EventAggregator();
 
         #region FTPList更新状態

@@ -136,6 +136,33 @@ namespace Omniace.ViewModels
         private CanvasDevice device;
 
         /// <summary>
+        /// The footer thumbnail of the live chart (forSaisei false, rA3100 the recorder's structure)
+        /// or of the replay (forSaisei true, the replay structure). The image is ThumbnailWidth by
+        /// ThumbnailHeight below the ThumbnailMarkHeight strip of cursor and trigger marks, and
+        /// both canvases keep one pixel more on each side for the frame. The timer redraws them
+        /// every 100 ms, the rate the footer control shows them at.
+        /// </summary>
+        public YTThumbnail(MainPageViewModel mainVM, RA3100Structure rA3100, bool forSaisei)
+        {
+            this.mainVM = mainVM;
+            this.RA3100 = rA3100;
+            this.ForSaisei = forSaisei;
+            this.ImageWidth = Constant.ThumbnailWidth;
+            this.ImageHeight = Constant.ThumbnailHeight;
+            this.device = CanvasDevice.GetSharedDevice();
+            this.ImageCanvas = new CanvasRenderTarget(this.device, this.ImageWidth + 2, Constant.ThumbnailMarkHeight + this.ImageHeight + 2, Constant.Dpi);
+            this.BorderCanvas = new CanvasRenderTarget(this.device, this.ImageWidth + 2, Constant.ThumbnailMarkHeight + this.ImageHeight + 2, Constant.Dpi);
+            // The A/B cursor heads are labelled like the FFT cursor heads.
+            this.cursorTextFormat = new CanvasTextFormat() { FontFamily = Constant.PrintFontFamily };
+            this.prtWholeRecThumbnail = new WholeRecordThnumbnail();
+            this.ssdWholeRecThumbnail = new WholeRecordThnumbnail();
+            this.memWholeRecThumbnail = new WholeRecordThnumbnail();
+            this.drawTimer.Interval = 100;
+            this.drawTimer.Elapsed += this.DrawTimer_Elapsed;
+            this.drawTimer.Start();
+        }
+
+        /// <summary>
         /// Timer tick that redraws. The timer is stopped during drawing and restarted in finally,
         /// so slow draws never pile up and an exception does not stop future ticks. Replay
         /// instances draw the whole-recording view; the others draw the live window view.
