@@ -50,6 +50,8 @@ namespace Omniace.ViewModels
             // The replay and comparison sets beside the live ones (see RA3100Comp).
             DigitalView_Saisei = new DigitalView();
             DigitalView_Comp = new DigitalView();
+            // The pen readings the Y-T chart hands the digital readouts, [slot, channel].
+            DigitalDisplayValues = new PenPositionValue(Constant.SlotNum, Constant.MaxChNum, this);
             GraphSetting_Monitor = new GraphSetting();
             GraphSetting_Saisei = new GraphSetting();
             GraphSetting_Comp = new GraphSetting();

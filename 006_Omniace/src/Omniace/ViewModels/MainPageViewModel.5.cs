@@ -467,6 +467,8 @@ namespace Omniace.ViewModels {
                 YtCursorManagerMonitor.TargetChannelSlotNo = ChSelectSelectedSlotNo - 1;
                 YtCursorManagerMonitor.TargetChannel = ChSelectSelectedCh;
             }
+            // Kept for the cursor managers the Y-T chart builds again with its canvas (UctlYt CreateResources).
+            SelectedCursorChannel = ChSelectSelectedCh;
             // The footer channel text is refreshed before CursorTargetUpdate is raised, so
             // listeners see the new target and the new text together.
             UpdateFooterCursorChString();
