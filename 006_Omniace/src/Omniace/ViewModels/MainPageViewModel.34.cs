@@ -101,9 +101,6 @@ namespace Omniace.ViewModels
             SSDRecordDataPreReadTimer = new Timer();
             SSDRecordDataPreReadTimer.Elapsed += SSDRecordDataPreReadTimer_Tick;
 
-            // The view model follows its own changes: display state, live/replay buttons, selected record data.
-            PropertyChanged += _onPropertyChanged;
-
             MainControl = new MainControl();
             MainControl.FinishedInitialization += MainControl_FinishedInitialization;
             StartInitialization();
@@ -113,9 +110,19 @@ namespace Omniace.ViewModels
         /// The folders come first: connecting to the recorder builds the slot screens into
         /// SettingFolder. MainControl.Initialize creates ComRACentral before its first await, so
         /// the page's dispatcher (set by MainPage while the folders load) is handed on right after.
+        /// The viewer connects to no recorder and builds no slot screens, while its folder step
+        /// already selects the (empty) replay folder, whose setter and handlers read the recorder
+        /// and replay structures: there MainControl.Initialize (which creates them before its
+        /// first await) comes first, and MainPage hands the dispatcher on.
         /// </summary>
         private async void StartInitialization()
         {
+            if (App.UIFMode.Mode == UIFMode.mode.Viewer)
+            {
+                MainControl.Initialize(this);
+                await Initialize();
+                return;
+            }
             await Initialize();
             MainControl.Initialize(this);
             MainControl.ComRACentral.Dispatcher = Dispatcher;
@@ -162,6 +169,10 @@ namespace Omniace.ViewModels
             // The record/config/CSV/PDF/screenshot manage pages all open this one dialog.
             FileControlDialogForFileManagement = new UctlSettingFileControlDialog();
             FileControlDialogForFileManagement.Initialize(this);
+            // From here the view model follows its own changes (display state, live/replay buttons,
+            // selected record data): the page and its Y-T cursor managers exist, and the replay
+            // button set below for the viewer switches the display through it.
+            PropertyChanged += _onPropertyChanged;
             // In Viewer mode the replay button starts checked. The network, timer and version
             // steps below only run in Normal mode.
             if (App.UIFMode.Mode == UIFMode.mode.Viewer)
