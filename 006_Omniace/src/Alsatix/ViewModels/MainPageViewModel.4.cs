@@ -119,8 +119,9 @@ namespace Omniace.ViewModels
                         break;
                     case MeasureStateEnum.HeaderPrinting:
                     case MeasureStateEnum.RecordWait:
-                        // A preMeasureState of 0 (unset) or a previous header/wait state means the
-                        // display is already set up for this recording. Only coming from another
+                        // A preMeasureState of 0 (Monitor, also the state before the first
+                        // transition) or a previous header/wait state means the display is already
+                        // set up for this recording. Only coming from another
                         // state clears the pause and, when RecordEndNumber > 0, reloads the record
                         // data list.
                         switch (preMeasureState)
