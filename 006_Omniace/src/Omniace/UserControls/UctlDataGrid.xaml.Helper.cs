@@ -416,6 +416,16 @@ namespace Omniace.UserControls
         public int MaxLength { get; set; }
         public int ColumnIndex { get; set; }
 
+        /// <summary>
+        /// A read-only column shows TextBind's value in a TextBlock, after the cell's Border (the lists read it at
+        /// Children[1]); otherwise the cell is a TextBox bound the same way.
+        /// </summary>
+        public bool IsReadOnly { get; set; }
+        public Windows.UI.Xaml.Data.Binding TextBind { get; set; }
+        public Brush TextFontColor { get; set; }
+        /// <summary>Key of the application resource Style the cell's text element takes.</summary>
+        public string ItemStyle { get; set; }
+
         #endregion
 
         #region Public Events
@@ -529,6 +539,30 @@ namespace Omniace.UserControls
         public int HeaderColumnSpan { get; set; }
         public int ColumnIndex { get; set; }
         public Windows.UI.Xaml.Data.Binding SelectedItemBinding { get; set; }
+
+        /// <summary>The items of every combo box in the column; each cell's ComboBox is bound to it.</summary>
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(
+            "ItemsSource",
+            typeof(object),
+            typeof(UctlDataGridComboBoxColumn),
+            new PropertyMetadata(null));
+        public object ItemsSource
+        {
+            get { return GetValue(ItemsSourceProperty); }
+            set { SetValue(ItemsSourceProperty, value); }
+        }
+
+        /// <summary>A read-only column is a disabled one (the other lists bind IsEnabled to the inverse of the same flags).</summary>
+        public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(
+            "IsReadOnly",
+            typeof(bool),
+            typeof(UctlDataGridComboBoxColumn),
+            new PropertyMetadata(false, new PropertyChangedCallback((sender, e) => ((UctlDataGridComboBoxColumn)sender).IsEnabled = !(bool)e.NewValue)));
+        public bool IsReadOnly
+        {
+            get { return (bool)GetValue(IsReadOnlyProperty); }
+            set { SetValue(IsReadOnlyProperty, value); }
+        }
 
         #endregion
 
@@ -757,6 +791,18 @@ namespace Omniace.UserControls
         public Windows.UI.Xaml.Data.Binding FormatBinding { get; set; }
         public Windows.UI.Xaml.Data.Binding DecimalPlaceBinding { get; set; }
         public Windows.UI.Xaml.Data.Binding SIPrefixesBinding { get; set; }
+
+        /// <summary>A read-only column is a disabled one, as for the combo box column.</summary>
+        public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(
+            "IsReadOnly",
+            typeof(bool),
+            typeof(UctlDataGridInputValueBoxColumn),
+            new PropertyMetadata(false, new PropertyChangedCallback((sender, e) => ((UctlDataGridInputValueBoxColumn)sender).IsEnabled = !(bool)e.NewValue)));
+        public bool IsReadOnly
+        {
+            get { return (bool)GetValue(IsReadOnlyProperty); }
+            set { SetValue(IsReadOnlyProperty, value); }
+        }
         /// <summary>
         /// Kept as strings with a default of "1", so each adjustment step defaults to one unit
         /// until it is set.
@@ -895,6 +941,14 @@ namespace Omniace.UserControls
         public int HeaderColumnSpan { get; set; }
 
         public int ColumnIndex { get; set; }
+
+        /// <summary>The row item's check state the cell's CheckBox shows.</summary>
+        public Windows.UI.Xaml.Data.Binding Value { get; set; }
+        public Thickness Padding { get; set; }
+        /// <summary>The column the grid's AllSelect checks and clears.</summary>
+        public bool IsHeadCheck { get; set; }
+        /// <summary>"Binding": the CheckBox is bound both ways to Value's path, so a click and AllSelect reach the item.</summary>
+        public string IsAllBinding { get; set; }
         #endregion
 
         #region Public Events

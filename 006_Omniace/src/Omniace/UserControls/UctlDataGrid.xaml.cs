@@ -23,8 +23,9 @@ namespace Omniace.UserControls
     }
 
     /// <summary>
-    /// A list grid: one row of cells per item of ItemsSource, one cell per column. Each cell holds a Border
-    /// (Children[0]) and the column's element (Children[1]) with the item as DataContext; LoadedRow hands each
+    /// A list grid: one row of cells per item of ItemsSource, one cell per column, with the item as DataContext.
+    /// An editable cell holds the column's control at Children[0] (the row handlers cast it), then a Border; a text
+    /// cell holds a Border, then its TextBlock at Children[1] (where the lists restyle it). LoadedRow hands each
     /// row to its users, who fill and restyle the cells, and edits raise CellValueChanged.
     /// </summary>
     public sealed partial class UctlDataGrid : UserControl
@@ -150,12 +151,12 @@ namespace Omniace.UserControls
         {
             var cell = new UctlDataGridCell(rowIndex, colIndex) { DataContext = item };
             cell.Border = new Border();
-            cell.Children.Add(cell.Border);
             FrameworkElement element;
             switch (column)
             {
                 case UctlDataGridComboBoxColumn combo:
                     var comboBox = new ComboBox();
+                    comboBox.SetBinding(ItemsControl.ItemsSourceProperty, new Binding { Source = combo, Path = new PropertyPath("ItemsSource") });
                     if (combo.SelectedItemBinding != null) comboBox.SetBinding(Selector.SelectedItemProperty, combo.SelectedItemBinding);
                     comboBox.SelectionChanged += (s, e) => RaiseCellValueChanged(cell, comboBox);
                     element = comboBox;
@@ -174,13 +175,25 @@ namespace Omniace.UserControls
                     valueBox.InputValueChangedFromUI += (s, e) => RaiseCellValueChanged(cell, valueBox);
                     element = valueBox;
                     break;
-                case UctlDataGridCheckBoxColumn _:
-                    var checkBox = new CheckBox();
+                case UctlDataGridCheckBoxColumn checkColumn:
+                    var checkBox = new CheckBox { Padding = checkColumn.Padding };
+                    if (checkColumn.Value != null)
+                        checkBox.SetBinding(ToggleButton.IsCheckedProperty, checkColumn.IsAllBinding == "Binding"
+                            ? new Binding { Path = checkColumn.Value.Path, Mode = BindingMode.TwoWay } : checkColumn.Value);
                     checkBox.Click += (s, e) => RaiseCellValueChanged(cell, checkBox);
                     element = checkBox;
                     break;
+                case UctlDataGridTextColumn textColumn when textColumn.IsReadOnly:
+                    var text = new TextBlock();
+                    Bind(text, TextBlock.TextProperty, textColumn.TextBind);
+                    if (textColumn.TextFontColor != null) text.Foreground = textColumn.TextFontColor;
+                    if (textColumn.ItemStyle != null && Application.Current.Resources.TryGetValue(textColumn.ItemStyle, out object style)) text.Style = style as Style;
+                    element = text;
+                    break;
                 case UctlDataGridTextColumn textColumn:
                     var textBox = new TextBox { MaxLength = textColumn.MaxLength };
+                    Bind(textBox, TextBox.TextProperty, textColumn.TextBind);
+                    if (textColumn.TextFontColor != null) textBox.Foreground = textColumn.TextFontColor;
                     textBox.LostFocus += (s, e) => RaiseCellValueChanged(cell, textBox);
                     element = textBox;
                     break;
@@ -192,8 +205,10 @@ namespace Omniace.UserControls
                     element = new TextBlock();
                     break;
             }
-            if (element is Control control) control.IsEnabled = column.IsEnabled;
-            cell.Children.Add(element);
+            // Bound, not copied: the owner's x:Bind sets the columns' IsEnabled/IsReadOnly after the rows are built.
+            if (element is Control control) control.SetBinding(Control.IsEnabledProperty, new Binding { Source = column, Path = new PropertyPath("IsEnabled") });
+            if (element is TextBlock) { cell.Children.Add(cell.Border); cell.Children.Add(element); }
+            else { cell.Children.Add(element); cell.Children.Add(cell.Border); }
             cell.Tapped += (s, e) => SelectedCellChanged?.Invoke(this, new UctlDataGridCellEventArgs(cell, element, false));
             return cell;
         }
@@ -212,7 +227,7 @@ namespace Omniace.UserControls
         {
             foreach (var row in Rows)
                 foreach (var cell in row.Cells)
-                    if (cell.Children.Count > 1 && cell.Children[1] is CheckBox checkBox) checkBox.IsChecked = isChecked;
+                    if (Columns[cell.ColumnIndex] is UctlDataGridCheckBoxColumn column && column.IsHeadCheck && cell.Children[0] is CheckBox checkBox) checkBox.IsChecked = isChecked;
         }
     }
 }
