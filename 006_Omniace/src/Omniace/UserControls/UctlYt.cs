@@ -27,7 +27,7 @@ namespace Omniace.UserControls
                     }
                 }
             }
-            private void Update_MainViewModel_YtGridWidth(global::System.Int32 obj, int phase)
+            private void Update_MainViewModel_YtGridWidth(global::System.Double obj, int phase)
             {
                 if((phase & (NOT_PHASED | DATA_CHANGED | (1 << 0))) != 0)
                 {

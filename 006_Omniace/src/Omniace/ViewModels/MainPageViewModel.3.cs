@@ -1028,7 +1028,7 @@ namespace Omniace.ViewModels
         /// <summary>
         /// YT波形エリアグリッド横幅
         /// </summary>
-        public int YtGridWidth
+        public double YtGridWidth
         {
             get => _YtGridWidth;
             set => SetProperty(ref _YtGridWidth, value); 

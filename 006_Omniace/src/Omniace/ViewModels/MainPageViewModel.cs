@@ -654,7 +654,7 @@ namespace Omniace.ViewModels
         /// <summary>
         /// YTチャート横幅
         /// </summary>
-        int _YtGridWidth;
+        double _YtGridWidth;
 
         /// <summary>
         /// YT-SubPanel 開閉ボタン表示状態
