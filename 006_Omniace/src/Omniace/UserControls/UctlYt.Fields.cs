@@ -11,16 +11,6 @@ namespace Omniace.UserControls
     /// </summary>
     public sealed partial class UctlYt : UserControl
     {
-        // The x:Bind connector that GetBindingConnector makes (UctlYt_obj1_Bindings, in .21 and UctlYt.cs).
-        private interface IUctlYt_Bindings
-        {
-            void Initialize();
-            void Update();
-            void StopTracking();
-            void DisconnectUnloadedObject(int connectionId);
-        }
-        private IUctlYt_Bindings Bindings;
-
         // Pages of the side-menu pivots by index: UctlSideMenuTrg.xaml (memory block, stop, start,
         // memory trigger) and UctlSideMenuTools.xaml (PDF, CSV, statistics, jump, search).
         private enum TriggerModeEnum { Stop = 1, Start = 2, Memory = 3 }
