@@ -428,6 +428,10 @@ namespace Omniace.ViewModels
             // parameter update refresh the screen twice.
             ViewModel.MainControl.RA3100.RA3100RecordParameter.ParameterUpdateEvent +=
                 RA3100RecordParameter_ParameterUpdateEvent;
+            // .8's handlers: the main view model's pivot/visibility/thumbnail changes, and this view model's own
+            // sheet-number/memory-size changes (sent by .9's S04/S02 senders).
+            ViewModel.PropertyChanged += OnSettingKirokuPropertyChangedAsync;
+            PropertyChanged += (sender, e) => OnSettingKirokuPropertyChangedAsync(e);
 
             // UpdateView already runs nearly every step listed after it, so those steps run twice
             // at startup. Each one only copies device values into properties, so running them

@@ -260,6 +260,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetKirokuTime();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -268,6 +269,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetKirokuTime();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -276,6 +278,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetKirokuTime();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -284,6 +287,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetKirokuTime();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -292,6 +296,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetKirokuTime();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -300,6 +305,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                UpdateViewIntervalTerm();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -308,6 +314,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                UpdateViewIntervalTerm();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -316,6 +323,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                UpdateViewIntervalTerm();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -324,6 +332,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                UpdateViewIntervalTerm();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -370,6 +379,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                OnSettingKirokuPropertyItemChanged(SettingType);
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }

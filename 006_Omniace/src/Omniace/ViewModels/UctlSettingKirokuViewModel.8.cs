@@ -60,20 +60,6 @@ namespace Omniace.ViewModels
                         UpdateExtMode();
                     }
                     break;
-                case nameof(ViewModel.RecDataSelectedFolderName):
-                case nameof(ViewModel.GUIDisplayState):
-                    // The return leaves the whole handler, not just the switch. Preset selection
-                    // only happens in local control mode.
-                    if (ViewModel.MainControl.RA3100.RA3100Status.ControlModeStatus != ContorolStatus.LocalMode) return;
-                    // SelectPresetAsync runs on the UI dispatcher because it touches page state.
-                    await Dispatcher.RunTaskAsync(async () =>
-                    {
-                        if (ViewModel.RecDataSelectedFolderName == "PRESET")
-                        {
-                            await SelectPresetAsync(this);
-                        }
-                    });
-                    break;
                 case nameof(ViewModel.ThumbnailSelectScaleIndex):
                     UpdateThumbnail();
                     break;
@@ -105,7 +91,7 @@ namespace Omniace.ViewModels
                     // The UI sheet index is zero-based and the device SheetNumber is one-based.
                     // For example, index 2 matches SheetNumber 3 and sends nothing.
                     if ((int)SettingKirokuPrinterSheetNo != RA3100.RA3100RecordParameter.PrinterRecordParameter.SheetNumber - 1)
-                        await SendCmdPrinterSheetNo();
+                        await SetPrinterSheetNo();
                     break;
                 case "SettingKirokuSsdIsActive":
                     UpdateExtMode();
@@ -115,42 +101,23 @@ namespace Omniace.ViewModels
                     break;
                 case "SettingKirokuMemorySize":
                     if (SettingKirokuMemorySize != RA3100.RA3100RecordParameter.MemRecordParameter.BlockSampleSize)
-                        await SendCmdMemoryBlockSize();
+                        await SetMemorySize();
                     // The record term depends on block size, so it is recomputed even when no
                     // command was sent.
                     UpdateMemoryRecordTerm();
                     break;
-                case "SettingKirokuSamplingCount":
-                    if (SettingKirokuSamplingCount != RA3100.RA3100RecordParameter.RecordSampleCount)
-                        await SendCmdKirokuSamplingCount();
-                    break;
             }
-        }
-
-        async void OnSettingKirokuMemoryBlockNumChanged()
-        {
-            await SendCmdMemoryBlockNum();
-        }
-
-        async void OnSettingKirokuPreTriggerChanged()
-        {
-            await SendCmdPreTrigger();
-        }
-
-        async void OnSettingKirokuCsvOutputRangeChanged()
-        {
-            await SendCmdCsvOutputRange();
         }
 
         async void OnSettingKirokuPropertyItemChanged(string SettingType)
         {
             switch (SettingType)
             {
-                case nameof(ViewModel.PrinterRealTime):
-                    await SendCmdPrinterPrintActive();
+                case "PrinterRealTime":
+                    await SetPrinterRealTime();
                     break;
 
-                case nameof(ViewModel.SSDActive):
+                case "SSDActive":
                     // While the Window record mode is in the preset, SSD cannot be turned off. The
                     // flag is forced back on instead of sending a command.
                     if (ContainsPreset(RecordModeItemEnum.Window, this) && !SettingKirokuSsdIsActive)
@@ -159,38 +126,38 @@ namespace Omniace.ViewModels
                     }
                     else
                     {
-                        await SendCmdSSDActive();
+                        await SetSsdIsActive();
                     }
                     break;
 
-                case nameof(ViewModel.MemoryActive):
+                case "MemoryActive":
                     // Turning memory on restores the endless-mode choice last kept in
                     // RecordDataInfo, before the memory command is sent.
                     if (SettingKirokuMemoryIsActive)
                     {
                         SettingKirokuMemoryIsEndlessMode = RA3100.RecordDataInfo.MemoryIsEndlessModeUI;
                     }
-                    await SendCmdMemoryActive();
+                    await SetMemoryIsActive();
                     break;
 
-                case nameof(ViewModel.MemoryEndlessMode):
+                case "MemoryEndlessMode":
                     // Stores the endless choice so it can be restored when memory is turned on
                     // again. The memory-active command carries the new mode.
                     RA3100.RecordDataInfo.MemoryIsEndlessModeUI = SettingKirokuMemoryIsEndlessMode;
-                    await SendCmdMemoryActive();
+                    await SetMemoryIsActive();
                     break;
 
-                case nameof(ViewModel.CSVOutput):
-                    await SendCmdCsvOutput();
+                case "CSVOutput":
+                    await SetMemoryCsvOutput();
                     break;
 
-                case nameof(ViewModel.KirokuTimeMaxMode):
+                case "KirokuTimeMaxMode":
                     // This call is not awaited, so it may finish after the handler returns.
-                    SendCmdMaxKirokuMode();
+                    SetKirokuTimeIsMaxMode();
                     break;
 
-                case nameof(ViewModel.PrinterActive):
-                    await SendCmdPrinterActive();
+                case "PrinterActive":
+                    await SetPrinterIsActive();
                     break;
             }
         }
