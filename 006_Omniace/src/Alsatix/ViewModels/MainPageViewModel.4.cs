@@ -314,6 +314,8 @@ namespace Omniace.ViewModels
                 // This is set on every call, even when neither the printer nor the storage
                 // recording is active.
                 YTRecordStandbyEvent = true;
+                // The record-close handlers (MainPageViewModel.Events.cs) wait for this.
+                recordPreProcEnd = true;
             }).ConfigureAwait(false);
         }
     }

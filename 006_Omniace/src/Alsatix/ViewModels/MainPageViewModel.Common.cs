@@ -1159,7 +1159,7 @@ namespace Omniace.ViewModels
         }
         public void Crsel1_GotFocus(object sender, Windows.UI.Xaml.RoutedEventArgs e)
         {
-            MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(DivSecSelect_JogdialRotationChanged);
+            MainControl.RA3100.RA3100Event.AddJogdialRotationChanged(Jogdail_RotationChanged);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Omniace.ViewModels
 		{
 			// Removing the jog dial handler when the selector loses focus keeps dial rotation from
 			// reaching it after focus has moved away.
-			MainControl.RA3100.RA3100Event.RemoveJogdialRotationChanged(DivSecSelect_JogdialRotationChanged);
+			MainControl.RA3100.RA3100Event.RemoveJogdialRotationChanged(Jogdail_RotationChanged);
 		}
 
 		private async void DivSecSelect_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)

@@ -409,7 +409,7 @@ namespace Omniace.Models
             if (this.preRecordProhibitedActive != this.gBMRAUIFsParameterSampleData.dVal[Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive])
             {
                 this.preRecordProhibitedActive = this.gBMRAUIFsParameterSampleData.dVal[Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive];
-                UIFParameterChanged(this, EventArgs.Empty);
+                UIFParameterChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 

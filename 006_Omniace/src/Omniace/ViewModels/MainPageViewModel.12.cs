@@ -794,6 +794,8 @@ namespace Omniace.ViewModels
                 MainControl.RA3100.RA3100Status.FreeSpaceOfRecordStorage = cUnknownSpaceValue;
             }
 
+            // SSD/paper remaining and lock indicators, refreshed with the storage figures.
+            UpdateRemainingStatus();
         }
         #endregion
 

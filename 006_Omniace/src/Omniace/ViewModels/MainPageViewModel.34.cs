@@ -153,6 +153,11 @@ namespace Omniace.ViewModels
                 // The printer's record/print/any-speed flags and the record status come from the GBM timer thread; their handlers run on the dispatcher.
                 MainControl.RA3100.RA3100RecordParameter.PrinterRecordParameter.PropertyChanged += async (o, args) => await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () => RecordPropertyChanged(o, args));
                 MainControl.RA3100.RA3100Status.PropertyChanged += async (o, args) => await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () => RecordPropertyChanged_Status(o, args));
+                // The record close: settings and XML header into the record folder, then RecordPostProcessNum.
+                MainControl.RA3100.RA3100Status.RecordClosingEvent += RecordClosingEvent1;
+                MainControl.RA3100.RA3100Status.RecordEndEvent += RecordEndEvent;
+                MainControl.RA3100.RA3100Status.RecordClosingNotRecordEvent += RecordClosingEvent2;
+                MainControl.RA3100.RA3100Status.RecordClosedEvent += RecordClosedEvent;
                 // The parameters are read after the handlers are attached, so changes made during
                 // the read also go through the handlers.
                 UpdateParameterFromGBM();
@@ -165,6 +170,11 @@ namespace Omniace.ViewModels
             MainControl.RA3100.RA3100Event.ExtPrintStop += SetPrintState;
             MainControl.RA3100.RA3100Event.ExtFeedChanged += SetFeedStatus;
             MainControl.RA3100.RA3100Event.OverRangeChanged += SetOverRange;
+            MainControl.RA3100.RA3100Event.PrintKeyOnChanged += RA3100Event_PrintKeyOnChanged;
+            MainControl.RA3100.RA3100Event.PrintKeyOffChanged += (sender, e) => OnPrintKeyReleased();
+            MainControl.RA3100.RA3100RecordParameter.ControlModeChangeEvent += SetControlModeAsync;
+            MainControl.ComRACentral.UIFParameterChanged += ComRACentral_UIFParameterChanged;
+            MainControl.ComRACentral.ModuleParamChanged += ComRACentral_ModuleParamChanged;
             TrigSyncBtnChecked = MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.MonitorTriggerSyncActive;
             ZeroCancel.Initialize(this, MainControl, Dispatcher);
             TEDSReading.Initialize(this, Dispatcher);

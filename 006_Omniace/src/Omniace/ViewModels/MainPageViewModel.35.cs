@@ -230,6 +230,16 @@ namespace Omniace.ViewModels
             }
         }
 
+        // 印刷キーが押された場合: 長押し判定を始める (離されたら OnPrintKeyReleased、時間切れなら長押し)
+        private void RA3100Event_PrintKeyOnChanged(object sender, EventArgs e)
+        {
+            if (PrintStatus != PrintKeyStatusEnum.Waiting) return;
+            PrintStatus = PrintKeyStatusEnum.JudgingLongShortPress;
+            PrintKeyLongClickCheckTimer.Interval = 1000d;
+            PrintKeyLongClickCheckTimer.Elapsed += new System.Timers.ElapsedEventHandler(PrintKeyLongClickCheckTimer_Elapsed);
+            PrintKeyLongClickCheckTimer.Start();
+        }
+
         // 印刷キーが離された場合
         private async void OnPrintKeyReleased()
         {
