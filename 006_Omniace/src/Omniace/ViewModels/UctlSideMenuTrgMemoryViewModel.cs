@@ -360,6 +360,14 @@ namespace Omniace.ViewModels
             Dispatcher = dispatcher;
 
             viewModel.PropertyChanged += ViewModel_PropertyChanged;
+            PropertyChanged += UctlSideMenuTrgMemoryViewModel_PropertyChanged;
+            // The device's memory trigger (mode, and each trigger channel's slot/channel/type/active).
+            MemoryTrigger memoryTrigger = viewModel.MainControl.RA3100.RA3100TriggerParameter.MemoryTrigger;
+            memoryTrigger.PropertyChanged += MemoryTrigger_PropertyChanged;
+            foreach (MemoryTriggerCh trgCh in memoryTrigger.MemoryTriggerChes)
+            {
+                trgCh.PropertyChanged += TrgCh_PropertyChanged;
+            }
         }
 
         /// <summary>

@@ -814,6 +814,25 @@ namespace Omniace.ViewModels
             }
         }
 
+        /// <summary>
+        /// Each threshold box gets its own jog and entry handlers when it loads (as the search panel's boxes do).
+        /// </summary>
+        public void ThresholdTxt_Loaded(object sender, RoutedEventArgs e)
+        {
+            ((UctlInputValueBox)sender).JogdialRotationChangedHandler = new RA3100Event.JogdialRotationChangedHandler(ThresholdTxt_JogdialRotationChanged);
+            ((UctlInputValueBox)sender).InputValuePanelAfterProc = new UctlInputValueBox.InputValuePanelAfterProcHandler(ThresholdTxt_InputValuePanelAfterProc);
+        }
+        public void UpperThresholdTxt_Loaded(object sender, RoutedEventArgs e)
+        {
+            ((UctlInputValueBox)sender).JogdialRotationChangedHandler = new RA3100Event.JogdialRotationChangedHandler(UpperThresholdTxt_JogdialRotationChanged);
+            ((UctlInputValueBox)sender).InputValuePanelAfterProc = new UctlInputValueBox.InputValuePanelAfterProcHandler(UpperThresholdTxt_InputValuePanelAfterProc);
+        }
+        public void LowerThresholdTxt_Loaded(object sender, RoutedEventArgs e)
+        {
+            ((UctlInputValueBox)sender).JogdialRotationChangedHandler = new RA3100Event.JogdialRotationChangedHandler(LowerThresholdTxt_JogdialRotationChanged);
+            ((UctlInputValueBox)sender).InputValuePanelAfterProc = new UctlInputValueBox.InputValuePanelAfterProcHandler(LowerThresholdTxt_InputValuePanelAfterProc);
+        }
+
         private void ThresholdTxt_GotFocus(object sender, RoutedEventArgs e)
         {
             // The single-threshold field edits the lower threshold, so it sets the same flag as

@@ -890,6 +890,25 @@ namespace Omniace.ViewModels
 		}
 
 		/// <summary>
+		/// Each threshold box gets its own jog and entry handlers when it loads (as the search panel's boxes do).
+		/// </summary>
+		public void ThresholdTxt_Loaded(object sender, RoutedEventArgs e)
+		{
+			((UctlInputValueBox)sender).JogdialRotationChangedHandler = new RA3100Event.JogdialRotationChangedHandler(ThresholdTxt_JogdialRotationChanged);
+			((UctlInputValueBox)sender).InputValuePanelAfterProc = new UctlInputValueBox.InputValuePanelAfterProcHandler(ThresholdTxt_InputValuePanelAfterProc);
+		}
+		public void UpperThresholdTxt_Loaded(object sender, RoutedEventArgs e)
+		{
+			((UctlInputValueBox)sender).JogdialRotationChangedHandler = new RA3100Event.JogdialRotationChangedHandler(UpperThresholdTxt_JogdialRotationChanged);
+			((UctlInputValueBox)sender).InputValuePanelAfterProc = new UctlInputValueBox.InputValuePanelAfterProcHandler(UpperThresholdTxt_InputValuePanelAfterProc);
+		}
+		public void LowerThresholdTxt_Loaded(object sender, RoutedEventArgs e)
+		{
+			((UctlInputValueBox)sender).JogdialRotationChangedHandler = new RA3100Event.JogdialRotationChangedHandler(LowerThresholdTxt_JogdialRotationChanged);
+			((UctlInputValueBox)sender).InputValuePanelAfterProc = new UctlInputValueBox.InputValuePanelAfterProcHandler(LowerThresholdTxt_InputValuePanelAfterProc);
+		}
+
+		/// <summary>
 		/// Cycles the clicked bit to its next state and rebuilds both masks from all 8 bits.
 		/// Example: bits 0 and 2 active gives activeInt 1 + 4 = 5. Only the masks that the new
 		/// state touches are filled in. The other field is left empty. A rejected command steps the
