@@ -61,21 +61,6 @@ namespace Omniace.UserControls
             // during initialization can reach the UI thread.
             ViewModel.Dispatcher = Dispatcher;
             ViewModel.Initialize(mainPageViewModel);
-            // The value boxes of the markup, under the connection ids AttachElementHandlers gives
-            // them (its buttons have no element in this markup).
-            AttachElementHandlers(39, TriggerPointCriteriaBox);
-            AttachElementHandlers(44, MemoryBlockNumTextBox);
-            AttachElementHandlers(48, PreTriggerBox);
-            AttachElementHandlers(69, IntervalRecordNumTextBox);
-            AttachElementHandlers(70, IntervalTimeDayBox);
-            AttachElementHandlers(71, IntervalTimeHourBox);
-            AttachElementHandlers(72, IntervalTimeMinuteBox);
-            AttachElementHandlers(73, IntervalTimeSecondBox);
-            AttachElementHandlers(79, TimeDayBox);
-            AttachElementHandlers(80, TimeHourBox);
-            AttachElementHandlers(81, TimeMinuteBox);
-            AttachElementHandlers(82, TimeSecondBox);
-            AttachElementHandlers(83, TimeMillisecondBox);
             // Registers this panel's view model with ComRACentral, after ViewModel.Initialize has
             // run, so the shared object holds a view model that is already set up.
             mainPageViewModel.MainControl.ComRACentral.UctlSettingKirokuViewModel = ViewModel;

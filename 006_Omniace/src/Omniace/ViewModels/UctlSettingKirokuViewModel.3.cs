@@ -222,6 +222,8 @@ namespace Omniace.ViewModels
 
         public void SSDDataTypeButton_Click(object sender, RoutedEventArgs e)
         {
+            // The toggle's Tag names its data type (Normal or PP), which the S03 sender sends.
+            SettingKirokuSsdDataType = (SampleDataType)Enum.Parse(typeof(SampleDataType), (string)((FrameworkElement)sender).Tag);
             OnSampleCorrectionToggleButton_Checked(sender, e);
         }
 
