@@ -222,6 +222,8 @@ namespace Omniace.ViewModels
 
         public void SSDDataTypeButton_Click(object sender, RoutedEventArgs e)
         {
+            // The toggle's Tag names its data type (Normal or PP), which the S03 sender sends.
+            SettingKirokuSsdDataType = (SampleDataType)Enum.Parse(typeof(SampleDataType), (string)((FrameworkElement)sender).Tag);
             OnSampleCorrectionToggleButton_Checked(sender, e);
         }
 
@@ -260,6 +262,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetKirokuTime();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -268,6 +271,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetKirokuTime();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -276,6 +280,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetKirokuTime();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -284,6 +289,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetKirokuTime();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -292,6 +298,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetKirokuTime();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -300,6 +307,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                UpdateViewIntervalTerm();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -308,6 +316,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                UpdateViewIntervalTerm();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -316,6 +325,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                UpdateViewIntervalTerm();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -324,6 +334,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                UpdateViewIntervalTerm();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -370,6 +381,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                OnSettingKirokuPropertyItemChanged(SettingType);
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
