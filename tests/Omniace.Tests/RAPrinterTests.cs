@@ -20,5 +20,21 @@ namespace Omniace.Tests
             Assert.Equal(0, printer.PaperUsedLength);
             Assert.Equal(RAPrinter.PrinterFuncStatus.DeviceFound, printer.Status);
         }
+
+        // A finished record close leaves the printer in DeviceFound (the test print's Closeing and the pen
+        // record's stop wait for it) and takes the next close. 225050 is the close that sends no command.
+        [Fact]
+        public void SetPrintClose_ReturnsToDeviceFoundAndTakesTheNextClose()
+        {
+            var printer = new RAPrinter();
+            for (var i = 0; i < 2; i++)
+            {
+                printer.Status = RAPrinter.PrinterFuncStatus.Recording;
+
+                printer.SetPrintClose(null, 225050);
+
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => printer.Status == RAPrinter.PrinterFuncStatus.DeviceFound, 5000));
+            }
+        }
     }
 }

@@ -833,8 +833,8 @@ namespace Omniace.Models
 
         /// <summary>
         /// Reruns P02, P11, P03, P04 and P06 "1" on a background task. The flag blocks overlapping
-        /// runs and is cleared on every failure. On success it stays set, so later calls return at
-        /// once.
+        /// runs and is cleared on every failure; on success the printer is Recording again and the
+        /// flag is cleared too.
         /// </summary>
         public void ChangePrinterSpeed(DataSpeed dataSpeed)
         {
@@ -926,6 +926,8 @@ namespace Omniace.Models
                     stu_ChangePrintSpeed = false;
                     return;
                 }
+                Status = PrinterFuncStatus.Recording;
+                stu_ChangePrintSpeed = false;
             });
 
             task.ConfigureAwait(false);
@@ -986,8 +988,8 @@ namespace Omniace.Models
             {
                 var option = 0;
                 // At 225050 or more nothing is sent, and the record is left to finish by itself.
-                // Below that, P06 and then P09 are sent with stopMode. The flag stays set after
-                // success, so later close calls return at once.
+                // Below that, P06 and then P09 are sent with stopMode. After either, the printer
+                // is back in DeviceFound and the flag is cleared for the next close.
                 if(225050 <= feedLength)//memo l:3700mm以上なら確定させる(品質結果で決まった仕様)
                 {
                     option = 0; //正常終了
@@ -1023,6 +1025,8 @@ namespace Omniace.Models
                         return;
                     }
                 }
+                Status = PrinterFuncStatus.DeviceFound;
+                stu_SetPrintClose = false;
             });
             task.ConfigureAwait(false);
         }
