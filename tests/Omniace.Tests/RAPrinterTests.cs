@@ -1,3 +1,11 @@
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
 using Omniace.Models;
 using Xunit;
 
@@ -21,8 +29,9 @@ namespace Omniace.Tests
             Assert.Equal(RAPrinter.PrinterFuncStatus.DeviceFound, printer.Status);
         }
 
-        // A finished record close leaves the printer in DeviceFound (the test print's Closeing and the pen
-        // record's stop wait for it) and takes the next close. 225050 is the close that sends no command.
+        // A record close leaves the printer in DeviceFound (the test print's Closeing and the pen record's stop
+        // wait for it) and takes the next close, however StartPrintProcess ends: here, with no printer on the
+        // line, its first reply wait breaks off (off Windows its timeout, a Constant, throws); its finally frees it.
         [Fact]
         public void SetPrintClose_ReturnsToDeviceFoundAndTakesTheNextClose()
         {
@@ -31,9 +40,106 @@ namespace Omniace.Tests
             {
                 printer.Status = RAPrinter.PrinterFuncStatus.Recording;
 
-                printer.SetPrintClose(null, 225050);
+                printer.SetPrintClose(null, 30);
 
                 Assert.True(System.Threading.SpinWait.SpinUntil(() => printer.Status == RAPrinter.PrinterFuncStatus.DeviceFound, 5000));
+            }
+        }
+
+        // The Y-T record start (MainPageViewModel.PrintYTStartReadyMonitor/Saisei): data source, mode, resolution
+        // and speed, start, then Recording, which the chart sending waits for; the start margin reaches the data
+        // port.
+        [Fact]
+        public async Task SetYTScrollPrintReady_SendsThisPrintersStartAndReachesRecording()
+        {
+            using var line = new FakePrinter();
+            var speed = new RAPrinter.DataSpeed { SelectedDataSpeed = RAPrinter.DataSpeedEnum.S0_167Hz };
+
+            await line.Printer.SetYTScrollPrintReady(speed, new AnnotationInfo()).WaitAsync(TimeSpan.FromSeconds(10));
+
+            Assert.Equal(RAPrinter.PrinterFuncStatus.Recording, line.Printer.Status);
+            Assert.Equal(new[] { "P05 0", "P09 1,1,0,0", "P03 3,1", "P06 1" }, line.Commands.ToArray());
+            Assert.Equal(new byte[8 * 216], line.ReadData(8 * 216));
+        }
+
+        // Chart lines queued while Recording (UctlYt's PrintYTChartSendImage2Printer) reach the data port once
+        // each and in order, also when more than one send chunk (1000 lines) is waiting.
+        [Fact]
+        public void SendData_MoreThanOneChunk_ReachesTheDataPortInOrder()
+        {
+            using var line = new FakePrinter();
+            var chart = Enumerable.Range(0, 1200 * 216).Select(i => (byte)(i / 216 % 251)).ToArray();
+
+            line.Printer.SendData(chart, 1200);
+
+            Assert.Equal(chart, line.ReadData(chart.Length));
+        }
+
+        // This printer's two ports on loopback, joined as ConnectPrinter joins them (its retry loop reads
+        // Constant, which cannot be built off Windows); every command is acknowledged, P03 with a transfer rate.
+        private sealed class FakePrinter : IDisposable
+        {
+            public RAPrinter Printer { get; } = new RAPrinter();
+            public ConcurrentQueue<string> Commands { get; } = new ConcurrentQueue<string>();
+            private readonly Socket command, data;
+
+            public FakePrinter()
+            {
+                data = Open("DataPortConnect");
+                command = Open("CommandPortConnect");
+                Printer.Status = RAPrinter.PrinterFuncStatus.DeviceFound;
+                Task.Run(() =>
+                {
+                    var text = new StringBuilder();
+                    var buffer = new byte[256];
+                    int n;
+                    while ((n = Receive(command, buffer)) > 0)
+                    {
+                        text.Append(Encoding.ASCII.GetString(buffer, 0, n));
+                        for (int end; (end = text.ToString().IndexOf("\r\n")) >= 0; text.Remove(0, end + 2))
+                        {
+                            var cmd = text.ToString(0, end);
+                            Commands.Enqueue(cmd);
+                            command.Send(Encoding.ASCII.GetBytes("ACK " + cmd.Substring(0, 3) + (cmd.StartsWith("P03") ? " 1200" : "") + "\r\n"));
+                        }
+                    }
+                });
+            }
+
+            private Socket Open(string connect)
+            {
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                typeof(RAPrinter).GetMethod(connect, BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(Printer, new object[] { "127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port });
+                var socket = listener.AcceptSocket();
+                listener.Stop();
+                return socket;
+            }
+
+            private static int Receive(Socket socket, byte[] buffer)
+            {
+                try { return socket.Receive(buffer); } catch (SocketException) { return 0; } catch (ObjectDisposedException) { return 0; }
+            }
+
+            public byte[] ReadData(int length)
+            {
+                data.ReceiveTimeout = 5000;
+                var got = new byte[length];
+                for (int n = 0; n < length; n += data.Receive(got, n, length - n, SocketFlags.None)) { }
+                return got;
+            }
+
+            public void Dispose()
+            {
+                // The printer's ends close first: a closed far end makes its receive callbacks re-arm on the
+                // stale delimiter without end.
+                foreach (var name in new[] { "commandSocket", "dataSocket" })
+                {
+                    ((Socket)typeof(RAPrinter).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Printer)).Close();
+                }
+                command.Close();
+                data.Close();
             }
         }
     }

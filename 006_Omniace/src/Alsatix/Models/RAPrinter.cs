@@ -67,7 +67,7 @@ namespace Omniace.Models
                                 // from one snapshot.
                                 sheetClone = info.Sheet.Clone();
                             }
-                            await FeedMargin(8);
+                            FeedMarginNoCeck(8);
                             for (int i = 0; i < info.Ordering.Length; i++)
                             {
                                 switch (info.Ordering[i])
@@ -91,7 +91,7 @@ namespace Omniace.Models
                                         }
                                         break;
                                     case AnnotationInfo.AnnotationType.Scale:
-                                        await PrintYAxsisForGraph(sheetClone);
+                                        await PrintYTChart(sheetClone);
                                         break;
                                     default:
                                         break;
@@ -142,7 +142,7 @@ namespace Omniace.Models
 
                     await StartRecord(PrintDataSpeed.SelectedDataSpeed == DataSpeedEnum.Ext);
 
-                    // When a header was printed, FeedMargin(8) already ran before it, so the
+                    // When a header was printed, FeedMarginNoCeck(8) already ran before it, so the
                     // margin is fed here only when no header was printed.
                     if (!strartFeedLength)
                         // Feed margin

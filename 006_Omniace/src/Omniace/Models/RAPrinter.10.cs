@@ -94,6 +94,16 @@ namespace Omniace.Models
             SendApp,    // 画像送信中 (SendPrintImage)
         }
 
+        /// <summary>
+        /// How StartPrintProcess stops the record; the values are SetPrintClose's stopMode 0 and 1
+        /// (500/501 stop as Normal's plain StopRecord, without the speed change).
+        /// </summary>
+        public enum StopMode
+        {
+            Normal = 0, // 印字完了後、自動確定
+            Force = 1,  // FPGAに溜まったプリントを破棄
+        }
+
         private bool seqflg = false;
         /// <summary>
         /// Serializes start and stop sequences; a caller polls every 100 ms while seqflg is set.

@@ -14,7 +14,7 @@ namespace Omniace.Models
 {
     public partial class RAPrinter
     {
-        public async Task StartPrintProcess(StopMode stopMode)
+        public async Task StartPrintProcess(AnnotationInfo info, int feedLength, StopMode stopMode)
         {
             WaitRevCmdCTS = new CancellationTokenSource();
             try
@@ -102,7 +102,7 @@ namespace Omniace.Models
                                         break;
                                     case AnnotationInfo.AnnotationType.Scale:
                                         //スケール印字
-                                        await PrintYAxsisForGraph(sheet);
+                                        await PrintYTChart(sheet);
                                         break;
                                     case AnnotationInfo.AnnotationType.Off:
                                     default:
@@ -117,7 +117,7 @@ namespace Omniace.Models
                         }
 
                         //PRt052用マージン押し出し
-                        await FeedMargin(10*feedLength * 4);
+                        FeedMarginNoCeck(10*feedLength * 4);
                         // Recording is stopped a second time so the header and margin output is
                         // flushed and finished too.
                         await StopRecord();

@@ -194,18 +194,6 @@ namespace Omniace.Models
         }
 
         /// <summary>
-        /// Queues blank lines with no free-space check. Zero or negative counts send nothing.
-        /// </summary>
-        private void FeedMarginNoCeck(int lineCount)
-        {
-            if (lineCount > 0)
-            {
-                byte[] feedData = new byte[216 * lineCount];
-                SendData(feedData, lineCount);
-            }
-        }
-
-        /// <summary>
         /// Queues the command on the thread pool and returns at once, so the await does not wait
         /// for queuing or sending. If an entry with the same code is already pending, that entry is
         /// transmitted again with its stored parameter and the new parameter is dropped. Otherwise
@@ -396,6 +384,128 @@ namespace Omniace.Models
                     await Task.Delay((int)Constant.RAPrintMarginFeedInterval);
                 }
             }
+        }
+
+        /// <summary>
+        /// Starts a YT scroll record with P06 option 0 (without the 16 printed lines). It returns
+        /// at once while any printer error is set or a previous start is still
+        /// flagged; the flag stays set after success.
+        /// </summary>
+        public void SetYTScrollPrintReady(AnnotationInfo info, DataSpeed dataSpeed)
+        {
+            if (CheckError(ResPrinter))
+                return;
+
+            if (stu_SetYTScrollPrintReady)
+                return;
+
+            stu_SetYTScrollPrintReady = true;
+
+            var task = Task.Run(async () =>
+            {
+                var option = 0;
+                await SendCmd(CommandCode.P06, $"{option}");
+                if (is_wait_response_cmd(CommandCode.P06))
+                {
+                    stu_SetYTScrollPrintReady = false;
+                    return;
+                }
+                if (resStatus < 0)
+                {
+                    stu_SetYTScrollPrintReady = false;
+                    return;
+                }
+            });
+
+            task.ConfigureAwait(false);
+        }
+
+        //stopMode(プリント停止モード)
+        //0:印字完了後、自動確定(デフォルト)
+        //1:印字完了後、自動確定（デフォルト）：FPGAに溜まったプリントを破棄
+        //500:アラーム待受状態で停止
+        //501:アラーム待受状態で停止：FPGAに溜まったプリントを破棄
+        public void SetPrintClose(AnnotationInfo info, int feedLength, int stopMode)
+        {
+            if (stu_SetPrintClose || ResetStatus)
+                return;
+
+            stu_SetPrintClose = true;
+            Status = PrinterFuncStatus.RecordClosing;
+            var task = Task.Run(async () =>
+            {
+                var option = 0;
+                // At 225050 or more nothing is sent, and the record is left to finish by itself.
+                // Below that, P06 and then P09 are sent with stopMode. After either, the printer
+                // is back in DeviceFound and the flag is cleared for the next close.
+                if(225050 <= feedLength)//memo l:3700mm以上なら確定させる(品質結果で決まった仕様)
+                {
+                    option = 0; //正常終了
+                }
+                else
+                {
+                    option = stopMode; //強制終了
+                    await SendCmd(CommandCode.P06, $"{option}");
+                    if (is_wait_response_cmd(CommandCode.P06))
+                    {
+                        Status = PrinterFuncStatus.RecordClosingError;
+                        stu_SetPrintClose = false;
+                        return;
+                    }
+                    if (resStatus < 0)
+                    {
+                        Status = PrinterFuncStatus.RecordClosingError;
+                        stu_SetPrintClose = false;
+                        return;
+                    }
+
+                    await SendCmd(CommandCode.P09, $"{option}");
+                    if (is_wait_response_cmd(CommandCode.P09))
+                    {
+                        Status = PrinterFuncStatus.RecordClosingError;
+                        stu_SetPrintClose = false;
+                        return;
+                    }
+                    if (resStatus < 0)
+                    {
+                        Status = PrinterFuncStatus.RecordClosingError;
+                        stu_SetPrintClose = false;
+                        return;
+                    }
+                }
+                Status = PrinterFuncStatus.DeviceFound;
+                stu_SetPrintClose = false;
+            });
+            task.ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Each chunk is copied from the start of sendBuffer. SendDataCount drops by the chunk
+        /// length only after the awaited send finishes, or after it fails and is logged.
+        /// </summary>
+        private async void TcpSendData(int length)
+        {
+            if (length == 0)
+                return;
+
+            lock(sendlock)
+            { 
+                SendDataLength = length;
+            }
+            byte[] local = new byte[length];
+            Array.Copy(sendBuffer, local, length);
+            try
+            {
+                Debug.WriteLine($"send start:"+length);
+                await dataSocket.SendAsync(new ArraySegment<byte>(local, 0, length), SocketFlags.None);
+                Debug.WriteLine($"send end");
+            }
+            catch (Exception e)
+            {
+                UIErrorFile.OutputText(e.ToString());
+            }
+
+            SendDataCount -= (int)length;
         }
     }
 }

@@ -695,8 +695,9 @@ namespace Omniace.Models
         }
 
         /// <summary>
-        /// Drains the buffer under sendlock in chunks of at most 216000 bytes (1000 lines). The
-        /// timer is stopped around each chunk so ticks do not pile up during a send.
+        /// Drains the buffer under sendlock in chunks of at most 216000 bytes (1000 lines), each sent
+        /// from the front and the rest moved up. The timer is stopped around each chunk so ticks do
+        /// not pile up during a send.
         /// </summary>
         private void SendTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
@@ -705,7 +706,7 @@ namespace Omniace.Models
                 while (SendDataCount > 0)
                 {
                     sendTimer.Stop();
-                    TcpSendData(Math.Min(SendDataCount, 216000));
+                    SendCmdExecute(Math.Min(SendDataCount, 216000));
                     sendTimer.Start();
                 }
                 // A forced stop discards whatever is still counted as queued.
@@ -717,35 +718,6 @@ namespace Omniace.Models
             }
         }
 
-
-        /// <summary>
-        /// Each chunk is copied from the start of sendBuffer. SendDataCount drops by the chunk
-        /// length only after the awaited send finishes, or after it fails and is logged.
-        /// </summary>
-        private async void TcpSendData(int length)
-        {
-            if (length == 0)
-                return;
-
-            lock(sendlock)
-            { 
-                SendDataLength = length;
-            }
-            byte[] local = new byte[length];
-            Array.Copy(sendBuffer, local, length);
-            try
-            {
-                Debug.WriteLine($"send start:"+length);
-                await dataSocket.SendAsync(new ArraySegment<byte>(local, 0, length), SocketFlags.None);
-                Debug.WriteLine($"send end");
-            }
-            catch (Exception e)
-            {
-                UIErrorFile.OutputText(e.ToString());
-            }
-
-            SendDataCount -= (int)length;
-        }
 
         public int GetChartSpeed()
         {
@@ -933,40 +905,6 @@ namespace Omniace.Models
             task.ConfigureAwait(false);
         }
 
-        /// <summary>
-        /// Starts a YT scroll record with P06 option 0 (without the 16 printed lines). It returns
-        /// at once while any printer error is set or a previous start is still
-        /// flagged; the flag stays set after success.
-        /// </summary>
-        public void SetYTScrollPrintReady(AnnotationInfo info, DataSpeed dataSpeed)
-        {
-            if (CheckError(ResPrinter))
-                return;
-
-            if (stu_SetYTScrollPrintReady)
-                return;
-
-            stu_SetYTScrollPrintReady = true;
-
-            var task = Task.Run(async () =>
-            {
-                var option = 0;
-                await SendCmd(CommandCode.P06, $"{option}");
-                if (is_wait_response_cmd(CommandCode.P06))
-                {
-                    stu_SetYTScrollPrintReady = false;
-                    return;
-                }
-                if (resStatus < 0)
-                {
-                    stu_SetYTScrollPrintReady = false;
-                    return;
-                }
-            });
-
-            task.ConfigureAwait(false);
-        }
-
         public void SetPrintClose(AnnotationInfo info, int feedLength)
         {
             SetPrintClose(info, feedLength, 0);
@@ -977,6 +915,10 @@ namespace Omniace.Models
         //1:印字完了後、自動確定（デフォルト）：FPGAに溜まったプリントを破棄
         //500:アラーム待受状態で停止
         //501:アラーム待受状態で停止：FPGAに溜まったプリントを破棄
+        /// <summary>
+        /// Closes the record on the thread pool through StartPrintProcess: stop (0 normal, 1 discarding
+        /// the FPGA buffer, others plain), footer annotation, margin feed, then DeviceFound.
+        /// </summary>
         public void SetPrintClose(AnnotationInfo info, int feedLength, int stopMode)
         {
             if (stu_SetPrintClose || ResetStatus)
@@ -984,51 +926,7 @@ namespace Omniace.Models
 
             stu_SetPrintClose = true;
             Status = PrinterFuncStatus.RecordClosing;
-            var task = Task.Run(async () =>
-            {
-                var option = 0;
-                // At 225050 or more nothing is sent, and the record is left to finish by itself.
-                // Below that, P06 and then P09 are sent with stopMode. After either, the printer
-                // is back in DeviceFound and the flag is cleared for the next close.
-                if(225050 <= feedLength)//memo l:3700mm以上なら確定させる(品質結果で決まった仕様)
-                {
-                    option = 0; //正常終了
-                }
-                else
-                {
-                    option = stopMode; //強制終了
-                    await SendCmd(CommandCode.P06, $"{option}");
-                    if (is_wait_response_cmd(CommandCode.P06))
-                    {
-                        Status = PrinterFuncStatus.RecordClosingError;
-                        stu_SetPrintClose = false;
-                        return;
-                    }
-                    if (resStatus < 0)
-                    {
-                        Status = PrinterFuncStatus.RecordClosingError;
-                        stu_SetPrintClose = false;
-                        return;
-                    }
-
-                    await SendCmd(CommandCode.P09, $"{option}");
-                    if (is_wait_response_cmd(CommandCode.P09))
-                    {
-                        Status = PrinterFuncStatus.RecordClosingError;
-                        stu_SetPrintClose = false;
-                        return;
-                    }
-                    if (resStatus < 0)
-                    {
-                        Status = PrinterFuncStatus.RecordClosingError;
-                        stu_SetPrintClose = false;
-                        return;
-                    }
-                }
-                Status = PrinterFuncStatus.DeviceFound;
-                stu_SetPrintClose = false;
-            });
-            task.ConfigureAwait(false);
+            _ = Task.Run(() => StartPrintProcess(info, feedLength, (StopMode)stopMode));
         }
 
         /// <summary>
@@ -1150,6 +1048,18 @@ namespace Omniace.Models
                 return 0;
             }
 
+        }
+
+        /// <summary>
+        /// Queues blank lines with no free-space check. Zero or negative counts send nothing.
+        /// </summary>
+        private void FeedMarginNoCeck(int lineCount)
+        {
+            if (lineCount > 0)
+            {
+                byte[] feedData = new byte[216 * lineCount];
+                SendData(feedData, lineCount);
+            }
         }
     }
 }

@@ -594,7 +594,7 @@ namespace Omniace.ViewModels
                 annotationInfo.Sheet = sheetSetting;
             }
 
-            MainControl.BuiltInPrinter.SetYTScrollPrintReady(annotationInfo, dataSpeed: dataSpeed);
+            MainControl.BuiltInPrinter.SetYTScrollPrintReady(dataSpeed, annotationInfo);
         }
 
         // メインページ終了時（モニタ）にリアルタイム記録設定を送信
@@ -626,7 +626,7 @@ namespace Omniace.ViewModels
         {
             AnnotationInfo annotationInfo = SetHeaderInfoSaisei();
 
-            MainControl.BuiltInPrinter.SetYTScrollPrintReady(annotationInfo, dataSpeed: dataSpeed);
+            MainControl.BuiltInPrinter.SetYTScrollPrintReady(dataSpeed, annotationInfo);
         }
 
         public AnnotationInfo SetHeaderInfoSaisei()
