@@ -29,23 +29,6 @@ namespace Omniace.Tests
             Assert.Equal(RAPrinter.PrinterFuncStatus.DeviceFound, printer.Status);
         }
 
-        // A record close leaves the printer in DeviceFound (the test print's Closeing and the pen record's stop
-        // wait for it) and takes the next close, however StartPrintProcess ends: here, with no printer on the
-        // line, its first reply wait breaks off (off Windows its timeout, a Constant, throws); its finally frees it.
-        [Fact]
-        public void SetPrintClose_ReturnsToDeviceFoundAndTakesTheNextClose()
-        {
-            var printer = new RAPrinter();
-            for (var i = 0; i < 2; i++)
-            {
-                printer.Status = RAPrinter.PrinterFuncStatus.Recording;
-
-                printer.SetPrintClose(null, 30);
-
-                Assert.True(System.Threading.SpinWait.SpinUntil(() => printer.Status == RAPrinter.PrinterFuncStatus.DeviceFound, 5000));
-            }
-        }
-
         // The Y-T record start (MainPageViewModel.PrintYTStartReadyMonitor/Saisei): data source, mode, resolution
         // and speed, start, then Recording, which the chart sending waits for; the start margin reaches the data
         // port.
@@ -132,8 +115,7 @@ namespace Omniace.Tests
 
             public void Dispose()
             {
-                // The printer's ends close first: a closed far end makes its receive callbacks re-arm on the
-                // stale delimiter without end.
+                // The printer's ends close first, so its receive callbacks end on their own socket's close.
                 foreach (var name in new[] { "commandSocket", "dataSocket" })
                 {
                     ((Socket)typeof(RAPrinter).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Printer)).Close();

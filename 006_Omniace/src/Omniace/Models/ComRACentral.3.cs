@@ -49,6 +49,10 @@ namespace Omniace.Models
                 {
                     return;
                 }
+                // 0 bytes: the device closed the link, and reception on this socket ends (re-arming
+                // would complete at once with 0 bytes again, over and over).
+                if (results == 0)
+                    return;
 
                 string strRet = Encoding.ASCII.GetString(RevBuffer);
 

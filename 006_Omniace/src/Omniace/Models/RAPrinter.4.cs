@@ -632,6 +632,9 @@ namespace Omniace.Models
                 // this point.
                 return;
             }
+            // 0 bytes: the printer closed the link, and status updates end here too.
+            if (ret == 0)
+                return;
 
             // The first 21 bytes of each status packet are read at fixed offsets: a signed status
             // code at 0, app buffer free space at 4, interface receive count at 8, a flag byte at

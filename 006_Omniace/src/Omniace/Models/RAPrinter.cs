@@ -178,6 +178,9 @@ namespace Omniace.Models
                 Debug.WriteLine("CommandReceiveCallback() : ", e);
                 return;
             }
+            // 0 bytes: the printer closed the link, and the receive chain ends here too.
+            if (size == 0)
+                return;
             Debug.WriteLine("RecvCommand");
             // The delimiter test reads the whole 1024-byte receive buffer, including bytes left
             // from earlier reads, not just the `size` bytes received now.
