@@ -88,6 +88,9 @@ namespace Omniace.ViewModels
             FTPEnvDataList = new List<FTPClient.FTPItemInfo>();
             FTPCSVDataList = new List<FTPClient.FTPItemInfo>();
             FTPPdfDataList = new List<FTPClient.FTPItemInfo>();
+            // The viewer's connection targets, as the viewer setting file (GUISettingViewer.ini) names them: Target1..5, the selected one by its index.
+            ConnectionTargetList = new ObservableCollection<FTPClient.ViewerConnectParameter>(Enumerable.Range(0, NumberofConnectionTarget).Select(i => new FTPClient.ViewerConnectParameter() { ItemIndex = i, TargetName = $"Target {i + 1}" }));
+            ConnectionTarget = ConnectionTargetList[0];
             PrintErrorDialog = new UctlPrintErrorDialogBox();
             PrintLoopTimer = new Timer();
             ErrorCheckLoopTimer = new Timer();
