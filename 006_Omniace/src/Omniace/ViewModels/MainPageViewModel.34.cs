@@ -73,6 +73,10 @@ namespace Omniace.ViewModels
             SheetSettingReplay = SheetSettingArrayReplay[SelectedSheetNumber];
             // The channel each slot's side-menu page has selected, one entry a slot.
             SideMenuChSelectedChannel = new ObservableCollection<int>(new int[Constant.SlotNum]);
+            // The replay cursor values the Y-T chart writes and the cursor panels read, one text a channel (four a slot).
+            YtCursorA_YTextList = Enumerable.Repeat(string.Empty, 4 * Constant.SlotNum).ToList();
+            YtCursorB_YTextList = Enumerable.Repeat(string.Empty, 4 * Constant.SlotNum).ToList();
+            YtCursorAB_YTextList = Enumerable.Repeat(string.Empty, 4 * Constant.SlotNum).ToList();
             Search = new Search();
             Search.Initialize(this);
             Jump = new Jump();
