@@ -73,6 +73,10 @@ namespace Omniace.ViewModels
             SheetSettingReplay = SheetSettingArrayReplay[SelectedSheetNumber];
             // The channel each slot's side-menu page has selected, one entry a slot.
             SideMenuChSelectedChannel = new ObservableCollection<int>(new int[Constant.SlotNum]);
+            // The replay cursor values the Y-T chart writes and the cursor panels read, one text a channel (four a slot).
+            YtCursorA_YTextList = Enumerable.Repeat(string.Empty, 4 * Constant.SlotNum).ToList();
+            YtCursorB_YTextList = Enumerable.Repeat(string.Empty, 4 * Constant.SlotNum).ToList();
+            YtCursorAB_YTextList = Enumerable.Repeat(string.Empty, 4 * Constant.SlotNum).ToList();
             Search = new Search();
             Search.Initialize(this);
             Jump = new Jump();
@@ -88,6 +92,9 @@ namespace Omniace.ViewModels
             FTPEnvDataList = new List<FTPClient.FTPItemInfo>();
             FTPCSVDataList = new List<FTPClient.FTPItemInfo>();
             FTPPdfDataList = new List<FTPClient.FTPItemInfo>();
+            // The viewer's connection targets, as the viewer setting file (GUISettingViewer.ini) names them: Target1..5, the selected one by its index.
+            ConnectionTargetList = new ObservableCollection<FTPClient.ViewerConnectParameter>(Enumerable.Range(0, NumberofConnectionTarget).Select(i => new FTPClient.ViewerConnectParameter() { ItemIndex = i, TargetName = $"Target {i + 1}" }));
+            ConnectionTarget = ConnectionTargetList[0];
             PrintErrorDialog = new UctlPrintErrorDialogBox();
             PrintLoopTimer = new Timer();
             ErrorCheckLoopTimer = new Timer();
