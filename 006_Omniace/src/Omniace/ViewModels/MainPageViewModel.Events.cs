@@ -84,10 +84,10 @@ namespace Omniace.ViewModels
                         try
                         {
                             //記録設定モードの場合
-                            await SaveGUISettingKiroku(recordFolder, 2);
+                            await SaveGUISettingKiroku(recordFolder, 1);
                             // Runs only if the screen settings saved without throwing; a failure
                             // skips the device settings for this folder.
-                            await XyBase.SaveSettingFile(recordFolder, 2);
+                            await XyBase.SaveSettingFile(recordFolder, 1);
                         }
                         catch (Exception ex)
                         {
