@@ -231,8 +231,10 @@ namespace Omniace.ViewModels
         }
 
         // 印刷キーが押された場合: 長押し判定を始める (離されたら OnPrintKeyReleased、時間切れなら長押し)
+        // スクロール印刷中の押下は PrintBoardGraph がその停止 (PenrecStopType = KEY) として扱う
         private void RA3100Event_PrintKeyOnChanged(object sender, EventArgs e)
         {
+            if (PrintStatus == PrintKeyStatusEnum.YTScrollMonitorPrinting || PrintStatus == PrintKeyStatusEnum.YTScrollCursorPrinting) { _ = PrintBoardGraph(); return; }
             if (PrintStatus != PrintKeyStatusEnum.Waiting) return;
             PrintStatus = PrintKeyStatusEnum.JudgingLongShortPress;
             PrintKeyLongClickCheckTimer.Interval = 1000d;
