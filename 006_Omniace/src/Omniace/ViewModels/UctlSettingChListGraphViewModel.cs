@@ -331,6 +331,7 @@ namespace Omniace.ViewModels
                         e.Row.Cells[i].Background = Constant.DataGridDisableCelColor;
                     }
                 }
+                return;
             }
 
             // Row 0 cell's RowIndex is used as the key into Chs, so Chs must be in the same order
