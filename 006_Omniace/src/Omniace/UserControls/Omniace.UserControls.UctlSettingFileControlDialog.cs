@@ -215,7 +215,7 @@ namespace Omniace.UserControls
                             this.SetOKIsEnabled(true);
                             this.SetCancelIsEnabled(false);
                             this.SetProgressRingIsActive(false);
-                            this.Event.GetEvent<Prism.Events.PubSubEvent>().Publish();
+                            this.Event?.GetEvent<Prism.Events.PubSubEvent>().Publish();
                             break;
 
                         case ControlSequence.ImportInterruptedNotExistData:

@@ -452,12 +452,14 @@ namespace Omniace.UserControls
         }
         /// <summary>
         /// Cancel from the existence prompt ends the waiting job, which sets its interruption step;
-        /// the dialog shows the suspension meanwhile.
+        /// the dialog shows the suspension meanwhile. As with Cancel, the flag also ends the
+        /// record import's folder-count wait, which nothing else ends once both buttons are off.
         /// </summary>
         private void ExistenceCancel_Click(object sender, RoutedEventArgs e)
         {
             ExistenceMode = enExistenceMode.Cancel;
             FileControl.Sequence = (uint)FileControlSequence.enFileControlSequence.SuspendedProcessing;
+            InterruptionFlag = true;
         }
 
         private void SetDialogTitle(string inTitle)
