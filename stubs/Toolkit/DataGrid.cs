@@ -50,14 +50,23 @@ namespace Microsoft.Toolkit.Uwp.UI.Controls
         public DataGridLength Width { get; set; }
     }
 
-    public class DataGridTextColumn : DataGridColumn
+    /// <summary>A column whose cells show the row item's value named by Binding.</summary>
+    public abstract class DataGridBoundColumn : DataGridColumn
+    {
+        public Windows.UI.Xaml.Data.Binding Binding { get; set; }
+    }
+
+    public class DataGridTextColumn : DataGridBoundColumn
     {
         public FontFamily FontFamily { get; set; }
     }
 
-    public class DataGridComboBoxColumn : DataGridColumn
+    public class DataGridComboBoxColumn : DataGridBoundColumn
     {
         public FontFamily FontFamily { get; set; }
+
+        /// <summary>The item member each entry shows.</summary>
+        public string DisplayMemberPath { get; set; }
     }
 
     public class DataGridCheckBoxColumn : DataGridColumn

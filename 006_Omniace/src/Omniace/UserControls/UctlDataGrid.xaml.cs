@@ -156,13 +156,19 @@ namespace Omniace.UserControls
             {
                 case UctlDataGridComboBoxColumn combo:
                     var comboBox = new ComboBox();
+                    if (combo.DisplayMemberPath != null) comboBox.DisplayMemberPath = combo.DisplayMemberPath;
                     comboBox.SetBinding(ItemsControl.ItemsSourceProperty, new Binding { Source = combo, Path = new PropertyPath("ItemsSource") });
-                    if (combo.SelectedItemBinding != null) comboBox.SetBinding(Selector.SelectedItemProperty, combo.SelectedItemBinding);
+                    // The row holds the chosen entry's position (a member named …Index) or its value, which the items
+                    // carry under the same name as the row's member.
+                    if (combo.SelectedItemBinding?.Path.Path.EndsWith("Index") == true) comboBox.SetBinding(Selector.SelectedIndexProperty, combo.SelectedItemBinding);
+                    else if (combo.SelectedItemBinding != null) { comboBox.SelectedValuePath = combo.SelectedItemBinding.Path.Path; comboBox.SetBinding(Selector.SelectedValueProperty, combo.SelectedItemBinding); }
                     comboBox.SelectionChanged += (s, e) => RaiseCellValueChanged(cell, comboBox);
                     element = comboBox;
                     break;
                 case UctlDataGridInputValueBoxColumn valueColumn:
-                    var valueBox = new UctlInputValueBox();
+                    // The column's fixed limits and format, read as the row is built; a per-row binding below overrides them.
+                    var valueBox = new UctlInputValueBox { InputValueMax = valueColumn.InputValueMax, InputValueMin = valueColumn.InputValueMin };
+                    if (valueColumn.Format != null) valueBox.Format = valueColumn.Format;
                     Bind(valueBox, UctlInputValueBox.InputValueTypeProperty, valueColumn.InputValueTypeBinding);
                     Bind(valueBox, UctlInputValueBox.InputValueMaxProperty, valueColumn.InputValueMaxBinding);
                     Bind(valueBox, UctlInputValueBox.InputValueMinProperty, valueColumn.InputValueMinBinding);
@@ -172,6 +178,7 @@ namespace Omniace.UserControls
                     Bind(valueBox, UctlInputValueBox.FormatProperty, valueColumn.FormatBinding);
                     Bind(valueBox, UctlInputValueBox.DecimalPlaceProperty, valueColumn.DecimalPlaceBinding);
                     Bind(valueBox, UctlInputValueBox.SIPrefixesProperty, valueColumn.SIPrefixesBinding);
+                    Bind(valueBox, UctlInputValueBox.InputValueProperty, valueColumn.Binding);
                     valueBox.InputValueChangedFromUI += (s, e) => RaiseCellValueChanged(cell, valueBox);
                     element = valueBox;
                     break;
@@ -220,6 +227,8 @@ namespace Omniace.UserControls
 
         private void RaiseCellValueChanged(UctlDataGridCell cell, FrameworkElement editingElement)
         {
+            // A combo's bound selection lands while its row is built; the handlers read the row from Rows.
+            if (cell.RowIndex >= Rows.Count) return;
             CellValueChanged?.Invoke(this, new UctlDataGridCellEventArgs(cell, editingElement, false));
         }
 
