@@ -267,14 +267,12 @@ namespace RAUpdater
         public int ReadPrtFPGAUpdateStatusCmd(ref tReadPrtFPGAUpdateStatusCmdAck inrefAck)
         {
             string vstrData = SendCmd(PrtConst.PRTCMD_READ_FPGA_UPDATE_STATUS, String.Empty);
-            if (vstrData == null)
-            {
-                return -1;
-            }
-            string[] arrField = vstrData.Split(',');
+            string[] arrField = vstrData == null ? new string[0] : vstrData.Split(',');
             if (arrField.Length != 2 || uint.TryParse(arrField[0], out inrefAck.uiID) == false ||
                 uint.TryParse(arrField[1], out inrefAck.uiStatus) == false)
             {
+                // A failed read reports Error, not the last status, so that a poll ends.
+                inrefAck.uiStatus = (uint)enPrtFPGAUpdateStatus.Error;
                 return -1;
             }
             return 0;

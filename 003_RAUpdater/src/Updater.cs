@@ -46,7 +46,7 @@ namespace RAUpdater
         }
 
         /// <summary>
-        /// Adds the driver package and installs it on matching devices.
+        /// Adds the driver package and installs it on matching devices, if any are present.
         /// </summary>
         public int InstallDriver(string instInfPath)
         {
@@ -54,7 +54,10 @@ namespace RAUpdater
             {
                 return -1;
             }
-            return RunAndWait("pnputil.exe", "/add-driver \"" + instInfPath + "\" /install");
+            int viRet = RunAndWait("pnputil.exe", "/add-driver \"" + instInfPath + "\" /install");
+            // 259 (no more items): the package was added, but no device present takes it now, as
+            // after UninstallDriver has removed the device node.
+            return viRet == -259 ? 0 : viRet;
         }
 
         public bool IsProcess(string instName)

@@ -1,6 +1,7 @@
 // Stand-in for the device's command services: the TCP side shared by RACentral and the printer
 // application. Not the device's code; written from the updater's SocketIF.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -18,6 +19,7 @@ namespace RADevice
     {
         private readonly TcpListener mListener;
         private readonly string mName;
+        private readonly List<TcpClient> mClients = new List<TcpClient>();
 
         protected CommandServer(string name, int port)
         {
@@ -45,6 +47,10 @@ namespace RADevice
                 catch (Exception)
                 {
                     return;
+                }
+                lock (mClients)
+                {
+                    mClients.Add(client);
                 }
                 _ = Serve(client);
             }
@@ -83,9 +89,14 @@ namespace RADevice
             }
         }
 
+        /// <summary>Stops the service: no new connections, and the open ones are closed.</summary>
         public void Dispose()
         {
             mListener.Stop();
+            lock (mClients)
+            {
+                mClients.ForEach(client => client.Close());
+            }
         }
     }
 }

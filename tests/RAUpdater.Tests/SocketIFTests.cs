@@ -133,6 +133,25 @@ namespace RAUpdater.Tests
         }
 
         [Fact]
+        public void PrinterFPGAStatus_ReadsErrorOnceTheServiceStops()
+        {
+            PrinterService printer = new PrinterService(0, new List<KeyValuePair<string, int>> { new KeyValuePair<string, int>("PRT0001", 20) });
+            SocketIF socket = ConnectTo(printer);
+            SocketIF.tDrivePrtFPGAUpdateCmdAck task = new SocketIF.tDrivePrtFPGAUpdateCmdAck(0);
+            SocketIF.tReadPrtFPGAUpdateStatusCmdAck status = new SocketIF.tReadPrtFPGAUpdateStatusCmdAck(0);
+            Assert.Equal(0, socket.OpenPrtCmd(true, "PRT0001"));
+            Assert.Equal(0, socket.PrtFPGAUpdateCmd(MakeFile("Printer.rpd", "image"), ref task));
+            Assert.Equal(0, socket.ReadPrtFPGAUpdateStatusCmd(ref status));
+            Assert.Equal((uint)SocketIF.enPrtFPGAUpdateStatus.Read, status.uiStatus);
+
+            printer.Dispose();
+
+            // MainWindow's poll loop ignores the result and ends on Error.
+            Assert.Equal(-1, socket.ReadPrtFPGAUpdateStatusCmd(ref status));
+            Assert.Equal((uint)SocketIF.enPrtFPGAUpdateStatus.Error, status.uiStatus);
+        }
+
+        [Fact]
         public void NakFailsTheCommand()
         {
             using PrinterService printer = new PrinterService(0, new List<KeyValuePair<string, int>> { new KeyValuePair<string, int>("PRT0001", 20) });
