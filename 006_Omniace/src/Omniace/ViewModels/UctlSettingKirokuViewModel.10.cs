@@ -387,6 +387,45 @@ namespace Omniace.ViewModels
             }
         }
 
+        public async void SetMemoryBlockNum()
+        {
+            // Memory block number goes in the fourth S02 field; the other fields are left empty.
+            var result = await SendCmd(CommandCode.S02, ",,," + SettingKirokuMemoryBlockNum + ",,,,");
+
+            // A non-zero result puts the device's value back on screen (.2's refresher).
+            if (result.Ret != 0)
+            {
+                // Update view
+                UpdateViewMemoryBlockNum();
+            }
+        }
+
+        public async void SetPreTrigger()
+        {
+            // Pre-trigger goes in the sixth S02 field.
+            var result = await SendCmd(CommandCode.S02, ",,,,," + SettingKirokuPreTrigger + ",,");
+
+            // A non-zero result puts the device's value back on screen (.2's refresher).
+            if (result.Ret != 0)
+            {
+                //コンボボックス更新
+                UpdateViewPreTrigger();
+            }
+        }
+
+        public async void SetTriggerPointCriteriaValue()
+        {
+            // Trigger point value goes in the tenth and last S02 field, so no trailing commas
+            // follow it.
+            var result = await SendCmd(CommandCode.S02, ",,,,,,,,," + SettingKirokuTriggerPointCriteriaValue);
+
+            // A non-zero result puts the device's value back on screen (.2's refresher).
+            if (result.Ret != 0)
+            {
+                //コンボボックス更新
+                UpdateViewTriggerPointCriteriaValue();
+            }
+        }
         #endregion
     }
 

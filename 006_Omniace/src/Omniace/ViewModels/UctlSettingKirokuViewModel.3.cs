@@ -351,6 +351,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetMemoryBlockNum();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -359,6 +360,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetPreTrigger();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -367,6 +369,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetTriggerPointCriteriaValue();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
