@@ -343,6 +343,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                await ThinOut2();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }

@@ -7,9 +7,9 @@ namespace Omniace.ViewModels
     public partial class UctlSettingKirokuViewModel
     {
         // Moved unchanged out of UctlSettingKirokuViewModel.8.cs: the preset-folder case (ContorolStatus.LocalMode and
-        // SelectPresetAsync exist nowhere), the sampling-count case and the three parameterless handlers, whose
-        // senders are the other device model's (SendCmdKirokuSamplingCount, SendCmdMemoryBlockNum,
-        // SendCmdPreTrigger, SendCmdCsvOutputRange in .4.Unsubscribed.cs, switching on SystemKind).
+        // SelectPresetAsync exist nowhere) and the three parameterless handlers, whose senders are the other device
+        // model's (SendCmdMemoryBlockNum, SendCmdPreTrigger, SendCmdCsvOutputRange in .4.Unsubscribed.cs, switching
+        // on SystemKind). The sampling-count case is back in .8.cs, sending through .9's ThinOut (S01).
         async void OnSettingKirokuPropertyChangedAsync(object sender, PropertyChangedEventArgs e)
         {
             switch (e.PropertyName)
@@ -27,17 +27,6 @@ namespace Omniace.ViewModels
                             await SelectPresetAsync(this);
                         }
                     });
-                    break;
-            }
-        }
-
-        async void OnSettingKirokuPropertyChangedAsync(PropertyChangedEventArgs e)
-        {
-            switch (e.PropertyName)
-            {
-                case "SettingKirokuSamplingCount":
-                    if (SettingKirokuSamplingCount != RA3100.RA3100RecordParameter.RecordSampleCount)
-                        await SendCmdKirokuSamplingCount();
                     break;
             }
         }

@@ -106,6 +106,10 @@ namespace Omniace.ViewModels
                     // command was sent.
                     UpdateMemoryRecordTerm();
                     break;
+                case "SettingKirokuSamplingCount":
+                    if (SettingKirokuSamplingCount != RA3100.RA3100RecordParameter.RecordSampleCount)
+                        await ThinOut();
+                    break;
             }
         }
 

@@ -92,6 +92,27 @@ namespace Omniace.ViewModels
             if(ret.Ret != CmdResult.Result.NonServer) UpdateViewMemoryCsvOutput();
         }
 
+        private async Task ThinOut()
+        {
+            // The sampling count is sent in the fifth comma-separated field of S01, and all other
+            // fields are left empty. A non-zero Ret is treated as a failure, and the screen is
+            // refreshed to show the device's value again.
+            if ((int) (await SendCmd(CommandCode.S01, $",,,,{(int) SettingKirokuSamplingCount},,,,,,,,")).Ret != 0)
+            {
+                UpdateViewKirokuSamplingCount();
+            }
+        }
+
+        private async Task ThinOut2()
+        {
+            // The interval count goes in the second field of S01, and all other fields are left
+            // empty.
+            if ((int) (await SendCmd(CommandCode.S01, $",{SettingKirokuIntervalNum},,,,,,,,,,,")).Ret != 0)
+            {
+                UpdateViewIntervalNum();
+            }
+        }
+
         async Task SetExtMode()
         {
             Utility.ThinOut(async () => 

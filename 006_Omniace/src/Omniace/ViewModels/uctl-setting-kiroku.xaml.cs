@@ -224,30 +224,9 @@ namespace Omniace.ViewModels
             Utility.ThinOut(new Action(async () => await ThinOut()));
         }
 
-        private async Task ThinOut()
-        {
-            // The sampling count is sent in the fifth comma-separated field of S01, and all other
-            // fields are left empty. A non-zero Ret is treated as a failure, and the screen is
-            // refreshed to show the device's value again.
-            if ((int) (await SendCmd(CommandCode.S01, $",,,,{(int) SettingKirokuSamplingCount},,,,,,,,")).Ret != 0)
-            {
-                UpdateViewKirokuSamplingCount();
-            }
-        }
-
         private async Task KirokuIntervalNumChanged()
         {
             Utility.ThinOut(new Action(async () => await ThinOut2()));
-        }
-
-        private async Task ThinOut2()
-        {
-            // The interval count goes in the second field of S01, and all other fields are left
-            // empty.
-            if ((int) (await SendCmd(CommandCode.S01, $",{SettingKirokuIntervalNum},,,,,,,,,,,")).Ret != 0)
-            {
-                UpdateViewIntervalNum();
-            }
         }
 
         private async void SendData()
