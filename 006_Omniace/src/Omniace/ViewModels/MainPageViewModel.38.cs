@@ -146,7 +146,7 @@ namespace Omniace.ViewModels
             var sendResult = 0;
 
             CmdResult result;
-            // Detail mode asks the recorder unit to run the tool through E33. Other modes send V01
+            // Standalone mode asks the recorder unit to run the tool through E33. Other modes send V01
             // to a local viewer service on the loopback address and retry while it is busy.
             if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
