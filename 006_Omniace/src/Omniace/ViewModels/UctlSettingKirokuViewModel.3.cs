@@ -343,6 +343,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                await ThinOut2();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -351,6 +352,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetMemoryBlockNum();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -359,6 +361,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetPreTrigger();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
@@ -367,6 +370,7 @@ namespace Omniace.ViewModels
         {
             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Replay)
             {
+                SetTriggerPointCriteriaValue();
                 await SaveGUISettingKirokuData(ViewModel.SettingFolder, 1);
             }
         }
