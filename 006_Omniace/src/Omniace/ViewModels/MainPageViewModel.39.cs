@@ -128,6 +128,12 @@ namespace Omniace.ViewModels
                     {
                         RecordDataInfos = infos;
                         RecordDataPageNo = pageNo;
+                        // An open DATA SEL panel gets the new list now; a closed one on its next open.
+                        recordDataSelectUpdated = RecordDataSelectViewModel != null;
+                        if (recordDataSelectUpdated)
+                        {
+                            RecordDataSelectViewModel.RecordDataInfos = infos;
+                        }
                     });
                 }
                 catch (Exception ex)

@@ -1402,7 +1402,7 @@ namespace Omniace.ViewModels
         /// <summary>
         /// 記録フォルダ内の同貭の簡易情報を格納
         /// </summary>
-        ObservableCollection<SimpleRecordDataInfoForList> _RecordDataInfos;
+        ObservableCollection<SimpleRecordDataInfoForList> _RecordDataInfos = new ObservableCollection<SimpleRecordDataInfoForList>();
 
         bool _IsOutputBinaryDataHeaderFile;
         bool _IsOutputBinaryDataHeaderFileSaisei;
