@@ -75,6 +75,8 @@ namespace Omniace.Models
             if (await Task.Run(() => ReadSimpleHeader()))
             {
                 DateTimeForView = DateTimeToString.GetString(DateTime, DateTimeToString.DateTimeStrType.WithDelimiter, DateTimeToString.DisplayUpTo.Seconds);
+                // The list's row is already built and bound to this member when the header is read.
+                RaisePropertyChanged(nameof(DateTimeForView));
             }
         }
 
