@@ -93,14 +93,15 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// Sets the selected folder, and when saiseiFromKirokuFlg is true, checks the replay
-        /// settings against the saved ones (CheckSaiseiDataChangedDialog).
+        /// Loads the selected folder into RA3100ForSaisei with its settings and then sets the name
+        /// (ValidateRecDataSelectedFolderNameAsync), and when saiseiFromKirokuFlg is true, checks
+        /// the replay settings against the saved ones (CheckSaiseiDataChangedDialog).
         /// </summary>
         public async Task SetRecDataSelectedFolderName(string recDataSelectedFolderName, bool saiseiFromKirokuFlg)
         {
-            this.RecDataSelectedFolderName = recDataSelectedFolderName;
+            await ValidateRecDataSelectedFolderNameAsync(saiseiFromKirokuFlg, recDataSelectedFolderName);
 
-            // When the flag is false, only the property is set and no dialog is shown.
+            // When the flag is false, no dialog is shown.
             if (saiseiFromKirokuFlg)
             {
                 await CheckSaiseiDataChangedDialog();
