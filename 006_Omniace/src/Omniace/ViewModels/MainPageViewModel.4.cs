@@ -35,6 +35,13 @@ namespace Omniace.ViewModels
         /// </summary>
         public async Task CheckSaiseiDataChangedDialog()
         {
+            // Compares the record shown now with its saved settings, so with none shown (the
+            // first pick) there is nothing to compare, as in CheckCa05Saisei.
+            if (RecDataSelectedFolderName == null || RecDataSelectedFolderName == "" || !MainControl.RA3100ForSaisei.Loaded)
+            {
+                return;
+            }
+
             bool retFlg = await LoadSaiseiRA3100FromCompAsync();
 
             if (retFlg)
