@@ -54,6 +54,12 @@ namespace Omniace.UserControls
             {
                 return;
             }
+            // The record's conditions come from CulcFromRecordFile; before a record or replay
+            // hands them over there is no data, and the request waits for a later tick.
+            if (rA3100 == null)
+            {
+                return;
+            }
 
             // Captured before any branch so that the Date notation labels for both cursors use the
             // same record start time.
