@@ -35,6 +35,13 @@ namespace Omniace.ViewModels
         /// </summary>
         public async Task CheckSaiseiDataChangedDialog()
         {
+            // Compares the record shown now with its saved settings, so with none shown (the
+            // first pick) there is nothing to compare, as in CheckCa05Saisei.
+            if (RecDataSelectedFolderName == null || RecDataSelectedFolderName == "" || !MainControl.RA3100ForSaisei.Loaded)
+            {
+                return;
+            }
+
             bool retFlg = await LoadSaiseiRA3100FromCompAsync();
 
             if (retFlg)
@@ -93,14 +100,15 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// Sets the selected folder, and when saiseiFromKirokuFlg is true, checks the replay
-        /// settings against the saved ones (CheckSaiseiDataChangedDialog).
+        /// Loads the selected folder into RA3100ForSaisei with its settings and then sets the name
+        /// (ValidateRecDataSelectedFolderNameAsync), and when saiseiFromKirokuFlg is true, checks
+        /// the replay settings against the saved ones (CheckSaiseiDataChangedDialog).
         /// </summary>
         public async Task SetRecDataSelectedFolderName(string recDataSelectedFolderName, bool saiseiFromKirokuFlg)
         {
-            this.RecDataSelectedFolderName = recDataSelectedFolderName;
+            await ValidateRecDataSelectedFolderNameAsync(saiseiFromKirokuFlg, recDataSelectedFolderName);
 
-            // When the flag is false, only the property is set and no dialog is shown.
+            // When the flag is false, no dialog is shown.
             if (saiseiFromKirokuFlg)
             {
                 await CheckSaiseiDataChangedDialog();
