@@ -64,6 +64,21 @@ namespace Omniace.ViewModels
                (ViewModel.PrintStatus == MainPageViewModel.PrintKeyStatusEnum.Idle || ViewModel.PrintStatus == MainPageViewModel.PrintKeyStatusEnum.TestPrinting);
             ViewModel.SettingListBtnEnabled_OperationHistory = !ViewModel.SaiseiBtnChecked;
             ViewModel.SettingListBtnEnabled_VersionManagement = !ViewModel.SaiseiBtnChecked;
+            // Display, other units and file management have no playback rule (their pivot headers
+            // stay enabled too), and every tile of both groups is shown.
+            ViewModel.SettingListBtnEnabled_View = true;
+            ViewModel.SettingListBtnEnabled_OtherUnit = true;
+            ViewModel.SettingListBtnEnabled_FileManagement = true;
+            ViewModel.SettingListView_ThisMachineSetting = true;
+            ViewModel.SettingListViewBtn_Environment = true;
+            ViewModel.SettingListViewBtn_Connection = true;
+            ViewModel.SettingListViewBtn_View = true;
+            ViewModel.SettingListViewBtn_OtherUnit = true;
+            ViewModel.SettingListView_OtherSetting = true;
+            ViewModel.SettingListViewBtn_FileManagement = true;
+            ViewModel.SettingListViewBtn_Maintenance = true;
+            ViewModel.SettingListViewBtn_OperationHistory = true;
+            ViewModel.SettingListViewBtn_VersionManagement = true;
         }
 
 
