@@ -118,8 +118,8 @@ namespace Omniace.UserControls
 		{
 			// Setting the index moves the Pivot through its TwoWay binding, and the resulting
 			// PropertyChanged recolors the headers. The index constants must match the PivotItem
-			// order in the XAML (other units, display, connection, environment), not the button
-			// order.
+			// order in the XAML (environment, connection, display, other units), which the header
+			// buttons follow.
 			MainViewModel.SettingDevicePivotSelectedIndex = Constant.SettingDevicePivotIndex_Environment;
 		}
 

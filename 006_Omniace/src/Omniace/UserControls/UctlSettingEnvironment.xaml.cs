@@ -11,9 +11,10 @@ namespace Omniace.UserControls
   public sealed partial class UctlSettingEnvironment : UserControl
   {
     /// <summary>
-    /// Null until Initialize runs; the date button's text binds through this field.
+    /// The inherited DataContext (the page's view model), already set when the markup's compiled
+    /// bindings first read it; the date button's text binds through it.
     /// </summary>
-    private MainPageViewModel MainViewModel;
+    private MainPageViewModel MainViewModel => DataContext as MainPageViewModel;
     private UctlSettingEnvironmentViewModel ViewModel;
 
     /// <summary>
@@ -33,7 +34,6 @@ namespace Omniace.UserControls
     /// <param name="viewModel"></param>
     public void Initialize(MainPageViewModel viewModel)
     {
-      MainViewModel = viewModel;
       ViewModel.Initialize(viewModel);
     }
   }

@@ -24,7 +24,7 @@ namespace Omniace.ViewModels
         //currentOS setting
         private string _ComputerName;
         public string ComputerName { get => _ComputerName; set => SetProperty(ref _ComputerName, value); }
-        private IReadOnlyCollection<TimeZoneInfo> _TimeZoneInfos = null;
+        private IReadOnlyCollection<TimeZoneInfo> _TimeZoneInfos = TimeZoneInfo.GetSystemTimeZones();
         public IReadOnlyCollection<TimeZoneInfo> TimeZoneInfos { get => _TimeZoneInfos; set => SetProperty(ref _TimeZoneInfos, value); }
         private bool _IsEnabledDaylightSavingTime;
         public bool IsEnabledDaylightSavingTime { get => _IsEnabledDaylightSavingTime; set => SetProperty(ref _IsEnabledDaylightSavingTime, value); }
@@ -103,7 +103,7 @@ namespace Omniace.ViewModels
         /// O04.
         /// </summary>
         private int BrightnessValue;
-        public List<TimeZoneInfo> TimeZoneItems { get; set; } = new List<TimeZoneInfo>();
+        public List<TimeZoneInfo> TimeZoneItems { get; set; } = new List<TimeZoneInfo>(TimeZoneInfo.GetSystemTimeZones());
         public int _BrightnessSelectedIndex;
         public int BrightnessSelectedIndex { get => _BrightnessSelectedIndex; set => SetProperty(ref _BrightnessSelectedIndex, value); }
         public int _TurnOffDisplaySelectedIndex;
@@ -126,6 +126,8 @@ namespace Omniace.ViewModels
         /// </summary>
         public async Task Initialize(MainPageViewModel viewModel)
         {
+            ViewModel = viewModel;
+            ViewModel.PropertyChanged += ViewModel_PropertyChanged;
             //Computer Name
             if ( viewModel.MainControl.RA3100.RA3100Status.ControlModeStatus == RA3100RecordParameter.ControlModeEnum.RandD )
             { 
@@ -147,6 +149,8 @@ namespace Omniace.ViewModels
                     TimeZoneSelectedItem = item;
                 }
             }
+            // Subscribed last, so the device's zone chosen above is not sent back.
+            PropertyChanged += UctlSettingEnvironmentViewModel_PropertyChanged;
         }
 
         private void ViewModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
