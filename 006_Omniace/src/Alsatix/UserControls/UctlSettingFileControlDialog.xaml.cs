@@ -124,12 +124,14 @@ namespace Omniace.UserControls
         #endregion
         case 35:
           // Step 36 closes the dialog and publishes the copy-mode event at once; its handlers
-          // list the copy destination, so it is set first.
+          // list the copy destination as local media, so both are set first.
           MainViewModel.CopyDestination = this.SaveDestination;
+          MainViewModel.MediaSelectType = MainPageViewModel.SelectMediaTypeEnum.LocalDrive;
           this.FileControl.Sequence = 36;
           break;
         //ネットワークコピー
         case 37:
+          MainViewModel.MediaSelectType = MainPageViewModel.SelectMediaTypeEnum.ViewerFTP;
           this.FileControl.Sequence = 38;
           MainViewModel.FTPClient.ConnectParam.ItemIndex = MainViewModel.ConnectionTarget.ItemIndex;
           MainViewModel.FTPClient.ConnectParam.TargetName = MainViewModel.ConnectionTarget.TargetName;

@@ -288,14 +288,18 @@ namespace Omniace.ViewModels
             Comma,
         }
 
-        /// <summary>ファイルのコピー先・一覧元のメディア</summary>
+        /// <summary>
+        /// ファイルのコピー先・一覧元のメディア。Memory, Control, ViewerUsb はほかのファイルが
+        /// ローカルのメディア (USB/SD) を呼ぶ名前なので LocalDrive と同じ値。
+        /// </summary>
         public enum SelectMediaTypeEnum
         {
             LocalDrive,
-            Memory,
-            Control,
-            ViewerUsb,
             ViewerFTP,
+
+            Memory = LocalDrive,
+            Control = LocalDrive,
+            ViewerUsb = LocalDrive,
         }
 
         /// <summary>SSD記録データを開いた画面</summary>
