@@ -39,13 +39,13 @@ namespace Omniace.Models
             TargetExclusion = 5,
         }
 
-        // ComRACentral.MainUnitSendCmdBusyRetry's first result: the unit's port did not open (-1), or
-        // the unit stayed busy through the retries (-2).
+        // ComRACentral.MainUnitSendCmdBusyRetry's first result: -1 when its last attempt threw (the
+        // unit could not be reached), else 0 with the reply: NAK BSY when the unit stayed busy
+        // through the retries, TimeOut when its port did not open or it did not answer.
         public enum ConnectResultEnum
         {
             Success = 0,
             ErrNotConnect = -1,
-            ErrTimeOut = -2,
         }
 
         // 接続情報クラス

@@ -19,8 +19,9 @@ namespace Omniace.UserControls
 	public sealed partial class UctlSettingFileControlDialog : UserControl
 	{
 		/// <summary>
-		/// Asks the unit which item is in use and drops it from itemList. Any exception or bad
-		/// reply yields NGDataNotFound; itemList is changed only on a well-formed reply.
+		/// Asks the unit which item is in use and drops it from itemList. An unreachable unit yields
+		/// ErrNotConnect, a busy one 2, any exception or other bad reply NGDataNotFound; itemList
+		/// is changed only on a well-formed reply.
 		/// </summary>
 		private async Task<int> FTPDelDataTask(string type, List<FTPItemInfo> itemList)
 		{
@@ -40,18 +41,15 @@ namespace Omniace.UserControls
 					(res, cmdRes) = await MainViewModel.MainControl.ComRACentral.MainUnitSendCmdBusyRetry(Constant.RA3100CmdPortNumber, MainViewModel.FTPClient.ConnectParam.IPAddress, CommandCode.I14, param);
 					switch (res)
 					{
-						case (int)ConnectResultEnum.ErrTimeOut:
-							ret = (int)FTPResultEnum.NGDataNotFound;
-							break;
 						case (int)ConnectResultEnum.ErrNotConnect:
-							// Literal 2 is returned for a lost connection, not a named result
-							// value.
-							ret = 2;
+							ret = (int)FTPResultEnum.ErrNotConnect;
 							break;
 						default:
 							if (cmdRes.Ret != (int)CmdResult.Result.ACK)
 							{
-								ret = (int)FTPResultEnum.NGDataNotFound;
+								// Literal 2 (the dialog's busy message) when the unit answered BSY
+								// through all the retries.
+								ret = cmdRes.Ret == CmdResult.Result.NAK && cmdRes.CmdCode == CommandCode.BSY ? 2 : (int)FTPResultEnum.NGDataNotFound;
 							}
 							else
 							{
@@ -158,16 +156,13 @@ namespace Omniace.UserControls
 						cmdRes = Cmdre;
 						switch (res)
 						{
-							case (int)ConnectResultEnum.ErrTimeOut:
-								ret = (int)FTPResultEnum.NGDataNotFound;
-								break;
 							case (int)ConnectResultEnum.ErrNotConnect:
-								ret = 2;
+								ret = (int)FTPResultEnum.ErrNotConnect;
 								break;
 							default:
 								if (cmdRes.Ret != (int)CmdResult.Result.ACK)
 								{
-									ret = (int)FTPResultEnum.NGDataNotFound;
+									ret = cmdRes.Ret == CmdResult.Result.NAK && cmdRes.CmdCode == CommandCode.BSY ? 2 : (int)FTPResultEnum.NGDataNotFound;
 								}
 								else
 								{
@@ -222,11 +217,8 @@ namespace Omniace.UserControls
 						cmdRes = cmdR;
 						switch (res)
 						{
-							case (int)ConnectResultEnum.ErrTimeOut:
-								ret = (int)FTPResultEnum.NGDataNotFound;
-								break;
 							case (int)ConnectResultEnum.ErrNotConnect:
-								ret = 2;
+								ret = (int)FTPResultEnum.ErrNotConnect;
 								break;
 						}
 						// An unlisted connection result falls through to this check with ret still
@@ -235,7 +227,7 @@ namespace Omniace.UserControls
 						{
 							if (cmdRes.Ret != (int)CmdResult.Result.ACK)
 							{
-								ret = (int)FTPResultEnum.NGDataNotFound;
+								ret = cmdRes.Ret == CmdResult.Result.NAK && cmdRes.CmdCode == CommandCode.BSY ? 2 : (int)FTPResultEnum.NGDataNotFound;
 							}
 							else
 							{
@@ -254,16 +246,13 @@ namespace Omniace.UserControls
 										var (r1, cmdr) = await MainViewModel.MainControl.ComRACentral.MainUnitSendCmdBusyRetry(Constant.RA3100CmdPortNumber, MainViewModel.FTPClient.ConnectParam.IPAddress, CommandCode.S56, "1," + wpch.ToString());
 										switch (r1)
 										{
-											case (int)ConnectResultEnum.ErrTimeOut:
-												ret = (int)FTPResultEnum.NGDataNotFound;
-												break;
 											case (int)ConnectResultEnum.ErrNotConnect:
-												ret = 2;
+												ret = (int)FTPResultEnum.ErrNotConnect;
 												break;
 											default:
 												if (cmdr.Ret != (int)CmdResult.Result.ACK)
 												{
-													ret = (int)FTPResultEnum.NGDataNotFound;
+													ret = cmdr.Ret == CmdResult.Result.NAK && cmdr.CmdCode == CommandCode.BSY ? 2 : (int)FTPResultEnum.NGDataNotFound;
 												}
 												break;
 										}
