@@ -53,7 +53,8 @@ namespace Omniace.ViewModels
             ControlMode = viewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode;
 
             // While SaiseiBtnChecked is set, only the control-mode and create-file items are
-            // shown, and the other settings buttons are disabled.
+            // shown, and the environment, connection, maintenance, history and version buttons
+            // are disabled.
             ControlModeVisibility = ViewModel.SaiseiBtnChecked? Visibility.Visible: Visibility.Collapsed;
             CreateSettingFileVisibility = ViewModel.SaiseiBtnChecked ? Visibility.Visible: Visibility.Collapsed;
             
