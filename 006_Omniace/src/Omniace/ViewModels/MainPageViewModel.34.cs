@@ -95,6 +95,26 @@ namespace Omniace.ViewModels
             // The viewer's connection targets, as the viewer setting file (GUISettingViewer.ini) names them: Target1..5, the selected one by its index.
             ConnectionTargetList = new ObservableCollection<FTPClient.ViewerConnectParameter>(Enumerable.Range(0, NumberofConnectionTarget).Select(i => new FTPClient.ViewerConnectParameter() { ItemIndex = i, TargetName = $"Target {i + 1}" }));
             ConnectionTarget = ConnectionTargetList[0];
+            // The first screen: the Y-T chart with only the footer menu and the Ch tab open. A
+            // Visibility starts Visible, so the settings overlay, the dialogs and the other footer
+            // panels (NavigateFooter starts from the menu) are collapsed until they are opened;
+            // the record status shows only while the print loop (standalone) reports one.
+            VisibilitySetting = Visibility.Collapsed;
+            VisibilityXyChSetting = Visibility.Collapsed;
+            VisibilityRecordDataSelect = Visibility.Collapsed;
+            VisibilityThumbnailChSelect = Visibility.Collapsed;
+            VisibilityFotterThumbnail = Visibility.Collapsed;
+            VisibilityFotterCursor = Visibility.Collapsed;
+            VisibilityFotterCustom = Visibility.Collapsed;
+            VisibilityFotterDivSecPnl = Visibility.Collapsed;
+            RecordStatusVisibility = Visibility.Collapsed;
+            // The side-menu tab captions as the record settings' pivot captions: highlighted when selected.
+            color1 = new Windows.UI.Xaml.Media.SolidColorBrush(Constant.HilightTextColor);
+            color2 = new Windows.UI.Xaml.Media.SolidColorBrush(Constant.CommonTextColor);
+            ChTabChengeCh();
+            UpdateSelctedRecordTypeText();
+            // The setter writes the sheet caption (SelectedSheetNumberString).
+            SelectedSheetNumber = 0;
             PrintErrorDialog = new UctlPrintErrorDialogBox();
             PrintLoopTimer = new Timer();
             ErrorCheckLoopTimer = new Timer();
