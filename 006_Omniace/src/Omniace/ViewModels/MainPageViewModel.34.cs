@@ -115,6 +115,8 @@ namespace Omniace.ViewModels
             UpdateSelctedRecordTypeText();
             // The setter writes the sheet caption (SelectedSheetNumberString).
             SelectedSheetNumber = 0;
+            // Y-T is always offered: UpdateXyFftBtnIsEnabled turns X-Y/FFT on and off and falls back to Y-T.
+            YtBtnIsEnabled = true;
             PrintErrorDialog = new UctlPrintErrorDialogBox();
             PrintLoopTimer = new Timer();
             ErrorCheckLoopTimer = new Timer();
@@ -259,7 +261,9 @@ namespace Omniace.ViewModels
                 UpdateParameterFromGBM();
                 UpdateUIFsParameter_Status();
                 // The recorder monitors from here on: the live (measure) button starts checked,
-                // as Viewer starts with the replay button checked.
+                // as Viewer starts with the replay button checked. Monitor stays available, so
+                // R&D mode can return to it from Replay.
+                MeasureBtnIsenable = true;
                 MeasureBtnChecked = true;
             }
 
