@@ -29,6 +29,48 @@ namespace Omniace.ViewModels
     public partial class MainPageViewModel : ViewModelBase
     {
 
+        private async void MainPageViewModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            switch (e.PropertyName)
+            {
+                // The USB and SD counts share one handler because the media indicator depends on
+                // both.
+                case nameof(PortableStorageManager.USBStorageCount):
+                case nameof(PortableStorageManager.SDStorageCount):
+                    await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
+                    {
+                        // メディア
+                        if ((PortableStorageManager.USBStorageCount <= 0) && (PortableStorageManager.SDStorageCount <= 0))
+                        {
+                            RemovableMediaVisibility = Visibility.Collapsed;
+                            RemovableMediaText = string.Empty;
+                        }
+                        else
+                        {
+                            RemovableMediaVisibility = Visibility.Visible;
+                            // Both counts cannot be zero or below here, so no SD media means only
+                            // USB is present, and no USB means only SD.
+                            if (PortableStorageManager.SDStorageCount <= 0)
+                            {
+                                RemovableMediaText = "USB";
+                            }
+                            else if (PortableStorageManager.USBStorageCount <= 0)
+                            {
+                                RemovableMediaText = "SD";
+                            }
+                            else
+                            {
+                                RemovableMediaText = "SD / USB";
+                            }
+                        }
+                    });
+                    break;
+
+                default:
+                    break;
+            }
+        }
+
         // UI_F PlotFieldOfView 情報更新
         private async void RecordPropertyChanged_Status(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {

@@ -33,6 +33,9 @@ namespace Omniace.ViewModels
             CommaFormat.NumberDecimalSeparator = ",";
             CommaFormat.NumberGroupSeparator = ".";
             PortableStorageManager = new PortableStorageManager();
+            // The removable-media indicator follows the USB/SD counts, from none at start.
+            PortableStorageManager.PropertyChanged += MainPageViewModel_PropertyChanged;
+            updateRemovableMediaVisibility();
             CsvFileManage = new CsvFileManage(this);
             PdfFileManage = new PdfFileManage(this);
             CsvOutput = new CsvOutput(this);
