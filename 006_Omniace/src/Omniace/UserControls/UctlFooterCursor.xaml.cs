@@ -23,7 +23,11 @@ namespace Omniace.UserControls
 
         #region フィールド
 
-        public MainPageViewModel ViewModel;
+        /// <summary>
+        /// The page's view model, inherited as DataContext (as UctlFooterMenu), so the x:Bind
+        /// bindings read it when they initialize.
+        /// </summary>
+        public MainPageViewModel ViewModel => DataContext as MainPageViewModel;
         BitmapImage cA = new BitmapImage(new Uri("ms-appx:///image/cursor-a.png"));
         BitmapImage cB = new BitmapImage(new Uri("ms-appx:///image/cursor-b.png"));
         BitmapImage cA_B = new BitmapImage(new Uri("ms-appx:///image/cursor-a-b.png"));
@@ -54,12 +58,9 @@ namespace Omniace.UserControls
         #region メソッド
         /// <summary>
         /// Each call adds another ControlModeChange handler, so call this once per control.
-        /// ViewModel is a plain field without change notification, so set it before the x:Bind
-        /// bindings initialize.
         /// </summary>
         public void Initialize(MainPageViewModel viewModel)
         {
-            ViewModel = viewModel;
             viewModel.MainControl.RA3100.RA3100RecordParameter.ControlModeChangeEvent += ControlModeChange;
             // Sets the starting state, because the event only reports later mode changes. The
             // cursor panel shows only in RandD mode.

@@ -16,7 +16,11 @@ namespace Omniace.UserControls
 {
     public sealed partial class UctlFooterThumbnail : UserControl
     {
-        public MainPageViewModel ViewModel;
+        /// <summary>
+        /// The page's view model, inherited as DataContext (as UctlFooterMenu), so the x:Bind
+        /// bindings read it when they initialize.
+        /// </summary>
+        public MainPageViewModel ViewModel => DataContext as MainPageViewModel;
         private int Mode = 1;
         private double prePositionX;
         private DispatcherTimer updateTimer;
@@ -33,8 +37,6 @@ namespace Omniace.UserControls
         /// <param name="viewModel">MainPageViewModel</param>
         public void Initialize(MainPageViewModel viewModel)
         {
-            this.ViewModel = viewModel;
-
             viewModel.PropertyChanged += ViewModel_PropertyChanged;
 
             // 記録方式を変更する処理を登録
