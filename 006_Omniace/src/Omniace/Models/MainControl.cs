@@ -92,7 +92,7 @@ namespace Omniace.Models
             //RA3100本体との接続
             if (App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
-                // In panel mode a nonzero result ends start-up here, so FinishedInitialization is
+                // In Standalone mode a nonzero result ends start-up here, so FinishedInitialization is
                 // never raised and the printer and ExtControl are not created.
                 if (await ComRACentral.Connect("127.0.0.1",
                     3000,

@@ -202,15 +202,11 @@ namespace Omniace.ViewModels
             FileControlDialogForFileManagement = new UctlSettingFileControlDialog();
             FileControlDialogForFileManagement.Initialize(this);
             // From here the view model follows its own changes (display state, live/replay buttons,
-            // selected record data): the page and its Y-T cursor managers exist, and the replay
-            // button set below for the viewer switches the display through it.
+            // selected record data). The page's controls are not initialized yet (the page does it
+            // on RA3100FinishedInitialization below; Xy.Initialize sets XyBase, and the Y-T cursor
+            // managers come after Yt.Initialize), so the viewer's replay button is set after that
+            // event. The network, timer and version steps below only run in Standalone mode.
             PropertyChanged += _onPropertyChanged;
-            // In Viewer mode the replay button starts checked. The network, timer and version
-            // steps below only run in Normal mode.
-            if (App.UIFMode.Mode == UIFMode.mode.Viewer)
-            {
-                SaiseiBtnChecked = true;
-            }
             UpdateRecordData();
             CsvFileManage.UpdateCsvCount();
             PdfFileManage.UpdatePdfCount();
@@ -288,7 +284,7 @@ namespace Omniace.ViewModels
             Bridge.Initialize(this, Dispatcher);
             PrintErrorDialog.Initialize(this, Dispatcher);
             // The interval is 100 ms in every mode, but the timers only get handlers and start in
-            // Normal mode.
+            // Standalone mode.
             PrintLoopTimer.Interval = 100d;
             ErrorCheckLoopTimer.Interval = 100d;
             if (App.UIFMode.Mode == UIFMode.mode.Standalone)
@@ -404,9 +400,15 @@ namespace Omniace.ViewModels
                 }
             }
 
-            // Subscribers only hear about this after the network setup is done. In Normal mode
+            // Subscribers only hear about this after the network setup is done. In Standalone mode
             // that includes the server command round trips above.
             RA3100FinishedInitialization?.Invoke(this, args);
+            // In Viewer mode the replay button starts checked, now that the page's initializers
+            // have run up to their first await (the replay display reads XyBase).
+            if (App.UIFMode.Mode == UIFMode.mode.Viewer)
+            {
+                SaiseiBtnChecked = true;
+            }
             RaisePropertyChanged("GUIDisplayState");
         }
 

@@ -92,7 +92,7 @@ namespace Omniace.Views
             coreTitleBar.LayoutMetricsChanged += CoreTitleBar_LayoutMetricsChanged;                 
             coreTitleBar.IsVisibleChanged += CoreTitleBar_IsVisibleChanged;
            
-            // In the UIFUnconnected mode the title-bar row is collapsed to zero height and the
+            // In Standalone mode the title-bar row is collapsed to zero height and the
             // menu button is disabled.
             if(App.UIFMode.Mode == UIFMode.mode.Standalone)
             {
