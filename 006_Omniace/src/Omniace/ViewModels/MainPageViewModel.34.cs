@@ -33,6 +33,9 @@ namespace Omniace.ViewModels
             CommaFormat.NumberDecimalSeparator = ",";
             CommaFormat.NumberGroupSeparator = ".";
             PortableStorageManager = new PortableStorageManager();
+            // The removable-media indicator follows the USB/SD counts, from none at start.
+            PortableStorageManager.PropertyChanged += MainPageViewModel_PropertyChanged;
+            updateRemovableMediaVisibility();
             CsvFileManage = new CsvFileManage(this);
             PdfFileManage = new PdfFileManage(this);
             CsvOutput = new CsvOutput(this);
@@ -95,6 +98,28 @@ namespace Omniace.ViewModels
             // The viewer's connection targets, as the viewer setting file (GUISettingViewer.ini) names them: Target1..5, the selected one by its index.
             ConnectionTargetList = new ObservableCollection<FTPClient.ViewerConnectParameter>(Enumerable.Range(0, NumberofConnectionTarget).Select(i => new FTPClient.ViewerConnectParameter() { ItemIndex = i, TargetName = $"Target {i + 1}" }));
             ConnectionTarget = ConnectionTargetList[0];
+            // The first screen: the Y-T chart with only the footer menu and the Ch tab open. A
+            // Visibility starts Visible, so the settings overlay, the dialogs and the other footer
+            // panels (NavigateFooter starts from the menu) are collapsed until they are opened;
+            // the record status shows only while the print loop (standalone) reports one.
+            VisibilitySetting = Visibility.Collapsed;
+            VisibilityXyChSetting = Visibility.Collapsed;
+            VisibilityRecordDataSelect = Visibility.Collapsed;
+            VisibilityThumbnailChSelect = Visibility.Collapsed;
+            VisibilityFotterThumbnail = Visibility.Collapsed;
+            VisibilityFotterCursor = Visibility.Collapsed;
+            VisibilityFotterCustom = Visibility.Collapsed;
+            VisibilityFotterDivSecPnl = Visibility.Collapsed;
+            RecordStatusVisibility = Visibility.Collapsed;
+            // The side-menu tab captions as the record settings' pivot captions: highlighted when selected.
+            color1 = new Windows.UI.Xaml.Media.SolidColorBrush(Constant.HilightTextColor);
+            color2 = new Windows.UI.Xaml.Media.SolidColorBrush(Constant.CommonTextColor);
+            ChTabChengeCh();
+            UpdateSelctedRecordTypeText();
+            // The setter writes the sheet caption (SelectedSheetNumberString).
+            SelectedSheetNumber = 0;
+            // Y-T is always offered: UpdateXyFftBtnIsEnabled turns X-Y/FFT on and off and falls back to Y-T.
+            YtBtnIsEnabled = true;
             PrintErrorDialog = new UctlPrintErrorDialogBox();
             PrintLoopTimer = new Timer();
             ErrorCheckLoopTimer = new Timer();
@@ -177,15 +202,11 @@ namespace Omniace.ViewModels
             FileControlDialogForFileManagement = new UctlSettingFileControlDialog();
             FileControlDialogForFileManagement.Initialize(this);
             // From here the view model follows its own changes (display state, live/replay buttons,
-            // selected record data): the page and its Y-T cursor managers exist, and the replay
-            // button set below for the viewer switches the display through it.
+            // selected record data). The page's controls are not initialized yet (the page does it
+            // on RA3100FinishedInitialization below; Xy.Initialize sets XyBase, and the Y-T cursor
+            // managers come after Yt.Initialize), so the viewer's replay button is set after that
+            // event. The network, timer and version steps below only run in Standalone mode.
             PropertyChanged += _onPropertyChanged;
-            // In Viewer mode the replay button starts checked. The network, timer and version
-            // steps below only run in Normal mode.
-            if (App.UIFMode.Mode == UIFMode.mode.Viewer)
-            {
-                SaiseiBtnChecked = true;
-            }
             UpdateRecordData();
             CsvFileManage.UpdateCsvCount();
             PdfFileManage.UpdatePdfCount();
@@ -239,7 +260,9 @@ namespace Omniace.ViewModels
                 UpdateParameterFromGBM();
                 UpdateUIFsParameter_Status();
                 // The recorder monitors from here on: the live (measure) button starts checked,
-                // as Viewer starts with the replay button checked.
+                // as Viewer starts with the replay button checked. Monitor stays available, so
+                // R&D mode can return to it from Replay.
+                MeasureBtnIsenable = true;
                 MeasureBtnChecked = true;
             }
 
@@ -261,7 +284,7 @@ namespace Omniace.ViewModels
             Bridge.Initialize(this, Dispatcher);
             PrintErrorDialog.Initialize(this, Dispatcher);
             // The interval is 100 ms in every mode, but the timers only get handlers and start in
-            // Normal mode.
+            // Standalone mode.
             PrintLoopTimer.Interval = 100d;
             ErrorCheckLoopTimer.Interval = 100d;
             if (App.UIFMode.Mode == UIFMode.mode.Standalone)
@@ -377,9 +400,15 @@ namespace Omniace.ViewModels
                 }
             }
 
-            // Subscribers only hear about this after the network setup is done. In Normal mode
+            // Subscribers only hear about this after the network setup is done. In Standalone mode
             // that includes the server command round trips above.
             RA3100FinishedInitialization?.Invoke(this, args);
+            // In Viewer mode the replay button starts checked, now that the page's initializers
+            // have run up to their first await (the replay display reads XyBase).
+            if (App.UIFMode.Mode == UIFMode.mode.Viewer)
+            {
+                SaiseiBtnChecked = true;
+            }
             RaisePropertyChanged("GUIDisplayState");
         }
 
