@@ -46,7 +46,8 @@ namespace Omniace.UserControls
             new PropertyMetadata(null, (d, e) => ((UctlDataGrid)d).OnItemsSourceChanged(e.OldValue, e.NewValue)));
         public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
 
-        public static readonly DependencyProperty HeadersVisibilityProperty = DependencyProperty.Register(nameof(HeadersVisibility), typeof(DataGridHeadersVisibility), typeof(UctlDataGrid), new PropertyMetadata(DataGridHeadersVisibility.Column));
+        public static readonly DependencyProperty HeadersVisibilityProperty = DependencyProperty.Register(nameof(HeadersVisibility), typeof(DataGridHeadersVisibility), typeof(UctlDataGrid),
+            new PropertyMetadata(DataGridHeadersVisibility.Column, (d, e) => ((UctlDataGrid)d).Refresh()));
         public DataGridHeadersVisibility HeadersVisibility { get => (DataGridHeadersVisibility)GetValue(HeadersVisibilityProperty); set => SetValue(HeadersVisibilityProperty, value); }
 
         public static readonly DependencyProperty ShowHeadersProperty = DependencyProperty.Register(nameof(ShowHeaders), typeof(bool), typeof(UctlDataGrid), new PropertyMetadata(true));
@@ -123,6 +124,20 @@ namespace Omniace.UserControls
             rowsPanel.Children.Clear();
             Rows.Clear();
             for (int col = 0; col < Columns.Count; col++) Columns[col].ColumnIndex = col;
+            // The header row: each column's Header (a slot list's header-only grid has no items).
+            if (ShowHeaders && HeadersVisibility != DataGridHeadersVisibility.None)
+            {
+                var headerGrid = new Grid();
+                if (!double.IsNaN(GridHeaderHeight)) headerGrid.Height = GridHeaderHeight;
+                for (int col = 0; col < Columns.Count; col++)
+                {
+                    headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                    var header = new TextBlock { Text = (Columns[col] as DataGridColumn)?.Header?.ToString() ?? string.Empty };
+                    Grid.SetColumn(header, col);
+                    headerGrid.Children.Add(header);
+                }
+                rowsPanel.Children.Add(headerGrid);
+            }
             if (!(ItemsSource is IEnumerable items)) return;
             int rowIndex = 0;
             foreach (object item in items)
@@ -206,6 +221,7 @@ namespace Omniace.UserControls
                     break;
                 case UctlDataGridTextBlockColumn textBlockColumn:
                     element = new TextBlock { TextAlignment = textBlockColumn.TextAlignment, TextWrapping = textBlockColumn.TextWrapping };
+                    Bind(element, TextBlock.TextProperty, textBlockColumn.Binding);
                     if (textBlockColumn.Background != null) cell.Background = textBlockColumn.Background;
                     break;
                 default:
