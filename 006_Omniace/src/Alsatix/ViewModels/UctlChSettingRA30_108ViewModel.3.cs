@@ -45,8 +45,9 @@ namespace Omniace.ViewModels
         }
 
         #pragma warning disable CS1998
-        public async void InputRangeDutyRatio_RightTapped(object sender, RoutedEventArgs e)
+        public void InputRangeDutyRatio_RightTapped(object sender, RoutedEventArgs e)
         {
+            Cmd_InputRangeDutyRatio();
         }
         #pragma warning restore CS1998
 
@@ -68,9 +69,9 @@ namespace Omniace.ViewModels
 
         #region Jogdial interaction method
 
-        private async void InputRangeDutyRatio_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        private void InputRangeDutyRatio_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
-            #pragma warning restore CS1998
+            JogDial_InputRangeDutyRatio(e);
         }
         #endregion
 
@@ -98,8 +99,9 @@ namespace Omniace.ViewModels
         }
 
         #pragma warning disable CS1998
-        public async void InputRangePowerFrequency_RightTapped(object sender, RoutedEventArgs e)
+        public void InputRangePowerFrequency_RightTapped(object sender, RoutedEventArgs e)
         {
+            OnClickInputRangeSelectPowerFrequency();
         }
         #pragma warning restore CS1998
 
@@ -117,9 +119,9 @@ namespace Omniace.ViewModels
 
         #region Jogdial interaction method
 
-        private async void InputRangePowerFrequency_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        private void InputRangePowerFrequency_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
-            #pragma warning restore CS1998
+            OnjogChangePowerFrequency(sender, e);
         }
         #endregion
 
@@ -141,8 +143,9 @@ namespace Omniace.ViewModels
         }
 
         #pragma warning disable CS1998
-        public async void InputRangeFrequencyDeviation_RightTapped(object sender, RoutedEventArgs e)
+        public void InputRangeFrequencyDeviation_RightTapped(object sender, RoutedEventArgs e)
         {
+            OnClickInputRangeSelectFrequencyDeviation();
         }
         #pragma warning restore CS1998
 
@@ -178,8 +181,9 @@ namespace Omniace.ViewModels
         }
 
         #pragma warning disable CS1998
-        public async void InputRangePulseIntegration_RightTapped(object sender, RoutedEventArgs e)
+        public void InputRangePulseIntegration_RightTapped(object sender, RoutedEventArgs e)
         {
+            OnClickInputRangeSelectPulseIntegration();
         }
         #pragma warning restore CS1998
 
@@ -197,9 +201,9 @@ namespace Omniace.ViewModels
 
         #region Jogdial interaction method
 
-        private async void InputRangePulseIntegration_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        private void InputRangePulseIntegration_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
-            #pragma warning restore CS1998
+            OnjogChangePulseIntegration(sender, e);
         }
         #endregion
 
@@ -222,8 +226,9 @@ namespace Omniace.ViewModels
         }
 
         #pragma warning disable CS1998
-        public async void InputRangePulseCount_RightTapped(object sender, RoutedEventArgs e)
+        public void InputRangePulseCount_RightTapped(object sender, RoutedEventArgs e)
         {
+            OnClickInputRangeSelectPulseCount();
         }
         #pragma warning restore CS1998
 
@@ -387,8 +392,9 @@ namespace Omniace.ViewModels
         }
 
         #pragma warning disable CS1998
-        public async void PulsePerRevolution_RightTapped(object sender, RoutedEventArgs e)
+        public void PulsePerRevolution_RightTapped(object sender, RoutedEventArgs e)
         {
+            ShowInputValuePanelPulsePerRevolution();
         }
         #pragma warning restore CS1998
 
@@ -425,9 +431,9 @@ namespace Omniace.ViewModels
 
         #region Jogdial interaction method
 
-        private async void PulsePerRevolution_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        private void PulsePerRevolution_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
-        #pragma warning restore CS1998
+            PulsePerRevolution_Decline(e);
         }
         #endregion
 
@@ -459,8 +465,9 @@ namespace Omniace.ViewModels
         }
 
         #pragma warning disable CS1998
-        public async void PolarityPulseWidth_RightTapped(object sender, RoutedEventArgs e)
+        public void PolarityPulseWidth_RightTapped(object sender, RoutedEventArgs e)
         {
+            ShowSelelectItemPanelPolarityPulseWidth();
         }
         #pragma warning restore CS1998
 
@@ -498,9 +505,9 @@ namespace Omniace.ViewModels
 
         #region Jogdial interaction method
 
-        private async void PolarityPulseWidth_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        private void PolarityPulseWidth_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
-            #pragma warning restore CS1998
+            PolarityPulseWidth_Decline(e);
         }
         #endregion
 
@@ -532,8 +539,9 @@ namespace Omniace.ViewModels
         }
 
         #pragma warning disable CS1998
-        public async void PolarityDutyRatio_RightTapped(object sender, RoutedEventArgs e)
+        public void PolarityDutyRatio_RightTapped(object sender, RoutedEventArgs e)
         {
+            ShowSelelectItemPanelPolarityDutyRatio();
         }
         #pragma warning restore CS1998
 
@@ -565,9 +573,9 @@ namespace Omniace.ViewModels
         #region Jogdial interaction method
 
         #pragma warning disable CS1998
-        private async void PolarityDutyRatio_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        private void PolarityDutyRatio_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
-            #pragma warning restore CS1998
+            PolarityDutyRatio_Decline(e);
         }
         #endregion
 
@@ -600,8 +608,9 @@ namespace Omniace.ViewModels
         }
 
         #pragma warning disable CS1998
-        public async void CenterFrequency_RightTapped(object sender, RoutedEventArgs e)
+        public void CenterFrequency_RightTapped(object sender, RoutedEventArgs e)
         {
+            ShowInputValuePanelCenterFrequency();
         }
         #pragma warning restore CS1998
 
@@ -636,9 +645,9 @@ namespace Omniace.ViewModels
         #region Jogdial interaction method
 
         #pragma warning disable CS1998
-        private async void CenterFrequency_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        private void CenterFrequency_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
-            #pragma warning restore CS1998
+            ReceiveJogdialRotationChanged(sender, e);
         }
         #endregion
 

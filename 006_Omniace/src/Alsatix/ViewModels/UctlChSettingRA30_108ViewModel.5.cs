@@ -36,9 +36,9 @@ namespace Omniace.ViewModels
         private async void OnClickInputRangeSelectPowerFrequency()
         {
             //Delete the selection panel in the pulse mode by display mode.
-            if(mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.PowerPulse)
+            if(mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
-                // Panels open only in the power pulse display state; any other state ignores the
+                // Panels open only while settings can be edited (Normal); any other state ignores the
                 // click.
                 return;
             }
@@ -82,7 +82,7 @@ namespace Omniace.ViewModels
         private async void OnClickInputRangeSelectFrequencyDeviation()
         {
             //Delete the selection panel in the pulse mode by display mode.
-            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.PowerPulse)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -91,6 +91,21 @@ namespace Omniace.ViewModels
                 UctlChSettingSelectItem.Result result =
                     await selectionPanel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"),
                     typeof(InputRangeEnum_FrequencyDeviation), (int)InputRangeFrequencyDeviation);
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
+                {
+                    SendCmdInputRangeFrequencyDeviation((InputRangeEnum_FrequencyDeviation)result.SelectIndex);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Send setting of the Frequency deviation input range to RA3100 (the range field, as the channel list sends it)
+        /// </summary>
+        private async void SendCmdInputRangeFrequencyDeviation(InputRangeEnum_FrequencyDeviation inputRange)
+        {
+            if (((ModuleRA30_108Channel)RA3100.Slot[slotNo].Module.Channels[SelectedChNo]).InputRange_FrequencyDeviation != inputRange)
+            {
+                await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,,,,,,");
             }
         }
 
@@ -115,7 +130,7 @@ namespace Omniace.ViewModels
         private async void OnClickInputRangeSelectPulseIntegration()
         {
             //Delete the selection panel in the pulse mode by display mode.
-            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.PowerPulse)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -156,7 +171,7 @@ namespace Omniace.ViewModels
         private async void OnClickInputRangeSelectPulseCount()
         {
             //Delete the selection panel in the pulse mode by display mode.
-            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.PowerPulse)
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
             {
                 return;
             }
@@ -165,6 +180,21 @@ namespace Omniace.ViewModels
                 UctlChSettingSelectItem.Result result =
                     await selectionPanel.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInputRange_"),
                     typeof(InputRangeEnum_PulseCount), (int)InputRangePulseCount);
+                if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
+                {
+                    SendCmdInputRangePulseCount((InputRangeEnum_PulseCount)result.SelectIndex);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Send setting of the Pulse count input range to RA3100 (the range field, as the channel list sends it)
+        /// </summary>
+        private async void SendCmdInputRangePulseCount(InputRangeEnum_PulseCount inputRange)
+        {
+            if (((ModuleRA30_108Channel)RA3100.Slot[slotNo].Module.Channels[SelectedChNo]).InputRange_PulseCount != inputRange)
+            {
+                await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,,,,,,");
             }
         }
 

@@ -1,6 +1,5 @@
-// Left out of the build (see README): input and input-voltage handlers of another design
-// (SCPI command buffering, MainControl.ShowMessageDialog, CustomMessageIcon, UpdatedItemEnum …),
-// moved here unchanged from UctlChSettingRA30_108ViewModel.cs; nothing wires them.
+// The RA30-108 view's input and input-voltage handlers, wired by UctlChSettingRA30_108.xaml; they call this
+// program's senders and panels (the first commit's bodies of another design are in .2.Unsubscribed.cs, see README).
 using Windows.UI.Popups;
 #if WPF
 using System.Windows;

@@ -166,7 +166,7 @@ namespace Omniace.ViewModels
         {
             await this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
             {
-                int polarity = (int)this.PolarityPulseWidth;
+                int polarity = (int)this.PolarityDutyRatio;
                 polarity += e.Delta;
                 if (polarity < 0)
                 {

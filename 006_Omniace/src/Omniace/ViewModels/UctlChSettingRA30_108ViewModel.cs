@@ -45,24 +45,9 @@ namespace Omniace.ViewModels
         /// <summary>
         /// パルス傾斜のRightTappedのコマンド
         /// </summary>
-        public async void SlopePulseCount_RightTapped(object sender, RoutedEventArgs e)
+        public void SlopePulseCount_RightTapped(object sender, RoutedEventArgs e)
         {
-            //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
-            {
-                return;
-            }
-
-            //選択肢パネルからの選択結果を取得
-            var result = await new UctlChSettingSelectItem(mainVM).ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_108Channel.InputEnum), (int)Input);
-            // Only an OK result sends a command, so a cancelled panel leaves Input unchanged. The
-            // list is built from InputEnum with the current Input preselected, so SelectIndex is
-            // cast back to InputEnum.
-            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
-            {
-                //選択項目が変更されていればCIBにコマンド送信
-                SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
-            }
+            ButtonClickAveragesPolarityPulseSelectItem(sender, e);
         }
 
         /// <summary>
@@ -108,43 +93,9 @@ namespace Omniace.ViewModels
         /// <summary>
         /// パルス傾斜で状態が変化した時発生
         /// </summary>
-        private async void SlopePulseCount_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        private void SlopePulseCount_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
-            // The jog dial event may be raised off the UI thread, so the handler moves onto the
-            // dispatcher before it reads Input and sends the command. Because the method is async
-            // void, an exception inside the lambda is not returned to the code that raised the
-            // event.
-            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
-            {
-                //レンジを1つ選択
-                var nowNo = (int)Input + 1;
-                // Input is shifted up by one and a value of 3 or more wraps to 0. After adding
-                // Delta the result is clamped to 0..2, shifted back down, and a negative result
-                // wraps to 2. Worked numbers: Input 0 with Delta +1 gives 1, 2, 2, then 1. Input 2
-                // with Delta -1 gives 3, 0, -1, 0, then -1, which wraps to 2. Input 1 with Delta
-                // +1 gives 2, 3, clamped to 2, then 1, so it stays at 1.
-                if (nowNo >= 3)
-                {
-                    nowNo = 0;    //一番上へ
-                }
-                nowNo += e.Delta;
-                if (nowNo < 0)
-                {
-                    nowNo = 0;
-                }
-                else if (nowNo >= 2)
-                {
-                    nowNo = 2;
-                }
-                nowNo -= 1;
-                if (nowNo < 0)
-                {
-                    nowNo = 2;    //一番下へ
-                }
-
-                //CIBにコマンド送信
-                SendCmdInput((ModuleRA30_108Channel.InputEnum)nowNo);
-            });
+            ReceiveJogdialRotationChanged_M08(sender, e);
         }
 
         /// <summary>
@@ -193,23 +144,9 @@ namespace Omniace.ViewModels
         /// <summary>
         /// パルスインテグレーション時間のRightTappedのコマンド
         /// </summary>
-        public async void SlopePulseIntegration_RightTapped(object sender, RoutedEventArgs e)
+        public void SlopePulseIntegration_RightTapped(object sender, RoutedEventArgs e)
         {
-            //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
-            {
-                return;
-            }
-
-            //選択肢パネルからの選択結果を取得
-            var result = await new UctlChSettingSelectItem(mainVM).ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_108Channel.InputEnum), (int)Input);
-            // Only an OK result sends a command. The panel shows InputEnum values with the current
-            // Input preselected.
-            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
-            {
-                //選択項目が変更されていればCIBにコマンド送信
-                SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
-            }
+            ButtonClickAveragesPolarityIntegrationSelectItem(sender, e);
         }
 
         /// <summary>
@@ -255,38 +192,9 @@ namespace Omniace.ViewModels
         /// <summary>
         /// パルスインテグレーション時間で状態が変化した時発生
         /// </summary>
-        private async void SlopePulseIntegration_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        private void SlopePulseIntegration_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
-            // This uses the same dispatcher step and the same Input stepping as the pulse slope
-            // dial handler. Worked numbers: Input 0 with Delta +1 sends 1.
-            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
-            {
-                //レンジを1つ選択
-                var nowNo = (int)Input + 1;
-                // The wrap, clamp and shift steps run in this order. Input 2 with Delta -1 ends at
-                // 2.
-                if (nowNo >= 3)
-                {
-                    nowNo = 0;    //一番上へ
-                }
-                nowNo += e.Delta;
-                if (nowNo < 0)
-                {
-                    nowNo = 0;
-                }
-                else if (nowNo >= 2)
-                {
-                    nowNo = 2;
-                }
-                nowNo -= 1;
-                if (nowNo < 0)
-                {
-                    nowNo = 2;    //一番下へ
-                }
-
-                //CIBにコマンド送信
-                SendCmdInput((ModuleRA30_108Channel.InputEnum)nowNo);
-            });
+            ReceiveJogdialRotationChanged_M09(sender, e);
         }
 
         #endregion パルスインテグレーション時間コマンド
@@ -328,23 +236,9 @@ namespace Omniace.ViewModels
         /// <summary>
         /// オートリセットのRightTappedのコマンド
         /// </summary>
-        public async void AutoReset_RightTapped(object sender, RoutedEventArgs e)
+        public void AutoReset_RightTapped(object sender, RoutedEventArgs e)
         {
-            //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
-            {
-                return;
-            }
-
-            //選択肢パネルからの選択結果を取得
-            var result = await new UctlChSettingSelectItem(mainVM).ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_108Channel.InputEnum), (int)Input);
-            // The auto-reset panel lists InputEnum values and sends the choice through
-            // SendCmdInput. A result other than OK sends nothing.
-            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
-            {
-                //選択項目が変更されていればCIBにコマンド送信
-                SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
-            }
+            ButtonClickAveragesAutoResetSelectItem(sender, e);
         }
 
         /// <summary>
@@ -390,37 +284,9 @@ namespace Omniace.ViewModels
         /// <summary>
         /// オートリセットで状態が変化した時発生
         /// </summary>
-        private async void AutoReset_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        private void AutoReset_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
-            // The auto-reset dial also steps Input, not an auto-reset value. It shares the 0..2
-            // arithmetic with the other dial handlers.
-            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
-            {
-                //レンジを1つ選択
-                var nowNo = (int)Input + 1;
-                // Input 1 with Delta +1 clamps at 2 and then drops to 1, so Input stays at 1.
-                if (nowNo >= 3)
-                {
-                    nowNo = 0;    //一番上へ
-                }
-                nowNo += e.Delta;
-                if (nowNo < 0)
-                {
-                    nowNo = 0;
-                }
-                else if (nowNo >= 2)
-                {
-                    nowNo = 2;
-                }
-                nowNo -= 1;
-                if (nowNo < 0)
-                {
-                    nowNo = 2;    //一番下へ
-                }
-
-                //CIBにコマンド送信
-                SendCmdInput((ModuleRA30_108Channel.InputEnum)nowNo);
-            });
+            ReceiveJogdialRotationChanged_AutoReset(sender, e);
         }
 
         #endregion インテグレーション時間リセットコマンド
@@ -485,23 +351,9 @@ namespace Omniace.ViewModels
         /// <summary>
         /// ゲートタイムのRightTappedのコマンド
         /// </summary>
-        public async void GateTime_RightTapped(object sender, RoutedEventArgs e)
+        public void GateTime_RightTapped(object sender, RoutedEventArgs e)
         {
-            //操作禁止状態なら抜ける
-            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Normal)
-            {
-                return;
-            }
-
-            //選択肢パネルからの選択結果を取得
-            var result = await new UctlChSettingSelectItem(mainVM).ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("ModuleInput_"), typeof(ModuleRA30_108Channel.InputEnum), (int)Input);
-            // The gate-time panel also lists InputEnum values and sends the choice through
-            // SendCmdInput. A result other than OK sends nothing.
-            if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
-            {
-                //選択項目が変更されていればCIBにコマンド送信
-                SendCmdInput((ModuleRA30_108Channel.InputEnum)result.SelectIndex);
-            }
+            ChangeGT();
         }
 
         /// <summary>
@@ -547,37 +399,9 @@ namespace Omniace.ViewModels
         /// <summary>
         /// ゲートタイムで状態が変化した時発生
         /// </summary>
-        private async void GateTime_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
+        private void GateTime_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
-            // The gate-time dial also steps Input with the same 0..2 arithmetic and sends the
-            // result through SendCmdInput.
-            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
-            {
-                //レンジを1つ選択
-                var nowNo = (int)Input + 1;
-                // Input 0 with Delta +1 sends 1. Input 2 with Delta -1 sends 2.
-                if (nowNo >= 3)
-                {
-                    nowNo = 0;    //一番上へ
-                }
-                nowNo += e.Delta;
-                if (nowNo < 0)
-                {
-                    nowNo = 0;
-                }
-                else if (nowNo >= 2)
-                {
-                    nowNo = 2;
-                }
-                nowNo -= 1;
-                if (nowNo < 0)
-                {
-                    nowNo = 2;    //一番下へ
-                }
-
-                //CIBにコマンド送信
-                SendCmdInput((ModuleRA30_108Channel.InputEnum)nowNo);
-            });
+            MovingUpByJogdial(e);
         }
 
         #endregion ゲートタイムコマンド
