@@ -1,10 +1,17 @@
 // Stand-in for the Windows Community Toolkit's DataGrid (Microsoft.Toolkit.Uwp.UI.Controls.DataGrid
-// 6.x): a plain control holding its items, columns and settings; it lays out no rows.
+// 6.x): a plain control holding its items, columns and settings, which lays out a header row and a row of
+// read-only text cells per item (bound columns through their Binding; with AutoGenerateColumns, one column
+// per public property of the items).
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Reflection;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
+using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Media;
 
 namespace Microsoft.Toolkit.Uwp.UI.Controls
@@ -21,10 +28,11 @@ namespace Microsoft.Toolkit.Uwp.UI.Controls
         public DataGridLength(double value) => this.value = value;
     }
 
-    public class DataGrid : Control
+    public class DataGrid : UserControl
     {
         public static readonly DependencyProperty ItemsSourceProperty =
-            DependencyProperty.Register(nameof(ItemsSource), typeof(IEnumerable), typeof(DataGrid), new PropertyMetadata(null));
+            DependencyProperty.Register(nameof(ItemsSource), typeof(IEnumerable), typeof(DataGrid),
+                new PropertyMetadata(null, (d, e) => ((DataGrid)d).OnItemsSourceChanged(e.OldValue, e.NewValue)));
 
         public IEnumerable ItemsSource
         {
@@ -39,6 +47,56 @@ namespace Microsoft.Toolkit.Uwp.UI.Controls
         public bool IsReadOnly { get; set; }
 
         public double RowHeight { get; set; } = double.NaN;
+
+        public DataGrid()
+        {
+            Columns.CollectionChanged += (s, e) => Refresh();
+            // The owners set the columns' Visibility and Header in code before the grid is shown.
+            Loaded += (s, e) => Refresh();
+        }
+
+        private void OnItemsSourceChanged(object oldValue, object newValue)
+        {
+            if (oldValue is INotifyCollectionChanged oldList) oldList.CollectionChanged -= ItemsChanged;
+            if (newValue is INotifyCollectionChanged newList) newList.CollectionChanged += ItemsChanged;
+            Refresh();
+        }
+
+        private void ItemsChanged(object sender, NotifyCollectionChangedEventArgs e) => Refresh();
+
+        /// <summary>Rebuilds the header row and one row per item, with a text cell per visible column.</summary>
+        private void Refresh()
+        {
+            var columns = Columns.Where(column => column.Visibility == Visibility.Visible)
+                .Select(column => (column.Header, (column as DataGridBoundColumn)?.Binding)).ToList();
+            object first = ItemsSource?.Cast<object>().FirstOrDefault();
+            if (AutoGenerateColumns && first != null)
+                columns.AddRange(first.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                    .Select(property => ((object)property.Name, new Binding { Path = new PropertyPath(property.Name) })));
+            var rows = new StackPanel();
+            rows.Children.Add(Row(columns.Select(column => new TextBlock { Text = column.Item1?.ToString() ?? string.Empty })));
+            foreach (object item in ItemsSource ?? new object[0])
+                rows.Children.Add(Row(columns.Select(column =>
+                {
+                    var cell = new TextBlock { DataContext = item };
+                    if (column.Item2 != null) cell.SetBinding(TextBlock.TextProperty, column.Item2);
+                    return cell;
+                })));
+            Content = new ScrollViewer { Content = rows };
+        }
+
+        private Grid Row(IEnumerable<TextBlock> cells)
+        {
+            var row = new Grid();
+            if (!double.IsNaN(RowHeight)) row.Height = RowHeight;
+            foreach (TextBlock cell in cells)
+            {
+                Grid.SetColumn(cell, row.ColumnDefinitions.Count);
+                row.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                row.Children.Add(cell);
+            }
+            return row;
+        }
     }
 
     public abstract class DataGridColumn : DependencyObject
