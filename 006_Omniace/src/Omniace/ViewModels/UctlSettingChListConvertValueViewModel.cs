@@ -476,6 +476,8 @@ namespace Omniace.ViewModels
                             if (item is ComboBox)
                             {
                                 ((ComboBox)item).ItemsSource = UnitItemsList[e.Row.Cells[0].RowIndex];
+                                // The row's unit choice (an index into its unit list).
+                                ((ComboBox)item).SelectedIndex = Chs[e.Row.Cells[0].RowIndex].Unit;
                             }
                         }
                     }
@@ -496,6 +498,12 @@ namespace Omniace.ViewModels
                     // This cast assumes that the editing element of the type column is a ComboBox
                     // with a selected item.
                     await UpdateCell(((UctlDataGrid)sender).Rows[e.Cell.RowIndex], ((ConversionTypeItem)((ComboBox)e.EditingElement).SelectedItem).ConversionType);
+                }
+                // A unit choice goes to the row (ChannelConvertValue.Unit → UnitChanged); showing the row's own choice
+                // in LoadedRow gives the same index and changes nothing.
+                else if (e.Cell.ColumnIndex == (int)ColIndex.Unit && Chs[e.Cell.RowIndex].Unit != ((ComboBox)e.EditingElement).SelectedIndex)
+                {
+                    Chs[e.Cell.RowIndex].Unit = ((ComboBox)e.EditingElement).SelectedIndex;
                 }
             }
         }
