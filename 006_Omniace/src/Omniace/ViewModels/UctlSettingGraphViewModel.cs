@@ -162,6 +162,11 @@ namespace Omniace.ViewModels
 
         public void UctlDataGrid_CellValueChanged(object sender, UctlDataGridCellEventArgs e)
         {
+            // The grid-view choice goes to the row's area (OFF/ON in GridViewItems' order).
+            if (e.Cell.ColumnIndex == (int)ColIndex.GridView)
+            {
+                Parameters.GraphSetting.Areas[e.Cell.RowIndex].GridView = ((ComboBox)e.EditingElement).SelectedIndex == (int)GridViewEnum.ON;
+            }
         }
 
         // 行の読み込み時に各セルの表示を設定
@@ -175,6 +180,10 @@ namespace Omniace.ViewModels
             var rowNumberBox = (UctlInputValueBox)((Panel)e.Row.Cells[(int)ColIndex.RowNumber]).Children[0];
             var gridViewComboBox = (ComboBox)((Panel)e.Row.Cells[(int)ColIndex.GridView]).Children[0];
 
+            // The area's grid-view choice, shown once the combo holds its items.
+            int gridView = area.GridView ? (int)GridViewEnum.ON : (int)GridViewEnum.OFF;
+            gridViewComboBox.ItemsSource = GridViewItems;
+            gridViewComboBox.SelectedIndex = gridView;
             rowNumberBox.Title = area.Name;
             heightBox.Title = area.Name;
             // The handler is added each time a row loads and is never removed here, so a row that
