@@ -105,6 +105,10 @@ namespace Omniace.Modules
         {
             public static class GBMStructure
             {
+                /// <summary>
+                /// Word offsets inside this slot's block, inferred (the first commit holds no layout for this
+                /// module): one word per setting, one after another.
+                /// </summary>
                 public static int Filter { get; private set; } = 0;
                 public static int TRIG_Ext1 { get; private set; } = Filter + 1;
                 public static int TriggerInputOutput { get; private set; } = TRIG_Ext1 + 1;

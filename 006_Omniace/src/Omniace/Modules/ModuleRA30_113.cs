@@ -24,8 +24,8 @@ namespace Omniace.Modules
             public static class GBMStructure
             {
                 /// <summary>
-                /// Word offsets inside this slot's block, grouped by setting with the four channels
-                /// side by side, as in the other analog modules.
+                /// Word offsets inside this slot's block, inferred (the first commit holds no layout for this
+                /// module): grouped by setting with the four channels side by side, as in the other analog modules.
                 /// </summary>
                 public static int ChannelActive { get; private set; }
                 public static int[] InputRange { get; private set; } = new int[4];

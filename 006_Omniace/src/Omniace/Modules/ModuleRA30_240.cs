@@ -30,8 +30,9 @@ namespace Omniace.Modules
             public static class GBMStructure
             {
                 /// <summary>
-                /// Word offsets inside this slot's block: one word of active bits, then each
-                /// setting with the four channels side by side, in the order of the M99 fields.
+                /// Word offsets inside this slot's block, inferred (the first commit holds no layout for this
+                /// module): one word of active bits, then each setting with the four channels side by side, in
+                /// the order of the M99 fields.
                 /// </summary>
                 public static int ChannelActive { get; private set; } = 0;
                 public static int[] WaveType { get; private set; } = { 1, 2, 3, 4 };
