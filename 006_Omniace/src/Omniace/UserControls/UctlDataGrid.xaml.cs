@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.Linq;
 using System.Threading.Tasks;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
@@ -124,8 +125,9 @@ namespace Omniace.UserControls
             rowsPanel.Children.Clear();
             Rows.Clear();
             for (int col = 0; col < Columns.Count; col++) Columns[col].ColumnIndex = col;
-            // The header row: each column's Header (a slot list's header-only grid has no items).
-            if (ShowHeaders && HeadersVisibility != DataGridHeadersVisibility.None)
+            // The header row: each column's Header (a slot list's header-only grid has no items);
+            // lists whose columns name no header draw none.
+            if (ShowHeaders && HeadersVisibility != DataGridHeadersVisibility.None && Columns.Any(c => (c as DataGridColumn)?.Header != null))
             {
                 var headerGrid = new Grid();
                 if (!double.IsNaN(GridHeaderHeight)) headerGrid.Height = GridHeaderHeight;
