@@ -101,8 +101,15 @@ namespace Omniace.ViewModels
             // The first screen: the Y-T chart with only the footer menu and the Ch tab open. A
             // Visibility starts Visible, so the settings overlay, the dialogs and the other footer
             // panels (NavigateFooter starts from the menu) are collapsed until they are opened;
-            // the record status shows only while the print loop (standalone) reports one.
+            // the record status shows only while the print loop (standalone) reports one. The
+            // overlay opens on its list (NavigateNextPage shows only the overlay), so its other
+            // pages start collapsed too.
             VisibilitySetting = Visibility.Collapsed;
+            VisibilitySettingKiroku = Visibility.Collapsed;
+            VisibilitySettingPriset = Visibility.Collapsed;
+            VisibilitySettingPrint = Visibility.Collapsed;
+            VisibilitySettingDevice = Visibility.Collapsed;
+            VisibilitySettingOthers = Visibility.Collapsed;
             VisibilityXyChSetting = Visibility.Collapsed;
             VisibilityRecordDataSelect = Visibility.Collapsed;
             VisibilityThumbnailChSelect = Visibility.Collapsed;
