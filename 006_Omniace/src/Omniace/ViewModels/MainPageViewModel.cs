@@ -1201,7 +1201,9 @@ namespace Omniace.ViewModels
         /// <summary>
         /// メモリトリ全体可視化
         /// </summary>
-        Visibility _TrgMemoryChVisibility;
+        // Starts closed (a Visibility starts Visible): the channel buttons show until one opens its panel
+        // (TrigBtn_Click), and no reader indexes MemoryTriggerChes[MemTrgSelectedCh - 1] with none chosen.
+        Visibility _TrgMemoryChVisibility = Visibility.Collapsed;
 
         /// <summary>
         /// メモリトリボタン 表示状態
