@@ -811,8 +811,8 @@ namespace Omniace.Models
         }
 
         /// <summary>
-        /// Column indexes of the record data list's grid (UctlRecordDataList.xaml: check box, Call, Edit,
-        /// then the data name column, recordDataNameColumn).
+        /// Column indexes of the record data list's grid (UctlRecordDataList.xaml: check box, data name
+        /// (recordDataNameColumn), start time, then the folder path).
         /// </summary>
         public enum SDFileColumns
         {

@@ -175,19 +175,20 @@ namespace Omniace.ViewModels
                 // on black. UnSelect restores the same look for them.
                 if (RecordDataInfos[e.Rows[i].Cells[0].RowIndex].Major != int.Parse(App.UIFSystemVerMajor))
                 {
-                    ((TextBlock)((Panel)e.Rows[i].Cells[0]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
                     ((TextBlock)((Panel)e.Rows[i].Cells[1]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
-                    ((Panel)e.Rows[i].Cells[0]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 0, 0, 0));
+                    ((TextBlock)((Panel)e.Rows[i].Cells[2]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
                     ((Panel)e.Rows[i].Cells[1]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 0, 0, 0));
+                    ((Panel)e.Rows[i].Cells[2]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 0, 0, 0));
                 }
-                // Rows are matched to the selection by the path text in the third cell, not by
-                // index.
-                if (SelectedItem != null && ((TextBlock)((Panel)e.Rows[i].Cells[2]).Children[1]).Text == ((SimpleRecordDataInfoForList)SelectedItem).Path)
+                // Rows are matched to the selection by the path text in the fourth cell, not by
+                // index (the list's cells: check box, name, start time, path; the name and time
+                // cells are the ones coloured).
+                if (SelectedItem != null && ((TextBlock)((Panel)e.Rows[i].Cells[3]).Children[1]).Text == ((SimpleRecordDataInfoForList)SelectedItem).Path)
                 {
-                    ((TextBlock)((Panel)e.Rows[i].Cells[0]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 0, 0, 0));
                     ((TextBlock)((Panel)e.Rows[i].Cells[1]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 0, 0, 0));
-                    ((Panel)e.Rows[i].Cells[0]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
+                    ((TextBlock)((Panel)e.Rows[i].Cells[2]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 0, 0, 0));
                     ((Panel)e.Rows[i].Cells[1]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
+                    ((Panel)e.Rows[i].Cells[2]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
                     isSelected = true;
                 }
             }
@@ -333,14 +334,14 @@ namespace Omniace.ViewModels
                     {
                         // Cell panels are expected to hold the text block at child index 1. Row
                         // cells without it would throw here rather than be skipped.
-                        if (((Panel)row[2]).Children != null
-                            && ((Panel)row[2]).Children[1] != null
-                            && ((TextBlock)((Panel)row[2]).Children[1]).Text == info.Path)
+                        if (((Panel)row[3]).Children != null
+                            && ((Panel)row[3]).Children[1] != null
+                            && ((TextBlock)((Panel)row[3]).Children[1]).Text == info.Path)
                         {
-                            ((TextBlock)((Panel)row[0]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 0, 0, 0));
                             ((TextBlock)((Panel)row[1]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 0, 0, 0));
-                            ((Panel)row[0]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
+                            ((TextBlock)((Panel)row[2]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 0, 0, 0));
                             ((Panel)row[1]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
+                            ((Panel)row[2]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
                             isSelected = true;
                             // Only the first cached row with the matching path is highlighted.
                             break;
@@ -368,26 +369,26 @@ namespace Omniace.ViewModels
                 {
                     foreach (var row in rowCells)
                     {
-                        if (((Panel)row[2]).Children != null
-                            && ((Panel)row[2]).Children[1] != null
-                            && ((TextBlock)((Panel)row[2]).Children[1]).Text == info.Path)
+                        if (((Panel)row[3]).Children != null
+                            && ((Panel)row[3]).Children[1] != null
+                            && ((TextBlock)((Panel)row[3]).Children[1]).Text == info.Path)
                         {
                             // The restored look depends on version. A major mismatch returns to
                             // black, and otherwise the background is given alpha 0, which makes it
                             // fully transparent.
                             if (((SimpleRecordDataInfoForList)SelectedItem).Major != int.Parse(App.UIFSystemVerMajor))
                             {
-                                ((TextBlock)((Panel)row[0]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
                                 ((TextBlock)((Panel)row[1]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
-                                ((Panel)row[0]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 0, 0, 0));
+                                ((TextBlock)((Panel)row[2]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
                                 ((Panel)row[1]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 0, 0, 0));
+                                ((Panel)row[2]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 0, 0, 0));
                             }
                             else
                             {
-                                ((TextBlock)((Panel)row[0]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
                                 ((TextBlock)((Panel)row[1]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
-                                ((Panel)row[0]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(0, 41, 151, 195));
+                                ((TextBlock)((Panel)row[2]).Children[1]).Foreground = new SolidColorBrush(Windows.UI.Color.FromArgb(255, 153, 226, 255));
                                 ((Panel)row[1]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(0, 41, 151, 195));
+                                ((Panel)row[2]).Background = new SolidColorBrush(Windows.UI.Color.FromArgb(0, 41, 151, 195));
                             }
                             isSelected = false;
                             break;
