@@ -13,10 +13,10 @@ namespace Omniace.UserControls
     public sealed partial class UctlSetting : UserControl
     {
         /// <summary>
-        /// x:Bind paths in the XAML resolve through this field; it is set only in Initialize, so
-        /// bindings evaluated before that call see no view model.
+        /// The page's view model, inherited as DataContext (as UctlSettingList), so the x:Bind
+        /// bindings read it when they initialize.
         /// </summary>
-        public MainPageViewModel ViewModel;
+        public MainPageViewModel ViewModel => DataContext as MainPageViewModel;
 
         public UctlSetting()
         {
@@ -25,7 +25,6 @@ namespace Omniace.UserControls
 
         public void Initialize(MainPageViewModel mainPageViewModel)
         {
-            ViewModel = mainPageViewModel;
             // SettingPrint is not initialized here.
             SettingList.Initialize(mainPageViewModel);
             SettingKiroku.Initialize(mainPageViewModel);
