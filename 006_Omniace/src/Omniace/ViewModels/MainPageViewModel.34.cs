@@ -103,6 +103,8 @@ namespace Omniace.ViewModels
             // panels (NavigateFooter starts from the menu) are collapsed until they are opened;
             // the record status shows only while the print loop (standalone) reports one.
             VisibilitySetting = Visibility.Collapsed;
+            // Opened, the overlay shows the settings list alone, as NavigateMainPage leaves it.
+            VisibilitySettingKiroku = VisibilitySettingPriset = VisibilitySettingPrint = VisibilitySettingDevice = VisibilitySettingOthers = Visibility.Collapsed;
             VisibilityXyChSetting = Visibility.Collapsed;
             VisibilityRecordDataSelect = Visibility.Collapsed;
             VisibilityThumbnailChSelect = Visibility.Collapsed;
