@@ -39,9 +39,9 @@ namespace Omniace.Models
             TargetExclusion = 5,
         }
 
-        // ComRACentral.MainUnitSendCmdBusyRetry's first result: -1 when its last attempt threw (the
-        // unit could not be reached), else 0 with the reply: NAK BSY when the unit stayed busy
-        // through the retries, TimeOut when its port did not open or it did not answer.
+        // ComRACentral.MainUnitSendCmdBusyRetry's first result: -1 when its last attempt threw, else
+        // 0 with the reply: NAK BSY when the unit stayed busy through the retries, TimeOut when its
+        // port did not open (an unreachable unit) or it did not answer.
         public enum ConnectResultEnum
         {
             Success = 0,

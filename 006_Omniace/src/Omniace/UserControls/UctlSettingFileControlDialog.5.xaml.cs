@@ -19,9 +19,9 @@ namespace Omniace.UserControls
 	public sealed partial class UctlSettingFileControlDialog : UserControl
 	{
 		/// <summary>
-		/// Asks the unit which item is in use and drops it from itemList. An unreachable unit yields
-		/// ErrNotConnect, a busy one 2, any exception or other bad reply NGDataNotFound; itemList
-		/// is changed only on a well-formed reply.
+		/// Asks the unit which item is in use and drops it from itemList. A failed call (-1) yields
+		/// ErrNotConnect, a busy unit 2, any exception or other bad reply (an unreachable unit's
+		/// TimeOut too) NGDataNotFound; itemList is changed only on a well-formed reply.
 		/// </summary>
 		private async Task<int> FTPDelDataTask(string type, List<FTPItemInfo> itemList)
 		{
