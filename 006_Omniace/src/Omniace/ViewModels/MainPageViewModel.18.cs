@@ -26,8 +26,12 @@ namespace Omniace.ViewModels
             if (RecDataSelectedFolderName != recDataSelectedFolderName && !saiseiFromKirokuFlg)
             {
                 // The old replay thumbnail is released before the record folder name changes, so
-                // it does not keep reading the previous recording.
-                await FooterThumbnailforSaisei.DisposeForReplay();
+                // it does not keep reading the previous recording. The viewer's empty selection at
+                // start comes before the thumbnail is created (MainControl_FinishedInitialization).
+                if (FooterThumbnailforSaisei != null)
+                {
+                    await FooterThumbnailforSaisei.DisposeForReplay();
+                }
 
                 MainControl.RA3100ForSaisei.RecordDataFolderName = recDataSelectedFolderName;
                 await Task.Delay(50);
