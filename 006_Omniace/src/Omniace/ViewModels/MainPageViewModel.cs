@@ -1773,13 +1773,13 @@ namespace Omniace.ViewModels
         public bool folderchanged;
         bool kirokuManageUpdated;
         bool recordDataSelectUpdated;
-        int _RecordDataPageNo;
+        int _RecordDataPageNo = 1;
 
         int _RecordDataPageCount;
 
         int _RecordDataCount;
 
-        /// <summary>記録データ一覧の表示中のページ番号 (0 から)</summary>
+        /// <summary>記録データ一覧の表示中のページ番号 (1 から)</summary>
         public int RecordDataPageNo
         {
             get => _RecordDataPageNo;
