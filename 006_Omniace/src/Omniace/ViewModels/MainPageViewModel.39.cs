@@ -128,7 +128,13 @@ namespace Omniace.ViewModels
                     {
                         RecordDataInfos = infos;
                         RecordDataPageNo = pageNo;
-                        // An open DATA SEL panel gets the new list now; a closed one on its next open.
+                        // An open DATA SEL panel or record-management page gets the new list now;
+                        // a closed one on its next open.
+                        kirokuManageUpdated = kirokuManageViewModel != null;
+                        if (kirokuManageUpdated)
+                        {
+                            kirokuManageViewModel.RecordDataInfos = infos;
+                        }
                         recordDataSelectUpdated = RecordDataSelectViewModel != null;
                         if (recordDataSelectUpdated)
                         {
