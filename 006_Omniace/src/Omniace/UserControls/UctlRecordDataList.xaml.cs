@@ -599,8 +599,9 @@ namespace Omniace.UserControls
 		#region メディアUSBコピー
 		private async Task MediaListDataGrid_AfterLoaded(object sender, UctlDataGridAfterLoadedEventArgs e)
 		{
-			// Each time the media grid finishes loading, the list reload is requested, and it runs
-			// only while the waiting flag is set.
+			// Left unwired, as the CSV and PDF lists leave theirs: the reload sets a new list, whose
+			// loading would raise this again. The list's callers (UctlSettingKirokuManage, NextPage)
+			// reload it once per request.
 			await UpdateMediaList(MainViewModel.CopyDestination, true);
 		}
 		#endregion
