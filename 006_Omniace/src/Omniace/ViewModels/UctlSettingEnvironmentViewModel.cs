@@ -272,7 +272,7 @@ namespace Omniace.ViewModels
 
             UpdateTimeZone();
 
-            SelectedLanguage = ConvertLanguageToItem(ViewModel.MainControl.RA3100.RA3100OSInfo.Language);
+            CurrentLanguage = SelectedLanguage = ConvertLanguageToItem(ViewModel.MainControl.RA3100.RA3100OSInfo.Language);
             // Brightness must be loaded before the display-off timer, because UpdateTurnOffDisplay
             // may send O04 with the cached BrightnessValue.
             UpdateBrightness();
