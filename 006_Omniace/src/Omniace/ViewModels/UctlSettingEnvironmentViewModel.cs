@@ -553,6 +553,7 @@ namespace Omniace.ViewModels
                 }
                 // O04 carries both brightness and the display-off minutes, so each setting sends
                 // the other's cached value with it.
+                this.TurnOffDisplay = turnOffDisplay;
                 var res = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.O04, this.BrightnessValue + "," + turnOffDisplay);
             }
         }
@@ -594,8 +595,8 @@ namespace Omniace.ViewModels
                         BrightnessValue = 100;
                         break;
                 }
-                // TurnOffDisplay holds the minutes last read from the device, not the current list
-                // index.
+                // TurnOffDisplay holds the minutes last read from the device or sent by
+                // SendCmdTurnOffDisplay, not the current list index.
                 var res = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.O04, this.BrightnessValue + "," + this.TurnOffDisplay);
             }
         }
