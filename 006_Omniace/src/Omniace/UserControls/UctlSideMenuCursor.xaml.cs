@@ -18,7 +18,11 @@ namespace Omniace.UserControls
     {
      
         //プロパティ
-        public MainPageViewModel MainViewModel;     //共有
+        /// <summary>
+        /// The page's view model, inherited as DataContext (as UctlSideMenu), so the x:Bind
+        /// bindings read it when they initialize.
+        /// </summary>
+        public MainPageViewModel MainViewModel => DataContext as MainPageViewModel;     //共有
 
         /// <summary>
         /// Created with the control so the XAML bindings always have a target.
@@ -30,14 +34,8 @@ namespace Omniace.UserControls
             this.InitializeComponent();
         }
 
-        /// <summary>
-        /// Call before the control loads: MainViewModel is a plain field without change
-        /// notification, so x:Bind reads it only once, when bindings initialise.
-        /// </summary>
         public void Initialize(MainPageViewModel mainViewModel)
         {            
-            this.MainViewModel = mainViewModel;             //共有
-
             ViewModel.Initialize(mainViewModel, this.Dispatcher);
         }
 
