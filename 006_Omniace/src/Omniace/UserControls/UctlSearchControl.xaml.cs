@@ -17,7 +17,11 @@ namespace Omniace.UserControls
 {
     public sealed partial class UctlSearchControl : UserControl
     {
-        public MainPageViewModel MainViewModel;
+        /// <summary>
+        /// The page's view model, inherited as DataContext (as UctlSideMenu), so the Ch and Scale
+        /// toggles' x:Bind bindings read it when they initialize.
+        /// </summary>
+        public MainPageViewModel MainViewModel => DataContext as MainPageViewModel;
         /// <summary>
         /// Created at declaration so it already exists when InitializeComponent wires the x:Bind
         /// handlers and bindings to it.
@@ -28,13 +32,8 @@ namespace Omniace.UserControls
             this.InitializeComponent();
         }
 
-        /// <summary>
-        /// Call before the control loads: the Ch and Scale toggles bind to MainViewModel, which is
-        /// a plain field and stays null until set here.
-        /// </summary>
         public void Initialize(MainPageViewModel mainViewModel)
         {
-            MainViewModel = mainViewModel;
             ViewModel.Initialize(mainViewModel, Dispatcher);
         }
     }
