@@ -15,7 +15,18 @@ namespace Omniace.ViewModels
         private int index;
 
         public MainPageViewModel ViewModel { get; set; }
-        public FftChart Chart { get; set; }
+        private FftChart _Chart;
+        public FftChart Chart
+        {
+            get
+            {
+                return _Chart;
+            }
+            set
+            {
+                SetProperty(ref _Chart, value);
+            }
+        }
 
         private FFTSetting _Setting;
         public FFTSetting Setting
