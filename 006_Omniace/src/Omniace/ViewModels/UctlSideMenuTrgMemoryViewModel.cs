@@ -358,6 +358,7 @@ namespace Omniace.ViewModels
         {
             ViewModel = viewModel;
             Dispatcher = dispatcher;
+            UpdateRa3100();
 
             viewModel.PropertyChanged += ViewModel_PropertyChanged;
             PropertyChanged += UctlSideMenuTrgMemoryViewModel_PropertyChanged;
@@ -663,8 +664,7 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// Reads from whichever structure UpdateRa3100 last chose, so UpdateRa3100 has to run
-        /// first; until it does, RA3100 is null.
+        /// Reads from whichever structure UpdateRa3100 last chose (first in Initialize).
         /// </summary>
         private void UpdateView()
         {
