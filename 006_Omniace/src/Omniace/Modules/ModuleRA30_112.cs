@@ -106,7 +106,7 @@ namespace Omniace.Modules
             public static class GBMStructure
             {
                 /// <summary>
-                /// Word offsets inside this slot's block, inferred (the first commit holds no layout for this
+                /// Word offsets inside this slot's block, inferred (no layout is given for this
                 /// module): one word per setting, one after another.
                 /// </summary>
                 public static int Filter { get; private set; } = 0;

@@ -24,7 +24,7 @@ namespace Omniace.Modules
             public static class GBMStructure
             {
                 /// <summary>
-                /// Word offsets inside this slot's block, inferred (the first commit holds no layout for this
+                /// Word offsets inside this slot's block, inferred (no layout is given for this
                 /// module): grouped by setting with the four channels side by side, as in the other analog modules.
                 /// </summary>
                 public static int ChannelActive { get; private set; }

@@ -30,7 +30,7 @@ namespace Omniace.Modules
             public static class GBMStructure
             {
                 /// <summary>
-                /// Word offsets inside this slot's block, inferred (the first commit holds no layout for this
+                /// Word offsets inside this slot's block, inferred (no layout is given for this
                 /// module): one word of active bits, then each setting with the four channels side by side, in
                 /// the order of the M99 fields.
                 /// </summary>

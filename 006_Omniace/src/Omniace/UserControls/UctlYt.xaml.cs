@@ -653,10 +653,9 @@ namespace Omniace.UserControls
             _oneTimeGetStatus = FirstGetStatus;
         }
 
-        // InitializeComponent (the XAML compiler's on Windows, tools/XamlCodeGen's here; the checked-in copy
-        // is UctlYt.21.Generated.cs, out of the build) only loads UctlYt.xaml; the element hook-up was not
-        // checked in. As in UctlXy4, the named elements are looked up and their handlers hooked here, in
-        // code, so UctlYt.xaml carries no event attributes.
+        // InitializeComponent (the XAML compiler's on Windows, tools/XamlCodeGen's here; UctlYt.21.Generated.cs
+        // is out of the build) only loads UctlYt.xaml. As in UctlXy4, the named elements are looked up and
+        // their handlers hooked here, in code, so UctlYt.xaml carries no event attributes.
         private void ConnectChart()
         {
             B_CanvasControl = (CanvasControl)FindName(nameof(B_CanvasControl));
