@@ -105,7 +105,7 @@ namespace Omniace.ViewModels
         {
             if (((ModuleRA30_108Channel)RA3100.Slot[slotNo].Module.Channels[SelectedChNo]).InputRange_FrequencyDeviation != inputRange)
             {
-                await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,,,,,,");
+                await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,,,,");
             }
         }
 
@@ -194,7 +194,7 @@ namespace Omniace.ViewModels
         {
             if (((ModuleRA30_108Channel)RA3100.Slot[slotNo].Module.Channels[SelectedChNo]).InputRange_PulseCount != inputRange)
             {
-                await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,,,,,,");
+                await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M08, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,,,,");
             }
         }
 
