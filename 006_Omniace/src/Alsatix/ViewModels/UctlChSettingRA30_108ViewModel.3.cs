@@ -44,12 +44,10 @@ namespace Omniace.ViewModels
             InputRangeBorderBrush = Constant.ForcusBorderColorBrush;
         }
 
-        #pragma warning disable CS1998
         public void InputRangeDutyRatio_RightTapped(object sender, RoutedEventArgs e)
         {
             Cmd_InputRangeDutyRatio();
         }
-        #pragma warning restore CS1998
 
         /// <summary>
         /// Removing the jog-dial handler here balances the add in the click handler; LostFocus is
@@ -77,7 +75,6 @@ namespace Omniace.ViewModels
 
 
         #region Processing module function call method
-        #pragma warning restore CS1998
 
 
         /// <summary>
@@ -98,12 +95,10 @@ namespace Omniace.ViewModels
             InputRangeBorderBrush = Constant.ForcusBorderColorBrush;
         }
 
-        #pragma warning disable CS1998
         public void InputRangePowerFrequency_RightTapped(object sender, RoutedEventArgs e)
         {
             OnClickInputRangeSelectPowerFrequency();
         }
-        #pragma warning restore CS1998
 
         public void InputRangePowerFrequency_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -142,12 +137,10 @@ namespace Omniace.ViewModels
             InputRangeBorderBrush = Constant.ForcusBorderColorBrush;
         }
 
-        #pragma warning disable CS1998
         public void InputRangeFrequencyDeviation_RightTapped(object sender, RoutedEventArgs e)
         {
             OnClickInputRangeSelectFrequencyDeviation();
         }
-        #pragma warning restore CS1998
 
         /// <summary>
         /// No jog-dial handler is attached for this field, so there is nothing to remove here.
@@ -162,8 +155,6 @@ namespace Omniace.ViewModels
 
         #region Processing module function call method
 
-        #pragma warning disable CS1998
-        #pragma warning restore CS1998
 
 
         public void InputRangePulseIntegration_Click(object sender, RoutedEventArgs e)
@@ -180,12 +171,10 @@ namespace Omniace.ViewModels
             InputRangeBorderBrush = Constant.ForcusBorderColorBrush;
         }
 
-        #pragma warning disable CS1998
         public void InputRangePulseIntegration_RightTapped(object sender, RoutedEventArgs e)
         {
             OnClickInputRangeSelectPulseIntegration();
         }
-        #pragma warning restore CS1998
 
         public void InputRangePulseIntegration_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -225,12 +214,10 @@ namespace Omniace.ViewModels
 
         }
 
-        #pragma warning disable CS1998
         public void InputRangePulseCount_RightTapped(object sender, RoutedEventArgs e)
         {
             OnClickInputRangeSelectPulseCount();
         }
-        #pragma warning restore CS1998
 
         /// <summary>
         /// Nothing is detached here because the click handler attaches no jog-dial handler.
@@ -245,8 +232,6 @@ namespace Omniace.ViewModels
 
         #region Processing module function call method
 
-        #pragma warning disable CS1998
-        #pragma warning restore CS1998
 
 
         public void Smoothing_Click(object sender, RoutedEventArgs e)
@@ -316,8 +301,6 @@ namespace Omniace.ViewModels
 
         #region Processing module function call method
 
-        #pragma warning disable CS1998
-        #pragma warning restore CS1998
 
 
         /// <summary>
@@ -370,8 +353,6 @@ namespace Omniace.ViewModels
 
         #region Processing module function call method
 
-        #pragma warning disable CS1998
-        #pragma warning restore CS1998
 
 
         /// <summary>
@@ -391,12 +372,10 @@ namespace Omniace.ViewModels
             PulsePerRevolutionBorderBrush = Constant.ForcusBorderColorBrush;
         }
 
-        #pragma warning disable CS1998
         public void PulsePerRevolution_RightTapped(object sender, RoutedEventArgs e)
         {
             ShowInputValuePanelPulsePerRevolution();
         }
-        #pragma warning restore CS1998
 
         /// <summary>
         /// Detaching here keeps the jog dial from still reaching this field after focus moves
@@ -442,8 +421,6 @@ namespace Omniace.ViewModels
 
         #region Processing module function call method
 
-        #pragma warning disable CS1998
-        #pragma warning restore CS1998
 
 
         /// <summary>
@@ -464,12 +441,10 @@ namespace Omniace.ViewModels
             PulsePolarityBorderBrush = Constant.ForcusBorderColorBrush;
         }
 
-        #pragma warning disable CS1998
         public void PolarityPulseWidth_RightTapped(object sender, RoutedEventArgs e)
         {
             ShowSelelectItemPanelPolarityPulseWidth();
         }
-        #pragma warning restore CS1998
 
         /// <summary>
         /// Removes only this field's jog-dial handler; the duty ratio handler is detached by its
@@ -517,8 +492,6 @@ namespace Omniace.ViewModels
         #region Matrix interaction method
 
         #region Processing module function call method
-        #pragma warning disable CS1998
-        #pragma warning restore CS1998
 
 
         /// <summary>
@@ -538,12 +511,10 @@ namespace Omniace.ViewModels
             PulsePolarityBorderBrush = Constant.ForcusBorderColorBrush;
         }
 
-        #pragma warning disable CS1998
         public void PolarityDutyRatio_RightTapped(object sender, RoutedEventArgs e)
         {
             ShowSelelectItemPanelPolarityDutyRatio();
         }
-        #pragma warning restore CS1998
 
         public void PolarityDutyRatio_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -572,7 +543,6 @@ namespace Omniace.ViewModels
 
         #region Jogdial interaction method
 
-        #pragma warning disable CS1998
         private void PolarityDutyRatio_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
             PolarityDutyRatio_Decline(e);
@@ -585,8 +555,6 @@ namespace Omniace.ViewModels
 
         #region Processing module function call method
 
-        #pragma warning disable CS1998
-        #pragma warning restore CS1998
 
 
         /// <summary>
@@ -607,12 +575,10 @@ namespace Omniace.ViewModels
             CenterFrequencyBorderBrush = Constant.ForcusBorderColorBrush;
         }
 
-        #pragma warning disable CS1998
         public void CenterFrequency_RightTapped(object sender, RoutedEventArgs e)
         {
             ShowInputValuePanelCenterFrequency();
         }
-        #pragma warning restore CS1998
 
         public void CenterFrequency_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -644,7 +610,6 @@ namespace Omniace.ViewModels
 
         #region Jogdial interaction method
 
-        #pragma warning disable CS1998
         private void CenterFrequency_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
             ReceiveJogdialRotationChanged(sender, e);
@@ -653,8 +618,6 @@ namespace Omniace.ViewModels
 
 
         #region Processing module function call method
-        #pragma warning disable CS1998
-        #pragma warning restore CS1998
 
         #endregion
 
