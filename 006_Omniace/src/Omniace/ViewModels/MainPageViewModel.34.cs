@@ -407,14 +407,20 @@ namespace Omniace.ViewModels
                 }
             }
 
+            // In Viewer mode the replay button starts checked: the page's controls initialize from
+            // the replay structure (they pick their slots by SaiseiBtnChecked), and the replay
+            // display is switched once their initializers have run up to their first await (it
+            // reads XyBase).
+            if (App.UIFMode.Mode == UIFMode.mode.Viewer)
+            {
+                _SaiseiBtnChecked = true;
+            }
             // Subscribers only hear about this after the network setup is done. In Standalone mode
             // that includes the server command round trips above.
             RA3100FinishedInitialization?.Invoke(this, args);
-            // In Viewer mode the replay button starts checked, now that the page's initializers
-            // have run up to their first await (the replay display reads XyBase).
             if (App.UIFMode.Mode == UIFMode.mode.Viewer)
             {
-                SaiseiBtnChecked = true;
+                RaisePropertyChanged(nameof(SaiseiBtnChecked));
             }
             RaisePropertyChanged("GUIDisplayState");
         }
