@@ -49,12 +49,12 @@ namespace Omniace.UserControls
         {
             int iRetNum = 0;
 
-            // When more than Constant.MaxDataCount_OnePage items are to be run, the on-screen page
-            // is replaced by the full FTP list, with every entry checked.
+            // When more items are to be run than were passed ("select all" passes only the first
+            // entry), they are replaced by the full FTP list, with every entry checked.
             if (refRecordDataInfos[0] is SimpleRecordDataInfoForList)
             {
                 refOutputFolderName = Constant.RecordFolderName;
-                if (ExeCount > Constant.MaxDataCount_OnePage)
+                if (ExeCount > refRecordDataInfos.Count)
                 {
                     refRecordDataInfos.Clear();
                     foreach (FTPItemInfo currentInfo in MainViewModel.FTPRecordDataList)
@@ -83,7 +83,7 @@ namespace Omniace.UserControls
             else if (refRecordDataInfos[0] is CsvInfo)
             {
                 refOutputFolderName = Constant.CsvFolderName;
-                if (ExeCount > Constant.MaxDataCount_OnePage)
+                if (ExeCount > refRecordDataInfos.Count)
                 {
                     refRecordDataInfos.Clear();
                     foreach (FTPItemInfo currentInfo in MainViewModel.FTPCSVDataList)
@@ -100,7 +100,7 @@ namespace Omniace.UserControls
             else
             {
                 refOutputFolderName = Constant.PdfFolderName;
-                if (ExeCount > Constant.MaxDataCount_OnePage)
+                if (ExeCount > refRecordDataInfos.Count)
                 {
                     refRecordDataInfos.Clear();
                     foreach (FTPItemInfo currentInfo in MainViewModel.FTPPdfDataList)

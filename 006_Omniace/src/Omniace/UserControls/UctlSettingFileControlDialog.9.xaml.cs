@@ -37,9 +37,9 @@ namespace Omniace.UserControls
 			        int importCount = 0;
 			        int overwriteCount = 0;
 			        DistinationItemNameList = new List<string>();
-			        // With more items than fit on one page, the visible list holds only one page,
-			        // so record data is reloaded as the full media list before iterating.
-			        if (ExeCount > (long)Constant.MaxDataCount_OnePage)
+			        // When the count is more than the entries passed ("select all" passes only the
+			        // first entry), record data is reloaded as the full media list before iterating.
+			        if (ExeCount > RecordDataInfos.Count)
 			        {
 				        IFileControlDialogsFileInfo fileControlDialogsFileInfo = RecordDataInfos[0];
 				        if (fileControlDialogsFileInfo is SimpleRecordDataInfoForList)

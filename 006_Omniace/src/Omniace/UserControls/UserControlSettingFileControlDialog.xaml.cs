@@ -39,10 +39,10 @@ namespace Omniace.UserControls
 			{
 				uint exeCount = 0;
 				DistinationItemNameList = new List<string>();
-				// When more items exist than fit on one page, the list holds only the shown page,
-				// so the full list of the same kind is reloaded before walking checked items. The
+				// When the count is more than the entries passed ("select all" passes only the first
+				// entry), the full list of the same kind is reloaded before walking checked items. The
 				// first element's type decides which loader runs.
-				if (ExeCount > Constant.MaxDataCount_OnePage && RecordDataInfos[0] != null)
+				if (ExeCount > RecordDataInfos.Count && RecordDataInfos[0] != null)
 				{
 					if (RecordDataInfos[0] is SimpleRecordDataInfoForList)
 					{
