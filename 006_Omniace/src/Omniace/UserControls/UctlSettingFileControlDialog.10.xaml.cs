@@ -61,8 +61,10 @@ namespace Omniace.UserControls
             } finally {
                 // RecordDataInfos must hold at least one item, since the finally block reads index
                 // 0 even when nothing was checked.
+                // Only the device (Standalone) keeps RecordFolderCount; the Viewer's Remove deletes
+                // the folder itself, so there is no count change to wait for.
                 if (this.RecordDataInfos[0] is SimpleRecordDataInfoForList) {
-                    await WaitRecordFolderCountChange();
+                    if (App.UIFMode.Mode == UIFMode.mode.Standalone) await WaitRecordFolderCountChange();
                 } else {
                     await MainViewModel.SetCheckRecParam();
                 }
@@ -177,10 +179,10 @@ namespace Omniace.UserControls
                     return;
                 }
             } finally {
-                // For record lists this waits for the record folder count to change before
-                // recording is allowed again.
+                // For record lists this waits, in Standalone (where the device keeps it), for the
+                // record folder count to change before recording is allowed again.
                 if (this.RecordDataInfos[0] is SimpleRecordDataInfoForList) {
-                    await WaitRecordFolderCountChange();
+                    if (App.UIFMode.Mode == UIFMode.mode.Standalone) await WaitRecordFolderCountChange();
                 } else {
                     await MainViewModel.SetCheckRecParam();
                 }
