@@ -30,7 +30,7 @@ namespace Omniace.UserControls
         private async void UpdateRecordDataList()
         {
             MainViewModel.folderchanged = true;
-            await MainViewModel.UpdateRecordDataInfos(false);
+            await MainViewModel.UpdateRecordDataFromFolders(false);
         }
 
         private async void UpdateMediaRecordDataList()

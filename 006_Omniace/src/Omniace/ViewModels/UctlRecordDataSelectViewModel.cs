@@ -99,7 +99,7 @@ namespace Omniace.ViewModels
                     {
                         UpdateSelect();
                         ViewModel.RecordDataSelectViewModel = this;
-                        ViewModel.UpdateRecordDataInfos();
+                        ViewModel.UpdateRecordDataFromFolders(false);
                     }
                     else
                     {

@@ -231,7 +231,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public void UpdateRecordDataInfos()
         {
-            ViewModel.UpdateRecordDataInfos();
+            ViewModel.UpdateRecordDataFromFolders(false);
         }
 
         /// <summary>
@@ -343,7 +343,7 @@ namespace Omniace.ViewModels
                 // Registering this instance before UpdateRecordDataInfos lets the parent deliver
                 // the rebuilt list to this view model.
                 ViewModel.kirokuManageViewModel = this;
-                ViewModel.UpdateRecordDataInfos();
+                ViewModel.UpdateRecordDataFromFolders(false);
                 if (ViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.Image
                     || ViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.Config
                     || ViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.Csv
@@ -938,7 +938,7 @@ namespace Omniace.ViewModels
             ViewModel.kirokuManageViewModel = this;
 
             // リスト更新
-            await ViewModel.UpdateRecordDataInfos();
+            await ViewModel.UpdateRecordDataFromFolders(false);
 
             // ピボット切替処理
             if (ViewModel.VisibilitySettingOthers != Visibility.Visible
