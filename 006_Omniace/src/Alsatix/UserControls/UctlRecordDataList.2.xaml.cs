@@ -177,12 +177,20 @@ namespace Omniace.UserControls
             }
         }
 
-        private void RefreshMediaData(object sender, RoutedEventArgs e)
+        private async void RefreshMediaData(object sender, RoutedEventArgs e)
         {
-            // An empty media path leaves the existing archive rows untouched.
-            if (this.MediaPath.Length > 0)
+            // Reloads the media list as UctlSettingKirokuManage.UpdateMediaRecordDataList does. An
+            // empty media path leaves the existing rows untouched.
+            if (this.MainViewModel.MediaSelectType == MainPageViewModel.SelectMediaTypeEnum.LocalDrive)
             {
-                this.CatMediaData();
+                if (this.MediaPath.Length > 0)
+                {
+                    await this.UpdateMediaList(this.MainViewModel.CopyDestination, true);
+                }
+            }
+            else
+            {
+                await this.UpdateFTPMediaList(1);
             }
         }
 
