@@ -192,6 +192,8 @@ namespace Omniace.ViewModels
                 }
 
                 await this.UpdatePrintEnable();
+                await this.UpdateTextPrintingEnabled();
+                await this.UpdatePrintScreenShotEnable();
 
                 // The on-screen parameter status is refreshed only when the status changed between
                 // passes.
