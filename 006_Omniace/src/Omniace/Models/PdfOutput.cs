@@ -219,10 +219,10 @@ namespace Omniace.Models
                     pdfWriter.PrintPaper = PdfWriter.Paper.RecordPaper;
                     break;
                 case 1:
-                    pdfWriter.PrintPaper = PdfWriter.Paper.A4;
+                    pdfWriter.PrintPaper = PdfWriter.Paper.A3;
                     break;
                 case 2:
-                    pdfWriter.PrintPaper = PdfWriter.Paper.A3;
+                    pdfWriter.PrintPaper = PdfWriter.Paper.A4;
                     break;
                 case 3:
                     pdfWriter.PrintPaper = PdfWriter.Paper.Letter;
@@ -266,10 +266,10 @@ namespace Omniace.Models
                         PDF.PrintPaper = PdfWriter.Paper.RecordPaper;
                         break;
                     case 1:
-                        PDF.PrintPaper = PdfWriter.Paper.A4;
+                        PDF.PrintPaper = PdfWriter.Paper.A3;
                         break;
                     case 2:
-                        PDF.PrintPaper = PdfWriter.Paper.A3;
+                        PDF.PrintPaper = PdfWriter.Paper.A4;
                         break;
                     case 3:
                         PDF.PrintPaper = PdfWriter.Paper.Letter;
