@@ -232,12 +232,10 @@ namespace Omniace.ViewModels
                 DataPackageView clipV;
                 try
                 {
-                    IList<Windows.System.AppDiagnosticInfo> infos = await Windows.System.AppDiagnosticInfo.RequestInfoAsync().AsTask();
-                    // FirstOrDefault gives null when no app with that id is running; the null then
-                    // raises in LaunchAsync and lands in the catch below, which logs it and resets
-                    // the status.
-                    await infos.Where(x => x.AppInfo.AppUserModelId == "RA3100_z4qmkyk5zrgn6!App")
-                            .FirstOrDefault().LaunchAsync().AsTask();
+                    // The program's own entry, read from its own package, brings it to the front
+                    // so that the clipboard can be read.
+                    IReadOnlyList<Windows.ApplicationModel.Core.AppListEntry> entries = await Windows.ApplicationModel.Package.Current.GetAppListEntriesAsync().AsTask();
+                    await entries.FirstOrDefault().LaunchAsync().AsTask();
                     clipV = Windows.ApplicationModel.DataTransfer.Clipboard.GetContent();
                 }
                 catch (Exception ex)
