@@ -27,6 +27,7 @@ namespace Prism.Windows.Navigation
         private readonly Func<string, Type> getPageType;
         // One state dictionary per back-stack depth, as each page on the stack has its own.
         private readonly Dictionary<int, Dictionary<string, object>> viewModelStates = new Dictionary<int, Dictionary<string, object>>();
+        private object lastParameter;
 
         public FrameNavigationService(Frame frame, Func<string, Type> getPageType)
         {
@@ -36,7 +37,15 @@ namespace Prism.Windows.Navigation
             frame.Navigated += (sender, e) => ViewModelOf(e.Content)?.OnNavigatedTo(new NavigatedToEventArgs(), StateAt(frame.BackStackDepth));
         }
 
-        public bool Navigate(string pageToken, object parameter) => frame.Navigate(getPageType(pageToken), parameter);
+        public bool Navigate(string pageToken, object parameter)
+        {
+            // The page already shown, with the same parameter, is not navigated to again: a second launch of the
+            // running app (its own app-list entry brought to the front) keeps its page and view model.
+            var pageType = getPageType(pageToken);
+            if (frame.Content?.GetType() == pageType && Equals(lastParameter, parameter)) return false;
+            lastParameter = parameter;
+            return frame.Navigate(pageType, parameter);
+        }
 
         private static ViewModelBase ViewModelOf(object page) => (page as FrameworkElement)?.DataContext as ViewModelBase;
 
