@@ -211,8 +211,8 @@ namespace Omniace.ViewModels
             // From here the view model follows its own changes (display state, live/replay buttons,
             // selected record data). The page's controls are not initialized yet (the page does it
             // on RA3100FinishedInitialization below; Xy.Initialize sets XyBase, and the Y-T cursor
-            // managers come after Yt.Initialize), so the viewer's replay button is set after that
-            // event. The network, timer and version steps below only run in Standalone mode.
+            // managers come after Yt.Initialize), so the viewer's replay button change is raised after
+            // that event. The network, timer and version steps below only run in Standalone mode.
             PropertyChanged += _onPropertyChanged;
             UpdateRecordData();
             CsvFileManage.UpdateCsvCount();
