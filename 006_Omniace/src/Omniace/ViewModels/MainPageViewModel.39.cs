@@ -192,8 +192,9 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// Every record folder, each entry ticked, for the file control dialog when the selection
-        /// spans more than the page shown (as CsvFileManage.GetAllCsvInfos does for CSV).
+        /// Every record folder, each entry ticked, for the file control dialog when the count is
+        /// more than the entries passed, as "select all" passes only the first (as
+        /// CsvFileManage.GetAllCsvInfos does for CSV).
         /// </summary>
         public static async Task<ObservableCollection<IFileControlDialogsFileInfo>> GetAllRecordDataInfos(MainPageViewModel viewModel)
         {

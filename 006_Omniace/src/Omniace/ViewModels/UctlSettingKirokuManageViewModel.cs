@@ -340,8 +340,8 @@ namespace Omniace.ViewModels
                 && ViewModel.SettingOthersPivotSelectedIndex == Constant.SettingOthersPivotIndex_FileManagement
                 && ViewModel.SettingFileManagementPivotSelectedIndex == 0)
             {
-                // Registering this instance before UpdateRecordDataInfos lets the parent deliver
-                // the rebuilt list to this view model.
+                // Registering this instance before UpdateRecordDataFromFolders lets the parent
+                // deliver the rebuilt list to this view model.
                 ViewModel.kirokuManageViewModel = this;
                 ViewModel.UpdateRecordDataFromFolders(false);
                 if (ViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.Image
