@@ -70,11 +70,17 @@ namespace Omniace.UserControls
             new PropertyMetadata(false, (d, e) => ((UctlDataGrid)d).SetAllChecked((bool)e.NewValue)));
         public bool AllSelect { get => (bool)GetValue(AllSelectProperty); set => SetValue(AllSelectProperty, value); }
 
-        // Paging: the owner keeps the page number and the total, and turns page moves off while it reads.
-        public static readonly DependencyProperty PageNoProperty = DependencyProperty.Register(nameof(PageNo), typeof(int), typeof(UctlDataGrid), new PropertyMetadata(0));
+        // Paging: the owner keeps the page number and the total, and turns page moves off while it reads;
+        // the previous/next buttons move PageNo, which the owner's TwoWay binding turns into a reload.
+        public static readonly DependencyProperty PageNoProperty = DependencyProperty.Register(nameof(PageNo), typeof(int), typeof(UctlDataGrid),
+            new PropertyMetadata(0, (d, e) => ((UctlDataGrid)d).UpdatePageButtons()));
         public int PageNo { get => (int)GetValue(PageNoProperty); set => SetValue(PageNoProperty, value); }
-        public int ItemTotalCount { get; set; }
-        public bool MovePageIsEnabled { get; set; } = true;
+        private int _ItemTotalCount;
+        public int ItemTotalCount { get => _ItemTotalCount; set { _ItemTotalCount = value; UpdatePageButtons(); } }
+        private bool _MovePageIsEnabled = true;
+        public bool MovePageIsEnabled { get => _MovePageIsEnabled; set { _MovePageIsEnabled = value; UpdatePageButtons(); } }
+        private int PageCount => (int)Math.Ceiling(ItemTotalCount / (double)Constant.MaxDataCount_OnePage);
+        public bool IsMultiPage => PageCount > 1;
 
         public double VerticalOffset
         {
@@ -249,6 +255,17 @@ namespace Omniace.UserControls
             if (cell.RowIndex >= Rows.Count) return;
             CellValueChanged?.Invoke(this, new UctlDataGridCellEventArgs(cell, editingElement, false));
         }
+
+        private void UpdatePageButtons()
+        {
+            pagePanel.Visibility = IsMultiPage ? Visibility.Visible : Visibility.Collapsed;
+            prevPageButton.IsEnabled = MovePageIsEnabled && PageNo > 1;
+            nextPageButton.IsEnabled = MovePageIsEnabled && PageNo < PageCount;
+        }
+
+        private void PrevPageButton_Click(object sender, RoutedEventArgs e) => PageNo--;
+
+        private void NextPageButton_Click(object sender, RoutedEventArgs e) => PageNo++;
 
         private void SetAllChecked(bool isChecked)
         {
