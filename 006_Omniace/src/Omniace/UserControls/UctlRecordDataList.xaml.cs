@@ -467,6 +467,8 @@ namespace Omniace.UserControls
 		/// </summary>
 		private async void MainViewModel_EndUpdateRecordDataInfos(object sender, EventArgs e)
 		{
+			// DATA SEL (not the file management page) pages the device list too: its grid takes the total on every reload.
+			ListDataGrid.ItemTotalCount = MainViewModel.RecordDataCount;
 			// ファイル管理画面以外の場合はメイン画面の更新
 			if (MainViewModel.SettingOthersPivotSelectedIndex != Constant.SettingOthersPivotIndex_FileManagement)
 			{
