@@ -540,9 +540,9 @@ namespace Omniace.UserControls
 
         void UpdateEnabledPageBtn()
         {
-            // Each grid's page buttons are locked while the other list is updating: device paging
-            // is disabled during a media update, and media paging during a device update.
-            if (updatingMediaRecordDataInfos)
+            // Both grids' page buttons are locked while either list is updating: only one list reads
+            // at a time, and neither pages during its own read.
+            if (updatingMediaRecordDataInfos || MainViewModel.updatingRecordDataInfos)
             {
                 ListDataGrid.MovePageIsEnabled = false;
             }
@@ -551,7 +551,7 @@ namespace Omniace.UserControls
                 ListDataGrid.MovePageIsEnabled = true;
             }
 
-            if (MainViewModel.updatingRecordDataInfos)
+            if (MainViewModel.updatingRecordDataInfos || updatingMediaRecordDataInfos)
             {
                 MediaListDataGrid.MovePageIsEnabled = false;
             }

@@ -183,12 +183,12 @@ namespace Omniace.UserControls
         }
 
         /// <summary>
-        /// Each grid's paging is locked while the other list is refreshing, so only one list can
-        /// page at a time.
+        /// Both grids' paging is locked while either list is refreshing, so only one list can page
+        /// at a time and neither pages during its own refresh.
         /// </summary>
         private void UpdateEnabledPageBtn()
         {
-            if (MainViewModel.CsvFileManage.UpdatingMediaCsvInfos)
+            if (MainViewModel.CsvFileManage.UpdatingMediaCsvInfos || MainViewModel.CsvFileManage.UpdatingCsvInfos)
             {
                 ListDataGrid.MovePageIsEnabled = false;
             }
@@ -197,7 +197,7 @@ namespace Omniace.UserControls
                 ListDataGrid.MovePageIsEnabled = true;
             }
 
-            if (MainViewModel.CsvFileManage.UpdatingCsvInfos)
+            if (MainViewModel.CsvFileManage.UpdatingCsvInfos || MainViewModel.CsvFileManage.UpdatingMediaCsvInfos)
             {
                 MediaListDataGrid.MovePageIsEnabled = false;
             }

@@ -183,10 +183,10 @@ namespace Omniace.UserControls
 
         private void UpdateEnabledPageBtn()
         {
-            // While one list is refreshing, paging is turned off on the other list. A page move
-            // there would start a second refresh through the same view model and overlap the
-            // first.
-            if (MainViewModel.PdfFileManage.UpdatingMediaPdfInfos)
+            // While either list is refreshing, paging is turned off on both. A page move on the
+            // other list would start a second refresh through the same view model and overlap the
+            // first; the refreshing list pages again once its page is shown.
+            if (MainViewModel.PdfFileManage.UpdatingMediaPdfInfos || MainViewModel.PdfFileManage.UpdatingPdfInfos)
             {
                 ListDataGrid.MovePageIsEnabled = false;
             }
@@ -194,7 +194,7 @@ namespace Omniace.UserControls
             {
                 ListDataGrid.MovePageIsEnabled = true;
             }
-            if (MainViewModel.PdfFileManage.UpdatingPdfInfos)
+            if (MainViewModel.PdfFileManage.UpdatingPdfInfos || MainViewModel.PdfFileManage.UpdatingMediaPdfInfos)
             {
                 MediaListDataGrid.MovePageIsEnabled = false;
             }

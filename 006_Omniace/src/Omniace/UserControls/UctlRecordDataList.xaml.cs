@@ -452,13 +452,7 @@ namespace Omniace.UserControls
 		/// </summary>
 		private async void MainViewModel_StartUpdateRecordDataInfos(object sender, EventArgs e)
 		{
-			// ファイル管理画面以外の場合
-			if (MainViewModel.SettingOthersPivotSelectedIndex != Constant.SettingOthersPivotIndex_FileManagement)
-			{
-				return;
-			}
-
-			// ファイル個別削除以外の場合はメイン画面の更新
+			// On DATA SEL and on the file management page alike, paging is off while the device list reads.
 			UpdateEnabledPageBtn();
 		}
 
@@ -467,16 +461,15 @@ namespace Omniace.UserControls
 		/// </summary>
 		private async void MainViewModel_EndUpdateRecordDataInfos(object sender, EventArgs e)
 		{
-			// DATA SEL (not the file management page) pages the device list too: its grid takes the total on every reload.
+			// DATA SEL (not the file management page) pages the device list too: its grid takes the total and its paging back on every reload.
 			ListDataGrid.ItemTotalCount = MainViewModel.RecordDataCount;
+			UpdateEnabledPageBtn();
 			// ファイル管理画面以外の場合はメイン画面の更新
 			if (MainViewModel.SettingOthersPivotSelectedIndex != Constant.SettingOthersPivotIndex_FileManagement)
 			{
 				return;
 			}
 
-			// ファイル個別削除以外の場合はメイン画面の更新
-			UpdateEnabledPageBtn();
 			OnEndUpdateList();
 		}
 
