@@ -28,6 +28,7 @@ namespace Omniace
         /// </summary>
         public App()
         {
+            this.InitializeComponent();
             // The constructor returns before this task finishes, so code reading UIFMode early
             // sees the default Standalone (value 0) and InitializeSequence still lacks the App
             // bit.
@@ -62,7 +63,6 @@ namespace Omniace
                 {
                     UIFMode.Mode = UIFMode.mode.Standalone;
                 }
-                this.InitializeComponent();
 
                 if (UIFMode.Mode == UIFMode.mode.Viewer)
                 {
