@@ -641,7 +641,7 @@ namespace Omniace.ViewModels
             }
 
             // The row index picks one of four fixed dial handlers, each bound to channel index 0
-            // to 3. Rows past index 3 get no dial handler.
+            // to 3. Rows past index 3 keep the box's own dial handler.
             var rowIndex = e.Row.Cells[(int)ColIndex.BundleCheck].RowIndex;
 
             switch (rowIndex)

@@ -37,6 +37,13 @@ namespace Omniace.UserControls
             None, // 無効
         }
 
+        public UctlInputValueBox()
+        {
+            this.InitializeComponent();
+            JogdialRotationChangedHandler = new RA3100Event.JogdialRotationChangedHandler(JogdialRotationChanged);
+            InputValuePanelAfterProc = new InputValuePanelAfterProcHandler(InputValuePanel_AfterProc);
+        }
+
         /// <summary>
         /// This holds a cached copy of InputValueType. The property callback keeps it current, and
         /// the getters read it instead of the dependency property.
