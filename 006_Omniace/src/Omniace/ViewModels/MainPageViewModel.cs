@@ -654,7 +654,7 @@ namespace Omniace.ViewModels
         /// <summary>
         /// YTチャート横幅
         /// </summary>
-        double _YtGridWidth;
+        double _YtGridWidth = 904;
 
         /// <summary>
         /// YT-SubPanel 開閉ボタン表示状態
