@@ -323,9 +323,10 @@ namespace Omniace.ViewModels
             GraphSetting_Saisei.GraphSettingChanged += GraphSetting_Saisei_GraphSettingChanged;
             MainControl.RA3100.SetViewModelGraphSetting2Channel(this, GraphSetting_Monitor);
             // The graph settings load between the channel mapping and the RA3100 assignments. Do
-            // not move the Saisei InitializeAreas call ahead of its RA3100 assignment.
+            // not move an InitializeAreas call ahead of its RA3100 assignment.
             await Models.GraphSetting.Initialize(ParameterFolder);
             GraphSetting_Monitor.RA3100 = MainControl.RA3100;
+            GraphSetting_Monitor.InitializeAreas();
             GraphSetting_Saisei.RA3100 = MainControl.RA3100ForSaisei;
             GraphSetting_Saisei.InitializeAreas();
             ScaleSetting_Monitor.Initialize();
