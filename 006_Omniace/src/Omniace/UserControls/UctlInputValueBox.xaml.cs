@@ -42,6 +42,7 @@ namespace Omniace.UserControls
             this.InitializeComponent();
             JogdialRotationChangedHandler = new RA3100Event.JogdialRotationChangedHandler(JogdialRotationChanged);
             InputValuePanelAfterProc = new InputValuePanelAfterProcHandler(InputValuePanel_AfterProc);
+            IsEnabledChanged += UctlInputValueBox_IsEnabledChanged;
         }
 
         /// <summary>
