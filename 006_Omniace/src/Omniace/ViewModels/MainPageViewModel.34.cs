@@ -268,9 +268,11 @@ namespace Omniace.ViewModels
                 UpdateUIFsParameter_Status();
                 // The recorder monitors from here on: the live (measure) button starts checked,
                 // as Viewer starts with the replay button checked. Monitor stays available, so
-                // R&D mode can return to it from Replay.
+                // R&D mode can return to it from Replay. GUIDisplayState already starts at Monitor,
+                // so no change runs RecordSettingBtnEnableControl: the recording tiles are enabled here.
                 MeasureBtnIsenable = true;
                 MeasureBtnChecked = true;
+                RecordSettingBtnEnableControl();
             }
 
             InitializeTriggerSetting();
