@@ -182,12 +182,13 @@ namespace Omniace.ViewModels
         /// </summary>
         protected void Initialize(SamplingTime samplingTime)
         {
-            // One entry and one unchecked flag per FeedSpeed item; the last item stands for the
-            // user-defined speed, and OKBtnClick maps that last position to USER.
-            for (int index = 0; index < MainVM.FeedSpeed.Count; index++)
+            // One entry and one unchecked flag per button: the printer's fixed speeds 0-12 from
+            // FeedSpeed, then the user-defined speed at EXTERNAL_INDEX, the last item, which
+            // OKBtnClick maps to USER.
+            for (int index = 0; index <= EXTERNAL_INDEX; index++)
             {
                 //項目名
-                ItemName.Add(MainVM.FeedSpeed[index]);
+                ItemName.Add(index < EXTERNAL_INDEX ? MainVM.FeedSpeed[index] : Converters.Enum2TextConverter.GetEnumDescription(SamplingTime.SamplingTimeSelect.USER));
                 //IsChecked
                 ItemIsChecked.Add(false);
             }
@@ -243,7 +244,7 @@ namespace Omniace.ViewModels
             if (Int32.TryParse(parameter, out int index))
             {
                 //選択したボタンのみチェックを入れます
-                for (int slot = 0; slot < MainVM.FeedSpeed.Count; slot++)
+                for (int slot = 0; slot < ItemIsChecked.Count; slot++)
                 {
                     // Exactly one item ends up checked; an index outside the list clears all of
                     // them.
