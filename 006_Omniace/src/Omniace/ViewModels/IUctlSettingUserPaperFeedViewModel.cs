@@ -136,8 +136,8 @@ namespace Omniace.ViewModels
             }
         }
 
-        //速度単位
-        private AnySpeed.Unit _SpeedUnit;
+        //速度単位 (mm/s, as the mm/s flag starts, so that setting a stored mm/min unit updates the flag)
+        private AnySpeed.Unit _SpeedUnit = AnySpeed.Unit.mm_s;
         public AnySpeed.Unit SpeedUnit
         {
             get { return _SpeedUnit; }
