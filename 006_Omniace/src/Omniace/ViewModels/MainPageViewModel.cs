@@ -1451,7 +1451,7 @@ namespace Omniace.ViewModels
         /// <summary>
         /// データ送信 UDP DestinationIPAddress
         /// </summary>
-        IPAddress _DataTransferUdpDestinationIPAddress;
+        IPAddress _DataTransferUdpDestinationIPAddress = IPAddress.Parse("203.0.113.2");
 
         /// <summary>
         /// データ送信 UDP DestinationPortNo
