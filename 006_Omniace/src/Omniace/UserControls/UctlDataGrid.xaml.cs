@@ -192,8 +192,9 @@ namespace Omniace.UserControls
                     // The column's fixed limits and format, read as the row is built; a per-row binding below overrides them.
                     var valueBox = new UctlInputValueBox { InputValueMax = valueColumn.InputValueMax, InputValueMin = valueColumn.InputValueMin };
                     if (valueColumn.Format != null) valueBox.Format = valueColumn.Format;
-                    // The page's view model, inherited as DataContext, opens the keypad and lends the dial in the column's mode.
-                    valueBox.Setup(DataContext as ViewModels.MainPageViewModel, valueColumn.JogdilaMode);
+                    // The page's view model, inherited as DataContext, opens the keypad and lends the dial in the column's mode;
+                    // read as the box loads, since rows may be rebuilt while the grid is out of the page.
+                    valueBox.Loading += (s, e) => valueBox.Setup(DataContext as ViewModels.MainPageViewModel, valueColumn.JogdilaMode);
                     Bind(valueBox, UctlInputValueBox.InputValueTypeProperty, valueColumn.InputValueTypeBinding);
                     Bind(valueBox, UctlInputValueBox.InputValueMaxProperty, valueColumn.InputValueMaxBinding);
                     Bind(valueBox, UctlInputValueBox.InputValueMinProperty, valueColumn.InputValueMinBinding);
