@@ -19,6 +19,7 @@ namespace Omniace.UserControls
             // x:Bind paths in the XAML refer to the same instance.
             this.mainContainer.DataContext = new UctlChSettingRA30_242ViewModel(mainPageView, slotNo);
             ViewModel = this.mainContainer.DataContext as UctlChSettingRA30_242ViewModel;
+            ViewModel.Dispatcher = this.Dispatcher;
 
             // Initial toggle states come from the view model's selected channel, so the panel
             // opens showing the channel that is already selected.

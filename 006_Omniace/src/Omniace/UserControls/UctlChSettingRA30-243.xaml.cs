@@ -24,6 +24,7 @@ namespace Omniace.UserControls
 
             this.mainContainer.DataContext = new UctlChSettingRA30_243ViewModel(mainPageView, slotNo);
             ViewModel = this.mainContainer.DataContext as UctlChSettingRA30_243ViewModel;
+            ViewModel.Dispatcher = this.Dispatcher;
 
             // Syncs the toggles to the view model's current channel. Checking one runs its Checked
             // handler, which writes the same channel back and unchecks the other.
