@@ -81,6 +81,9 @@ namespace Omniace.UserControls
             ViewModel = mainPageViewModel;
             ViewModel.MainControl.FinishedInitialization += MainControl_FinishedInitialization;
             ViewModel.PropertyChanged += ViewModel_PropertyChanged;
+            // SlotAll is set up here in every mode, connected or not. Later clears and rebuilds
+            // touch just the nine slot containers.
+            SlotAll.Initialize(mainPageViewModel);
 
             // The pages are built only once HostName is set, and always from the live measuring
             // slots. Otherwise the flag stays true, and the build waits for FinishedInitialization
@@ -97,9 +100,6 @@ namespace Omniace.UserControls
                 SetSideMenu(Slot7Container, ViewModel.MainControl.RA3100.Slot[6].Module.Type, 6);
                 SetSideMenu(Slot8Container, ViewModel.MainControl.RA3100.Slot[7].Module.Type, 7);
                 SetSideMenu(Slot9Container, ViewModel.MainControl.RA3100.Slot[8].Module.Type, 8);
-                // SlotAll is initialised only here. Later clears and rebuilds touch just the nine
-                // slot containers.
-                SlotAll.Initialize(mainPageViewModel);
 
                 IsNeedUpdateSideMenu = false;
             }
