@@ -29,9 +29,8 @@ namespace Omniace.UserControls
 
             SetXyBinding(clearButton, Control.IsEnabledProperty, xyBase + "Xy4_" + penNumber + "ClearEnabled", BindingMode.TwoWay, null);
             SetXyBinding(penUpButton, Control.IsEnabledProperty, xyBase + "Xy4_" + penNumber + "PenUpEnabled", BindingMode.TwoWay, null);
-            // The converter inverts the value, so the toggle shows checked when the chart's PenUp
-            // is false. If no BooleanToInvert resource is found, the converter is null and the
-            // value passes through unchanged.
+            // The converter (App.xaml's BooleanToInvert) inverts the value, so the toggle shows
+            // checked when the chart's PenUp is false.
             SetXyBinding(penUpButton, ToggleButton.IsCheckedProperty, chart + "PenUp", BindingMode.TwoWay, FindConverter("BooleanToInvert"));
             SetXyBinding(penUpButton, ContentControl.ContentProperty, chart + "PenContent", BindingMode.TwoWay, null);
 
