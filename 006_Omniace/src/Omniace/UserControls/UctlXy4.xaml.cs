@@ -53,6 +53,9 @@ namespace Omniace.UserControls
                 new[] { ScaleTextY1, ScaleTextY2, ScaleTextY3, ScaleTextY4, ScaleTextY5 },
                 new[] { ScaleTextX1, ScaleTextX2, ScaleTextX3, ScaleTextX4, ScaleTextX5 },
                 MonitorZoom, SaiseiZoom, SaiseiZoomFactor, MonitorZoomFactor);
+            // The Up/Small button (XY.UpSmallClicked) shows one of the two views.
+            SetXyBinding(Xy4View, UIElement.VisibilityProperty, "ViewModel.XyBase.VisibilityXY4", BindingMode.OneWay, null);
+            SetXyBinding(Xy1View, UIElement.VisibilityProperty, "ViewModel.XyBase.VisibilityXY1", BindingMode.OneWay, null);
             // The zoom scroller, the large chart and its grid, under the connection ids that
             // ConnectViewModelEvents gives them.
             ConnectViewModelEvents(46, XyZoomCtl);
