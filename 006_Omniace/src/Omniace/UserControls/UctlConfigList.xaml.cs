@@ -690,9 +690,9 @@ namespace Omniace.UserControls
         /// <param name="e">セル情報</param>
         private async void UctlDataGrid_SelectedCellChanged(object sender, UctlDataGridCellEventArgs e)
         {
-            // Selection only reacts in the Config copy mode and on columns 1 and up; clicks in column
-            // 0 are ignored.
-            if ((MainViewModel.MediaCopyMode != MainPageViewModel.MediaCopyModeEnum.Config)
+            // Selection only reacts outside copy mode (the details panel is shown only then) and on
+            // columns 1 and up; clicks in column 0 are ignored.
+            if ((MainViewModel.MediaCopyMode != MainPageViewModel.MediaCopyModeEnum.None)
                 || (e.Cell.ColumnIndex < 1))
             {
                 return;
