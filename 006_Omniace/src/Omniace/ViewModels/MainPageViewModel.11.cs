@@ -195,13 +195,13 @@ namespace Omniace.ViewModels
             if (target == 1)
             {
                 //モニタ
-                if (file.CheckContainsKey("YTDisplay", "YTGridDrawEnable"))
+                if (file.CheckContainsKey("YTDisplay", "YTGridColor"))
                 {
-                    YTGridColorIndex = Convert.ToInt32(file.GetProfileBoolValue("YTDisplay", "YTGridDrawEnable", true));
+                    YTGridColorIndex = file.GetProfileIntValue("YTDisplay", "YTGridColor", 1);
                 }
                 else
                 {
-                    YTGridColorIndex = file.GetProfileIntValue("YTDisplay", "YTGridColor", 1);
+                    YTGridColorIndex = Convert.ToInt32(file.GetProfileBoolValue("YTDisplay", "YTGridDrawEnable", true));
                 }
                 // Most keys fall back to the current property value when missing, so a file
                 // without them leaves those settings unchanged.
