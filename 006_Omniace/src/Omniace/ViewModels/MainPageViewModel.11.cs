@@ -205,6 +205,7 @@ namespace Omniace.ViewModels
                 }
                 // Most keys fall back to the current property value when missing, so a file
                 // without them leaves those settings unchanged.
+                YTGridAuxiliaryLineEnable = file.GetProfileBoolValue("YTDisplay", "YTGridAuxiliaryLine", this.YTGridAuxiliaryLineEnable);
                 YTTriggerLineEnable = file.GetProfileBoolValue("YTDisplay", "YTTriggerLineEnable", this.YTTriggerLineEnable);
                 YTMarkLineEnable = file.GetProfileBoolValue("YTDisplay", "YTMarkLineEnable", this.YTMarkLineEnable);
                 YTFollowCursorEnable = file.GetProfileBoolValue("YTDisplay", "YTFollowCursorEnable", this.YTFollowCursorEnable);
