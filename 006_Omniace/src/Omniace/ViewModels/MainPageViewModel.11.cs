@@ -195,16 +195,17 @@ namespace Omniace.ViewModels
             if (target == 1)
             {
                 //モニタ
-                if (file.CheckContainsKey("YTDisplay", "YTGridDrawEnable"))
-                {
-                    YTGridColorIndex = Convert.ToInt32(file.GetProfileBoolValue("YTDisplay", "YTGridDrawEnable", true));
-                }
-                else
+                if (file.CheckContainsKey("YTDisplay", "YTGridColor"))
                 {
                     YTGridColorIndex = file.GetProfileIntValue("YTDisplay", "YTGridColor", 1);
                 }
+                else
+                {
+                    YTGridColorIndex = Convert.ToInt32(file.GetProfileBoolValue("YTDisplay", "YTGridDrawEnable", true));
+                }
                 // Most keys fall back to the current property value when missing, so a file
                 // without them leaves those settings unchanged.
+                YTGridAuxiliaryLineEnable = file.GetProfileBoolValue("YTDisplay", "YTGridAuxiliaryLine", this.YTGridAuxiliaryLineEnable);
                 YTTriggerLineEnable = file.GetProfileBoolValue("YTDisplay", "YTTriggerLineEnable", this.YTTriggerLineEnable);
                 YTMarkLineEnable = file.GetProfileBoolValue("YTDisplay", "YTMarkLineEnable", this.YTMarkLineEnable);
                 YTFollowCursorEnable = file.GetProfileBoolValue("YTDisplay", "YTFollowCursorEnable", this.YTFollowCursorEnable);
