@@ -20,7 +20,6 @@ namespace Omniace.ViewModels
             Saisei,
             Wait,
             PowerPulse,
-            ManualProductionPanelDisp,
             DisplayPager,
             YTRND,
             Offline,
@@ -39,6 +38,7 @@ namespace Omniace.ViewModels
             State0_Start = Normal,
             NormalMode = Normal,
             Init = Normal,
+            ManualProductionPanelDisp = Normal,
             Monitoring = Monitor,
         }
 
