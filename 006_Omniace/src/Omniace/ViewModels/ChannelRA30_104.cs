@@ -361,7 +361,7 @@ namespace Omniace.ViewModels
             // Keypad input is truncated toward zero to one decimal place in instrument units, not
             // rounded. For example, with a gain of 2, an entry of 5.37 becomes 2.685, then 2.6,
             // and shows as 5.2.
-            if (r.ResultType != UctlInputValuePanel.Result.ResultTypeEnum.Cancel)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
                 RFine = (double)(Math.Truncate((decimal)(double)r.InputValue / (decimal)Channel.ConversionSetting.GetGain() * 10) / 10 * (decimal)Channel.ConversionSetting.GetGain());
         }
 
@@ -394,7 +394,7 @@ namespace Omniace.ViewModels
 
         public void CALValue_InputValuePanelAfterProc(UctlInputValuePanel.Result r, UctlInputValueBox box)
         {
-            if (r.ResultType != UctlInputValuePanel.Result.ResultTypeEnum.Cancel)
+            if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
             {
                 // In Int32 mode the entry is stored as typed, with no gain division. In Double
                 // mode it is truncated to a whole number of instrument units and then scaled back
