@@ -196,7 +196,7 @@ namespace Omniace.ViewModels
                 // Inverse of UpdateThresholdForView: converts the entered engineering value back
                 // to percent of Channel.Max. Example: input 2.5, offset 0, scale 1, Max 10 gives
                 // 25. The int cast truncates toward zero.
-                Threshold = (int)(((decimal)r.InputValue - (decimal)Channel.ConversionOffset) / (decimal)Channel.ConversionScale / (decimal)Channel.Max * 100);
+                Threshold = (int)(((decimal)(double)r.InputValue - (decimal)Channel.ConversionOffset) / (decimal)Channel.ConversionScale / (decimal)Channel.Max * 100);
             }
         }
 
