@@ -424,8 +424,8 @@ namespace Omniace.ViewModels
                                         // Fields are slot, channel, then the setting columns. Slot
                                         // and channel go from 0-based indexes to 1-based numbers,
                                         // and the range value fills the fourth field. For example,
-                                        // slotNo 0, chNo 2 and value 5 give "1,3,,5,,,".
-                                        cr = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.CH_Set, (slotNo + 1) + "," + (chNo + 1) + ",," + ((int)value).ToString() + ",,,");
+                                        // slotNo 0, chNo 2 and value 5 give "1,3,,5,,".
+                                        cr = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M03, (slotNo + 1) + "," + (chNo + 1) + ",," + ((int)value).ToString() + ",,");
                                         // A pause after every send, whatever the reply, so a busy
                                         // answer is not retried at once. The range and filter
                                         // cases wait 200 ms and the input case waits 100 ms.
@@ -446,8 +446,8 @@ namespace Omniace.ViewModels
                                         }
                                         // Same format with the coupling value in the fifth field.
                                         // For example, slotNo 0, chNo 2 and value 1 give
-                                        // "1,3,,,1,,".
-                                        cr = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.CH_Set, (slotNo + 1) + "," + (chNo + 1) + ",,," + ((int)value).ToString() + ",,");
+                                        // "1,3,,,1,".
+                                        cr = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M03, (slotNo + 1) + "," + (chNo + 1) + ",,," + ((int)value).ToString() + ",");
                                         await Task.Delay(100);
                                         if (!((cr != null) &&
                                            (cr.Ret == CmdResult.Result.NAK) && (cr.CmdCode == CommandCode.BSY)))
@@ -465,8 +465,8 @@ namespace Omniace.ViewModels
                                         }
                                         // Same format with the low-pass value in the sixth field.
                                         // For example, slotNo 0, chNo 2 and value 3 give
-                                        // "1,3,,,,3,".
-                                        cr = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.CH_Set, (slotNo + 1) + "," + (chNo + 1) + ",,,," + ((int)value).ToString() + ",");
+                                        // "1,3,,,,3".
+                                        cr = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M03, (slotNo + 1) + "," + (chNo + 1) + ",,,," + ((int)value).ToString());
                                         await Task.Delay(200);
                                         if (!((cr != null) &&
                                            (cr.Ret == CmdResult.Result.NAK) && (cr.CmdCode == CommandCode.BSY)))

@@ -455,12 +455,12 @@ namespace Omniace.ViewModels
                                 {
                                     break;
                                 }
-                                // Each checked channel gets one Module_Prm_set; fields are slot
+                                // Each checked channel gets one M13; fields are slot
                                 // and channel (both 1-based), then comma-separated slots where
                                 // only the input field is filled, e.g. slot 2 channel 3 set to
-                                // value 1 gives "2,3,,,1,,". The other fields are left empty.
-                                ComRACentral.CmdResult aRet = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.Module_Prm_set,
-                                                                        (i + 1).ToString() + "," + (j + 1).ToString() + ",,," + ((int)value).ToString() + ",,");
+                                // value 1 gives "2,3,,,1,". The other fields are left empty.
+                                ComRACentral.CmdResult aRet = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M13,
+                                                                        (i + 1).ToString() + "," + (j + 1).ToString() + ",,," + ((int)value).ToString() + ",");
                                 // The pause is taken after every send, whether it succeeded or
                                 // not, so each checked channel costs at least this delay and a
                                 // busy device is polled at this rate.
@@ -487,10 +487,10 @@ namespace Omniace.ViewModels
                                 }
                                 // Same command as the input case, but the value goes in the field
                                 // one position earlier, e.g. slot 1 channel 4 set to value 2 gives
-                                // "1,4,,2,,,". Moving a comma changes which setting the device
+                                // "1,4,,2,,". Moving a comma changes which setting the device
                                 // applies.
-                                ComRACentral.CmdResult aRet = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.Module_Prm_set,
-                                                                        (i + 1).ToString() + "," + (j + 1).ToString() + ",," + ((int)value).ToString() + ",,,");
+                                ComRACentral.CmdResult aRet = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M13,
+                                                                        (i + 1).ToString() + "," + (j + 1).ToString() + ",," + ((int)value).ToString() + ",,");
                                 await Task.Delay(200);
                                 if (aRet != null && aRet.Ret == ComRACentral.CmdResult.Result.NAK)
                                 {
@@ -513,10 +513,10 @@ namespace Omniace.ViewModels
                                     break;
                                 }
                                 // The low-pass value goes one field after the input, e.g. slot 1
-                                // channel 1 set to value 3 gives "1,1,,,,3,".
-                                ComRACentral.CmdResult aRet = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.Module_Prm_set,
+                                // channel 1 set to value 3 gives "1,1,,,,3".
+                                ComRACentral.CmdResult aRet = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M13,
                                                                         (i + 1).ToString() + "," + (j + 1).ToString() + ",,,,"
-                                                                        + ((int)value).ToString() + ",");
+                                                                        + ((int)value).ToString());
                                 await Task.Delay(200);
                                 if (aRet != null && aRet.Ret == ComRACentral.CmdResult.Result.NAK)
                                 {

@@ -434,7 +434,7 @@ namespace Omniace.ViewModels
                                         if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record) { break; }
 
                                         // 機器に送る
-                                        var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.ProbeInputSw, (slotNo + 1) + "," + (RAch + 1) + ",,," + ((int)value).ToString() + ",,");
+                                        var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M01, (slotNo + 1) + "," + (RAch + 1) + ",,," + ((int)value).ToString() + ",,");
                                         // The pause runs after every reply, including a success,
                                         // so each channel costs at least 100 ms here and 200 ms in
                                         // the other three columns.
@@ -453,7 +453,7 @@ namespace Omniace.ViewModels
                                         if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record) { break; }
 
                                         // 機器に送る
-                                        var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.ProbeInputSw, (slotNo + 1) + "," + (RAch + 1) + ",," + ((int)value).ToString() + ",,,");
+                                        var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M01, (slotNo + 1) + "," + (RAch + 1) + ",," + ((int)value).ToString() + ",,,");
                                         await Task.Delay(200);
                                         if (ret != null && ret.Ret == ComRACentral.CmdResult.Result.NAK)
                                         {
@@ -469,7 +469,7 @@ namespace Omniace.ViewModels
                                         if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record) { break; }
 
                                         // 機器に送る
-                                        var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.ProbeInputSw, (slotNo + 1) + "," + (RAch + 1) + ",,,," + ((int)value).ToString() + ",");
+                                        var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M01, (slotNo + 1) + "," + (RAch + 1) + ",,,," + ((int)value).ToString() + ",");
                                         await Task.Delay(200);
                                         if (ret != null && ret.Ret == ComRACentral.CmdResult.Result.NAK)
                                         {
@@ -488,7 +488,7 @@ namespace Omniace.ViewModels
                                         int tmpChanged = Convert.ToInt32(value);
                                         // This is the last positional field, so no trailing comma
                                         // follows it: "1,3,,,,,1".
-                                        var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.ProbeInputSw, (slotNo + 1) + "," + (RAch + 1) + ",,,,," + tmpChanged.ToString());
+                                        var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M01, (slotNo + 1) + "," + (RAch + 1) + ",,,,," + tmpChanged.ToString());
                                         await Task.Delay(200);
                                         if (ret != null && ret.Ret == ComRACentral.CmdResult.Result.NAK)
                                         {

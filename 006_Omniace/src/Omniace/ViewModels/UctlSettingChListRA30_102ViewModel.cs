@@ -399,10 +399,10 @@ namespace Omniace.ViewModels
                                     // send.
                                     while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                     {
-                                        // Only the fifth field of L100 is filled, so only the
+                                        // Only the fifth field of M02 is filled, so only the
                                         // input setting changes. For slot index 0, channel index 2
-                                        // and value 1 the argument is "1,3,,,1,,".
-                                        var result1 = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.L100, (mi + 1) + "," + (ci + 1) + ",,," + ((int)value).ToString() + ",,"); // 一部成功して、バツになっても先には進める
+                                        // and value 1 the argument is "1,3,,,1,".
+                                        var result1 = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M02, (mi + 1) + "," + (ci + 1) + ",,," + ((int)value).ToString() + ","); // 一部成功して、バツになっても先には進める
                                         // This waits 100 ms after every send, busy or not, so the
                                         // batch takes at least 100 ms per marked channel.
                                         await Task.Delay(100);
@@ -418,8 +418,8 @@ namespace Omniace.ViewModels
                                     {
                                         // The value goes in the fourth field, which is the input
                                         // range. For slot index 0, channel index 2 and value 1 the
-                                        // argument is "1,3,,1,,,".
-                                        var result2 = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.L100, (mi + 1) + "," + (ci + 1) + ",," + ((int)value).ToString() + ",,,"); // 一部成功して、バツになっても先には進める
+                                        // argument is "1,3,,1,,".
+                                        var result2 = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M02, (mi + 1) + "," + (ci + 1) + ",," + ((int)value).ToString() + ",,"); // 一部成功して、バツになっても先には進める
                                         // The wait here is 200 ms per send, twice the wait used
                                         // for the input field.
                                         await Task.Delay(200);
@@ -432,8 +432,8 @@ namespace Omniace.ViewModels
                                     {
                                         // The value goes in the sixth field, which is the low-pass
                                         // filter. For slot index 0, channel index 2 and value 1
-                                        // the argument is "1,3,,,,1,".
-                                        var result3 = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.L100, (mi + 1) + "," + (ci + 1) + ",,,," + ((int)value).ToString() + ","); // 一部成功して、バツになっても先には進める
+                                        // the argument is "1,3,,,,1".
+                                        var result3 = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M02, (mi + 1) + "," + (ci + 1) + ",,,," + ((int)value).ToString()); // 一部成功して、バツになっても先には進める
                                         await Task.Delay(200);
                                         if (result3 == null || result3.Ret != CmdResult.Result.NAK || result3.CmdCode != CommandCode.BSY) // ビジーの場合のみ再送する
                                             break;

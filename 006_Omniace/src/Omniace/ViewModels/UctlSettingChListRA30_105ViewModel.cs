@@ -651,7 +651,7 @@ namespace Omniace.ViewModels
                                         // any other NAK ends the loop after one send. The loop is
                                         // skipped entirely in Record state, and it also stops if
                                         // the state becomes Record between attempts.
-                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.RTP, (i + 1) + "," + ch.ChNoForView + ",," + ((int)value) + ",,,,,,");
+                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05, (i + 1) + "," + ch.ChNoForView + ",," + ((int)value) + ",,,,,,");
                                         // The 200 ms wait runs after every send, including the
                                         // last one, so each selected channel adds at least 200 ms
                                         // to the batch.
@@ -673,7 +673,7 @@ namespace Omniace.ViewModels
                                             // The voltage range is sent only for channels
                                             // currently in Voltage input mode; selected channels
                                             // in Contact mode are skipped silently.
-                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.RTP, (i + 1) + "," + ch.ChNoForView + ",,," + ((int)value) + ",,,,,");
+                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05, (i + 1) + "," + ch.ChNoForView + ",,," + ((int)value) + ",,,,,");
                                             await Task.Delay(200);
                                             if (cmdResult == null || cmdResult.Ret != ComRACentral.CmdResult.Result.NAK ||
                                                 cmdResult.CmdCode != ComRACentral.CommandCode.BSY)
@@ -692,13 +692,13 @@ namespace Omniace.ViewModels
                                         //記録モード以外の時、ビジーの間は再送する
                                         while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                         {
-                                            // The RTP parameter position selects which setting
+                                            // The M05 parameter position selects which setting
                                             // changes: input mode is the 4th field, voltage range
                                             // the 5th, contact threshold the 6th. The first field
                                             // is the 1-based slot number and the second is the
                                             // channel number as displayed, e.g. slot index 2,
                                             // channel "3", value 1 gives "3,3,,,,1".
-                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.RTP, (i + 1) + "," + ch.ChNoForView + ",,,," + ((int)value));
+                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05, (i + 1) + "," + ch.ChNoForView + ",,,," + ((int)value));
                                             await Task.Delay(200);
                                             if (cmdResult == null || cmdResult.Ret != ComRACentral.CmdResult.Result.NAK ||
                                                 cmdResult.CmdCode != ComRACentral.CommandCode.BSY)

@@ -1293,7 +1293,7 @@ namespace Omniace.ViewModels
                         // 一括処理中
                         if (channel.IsBatchChange)
                         {
-                            // Each case below sends one SET_CH_CONFIG_RA30_106 line of 11
+                            // Each case below sends one M06 line of 11
                             // comma-separated fields: slot, channel, an empty field, then the
                             // setting in its own position, with all other fields empty. For
                             // example, slot 2, channel 3, MesRate 1 gives "2,3,,1,,,,,,,".
@@ -1317,7 +1317,7 @@ namespace Omniace.ViewModels
                                             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                             {
                                                 // 送信
-                                                CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.SET_CH_CONFIG_RA30_106, (i + 1) + "," + (j + 1) + ",,," + (int)value + ",,,,,,");
+                                                CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,," + (int)value + ",,,,,,");
 
                                                 // 200ms まち
                                                 await Task.Delay(200);
@@ -1344,7 +1344,7 @@ namespace Omniace.ViewModels
                                                 if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                                 {
                                                     // 送信
-                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.SET_CH_CONFIG_RA30_106, (i + 1) + "," + (j + 1) + ",,,,," + (int)value + ",,,,");
+                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,," + (int)value + ",,,,");
 
                                                     // 200ms まち
                                                     await Task.Delay(200);
@@ -1371,7 +1371,7 @@ namespace Omniace.ViewModels
                                                 if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                                 {
                                                     // 送信
-                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.SET_CH_CONFIG_RA30_106, (i + 1) + "," + (j + 1) + ",,,," + (int)value + ",,,,,");
+                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,," + (int)value + ",,,,,");
 
                                                     // 200ms まち
                                                     await Task.Delay(200);
@@ -1397,7 +1397,7 @@ namespace Omniace.ViewModels
                                                 if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                                 {
                                                     // 送信
-                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.SET_CH_CONFIG_RA30_106, (i + 1) + "," + (j + 1) + ",,,,,," + (int)value + ",,,");
+                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,,," + (int)value + ",,,");
 
                                                     // 200ms まち
                                                     await Task.Delay(200);
@@ -1423,7 +1423,7 @@ namespace Omniace.ViewModels
                                                 if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                                 {
                                                     // 送信
-                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.SET_CH_CONFIG_RA30_106, (i + 1) + "," + (j + 1) + ",,,,,,," + (int)value + ",,");
+                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,,,," + (int)value + ",,");
 
                                                     // 200ms まち
                                                     await Task.Delay(200);
@@ -1450,7 +1450,7 @@ namespace Omniace.ViewModels
                                                 if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                                 {
                                                     // 送信
-                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.SET_CH_CONFIG_RA30_106, (i + 1) + "," + (j + 1) + ",,,,,,,,," + (int)value);
+                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,,,,,," + (int)value);
 
                                                     // 200ms まち
                                                     await Task.Delay(200);
@@ -1477,7 +1477,7 @@ namespace Omniace.ViewModels
                                                 if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                                 {
                                                     // 送信
-                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.SET_CH_CONFIG_RA30_106, (i + 1) + "," + (j + 1) + ",,,,,,,,"+  (int)value + ",");
+                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,,,,,"+  (int)value + ",");
 
                                                     // 200ms まち
                                                     await Task.Delay(200);
@@ -1500,7 +1500,7 @@ namespace Omniace.ViewModels
                                             if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                             {
                                                 // 送信
-                                                CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.SET_CH_CONFIG_RA30_106, (i + 1) + "," + (j + 1) + ",," + (int)value + ",,,,,,,");
+                                                CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",," + (int)value + ",,,,,,,");
 
                                                 // 200ms まち
                                                 await Task.Delay(200);

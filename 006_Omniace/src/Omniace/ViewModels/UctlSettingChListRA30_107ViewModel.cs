@@ -498,7 +498,7 @@ namespace Omniace.ViewModels
                                 // then five setting fields of which only the target's is filled.
                                 // Input goes in the fifth, e.g. slot index 2, channel index 0,
                                 // value 1 gives "3,1,,,1,,".
-                                var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.CmdSetInput, (s + 1).ToString() + "," + (c + 1).ToString()
+                                var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M07, (s + 1).ToString() + "," + (c + 1).ToString()
                                 + ",,,"
                                 + ((int)value).ToString() + ",,"
                                 );
@@ -519,7 +519,7 @@ namespace Omniace.ViewModels
                                 // InputMode fills two fields: the range command index for the new
                                 // mode in the fourth and the mode in the seventh, e.g. slot index
                                 // 0, channel index 1, range index 3, mode 1 gives "1,2,,3,,,1".
-                                var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.CmdSetInput, (s + 1).ToString() + "," + (c + 1).ToString()
+                                var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M07, (s + 1).ToString() + "," + (c + 1).ToString()
                                 + ",," + inputRangeCmdIndex + ",,,"
                                 + ((int)value).ToString()
                                 );
@@ -534,7 +534,7 @@ namespace Omniace.ViewModels
                             {
                                 // InputRange goes in the fourth field, e.g. slot index 0, channel
                                 // index 0, value 5 gives "1,1,,5,,,".
-                                var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.CmdSetInput, (s + 1).ToString() + "," + (c + 1).ToString()
+                                var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M07, (s + 1).ToString() + "," + (c + 1).ToString()
                                 + ",,"
                                 + ((int)value).ToString() + ",,,"
                                 );
@@ -549,7 +549,7 @@ namespace Omniace.ViewModels
                             {
                                 // LowpassFilter goes in the sixth field, e.g. slot index 0,
                                 // channel index 0, value 2 gives "1,1,,,,2,".
-                                var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.CmdSetInput, (s + 1).ToString() + "," + (c + 1).ToString()
+                                var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M07, (s + 1).ToString() + "," + (c + 1).ToString()
                                 + ",,,,"
                                 + ((int)value).ToString() + ","
                                 );

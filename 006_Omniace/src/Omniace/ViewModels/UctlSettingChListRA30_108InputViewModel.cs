@@ -400,7 +400,7 @@ namespace Omniace.ViewModels
                                                 // hysteresis in 8; empty fields are left blank. For
                                                 // example, slot index 2, channel index 3 and Input 1
                                                 // give "3,4,,,1,,,,".
-                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_108, (s + 1) + "," + (c + 1) + ",,," + ((int)value).ToString() + ",,,,");
+                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",,," + ((int)value).ToString() + ",,,,");
                                                 // The 100 ms wait follows every send, including the
                                                 // last, so each marked channel adds at least that
                                                 // much time.
@@ -416,7 +416,7 @@ namespace Omniace.ViewModels
                                             ComRACentral.CmdResult result = null;
                                             do
                                             {
-                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_108, (s + 1) + "," + (c + 1) + ",," + ((int)value).ToString() + ",,,,,");
+                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",," + ((int)value).ToString() + ",,,,,");
                                                 await Task.Delay(100);
                                             } while ((result != null) && (result.Ret == ComRACentral.CmdResult.Result.NAK) && (result.CmdCode == ComRACentral.CommandCode.BSY) && (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record));
                                             result = null;
@@ -429,7 +429,7 @@ namespace Omniace.ViewModels
                                             ComRACentral.CmdResult result = null;
                                             do
                                             {
-                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_108, (s + 1) + "," + (c + 1) + ",,,,," + ((int)value).ToString() + ",,");
+                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",,,,," + ((int)value).ToString() + ",,");
                                                 await Task.Delay(100);
                                             } while ((result != null) && (result.Ret == ComRACentral.CmdResult.Result.NAK) && (result.CmdCode == ComRACentral.CommandCode.BSY) && (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record));
                                             result = null;
@@ -442,7 +442,7 @@ namespace Omniace.ViewModels
                                             ComRACentral.CmdResult result = null;
                                             do
                                             {
-                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_108, (s + 1) + "," + (c + 1) + ",,,,,," + ((int)value).ToString() + ",");
+                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",,,,,," + ((int)value).ToString() + ",");
                                                 await Task.Delay(100);
                                             } while ((result != null) && (result.Ret == ComRACentral.CmdResult.Result.NAK) && (result.CmdCode == ComRACentral.CommandCode.BSY) && (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record));
                                             result = null;
@@ -455,7 +455,7 @@ namespace Omniace.ViewModels
                                             ComRACentral.CmdResult result = null;
                                             do
                                             {
-                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.CMD_108, (s + 1) + "," + (c + 1) + ",,,," + ((int)value).ToString() + ",,,");
+                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",,,," + ((int)value).ToString() + ",,,");
                                                 await Task.Delay(100);
                                             } while ((result != null) && (result.Ret == ComRACentral.CmdResult.Result.NAK) && (result.CmdCode == ComRACentral.CommandCode.BSY) && (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record));
                                             result = null;

@@ -455,7 +455,7 @@ namespace Omniace.ViewModels
                                     // changed is filled while the rest stay empty. The calculation
                                     // mode goes in the last field, so slot index 0, channel index
                                     // 3 and value 2 give "1,4,,,,,,,,,2".
-                                    cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.RA30_109_Settings_13, (i + 1).ToString() + "," + (j + 1).ToString() + ",,,,,,,,," + ((int)value).ToString());
+                                    cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M09, (i + 1).ToString() + "," + (j + 1).ToString() + ",,,,,,,,," + ((int)value).ToString());
                                     // Each send is followed by a 200 ms wait, including successful
                                     // ones. The command is resent only while the reply is a NAK
                                     // carrying BSY, and a null reply ends the loop.
@@ -473,7 +473,7 @@ namespace Omniace.ViewModels
                                     // The low-pass value goes in the sixth of the eleven fields,
                                     // so slot index 0, channel index 0 and value 3 give
                                     // "1,1,,,,3,,,,,".
-                                    cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.RA30_109_Settings_13, (i + 1).ToString() + "," + (j + 1).ToString() + ",,,," + ((int)value).ToString() + ",,,,,");
+                                    cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M09, (i + 1).ToString() + "," + (j + 1).ToString() + ",,,," + ((int)value).ToString() + ",,,,,");
                                     await Task.Delay(200);
                                 } while ((cmdResult != null) && (cmdResult.Ret == CmdResult.Result.NAK) && (cmdResult.CmdCode == ComRACentral.CommandCode.BSY));
                             }
@@ -489,7 +489,7 @@ namespace Omniace.ViewModels
                                     // The value here is a bool, and Convert.ToInt32 turns it into
                                     // 1 or 0 in the seventh field. A value of true on slot index
                                     // 0, channel index 0 gives "1,1,,,,,1,,,,".
-                                    cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.RA30_109_Settings_13, (i + 1).ToString() + "," + (j + 1).ToString() + ",,,,," + Convert.ToInt32(value).ToString() + ",,,,");
+                                    cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M09, (i + 1).ToString() + "," + (j + 1).ToString() + ",,,,," + Convert.ToInt32(value).ToString() + ",,,,");
                                     await Task.Delay(200);
                                 } while ((cmdResult != null) && (cmdResult.Ret == CmdResult.Result.NAK) && (cmdResult.CmdCode == ComRACentral.CommandCode.BSY));
                             }
