@@ -984,7 +984,7 @@ namespace Omniace.UserControls
                                 // The request is block, start sample and count. The start is
                                 // RecordDataSampleNum − block sample size + cursorAStart. Example:
                                 // 12000 − 10000 + 150 = 2150.
-                                ViewModel.MainControl.ComRACentral.SendCmd(Models.ComRACentral.CommandCode.Code50, memoryBlockViewNo.ToString() + "," + (dispMemoryRecordBlock.RecordDataSampleNum - memRecordParameter.GetBlockSampleSize() + cursorAStart).ToString() + "," + transferCount.ToString());
+                                ViewModel.MainControl.ComRACentral.SendCmd(Models.ComRACentral.CommandCode.R01, memoryBlockViewNo.ToString() + "," + (dispMemoryRecordBlock.RecordDataSampleNum - memRecordParameter.GetBlockSampleSize() + cursorAStart).ToString() + "," + transferCount.ToString());
                                 var startTimeOfCommand = sw.ElapsedMilliseconds;
                                 var commandTimeout = false;
 
@@ -1121,7 +1121,7 @@ namespace Omniace.UserControls
                                 {
                                     var oldfrmSecs = gBMMemoryFrameSampleData.ulTimeSecs;
                                     var oldfrmNSecs = gBMMemoryFrameSampleData.ulTimeNSecs;
-                                    ViewModel.MainControl.ComRACentral.SendCmd(Models.ComRACentral.CommandCode.Code50, memoryBlockViewNo.ToString() + "," + (dispMemoryRecordBlock.RecordDataSampleNum - memRecordParameter.GetBlockSampleSize() + oldIndex).ToString() + "," + transferCount.ToString());
+                                    ViewModel.MainControl.ComRACentral.SendCmd(Models.ComRACentral.CommandCode.R01, memoryBlockViewNo.ToString() + "," + (dispMemoryRecordBlock.RecordDataSampleNum - memRecordParameter.GetBlockSampleSize() + oldIndex).ToString() + "," + transferCount.ToString());
                                     var startTimeOfCommand = sw.ElapsedMilliseconds;
                                     var commandTimeout = false;
 
@@ -1212,7 +1212,7 @@ namespace Omniace.UserControls
                                     var oldfrmNSecs = gBMMemoryFrameSampleData.ulTimeNSecs;
                                     // The start moves forward by the frames already fetched:
                                     // cursorAStart + numberOfMeasures − numberOfMeasuresLeft.
-                                    ViewModel.MainControl.ComRACentral.SendCmd(Models.ComRACentral.CommandCode.Code50, memoryBlockViewNo.ToString() + "," + (dispMemoryRecordBlock.RecordDataSampleNum - memRecordParameter.GetBlockSampleSize() + cursorAStart + numberOfMeasures - numberOfMeasuresLeft).ToString() + "," + transferCount.ToString());
+                                    ViewModel.MainControl.ComRACentral.SendCmd(Models.ComRACentral.CommandCode.R01, memoryBlockViewNo.ToString() + "," + (dispMemoryRecordBlock.RecordDataSampleNum - memRecordParameter.GetBlockSampleSize() + cursorAStart + numberOfMeasures - numberOfMeasuresLeft).ToString() + "," + transferCount.ToString());
                                     var startTimeOfCommand = sw.ElapsedMilliseconds;
                                     var commandTimeout = false;
 

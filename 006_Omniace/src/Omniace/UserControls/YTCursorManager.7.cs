@@ -364,7 +364,7 @@ namespace Omniace.UserControls
                                                 // count minus one block's sample size, plus the
                                                 // print offset. This is the position of the print
                                                 // range inside the recorder's memory buffer.
-                                                ViewModel.MainControl.ComRACentral.SendCmd(Models.ComRACentral.CommandCode.ReadMemBuf, fileNum + "," + (memBlock.RecordDataSampleNum - param.GetBlockSampleSize() + ((long)printStartPos + (long)readSampleCnt)) + "," + readCnt);
+                                                ViewModel.MainControl.ComRACentral.SendCmd(Models.ComRACentral.CommandCode.R01, fileNum + "," + (memBlock.RecordDataSampleNum - param.GetBlockSampleSize() + ((long)printStartPos + (long)readSampleCnt)) + "," + readCnt);
                                                 long jiffyTime = sw.ElapsedMilliseconds;
                                                 // A new frame is detected by a change in its
                                                 // timestamp. If the YT view starts its own read, or
