@@ -102,47 +102,8 @@ namespace Omniace.Models
             FMT,	//warning that formatting memory card overflow
             BSY,	//online control mode
             NON,		//non response connection pj
-            // Codes the setting screens and view models send; appended so the values above keep their numbers.
-            SET_CH_CONFIG_RA30_106,
-            CMD_108,
-            WriteSharedMemoryRecording,
-            WriteSamplingCount,
-            WriteRecordStartSamplingCount,
-            WritePreTrigger,
-            WriteNumberOfPrintPages,
-            WriteCsvOutput,
-            ProbeInputSw,
-            CmdSetInput,
-            RTP,
-            RA30_109_Settings_13,
-            Module_Prm_set,
-            L100,
-            Code50,
-            CH_Set,
-            WriteSharedMemoryBlockOption,
-            WriteSharedMemoryBlockNum,
-            WriteRecordTimeMaxMode,
-            WriteRecordStartTime,
-            WritePrinterRecording,
-            WritePrinterOutput,
-            WriteIntervalTime,
-            WriteIntervalCount,
-            WriteCsvOutputRange,
-            WriteBlockDataSize,
-            SetSSDRecording,
-            SetPrinterOutput,
-            ReadMemBuf,
+            // A code the language setting screen sends; appended so the values above keep their numbers.
             E58,
-            CMD_USER_CONTROL,
-            CMD_MOVING_SOURCE,
-            CMD_MFR,
-            CMD_HEAT_FEED,
-            CMD_HEAT_CONTROL,
-            CMD_FLOW_CONTROL_UNIT,
-            CMD_DISCHARGE_PSU,
-            CMD_DISCHARGE_POWER,
-            CMD_DISCHARGE_LOAD,
-            CMD_ACTUATOR,
         }
 
         public struct CommandInfo
