@@ -209,7 +209,7 @@ namespace Omniace.ViewModels
         {
             // Acts only when this screen's pivot page is the selected one and a slot is assigned.
             // The pivot index depends on whether the main view is in Replay.
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(81, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && SlotNo != -1)
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(82, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && SlotNo != -1)
             {
                 Slot slot = Slots[SlotNo];
                 // Other module types in this slot are left unchanged.
@@ -230,7 +230,7 @@ namespace Omniace.ViewModels
         {
             // Same guard as the clear-all handler. Only the page that is showing reacts to the
             // shared button event.
-            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(81, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && SlotNo != -1)
+            if (ViewModel.SettingChListPivotSelectedIndex == Constant.Get_SettingChListPivotIndex(82, ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay) && SlotNo != -1)
             {
                 Slot slot = Slots[SlotNo];
                 if (slot.Module.Type == (int)Constant.ModuleType.RA30_108)
