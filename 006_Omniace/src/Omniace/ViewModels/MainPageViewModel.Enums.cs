@@ -378,8 +378,8 @@ namespace Omniace.ViewModels
         /// <summary>データ伝送の対象 (本体とは数値、設定ファイルには名前でやり取り)</summary>
         public enum DataTransferTargetEnum
         {
-            SSD,
             PRINTER,
+            SSD,
         }
 
         /// <summary>データ伝送のプロトコル</summary>
