@@ -26,15 +26,15 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// FFT カーソルを置く窓。FullFrame は 1 画面表示、HalfFrame1/HalfFrame2 は 2 画面表示の
-        /// 1 番目/2 番目の窓 (FirstWindowCursor は 1 番目の窓の別名)。
+        /// FFT カーソルを置く窓。HalfFrame1/HalfFrame2 は 2 画面表示の 1 番目/2 番目の窓
+        /// (FullFrame と FirstWindowCursor は 1 番目の窓の別名、カーソル窓ボタンは 1↔2 を切り替える)。
         /// </summary>
         public enum FftWindowCursorEnum
         {
-            FullFrame,
             HalfFrame1,
             HalfFrame2,
 
+            FullFrame = HalfFrame1,
             FirstWindowCursor = HalfFrame1,
         }
     }
