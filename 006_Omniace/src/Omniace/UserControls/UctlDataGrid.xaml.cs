@@ -131,16 +131,21 @@ namespace Omniace.UserControls
             rowsPanel.Children.Clear();
             Rows.Clear();
             for (int col = 0; col < Columns.Count; col++) Columns[col].ColumnIndex = col;
-            // The header row: each column's Header (a slot list's header-only grid has no items);
-            // lists whose columns name no header draw none.
-            if (ShowHeaders && HeadersVisibility != DataGridHeadersVisibility.None && Columns.Any(c => (c as DataGridColumn)?.Header != null))
+            // The header row: each column's Header (a slot list's header-only grid has no items), and for an
+            // IsHeadCheck column the check box that sets AllSelect; lists with neither draw none.
+            if (ShowHeaders && HeadersVisibility != DataGridHeadersVisibility.None && Columns.Any(c => (c as DataGridColumn)?.Header != null || (c as UctlDataGridCheckBoxColumn)?.IsHeadCheck == true))
             {
                 var headerGrid = new Grid();
                 if (!double.IsNaN(GridHeaderHeight)) headerGrid.Height = GridHeaderHeight;
                 for (int col = 0; col < Columns.Count; col++)
                 {
                     headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
-                    var header = new TextBlock { Text = (Columns[col] as DataGridColumn)?.Header?.ToString() ?? string.Empty };
+                    FrameworkElement header = new TextBlock { Text = (Columns[col] as DataGridColumn)?.Header?.ToString() ?? string.Empty };
+                    if (Columns[col] is UctlDataGridCheckBoxColumn checkColumn && checkColumn.IsHeadCheck)
+                    {
+                        header = new CheckBox { Padding = checkColumn.Padding };
+                        header.SetBinding(ToggleButton.IsCheckedProperty, new Binding { Source = this, Path = new PropertyPath("AllSelect"), Mode = BindingMode.TwoWay });
+                    }
                     Grid.SetColumn(header, col);
                     headerGrid.Children.Add(header);
                 }
