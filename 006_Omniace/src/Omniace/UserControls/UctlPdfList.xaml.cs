@@ -311,10 +311,9 @@ namespace Omniace.UserControls
         {
             void Selected()
             {
-                // The right-hand column is collapsed to zero width while the PDF copy view is
-                // visible, and restored to 288 otherwise. 288 is the same width as the XAML
-                // default.
-                columnWidth.Width = (MainViewModel.MediaCopyPdfVisibility == Visibility.Visible) ? new GridLength(0d) : new GridLength(288d);
+                // The right-hand column (the media list) is 288 wide, the XAML default, while the PDF
+                // copy view is visible, and collapsed to zero width otherwise.
+                columnWidth.Width = (MainViewModel.MediaCopyPdfVisibility == Visibility.Visible) ? new GridLength(288d) : new GridLength(0d);
             }
 
             switch (e.PropertyName)
