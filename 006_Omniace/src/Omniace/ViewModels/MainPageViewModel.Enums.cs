@@ -320,21 +320,22 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// 記録設定画面のプリセット。値は RA3100RecordParameter.PresetEnum と同じ順 (設定ファイルには数値で書かれる)。
+        /// 記録設定画面のプリセット。単独のプリセットは 1 ビットずつ、組合せのプリセットはその部分の OR
+        /// (UpdateSettingKirokuPresetText がビットで名前を決める)。RA3100RecordParameter.PresetEnum とは名前で対応し、数値では使わない。
         /// </summary>
         public enum PresetType
         {
             Notset = -1,
-            Normal = RA3100RecordParameter.PresetEnum.Normal,
-            StartTime = RA3100RecordParameter.PresetEnum.StartTime,
-            StartTrigger = RA3100RecordParameter.PresetEnum.StartTrigger,
-            IntervalTime = RA3100RecordParameter.PresetEnum.Interval,
-            StartTimeStartTrigger = RA3100RecordParameter.PresetEnum.StartTime_StartTrigger,
-            StartTriggerIntervalTime = RA3100RecordParameter.PresetEnum.StartTrigger_Interval,
-            StartTimeIntervalTime = RA3100RecordParameter.PresetEnum.StartTime_Interval,
-            StartTimeStartTriggerIntervalTime = RA3100RecordParameter.PresetEnum.StartTime_StartTrigger_Interval,
-            WindowRecord = RA3100RecordParameter.PresetEnum.Window,
-            Custom = RA3100RecordParameter.PresetEnum.Custom,
+            Normal = 1 << 0,
+            StartTime = 1 << 1,
+            StartTrigger = 1 << 2,
+            IntervalTime = 1 << 3,
+            StartTimeStartTrigger = StartTime | StartTrigger,
+            StartTriggerIntervalTime = StartTrigger | IntervalTime,
+            StartTimeIntervalTime = StartTime | IntervalTime,
+            StartTimeStartTriggerIntervalTime = StartTime | StartTrigger | IntervalTime,
+            WindowRecord = 1 << 4,
+            Custom = 1 << 5,
         }
 
         /// <summary>

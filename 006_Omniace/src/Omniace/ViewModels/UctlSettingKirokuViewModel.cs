@@ -33,7 +33,7 @@ namespace Omniace.ViewModels
         public MainPageViewModel ViewModel;
         public CoreDispatcher Dispatcher;
         Visibility _Visible;
-        MainPageViewModel.PresetType _SettingKirokuPreset;
+        MainPageViewModel.PresetType _SettingKirokuPreset = MainPageViewModel.PresetType.Normal;
         string _SettingKirokuPresetText = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("RecordMode_Nomal_");
         string _SettingKirokuName = string.Empty;
         bool _SettingKirokuAutoNumbering = true;
