@@ -149,6 +149,9 @@ namespace Omniace.UserControls
             PdfManageViewModel = pdfManageViewModel;
 
             MainViewModel.PropertyChanged += MainViewModel_PropertyChanged;
+            // Copy mode is turned off at start before this subscription, so the media column is
+            // sized for it here once.
+            MainViewModel_PropertyChanged(MainViewModel, new PropertyChangedEventArgs(nameof(MainViewModel.MediaCopyPdfVisibility)));
             PdfManageViewModel.StartUpdateInfos += PdfManageViewModel_StartUpdateInfos;
             PdfManageViewModel.EndUpdateInfos += PdfManageViewModel_EndUpdateInfos;
 
