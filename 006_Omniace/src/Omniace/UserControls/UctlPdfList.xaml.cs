@@ -149,6 +149,9 @@ namespace Omniace.UserControls
             PdfManageViewModel = pdfManageViewModel;
 
             MainViewModel.PropertyChanged += MainViewModel_PropertyChanged;
+            // Copy mode is turned off at start before this subscription, so the media column is
+            // sized for it here once.
+            MainViewModel_PropertyChanged(MainViewModel, new PropertyChangedEventArgs(nameof(MainViewModel.MediaCopyPdfVisibility)));
             PdfManageViewModel.StartUpdateInfos += PdfManageViewModel_StartUpdateInfos;
             PdfManageViewModel.EndUpdateInfos += PdfManageViewModel_EndUpdateInfos;
 
@@ -311,10 +314,9 @@ namespace Omniace.UserControls
         {
             void Selected()
             {
-                // The right-hand column is collapsed to zero width while the PDF copy view is
-                // visible, and restored to 288 otherwise. 288 is the same width as the XAML
-                // default.
-                columnWidth.Width = (MainViewModel.MediaCopyPdfVisibility == Visibility.Visible) ? new GridLength(0d) : new GridLength(288d);
+                // The right-hand column (the media list) is 288 wide, the XAML default, while the PDF
+                // copy view is visible, and collapsed to zero width otherwise.
+                columnWidth.Width = (MainViewModel.MediaCopyPdfVisibility == Visibility.Visible) ? new GridLength(288d) : new GridLength(0d);
             }
 
             switch (e.PropertyName)
