@@ -13,7 +13,19 @@ namespace Omniace.Models
     {
         public string Path { get; set; }
         public string FolderName { get; set; }
-        public string DateTime { get; set; }
+        private string _DateTime;
+        /// <summary>
+        /// The start time as the header keeps it ("yyyy/MM/dd HH:mm:ss"); setting it also sets DateTimeForView.
+        /// </summary>
+        public string DateTime
+        {
+            get => _DateTime;
+            set
+            {
+                _DateTime = value;
+                DateTimeForView = DateTimeToString.GetString(value, DateTimeToString.DateTimeStrType.WithDelimiter, DateTimeToString.DisplayUpTo.Seconds);
+            }
+        }
         public int Major { get; set; }
         public int Minor { get; set; }
         public int Revision { get; set; }
@@ -33,7 +45,7 @@ namespace Omniace.Models
         }
 
         /// <summary>
-        /// The start time as the lists show it; null until the header has been read.
+        /// The start time as the lists and prints show it; null until DateTime is set.
         /// </summary>
         public string DateTimeForView { get; set; }
 

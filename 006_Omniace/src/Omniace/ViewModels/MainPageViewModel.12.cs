@@ -352,8 +352,7 @@ namespace Omniace.ViewModels
 
                 data.RecordTarget = RecordDataInfo.GetRecordTarget(MainControl.RA3100);
                 data.RecordTerm = TimeSpan.FromMilliseconds((double)MainControl.RA3100.RA3100RecordParameter.RecordTerm);
-                // Only DateTime is filled here. DateTimeForView is cleared in the monitoring
-                // branch but never set in this branch.
+                // Setting DateTime also sets DateTimeForView, which the prints read.
                 data.DateTime = string.Format("{0:0000}/{1:00}/{2:00} {3:00}:{4:00}:{5:00}", year, month, day, hour, minute, second);
 
                 // UpdateCount goes up only on the record branch, so a monitoring pass leaves the
