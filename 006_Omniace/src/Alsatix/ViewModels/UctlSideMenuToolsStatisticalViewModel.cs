@@ -199,7 +199,7 @@ namespace Omniace.ViewModels
             // replaced when the user confirms with OK.
             using (var ctl = new UctlChMultiSelect(MainViewModel, Manager.CustomChannels))
             {
-                if (await ctl.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("ChannelSetting")) == UctlDialogBox.DialogResult.OK)
+                if (await ctl.ShowDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelSetting")) == UctlDialogBox.DialogResult.OK)
                 {
                     Manager.CustomChannels = ctl.GetSelectedChs();
                 }
