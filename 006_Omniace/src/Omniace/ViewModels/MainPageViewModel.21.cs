@@ -301,9 +301,14 @@ namespace Omniace.ViewModels
                             if (MainControl.RA3100.RA3100MemStatus.RecordBlock > 0 ||
                                 MainControl.RA3100.RA3100MemStatus.MemoryRecordBlocks[0].TriggerStatus == true)
                             {
-                                Object pbvvViewData = null;
                                 await Dispatcher.RunTaskAsync(async () =>
                         {
+                            using (var cToken = new System.Threading.CancellationTokenSource())
+                            {
+                                var pbvvViewData = new ProgressBarValView { ProBarWholeMaximum = 2 };
+                                var dlgCsvOutput = new UserControls.UctlCsvOutputDialog(this, pbvvViewData, cToken, Models.CsvOutput.FunctionEnum.CsvOutput);
+                                await dlgCsvOutput.ShowDialogAsync(e.RecordFolderPath, MainControl.RA3100.RA3100RecordParameter.MemRecordParameter.CsvOutputRange);
+                            }
                         });
                             }
                         }
