@@ -1,3 +1,5 @@
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using Omniace.Models;
 using Omniace.ViewModels;
 using Xunit;
@@ -30,6 +32,22 @@ namespace Omniace.Tests
         {
             Assert.Equal((false, UICommandMode.NAK, UICommandErr.ParamNumOver, "", -1), MainPageViewModel.UICommandChangedDataFormatCheck(new[] { "1", "0" }));
             Assert.True(MainPageViewModel.UICommandChangedDataFormatCheck(new[] { "1", "", "0" }).boolResult);
+        }
+
+        [Fact]
+        public async Task PrintSetting_SetsEveryGridPatternTheCheckAccepts()
+        {
+            var viewModel = (MainPageViewModel)RuntimeHelpers.GetUninitializedObject(typeof(MainPageViewModel));
+
+            // S36 ,,,N: from 4 down to 0, so each pattern differs from the one before it.
+            for (int pattern = 4; pattern >= 0; pattern--)
+            {
+                var param = new[] { "", "", "", pattern.ToString() };
+                Assert.True(MainPageViewModel.UICommandPrintSettingCheck(param, null).check);
+                await MainPageViewModel.UICommandPrintSetting(param, null, null, viewModel);
+                Assert.Equal((RAPrinter.GridPatterTypeEnum)pattern, viewModel.PrintGridPatternMonitor);
+                Assert.Equal(pattern.ToString(), MainPageViewModel.UIGetCommandPrintSetting(new string[0], null, viewModel).res.Split(',')[3]);
+            }
         }
 
         [Fact]

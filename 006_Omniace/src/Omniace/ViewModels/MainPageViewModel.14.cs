@@ -492,18 +492,9 @@ namespace Omniace.ViewModels
                     {
                         if ((printGridPatternType >= 0 && printGridPatternType <= 4))
                         {
-                            // Only Off and Major change the monitor. Other values that pass the
-                            // 0..4 range check leave the grid pattern unchanged, even though the
-                            // check acknowledged them.
-                            switch ((GridPatterTypeEnum)printGridPatternType)
-                            {
-                                case GridPatterTypeEnum.OFF:
-                                    viewModel.PrintGridPatternMonitor = GridPatterTypeEnum.OFF;
-                                    break;
-                                case GridPatterTypeEnum.Major:
-                                    viewModel.PrintGridPatternMonitor = GridPatterTypeEnum.Major;
-                                    break;
-                            }
+                            // 0..4 are the print page's five patterns (OFF, P10mmSTD, P10mm,
+                            // P5mmSTD, P5mm), the values the reply reads back.
+                            viewModel.PrintGridPatternMonitor = (GridPatterTypeEnum)printGridPatternType;
                         }
                     }
                 }
