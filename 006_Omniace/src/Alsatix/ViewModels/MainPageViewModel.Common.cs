@@ -371,6 +371,7 @@ namespace Omniace.ViewModels
         public async void RA3100Status_RecordClosingEvent(object sender, EventArgs e)
         {
             await this.TransitionMeasureState(MeasureStateEnum.Monitor);
+            this.RecordDataCloseFile();
         }
 
 
