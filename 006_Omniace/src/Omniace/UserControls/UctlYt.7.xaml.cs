@@ -191,9 +191,9 @@ namespace Omniace.UserControls
 
             if (recParam.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window) && ssdRecParam.RecordActive != 0)
             {
-                // Sampling times up to S200Hz (500ms/div) scroll from the window scroll buffer. Slower
+                // Sampling times up to S1kHz (100ms/div) scroll from the window scroll buffer. Faster
                 // rates redraw a whole frame from the frame buffer at YTFrameUpdateInterval.
-                if (ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S200Hz)
+                if (ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S1kHz)
                 {
                     if (!ssdFirstDataRead)
                     {
@@ -260,7 +260,7 @@ namespace Omniace.UserControls
             }
             else if (ssdRecParam.RecordActive == 1 && ViewModel.SSDRecordReadSize > 0)
             {
-                if (ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S200Hz)
+                if (ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S1kHz)
                 {
                     if (!ssdFirstDataRead)
                     {
@@ -447,7 +447,7 @@ namespace Omniace.UserControls
                         case MainPageViewModel.RecordType.SSD:
                             if (recParam.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window) && ssdRecParam.RecordActive != 0)
                             {
-                                if (ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S200Hz)
+                                if (ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S1kHz)
                                 {
                                     // When entering from another record type, the scroll sample
                                     // data is stale, so the newest buffered sample is loaded first
@@ -609,7 +609,7 @@ namespace Omniace.UserControls
                                             {
                                                 this.CursorManagerMonitor.Culc(this.gBMSSDPauseSampleData.dVal, (int)this.pauseSsdReadCnt, ssddataSize, ssdRecParam.SamplingTime, ssdRecParam.DataType == RA3100RecordParameter.SampleDataType.Normal, false);
                                                 long ssdPlotPos = 0;
-                                                if (ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S200Hz)
+                                                if (ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S1kHz)
                                                 {
                                                     ssdPlotPos = ssdViewSamplePos;
                                                 }
@@ -712,7 +712,7 @@ namespace Omniace.UserControls
 
                     if (recParam.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window) && ssdRecParam.RecordActive != 0)
                     {
-                        if (ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S200Hz)
+                        if (ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S1kHz)
                         {
                             if (recordType == MainPageViewModel.RecordType.SSD)
                             {
@@ -788,7 +788,7 @@ namespace Omniace.UserControls
                     }
                     else if (ssdRecParam.RecordActive == 1)
                     {
-                        if (ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S200Hz)
+                        if (ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S1kHz)
                         {
                             if (recordType == MainPageViewModel.RecordType.SSD)
                             {
@@ -973,14 +973,14 @@ namespace Omniace.UserControls
             {
                 if (recParam.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window) && ssdRecParam.RecordActive != 0)
                 {
-                    if (ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S200Hz)
+                    if (ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S1kHz)
                     {
                         // Same carry-over as printData: the last window sample moves to slot 0 and
                         // the next GBMReadSamplesContinue writes from offset OneSampleDataSize.
                         Array.Copy(this.gBMSSDScrollSampleData.dVal, ssdReadCnt * ssddataSize, this.gBMSSDScrollSampleData.dVal, 0, ssddataSize);
                     }
                 }
-                else if (ssdRecParam.RecordActive == 1 && ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S200Hz)
+                else if (ssdRecParam.RecordActive == 1 && ssdRecParam.SamplingTime.Value <= SamplingTime.SamplingTimeSelect.S1kHz)
                 {
                     // Keeps the last storage sample at the head of ssdData so the next read, at
                     // offset ssddataSize, joins the trace without a gap.
