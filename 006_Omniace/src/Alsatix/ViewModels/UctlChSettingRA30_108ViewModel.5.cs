@@ -71,7 +71,7 @@ namespace Omniace.ViewModels
                 // Clamps between 0 and the last range so the cast always yields a defined member;
                 // at either end the value repeats and the send is skipped.
                 if (nextValue < 0) nextValue = 0;
-                else if (nextValue > (int)InputRangeEnum_PowerFrequency.PM60Hz) nextValue = (int)InputRangeEnum_PowerFrequency.PM60Hz;
+                else if (nextValue > (int)InputRangeEnum_PowerFrequency.PM400Hz) nextValue = (int)InputRangeEnum_PowerFrequency.PM400Hz;
                 SendCmdInputRangePowerFrequency((InputRangeEnum_PowerFrequency)nextValue);
             });
         }
