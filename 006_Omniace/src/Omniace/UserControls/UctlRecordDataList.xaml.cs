@@ -503,6 +503,7 @@ namespace Omniace.UserControls
 		/// <param name="e"></param>
 		private async void OnSelectedItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
+			ChildSelectedItem_PropertyChanged();
 		}
 
 		/// <summary>
