@@ -49,6 +49,11 @@ namespace Omniace.UserControls
             ConnectPen(2, Clear2, PenUp2, Grid2);
             ConnectPen(3, Clear3, PenUp3, Grid3);
             ConnectPen(4, Clear4, PenUp4, Grid4);
+            // The enlarged view's own clear buttons and pen-up toggles (ids 36-43), without a grid canvas.
+            ConnectPen(1, Xy1Clear1, Xy1PenUp1, null);
+            ConnectPen(2, Xy1Clear2, Xy1PenUp2, null);
+            ConnectPen(3, Xy1Clear3, Xy1PenUp3, null);
+            ConnectPen(4, Xy1Clear4, Xy1PenUp4, null);
             ConnectAxes(UnitTextX, UnitTextY, XyZoomCtl, Grid5,
                 new[] { ScaleTextY1, ScaleTextY2, ScaleTextY3, ScaleTextY4, ScaleTextY5 },
                 new[] { ScaleTextX1, ScaleTextX2, ScaleTextX3, ScaleTextX4, ScaleTextX5 },
