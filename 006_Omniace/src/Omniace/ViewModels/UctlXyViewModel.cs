@@ -41,8 +41,8 @@ namespace Omniace.ViewModels
         /// <summary>
         /// 0.375 is the default and also the smallest zoom the wheel allows.
         /// </summary>
-        public ZoomInfo MonitorZoomInfo = new ZoomInfo() { HorizontalOffset = 0, VerticalOffset = 0, ZoomFactor = 0.375f };
-        public ZoomInfo SaiseiZoomInfo = new ZoomInfo() { HorizontalOffset = 0, VerticalOffset = 0, ZoomFactor = 0.375f };
+        public ZoomInfo MonitorZoomInfo { get; } = new ZoomInfo() { HorizontalOffset = 0, VerticalOffset = 0, ZoomFactor = 0.375f };
+        public ZoomInfo SaiseiZoomInfo { get; } = new ZoomInfo() { HorizontalOffset = 0, VerticalOffset = 0, ZoomFactor = 0.375f };
 
         private Visibility _ZoomFactorMonitorVisivility = Visibility.Collapsed;
         public Visibility ZoomFactorMonitorVisivility
