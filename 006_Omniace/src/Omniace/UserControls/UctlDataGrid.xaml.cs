@@ -194,8 +194,8 @@ namespace Omniace.UserControls
                     element = comboBox;
                     break;
                 case UctlDataGridInputValueBoxColumn valueColumn:
-                    // The column's fixed limits and format, read as the row is built; a per-row binding below overrides them.
-                    var valueBox = new UctlInputValueBox { InputValueMax = valueColumn.InputValueMax, InputValueMin = valueColumn.InputValueMin };
+                    // The column's value type, fixed limits and format, read as the row is built; a per-row binding below overrides them.
+                    var valueBox = new UctlInputValueBox { InputValueType = valueColumn.InputValueType, InputValueMax = valueColumn.InputValueMax, InputValueMin = valueColumn.InputValueMin };
                     if (valueColumn.Format != null) valueBox.Format = valueColumn.Format;
                     // The page's view model, inherited as DataContext, opens the keypad and lends the dial in the column's mode;
                     // read as the box loads, since rows may be rebuilt while the grid is out of the page.
