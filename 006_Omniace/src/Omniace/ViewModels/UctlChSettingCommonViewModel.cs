@@ -1209,7 +1209,7 @@ namespace Omniace.ViewModels
                             ResourceLoader.GetForViewIndependentUse().GetString("ViewPosition_"),
                             ResourceLoader.GetForViewIndependentUse().GetString("ViewPositionDescription"),
                             double.Parse(ViewPosition.ToString()),
-                            100, 0);
+                            100d, 0d);
             t_UctlInputValuePanel.Dispose();
             t_UctlInputValuePanel = null;
             if (r.ResultType == UctlInputValuePanel.Result.ResultTypeEnum.Enter)
