@@ -149,6 +149,8 @@ namespace Omniace.UserControls
             if (selectIndex >= 0)
             {
                 ViewModel.ItemIsChecked[selectIndex] = true;
+                // OK without a tap returns the checked item.
+                ViewModel.SelectIndex = selectIndex;
             }
 
             // Applied after the check mark, so the pre-selected item stays marked.
