@@ -899,6 +899,7 @@ namespace Omniace.ViewModels
                     this.PauseChecked = false;
                     break;
                 case MeasureStateEnum.Record:
+                    await this.UpdateDisplayState(MeasureState);
 
                     if (this.VisibilityYT == Visibility.Visible)      // YTモードのRecord
                     {
