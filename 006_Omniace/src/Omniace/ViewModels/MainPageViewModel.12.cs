@@ -331,7 +331,6 @@ namespace Omniace.ViewModels
                 (MeasureState == MeasureStateEnum.MonitoringMemory) ||
                 (MeasureState == MeasureStateEnum.Adjuster))
             {
-                data.DateTime = string.Empty;
                 data.DateTimeForView = string.Empty;
             }
             else if (MeasureState == MeasureStateEnum.Record)
