@@ -757,6 +757,7 @@ namespace Omniace.UserControls
                         break;
 
                     case UctlYt.RecordStatus.RecordStandby2:
+                        this.ViewModel.MainControl.RA3100.RecordDataFolderName = recordInfo.RecordFolderName;
                         // Monitor cursors are rebound to the record file and placed at sample 0.
                         // Array mode is used only for window-mode records.
                         if (this.CursorManagerMonitor != null)
