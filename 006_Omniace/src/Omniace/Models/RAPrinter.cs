@@ -849,16 +849,8 @@ namespace Omniace.Models
                     return;
                 }
 
-                var index = (uint)dataSpeed.SelectedDataSpeed;
-                if (dataSpeed.SelectedDataSpeed == RAPrinter.DataSpeedEnum.AnySpeed)
-                {
-                    index = 100 + (uint)dataSpeed.AnySpeedSetting.SpeedUnit;
-                }
-                if (dataSpeed.SelectedDataSpeed == RAPrinter.DataSpeedEnum.Ext)
-                {
-                    index = 200;
-                }
-                await SendCmd(CommandCode.P03, $"{GetPrintResolution()},{index}");
+                PrintDataSpeed = dataSpeed;
+                await SendCmd(CommandCode.P03, $"{GetPrintResolution()},{GetChartSpeed()}");
                 if (is_wait_response_cmd(CommandCode.P03))
                 {
                     Status = PrinterFuncStatus.ReRecordStandbyError;
