@@ -273,9 +273,9 @@ namespace Omniace.ViewModels
 
         private void UpdateXyFftBtnIsEnabled()
         {
-            // Because && binds tighter than ||, this reads as: Saisei, or Record without a Window
+            // Because && binds tighter than ||, this reads as: Monitor, or Record without a Window
             // preset, or Replay with a non-empty selected folder.
-            if ((GUIDisplayState == GUIDisplayStateEnum.Saisei) ||
+            if ((GUIDisplayState == GUIDisplayStateEnum.Monitor) ||
                 (GUIDisplayState == GUIDisplayStateEnum.Record) &&
                 (MainControl.RA3100.RA3100RecordParameter.ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window) == false) ||
                 (GUIDisplayState == GUIDisplayStateEnum.Replay) &&
