@@ -494,10 +494,11 @@ namespace Omniace.UserControls
       //==================================================
       if (frameUpdateFlg)
       {
-        // Rendering runs off the UI thread, guarded by frameRenderStatus so only one frame is
-        // built at a time. Only Invalidate goes back to the dispatcher.
+        // The zoom label and the thumbnail frame follow the view on the dispatcher. Rendering
+        // runs off the UI thread, guarded by frameRenderStatus so only one frame is built at a time.
         this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, delegate ()
         {
+          UpdateThumbnailforSaisei();
         });
         if (!frameRenderStatus)
         {
