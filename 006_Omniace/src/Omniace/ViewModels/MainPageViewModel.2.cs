@@ -735,6 +735,7 @@ namespace Omniace.ViewModels
 
                 //監視モード用の二時停止が変化している場合は保存しておく
                 if (MeasureBtnChecked) { MonitorPauseChecked = value; }
+                else if (SaiseiBtnChecked) { SaiseiPauseChecked = value; }
 
                 //1目盛あたりのチェックがされている場合は必ずチェックマークをつけておく
                 if (VisibilityFotterDivSecPnl == Visibility.Visible)
