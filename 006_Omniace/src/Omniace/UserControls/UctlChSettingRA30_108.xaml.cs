@@ -23,6 +23,35 @@ namespace Omniace.UserControls
             ViewModel = new UctlChSettingRA30_108ViewModel(mainPageView, slotNo);
             DataContext = ViewModel;
             ViewModel.Dispatcher = Dispatcher;
+
+            SelectCh1Button.GroupName = slotNo.ToString();
+            SelectCh2Button.GroupName = slotNo.ToString();
+            SelectCh3Button.GroupName = slotNo.ToString();
+            SelectCh4Button.GroupName = slotNo.ToString();
+            SelectCh1Button.IsChecked = (ViewModel.SelectedChNo == 0);
+            SelectCh2Button.IsChecked = (ViewModel.SelectedChNo == 1);
+            SelectCh3Button.IsChecked = (ViewModel.SelectedChNo == 2);
+            SelectCh4Button.IsChecked = (ViewModel.SelectedChNo == 3);
+        }
+
+        private void SelectCh1Button_Checked(object sender, RoutedEventArgs e)
+        {
+            ViewModel.SelectedChNo = 0;
+        }
+
+        private void SelectCh2Button_Checked(object sender, RoutedEventArgs e)
+        {
+            ViewModel.SelectedChNo = 1;
+        }
+
+        private void SelectCh3Button_Checked(object sender, RoutedEventArgs e)
+        {
+            ViewModel.SelectedChNo = 2;
+        }
+
+        private void SelectCh4Button_Checked(object sender, RoutedEventArgs e)
+        {
+            ViewModel.SelectedChNo = 3;
         }
 
         public void Dispose()
