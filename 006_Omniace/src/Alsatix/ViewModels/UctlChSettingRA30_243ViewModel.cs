@@ -58,7 +58,8 @@ namespace Omniace.ViewModels
             mainVM.MainControl.ComRACentral.ModuleParamChanged += ComRACentral_ModuleParamChanged;
 
             this.slotNo = slotNo;
-            RA3100 = mainVM.MainControl.RA3100;
+            if (mainVM.SaiseiBtnChecked) { RA3100 = mainVM.MainControl.RA3100ForSaisei; }
+            else { RA3100 = mainVM.MainControl.RA3100; }
 
             // Only an inserted slot can be edited; any other status disables the settings and
             // picks a message by whether the FPGA version is the reason.
@@ -114,9 +115,9 @@ namespace Omniace.ViewModels
             }
         }
 
-        private void ComRACentral_ModuleParamChanged(object sender, EventArgs e)
+        private async void ComRACentral_ModuleParamChanged(object sender, EventArgs e)
         {
-            ChangeDisplayCh();
+            await Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, () => { ChangeDisplayCh(); });
         }
 
         // Ch設定内容が変更された
@@ -140,7 +141,7 @@ namespace Omniace.ViewModels
         {
             // Assumes the slot holds a ModuleRA30_243; any other module makes the cast null and
             // the next line throw.
-            ModuleRA30_243Channel channel = (mainVM.MainControl.RA3100.Slot[slotNo].Module as ModuleRA30_243).Channels[(int)SelectedChNo] as ModuleRA30_243Channel;
+            ModuleRA30_243Channel channel = (RA3100.Slot[slotNo].Module as ModuleRA30_243).Channels[(int)SelectedChNo] as ModuleRA30_243Channel;
 
             if (channel.Active)
             {

@@ -590,9 +590,9 @@ namespace Omniace.ViewModels
             }
         }
 
-        private void ComRACentral_ModuleParamChanged(object sender, EventArgs e)
+        private async void ComRACentral_ModuleParamChanged(object sender, EventArgs e)
         {
-            ChangeDisplayCh();
+            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () => { ChangeDisplayCh(); });
         }
 
         /// <summary>
@@ -630,7 +630,7 @@ namespace Omniace.ViewModels
         private void ChangeDisplayCh()
         {
             bool bTrue = true;
-            ModuleRA30_240Channel ModuleRA30_240Channel = (mainVM.MainControl.RA3100.Slot[slotNo].Module as ModuleRA30_240).Channels[(int)SelectedChNo] as ModuleRA30_240Channel;
+            ModuleRA30_240Channel ModuleRA30_240Channel = (RA3100.Slot[slotNo].Module as ModuleRA30_240).Channels[(int)SelectedChNo] as ModuleRA30_240Channel;
             //有効設定
             bool Active = ModuleRA30_240Channel.Active;
             if (Active)
@@ -903,7 +903,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public void UpdateChartScaleZeropos()
         {
-            ModuleRA30_240Channel ModuleRA30_240Channel = (mainVM.MainControl.RA3100.Slot[slotNo].Module as ModuleRA30_240).Channels[(int)SelectedChNo] as ModuleRA30_240Channel;
+            ModuleRA30_240Channel ModuleRA30_240Channel = (RA3100.Slot[slotNo].Module as ModuleRA30_240).Channels[(int)SelectedChNo] as ModuleRA30_240Channel;
             // Scale and zero position are stored as fractions, so 0.5 is the midpoint value for
             // both.
             ModuleRA30_240Channel.ViewScale = 0.5f;

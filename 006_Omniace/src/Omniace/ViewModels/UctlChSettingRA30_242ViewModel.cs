@@ -363,7 +363,8 @@ namespace Omniace.ViewModels
             this.mainVM.PropertyChanged += this.MainVM_PropertyChanged;
             this.mainVM.MainControl.ComRACentral.ModuleParamChanged += this.ComRACentral_ModuleParamChanged;
             this.slotNo = slotNo;
-            this.RA3100 = this.mainVM.MainControl.RA3100;
+            if (this.mainVM.SaiseiBtnChecked) { this.RA3100 = this.mainVM.MainControl.RA3100ForSaisei; }
+            else { this.RA3100 = this.mainVM.MainControl.RA3100; }
 
             // Settings are editable only for an inserted or newly inserted module. Otherwise a
             // message is shown, and which message depends on whether the FPGA version is reported
@@ -425,9 +426,9 @@ namespace Omniace.ViewModels
             }
         }
 
-        private void ComRACentral_ModuleParamChanged(object sender, EventArgs e)
+        private async void ComRACentral_ModuleParamChanged(object sender, EventArgs e)
         {
-            ChangeDisplayCh();
+            await this.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, () => { this.ChangeDisplayCh(); });
         }
 
         private async void Channel_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -454,7 +455,7 @@ namespace Omniace.ViewModels
         {
             // The slot's module is assumed to be a ModuleRA30_242 with a channel at the selected
             // index.
-            ModuleRA30_242Channel DisplayChannels = (this.mainVM.MainControl.RA3100.Slot[this.slotNo].Module as ModuleRA30_242).Channels[(int)SelectedChNo] as ModuleRA30_242Channel;
+            ModuleRA30_242Channel DisplayChannels = (this.RA3100.Slot[this.slotNo].Module as ModuleRA30_242).Channels[(int)SelectedChNo] as ModuleRA30_242Channel;
 
             // アクティブ
             if (DisplayChannels.Active == false)
@@ -734,7 +735,7 @@ namespace Omniace.ViewModels
 
         public void UpdateChartScaleZeropos()
         {
-            ModuleRA30_242Channel DisplayChannels = (this.mainVM.MainControl.RA3100.Slot[this.slotNo].Module as ModuleRA30_242).Channels[(int)SelectedChNo] as ModuleRA30_242Channel;
+            ModuleRA30_242Channel DisplayChannels = (this.RA3100.Slot[this.slotNo].Module as ModuleRA30_242).Channels[(int)SelectedChNo] as ModuleRA30_242Channel;
             // Both the scale and the zero position are set to 0.5.
             DisplayChannels.ViewScale = 0.5f;
             DisplayChannels.ViewZeropos = 0.5f;
