@@ -273,7 +273,7 @@ namespace Omniace.ViewModels
             {
                 // The channel's colour index in the model is written before the equality check, so
                 // it is stored even when the value is unchanged.
-                mainVM.MainControl.RA3100.Slot[slotNo].Module.Channels[(int)SelectedChNo].ChannelColorIndex = value;
+                RA3100.Slot[slotNo].Module.Channels[(int)SelectedChNo].ChannelColorIndex = value;
                 if (value == _ChannelColor) return;
                 _ChannelColor = value;
                 RaisePropertyChanged("ChannelColor");

@@ -287,7 +287,7 @@ namespace Omniace.ViewModels
             {
                 // The channel's colour index in the model is written before the equality check, so
                 // the model gets the value even when it matches the displayed one.
-                this.mainVM.MainControl.RA3100.Slot[this.slotNo].Module.Channels[(int)this.SelectedChNo].ChannelColorIndex = value;
+                this.RA3100.Slot[this.slotNo].Module.Channels[(int)this.SelectedChNo].ChannelColorIndex = value;
                 if (value == this._ChannelColor) { return; }
                 this._ChannelColor = value;
                 this.RaisePropertyChanged("ChannelColor");
