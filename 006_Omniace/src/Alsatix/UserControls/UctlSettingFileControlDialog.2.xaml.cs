@@ -66,6 +66,7 @@ namespace Omniace.UserControls
                 MainViewModel.MainControl.ComRACentral.WriteUIFParameter(GBMUIFParameter.RecordProhibitedActive, MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.Print, 1));
                 // Get CanvasRenderTarget and print
                 await MainViewModel.PrintScreenShot(ScreenshotCRT);
+                MainViewModel.MainControl.ComRACentral.WriteUIFParameter(GBMUIFParameter.RecordProhibitedActive, MainViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.Print, 0));
                 MainViewModel.PrintStatus = oldPrintKeydStatus;
                 FileControl.Sequence = (uint)FILE_EXPORT_SEQUENSE.SCREENSHOT_PRINT_END;
             }
