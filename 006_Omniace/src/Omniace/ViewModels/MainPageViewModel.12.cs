@@ -810,7 +810,7 @@ namespace Omniace.ViewModels
             // The power key shuts the recorder down: ShutDown asks first (a second press while
             // asking shuts down at once), then ShutDownProc ends the app's work and E04 tells the
             // device.
-            ShutDown();
+            await Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, () => { ShutDown(); });
         }
 
         public async void OpenResetPaperRemainingDlg()
