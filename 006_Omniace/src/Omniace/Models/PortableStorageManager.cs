@@ -99,6 +99,7 @@ namespace Omniace.Models
             dw = DeviceInformation.CreateWatcher(DeviceClass.PortableStorageDevice);     // デバイス監視開始
             dw.Added += Dw_Added;                                   // デバイス追加時イベントセット
             dw.Removed += Dw_Removed;                               // デバイス削除時イベントセット
+            dw.Updated += Dw_Updated;                               // デバイス更新時イベントセット
             dw.Start();                                             // デバイス監視開始
         }
 
@@ -173,6 +174,17 @@ namespace Omniace.Models
                     timer.Start();
                 }
             }
+        }
+
+        /// <summary>
+        /// デバイス更新時処理
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="args"></param>
+        private void Dw_Updated(DeviceWatcher sender, DeviceInformationUpdate args)
+        {
+            // Windows raises Added for a device inserted after the first enumeration only while
+            // Updated is handled too. StorageDevices needs no change on an update.
         }
         /// <summary>
         /// USBデバイス 有効/無効変更時処理
