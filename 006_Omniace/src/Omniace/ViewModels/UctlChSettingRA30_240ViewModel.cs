@@ -918,7 +918,7 @@ namespace Omniace.ViewModels
         {
             // The percent is converted back to a fraction, so 50 becomes 0.5. The flag below marks
             // the module parameters as changed.
-            mainVM.MainControl.RA3100.Slot[slotNo].Module.Channels[(int)SelectedChNo].ViewPosition = ViewPosition / 100;
+            RA3100.Slot[slotNo].Module.Channels[(int)SelectedChNo].ViewPosition = ViewPosition / 100;
             mainVM.MainControl.ComRACentral.UpdateModulesParameterFlg = true;
         }
 
@@ -928,7 +928,7 @@ namespace Omniace.ViewModels
         public void UpdateViewRange()
         {
             // Same percent-to-fraction conversion as the position. For example, 100 becomes 1.0.
-            mainVM.MainControl.RA3100.Slot[slotNo].Module.Channels[(int)SelectedChNo].ViewRange = (ViewRange / 100);
+            RA3100.Slot[slotNo].Module.Channels[(int)SelectedChNo].ViewRange = (ViewRange / 100);
             mainVM.MainControl.ComRACentral.UpdateModulesParameterFlg = true;
         }
 
@@ -938,7 +938,7 @@ namespace Omniace.ViewModels
         public void UpdateViewMax()
         {
             // The value is copied to the model and the module parameters are marked as changed.
-            mainVM.MainControl.RA3100.Slot[slotNo].Module.Channels[(int)SelectedChNo].ViewMax = ViewMax;
+            RA3100.Slot[slotNo].Module.Channels[(int)SelectedChNo].ViewMax = ViewMax;
             mainVM.MainControl.ComRACentral.UpdateModulesParameterFlg = true;
         }
 
@@ -947,7 +947,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public void UpdateViewMin()
         {
-            mainVM.MainControl.RA3100.Slot[slotNo].Module.Channels[(int)SelectedChNo].ViewMin = ViewMin;
+            RA3100.Slot[slotNo].Module.Channels[(int)SelectedChNo].ViewMin = ViewMin;
             mainVM.MainControl.ComRACentral.UpdateModulesParameterFlg = true;
         }
 

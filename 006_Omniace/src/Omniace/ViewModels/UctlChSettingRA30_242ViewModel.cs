@@ -748,7 +748,7 @@ namespace Omniace.ViewModels
         {
             // The percentage is converted back to the model's fraction, so 40 is stored as 0.4.
             // The position is not sent as a device command; it is only stored in the model.
-            this.mainVM.MainControl.RA3100.Slot[this.slotNo].Module.Channels[(int)SelectedChNo].ViewPosition = this.ViewPosition / 100;
+            this.RA3100.Slot[this.slotNo].Module.Channels[(int)SelectedChNo].ViewPosition = this.ViewPosition / 100;
             // Setting the flag tells ComRACentral that the module parameters have changed.
             this.mainVM.MainControl.ComRACentral.UpdateModulesParameterFlg = true;
         }
@@ -759,7 +759,7 @@ namespace Omniace.ViewModels
         public void UpdateViewRange()
         {
             // The same percent-to-fraction conversion as for the position: 150 is stored as 1.5.
-            this.mainVM.MainControl.RA3100.Slot[this.slotNo].Module.Channels[(int)SelectedChNo].ViewRange = this.ViewRange / 100;
+            this.RA3100.Slot[this.slotNo].Module.Channels[(int)SelectedChNo].ViewRange = this.ViewRange / 100;
             this.mainVM.MainControl.ComRACentral.UpdateModulesParameterFlg = true;
         }
 
