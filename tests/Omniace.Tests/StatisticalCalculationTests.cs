@@ -57,5 +57,20 @@ namespace Omniace.Tests
             Assert.Equal(System.Math.Sqrt(2.0 / 3), population.SdValue, 9);
             Assert.Equal(0.0, single.SdValue);
         }
+
+        [Fact]
+        public void RiseFall_UnderDateNotation_IsTheTimeDuration()
+        {
+            Result time = new Result { ChannelItem = new ChannelItem { Ch = new ModuleRA30_105Channel(0, 2, 0, 0) }, RiseFallValue = 61 };
+            Result date = new Result { ChannelItem = time.ChannelItem, RiseFallValue = 61 };
+            time.AddValue(0, 0, OperationItemEnum.RiseFall);
+            date.AddValue(0, 0, OperationItemEnum.RiseFall);
+
+            time.UpdateResult(OperationItemEnum.RiseFall, MainPageViewModel.XAxisNotationEnum.Time, new SamplingTime(SamplingTime.SamplingTimeSelect.S1Hz));
+            date.UpdateResult(OperationItemEnum.RiseFall, MainPageViewModel.XAxisNotationEnum.Date, new SamplingTime(SamplingTime.SamplingTimeSelect.S1Hz));
+
+            Assert.Equal("000d 00h 01min 01s" + System.Environment.NewLine + "000ms 000μs 000ns", date.RiseFallValueString);
+            Assert.Equal(time.RiseFallValueString, date.RiseFallValueString);
+        }
     }
 }

@@ -399,6 +399,7 @@ namespace Omniace.Models
                 switch(xAxisNotation)
                 {
                     case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Time:
+                    case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Date:
                     case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Div:
                         Omniace.ViewModels.MainPageViewModel.GetXAxisScaleStringAllItem(samplingTime, RiseFallValue, ref strTime, ref strDiv);
                         RiseFallValueString = strTime + Environment.NewLine + strDiv;
