@@ -547,7 +547,9 @@ namespace Omniace.Models
                 MainViewModel.DuringStatisicalCalculation = true;
                 Status = StatisticalCalculationStatusEnum.Doing;
 
-                // Adds results for the selected channels. DataList is not cleared here.
+                // Starts from an empty DataList, so rows left by a stopped run are not listed
+                // again, then adds results for the selected channels.
+                DataList.Clear();
                 UpdateDataList();
 
                 await ReadAndCalc();
