@@ -399,6 +399,7 @@ namespace Omniace.Models
                 switch(xAxisNotation)
                 {
                     case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Time:
+                    case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Date:
                     case Omniace.ViewModels.MainPageViewModel.XAxisNotationEnum.Div:
                         Omniace.ViewModels.MainPageViewModel.GetXAxisScaleStringAllItem(samplingTime, RiseFallValue, ref strTime, ref strDiv);
                         RiseFallValueString = strTime + Environment.NewLine + strDiv;
@@ -546,7 +547,9 @@ namespace Omniace.Models
                 MainViewModel.DuringStatisicalCalculation = true;
                 Status = StatisticalCalculationStatusEnum.Doing;
 
-                // Adds results for the selected channels. DataList is not cleared here.
+                // Starts from an empty DataList, so rows left by a stopped run are not listed
+                // again, then adds results for the selected channels.
+                DataList.Clear();
                 UpdateDataList();
 
                 await ReadAndCalc();
