@@ -118,6 +118,8 @@ namespace Omniace.ViewModels
             VisibilityFotterCustom = Visibility.Collapsed;
             VisibilityFotterDivSecPnl = Visibility.Collapsed;
             RecordStatusVisibility = Visibility.Collapsed;
+            // The settings pages start outside copy mode, as leaving the settings leaves them.
+            SetCopyMode(MediaCopyModeEnum.None);
             // The side-menu tab captions as the record settings' pivot captions: highlighted when selected.
             color1 = new Windows.UI.Xaml.Media.SolidColorBrush(Constant.HilightTextColor);
             color2 = new Windows.UI.Xaml.Media.SolidColorBrush(Constant.CommonTextColor);
