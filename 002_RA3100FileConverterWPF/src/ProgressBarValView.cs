@@ -7,7 +7,7 @@ namespace RA3100FileConverterWPF
     /// 
     /// ProgressBarWindowと同じ階層に配置し、namespaceが重複しないように注意する
     /// </summary>
-    public class ProgressBarValView
+    public class ProgressBarValView : INotifyPropertyChanged
     {
         private int _ProBarWholeValue;
 
