@@ -7,8 +7,14 @@ namespace BinaryDataHeader
     /// バイナリデータのクラスです。
     /// </summary>
     [Serializable]
+    [XmlInclude(typeof(BinaryDataInt8))]
     [XmlInclude(typeof(BinaryDataInt16))]
     [XmlInclude(typeof(BinaryDataInt32))]
+    [XmlInclude(typeof(BinaryDataInt64))]
+    [XmlInclude(typeof(BinaryDataUInt8))]
+    [XmlInclude(typeof(BinaryDataUInt16))]
+    [XmlInclude(typeof(BinaryDataUInt32))]
+    [XmlInclude(typeof(BinaryDataUInt64))]
     [XmlInclude(typeof(BinaryDataBitFlag))]
     public class BinaryData
     {
