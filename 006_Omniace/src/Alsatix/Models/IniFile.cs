@@ -14,7 +14,7 @@ namespace Omniace.Models
     {
         private static class NativeMethods
         {
-            [DllImport("kernel32.dll")]
+            [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
             internal static extern int GetPrivateProfileString(
             [In, MarshalAs(UnmanagedType.LPWStr)] string lpApplicationName,
             [In, MarshalAs(UnmanagedType.LPWStr)] string lpKeyName,
