@@ -89,7 +89,7 @@ namespace Omniace.Models
                 else if (strTemp.IndexOf('=') != -1)
                 {
                     //Key Line
-                    strKey = strTemp.Substring(0, strTemp.IndexOf('='));
+                    strKey = strTemp.Substring(0, strTemp.IndexOf('=')).Trim();
 
                     strValue = strTemp.Substring(strTemp.IndexOf('=') + 1, strTemp.Length - strTemp.IndexOf("=") - 1);
 
@@ -341,11 +341,26 @@ namespace Omniace.Models
                     System.Double t = GetProfileDoubleValue(Section, Key, (Double)prop.GetValue(result));
                     prop.SetValue(result, t);
                 }
-                else
+                else if (prop.PropertyType == typeof(bool))
+                {
+                    bool t = GetProfileBoolValue(typeof(T).Name, prop.Name, (bool)prop.GetValue(result));
+                    prop.SetValue(result, t);
+                }
+                else if (prop.PropertyType == typeof(System.UInt32))
+                {
+                    System.UInt32 t = GetProfileUIntValue(typeof(T).Name, prop.Name, (UInt32)prop.GetValue(result));
+                    prop.SetValue(result, t);
+                }
+                else if (prop.PropertyType == typeof(decimal))
+                {
+                    decimal t = GetProfileDecimalValue(typeof(T).Name, prop.Name, (decimal)prop.GetValue(result));
+                    prop.SetValue(result, t);
+                }
+                else if (prop.PropertyType == typeof(string))
                 {
                     var Section = typeof(T).Name;
                     var Key = prop.Name;
-                    prop.SetValue(result, GetProfileStringValue(typeof(T).Name, prop.Name, string.Empty));
+                    prop.SetValue(result, GetProfileStringValue(typeof(T).Name, prop.Name, (string)prop.GetValue(result)));
                 }
             }
 
@@ -392,6 +407,8 @@ namespace Omniace.Models
             {
                 case 0:  //Section, Key 둘다 없을 때
                     // A new section is appended at the end of the text with CRLF line endings.
+                    if (!string.IsNullOrEmpty(strBuffer) && !strBuffer.EndsWith("\n"))
+                        strBuffer = strBuffer + "\r\n";
                     strBuffer = strBuffer + "[" + Section + "]\r\n";
                     strBuffer = strBuffer + Key + "=" + Value + "\r\n";
                     strArray = strBuffer.Split('\n');
@@ -407,14 +424,13 @@ namespace Omniace.Models
                         if (str.IndexOf("[" + Section + "]") != -1)
                             flag2 = 1;
 
-                        // Also a substring test: the first line after the section header that
-                        // contains Key anywhere, including a longer key or another section's key,
+                        // The first line after the section header whose text before '=' is Key
                         // gets replaced.
-                        if ((flag2 == 1) && (str.IndexOf(Key) != -1))
+                        if ((flag2 == 1) && (str.IndexOf('=') != -1) && (str.Substring(0, str.IndexOf('=')).Trim() == Key))
                         {
                             // offset tracks the start of str in strBuffer; the +1 accounts for the
                             // '\n' removed by Split.
-                            strModify.Replace(str.Trim(), Key + "=" + Value, offset, str.Length + 1);
+                            strModify.Replace(str.Trim(), Key + "=" + Value, offset, str.Length);
                             strBuffer = strModify.ToString();
                             break;
                         }
