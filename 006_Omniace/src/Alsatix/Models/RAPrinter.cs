@@ -24,7 +24,8 @@ namespace Omniace.Models
             stu_SetYTScrollPrintReady = true;
             await Task.Run(async () =>
             {
-                WaitRevCmdCTS = new CancellationTokenSource();
+                var cts = new CancellationTokenSource();
+                WaitRevCmdCTS = cts;
                 try
                 {
                     procCheckTimer.Start();
@@ -167,8 +168,9 @@ namespace Omniace.Models
                     readyseqflg = false;
                     procCheckTimer.Stop();
                     stu_SetYTScrollPrintReady = false;
-                    WaitRevCmdCTS.Dispose();
-                    WaitRevCmdCTS = null;
+                    if (WaitRevCmdCTS == cts)
+                        WaitRevCmdCTS = null;
+                    cts.Dispose();
                 }
             });
         }
