@@ -71,7 +71,11 @@ namespace Omniace.UserControls
                 if (mainContainer.DataContext != null)
                 {
                     // Step is stored first so that SendCmdStepChange sends the value just typed.
-                    ViewModel.Step = int.Parse(textBox.Text);
+                    if (!int.TryParse(textBox.Text, out int step))
+                    {
+                        return;
+                    }
+                    ViewModel.Step = step;
                 }
 
                 ViewModel.SendCmdStepChange();
@@ -94,7 +98,11 @@ namespace Omniace.UserControls
                 {
                     // Amp is stored before SendCmdAmpChange so the command carries the new
                     // amplitude.
-                    ViewModel.Amp = int.Parse(textBox.Text);
+                    if (!int.TryParse(textBox.Text, out int amp))
+                    {
+                        return;
+                    }
+                    ViewModel.Amp = amp;
                 }
 
                 ViewModel.SendCmdAmpChange();
@@ -116,7 +124,11 @@ namespace Omniace.UserControls
                 {
                     // Max is stored before SendCmdMaxChange so the command carries the new
                     // maximum.
-                    ViewModel.Max = int.Parse(textBox.Text);
+                    if (!int.TryParse(textBox.Text, out int max))
+                    {
+                        return;
+                    }
+                    ViewModel.Max = max;
                 }
 
                 ViewModel.SendCmdMaxChange();
@@ -140,7 +152,11 @@ namespace Omniace.UserControls
                 {
                     // Min is stored before SendCmdMinChange so the command carries the new
                     // minimum.
-                    ViewModel.Min = int.Parse(textBox.Text);
+                    if (!int.TryParse(textBox.Text, out int min))
+                    {
+                        return;
+                    }
+                    ViewModel.Min = min;
                 }
 
                 ViewModel.SendCmdMinChange();
@@ -163,7 +179,11 @@ namespace Omniace.UserControls
                 {
                     // DCValue is stored before SendCmdDCValueChange so the command carries the new
                     // DC level.
-                    ViewModel.DCValue = int.Parse(textBox.Text);
+                    if (!int.TryParse(textBox.Text, out int dcValue))
+                    {
+                        return;
+                    }
+                    ViewModel.DCValue = dcValue;
                 }
 
                 ViewModel.SendCmdDCValueChange();
@@ -283,7 +303,11 @@ namespace Omniace.UserControls
                 {
                     // The value is stored on the UI thread before the background task starts, so
                     // UpdateViewPosition sees the number just typed.
-                    ViewModel.ViewPosition = float.Parse(textBox.Text);
+                    if (!float.TryParse(textBox.Text, out float position))
+                    {
+                        return;
+                    }
+                    ViewModel.ViewPosition = position;
                 }
 
                 // The update runs on a thread-pool thread and is awaited, so the key handler
@@ -325,7 +349,11 @@ namespace Omniace.UserControls
                 {
                     // Stored before the background update for the same reason as the position box,
                     // so UpdateViewRange reads the new range.
-                    ViewModel.ViewRange = float.Parse(textBox.Text);
+                    if (!float.TryParse(textBox.Text, out float range))
+                    {
+                        return;
+                    }
+                    ViewModel.ViewRange = range;
                 }
 
                 await System.Threading.Tasks.Task.Run(() =>
