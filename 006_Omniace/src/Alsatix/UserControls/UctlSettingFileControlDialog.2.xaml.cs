@@ -82,7 +82,7 @@ namespace Omniace.UserControls
             {
                 try
                 {
-                    StorageFolder imageStorageFolder = await (await StorageFolder.GetFolderFromPathAsync("D:")).CreateFolderAsyncRetry(App.UIFMode.ScreenshotFolderName, CreationCollisionOption.OpenIfExists);
+                    StorageFolder imageStorageFolder = await (await StorageFolder.GetFolderFromPathAsync("D:\\")).CreateFolderAsyncRetry(App.UIFMode.ScreenshotFolderName, CreationCollisionOption.OpenIfExists);
                     // Assumes RecordDataInfos holds a ScreenshotInfo at index 0; an empty list or
                     // another type throws and is caught below.
                     await ((ScreenshotInfo)RecordDataInfos[0]).Save(MainViewModel, ScreenshotCRT, imageStorageFolder.Path);
