@@ -518,6 +518,11 @@ namespace Omniace.UserControls
             DragItemsStartingEventArgs e)
         {
             var item = e.Items.FirstOrDefault();
+            draggedPrevieItemIndex = PreView.Items.IndexOf(item);
+            if(draggedPrevieItemIndex >= 0)
+            {
+                PreView.SelectedIndex = draggedPrevieItemIndex;
+            }
             // The preview side requests Move too, so in-list reordering and dragging items out use
             // the same operation.
             e.Data.RequestedOperation = DataPackageOperation.Move;
