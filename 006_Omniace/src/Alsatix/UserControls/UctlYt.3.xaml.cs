@@ -223,7 +223,7 @@ namespace Omniace.UserControls
                     }
                 }
             }
-            if (sampleCount > 0)
+            if ((sampleCount > 0) && (oneDataSampleSize > 0) && ((sampleCount + 1) * oneDataSampleSize - 2 < buffVal.Length))
             {
                 // The status of the last used sample is written back here as well, so edge
                 // detection continues correctly when the loop above did not run. If sampleCount
