@@ -320,7 +320,7 @@ namespace Omniace.UserControls
                     // Too near the start for a full window: the end is held at one full window and
                     // the shortfall becomes a moveMx shift, capped at the chart minus its right
                     // margin.
-                    if (iEndPos < Constant.YTChartHztPoint * ViewModel.DisplayRateX_Den)
+                    else if (iEndPos < Constant.YTChartHztPoint * ViewModel.DisplayRateX_Den)
                     {
                         float reduceBlockCount = Constant.YTChartHztPoint * ViewModel.DisplayRateX_Den - iEndPos;
                         iEndPos = Constant.YTChartHztPoint * ViewModel.DisplayRateX_Den;
