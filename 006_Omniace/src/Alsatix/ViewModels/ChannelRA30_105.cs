@@ -120,31 +120,37 @@ namespace Omniace.ViewModels
         }
 
         private ModuleRA30_105Channel.InputModeEnum _InputMode;
+        private ModuleRA30_105Channel.InputModeEnum _OldInputMode;
         public ModuleRA30_105Channel.InputModeEnum InputMode
         {
             get => _InputMode;
             set
             {
+                _OldInputMode = _InputMode;
                 SetProperty(ref _InputMode, value);
                 InputModeChanged();
             }
         }
         private ModuleRA30_105Channel.VolteModeEnum _VolteMode;
+        private ModuleRA30_105Channel.VolteModeEnum _OldVolteMode;
         public ModuleRA30_105Channel.VolteModeEnum VolteMode
         {
             get => _VolteMode;
             set
             {
+                _OldVolteMode = _VolteMode;
                 SetProperty(ref _VolteMode, value);
                 VolteModeChanged();
             }
         }
         private ModuleRA30_105Channel.ContactModeEnum _ContactMode;
+        private ModuleRA30_105Channel.ContactModeEnum _OldContactMode;
         public ModuleRA30_105Channel.ContactModeEnum ContactMode
         {
             get => _ContactMode;
             set
             {
+                _OldContactMode = _ContactMode;
                 SetProperty(ref _ContactMode, value);
                 ContactModeChanged();
             }
@@ -205,9 +211,9 @@ namespace Omniace.ViewModels
         {
             if (Suspended) return;
 
-            // The setter has already stored the new value, so old holds the new value, not the
-            // previous one.
-            var old = InputMode;
+            // The setter has already stored the new value, so old is taken from the previous
+            // value the setter kept before storing it.
+            var old = _OldInputMode;
             // Fields of the M05 command are comma separated and positional; only the input mode
             // field is filled and the rest are left empty. D formats the enum as its number.
             if ((await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05, $"{SlotNoForView},{ChNoForView},,{InputMode:D},,,,,,")).Ret == ComRACentral.CmdResult.Result.NAK)
@@ -233,7 +239,7 @@ namespace Omniace.ViewModels
         {
             if (Suspended) return;
 
-            var old = VolteMode;
+            var old = _OldVolteMode;
             if ((await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05, $"{SlotNoForView},{ChNoForView},,,{VolteMode:D},,,,,")).Ret == ComRACentral.CmdResult.Result.NAK)
             {
                 Suspended = true;
@@ -253,7 +259,7 @@ namespace Omniace.ViewModels
         {
             if (Suspended) return;
 
-            var old = ContactMode;
+            var old = _OldContactMode;
             if ((await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05, $"{SlotNoForView},{ChNoForView},,,,{ContactMode:D}")).Ret == ComRACentral.CmdResult.Result.NAK)
             {
                 Suspended = true;
