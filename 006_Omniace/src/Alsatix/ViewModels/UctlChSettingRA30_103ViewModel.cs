@@ -599,12 +599,20 @@ namespace Omniace.ViewModels
             // Zero cancel runs only in setting mode.
             if (this.mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Setting) return;
 
-            // ExecFlag blocks a second zero cancel until the E01 response handler clears it. If no
-            // response event ever arrives, the flag stays set and later requests are ignored.
+            // ExecFlag blocks a second zero cancel until the E01 response handler clears it, or
+            // until the command finishes without a response event.
             if (ExecFlag) return;
             ExecFlag = true;
 
-            await this.SendCmdExecZeroCancel();
+            try
+            {
+                await this.SendCmdExecZeroCancel();
+            }
+            finally
+            {
+                this.mainVM.MainControl.ComRACentral.ComResE01Recieved -= this.ComRACentral_ComResE01Recieved;
+                ExecFlag = false;
+            }
         }
 
         /// <summary>
