@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Runtime.CompilerServices;
 using Windows.ApplicationModel.Resources;
 using Windows.UI.Core;
@@ -238,8 +239,8 @@ namespace Omniace.ViewModels
                 this.RA3100 = this.mainVM.MainControl.RA3100;
                 this.mainVM.MainControl.ComRACentral.ModuleParamChanged += ComRACentral_ModuleParamChanged;
             }
-            // These subscriptions are attached to the chosen structure. Dispose detaches only the
-            // main view model and the ComRACentral handlers.
+            // These subscriptions are attached to the chosen structure. Dispose detaches them
+            // together with the main view model and the ComRACentral handlers.
             this.RA3100.Slot[slotNo].Module.Channels[chNo].ConversionSetting.PropertyChanged += ConversionSetting_PropertyChanged;
             this.RA3100.Slot[slotNo].Module.Channels[chNo].PropertyChanged += UctlChSettingRA30_104AdvancedViewModel_PropertyChanged;
             this.slotNo = slotNo;
@@ -252,6 +253,11 @@ namespace Omniace.ViewModels
 
         public void Dispose()
         {
+            if (this.RA3100 != null)
+            {
+                this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo].ConversionSetting.PropertyChanged -= ConversionSetting_PropertyChanged;
+                this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo].PropertyChanged -= UctlChSettingRA30_104AdvancedViewModel_PropertyChanged;
+            }
             if (this.mainVM != null) { this.mainVM.PropertyChanged -= MainVM_PropertyChanged; }
             if (this.mainVM != null &&
                 this.mainVM.MainControl != null &&
@@ -890,7 +896,7 @@ namespace Omniace.ViewModels
         /// <summary>
         /// The argument is in display sign. It is multiplied by -1 again when inversion is on, so
         /// the device gets its own sign. RFine is field 9: "1,3,,,,,,,-12.5,". The double is
-        /// formatted with the current culture.
+        /// formatted with the invariant culture.
         /// </summary>
         public async void SendCmdRFine(double rFine)
         {
@@ -900,7 +906,7 @@ namespace Omniace.ViewModels
             if (this.BaseRFine != rFine)
             {
                 var retResult = await this.mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M04, "" + (this.slotNo + 1) + "," + (this.chNo + 1) + ",,,,,,,"
-                    + (double)(rFine * (channel.WaveInversion ? -1 : +1)) + ",");
+                    + ((double)(rFine * (channel.WaveInversion ? -1 : +1))).ToString(CultureInfo.InvariantCulture) + ",");
             }
         }
 
