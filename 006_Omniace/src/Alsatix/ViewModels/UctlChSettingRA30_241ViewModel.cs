@@ -388,6 +388,8 @@ namespace Omniace.ViewModels
 
         private int preDCValue, preStep, preAmp, preMax, preMin;
 
+        private int cmdDCValueID, cmdStepID;
+
         /// <summary>
         /// Dispatcher is not set here. It must be assigned before any model or main view model
         /// event fires, because every handler uses it.
@@ -454,6 +456,10 @@ namespace Omniace.ViewModels
         {
             if (mainVM != null) { mainVM.PropertyChanged -= MainVM_PropertyChanged; }
             if (mainVM != null && mainVM.MainControl != null && mainVM.MainControl.ComRACentral != null) { mainVM.MainControl.ComRACentral.ModuleParamChanged -= ComRACentral_ModuleParamChanged;  }
+            if (RA3100 != null && RA3100.Slot[slotNo].Module != null)
+            {
+                foreach (Channel ch in RA3100.Slot[slotNo].Module.Channels) { ch.PropertyChanged -= Channel_PropertyChanged; }
+            }
         }
 
         /// <summary>
@@ -645,7 +651,7 @@ namespace Omniace.ViewModels
         public async void SendCmdDCValueChange()
         {
             mainVM.MainControl.ComRACentral.ComResM99Recieved += ComRACentral_ComResM99DCValueRecieved;
-            await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M99, (slotNo + 1).ToString() + "," +
+            cmdDCValueID = await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M99, (slotNo + 1).ToString() + "," +
                 ((int)SelectedChNo + 1).ToString() + ",241,,,"
                 + DCValue.ToString() + ",,,,,");
         }
@@ -656,6 +662,8 @@ namespace Omniace.ViewModels
         /// </summary>
         private void ComRACentral_ComResM99DCValueRecieved(object sender, RecieveCmdResponseEventArgs e)
         {
+            if (cmdDCValueID != e.ID) { return; }
+
             if (e.Ret == RecieveCmdResponseEventArgs.Result.NAK)
             {
                 DCValue = preDCValue;
@@ -674,13 +682,15 @@ namespace Omniace.ViewModels
         public async void SendCmdStepChange()
         {
             mainVM.MainControl.ComRACentral.ComResM99Recieved += ComRACentral_ComResM99StepRecieved;
-            await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M99, (slotNo + 1).ToString() + "," +
+            cmdStepID = await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M99, (slotNo + 1).ToString() + "," +
                 ((int)SelectedChNo + 1).ToString() + ",241,,,,"
                 + Step.ToString() + ",,,,");
         }
 
         private void ComRACentral_ComResM99StepRecieved(object sender, RecieveCmdResponseEventArgs e)
         {
+            if (cmdStepID != e.ID) { return; }
+
             if (e.Ret == RecieveCmdResponseEventArgs.Result.NAK)
             {
                 Step = preStep;
