@@ -1026,7 +1026,7 @@ namespace Omniace.ViewModels
             // Editable columns become read-only while the screen state is Record.
             GroupColIsReadOnly          = ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record;
             NameColIsReadOnly           = ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record;
-            ActiveColIsReadOnly         = ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record;
+            ActiveColIsReadOnly         = ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record;
             ColorColIsReadOnly          = ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record;
             ViewPositionColIsReadOnly   = ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record;
             ViewRangeColIsReadOnly      = ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record;
