@@ -519,12 +519,14 @@ namespace Omniace.Models
 			TimeSpan? delay = null,
 			CancellationToken externalCancellation = default)
 			{
+				CancellationTokenSource? ownCts;
 				lock (_sync)
 				{
 					if (cts != null) Cleanup();
 
 					cts = CancellationTokenSource.CreateLinkedTokenSource(externalCancellation);
 					token = cts.Token;
+					ownCts = cts;
 				}
 
 				try
@@ -535,7 +537,10 @@ namespace Omniace.Models
 				}
 				catch (OperationCanceledException)
 				{
-					Cleanup();
+					lock (_sync)
+					{
+						if (cts == ownCts) CleanupCore();
+					}
 					return;
 				}
 
