@@ -60,8 +60,7 @@ namespace Omniace.Models
             try
             {
                 // EndReceive returns 0 when the peer has closed the connection. In that case
-                // cmdStr is empty, no delimiter is found, and execution falls through to
-                // BeginReceive at the end.
+                // the socket is released and the receive is not re-armed.
                 byteLen = socket.EndReceive(asyncResult);
             }
             catch (Exception)
@@ -69,6 +68,11 @@ namespace Omniace.Models
                 // A failed receive ends the loop for this socket, because BeginReceive is never
                 // called again on this path. The controller has to reconnect to send any further
                 // commands.
+                return;
+            }
+            if (byteLen == 0)
+            {
+                socket.Dispose();
                 return;
             }
 
