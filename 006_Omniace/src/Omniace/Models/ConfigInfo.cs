@@ -649,7 +649,7 @@ namespace Omniace.Models
 
             //リストア情報の指定
             cretResult = await this.SetRecovery(MainViewModel.MainControl.ComRACentral, Constant.TempFolder + @"\Env", selectedItems);
-            if (cretResult.Ret == ComRACentral.CmdResult.Result.NAK)
+            if (cretResult.Ret != ComRACentral.CmdResult.Result.ACK)
             {
                 return FileControlSequence.enFileControlSequence.Recovery_Err;
             }
