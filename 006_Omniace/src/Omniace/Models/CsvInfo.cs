@@ -208,9 +208,9 @@ namespace Omniace.Models
                 {
                     if (Folder != null)
                     {
-                        // In Viewer mode the path argument is not used: the loaded Folder is
-                        // deleted, even when Export passed its destination path.
-                        await Folder.DeleteAsync();
+                        // In Viewer mode the folder at the given path is deleted (the loaded Folder
+                        // when the path is its own).
+                        await (path == Path ? Folder : await StorageFolder.GetFolderFromPathAsync(path)).DeleteAsync();
                         cmdResult = new ComRACentral.CmdResult(ComRACentral.CmdResult.Result.ACK, ComRACentral.CommandCode.NON);
                     }
                 }
