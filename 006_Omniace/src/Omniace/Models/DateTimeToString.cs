@@ -199,7 +199,7 @@ namespace Omniace.Models
                         break;
                     }
 
-                case "zh-CH":
+                case "zh-CN":
                     {
                         if (dut == NanoDisplayUpTo.Minutes)
                         {
@@ -341,7 +341,7 @@ namespace Omniace.Models
                             break;
                         }
 
-                    case "zh-CH":
+                    case "zh-CN":
                         {
                             if (dut == DisplayUpTo.Minutes)
                             {
@@ -411,7 +411,7 @@ namespace Omniace.Models
             WithDelimiter = 1,
 
             /// <summary>
-            /// ハイフンあり 2020-03-28T16:45:48
+            /// ハイフンあり 20200328-164548
             /// </summary>
             WithHyphen = 2
         }
