@@ -810,12 +810,13 @@ namespace Omniace.Models
         {
             InitializeAreas(out List<Area> areas);
             Areas = areas;
+            bool wasOwnChange = isOwnChange;
             isOwnChange = true;
             for (int i = 0; i < Areas.Count - 1; i++)
             {
                 areas[i].LoadAreasContent(i, GetAreasContent(divNum));
             }
-            isOwnChange = false;
+            isOwnChange = wasOwnChange;
         }
 
         /// <summary>
