@@ -481,6 +481,8 @@ namespace Omniace.Models
             }
             catch (Exception)
             {
+                this.ReadStatus = DataReadStatusEnum.Error;
+                RetReadLength = 0;
                 throw;
             }
             finally
