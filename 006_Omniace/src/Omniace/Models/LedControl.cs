@@ -129,9 +129,16 @@ namespace Omniace.Models
         /// <param name="e"></param>
         private void RA3100Event_JogdialModeChanged(object sender, EventArgs e)
         {
-            // This turns a lamp on even if the dial is disabled or the panel is locked at the
+            // This turns a lamp on only if the dial is enabled and the panel is not locked at the
             // moment the mode changes.
-            TrunOnEncoderLed();
+            if(ra3100Structure.RA3100Event.JogdialEnabled && (!ra3100Structure.RA3100Event.LockPanelKey))
+            {
+                TrunOnEncoderLed();
+            }
+            else
+            {
+                TrunOffEncoderLed();
+            }
             SendCmd();
         }
     }
