@@ -755,7 +755,7 @@ namespace Omniace.Models
             }
 
             // 取込画像処理
-            SetSourceImageRef(mainViewModel.YtCursorManagerReplay.InitializeForPDF(ref printLock));
+            SetSourceImageRef(mainViewModel.YtCursorManagerReplay?.InitializeForPDF(ref printLock));
             if (pageImage == null)
             {
                 ErrorText += "UctlYt.CursorManager.printTmpCanvas not found." + Environment.NewLine;
@@ -1646,7 +1646,7 @@ namespace Omniace.Models
                             }
 
                             // Bufferに送り用
-                            YTCursorManager.PrintYtXpos += CopyImage2OutputPrintTmpCanvas(annotationImage);
+                            CopyImage2OutputPrintTmpCanvas(annotationImage);
                         }
                     }
 
@@ -1822,7 +1822,7 @@ namespace Omniace.Models
                                 pageWidthMm = pdf.PrintPaper.PageSize.Width;
                             }
 
-                            string mediaBox = $"[0 0 {Mm2Pt(pageWidthMm):F2} {Mm2Pt(pdf.PrintPaper.PageSize.Height):F2}]";
+                            string mediaBox = FormattableString.Invariant($"[0 0 {Mm2Pt(pageWidthMm):F2} {Mm2Pt(pdf.PrintPaper.PageSize.Height):F2}]");
                             string pageContent = $"<< /Type /Page " +
                                                  $"/Parent {parentPagesObjNum} 0 R " +
                                                  $"/Contents {pageMap.ContentsObjNum} 0 R " +
@@ -1887,7 +1887,7 @@ namespace Omniace.Models
                                 if (content is PdfDocumentStructure.PdfPageInfo.ImageContent img)
                                 {
                                     // 変換
-                                    contentsBuilder.AppendLine($"q\n{Mm2Pt(img.Width):F2} 0 0 {Mm2Pt(img.Height):F2} {Mm2Pt(img.X):F2} {Mm2Pt(img.Y):F2} cm");
+                                    contentsBuilder.AppendLine(FormattableString.Invariant($"q\n{Mm2Pt(img.Width):F2} 0 0 {Mm2Pt(img.Height):F2} {Mm2Pt(img.X):F2} {Mm2Pt(img.Y):F2} cm"));
                                     contentsBuilder.AppendLine($"/Im{localImgIndex} Do\nQ");
 
                                     localImgIndex++;
