@@ -108,7 +108,8 @@ namespace Omniace.Models
         }
         public async Task printChart(DataSpeed dataSpeed)
         {
-            WaitRevCmdCTS = new CancellationTokenSource();
+            var cts = new CancellationTokenSource();
+            WaitRevCmdCTS = cts;
 
             try
             {
@@ -172,8 +173,8 @@ namespace Omniace.Models
                 // Runs even on failure so later sequences are not locked out.
                 seqflg = false;
                 stu_ChangePrintSpeed = false;
-                WaitRevCmdCTS.Dispose();
-                WaitRevCmdCTS = null;
+                cts.Dispose();
+                if (WaitRevCmdCTS == cts) { WaitRevCmdCTS = null; }
             }
         }
     }
