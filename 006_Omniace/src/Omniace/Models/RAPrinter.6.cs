@@ -16,7 +16,8 @@ namespace Omniace.Models
     {
         public async Task StartPrintProcess(AnnotationInfo info, int feedLength, StopMode stopMode)
         {
-            WaitRevCmdCTS = new CancellationTokenSource();
+            var cts = new CancellationTokenSource();
+            WaitRevCmdCTS = cts;
             try
             {
                 #region カウンタースレッド開始
@@ -26,7 +27,7 @@ namespace Omniace.Models
                 // path.
                 while (seqflg)
                 {
-                    WaitRevCmdCTS.Token.ThrowIfCancellationRequested();
+                    cts.Token.ThrowIfCancellationRequested();
                     await Task.Delay(100);
                 }
                 #endregion
@@ -138,8 +139,8 @@ namespace Omniace.Models
                 stu_SetPrintClose = false;
                 // The token source is disposed and cleared. Later ThrowIfCancellationRequested
                 // calls use ?. so they see null instead of a disposed object.
-                WaitRevCmdCTS.Dispose();
-                WaitRevCmdCTS = null;
+                cts.Dispose();
+                if (WaitRevCmdCTS == cts) WaitRevCmdCTS = null;
             }
         }
 
