@@ -47,6 +47,8 @@ namespace Omniace.Models
             // Closes any open streams before the read state is reset to start at the first file
             // again.
             this.Dispose();
+            ssdRecordDataFile = null;
+            ssdFlag = true;
             SSDReadEnd = false;
             ssdFileReadEnd = true;
             ssdFirstReaded = false;
@@ -73,6 +75,7 @@ namespace Omniace.Models
             ssdRecordDataFileIndex = 0;
             ssdRecordDataFilePosition = 0;
             SSDReadEnd = false;
+            ssdFlag = true;
         }
 
         private bool ssdFirstReaded = false;
@@ -191,8 +194,9 @@ namespace Omniace.Models
 
             // A short read continues into the next file only when this file is marked as used up;
             // this recurses until the request is met or no file is left.
-            if (_sampleCnt < sampleCnt && ssdFileReadEnd)
+            if (_sampleCnt < sampleCnt && ssdRecordDataFile.Size <= ssdRecordDataFilePosition)
             {
+                ssdFileReadEnd = true;
                 byte[] _buffer = new byte[(sampleCnt - _sampleCnt) * SampleDataSize];
                 ulong _cnt = await ReadSSDRecordDataAtPlay(_buffer, (uint)(sampleCnt - _sampleCnt));
                 _buffer.CopyTo(buffer, (int)(_sampleCnt * SampleDataSize));
