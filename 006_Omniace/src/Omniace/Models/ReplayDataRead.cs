@@ -137,18 +137,21 @@ namespace Omniace.Models
 
 
                     // Recording記録ファイルの容量が1byte足りない場合のエラー発生への応急処置
-                    readBytes = await ReFile.ReadBinData(ReReadBuf, (readSample - readBytes) * (uint)datasize, (uint)RePos);
+                    uint firstBytes = readBytes;
+                    RePos = 0;
+                    readBytes = await ReFile.ReadBinData(ReReadBuf, (readSample - (uint)ReReadSampleCnt) * (uint)datasize, (uint)RePos);
 
-                    Array.Copy(ReReadBuf, 0, ReRecordDataBuffer, (int)RePos * datasize, readBytes);
+                    Array.Copy(ReReadBuf, 0, ReRecordDataBuffer, (int)firstBytes, readBytes);
                     RePos += readBytes;
 
                     ReReadSampleCnt += readBytes / (uint)datasize;
+                    readBytes += firstBytes;
                 }
-                // The write position becomes only the bytes of the last read, not the running
-                // total.
+                // The write position becomes the total bytes preloaded.
                 ReRecDataIndex = (int)readBytes;
                 ReRecordReadSize = readBytes;
                 ReRecReadIndex = 0;
+                ReRecReadCntInFile = (long)RePos;
                 replayTime = 0;
 
                 // The timer starts only if the preload did not already cover the whole range.
@@ -206,6 +209,7 @@ namespace Omniace.Models
                     var readCntTmp = await ReFile.ReadBinData(ReReadBuf, (uint)reRecReadSize, (uint)RePos);
 
                     RePos += readCntTmp;
+                    ReRecReadCntInFile = (long)RePos;
                     // The sample count uses integer division, so a partial trailing sample is not
                     // counted.
                     ReReadSampleCnt += (long)readCntTmp / datasize;
@@ -254,6 +258,7 @@ namespace Omniace.Models
                     await ReFile.OpenRecordedDataFile(FolderPath, FileNameHeader + ReRecDataFileIndex.ToString() + ".bin");
                     // A new file is read from its beginning.
                     this.RePos = 0;
+                    this.ReRecReadCntInFile = 0;
                 }
 
             }
@@ -313,6 +318,11 @@ namespace Omniace.Models
                             // Otherwise it takes enough bytes to finish the sample split at the
                             // buffer end, plus whole samples below the write index.
                             Cnt = datasize - subVal + (jisuu - 1) * datasize;
+                            if (Cnt < 0)
+                            {
+                                readBytes -= subVal;
+                                Cnt = 0;
+                            }
                         }
                         Array.Copy(ReRecordDataBuffer, 0, buffer, startIndex + readBytes, Cnt);
                         readBytes += Cnt;
