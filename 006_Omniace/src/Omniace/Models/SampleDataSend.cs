@@ -319,10 +319,10 @@ namespace Omniace.Models
                                     }
                                 }
                             }
-                            // The UDP client is closed but not set to null, so if SendFunc is
-                            // later 1 again the closed client is reused and the attempt lands in
-                            // the catch.
+                            // The UDP client is closed and set to null, so if SendFunc is
+                            // later 1 again a new client is created.
                             _udpClient.Close();
+                            _udpClient = null;
                             if (_isRunning == false)
                             {
                                 break;
