@@ -274,7 +274,7 @@ namespace Omniace.Models
                 {
                     // Swaps both the values and the positions, so a channel shown inverted reports
                     // its displayed peak as its maximum.
-                    if (result.ChannelItem.Ch.WaveInversion)
+                    if (result.ChannelItem.Ch != null && result.ChannelItem.Ch.WaveInversion)
                     {
                         dummyV = result.MaximumValue;
                         dummyL = result.MaximumAddress;
