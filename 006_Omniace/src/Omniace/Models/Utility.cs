@@ -172,7 +172,7 @@ namespace Omniace.Models
 		{
 			// For a fractional value this counts fraction digits (positive result); for a whole
 			// number it returns the negated count of trailing zeros, e.g. 1200 gives -2. Zero
-			// never leaves the second loop, because every remainder stays zero. Binary fractions
+			// gives 0. Binary fractions
 			// such as 0.1 may need many passes before the remainder reaches exactly zero.
 			int ret = 0;
 			double n = (num % 1);
@@ -186,6 +186,10 @@ namespace Omniace.Models
 			}
 			else
 			{
+				if (num == 0)
+				{
+					return 0;
+				}
 				while(n == 0)
 				{
 					ret--;
