@@ -641,7 +641,8 @@ namespace Omniace.Models
                                 }
                             });
 
-                        if (dialogBox.Result == Omniace.UserControls.UctlDialogBox.DialogResult.Cancel ||
+                        if (sameCount >= 10 ||
+                           dialogBox.Result == Omniace.UserControls.UctlDialogBox.DialogResult.Cancel ||
                            (App.UIFMode.Mode == UIFMode.mode.Standalone &&
                            (mainVM.MeasureState != MeasureStateEnum.Monitor ||
                            mainVM.MainControl.RA3100.RA3100Status.RecordStatus != RA3100Status.Status.Monitoring ||
