@@ -335,9 +335,12 @@ namespace Omniace.Modules
         /// </summary>
         public object Clone()
         {
-            // Shallow copy: the clone shares Channel and the same ConversionUnitList and UnitItem
-            // objects, so editing units on the clone changes the original too.
-            return MemberwiseClone();
+            // The clone shares Channel; the unit list and its items are copied, and change
+            // subscribers are not carried over.
+            var clone = (ConversionSetting)MemberwiseClone();
+            clone._ConversionUnitList = this._ConversionUnitList?.Select(u => new UnitItem(u.Index, u.UnitText)).ToList();
+            typeof(Prism.Mvvm.BindableBase).GetField("PropertyChanged", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.SetValue(clone, null);
+            return clone;
         }
         /// <summary>
         /// 変換式の傾きを取得.
