@@ -31,10 +31,11 @@ namespace Omniace.UserControls
                 var slotButton = new Button();
                 slotButton.SetBinding(ContentControl.ContentProperty, CreateBinding($"ViewModel.SlotText[{slot}]", BindingMode.OneWay));
                 slotButton.SetBinding(Control.IsEnabledProperty, CreateBinding($"ViewModel.SlotIsEnabled[{slot}]", BindingMode.OneWay));
-                // Every slot button binds the same command with no CommandParameter, so the
-                // command cannot tell from the binding which slot was pressed; OneTime because the
+                // Every slot button binds the same command and passes its slot index as the
+                // CommandParameter, so the command can tell which slot was pressed; OneTime because the
                 // command is read once when the layout is built.
                 slotButton.SetBinding(ButtonBase.CommandProperty, CreateBinding("SlotAllChangeClickCommand", BindingMode.OneTime));
+                slotButton.CommandParameter = slot.ToString();
                 row.Children.Add(slotButton);
 
                 for (int i = 0; i < ChannelsPerSlot; i++)
