@@ -86,9 +86,10 @@ namespace Omniace.UserControls
                 {
                     // The value is set before the send so the command carries the typed entry.
                     // These boxes bind OneWay, so the typed text reaches the view model only here
-                    // on Enter. Int32.Parse throws on empty, non-numeric or out-of-range text, and
-                    // the send is then skipped.
-                    ViewModel.Step = Int32.Parse(textbox.Text);
+                    // on Enter. Empty, non-numeric or out-of-range text does not parse, and the
+                    // send is then skipped.
+                    if (!Int32.TryParse(textbox.Text, out int step)) return;
+                    ViewModel.Step = step;
                 }
                 ViewModel.SendCmdStepChange();
             }
@@ -104,7 +105,8 @@ namespace Omniace.UserControls
             {
                 if (mainContainer.DataContext != null)
                 {
-                    ViewModel.Amp = Int32.Parse(textbox.Text);
+                    if (!Int32.TryParse(textbox.Text, out int amp)) return;
+                    ViewModel.Amp = amp;
                 }
                 ViewModel.SendCmdAmpChange();
 
@@ -153,7 +155,8 @@ namespace Omniace.UserControls
             {
                 if (mainContainer.DataContext != null)
                 {
-                    ViewModel.DCValue = Int32.Parse(textbox.Text);
+                    if (!Int32.TryParse(textbox.Text, out int dcValue)) return;
+                    ViewModel.DCValue = dcValue;
                 }
                 ViewModel.SendCmdDCValueChange();
             }
@@ -194,7 +197,8 @@ namespace Omniace.UserControls
                 {
                     // float.Parse uses the current culture, so the decimal separator typed must
                     // match it.
-                    ViewModel.ViewPosition = float.Parse(textbox.Text);
+                    if (!float.TryParse(textbox.Text, out float viewPosition)) return;
+                    ViewModel.ViewPosition = viewPosition;
                 }
 
                 // The update runs on a thread-pool thread rather than the UI thread. The value set
@@ -237,7 +241,8 @@ namespace Omniace.UserControls
                 {
                     // ViewRangeTextbox binds OneWay, so this assignment on Enter is the only way a
                     // typed range reaches the view model.
-                    ViewModel.ViewRange = float.Parse(textbox.Text);
+                    if (!float.TryParse(textbox.Text, out float viewRange)) return;
+                    ViewModel.ViewRange = viewRange;
                 }
 
                 await Task.Run(() =>
