@@ -81,7 +81,7 @@ namespace Omniace.UserControls
                 {
                     // The typed value is stored in the view model before the send, so the command
                     // uses the new value. The send runs even when DataContext is null.
-                    this.ViewModel.Step = int.Parse(textBox.Text);
+                    if (int.TryParse(textBox.Text, out int step)) this.ViewModel.Step = step;
                 }
                 this.ViewModel.SendCmdStepChange();
             }
@@ -99,7 +99,7 @@ namespace Omniace.UserControls
             {
                 if (this.mainContainer.DataContext != null)
                 {
-                    this.ViewModel.Amp = int.Parse(textBox.Text);
+                    if (int.TryParse(textBox.Text, out int amp)) this.ViewModel.Amp = amp;
                 }
                 this.ViewModel.SendCmdAmpChange();
             }
@@ -117,7 +117,7 @@ namespace Omniace.UserControls
             {
                 if (this.mainContainer.DataContext != null)
                 {
-                    this.ViewModel.Max = int.Parse(textBox.Text);
+                    if (int.TryParse(textBox.Text, out int max)) this.ViewModel.Max = max;
                 }
                 this.ViewModel.SendCmdMaxChange();
             }
@@ -135,7 +135,7 @@ namespace Omniace.UserControls
             {
                 if (this.mainContainer.DataContext != null)
                 {
-                    this.ViewModel.Min = int.Parse(textBox.Text);
+                    if (int.TryParse(textBox.Text, out int min)) this.ViewModel.Min = min;
                 }
                 this.ViewModel.SendCmdMinChange();
             }
@@ -153,7 +153,7 @@ namespace Omniace.UserControls
             {
                 if (this.mainContainer.DataContext != null)
                 {
-                    this.ViewModel.DCValue = int.Parse(textBox.Text);
+                    if (int.TryParse(textBox.Text, out int dcValue)) this.ViewModel.DCValue = dcValue;
                 }
                 this.ViewModel.SendCmdDCValueChange();
             }
@@ -214,8 +214,8 @@ namespace Omniace.UserControls
             {
                 if (this.mainContainer.DataContext != null)
                 {
-                    // float.Parse reads the text using the current culture's number format.
-                    this.ViewModel.ViewPosition = float.Parse(textBox.Text);
+                    // float.TryParse reads the text using the current culture's number format.
+                    if (float.TryParse(textBox.Text, out float viewPosition)) this.ViewModel.ViewPosition = viewPosition;
                 }
                 // The view update runs on a worker thread so the UI stays responsive. The handler
                 // still awaits it before returning.
@@ -250,7 +250,7 @@ namespace Omniace.UserControls
             {
                 if (this.mainContainer.DataContext != null)
                 {
-                    this.ViewModel.ViewRange = float.Parse(textBox.Text);
+                    if (float.TryParse(textBox.Text, out float viewRange)) this.ViewModel.ViewRange = viewRange;
                 }
                 await Task.Run(() =>
                 {
