@@ -76,7 +76,7 @@ namespace Omniace.UserControls
             // sends it when Enter is pressed.
             if (this.mainContainer.DataContext != null)
             {
-                ViewModel.Step = int.Parse(val);
+                if (int.TryParse(val, out int parsed)) ViewModel.Step = parsed;
             }
         }
 
@@ -113,7 +113,7 @@ namespace Omniace.UserControls
             if (this.mainContainer.DataContext != null)
             {
 
-                ViewModel.Amp = int.Parse(val);
+                if (int.TryParse(val, out int parsed)) ViewModel.Amp = parsed;
             }
         }
 
@@ -140,7 +140,7 @@ namespace Omniace.UserControls
 
             if (this.mainContainer.DataContext != null)
             {
-                ViewModel.Max = int.Parse(val);
+                if (int.TryParse(val, out int parsed)) ViewModel.Max = parsed;
             }
         }
 
@@ -167,7 +167,7 @@ namespace Omniace.UserControls
 
             if (this.mainContainer.DataContext != null)
             {
-                ViewModel.Min = int.Parse(val);
+                if (int.TryParse(val, out int parsed)) ViewModel.Min = parsed;
             }
         }
 
@@ -194,7 +194,7 @@ namespace Omniace.UserControls
 
             if (this.mainContainer.DataContext != null)
             {
-                ViewModel.DCValue = int.Parse(val);
+                if (int.TryParse(val, out int parsed)) ViewModel.DCValue = parsed;
             }
         }
 
