@@ -385,6 +385,7 @@ namespace Omniace.UserControls
         /// </summary>
         private async Task Close()
         {
+            this.closeFlag = true;
             this.CTokenSource.Cancel();        // 一時停止されていたら稼働状態に戻すとともに、Cancelできる状態にする
             this.ViewModel.Dispose();
             this.MainViewModel.PropertyChanged -= this.MainViewModel_PropertyChanged;
