@@ -176,6 +176,7 @@ namespace Omniace.UserControls
                 await Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, delegate
                 {
                     ViewModel.RemoveControl(this);
+                    this.closeFlag = true;
                 });
             }
             catch
