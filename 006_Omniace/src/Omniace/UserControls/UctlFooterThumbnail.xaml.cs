@@ -604,12 +604,12 @@ namespace Omniace.UserControls
                             }
                             if (movePosition < Constant.YTChartHztPoint)
                             {
-                                ViewModel.ThumbnailSSDViewSamplingCount = movePosition;
+                                ViewModel.ThumbnailSSDViewSamplingCount = Constant.YTChartHztPoint;
                                 ViewModel.OnFooterThumbnailLimitOverMoveEvent(movePosition - Constant.YTChartHztPoint);
                             }
                             else if (movePosition > ViewModel.ThumbnailSSDCurrentSamplingCount)
                             {
-                                ViewModel.ThumbnailSSDViewSamplingCount = movePosition;
+                                ViewModel.ThumbnailSSDViewSamplingCount = ViewModel.ThumbnailSSDCurrentSamplingCount;
                                 ViewModel.OnFooterThumbnailLimitOverMoveEvent(movePosition - ViewModel.ThumbnailSSDCurrentSamplingCount);
                             }
                             else
