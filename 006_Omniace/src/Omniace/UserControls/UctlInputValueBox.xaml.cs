@@ -874,7 +874,12 @@ namespace Omniace.UserControls
             {
                 try
                 {
-                    InputValue = (double)CheckRangeInputValue(decimal.Parse(InputValueText.Text));
+                    decimal v = CheckRangeInputValue(decimal.Parse(InputValueText.Text));
+                    if (InputValueType != InputValueTypeEnum.Double && InputValueType != InputValueTypeEnum.Float)
+                    {
+                        v = Math.Round(v);
+                    }
+                    InputValue = (double)v;
                 }
                 catch (Exception)
                 {
