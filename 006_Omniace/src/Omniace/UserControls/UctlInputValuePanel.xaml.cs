@@ -311,9 +311,9 @@ namespace Omniace.UserControls
                          this.Min = double.Parse(min.ToString());
                      }
                      this.InputTextBox.Text = value.ToString();
-                     // The invariant parse turns the displayed value into a decimal, so that
+                     // The current-culture parse turns the displayed value into a decimal, so that
                      // OKKey_Click can tell an unchanged value by exact comparison.
-                     this.initValue= decimal.Parse(this.InputTextBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture);
+                     this.initValue= decimal.Parse(this.InputTextBox.Text, NumberStyles.Float, CultureInfo.CurrentCulture);
                      // Setting the index raises SelectionChanged, which may rescale Max, Min and
                      // DecimalPlace against the current SIPrefixes.
                      this.SIPrefixesCmb.SelectedIndex = (int)this.SIPrefixes;
