@@ -56,7 +56,7 @@ namespace Omniace.UserControls
                     // Entering Record state closes the dialog.
                     if (MainViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
                     {
-                        await Close();
+                        closeFlag = true;
                     }
                     break;
             }
@@ -64,10 +64,10 @@ namespace Omniace.UserControls
 
         private async Task ControlModeChange(ControlModeEnum controlMode)
         {
-            // Hands over to the dispatcher so Close starts from the UI thread.
-            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, async () =>
+            // Hands over to the dispatcher so the dialog is closed from the UI thread.
+            await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
             {
-                await Close();
+                closeFlag = true;
             });
         }
 
@@ -278,8 +278,8 @@ namespace Omniace.UserControls
 
         private async Task Close()
         {
-            // Close can be reached from OK, from a record-state change or from a control-mode
-            // change. Each call cancels the token and unhooks both handlers.
+            // Close runs when the wait in ShowDialogAsync ends, whether from OK, a record-state
+            // change or a control-mode change. It cancels the token and unhooks both handlers.
             CTokenSource.Cancel();
             ViewModel.Dispose();
             MainViewModel.PropertyChanged -= MainViewModel_PropertyChanged;
