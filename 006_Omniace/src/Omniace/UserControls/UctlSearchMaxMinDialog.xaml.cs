@@ -286,9 +286,9 @@ namespace Omniace.UserControls
 				var result = await sip.ShowSelectItemPanelAsync(ResourceLoader.GetForViewIndependentUse().GetString("CursorInterlocking_"), typeof(Search.SearchParameters.CursorInterlockingEnum), mainVM.Search.Parameters.CursorInterlockingSelectIndex);
 				if (result.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
 				{
-					// Only the setting is stored here; CursorInterlockingSelectText is not
-					// refreshed by this path.
+					// The setting is stored and CursorInterlockingSelectText is refreshed.
 					this.mainVM.Search.Parameters.CursorInterlockingSelectIndex = result.SelectIndex;
+					this.UpdateCursorInterlockingSelectText();
 				}
 			}
 		}
