@@ -80,7 +80,7 @@ namespace Omniace.UserControls
             else
             {
                 comment.Text = string.Empty;
-                if (ViewModel.ComputerName != name.Text)
+                if (name.Text.Length > 0 && ViewModel.ComputerName != name.Text)
                 {
                     OKButton.IsEnabled = true;
                 }
