@@ -50,8 +50,8 @@ namespace Omniace.UserControls
 
             try
             {
-                // Set before any device write. On a rethrown exception it is not cleared again,
-                // because the reset at the end is skipped.
+                // Set before any device write. It is cleared again at the end, also when an
+                // exception is rethrown.
                 MainViewModel.RecoveryExeFlag =
                 true;
 
@@ -120,6 +120,8 @@ namespace Omniace.UserControls
             if (ex != default
                 )
             {
+                MainViewModel.RecoveryExeFlag =
+                false;
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex).Throw();
             }
 
