@@ -357,16 +357,16 @@ namespace Omniace.UserControls
                         // now, skipping the patterns hidden in the current mode.
                         for (int iCustomPresetPattern = 0; iCustomPresetPattern < Control.NumberOfCustomPresetPattern; iCustomPresetPattern++)
                         {
-                            if (ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.MFG)
+                            if (ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD)
                             {
-                                //  MFG mode不顯示Normal_RepeatRecord + StartTrig_RepeatRecord + StopTrig_RepeatRecord + StartTrig_StopTrig_RepeatRecord
+                                //  R&D mode不顯示Normal_RepeatRecord + StartTrig_RepeatRecord + StopTrig_RepeatRecord + StartTrig_StopTrig_RepeatRecord
                                 if ((iCustomPresetPattern >= (int)MainPageViewModel.CustomPatternEnum.Normal_RepeatRecord) &&
                                     (iCustomPresetPattern <= (int)MainPageViewModel.CustomPatternEnum.Normal_StartTrig_StopTrig_RepeatRecord))
                                     continue;
                             }
                             else
                             {
-                                //  R&D mode不顯示IntervalTime + StartTrig_IntervalTime + StartTime_IntervalTime + StartTime_StartTrig_IntervalTime
+                                //  MFG mode不顯示IntervalTime + StartTrig_IntervalTime + StartTime_IntervalTime + StartTime_StartTrig_IntervalTime
                                 if (iCustomPresetPattern == (int)MainPageViewModel.CustomPatternEnum.Interval ||
                                     (iCustomPresetPattern >= (int)MainPageViewModel.CustomPatternEnum.Interval_StartTrig && iCustomPresetPattern <= (int)MainPageViewModel.CustomPatternEnum.StartTime_StartTrig_Interval))
                                     continue;
