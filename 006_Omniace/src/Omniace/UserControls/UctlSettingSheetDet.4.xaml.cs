@@ -35,7 +35,7 @@ namespace Omniace.UserControls
                 Bind(bitItemViews[channel], UctlSettingSheetDetRA30_105.BitItemProperty, ViewModelItem("BitItem", channel), BindingMode.OneWay, null);
             }
 
-            // Only channels 0 to 14 write their checked state back to the view model.
+            // Channels 0 to 14 write their checked state back to the view model; channel 35 does so below.
             for (int channel = 0; channel <= 14; channel++)
             {
                 Bind(channelCheckBoxes[channel], ToggleButton.IsCheckedProperty, ViewModelItem("ChIsChecked", channel), BindingMode.TwoWay, "NullableBooleanToBooleanConverter");
@@ -52,9 +52,9 @@ namespace Omniace.UserControls
 
             CheckBox lastChannel = channelCheckBoxes[35];
             Bind(lastChannel, ContentControl.ContentProperty, ViewModelItem("ChText", 35), BindingMode.OneWay, null);
-            // This binding is one-way, unlike channels 0 to 14, so clicking this box never writes
+            // This binding is two-way, like channels 0 to 14, so clicking this box writes
             // back to ChIsChecked[35].
-            Bind(lastChannel, ToggleButton.IsCheckedProperty, ViewModelItem("ChIsChecked", 35), BindingMode.OneWay, "NullableBooleanToBooleanConverter");
+            Bind(lastChannel, ToggleButton.IsCheckedProperty, ViewModelItem("ChIsChecked", 35), BindingMode.TwoWay, "NullableBooleanToBooleanConverter");
             Bind(lastChannel, Control.IsEnabledProperty, ViewModelItem("ChIsEnabled", 35), BindingMode.OneWay, null);
 
             Bind(selectedChCountText, TextBlock.TextProperty, "ViewModel.SelectedChCountDisp", BindingMode.OneWay, null);
