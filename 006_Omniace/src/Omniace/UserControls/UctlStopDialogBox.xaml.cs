@@ -167,7 +167,7 @@ namespace Omniace.UserControls
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             // The button sets Cancel and ends the wait but does not remove the control; the caller
-            // is left to call CloseDialog, which then overwrites Result with OK.
+            // is left to call CloseDialog, which keeps that result.
             this.Result = UctlDialogBox.DialogResult.Cancel;
             this.CloseFlag = true;
             // Disabling both buttons keeps a second click from firing while the operation winds
@@ -182,9 +182,11 @@ namespace Omniace.UserControls
         {
             await this.Dispatcher.RunAsync(Windows.UI.Core.CoreDispatcherPriority.Normal, () =>
             {
-                // CloseDialog always reports OK, so calling it after the button has set Cancel
-                // replaces that result.
-                this.Result = UctlDialogBox.DialogResult.OK;
+                // CloseDialog reports OK only when the button has not already set Cancel.
+                if (!this.CloseFlag)
+                {
+                    this.Result = UctlDialogBox.DialogResult.OK;
+                }
                 this.CloseFlag = true;
                 this.MainViewModel.RemoveControl(this);
             });
