@@ -193,7 +193,7 @@ namespace Omniace.UserControls
                                 }
                                 else
                                 {
-                                    if (viewList[j].Item1 > rangeList[i].Item1 && viewList[j].Item2 > rangeList[i].Item1)
+                                    if (viewList[j].Item1 <= rangeList[i].Item1 && viewList[j].Item2 > rangeList[i].Item1)
                                     {
                                         if (viewList[j].Item2 > rangeList[i].Item2)
                                         {
