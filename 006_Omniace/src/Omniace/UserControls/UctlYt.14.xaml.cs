@@ -646,8 +646,8 @@ namespace Omniace.UserControls
                             if (x >= Constant.PrintYTBottomMargin && x < Constant.PrintYTChartWidth - Constant.PrintTextTopMargin)
                             {
                                 // The rounded rectangle is drawn untransformed. The label is drawn
-                                // with the rotated page transform, and the transform is then reset
-                                // so later drawing is not affected.
+                                // with the rotated page transform, and the page transform is then
+                                // restored so later drawing is not affected.
                                 session.Transform = Matrix3x2.CreateScale(1f, 1f);
                                 session.DrawRoundedRectangle(x, y, (float)Constant.PrintLineSpacing, h, (float)Constant.PrintChMarkRadius, Constant.PrintChMarkRadius * mult / 0.8f, Colors.Black);
                                 using (CanvasTextLayout markTextLayoutForPrint = new CanvasTextLayout(printTmpCanvas, name, printScaleFormat, 50, Constant.PrintYTChartWidth))
@@ -657,7 +657,7 @@ namespace Omniace.UserControls
                                     Matrix3x2 textPosMx = Matrix3x2.CreateTranslation(1728, 0);
                                     session.Transform = textRotateMx * textPosMx * textScaleMx;
                                     session.DrawTextLayout(markTextLayoutForPrint, (y + (float)(h - markTextLayoutForPrint.DrawBounds.Width * mult) / 2) / mult, 1728 - x - Constant.PrintTextPosAdj + 1, Colors.Black);
-                                    session.Transform = Matrix3x2.CreateScale(1f, 1f);
+                                    session.Transform = (rotateMx * posMx * scaleMx);
                                 }
                             }
                         }
