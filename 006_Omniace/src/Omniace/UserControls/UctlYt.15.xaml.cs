@@ -275,20 +275,23 @@ namespace Omniace.UserControls
 
                                         firstX += 1;
 
-                                        // Sample i+1 is read on each pass. With i up to
-                                        // sampleCount-1 this reaches index sampleCount, so
-                                        // sampleData needs one record beyond sampleCount.
+                                        // Sample i+1 is read on each pass while sampleData holds
+                                        // that record. On the last pass it may not exist, and the
+                                        // values read there are not drawn anyway.
                                         for (int i = 0; i < lineNum; i++)
                                         {
-                                            if (monitorMode)
+                                            if ((i + 2) * sampleSize <= sampleData.Length)
                                             {
-                                                currentBits = sampleData[sampleSize * (i + 1) + sheet.DisplayChannels[row].PacketPosAllOnPP];
-                                                hatchBits = sampleData[sampleSize * (i + 1) + sheet.DisplayChannels[row].PacketPosAllOnPP + sheet.DisplayChannels[row].ByteWidth * 2];
-                                            }
-                                            else
-                                            {
-                                                currentBits = sampleData[sampleSize * (i + 1) + sheet.DisplayChannels[row].PacketPosPP];
-                                                hatchBits = sampleData[sampleSize * (i + 1) + sheet.DisplayChannels[row].PacketPosPP + sheet.DisplayChannels[row].ByteWidth * 2];
+                                                if (monitorMode)
+                                                {
+                                                    currentBits = sampleData[sampleSize * (i + 1) + sheet.DisplayChannels[row].PacketPosAllOnPP];
+                                                    hatchBits = sampleData[sampleSize * (i + 1) + sheet.DisplayChannels[row].PacketPosAllOnPP + sheet.DisplayChannels[row].ByteWidth * 2];
+                                                }
+                                                else
+                                                {
+                                                    currentBits = sampleData[sampleSize * (i + 1) + sheet.DisplayChannels[row].PacketPosPP];
+                                                    hatchBits = sampleData[sampleSize * (i + 1) + sheet.DisplayChannels[row].PacketPosPP + sheet.DisplayChannels[row].ByteWidth * 2];
+                                                }
                                             }
 
                                             latestBit = (latestBits & (1 << j)) >> j;
@@ -818,15 +821,18 @@ namespace Omniace.UserControls
 
                                         for (int j = 0; j < lineNum; j++)
                                         {
-                                            if (monitorMode)
+                                            if ((j + 2) * sampleSize <= sampleData.Length)
                                             {
-                                                currentBits = sampleData[sampleSize * (j + 1) + sheet.DisplayChannels[row].PacketPosAllOnPP];
-                                                hatchBits = sampleData[sampleSize * (j + 1) + sheet.DisplayChannels[row].PacketPosAllOnPP + sheet.DisplayChannels[row].ByteWidth * 2];
-                                            }
-                                            else
-                                            {
-                                                currentBits = sampleData[sampleSize * (j + 1) + sheet.DisplayChannels[row].PacketPosPP];
-                                                hatchBits = sampleData[sampleSize * (j + 1) + sheet.DisplayChannels[row].PacketPosPP + sheet.DisplayChannels[row].ByteWidth * 2];
+                                                if (monitorMode)
+                                                {
+                                                    currentBits = sampleData[sampleSize * (j + 1) + sheet.DisplayChannels[row].PacketPosAllOnPP];
+                                                    hatchBits = sampleData[sampleSize * (j + 1) + sheet.DisplayChannels[row].PacketPosAllOnPP + sheet.DisplayChannels[row].ByteWidth * 2];
+                                                }
+                                                else
+                                                {
+                                                    currentBits = sampleData[sampleSize * (j + 1) + sheet.DisplayChannels[row].PacketPosPP];
+                                                    hatchBits = sampleData[sampleSize * (j + 1) + sheet.DisplayChannels[row].PacketPosPP + sheet.DisplayChannels[row].ByteWidth * 2];
+                                                }
                                             }
 
                                             latestBit = (latestBits & (1 << i)) >> i;
