@@ -70,10 +70,11 @@ namespace Omniace.UserControls
             Matrix3x2 mx = moveMx * preMx * currentMx;
             var sampleCursorPos = mx.M31 / mx.M11;
 
-            // This is the sample under the channel cursor, taken from the horizontal translation
-            // of the combined view matrix. It is capped at the last drawn sample. It can still be
+            // This is the sample under the channel cursor at the right edge, taken from the
+            // horizontal translation and the chart width of the combined view matrix, both divided
+            // by its horizontal scale. It is capped at the last drawn sample. It can still be
             // negative, and then the pen value is not updated.
-            int sampleCursorPoint = viewCount - 1 - (int)mx.M31;
+            int sampleCursorPoint = viewCount - 1 - (int)(sampleCursorPos + Constant.YTChartHztPoint - Constant.YTChartHztPoint / mx.M11);
             if (sampleCursorPoint >= YTViewWidthDataPointNum)
             {
                 sampleCursorPoint = YTViewWidthDataPointNum - 1;
