@@ -98,7 +98,7 @@ namespace Omniace.UserControls
             // division in the else branch would round toward zero and misplace ticks left of
             // sample zero.
             if (viewSamplingCount - (Constant.YTChartHztPoint * (dataXScale)) < 0)
-                sampCount = (long)Math.Floor(((double)(viewSamplingCount - (Constant.YTChartHztPoint * dataXScale)) - (displayPtMx.M31 / displayPtMx.M11)) / (chosen)) * (chosen);
+                sampCount = (long)Math.Floor(((double)(viewSamplingCount - (Constant.YTChartHztPoint * dataXScale)) - (displayPtMx.M31 / displayPtMx.M11) * dataXScale) / (chosen)) * (chosen);
             else
             {
                 sampCount = ((viewSamplingCount - (Constant.YTChartHztPoint + (long)(displayPtMx.M31 / displayPtMx.M11)) * dataXScale) / chosen) * chosen;
