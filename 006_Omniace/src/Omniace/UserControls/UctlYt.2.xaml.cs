@@ -198,10 +198,10 @@ namespace Omniace.UserControls
                                         if (sw.ElapsedMilliseconds - requestSw > 5000)
                                         {
                                             // On timeout the chunk counts as zero samples. Nothing
-                                            // is copied for it, and readSampleNum does not move,
-                                            // so the same chunk is requested again on the next
-                                            // pass of the loop.
+                                            // is copied for it, and the read size is cut to what
+                                            // was read so far, so the loop ends after this pass.
                                             sendSampleNum = 0;
+                                            dataReadSize = readSampleNum;
                                             break;
                                         }
                                     }
