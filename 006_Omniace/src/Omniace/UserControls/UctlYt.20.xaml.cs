@@ -339,7 +339,7 @@ namespace Omniace.UserControls
 									// The return pass starts at sampleCount and decrements ch
 									// after each point. This retraces the same time columns in
 									// reverse, so the figure closes on itself.
-									for (int y2 = (int)sampleCount; y2 >= 0; y2--)
+									for (int y2 = (int)sampleCount; y2 >= startPos; y2--)
 									{
 										if (monitorMode)
 										{
@@ -637,7 +637,7 @@ namespace Omniace.UserControls
 						if ((printTotalSampleCount + ch2) % (Constant.PrintAnotaionInterval) == 2000)
 						{
 							long ch = printYtXpos + ch2 * tscale;
-							if (ViewModel.PrintPageNumber == Models.RAPrinter.PrintPageNumberType.Right)
+							if (ViewModel.PrintPageNumberMonitor == Models.RAPrinter.PrintPageNumberType.Right)
 							{
 								Omniace.Models.RAPrinter.DrawPageNo(ds,
 									(int)((this.printTotalSampleCount + ch2) / (Constant.PrintAnotaionInterval)) + 1, 0,
