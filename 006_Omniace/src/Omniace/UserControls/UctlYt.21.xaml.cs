@@ -282,13 +282,13 @@ namespace Omniace.UserControls
 
             #region データ転送データ制御
             // External sampling has no fixed time base, so the matching target never gets a send
-            // command. Type 0 is checked against the SSD setting and type 1 against the printer
-            // setting, as written.
-            if ((sampleDataSend.SendDataType == 0) && (ssdRecParam.SamplingTime.Value == SamplingTime.SamplingTimeSelect.EXTERNAL))
+            // command. Type 0 is checked against the printer setting and type 1 against the SSD
+            // setting.
+            if ((sampleDataSend.SendDataType == 0) && (prtRecParam.SamplingTime.Value == SamplingTime.SamplingTimeSelect.EXTERNAL))
             {
                 sampleDataSend.CmdSendCtrl = 0;
             }
-            else if ((sampleDataSend.SendDataType == 1) && (prtRecParam.SamplingTime.Value == SamplingTime.SamplingTimeSelect.EXTERNAL))
+            else if ((sampleDataSend.SendDataType == 1) && (ssdRecParam.SamplingTime.Value == SamplingTime.SamplingTimeSelect.EXTERNAL))
             {
                 sampleDataSend.CmdSendCtrl = 0;
             }
