@@ -779,10 +779,9 @@ namespace Omniace.UserControls
                             if (this.ViewModel.PrinterErrorDialogOpened)
                             {
                                 this.ViewModel.PrinterErrorDialogOpened = false;
-                                // MessageDialog is shown from a worker task and is not awaited.
-                                // The frame is not blocked, and any exception stays inside the
-                                // task.
-                                Task.Run(async () =>
+                                // MessageDialog is shown on the UI thread and is not awaited.
+                                // The frame is not blocked.
+                                this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, async () =>
                                 {
                                     var displayResultTask = new MessageDialog(Omniace.Models.Constant.PrinterErrorMessage, Application.Current.Resources["ErrorCaption"] as string)
                                     {
@@ -792,7 +791,7 @@ namespace Omniace.UserControls
                                         .Commands
                                         .Add(new UICommand((string)Application.Current.Resources["Dialog_OK"]));
                                     var command = await displayResultTask.ShowAsync();
-                                }).ConfigureAwait(false);
+                                });
                             }
                         }
                         else if (recParams.PrinterRecordParameter.RecordActive != 1 || this.ViewModel.PrtPreReadStatus != MainPageViewModel.RecodDataPreReadStatus.StopingRead)
@@ -842,7 +841,7 @@ namespace Omniace.UserControls
                         if (this.ViewModel.PrinterErrorDialogOpened)
                         {
                             this.ViewModel.PrinterErrorDialogOpened = false;
-                            Task.Run(async () =>
+                            this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, async () =>
                             {
                                 var displayResultTask = new MessageDialog(Omniace.Models.Constant.PrinterErrorMessage, Application.Current.Resources["ErrorCaption"] as string)
                                 {
@@ -852,7 +851,7 @@ namespace Omniace.UserControls
                                     .Commands
                                     .Add(new UICommand((string)Application.Current.Resources["Dialog_OK"]));
                                 var command = await displayResultTask.ShowAsync();
-                            }).ConfigureAwait(false);
+                            });
                         }
 
                         // The record is closed only after recordEndFlg is set and the record data
@@ -886,7 +885,7 @@ namespace Omniace.UserControls
                         if (this.ViewModel.PrinterErrorDialogOpened)
                         {
                             this.ViewModel.PrinterErrorDialogOpened = false;
-                            Task.Run(async () =>
+                            this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, async () =>
                             {
                                 var displayResultTask = new MessageDialog(Omniace.Models.Constant.PrinterErrorMessage, Application.Current.Resources["ErrorCaption"] as string)
                                 {
@@ -896,7 +895,7 @@ namespace Omniace.UserControls
                                     .Commands
                                     .Add(new UICommand((string)Application.Current.Resources["Dialog_OK"]));
                                 var command = await displayResultTask.ShowAsync();
-                            }).ConfigureAwait(false);
+                            });
                         }
 
                         // Closing waits for the printer pre-read to finish, unless printer
@@ -957,7 +956,7 @@ namespace Omniace.UserControls
                         if (this.ViewModel.PrinterErrorDialogOpened)
                         {
                             this.ViewModel.PrinterErrorDialogOpened = false;
-                            Task.Run(async () =>
+                            this.Dispatcher.RunAsync(CoreDispatcherPriority.Normal, async () =>
                             {
                                 var displayResultTask = new MessageDialog(Omniace.Models.Constant.PrinterErrorMessage, Application.Current.Resources["ErrorCaption"] as string)
                                 {
@@ -967,7 +966,7 @@ namespace Omniace.UserControls
                                     .Commands
                                     .Add(new UICommand((string)Application.Current.Resources["Dialog_OK"]));
                                 var command = await displayResultTask.ShowAsync();
-                            }).ConfigureAwait(false);
+                            });
                         }
 
                         // While printing is active, RecordClosed waits until the printer send
@@ -1262,28 +1261,29 @@ namespace Omniace.UserControls
                                         double viewMaxAD = channel.ADCountToAnalogWithoutWaveInversion(channel.ViewMax);
                                         double viewMinAD = channel.ADCountToAnalogWithoutWaveInversion(channel.ViewMin);
 
-                                        // Unlike the loop, this branch does not stop when the
-                                        // range does not cross zero. Its -1 is then overwritten by
-                                        // the computation that follows.
+                                        // As in the loop, a range that does not cross zero keeps
+                                        // the -1 and skips the computation that follows.
                                         if (channel == null || channel.AssignedArea == null || this.ViewModel.GraphSetting == null ||
                                             (viewMaxAD > 0 && viewMinAD > 0) ||
                                             (viewMaxAD < 0 && viewMinAD < 0))
                                         {
                                             this.zeroPos[index] = -1;
                                         }
-
-                                        var max = (float)viewMaxAD;
-                                        var min = (float)viewMinAD;
-                                        var viewRange = this.GetChannelViewRange(channel.AssignedArea, this.moveMx * this.preMx * this.currentMx, true);
-                                        var chRange = this.GetChannelViewRange(channel.AssignedArea, this.moveMx * this.preMx * this.currentMx, false);
-                                        var scaleHeight = chRange.Height * channel.ViewRange;
-                                        var scaleArea = chRange.Y - ((channel.ViewPosition - 0.5) * chRange.Height) + ((chRange.Height - scaleHeight) / 2d);
-                                        var point = ((max * scaleHeight) / (max - (min))) + scaleArea;
-                                        this.zeroPos[index] = (float)point;
-
-                                        if (this.zeroPos[index] < viewRange.Top || this.zeroPos[index] > viewRange.Bottom)
+                                        else
                                         {
-                                            this.zeroPos[index] = -1;
+                                            var max = (float)viewMaxAD;
+                                            var min = (float)viewMinAD;
+                                            var viewRange = this.GetChannelViewRange(channel.AssignedArea, this.moveMx * this.preMx * this.currentMx, true);
+                                            var chRange = this.GetChannelViewRange(channel.AssignedArea, this.moveMx * this.preMx * this.currentMx, false);
+                                            var scaleHeight = chRange.Height * channel.ViewRange;
+                                            var scaleArea = chRange.Y - ((channel.ViewPosition - 0.5) * chRange.Height) + ((chRange.Height - scaleHeight) / 2d);
+                                            var point = ((max * scaleHeight) / (max - (min))) + scaleArea;
+                                            this.zeroPos[index] = (float)point;
+
+                                            if (this.zeroPos[index] < viewRange.Top || this.zeroPos[index] > viewRange.Bottom)
+                                            {
+                                                this.zeroPos[index] = -1;
+                                            }
                                         }
                                     }
 
