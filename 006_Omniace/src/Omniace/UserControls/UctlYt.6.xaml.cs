@@ -885,10 +885,10 @@ namespace Omniace.UserControls
                                                 {
                                                     try
                                                     {
-                                                        // Here the channel flag is passed as true rather
-                                                        // than taken from MonitorActiveChType.
+                                                        // Here the channel flag is taken from
+                                                        // MonitorActiveChType.
                                                         YTChartFrameNormal(gBMMemoryFrameSampleData.dVal, (int)frameReadCnt, memStatus.OneSampleDataSize,
-                                                   ViewModel.SheetSetting, true, false, false, 0, 0,
+                                                   ViewModel.SheetSetting, memStatus.MonitorActiveChType == MonitorActiveChTypeEnum.AllOn, false, false, 0, 0,
                                                     memRecParam.SamplingTime, true, ViewModel.MainControl.RA3100.Slot);
                                                     }
                                                     finally
