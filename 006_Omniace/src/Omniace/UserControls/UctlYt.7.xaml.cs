@@ -214,8 +214,8 @@ namespace Omniace.UserControls
                         this.gBMSSDScrollBuffer.GBMReadCurrentSampleEx(this.gBMSSDScrollSampleData_tmp, ssdRecStatus.OneSampleDataSize);
                         // Timestamps are combined as seconds × 1e9 + ns in nanoseconds, so the
                         // newest buffered sample and the last one read can be compared.
-                        ulong currentCt = this.gBMSSDScrollSampleData_tmp.ulTimeSecs * 1000000000 + this.gBMSSDScrollSampleData_tmp.ulTimeNSecs;
-                        ulong readDataCt = this.gBMSSDScrollSampleData.ulTimeSecs * 1000000000 + this.gBMSSDScrollSampleData.ulTimeNSecs;
+                        ulong currentCt = (ulong)this.gBMSSDScrollSampleData_tmp.ulTimeSecs * 1000000000 + this.gBMSSDScrollSampleData_tmp.ulTimeNSecs;
+                        ulong readDataCt = (ulong)this.gBMSSDScrollSampleData.ulTimeSecs * 1000000000 + this.gBMSSDScrollSampleData.ulTimeNSecs;
                         // Axel_ssd is an adaptive extra read count. When the read position falls
                         // behind the previous newest time by more than ssdReadCnt × 100000 ns, it
                         // rises by one per tick of new data; otherwise it drops toward 0, never
@@ -456,7 +456,7 @@ namespace Omniace.UserControls
                                     {
                                         this.gBMSSDScrollBuffer.GBMReadCurrentSampleEx(this.gBMSSDScrollSampleData, ssdRecStatus.OneSampleDataSize);
                                     }
-                                    ulong ct_tmp1 = this.gBMSSDScrollSampleData.ulTimeSecs * 1000000000 + this.gBMSSDScrollSampleData.ulTimeNSecs;
+                                    ulong ct_tmp1 = (ulong)this.gBMSSDScrollSampleData.ulTimeSecs * 1000000000 + this.gBMSSDScrollSampleData.ulTimeNSecs;
                                     // The start time is one screen width, YTChartHztPoint samples
                                     // of dTimeDiff seconds, before the newest sample, but never
                                     // before recording started; both times are in ns and split
