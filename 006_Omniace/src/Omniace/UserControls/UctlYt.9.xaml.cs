@@ -315,10 +315,10 @@ namespace Omniace.UserControls
                                             {
                                                 drawXpos = 0;
                                             }
-                                            // After the first column this sets the old byte back
-                                            // to bit8, not to the sample just drawn, so later
-                                            // columns compare against sample 0.
-                                            tmpBit8 = bit8;
+                                            // After each column the sample just drawn becomes
+                                            // the old byte, so the next column compares against
+                                            // it.
+                                            bit8 = tmpBit8;
                                         }                                        
                                     }
                                 }
@@ -598,7 +598,7 @@ namespace Omniace.UserControls
                                             {
                                                 drawXpos = 0;
                                             }
-                                            tmpBit8 = bit8;
+                                            bit8 = tmpBit8;
                                         }
                                     }                                    
                                 }
