@@ -86,7 +86,7 @@ namespace Omniace.UserControls
             {
                 // Live pen position has wrapped past the end of the ring canvas while the sent
                 // position has not, so the drawn distance is measured through the wrap point.
-                if (printYtXpos < sendPrtYTXpos + expSendSampleCount - Constant.PrintYTChartHeight)
+                if (printYtXpos < sendPrtYTXpos + expSendSampleCount * tscale - Constant.PrintYTChartHeight)
                 {
                     // Distance through the wrap is the rows left to the canvas end plus the rows
                     // from the top up to the pen. Example: chart height 1000, sent 900, pen 60
