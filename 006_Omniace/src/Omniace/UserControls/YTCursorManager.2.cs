@@ -662,7 +662,7 @@ namespace Omniace.UserControls
                         }
 
                         // 5分ごとにPage
-                        if ((PrintTotalSampleCount + i) % Constant.PrintAnotaionInterval == 2000)   // 2000 = 200ms
+                        if ((PrintTotalSampleCount + i) % (Constant.PrintAnotaionInterval / printXRateNum) == 2000 / printXRateNum)   // 2000 = 200ms
                         {
                             float p = PrintYtXpos + i * (float)tscale * printXRateNum;
 
