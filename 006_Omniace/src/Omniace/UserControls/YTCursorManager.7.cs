@@ -642,12 +642,17 @@ namespace Omniace.UserControls
                         pdfWriter.SetProgress(progress);
                     }
                     // With zero samples read the position does not move, so this loop repeats the
-                    // same request; it has no cancellation check on this enlarged path.
+                    // same request unless the read failed; cancellation is checked after each pass.
                     if (pointRead.RetReadLength > 0)
                     {
                         readSampleCnt += (uint)pointRead.RetReadLength;
                         firstReadFlg = false;
                     }
+                    else if (pointRead.ReadStatus == MainPageViewModel.RecDataPointRead.StatusEnum.Error)
+                    {
+                        break;
+                    }
+                    cToken.ThrowIfCancellationRequested();
                 }
                 else
                 {
