@@ -303,6 +303,10 @@ namespace Omniace.ViewModels
             {
                 return;
             }
+            if (!IsNumberOrNull(Convert1Before))
+            {
+                return;
+            }
             // Switches on the setting's stored type, not on this row's ConversionType, so the two
             // can differ during an update.
             switch (Channel.ConversionSetting.ConversionType)
@@ -322,8 +326,8 @@ namespace Omniace.ViewModels
 
             if (IsBatchChange)
             {
-                // Parsed again here; Convert.ToSingle throws FormatException on text that is not a
-                // number, and a null string gives 0.
+                // Parsed again here; text that is not a number was turned away above, and a null
+                // string gives 0.
                 BatchChenge?.Invoke(ConversionType, UctlSettingChListConvertValueViewModel.ColIndex.Convert1Before, Convert.ToSingle(Convert1Before));
             }
         }
@@ -343,6 +347,10 @@ namespace Omniace.ViewModels
                 return;
             }
             if (Channel.ConversionSetting == null)
+            {
+                return;
+            }
+            if (!IsNumberOrNull(Convert1After))
             {
                 return;
             }
@@ -385,6 +393,10 @@ namespace Omniace.ViewModels
             {
                 return;
             }
+            if (!IsNumberOrNull(Convert2Before))
+            {
+                return;
+            }
             switch (Channel.ConversionSetting.ConversionType)
             {
                 case ConversionTypeEnum.Correnction:
@@ -419,6 +431,10 @@ namespace Omniace.ViewModels
                 return;
             }
             if (Channel.ConversionSetting == null)
+            {
+                return;
+            }
+            if (!IsNumberOrNull(Convert2After))
             {
                 return;
             }
@@ -467,6 +483,12 @@ namespace Omniace.ViewModels
             {
                 BatchChenge?.Invoke(ConversionType, UctlSettingChListConvertValueViewModel.ColIndex.Unit, Unit);
             }
+        }
+
+        private static bool IsNumberOrNull(String text)
+        {
+            float parsed;
+            return text == null || float.TryParse(text, out parsed);
         }
 
         /// <summary>
