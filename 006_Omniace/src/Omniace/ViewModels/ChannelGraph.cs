@@ -909,8 +909,8 @@ namespace Omniace.ViewModels
                 // the channel or sent as a batch change.
                 SheetComboBox.ItemsSource = tmp_sheets;
                 // sheets is indexed by SheetNo, which runs 0 to 3, so selectedSheetNo must stay in
-                // that range; if it is still -1 because no sheet had room, this indexing fails.
-                SheetComboBox.SelectedItem = sheets[selectedSheetNo];
+                // that range; if it is still -1 because no sheet had room, nothing is selected.
+                SheetComboBox.SelectedItem = (selectedSheetNo < 0) ? null : sheets[selectedSheetNo];
                 SheetComboBox.IsEnabled = true;
                 GraphComboBox.IsEnabled = true;
                 WaveDispComboBox.IsEnabled = true;
