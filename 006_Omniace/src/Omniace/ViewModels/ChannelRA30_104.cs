@@ -658,7 +658,7 @@ namespace Omniace.ViewModels
                 var p = (double)((decimal)CALValue / (decimal)Channel.ConversionSetting.GetGain());
 
                 var ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, SlotNoForView + "," + ChNoForView + ",,,,,,"
-                    + (double)p + ",,");
+                    + p.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",,");
 
                 if (ret.Ret == ComRACentral.CmdResult.Result.NAK)
                     UpdateView?.Invoke();
@@ -723,7 +723,7 @@ namespace Omniace.ViewModels
                 var p = (double)((decimal)RFine / (decimal)Channel.ConversionSetting.GetGain()) * (Channel.WaveInversion ? -1 : 1);
 
                 var ret = await MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, SlotNoForView + "," + ChNoForView + ",,,,,,,"
-                    + (double)p + ",");
+                    + p.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",");
 
                 if (ret.Ret == ComRACentral.CmdResult.Result.NAK)
                     UpdateView?.Invoke();
