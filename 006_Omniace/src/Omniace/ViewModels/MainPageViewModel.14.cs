@@ -8,6 +8,7 @@ using Prism.Windows.Mvvm;
 using RA3100FileConverterWPF;
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Net.Sockets;
@@ -94,11 +95,11 @@ namespace Omniace.ViewModels
                             (bool check, double mul, double ofs, string unit) res
                             = calc.GetCoefficientToPhysicalValue(slotNo, int.Parse(paramArray[1]), rA3100);
 
-                            // Formatted with the current culture, so the decimal separator in mul
-                            // and ofs follows the device locale. The check flag from
+                            // Formatted with the invariant culture, so the decimal separator in mul
+                            // and ofs does not depend on the device locale. The check flag from
                             // GetCoefficientToPhysicalValue is not consulted, so the reply is
                             // built even when it is false.
-                            string param = res.mul.ToString() + "," + res.ofs.ToString() + "," + res.unit;
+                            string param = res.mul.ToString(CultureInfo.InvariantCulture) + "," + res.ofs.ToString(CultureInfo.InvariantCulture) + "," + res.unit;
 
                             return param;
                         }
