@@ -218,7 +218,7 @@ namespace Omniace.ViewModels
                                 readDividPoint = readFilePoint / (ulong)ssdDataSize;
                                 // Absolute byte offset of the newest data: full files times file
                                 // size plus the bytes in the current file.
-                                readPoint = readFilePoint * (ulong)maxFileNum + maxFileSize;
+                                readPoint = readFilePoint * (ulong)(maxFileNum - 1) + maxFileSize;
                             }
 
                             ulong lastDividPoint = maxFileSize / (ulong)ssdDataSize;
@@ -227,7 +227,7 @@ namespace Omniace.ViewModels
                             // back the records of the earlier files. Example: 250 records per
                             // file, 3 files and 180 records in the last file give 500 + 180 = 680,
                             // rounded to 600, leaving 100 records to read in the last file.
-                            ulong readLastDividPoint = ((readFileDividPoint + lastDividPoint) / 100 * 100) - readFileDividPoint;
+                            ulong readLastDividPoint = Math.Max((readFileDividPoint + lastDividPoint) / 100 * 100, readFileDividPoint) - readFileDividPoint;
 
                             ulong readLastPoint = readLastDividPoint * (ulong)ssdDataSize;
 
@@ -278,10 +278,10 @@ namespace Omniace.ViewModels
                                 {
                                     // The window straddles two files. Its head comes from the end
                                     // of the previous file through ssdFile2, which keeps the
-                                    // ssdFile handle on the newest file. readFilepos assumes the
-                                    // previous file is exactly one window plus readLastPoint long.
+                                    // ssdFile handle on the newest file. readFilepos is counted back
+                                    // from the end of the previous file, taken as readFilePoint long.
                                     readFileNum = maxFileNum - 1;
-                                    readFilepos = ssdFileSize - readLastPoint;
+                                    readFilepos = readFilePoint - (ssdFileSize - readLastPoint);
 
                                     if (ssdFile2.ReadFileName != @"S" + readFileNum.ToString() + ".bin")
                                     {
