@@ -66,14 +66,16 @@ namespace Omniace.ViewModels
                 // TriggerWait/Record before Saving.
                 case Status.WaitRecordProhibite:
                     {
-                        if ( MeasureState != MeasureStateEnum.RecordTriggerWait && MeasureState != MeasureStateEnum.Record )
+                        if ( MeasureState != MeasureStateEnum.Saving )
                         {
-                            await TransitionMeasureState( MeasureStateEnum.Record );
+                            if ( MeasureState != MeasureStateEnum.RecordTriggerWait && MeasureState != MeasureStateEnum.Record )
+                            {
+                                await TransitionMeasureState( MeasureStateEnum.Record );
+                            }
+                            // Like the other cases, Saving is entered only when the state is not
+                            // already Saving.
+                            await TransitionMeasureState( MeasureStateEnum.Saving );
                         }
-                        // Unlike the other cases this runs on every poll while the status lasts,
-                        // with no check of the current state, so TransitionMeasureState is called
-                        // with Saving repeatedly.
-                        await TransitionMeasureState( MeasureStateEnum.Saving );
                         break;
                     }
                 case Status.Monitoring:
