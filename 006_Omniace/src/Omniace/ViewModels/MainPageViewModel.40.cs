@@ -151,8 +151,7 @@ namespace Omniace.ViewModels
             }
 
             // The control-mode target of RecordProhibitedActive is set to 1 while the mode change
-            // is awaited and set back to 0 after it. If ControlModeChange throws, the reset below
-            // does not run.
+            // is awaited and set back to 0 after it, even if ControlModeChange throws.
             viewModel.MainControl.ComRACentral.WriteUIFParameter(
                 GBMUIFParameter.RecordProhibitedActive,
                 viewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(
@@ -162,16 +161,21 @@ namespace Omniace.ViewModels
             );
             // modeNo is cast to the enum without a range check, so any integer that parses is
             // passed on.
-            await viewModel.MainControl.RA3100.RA3100RecordParameter.ControlModeChange
-            ((RA3100RecordParameter.ControlModeEnum)modeNo);
-
-            viewModel.MainControl.ComRACentral.WriteUIFParameter(
-                GBMUIFParameter.RecordProhibitedActive,
-                viewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(
-                    ComRACentral.RecordProhibitedActiveTarget.ControlMode,
-                    0
-                )
-            );
+            try
+            {
+                await viewModel.MainControl.RA3100.RA3100RecordParameter.ControlModeChange
+                ((RA3100RecordParameter.ControlModeEnum)modeNo);
+            }
+            finally
+            {
+                viewModel.MainControl.ComRACentral.WriteUIFParameter(
+                    GBMUIFParameter.RecordProhibitedActive,
+                    viewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(
+                        ComRACentral.RecordProhibitedActiveTarget.ControlMode,
+                        0
+                    )
+                );
+            }
         }
 
         /// <summary>
