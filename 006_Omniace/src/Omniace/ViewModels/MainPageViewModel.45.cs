@@ -83,12 +83,12 @@ namespace Omniace.ViewModels
                 if (!int.TryParse(paramArray[arrayNo], out intValue) || intValue < 0 || intValue > 1)
                     return (false, UICommandMode.NAK, UICommandErr.RangeOver, "", arrayNo);
                 outputRange = intValue;
-                if (outputRange == 0 && paramArray.Length <= 3)
-                    return (false, UICommandMode.NAK, UICommandErr.ParamDefect, "", 3);
                 if (outputRange == 0 && paramArray.Length <= 4)
                     return (false, UICommandMode.NAK, UICommandErr.ParamDefect, "", 4);
-                if (outputRange == 1 && paramArray.Length <= 5)
+                if (outputRange == 0 && paramArray.Length <= 5)
                     return (false, UICommandMode.NAK, UICommandErr.ParamDefect, "", 5);
+                if (outputRange == 1 && paramArray.Length <= 6)
+                    return (false, UICommandMode.NAK, UICommandErr.ParamDefect, "", 6);
             }
 
             if (paramArray.Length <= ++arrayNo)
