@@ -215,7 +215,7 @@ namespace Omniace.ViewModels
                     if (startIndex + length > data.Length)
                         l = (uint)(data.Length - startIndex);
 
-                    if (l < 0) return 0;
+                    if (l == 0) return 0;
                     // tmp is resized to exactly the write length because WriteAsync writes the
                     // whole buffer. This also changes the chunk size of later reads.
                     if (this.tmp.Length != l)
