@@ -743,6 +743,11 @@ namespace Omniace.ViewModels
             {
                 mainVM.MainControl.ComRACentral.ModuleParamChanged -= ComRACentral_ModuleParamChanged;
             }
+            foreach (Modules.Channel channel in RA3100.Slot[slotNo].Module.Channels)
+            {
+                channel.PropertyChanged -= Channel_PropertyChanged;
+                channel.ConversionSetting.PropertyChanged -= ConversionSetting_PropertyChanged;
+            }
 
             updateTimer.Stop();
             updateTimer.Elapsed -= UpdateTimer_Elapsed;
