@@ -699,6 +699,14 @@ namespace Omniace.ViewModels
             {
                 mainVM.MainControl.ComRACentral.ModuleParamChanged -= ComRACentral_ModuleParamChanged;
             }
+
+            if (RA3100 != null)
+            {
+                foreach (Channel c in RA3100.Slot[slotNo].Module.Channels)
+                {
+                    c.PropertyChanged -= Channel_PropertyChanged;
+                }
+            }
         }
         
         /// <summary>
@@ -1103,6 +1111,8 @@ namespace Omniace.ViewModels
         /// </summary>
         private async void InputMode_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Monitor) return;
+
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
             {
                 int temp = (int)InputMode;
