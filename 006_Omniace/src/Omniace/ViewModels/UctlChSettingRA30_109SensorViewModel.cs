@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 using Windows.UI.Core;
 using Windows.UI.Xaml;
@@ -127,7 +128,7 @@ namespace Omniace.ViewModels
                 Models.ComRACentral.CmdResult cmdResult = await this.mainVM.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M09,
                     (this.slotNo + 1).ToString() + "," + (this.chNo + 1).ToString() + ",," +
                     ((int)((ModuleRA30_109Channel)this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo]).InputRange).ToString() + ",,,,"
-                    + ((int)sensor).ToString() + ",," + sensorSensitivityForView.ToString() + ",");
+                    + ((int)sensor).ToString() + ",," + sensorSensitivityForView.ToString(CultureInfo.InvariantCulture) + ",");
                 var ret = cmdResult.Ret;
             }
         }
