@@ -430,7 +430,7 @@ namespace Omniace.ViewModels
             if (e.Ret == RecieveCmdResponseEventArgs.Result.NAK)
             {
                 //０点調整・リセット後、ユニットの状態が通信周期２秒より長い場合があるので０点調整・リセットのエラー判定を遅らせる。
-                await Task.Delay(200);
+                await Task.Delay(3000);
                 if (mainVM.MainControl.RA3100.RA3100Status.ModuleExeResultStatus.ResultType == (int)ModuleExecutionResultStatus.ResultTypeEnum.ZeroCancel)
                 {
                     string status = "";
