@@ -391,6 +391,7 @@ namespace Omniace.ViewModels
             // values are shown either way.
             this.SelectedChNo = UctlChSettingRA30_242ViewModel.SelectedCh.Ch1;
             ChangeDisplayCh();
+            this.UpdateEnabled();
         }
 
         public void Dispose()
