@@ -377,6 +377,7 @@ namespace Omniace.ViewModels
             if (Setting != null)
             {
                 Setting.PropertyChanged += Setting_PropertyChanged;
+                UpdateChSubText();
             }
         }
     }
