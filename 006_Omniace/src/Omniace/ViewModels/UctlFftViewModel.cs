@@ -1845,7 +1845,7 @@ namespace Omniace.ViewModels
         private void TimerStop()
         {
             // timer is null if TimerStart never ran, for example when the mode was never R&D.
-            timer.Stop();
+            timer?.Stop();
         }
 
         /// <summary>
