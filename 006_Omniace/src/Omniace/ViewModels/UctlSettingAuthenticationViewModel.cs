@@ -65,6 +65,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public async void OKButton_Click(object sender, RoutedEventArgs e)
         {
+            bool closed = false;
             try
             {
                 var param = new AuthenticationParameter();
@@ -103,17 +104,15 @@ namespace Omniace.ViewModels
                         try
                         {
                             var param2 = new FtpServerParameter();
-                            // The shared parameter is changed before the command is sent, so it
-                            // reads false even if the device then rejects the command.
-                            ViewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Authentication = false;
+                            // The shared parameter is not changed here; SetCmdFtpServerParameter takes
+                            // param2 over only when the device accepts it.
                             param2.Active = ViewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Active;
-                            param2.Authentication = ViewModel.MainControl.RA3100.RA3100Server.FtpServerParam.Authentication;
+                            param2.Authentication = false;
                             param2.MaxConnections = ViewModel.MainControl.RA3100.RA3100Server.FtpServerParam.MaxConnections;
                             cmdResult = await ViewModel.MainControl.RA3100.RA3100Server.SetCmdFtpServerParameter(param2, Dispatcher);
                             await Task.Delay(100);
-                            // The connection panel is refreshed and the file saved before Ret is
-                            // checked, so both reflect the local change whatever the device
-                            // returned.
+                            // The connection panel is refreshed and the file saved after the
+                            // local state follows what the device returned.
                             ConnectionViewModel.UpdateFtpServer();
                             await ViewModel.MainControl.RA3100.RA3100Server.SaveSettingFile(ViewModel.SettingFolder);
 
@@ -146,15 +145,19 @@ namespace Omniace.ViewModels
 
                     ConnectionViewModel.UpdateAuthentication();
                     ViewModel.RemoveControl(control);
+                    closed = true;
                     cmdResult = null;
                 }
             }
             finally
             {
-                // Runs on every exit, including a rejected login, so afterwards recording start or
-                // a control mode change no longer closes the panel.
-                ViewModel.PropertyChanged -= MainViewModel_PropertyChanged;
-                ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlModeChangeEvent -= ControlModeChange;
+                // Handlers are removed only once the panel has been closed, so while it stays
+                // open recording start or a control mode change still closes it.
+                if (closed)
+                {
+                    ViewModel.PropertyChanged -= MainViewModel_PropertyChanged;
+                    ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlModeChangeEvent -= ControlModeChange;
+                }
             }
         }
 
