@@ -389,12 +389,12 @@ namespace Omniace.ViewModels
         /// Writes one column's value to every channel of type RA30_101 whose IsBatchChange flag is
         /// set, in every slot up to Constant.SlotNum, not just the slot this view shows. The
         /// record-prohibited flag is set to 1 before the first command and back to 0 after the
-        /// last, so the device is kept from recording while the batch runs. Because the method is
-        /// async void, an exception rethrown by the catch surfaces on the synchronization context
-        /// rather than to the caller. In that case the closing write is never reached.
+        /// last, so the device is kept from recording while the batch runs. An exception ends the
+        /// batch; the dialog is still closed and the closing write is still made.
         /// </summary>
         private async void BatchChange(ColIndex target, object value)
         {
+            UctlMessageDialogBox uctlMessageDialogBox = null;
             try
             {
                 // レコード禁止状態 書き込み（開始）
@@ -402,8 +402,8 @@ namespace Omniace.ViewModels
 
 
                 // The progress dialog stays open for the whole batch, so the user cannot edit
-                // while commands are being sent. If an exception is thrown, it is not closed.
-                UctlMessageDialogBox uctlMessageDialogBox = new UctlMessageDialogBox();
+                // while commands are being sent. It is closed even if an exception is thrown.
+                uctlMessageDialogBox = new UctlMessageDialogBox();
                 uctlMessageDialogBox.Initialize(ViewModel);
                 uctlMessageDialogBox.OpenDialog(Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
 
@@ -503,14 +503,16 @@ namespace Omniace.ViewModels
                 }
 
 
-                uctlMessageDialogBox.CloseDialog();
-
-                // レコード禁止状態 書き込み（終了）
-                ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 0));
             }
             catch (Exception)
             {
-                throw;
+            }
+            finally
+            {
+                uctlMessageDialogBox?.CloseDialog();
+
+                // レコード禁止状態 書き込み（終了）
+                ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 0));
             }
         }
     }
