@@ -765,7 +765,7 @@ namespace Omniace.ViewModels
                                             rfineValue = ModuleRA30_104Channel.BaseRFineLowerLimit;
                                         }
 
-                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",,,,,,," + rfineValue.ToString() + ","));
+                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",,,,,,," + rfineValue.ToString(System.Globalization.CultureInfo.InvariantCulture) + ","));
                                         await Task.Delay(200);
                                     }
                                     while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
