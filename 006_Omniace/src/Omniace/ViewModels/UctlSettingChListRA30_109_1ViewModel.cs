@@ -3,6 +3,7 @@ using Prism.Windows.Mvvm;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Text;
 using System.Threading.Tasks;
 using Microsoft.Toolkit.Uwp.UI.Controls;
@@ -454,10 +455,10 @@ namespace Omniace.ViewModels
                                         CmdResult cmdResult;
                                         do
                                         {
-                                            // The double is formatted with the current culture; in
-                                            // a culture with a decimal comma it adds an extra
-                                            // field separator to the list.
-                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, (slotNo + 1).ToString() + "," + (chNo + 1).ToString() + ",," + (int)((ModuleRA30_109Channel)channel).InputRange + ",,,," + (int)value + ",," + sensorSensitivity + ",");
+                                            // The double is formatted with the invariant culture,
+                                            // so a decimal comma never adds an extra field
+                                            // separator to the list.
+                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, (slotNo + 1).ToString() + "," + (chNo + 1).ToString() + ",," + (int)((ModuleRA30_109Channel)channel).InputRange + ",,,," + (int)value + ",," + sensorSensitivity.ToString(CultureInfo.InvariantCulture) + ",");
                                             await Task.Delay(100);
                                             if (cmdResult == null)
                                                 break;
@@ -481,7 +482,7 @@ namespace Omniace.ViewModels
                                         CmdResult cmdResult;
                                         do
                                         {
-                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, (slotNo + 1).ToString() + "," + (chNo + 1).ToString() + ",," + (int)((ModuleRA30_109Channel)channel).InputRange + ",,,,," + (int)value + "," + sensorSensitivity + ",");
+                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, (slotNo + 1).ToString() + "," + (chNo + 1).ToString() + ",," + (int)((ModuleRA30_109Channel)channel).InputRange + ",,,,," + (int)value + "," + sensorSensitivity.ToString(CultureInfo.InvariantCulture) + ",");
                                             await Task.Delay(100);
                                             if (cmdResult == null)
                                                 break;
@@ -506,7 +507,7 @@ namespace Omniace.ViewModels
                                         CmdResult cmdResult;
                                         do
                                         {
-                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, (slotNo + 1).ToString() + "," + (chNo + 1).ToString() + ",," + (int)inputRange + ",,,,,," + sensorSensitivityMin + ",");
+                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, (slotNo + 1).ToString() + "," + (chNo + 1).ToString() + ",," + (int)inputRange + ",,,,,," + sensorSensitivityMin.ToString(CultureInfo.InvariantCulture) + ",");
                                             await Task.Delay(100);
                                             if (cmdResult == null)
                                                 break;
