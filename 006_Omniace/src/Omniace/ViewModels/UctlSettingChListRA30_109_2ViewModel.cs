@@ -403,11 +403,11 @@ namespace Omniace.ViewModels
         private void UpdateIsReadOnly()
         {
             // 演算モード
-            CalculationModeColIsReadOnly = ViewModel.GUIDisplayState != GUIDisplayStateEnum.Record;
+            CalculationModeColIsReadOnly = ViewModel.GUIDisplayState != GUIDisplayStateEnum.Monitor;
             // ローパスフィルター
-            LowpassFilterColIsReadOnly = ViewModel.GUIDisplayState != GUIDisplayStateEnum.Record;
+            LowpassFilterColIsReadOnly = ViewModel.GUIDisplayState != GUIDisplayStateEnum.Monitor;
             // アンチエイリアシング
-            AntialiasingFilterColIsReadOnly = ViewModel.GUIDisplayState != GUIDisplayStateEnum.Record;
+            AntialiasingFilterColIsReadOnly = ViewModel.GUIDisplayState != GUIDisplayStateEnum.Monitor;
         }
 
         /// <summary>
