@@ -365,18 +365,20 @@ namespace Omniace.ViewModels
                     ConfigInfo ci = selectedConfigInfos[selectedIndex] as ConfigInfo;
                     using (UctlDialogBox messageDialog = new UctlDialogBox(ViewModel))        //ダイヤログボックス
                     {
-                        // Major versions that differ only show an OK-only notice, and result stays
-                        // OK, so the restore goes on to the item selection dialog. For example, a
-                        // backup at 3.x.x on a 2.x.x system shows TheVersionDifferent and then
-                        // continues. int.Parse throws if any of the App.UIFSystemVer strings is
+                        // Major versions that differ only show an OK-only notice, and result is
+                        // set to Cancel, so the restore ends there. For example, a backup at
+                        // 3.x.x on a 2.x.x system shows TheVersionDifferent and then stops.
+                        // int.Parse throws if any of the App.UIFSystemVer strings is
                         // not numeric.
                         if (ci.Major > int.Parse(App.UIFSystemVerMajor))    //バックアップ時のシステムバージョンの方が大きい場合
                         {
                             await messageDialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Restore"), ResourceLoader.GetForViewIndependentUse().GetString("TheVersionDifferent"), UctlDialogBox.Buttons.OK, true);
+                            result = UctlDialogBox.DialogResult.Cancel;
                         }
                         else if (ci.Major < int.Parse(App.UIFSystemVerMajor))
                         {
                             await messageDialog.ShowDialogAsync(ResourceLoader.GetForViewIndependentUse().GetString("Restore"), ResourceLoader.GetForViewIndependentUse().GetString("TheVersionDifferent"), UctlDialogBox.Buttons.OK, true);
+                            result = UctlDialogBox.DialogResult.Cancel;
                         }
                         else if (ci.Minor > int.Parse(App.UIFSystemVerMinor) || (ci.Minor == int.Parse(App.UIFSystemVerMinor) && ci.Revision > int.Parse(App.UIFSystemVerRevision)))  //バックアップ時のシステムバージョンの方が大きい場合
                         {
