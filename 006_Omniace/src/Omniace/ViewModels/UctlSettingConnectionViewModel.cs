@@ -332,13 +332,13 @@ namespace Omniace.ViewModels
         /// <param name="e"></param>
         private void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Only navigation changes that can reveal this page trigger a refresh. Changes to
-            // SettingCommunicationPivotSelectedIndex are not listed, so switching only the inner
-            // pivot does not refresh the page.
+            // Only navigation changes that can reveal this page trigger a refresh, including a
+            // switch of the inner pivot alone.
             switch (e.PropertyName)
             {
                 case nameof(ViewModel.VisibilitySettingDevice):
                 case nameof(ViewModel.SettingDevicePivotSelectedIndex):
+                case nameof(ViewModel.SettingCommunicationPivotSelectedIndex):
                 case nameof(ViewModel.SettingBodyPivotSelectedIndex):
                     // The page refreshes only while the device settings view is visible and both
                     // pivots point at Communication and then Connection. This avoids rebuilding
