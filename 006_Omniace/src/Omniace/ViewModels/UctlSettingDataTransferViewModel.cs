@@ -37,6 +37,7 @@ namespace Omniace.ViewModels
             this.UpdateSettingVisibility();
             this.UpdateStatus();
             this.UpdatePeriodIsEnabled();
+            this.UpdateManualControlIsEnabled();
             this.UpdateManualControlButtonContext();
             this.UpdateTargetIsEnabled();
             this.UpdateProtocolIsEnabled();
