@@ -93,6 +93,7 @@ namespace Omniace.ViewModels
 
             // These flags take their starting values from the main page. After this they change
             // only through MainVM_PropertyChanged.
+            YTGridAuxiliaryLineEnable = mainVM.YTGridAuxiliaryLineEnable;
             YTTriggerLineEnable = mainVM.YTTriggerLineEnable;
             YTMarkLineEnable = mainVM.YTMarkLineEnable;
             YTSearchResultLineEnable = mainVM.YTSearchResultLineEnable;
