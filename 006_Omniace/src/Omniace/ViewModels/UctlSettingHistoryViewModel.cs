@@ -218,7 +218,7 @@ namespace Omniace.ViewModels
                             historyItem.Operation = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("FeedStop");
                             addDisplayHistoryList = true;
                         }
-                        else if (logParam[0] == "FEED")
+                        else if (logParam.Length > 1 && logParam[0] == "FEED")
                         {
                             historyItem.Operation = Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("Feed") + " " + logParam[1];
                             addDisplayHistoryList = true;
@@ -238,9 +238,10 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// Whichever file holds more entries is taken as the newer one and placed first. With 40
-        /// lines in file 1 and 60 in file 2, file 2's lines come first, newest first, followed by
-        /// file 1's. async void: exceptions are not observed by the caller.
+        /// Whichever file holds fewer entries is taken as the one still being written, the newer
+        /// one, and placed first. With 40 lines in file 1 and 60 in file 2, file 1's lines come
+        /// first, newest first, followed by file 2's. async void: exceptions are not observed by
+        /// the caller.
         /// </summary>
         private async void UpdateHistoryList()
         {
