@@ -100,6 +100,11 @@ namespace Omniace.ViewModels
                             time *= 1000;
                             break;
                         }
+                    case TimeScale.Millisec:
+                        {
+                            time *= 1000;
+                            break;
+                        }
                     default:
                         {
                             break;
