@@ -806,7 +806,8 @@ namespace Omniace.ViewModels
         {
             this.MessageDialog.OpenDialog(Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("Initialization"), Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("InitializingPleaseWait"), false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
             var cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.E09, "");
-            if (cmdResult.Ret == CmdResult.Result.NAK)
+            bool resetFailed = cmdResult.Ret == CmdResult.Result.NAK;
+            if (resetFailed)
             {
                 this.MessageDialog.SetDialogText(Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("Failed"));
             }
@@ -818,7 +819,7 @@ namespace Omniace.ViewModels
             cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.E04, "1", 300000);
             if (cmdResult.Ret != CmdResult.Result.NAK)
             {
-                this.MessageDialog.SetDialogText(Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("CompletedPleaseReboot"));
+                if (!resetFailed) this.MessageDialog.SetDialogText(Windows.ApplicationModel.Resources.ResourceLoader.GetForViewIndependentUse().GetString("CompletedPleaseReboot"));
                 this.MessageDialog.SetDialogCloseEnable(true);
                 this.MessageDialog.SetDialogMode(UctlMessageDialogBox.enRMessageDialogMode.OK);
             }
