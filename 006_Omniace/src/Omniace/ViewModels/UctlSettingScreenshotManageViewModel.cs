@@ -540,12 +540,19 @@ namespace Omniace.ViewModels
                     this.SelectedItem = this.ScreenshotInfos[this.selectedIndex];
                     //プレビュー画像を取得
                     var file = this.ScreenshotInfos[this.selectedIndex].File;
-                    // The old bitmap is disposed before loading the new one. If the load throws,
-                    // Screenshot is left referring to the disposed bitmap.
+                    // The old bitmap is disposed and cleared before loading the new one. If the load
+                    // throws, Screenshot stays null.
                     this.Screenshot?.Dispose();
-                    using (var stream = await file.OpenReadAsync())
+                    this.Screenshot = null;
+                    try
                     {
-                        this.Screenshot = await CanvasBitmap.LoadAsync(this.Device, stream);
+                        using (var stream = await file.OpenReadAsync())
+                        {
+                            this.Screenshot = await CanvasBitmap.LoadAsync(this.Device, stream);
+                        }
+                    }
+                    catch
+                    {
                     }
                 }
             }
