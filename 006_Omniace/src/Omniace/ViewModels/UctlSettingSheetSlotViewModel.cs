@@ -178,6 +178,7 @@ namespace Omniace.ViewModels
         {
             sheetSettingVM = uctlSheet;
             sheetNumber = sheetNum;
+            this.mainVM = mainPageViewModel;
 
             AllSheetButton = ResourceLoader.GetForViewIndependentUse().GetString("SettingSheetAllSheet") + sheetNumber.ToString();
 
