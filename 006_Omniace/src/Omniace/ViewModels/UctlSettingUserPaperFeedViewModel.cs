@@ -44,27 +44,27 @@ namespace Omniace.ViewModels
             switch (SelectUserNumber)
             {
                 case 1:
-                    samplingTime = MainVM.DivsecPreset1Monitor;
+                    samplingTime = GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay ? MainVM.DivsecPreset1Saisei : MainVM.DivsecPreset1Monitor;
                     break;
 
                 case 2:
-                    samplingTime = MainVM.DivsecPreset2Monitor;
+                    samplingTime = GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay ? MainVM.DivsecPreset2Saisei : MainVM.DivsecPreset2Monitor;
                     break;
 
                 case 3:
-                    samplingTime = MainVM.DivsecPreset3Monitor;
+                    samplingTime = GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay ? MainVM.DivsecPreset3Saisei : MainVM.DivsecPreset3Monitor;
                     break;
 
                 case 4:
-                    samplingTime = MainVM.DivsecPreset4Monitor;
+                    samplingTime = GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay ? MainVM.DivsecPreset4Saisei : MainVM.DivsecPreset4Monitor;
                     break;
 
                 case 5:
-                    samplingTime = MainVM.DivsecPreset5Monitor;
+                    samplingTime = GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay ? MainVM.DivsecPreset5Saisei : MainVM.DivsecPreset5Monitor;
                     break;
 
                 case 6:
-                    samplingTime = MainVM.DivsecPreset6Monitor;
+                    samplingTime = GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay ? MainVM.DivsecPreset6Saisei : MainVM.DivsecPreset6Monitor;
                     break;
 
                 default:
