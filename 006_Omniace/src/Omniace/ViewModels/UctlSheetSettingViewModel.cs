@@ -419,6 +419,12 @@ namespace Omniace.ViewModels
 
                             ChSelectedSheetBase[s * Constant.MaxChNum + num] = j; // チャンネル毎のシート表示番号の記録
 
+                            // 0 marks a channel that is to be disabled, so it is placed on no sheet.
+                            if (j == 0)
+                            {
+                                continue;
+                            }
+
                             // モジュール：スロット内チャンネル番号 -> どのシートに表示するかの、List -> 対象のシートに順次追加していく
                             Sheet st = sheetArray[j - 1];
                             // Channels are appended in slot order and then channel order, so this
