@@ -90,6 +90,7 @@ namespace Omniace.ViewModels
 
         private void MainVM_RA3100FinishedInitialization(object sender, MainPageViewModel.RA3100FinishedInitializationEventArgs e)
         {
+            ClearSideMenu();
             UpdateView();
         }
 
@@ -99,8 +100,7 @@ namespace Omniace.ViewModels
             DigitalView DigitalView = mainVM.DigitalView;
 
             // This clear leaves the old controls undisposed. Callers that replace live controls
-            // run ClearSideMenu first, but MainVM_RA3100FinishedInitialization calls this method
-            // directly.
+            // run ClearSideMenu first.
             DigitalItems.Clear();
 
             // Replay shows the modules of the replayed recording, and any other state shows the
