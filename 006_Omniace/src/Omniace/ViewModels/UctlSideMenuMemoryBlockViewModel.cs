@@ -251,6 +251,13 @@ namespace Omniace.ViewModels
                                 curTrgPointPause = mainVM.MainControl.RA3100.RA3100MemStatus.MemoryRecordBlocks[keyIdx - 1].TriggerPointFromRecordStart;
                                 preTrgPointPause = mainVM.MainControl.RA3100.RA3100MemStatus.MemoryRecordBlocks[keyIdx - 2].TriggerPointFromRecordStart;
                             }
+                            else if (keyIdx == 0 && maxRecBlockNo > 1)
+                            {
+                                // RecordBlock is 0 after the ring has wrapped, so the last slot is
+                                // the current trigger, as in the live display.
+                                curTrgPointPause = mainVM.MainControl.RA3100.RA3100MemStatus.MemoryRecordBlocks[maxRecBlockNo - 1].TriggerPointFromRecordStart;
+                                preTrgPointPause = mainVM.MainControl.RA3100.RA3100MemStatus.MemoryRecordBlocks[maxRecBlockNo - 2].TriggerPointFromRecordStart;
+                            }
                             else if (maxRecBlockNo > 0)
                             {
                                 curTrgPointPause = mainVM.MainControl.RA3100.RA3100MemStatus.MemoryRecordBlocks[0].TriggerPointFromRecordStart;
