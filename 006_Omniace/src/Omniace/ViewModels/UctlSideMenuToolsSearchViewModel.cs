@@ -1104,7 +1104,7 @@ namespace Omniace.ViewModels
                 // ADCountToAnalogWithoutWaveInversion.
                 MainViewModel.Search.Parameters.SearchThresholdADCount = MainViewModel.Search.Parameters.AnalogChannelSelectItem.Ch.AnalogToADCount(Threshold) * (Ch.WaveInversion ? -1 : 1);
 
-                MainViewModel.Search.Parameters.SearchLowerThresholdADCount = MainViewModel.Search.Parameters.SearchThresholdADCount * (Ch.WaveInversion ? -1 : 1);
+                MainViewModel.Search.Parameters.SearchLowerThresholdADCount = MainViewModel.Search.Parameters.SearchThresholdADCount;
                 // The window edges stay ordered. When the new lower edge passes the upper edge,
                 // the upper edge is raised to the same count.
                 if (MainViewModel.Search.Parameters.SearchLowerThresholdADCount > MainViewModel.Search.Parameters.SearchUpperThresholdADCount)
