@@ -707,9 +707,10 @@ namespace Omniace.ViewModels
                             }
                             else
                             {
-                                // AnalogChannel indexes Channels here without a range check,
-                                // unlike GetChText.
-                                if (RA3100.Slot[slot].Module.Channels[trgCh.AnalogChannel].WaveInversion)
+                                // AnalogChannel is checked against Channels here, as in GetChText;
+                                // a channel beyond the list is shown without inversion.
+                                if (trgCh.AnalogChannel < RA3100.Slot[slot].Module.Channels.Length
+                                    && RA3100.Slot[slot].Module.Channels[trgCh.AnalogChannel].WaveInversion)
                                 {
                                     switch (trgCh.AnalogType)
                                     {
