@@ -1433,6 +1433,7 @@ namespace Omniace.ViewModels
                 if (result.Ret != 0)
                 {
                     UpdateLowerThreshold();
+                    UpdateUpperThreshold();
 
                     return;
                 }
