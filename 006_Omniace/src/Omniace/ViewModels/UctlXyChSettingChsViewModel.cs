@@ -396,7 +396,7 @@ namespace Omniace.ViewModels
                 tb.Measure(size);
 
                 //チャンネル要素内に収まったら終了
-                if (tb.DesiredSize.Width < ChControl.Width) break;
+                if (tb.DesiredSize.Width < ChControl.Width || chName.Length == 0) break;
 
                 //入り切らなかったらCHを1文字削る
                 chName = chName.Remove(chName.Length - 1);
