@@ -1476,13 +1476,26 @@ namespace Omniace.ViewModels
 
             /// <summary>
             /// Stops the background build, optionally writes the cache files back, then releases
-            /// the buffers and files. If nothing was ever built (NoData), this returns at once and
-            /// writes nothing.
+            /// the buffers and files. If nothing was ever built (NoData), this stops the timer,
+            /// releases the files and writes nothing.
             /// </summary>
             public async Task Dispose()
             {
                 if (Status == StatusEnum.NoData)
                 {
+                    if (PPProcessStatus == true || this.PPTimer.Enabled == true)
+                    {
+                        reqStopTimer = true;
+                        while (PPProcessStatus == true || this.PPTimer.Enabled == true)
+                        {
+                            await Task.Delay(100);
+                        }
+                        reqStopTimer = false;
+                    }
+                    this.recordedDataFile?.Dispose();
+                    this.thumbnailPPFile?.Dispose();
+                    this.recordedDataFile = null;
+                    this.thumbnailPPFile = null;
                     return;
                 }
                 if (Status == StatusEnum.Making)
@@ -1557,6 +1570,8 @@ namespace Omniace.ViewModels
                 this.ThumbnailSampleCount = null;
                 this.recordedDataFile?.Dispose();
                 this.thumbnailPPFile?.Dispose();
+                this.recordedDataFile = null;
+                this.thumbnailPPFile = null;
                 this.ppProcTemp = null;
             }
 
