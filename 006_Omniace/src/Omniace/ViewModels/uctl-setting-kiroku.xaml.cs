@@ -26,7 +26,7 @@ namespace Omniace.ViewModels
                     await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () => UpdateViewRecordTerm());
                     break;
                 case nameof(RecordSampleCount):
-                    await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () => ThinOut());
+                    await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () => UpdateViewKirokuSamplingCount());
                     break;
                 case nameof(RecordStartTimer):
                     await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () => UpdateViewKirokuNextTime());
