@@ -356,12 +356,12 @@ namespace Omniace.Views
                 }
                 // Any dialog left from an earlier tick is closed and disposed before a new one is
                 // made, so only one error dialog exists at a time.
-                dialogBox?.CloseDialogAsync();
-                dialogBox?.Dispose();
                 // The dialog is created and BootStatus is written on the UI thread, because this
                 // handler may run on a timer thread.
                 await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                 {
+                    dialogBox?.CloseDialogAsync();
+                    dialogBox?.Dispose();
                     // プロファイラから開いた場合
                     dialogBox = new UctlDialogBox(ViewModel);
                     MainPageHide.Visibility = Visibility.Collapsed;
@@ -371,15 +371,18 @@ namespace Omniace.Views
 
                 // The dialog has no buttons and tells the user to shut down. It is awaited after
                 // the dispatcher block, so dialogBox is set when it is shown.
-                await dialogBox?.ShowDialogAsync("System Error", "Please Shutdown.", UctlDialogBox.Buttons.None, true);
+                await Dispatcher.RunTaskAsync(async () =>
+                {
+                    await dialogBox?.ShowDialogAsync("System Error", "Please Shutdown.", UctlDialogBox.Buttons.None, true);
+                });
             }
             else
             {
-                dialogBox?.CloseDialogAsync();
-                dialogBox?.Dispose();
                 // プロファイラから開いた場合
                 await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                 {
+                    dialogBox?.CloseDialogAsync();
+                    dialogBox?.Dispose();
                     ViewModel.MainControl.ComRACentral.WriteUIFParameter(GBMStructure.GBMUIFParameter.BootStatus, 1);
                 });
                 // BootStatus 1 is written only when every flag is present. After that the timer
