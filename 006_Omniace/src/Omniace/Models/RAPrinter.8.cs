@@ -160,7 +160,8 @@ namespace Omniace.Models
 
         public async Task SendPrintImage(CanvasRenderTarget image, int lineCount, bool enableMargin,int scale,int feedLength)
         {
-            WaitRevCmdCTS = new CancellationTokenSource();
+            var cts = new CancellationTokenSource();
+            WaitRevCmdCTS = cts;
             try
             {
                 try
@@ -183,7 +184,7 @@ namespace Omniace.Models
 
                             await StopRecord();
                         }
-                        , WaitRevCmdCTS.Token
+                        , cts.Token
                     ).ConfigureAwait(false);
                 }
                 catch (OperationCanceledException)
@@ -195,8 +196,8 @@ namespace Omniace.Models
             {
                 // seqflg and Status are put back here even on error, so the next print is not left
                 // blocked.
-                WaitRevCmdCTS.Dispose();
-                WaitRevCmdCTS = null;
+                cts.Dispose();
+                if (WaitRevCmdCTS == cts) WaitRevCmdCTS = null;
                 seqflg = false;
                 Status = PrinterFuncStatus.DeviceFound;
             }
