@@ -2691,7 +2691,7 @@ namespace Omniace.Modules
             }
             else if (paramArray[arrayNo] == "A" || paramArray[arrayNo] == "B")
             {
-                if (rA3100.Slot[slotNo - 1].Module.Type != (int)Constant.ModuleType.RA30_105 && rA3100.Slot[slotNo - 1].Module.Type != (int)Constant.ModuleType.RA30_302)
+                if (slotNo == -1 || rA3100.Slot[slotNo - 1].Module.Type != (int)Constant.ModuleType.RA30_105 && rA3100.Slot[slotNo - 1].Module.Type != (int)Constant.ModuleType.RA30_302)
                 {
                     return (false, Models.ComRACentral.UICommandMode.NAK, Models.ComRACentral.UICommandErr.ParamDefect, string.Empty, arrayNo);
                 }
@@ -2707,7 +2707,7 @@ namespace Omniace.Modules
             }
             else if (paramArray[arrayNo] == "C" || paramArray[arrayNo] == "D")
             {
-                if (rA3100.Slot[slotNo - 1].Module.Type != (int)Constant.ModuleType.RA30_302)
+                if (slotNo == -1 || rA3100.Slot[slotNo - 1].Module.Type != (int)Constant.ModuleType.RA30_302)
                 {
                     return (false, Models.ComRACentral.UICommandMode.NAK, Models.ComRACentral.UICommandErr.ParamDefect, string.Empty, arrayNo);
                 }
