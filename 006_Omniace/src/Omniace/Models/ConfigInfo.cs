@@ -759,9 +759,10 @@ namespace Omniace.Models
             {
                 try
                 {
-                    if (File != null)
+                    StorageFile target = path == Path ? File : await StorageFile.GetFileFromPathAsync(path);
+                    if (target != null)
                     {
-                        await File.DeleteAsync();
+                        await target.DeleteAsync();
                         result = new ComRACentral.CmdResult(ComRACentral.CmdResult.Result.ACK, ComRACentral.CommandCode.NON);
                     }
 
