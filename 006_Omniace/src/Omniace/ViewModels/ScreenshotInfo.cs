@@ -115,9 +115,10 @@ namespace Omniace.ViewModels
                 try
                 {
                     // With no local file, nothing is deleted and the result stays null.
-                    if (this.File != null)
+                    StorageFile target = path == this.Path ? this.File : await StorageFile.GetFileFromPathAsync(path);
+                    if (target != null)
                     {
-                        await this.File.DeleteAsync();
+                        await target.DeleteAsync();
                         cmdResult = new CmdResult(CmdResult.Result.ACK, CommandCode.NON);
                     }
                 }
