@@ -51,6 +51,14 @@ namespace Omniace.Tests
         }
 
         [Fact]
+        public void ChannelChecks_RefuseAllSlotsWithALetteredChannel()
+        {
+            // S30/S32 F,A: "F" (every slot) has no single module to hold channel A.
+            Assert.Equal((false, UICommandMode.NAK, UICommandErr.RangeOver, "", 1), Omniace.Modules.Channel.UICommandChDisplaySettingCheck(new[] { "F", "A" }, null, null));
+            Assert.Equal((false, UICommandMode.NAK, UICommandErr.ParamDefect, "", 1), Omniace.Modules.Channel.UICommandChConversionSettingCheck(new[] { "F", "C" }, null));
+        }
+
+        [Fact]
         public void RecordProhibited_HoldsWhileAnyScreenHoldsIt()
         {
             ComRACentral central = new ComRACentral();
