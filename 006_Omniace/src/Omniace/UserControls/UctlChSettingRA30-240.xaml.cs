@@ -123,7 +123,8 @@ namespace Omniace.UserControls
             {
                 if (mainContainer.DataContext != null)
                 {
-                    ViewModel.Max = Int32.Parse(textbox.Text);
+                    if (!Int32.TryParse(textbox.Text, out int max)) return;
+                    ViewModel.Max = max;
                 }
                 ViewModel.SendCmdMaxChange();
             }
@@ -139,7 +140,8 @@ namespace Omniace.UserControls
             {
                 if (mainContainer.DataContext != null)
                 {
-                    ViewModel.Min = Int32.Parse(textbox.Text);
+                    if (!Int32.TryParse(textbox.Text, out int min)) return;
+                    ViewModel.Min = min;
                 }
                 ViewModel.SendCmdMinChange();
             }
@@ -220,7 +222,8 @@ namespace Omniace.UserControls
             {
                 if (mainContainer.DataContext != null)
                 {
-                    ViewModel.ViewMax = Int32.Parse(textbox.Text);
+                    if (!Int32.TryParse(textbox.Text, out int viewMax)) return;
+                    ViewModel.ViewMax = viewMax;
                 }
 
                 await Task.Run(() =>
@@ -261,7 +264,8 @@ namespace Omniace.UserControls
             {
                 if (mainContainer.DataContext != null)
                 {
-                    ViewModel.ViewMin = Int32.Parse(textbox.Text);
+                    if (!Int32.TryParse(textbox.Text, out int viewMin)) return;
+                    ViewModel.ViewMin = viewMin;
                 }
 
                 await Task.Run(() =>
