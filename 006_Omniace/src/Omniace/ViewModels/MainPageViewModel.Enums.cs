@@ -340,8 +340,8 @@ namespace Omniace.ViewModels
 
         /// <summary>
         /// カスタムプリセットの組合せ。値は CustomPattern の行番号 (名前が有効な機能を表す)。
-        /// MFG モードは Normal_RepeatRecord～Normal_StartTrig_StopTrig_RepeatRecord を、
-        /// R&amp;D モードは Interval と Interval_StartTrig～StartTime_StartTrig_Interval を隠す。
+        /// R&amp;D モードは Normal_RepeatRecord～Normal_StartTrig_StopTrig_RepeatRecord を、
+        /// MFG モードは Interval と Interval_StartTrig～StartTime_StartTrig_Interval を隠す。
         /// </summary>
         public enum CustomPatternEnum
         {
