@@ -497,7 +497,7 @@ namespace Omniace.UserControls
                                     // Y coordinate is mirrored by 1728 to match the rotated
                                     // transform.
                                     clds.DrawTextLayout(textLayout, (width_CM + (float)(length_CM - textLayout.DrawBounds.Width * printzoom) / 2) / printzoom, 1728f - width_car - (float)Constant.PrintTextPosAdj + 1, Colors.Black);
-                                    clds.Transform = Matrix3x2.CreateScale(1, 1);
+                                    clds.Transform = mx1 * mx2 * mx0;
                                 }
                             }
                         }
