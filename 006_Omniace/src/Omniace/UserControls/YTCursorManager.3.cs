@@ -807,7 +807,7 @@ namespace Omniace.UserControls
                             var posY = PrintYtXpos + j * tscale;
                             if (forSaisei)
                             {
-                                if (ViewModel.PrintPageNumber == RAPrinter.PrintPageNumberType.Right)
+                                if (ViewModel.PrintPageNumberSaisei == RAPrinter.PrintPageNumberType.Right)
                                 {
                                     Omniace.Models.RAPrinter.DrawPageNo(drawingSession, (int)(PrintTotalSampleCount + j) / Constant.PrintAnotaionInterval + 1, 0, ViewModel.PrintPageNumberSaisei, ViewModel.PrintPageNumberPrintingLocationSaisei, (int)posY, Constant.PrintAnotaionInterval - 2000, tscale);
                                     Omniace.Models.RAPrinter.DrawPageNo(drawingSession, (int)(PrintTotalSampleCount + j) / Constant.PrintAnotaionInterval + 1, 0, ViewModel.PrintPageNumberSaisei, ViewModel.PrintPageNumberPrintingLocationSaisei, (int)posY - Constant.PrintYTChartHeight, Constant.PrintAnotaionInterval - 2000, tscale);
@@ -815,7 +815,7 @@ namespace Omniace.UserControls
                             }
                             else
                             {
-                                if (ViewModel.PrintPageNumber == RAPrinter.PrintPageNumberType.Right)
+                                if (ViewModel.PrintPageNumberMonitor == RAPrinter.PrintPageNumberType.Right)
                                 {
                                     Omniace.Models.RAPrinter.DrawPageNo(drawingSession, (int)(PrintTotalSampleCount + j) / Constant.PrintAnotaionInterval + 1, 0, ViewModel.PrintPageNumberMonitor, ViewModel.PrintPageNumberPrintingLocationMonitor, (int)posY, Constant.PrintAnotaionInterval - 2000, tscale);
                                     Omniace.Models.RAPrinter.DrawPageNo(drawingSession, (int)(PrintTotalSampleCount + j) / Constant.PrintAnotaionInterval + 1, 0, ViewModel.PrintPageNumberMonitor, ViewModel.PrintPageNumberPrintingLocationMonitor, (int)posY - Constant.PrintYTChartHeight, Constant.PrintAnotaionInterval - 2000, tscale);
