@@ -1212,6 +1212,8 @@ namespace Omniace.ViewModels
         /// </summary>
         private async void VolteMode_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Monitor) return;
+
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
             {
                 int temp = (int)VolteMode;
@@ -1312,6 +1314,8 @@ namespace Omniace.ViewModels
         /// </summary>
         private async void ContactMode_JogdialRotationChanged(object sender, JogdialRotationChangedEventArgs e)
         {
+            if (mainVM.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Monitor) return;
+
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
             {
                 int temp = (int)ContactMode;
