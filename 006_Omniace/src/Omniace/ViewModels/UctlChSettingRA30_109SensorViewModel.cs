@@ -205,7 +205,7 @@ namespace Omniace.ViewModels
                 Modules.ModuleRA30_109Channel.InputRangeEnum inputRange = ((ModuleRA30_109Channel)this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo]).GetInputRangeWith(sensorSensitivity);
                 double sensorSensitivityForView = (double)(sensorSensitivity) / 100.0 * ((ModuleRA30_109Channel)this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo]).SensorSensitivityMin;
                 Models.ComRACentral.CmdResult cmdResult = await this.mainVM.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M09,
-                    (this.slotNo + 1).ToString() + "," + (this.chNo + 1).ToString() + ",," + ((int)inputRange).ToString() + ",,,,,," + sensorSensitivityForView.ToString() + ","
+                    (this.slotNo + 1).ToString() + "," + (this.chNo + 1).ToString() + ",," + ((int)inputRange).ToString() + ",,,,,," + sensorSensitivityForView.ToString(CultureInfo.InvariantCulture) + ","
                     );
                 var ret = cmdResult.Ret;
             }
@@ -351,7 +351,7 @@ namespace Omniace.ViewModels
                 Models.ComRACentral.CmdResult cmdResult = await this.mainVM.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M09,
                     (this.slotNo + 1).ToString() + "," + (this.chNo + 1).ToString() + ",," +
                     ((int)((ModuleRA30_109Channel)this.RA3100.Slot[this.slotNo].Module.Channels[this.chNo]).InputRange).ToString() + ",,,,,"
-                    + ((int)chargeConverterGain).ToString() + "," + sensorSensitivityForView.ToString() + ","
+                    + ((int)chargeConverterGain).ToString() + "," + sensorSensitivityForView.ToString(CultureInfo.InvariantCulture) + ","
                     );
                 var ret = cmdResult.Ret;
             }
