@@ -569,9 +569,11 @@ namespace Omniace.ViewModels
             if (mainVM != null)
                 mainVM.PropertyChanged -= MainVM_PropertyChanged;
             // Each link in the chain is checked before unsubscribing, so Dispose does not throw if
-            // they are null. Handlers on the channels are not removed here.
+            // they are null.
             if (mainVM != null && mainVM.MainControl != null && mainVM.MainControl.ComRACentral != null)
                 mainVM.MainControl.ComRACentral.ModuleParamChanged -= ComRACentral_ModuleParamChanged;
+            foreach (Channel c in RA3100.Slot[slotNo].Module.Channels)
+                c.PropertyChanged -= Channel_PropertyChanged;
         }
 
         private async void MainVM_PropertyChanged(object sender, PropertyChangedEventArgs e)
