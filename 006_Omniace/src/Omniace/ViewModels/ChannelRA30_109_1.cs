@@ -420,7 +420,7 @@ namespace Omniace.ViewModels
 
             //コマンド送信
             Omniace.Models.ComRACentral.CmdResult res = await MainControl.ComRACentral.SendCmdRet(Omniace.Models.ComRACentral.CommandCode.M09,
-                $"{SlotNoForView},{ChNoForView},,{(int)InputRange},,,,{(int)Sensor},,{val},");
+                $"{SlotNoForView},{ChNoForView},,{(int)InputRange},,,,{(int)Sensor},,{val.ToString(System.Globalization.CultureInfo.InvariantCulture)},");
 
             if (res.Ret == Omniace.Models.ComRACentral.CmdResult.Result.NAK)
             {
@@ -443,7 +443,7 @@ namespace Omniace.ViewModels
 
             //コマンド送信
             Omniace.Models.ComRACentral.CmdResult res = await MainControl.ComRACentral.SendCmdRet(Omniace.Models.ComRACentral.CommandCode.M09,
-                $"{SlotNoForView},{ChNoForView},,{(int)InputRange},,,,,{(int)ChargeConverterGain},{val},");
+                $"{SlotNoForView},{ChNoForView},,{(int)InputRange},,,,,{(int)ChargeConverterGain},{val.ToString(System.Globalization.CultureInfo.InvariantCulture)},");
 
             if (res.Ret == Omniace.Models.ComRACentral.CmdResult.Result.NAK)
             {
@@ -473,7 +473,7 @@ namespace Omniace.ViewModels
 
                 //コマンド送信
                 Omniace.Models.ComRACentral.CmdResult res = await MainControl.ComRACentral.SendCmdRet(Omniace.Models.ComRACentral.CommandCode.M09,
-                    $"{SlotNoForView},{ChNoForView},,{(int)range},,,,,,{val},");
+                    $"{SlotNoForView},{ChNoForView},,{(int)range},,,,,,{val.ToString(System.Globalization.CultureInfo.InvariantCulture)},");
 
                 if (res.Ret == Omniace.Models.ComRACentral.CmdResult.Result.NAK)
                 {
