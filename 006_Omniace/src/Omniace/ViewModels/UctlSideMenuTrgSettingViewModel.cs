@@ -1450,6 +1450,7 @@ namespace Omniace.ViewModels
                 if (result.Ret != 0)
                 {
                     UpdateUpperThreshold();
+                    UpdateLowerThreshold();
 
                     return;
                 }
