@@ -1503,6 +1503,7 @@ namespace Omniace.ViewModels
 			if (result.Ret != ComRACentral.CmdResult.Result.ACK)
 			{
 				UpdateLowerThreshold();
+				UpdateUpperThreshold();
 			}
 		}
 		/// <summary>
@@ -1524,6 +1525,7 @@ namespace Omniace.ViewModels
 			if (result.Ret != ComRACentral.CmdResult.Result.ACK)
 			{
 				UpdateUpperThreshold();
+				UpdateLowerThreshold();
 			}
 		}
 
