@@ -1586,6 +1586,7 @@ namespace Omniace.ViewModels
             {
                 // 失敗した場合はもとに戻す
                 this.UpdateLowerThreshold();
+                this.UpdateUpperThreshold();
             }
         }
         /// <summary>
@@ -1605,6 +1606,7 @@ namespace Omniace.ViewModels
             {
                 // 失敗した場合はもとに戻す
                 this.UpdateUpperThreshold();
+                this.UpdateLowerThreshold();
             }
         }
         /// <summary>
