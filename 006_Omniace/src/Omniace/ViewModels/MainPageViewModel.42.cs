@@ -119,6 +119,7 @@ namespace Omniace.ViewModels
         public static async Task<int> MakeTextFeedingTask(MainPageViewModel viewModel, string[] paramArray, CoreDispatcher dispatcher)
         {
             int feedLength = 0;
+            CancellationTokenSource cts = null;
             try
             {
                 int baseIndex = 0;
@@ -137,7 +138,8 @@ namespace Omniace.ViewModels
                     viewModel.PrintStatus = PrintKeyStatusEnum.SpecifiedLengthFeeding;
                     // A fresh token source is created for each feed, so a stop request can cancel
                     // this run. It is disposed and cleared in the finally block.
-                    viewModel.MainControl.BuiltInPrinter.WaitRevCmdCTS = new CancellationTokenSource();
+                    cts = new CancellationTokenSource();
+                    viewModel.MainControl.BuiltInPrinter.WaitRevCmdCTS = cts;
 
                     await Task.Run(async () =>
                     {
@@ -160,7 +162,7 @@ namespace Omniace.ViewModels
                             monCount--;
                         } while (monCount != 0);
 
-                    }, viewModel.MainControl.BuiltInPrinter.WaitRevCmdCTS.Token).ConfigureAwait(false);
+                    }, cts.Token).ConfigureAwait(false);
 
                 }
 
@@ -178,8 +180,8 @@ namespace Omniace.ViewModels
                 // was started. That is why the cleanup uses the same feedLength > 0 condition.
                 if (feedLength > 0)
                 {
-                    viewModel.MainControl.BuiltInPrinter.WaitRevCmdCTS.Dispose();
-                    viewModel.MainControl.BuiltInPrinter.WaitRevCmdCTS = null;
+                    cts.Dispose();
+                    if (viewModel.MainControl.BuiltInPrinter.WaitRevCmdCTS == cts) { viewModel.MainControl.BuiltInPrinter.WaitRevCmdCTS = null; }
                     viewModel.PrintStatus = PrintKeyStatusEnum.Waiting;
                 }
             }
