@@ -122,7 +122,7 @@ namespace Omniace.UserControls
             try
             {
                 SaveOwnButton.IsEnabled = false;
-                StorageFolder parent = await StorageFolder.GetFolderFromPathAsync("D:");
+                StorageFolder parent = await StorageFolder.GetFolderFromPathAsync("D:\\");
                 // A null folder skips the limit check and goes straight to the save dialog.
                 StorageFolder folder = await Omniace.Models.Utility.CreateFolderAsyncRetry(parent, "ScreenShot", CreationCollisionOption.OpenIfExists);
                 // Counts only .png files directly in the folder; once the count reaches
