@@ -587,13 +587,14 @@ namespace Omniace.ViewModels
                 return;
 
             // This flag stops a second zero cancel from starting while one is pending. It is
-            // cleared only in the E01 response handler, so if no response ever arrives, later
-            // requests are ignored.
+            // cleared by the E01 response handler, or once the command ends without a response.
             if (ExecFlag)
                 return;
             ExecFlag = true;
             // ゼロキャンセル送信
             await SendCmdExecZeroCancel();
+            mainVM.MainControl.ComRACentral.ComResE01Recieved -= ComRACentral_ComResE01Recieved;
+            ExecFlag = false;
         }
 
         private bool ExecFlag;
