@@ -410,8 +410,8 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// This blocks a second zero-cancel while one is running. It is cleared only in the E01
-        /// response handler, so if that event never fires, no further zero-cancel can start.
+        /// This blocks a second zero-cancel while one is running. It is cleared by the E01
+        /// response handler, or once the command ends without that event.
         /// </summary>
         bool ExecFlag = false;
         /// <summary>
@@ -424,6 +424,8 @@ namespace Omniace.ViewModels
 
             ExecFlag = true;
             await SendCmdExecZeroCancel();
+            mainVM.MainControl.ComRACentral.ComResE01Recieved -= ComRACentral_ComResE01Recieved;
+            ExecFlag = false;
         }
 
         /// <summary>
