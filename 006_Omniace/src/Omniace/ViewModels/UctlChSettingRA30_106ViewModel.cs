@@ -1085,7 +1085,7 @@ namespace Omniace.ViewModels
 
         /// <summary>
         /// Starts a zero-cancel for the selected slot and channel. ExecFlag blocks a second run
-        /// until the E01 response handler clears it.
+        /// until the E01 response handler clears it or the command ends without a response.
         /// </summary>
         public async void ExecuteZeroCancel()
         {
@@ -1095,6 +1095,8 @@ namespace Omniace.ViewModels
             ExecFlag = true;
 
             await SendCmdExecZeroCancel();
+            mainVM.MainControl.ComRACentral.ComResE01Recieved -= ComRACentral_ComResE01Recieved;
+            ExecFlag = false;
         }
 
         /// <summary>
@@ -1151,8 +1153,7 @@ namespace Omniace.ViewModels
 
                 }
             }
-            // Reached on both ACK and NAK. If the E01 event never fires, ExecFlag stays true and
-            // every later ExecuteZeroCancel call returns early.
+            // Reached on both ACK and NAK.
             ExecFlag = false;
         }
     }
