@@ -490,6 +490,7 @@ namespace Omniace.ViewModels
         /// M99送信電文ID
         /// </summary>
         int cmdWaveTypeID;
+        int cmdDCValueID, cmdStepID;
         
         /// <summary>
         /// 選択可能シートリスト
@@ -786,10 +787,12 @@ namespace Omniace.ViewModels
             mainVM.MainControl.ComRACentral.ComResM99Recieved += ComRACentral_ComResM99DCValueRecieved;
             // The DC value goes in the sixth field. For example, slot 0, Ch1, 5 gives
             // "1,1,240,,,5,,,,,".
-            await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M99, (slotNo + 1) + "," + ((int)SelectedChNo + 1) + ",240,,," + DCValue + ",,,,,");
+            cmdDCValueID = await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M99, (slotNo + 1) + "," + ((int)SelectedChNo + 1) + ",240,,," + DCValue + ",,,,,");
         }
         private void ComRACentral_ComResM99DCValueRecieved(object sender, RecieveCmdResponseEventArgs e)
         {
+            if (cmdDCValueID != e.ID)
+                return;
             //NAKを受け取ったら元の値に戻す
             if (e.Ret == RecieveCmdResponseEventArgs.Result.NAK)
             {
@@ -811,10 +814,12 @@ namespace Omniace.ViewModels
         {
             mainVM.MainControl.ComRACentral.ComResM99Recieved += ComRACentral_ComResM99StepRecieved;
             // The step goes in the seventh field.
-            await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M99, (slotNo + 1) + "," + ((int)SelectedChNo + 1) + ",240,,,," + Step + ",,,,");
+            cmdStepID = await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M99, (slotNo + 1) + "," + ((int)SelectedChNo + 1) + ",240,,,," + Step + ",,,,");
         }
         private void ComRACentral_ComResM99StepRecieved(object sender, RecieveCmdResponseEventArgs e)
         {
+            if (cmdStepID != e.ID)
+                return;
             //NAKを受け取ったら元の値に戻す
             if (e.Ret == RecieveCmdResponseEventArgs.Result.NAK)
             {
