@@ -100,17 +100,22 @@ namespace Omniace.ViewModels
         public async void SendCmdDCValueChange()
         {
             mainVM.MainControl.ComRACentral.ComResM99Recieved += ComRACentral_ComResM99DCValueRecieved;
-            await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M99,
+            cmdDCValueID = await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M99,
                                                        (slotNo + 1).ToString() + "," + ((int)SelectedChNo + 1).ToString() +
                                                        ",243,,,"+ DCValue + ",,,,,");
         }
 
+        private int cmdDCValueID, cmdStepID;
+
         /// <summary>
-        /// Not matched by command ID, so this takes the first M99 reply that arrives after the
-        /// send.
+        /// Matched by command ID, like the wave type reply.
         /// </summary>
         private void ComRACentral_ComResM99DCValueRecieved(object sender, RecieveCmdResponseEventArgs e)
         {
+            if (cmdDCValueID != e.ID)
+            {
+                return;
+            }
             // NAKの場合は値を元に戻す
             if (e.Ret == RecieveCmdResponseEventArgs.Result.NAK)
             {
@@ -128,13 +133,17 @@ namespace Omniace.ViewModels
         public async void SendCmdStepChange()
         {
             mainVM.MainControl.ComRACentral.ComResM99Recieved += ComRACentral_ComResM99StepRecieved;
-            await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M99,
+            cmdStepID = await mainVM.MainControl.ComRACentral.SendCmd(CommandCode.M99,
                                                        (slotNo + 1).ToString() + "," + ((int)SelectedChNo + 1).ToString() +
                                                        ",243,,,,"+ Step + ",,,,");
         }
 
         private void ComRACentral_ComResM99StepRecieved(object sender, RecieveCmdResponseEventArgs e)
         {
+            if (cmdStepID != e.ID)
+            {
+                return;
+            }
             // NAKの場合は値を元に戻す
             if (e.Ret == RecieveCmdResponseEventArgs.Result.NAK)
             {
