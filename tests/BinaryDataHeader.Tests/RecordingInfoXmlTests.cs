@@ -233,17 +233,17 @@ namespace BinaryDataHeader.Tests
         }
 
         [Fact]
-        public void BinaryDataTypesOutsideInt16Int32BitFlagAreRejected()
+        public void BinaryDataTypesOutsideInt16Int32BitFlagAreWrittenAndRead()
         {
-            foreach (var unsupported in new BinaryData[] { new BinaryDataInt8(), new BinaryDataInt64(), new BinaryDataUInt8(), new BinaryDataUInt16(), new BinaryDataUInt32(), new BinaryDataUInt64() })
+            foreach (var other in new BinaryData[] { new BinaryDataInt8(), new BinaryDataInt64(), new BinaryDataUInt8(), new BinaryDataUInt16(), new BinaryDataUInt32(), new BinaryDataUInt64() })
             {
-                var record = new Record { StatusInfo = new StatusInfo { BinaryData = unsupported } };
-                Assert.Throws<InvalidOperationException>(() => Write(record));
+                var record = new Record { StatusInfo = new StatusInfo { BinaryData = other } };
+                Assert.IsType(other.GetType(), Read(Write(record)).StatusInfo.BinaryData);
             }
 
             var int8 = Encoding.UTF8.GetBytes(
                 "<Record xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><StatusInfo><BinaryData xsi:type=\"Int8\"><Size>1</Size></BinaryData></StatusInfo></Record>");
-            Assert.Throws<InvalidOperationException>(() => Read(int8));
+            Assert.Equal(1, Assert.IsType<BinaryDataInt8>(Read(int8).StatusInfo.BinaryData).Size);
         }
     }
 }
