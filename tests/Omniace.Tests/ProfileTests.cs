@@ -67,5 +67,16 @@ namespace Omniace.Tests
             Assert.Equal(3, profile.GetProfileIntValue("A", "New", 0));
             Assert.Equal(4, profile.GetProfileIntValue("B", "Other", 0));
         }
+
+        [Fact]
+        public void SpacedKeys_AreFound_AndAKeyOnAnUnterminatedLastLineIsUpdated()
+        {
+            Profile profile = Open("[A]\r\nKey = 5\r\nLast=1");
+
+            Assert.Equal(5, profile.GetProfileIntValue("A", "Key", 0));
+
+            profile.SetProfileValue("A", "Last", "2");
+            Assert.Equal(2, profile.GetProfileIntValue("A", "Last", 0));
+        }
     }
 }
