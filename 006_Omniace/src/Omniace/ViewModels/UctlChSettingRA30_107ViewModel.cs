@@ -801,6 +801,8 @@ namespace Omniace.ViewModels
 
             // ゼロキャンセル実行送信
             await SendCmdExecZeroCancel();
+            mainVM.MainControl.ComRACentral.ComResE01Recieved -= ComRACentral_ComResE01Recieved;
+            ExecFlag = false;
         }
 
         /// <summary>
@@ -860,8 +862,8 @@ namespace Omniace.ViewModels
                     errMsg = null;
                 }
             }
-            // Reached on both ACK and NAK, and only after any error dialog has closed, so a new
-            // zero cancel can start only after the operator has seen the failure.
+            // Reached on both ACK and NAK, after any error dialog has closed. ExecuteZeroCancel
+            // also clears the flag once the command ends, so a missing response blocks nothing.
             ExecFlag = false;
         }
 
