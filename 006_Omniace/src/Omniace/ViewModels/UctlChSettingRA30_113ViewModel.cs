@@ -399,15 +399,17 @@ namespace Omniace.ViewModels
                 return;
             }
 
-            // ExecFlag stays set until the E01 response handler clears it. A second request made
-            // while the first is still waiting is dropped, so only one response handler is
-            // registered at a time.
+            // ExecFlag stays set until the E01 response handler clears it, or the command ends
+            // without a response. A second request made while the first is still waiting is
+            // dropped, so only one response handler is registered at a time.
             if (ExecFlag) return;
             ExecFlag = true;
 
             // The command sent here is E01, and the device's result comes back in
             // ComRACentral_ComResE01Recieved.
             await SendCmdExecZeroCancel();
+            mainVM.MainControl.ComRACentral.ComResE01Recieved -= ComRACentral_ComResE01Recieved;
+            ExecFlag = false;
         }
         /// <summary>
         /// 各チャンネルのゼロ点調整を送信する
