@@ -523,6 +523,7 @@ namespace Omniace.ViewModels
         }
 
         private int cmdWaveTypeID;
+        private int cmdDCValueID, cmdStepID;
 
         /// <summary>
         /// 波形タイプ変更時、RA30へコマンドを送信
@@ -606,13 +607,15 @@ namespace Omniace.ViewModels
             mainVM.MainControl.ComRACentral.ComResM99Recieved += ComRACentral_ComResM99DCValueRecieved;
             // スロット番号はコマンド上では1~5までの値で送信するため
             // 変数から取ってきたslotNoに+1している
-            await this.mainVM.MainControl.ComRACentral.SendCmd(ComRACentral.CommandCode.M99, (this.slotNo + 1).ToString() + ","
+            this.cmdDCValueID = await this.mainVM.MainControl.ComRACentral.SendCmd(ComRACentral.CommandCode.M99, (this.slotNo + 1).ToString() + ","
                                                                             + ((int)this.SelectedChNo + 1).ToString() + ",242"
                                                                             + ",,," + this.DCValue.ToString() + ",,,,,");
         }
 
         private void ComRACentral_ComResM99DCValueRecieved(object sender, ComRACentral.RecieveCmdResponseEventArgs e)
         {
+            if (this.cmdDCValueID != e.ID) { return; }
+
             // A NAK restores the last accepted value, and an ACK makes the current value the new
             // fallback. The same pattern is used for Step, Amp, Max and Min.
             if (e.Ret == ComRACentral.RecieveCmdResponseEventArgs.Result.NAK)
@@ -634,7 +637,7 @@ namespace Omniace.ViewModels
             mainVM.MainControl.ComRACentral.ComResM99Recieved += ComRACentral_ComResM99StepRecieved;
             // スロット番号はコマンド上では1~5までの値で送信するため
             // 変数から取ってきたslotNoに+1している
-            await this.mainVM.MainControl.ComRACentral.SendCmd(ComRACentral.CommandCode.M99, (this.slotNo + 1).ToString() + ","
+            this.cmdStepID = await this.mainVM.MainControl.ComRACentral.SendCmd(ComRACentral.CommandCode.M99, (this.slotNo + 1).ToString() + ","
                                                                             + ((int)this.SelectedChNo + 1).ToString() + ",242"
                                                                             + ",,,,"
                                                                             + this.Step.ToString() + ",,,,");
@@ -642,6 +645,8 @@ namespace Omniace.ViewModels
 
         private void ComRACentral_ComResM99StepRecieved(object sender, ComRACentral.RecieveCmdResponseEventArgs e)
         {
+            if (this.cmdStepID != e.ID) { return; }
+
             if (e.Ret == ComRACentral.RecieveCmdResponseEventArgs.Result.NAK)
             {
                 this.Step = this.preStep;
