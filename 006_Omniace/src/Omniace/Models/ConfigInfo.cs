@@ -649,7 +649,7 @@ namespace Omniace.Models
 
             //リストア情報の指定
             cretResult = await this.SetRecovery(MainViewModel.MainControl.ComRACentral, Constant.TempFolder + @"\Env", selectedItems);
-            if (cretResult.Ret == ComRACentral.CmdResult.Result.NAK)
+            if (cretResult.Ret != ComRACentral.CmdResult.Result.ACK)
             {
                 return FileControlSequence.enFileControlSequence.Recovery_Err;
             }
@@ -759,9 +759,10 @@ namespace Omniace.Models
             {
                 try
                 {
-                    if (File != null)
+                    StorageFile target = path == Path ? File : await StorageFile.GetFileFromPathAsync(path);
+                    if (target != null)
                     {
-                        await File.DeleteAsync();
+                        await target.DeleteAsync();
                         result = new ComRACentral.CmdResult(ComRACentral.CmdResult.Result.ACK, ComRACentral.CommandCode.NON);
                     }
 

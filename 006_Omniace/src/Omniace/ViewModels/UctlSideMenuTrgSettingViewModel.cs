@@ -1433,6 +1433,7 @@ namespace Omniace.ViewModels
                 if (result.Ret != 0)
                 {
                     UpdateLowerThreshold();
+                    UpdateUpperThreshold();
 
                     return;
                 }
@@ -1449,6 +1450,7 @@ namespace Omniace.ViewModels
                 if (result.Ret != 0)
                 {
                     UpdateUpperThreshold();
+                    UpdateLowerThreshold();
 
                     return;
                 }
