@@ -1,5 +1,5 @@
 // Out of the build: the D22 case of ComRACentral.5's UI command switch (load replay data and CSV output),
-// moved unchanged. Its handlers (MainPageViewModel.15.Unsubscribed.cs) drive another product's sweep
+// moved unchanged. Its handlers (MainPageViewModel.UICommands.Unsubscribed.cs) drive another product's sweep
 // measurement, which exists nowhere here; without the case D22 is answered as an unknown command.
                                 case UICommandCode.D22: //Execution Load Playback Data And CSV Output
                                     var paraD22 = cmdParam.Split(',');

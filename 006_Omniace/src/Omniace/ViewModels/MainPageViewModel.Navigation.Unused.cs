@@ -28,8 +28,8 @@ namespace Omniace.ViewModels
 {
     // Header, annotation and footer loaders written against another product's Profile API (a path constructor,
     // GetProfileString) and markup fields (PrintHeaderMarkup, GraphSetting.PrintHeaderMarkupBk …) that exist
-    // nowhere. The loaders the callers need are the ones in MainPageViewModel.28.cs (filling the Print*ViewModel
-    // text lists), now under these names. Moved here from MainPageViewModel.11.cs and left out of the build.
+    // nowhere. The loaders the callers need are the ones in MainPageViewModel.LoadPrintFile.cs (filling the Print*ViewModel
+    // text lists), now under these names. Moved here from MainPageViewModel.Navigation.cs and left out of the build.
     public partial class MainPageViewModel
     {
         /// <summary>

@@ -38,7 +38,7 @@ namespace Omniace.ViewModels
 {
     // Handlers of another product's record-folder, metadata and data-transfer subsystems (ConstDef, MyFolder, Info,
     // RawFolder, RunCommands, MetaData, DataTransfer, SheetSetting.DataWriter …), none of which exists in this
-    // repository; nothing subscribes these handlers. Moved here from MainPageViewModel.9.cs and left out of the build.
+    // repository; nothing subscribes these handlers. Moved here from MainPageViewModel.MediaCopyAndDataTransfer.cs and left out of the build.
     public partial class MainPageViewModel
     {
         private async void RA3100_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)

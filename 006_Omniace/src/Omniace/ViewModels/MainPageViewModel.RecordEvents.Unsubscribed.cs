@@ -28,7 +28,7 @@ namespace Omniace.ViewModels
 {
     public partial class MainPageViewModel
     {
-        // RecordClosedEvent's auto-numbering block, moved unchanged out of the built copy in MainPageViewModel.21.cs:
+        // RecordClosedEvent's auto-numbering block, moved unchanged out of the built copy in MainPageViewModel.RecordEvents.cs:
         // RecordDataInfo.InitialAutoNumberFolderName and RecordDataSelectedFolderName exist nowhere in this program.
         private async void RecordClosedEvent(object sender, RA3100Status.RecordClosedEventArgs e)
         {
