@@ -1,4 +1,4 @@
-// Out of the build: the D22 case of ComRACentral.5's UI command switch (load replay data and CSV output),
+// Out of the build: the D22 case of ComRACentral.UICommandReceive's UI command switch (load replay data and CSV output),
 // moved unchanged. Its handlers (MainPageViewModel.15.Unsubscribed.cs) drive another product's sweep
 // measurement, which exists nowhere here; without the case D22 is answered as an unknown command.
                                 case UICommandCode.D22: //Execution Load Playback Data And CSV Output

@@ -259,7 +259,7 @@ namespace Omniace.ViewModels
             }
         }
 
-        // D22 (load replay data and CSV output): another product's sweep measurement (Sweep_X_GBM, MeasModule, RA3100ModelIf) that exists nowhere here; ComRACentral.5 answers D22 as an unknown command.
+        // D22 (load replay data and CSV output): another product's sweep measurement (Sweep_X_GBM, MeasModule, RA3100ModelIf) that exists nowhere here; ComRACentral.UICommandReceive answers D22 as an unknown command.
         /// <summary>
         /// 再生波形の修成＆CSV出力を入力するための入力可否チェック関数
         /// </summary>
