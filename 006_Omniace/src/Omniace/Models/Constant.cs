@@ -260,7 +260,7 @@ namespace Omniace.Models
         public static readonly long YTFrameUpdateInterval = 250;
         public static readonly int YTChartLeftMargin = 10;
         /// <summary>
-        /// Y-T surface layout (UctlYt.22 B_CanvasControl_CreateResources), from where ChartYT_Update draws:
+        /// Y-T surface layout (UctlYt.CanvasResources B_CanvasControl_CreateResources), from where ChartYT_Update draws:
         /// the plot sits YTChartLeftMargin in from the left (the vertical-axis strip); the black information
         /// background right of the plot is YTChartLeftMargin + 33 wide (plus GraphScaleWidth when the scale is
         /// shown); the time labels start one 15 px line below the cursor strip and plot, and the lowest, the

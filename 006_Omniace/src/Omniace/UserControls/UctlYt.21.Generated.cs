@@ -1,5 +1,5 @@
 // UctlYt's InitializeComponent and GetBindingConnector (and its IComponentConnector2 base, also named in UctlYt.cs), as the XAML compiler
-// generated them; moved unchanged out of UctlYt.21.xaml.cs: on Windows the compiler writes them again from UctlYt.xaml,
+// generated them; moved unchanged out of UctlYt.ManipulationMoveAndSocketData.xaml.cs: on Windows the compiler writes them again from UctlYt.xaml,
 // off Windows tools/XamlCodeGen writes InitializeComponent. Out of the build (see README).
 namespace Omniace.UserControls
 {
@@ -49,7 +49,7 @@ namespace Omniace.UserControls
 }
 
 // The x:Bind code the XAML compiler generated for UctlYt.xaml (the binding setters and UctlYt_obj1_Bindings), moved
-// unchanged out of UctlYt.21.xaml.cs: on Windows the compiler writes it again from UctlYt.xaml.
+// unchanged out of UctlYt.ManipulationMoveAndSocketData.xaml.cs: on Windows the compiler writes it again from UctlYt.xaml.
 namespace Omniace.UserControls
 {
     public sealed partial class UctlYt
