@@ -3,7 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 
-// Members of FFT.3.cs that nothing calls, subscribes or wires; they are written against
+// Members of FFT.CommandCheckAndChangeHandlers.cs that nothing calls, subscribes or wires; they are written against
 // another FFT interface and stay out of the build (see README "Files left out of the build").
 namespace Omniace.Models
 {

@@ -10,7 +10,7 @@ using Windows.Storage;
 using Windows.UI;
 using Windows.UI.Core;
 
-// Members of FFT.2.cs that nothing calls, subscribes or wires and that do not compile
+// Members of FFT.DrawingAndCursors.cs that nothing calls, subscribes or wires and that do not compile
 // (written against another FFT interface, or calling such members); they stay out of the build (see README "Files left out of the build").
 namespace Omniace.Models
 {

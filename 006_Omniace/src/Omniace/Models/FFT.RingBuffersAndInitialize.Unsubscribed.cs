@@ -13,7 +13,7 @@ using Windows.System.Threading;
 using Windows.UI.Core;
 using Windows.UI.Input;
 
-// Members of FFT.4.cs that nothing calls, subscribes or wires and that do not compile
+// Members of FFT.RingBuffersAndInitialize.cs that nothing calls, subscribes or wires and that do not compile
 // (written against another FFT interface, or calling such members); they stay out of the build (see README "Files left out of the build").
 namespace Omniace.Models
 {
