@@ -1,5 +1,5 @@
 // The RA30-108 view's input and input-voltage handlers, wired by UctlChSettingRA30_108.xaml; they call this
-// program's senders and panels (bodies of another design are in .2.Unsubscribed.cs, out of the build, see README).
+// program's senders and panels (bodies of another design are in .ThresholdAndRangeHandlers.Unsubscribed.cs, out of the build, see README).
 using Windows.UI.Popups;
 #if WPF
 using System.Windows;

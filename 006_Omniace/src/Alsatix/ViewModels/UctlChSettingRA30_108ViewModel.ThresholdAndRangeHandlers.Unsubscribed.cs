@@ -1,6 +1,6 @@
 // Left out of the build (see README): the first commit's bodies of the RA30-108 view's dial, right-tap and input
 // handlers, written against another product's cell/SCPI layer (ControlDrawing…ValueChange, SCPI buffering,
-// ShowMessageDialog …), moved here unchanged from UctlChSettingRA30_108ViewModel.2.cs/.Input.cs; the built copies of
+// ShowMessageDialog …), moved here unchanged from UctlChSettingRA30_108ViewModel.ThresholdAndRangeHandlers.cs/.Input.cs; the built copies of
 // these members call this program's senders and panels.
 using Omniace.Models;
 using Omniace.Modules;
