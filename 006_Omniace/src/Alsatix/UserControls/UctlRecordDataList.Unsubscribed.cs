@@ -22,7 +22,7 @@ using ICSharpCode.SharpZipLib.Zip;
 namespace Omniace.UserControls
 {
     // Moved unchanged from UctlRecordDataList.xaml.cs. The PageNo and MediaPageNo setters now
-    // call SetPaging and NextPage (UctlRecordDataList.5.xaml.cs), which move the page with this
+    // call SetPaging and NextPage (UctlRecordDataList.FolderSizeAndPaging.xaml.cs), which move the page with this
     // program's own members, like UctlCsvList and UctlPdfList do. These two wait on
     // App.DataChangePageNo/DataChangeMediaPageNo, which nothing in this program sets, and use
     // names it does not hold (Numbers, IsPageBtnClickedEventHandler, OnLoaded).

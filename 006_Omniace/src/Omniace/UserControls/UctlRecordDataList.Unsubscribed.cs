@@ -29,12 +29,12 @@ namespace Omniace.UserControls
 {
 	// Moved unchanged from UctlRecordDataList.xaml.cs. Each of these four stands a second time in
 	// this class, written with this program's own members, and the callers now reach that copy:
-	// UpdateMediaList (was UpdateMediaRecordDataInfos, .2), GetFTPRecordInfoTask (GetFTPRecordInfo,
-	// .2), UpdateFTPMediaList (was OpenMessageDialogBox, .3), GetAllMediaList (was
-	// GetMoveDestinationLists, .3). These copies use an FTP client and members this program does
+	// UpdateMediaList (was UpdateMediaRecordDataInfos, .MediaList), GetFTPRecordInfoTask (GetFTPRecordInfo,
+	// .MediaList), UpdateFTPMediaList (was OpenMessageDialogBox, .FtpMediaList), GetAllMediaList (was
+	// GetMoveDestinationLists, .FtpMediaList). These copies use an FTP client and members this program does
 	// not hold (FtpClient, GigaMediaFileInfo, IListQueue …). The file is left out of the build.
 	// OnStartUpdateList below (moved unchanged from UctlRecordDataList.xaml.cs) is the FTP-polling copy;
-	// the copy written with this program's members (first commit's UctlRecordDataList.3) is the built one.
+	// the copy written with this program's members (the first commit's copy, in UctlRecordDataList.FtpMediaList) is the built one.
 	public sealed partial class UctlRecordDataList : UserControl
 	{
 		/// <summary>

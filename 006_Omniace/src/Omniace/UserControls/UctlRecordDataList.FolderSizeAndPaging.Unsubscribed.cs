@@ -24,7 +24,7 @@ using Windows.UI.Xaml.Navigation;
 
 namespace Omniace.UserControls
 {
-    // Moved unchanged from UctlRecordDataList.5.xaml.cs: EventAfterLoaded has no caller and no
+    // Moved unchanged from UctlRecordDataList.FolderSizeAndPaging.xaml.cs: EventAfterLoaded has no caller and no
     // XAML wiring (grep), and uses names this program does not hold (e.Sender,
     // ListView2_CellEditEnded).
     // The file is left out of the build.

@@ -19,7 +19,7 @@ namespace Omniace.UserControls
     using Windows.Storage.FileProperties;
     using Windows.Storage.Pickers;
 
-    // Moved unchanged from UctlRecordDataList.2.xaml.cs: LoadData_Click and RefreshData have no
+    // Moved unchanged from UctlRecordDataList.ListsAndActions.xaml.cs: LoadData_Click and RefreshData have no
     // caller and no XAML wiring (grep), and use names that exist nowhere in this program
     // (UctlAnalysisList, ResultDataBase, SettingDatas, MainPageViewModel.RecordDataPath …).
     // The file is left out of the build.
