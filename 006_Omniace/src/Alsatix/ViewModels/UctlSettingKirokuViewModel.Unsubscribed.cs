@@ -1,6 +1,6 @@
 // Left out of the build: value-change handlers of UctlSettingKirokuViewModel moved here from
 // Alsatix/ViewModels/UctlSettingKirokuViewModel.cs. Nothing subscribes them, and they call the senders of another
-// device model (UctlSettingKirokuViewModel.4.Unsubscribed.cs).
+// device model (UctlSettingKirokuViewModel.CalculationsAndEnabling.Unsubscribed.cs).
 using Omniace.Models;
 using static Omniace.Models.ComRACentral;
 using static Omniace.Models.RA3100RecordParameter;

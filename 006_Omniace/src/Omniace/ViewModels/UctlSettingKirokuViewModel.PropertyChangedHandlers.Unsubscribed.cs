@@ -6,10 +6,10 @@ namespace Omniace.ViewModels
 {
     public partial class UctlSettingKirokuViewModel
     {
-        // Moved unchanged out of UctlSettingKirokuViewModel.8.cs: the preset-folder case (ContorolStatus.LocalMode and
+        // Moved unchanged out of UctlSettingKirokuViewModel.PropertyChangedHandlers.cs: the preset-folder case (ContorolStatus.LocalMode and
         // SelectPresetAsync exist nowhere) and the three parameterless handlers, whose senders are the other device
-        // model's (SendCmdMemoryBlockNum, SendCmdPreTrigger, SendCmdCsvOutputRange in .4.Unsubscribed.cs, switching
-        // on SystemKind). The sampling-count case is back in .8.cs, sending through .9's ThinOut (S01).
+        // model's (SendCmdMemoryBlockNum, SendCmdPreTrigger, SendCmdCsvOutputRange in .CalculationsAndEnabling.Unsubscribed.cs, switching
+        // on SystemKind). The sampling-count case is back in .PropertyChangedHandlers.cs, sending through .DeviceSenders's ThinOut (S01).
         async void OnSettingKirokuPropertyChangedAsync(object sender, PropertyChangedEventArgs e)
         {
             switch (e.PropertyName)

@@ -392,7 +392,7 @@ namespace Omniace.ViewModels
             // Memory block number goes in the fourth S02 field; the other fields are left empty.
             var result = await SendCmd(CommandCode.S02, ",,," + SettingKirokuMemoryBlockNum + ",,,,");
 
-            // A non-zero result puts the device's value back on screen (.2's refresher).
+            // A non-zero result puts the device's value back on screen (.PropertiesAndViewUpdates's refresher).
             if (result.Ret != 0)
             {
                 // Update view
@@ -405,7 +405,7 @@ namespace Omniace.ViewModels
             // Pre-trigger goes in the sixth S02 field.
             var result = await SendCmd(CommandCode.S02, ",,,,," + SettingKirokuPreTrigger + ",,");
 
-            // A non-zero result puts the device's value back on screen (.2's refresher).
+            // A non-zero result puts the device's value back on screen (.PropertiesAndViewUpdates's refresher).
             if (result.Ret != 0)
             {
                 //コンボボックス更新
@@ -419,7 +419,7 @@ namespace Omniace.ViewModels
             // follow it.
             var result = await SendCmd(CommandCode.S02, ",,,,,,,,," + SettingKirokuTriggerPointCriteriaValue);
 
-            // A non-zero result puts the device's value back on screen (.2's refresher).
+            // A non-zero result puts the device's value back on screen (.PropertiesAndViewUpdates's refresher).
             if (result.Ret != 0)
             {
                 //コンボボックス更新

@@ -1,8 +1,8 @@
-// Left out of the build: the device senders of UctlSettingKirokuViewModel moved here from UctlSettingKirokuViewModel.4.cs.
+// Left out of the build: the device senders of UctlSettingKirokuViewModel moved here from UctlSettingKirokuViewModel.CalculationsAndEnabling.cs.
 // They are written for another device model (RA3000/RA3100Family system kinds, RA3100RecordParameter.CsvOutput, SamplingFreq,
-// SharedMemory* ..., none of which exists here), and only unsubscribed handlers call them (UctlSettingKirokuViewModel.8.cs,
+// SharedMemory* ..., none of which exists here), and only unsubscribed handlers call them (UctlSettingKirokuViewModel.PropertyChangedHandlers.cs,
 // Alsatix/ViewModels/UctlSettingKirokuViewModel.Unsubscribed.cs). This model sends its settings with the S01-S04 setters
-// in UctlSettingKirokuViewModel.9.cs.
+// in UctlSettingKirokuViewModel.DeviceSenders.cs.
 using Omniace.Models;
 using static Omniace.Models.ComRACentral;
 using Omniace.Views;

@@ -1,5 +1,5 @@
 // Left out of the build: unsubscribed handlers and a callerless save/load pair of UctlSettingKirokuViewModel,
-// moved here from UctlSettingKirokuViewModel.3.cs. They are written for another program's settings store
+// moved here from UctlSettingKirokuViewModel.UIEventHandlers.cs. They are written for another program's settings store
 // and main window (SettingInfo/SettingKirokuInfo, TargetList, MasterDetailWindow, statusBarEx1, UpdateView(UpDataListEnum) ...),
 // none of which exists here; nothing subscribes or calls them. The view model saves and loads its settings
 // through SaveGUISettingKirokuData/GetGUISettingFromFile (GUISettingKirokuFile.ini).

@@ -428,8 +428,8 @@ namespace Omniace.ViewModels
             // parameter update refresh the screen twice.
             ViewModel.MainControl.RA3100.RA3100RecordParameter.ParameterUpdateEvent +=
                 RA3100RecordParameter_ParameterUpdateEvent;
-            // .8's handlers: the main view model's pivot/visibility/thumbnail changes, and this view model's own
-            // sheet-number/memory-size/sampling-count changes (sent by .9's S04/S02/S01 senders).
+            // .PropertyChangedHandlers's handlers: the main view model's pivot/visibility/thumbnail changes, and this view model's own
+            // sheet-number/memory-size/sampling-count changes (sent by .DeviceSenders's S04/S02/S01 senders).
             ViewModel.PropertyChanged += OnSettingKirokuPropertyChangedAsync;
             PropertyChanged += (sender, e) => OnSettingKirokuPropertyChangedAsync(e);
 
