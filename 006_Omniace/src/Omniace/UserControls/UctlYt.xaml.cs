@@ -653,7 +653,7 @@ namespace Omniace.UserControls
             _oneTimeGetStatus = FirstGetStatus;
         }
 
-        // InitializeComponent (the XAML compiler's on Windows, tools/XamlCodeGen's here; UctlYt.21.Generated.cs
+        // InitializeComponent (the XAML compiler's on Windows, tools/XamlCodeGen's here; UctlYt.ManipulationMoveAndSocketData.Generated.cs
         // is out of the build) only loads UctlYt.xaml. As in UctlXy4, the named elements are looked up and
         // their handlers hooked here, in code, so UctlYt.xaml carries no event attributes.
         private void ConnectChart()
