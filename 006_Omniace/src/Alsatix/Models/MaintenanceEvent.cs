@@ -119,14 +119,14 @@ namespace Omniace.Models
         /// </summary>
         public void Update(GBMSampleDataArray<int> gBMSampleData)
         {
-            PanelKeyLockStatus = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.LockPanelKey];
-            StartKeyStatus = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.StartKey];
-            StopKeyStatus = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.StopKey];
-            TriggerKeyStatus = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.TriggerKey];
-            PrintKeyStatus = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.PrintKey];
-            JogKeyStatus = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.JogdialSwitch];
-            JogRotation = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.JogdialRotation];
-            FANStop = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.FANStop];
+            PanelKeyLockStatus = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.LockPanelKey];
+            StartKeyStatus = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.StartKey];
+            StopKeyStatus = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.StopKey];
+            TriggerKeyStatus = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.TriggerKey];
+            PrintKeyStatus = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.PrintKey];
+            JogKeyStatus = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.JogdialSwitch];
+            JogRotation = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.JogdialRotation];
+            FANStop = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.FANStop];
         }
 
     }

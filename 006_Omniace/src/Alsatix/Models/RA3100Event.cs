@@ -103,27 +103,27 @@ namespace Omniace.Models
         {
 
 
-            PowerKey = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.PowerKey] == 1;
+            PowerKey = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.PowerKey] == 1;
 
-            StartKey = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.StartKey] == 1;
+            StartKey = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.StartKey] == 1;
 
-            LockPanelKey = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.LockPanelKey] == 1;
+            LockPanelKey = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.LockPanelKey] == 1;
 
-            LockTouchpanel = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.LockTouchpanel] == 1;
+            LockTouchpanel = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.LockTouchpanel] == 1;
 
-            ExtFeed = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.ExtFeed] == 1;
+            ExtFeed = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.ExtFeed] == 1;
 
-            ExtPrint = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.ExtPrint] == 1;
+            ExtPrint = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.ExtPrint] == 1;
 
-            FanStop = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.FANStop] == 1;
+            FanStop = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.FANStop] == 1;
 
-            OverRange = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.OverRange];
+            OverRange = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.OverRange];
 
             UpdateInstantaneousData(gBMSampleData);
 
             // Stop is reported only when the panel key lock is off; Start and Power are not masked
             // this way.
-            StopKey = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.StopKey] == 1 && LockPanelKey == false;
+            StopKey = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.StopKey] == 1 && LockPanelKey == false;
 
 
 
@@ -161,12 +161,12 @@ namespace Omniace.Models
             if (LockPanelKey)
             {
                 //タッチパネルのロックが掛かっている
-                JogdialRotation = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.JogdialRotation];
+                JogdialRotation = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.JogdialRotation];
                 return;
             }
             // A press toggles coarse and fine mode only on the rising edge and only while a
             // handler holds the dial.
-            if (gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.JogdialSwitch] == 1 && JogdialSwitch == false && JogdialEnabled)
+            if (gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.JogdialSwitch] == 1 && JogdialSwitch == false && JogdialEnabled)
             {
                 if (JogdialMode == JogdialMode.CoarseAdjustment)
                 {
@@ -178,18 +178,18 @@ namespace Omniace.Models
                 }
 
             }
-            JogdialSwitch = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.JogdialSwitch] == 1;
-            if (JogdialRotation != gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.JogdialRotation])
+            JogdialSwitch = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.JogdialSwitch] == 1;
+            if (JogdialRotation != gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.JogdialRotation])
             {
                 // Two counter steps make one reported step; integer division truncates toward
                 // zero, so a difference of 3 gives 1 and a difference of 1 gives 0.
-                int sa = (gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.JogdialRotation] - JogdialRotation) / 2;
+                int sa = (gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.JogdialRotation] - JogdialRotation) / 2;
                 // The stored counter is advanced only when a whole step is reported, so an odd
                 // leftover step carries into the next sample.
                 if ( sa <= -1 || 1<=sa)
                 {
                     JogdialRotationChangedEventArgs e = new JogdialRotationChangedEventArgs(JogdialMode, sa);
-                    JogdialRotation = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.JogdialRotation];
+                    JogdialRotation = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.JogdialRotation];
                     OnJogdialRotationChanged(e);
                 }
             }
@@ -202,7 +202,7 @@ namespace Omniace.Models
             }
             prePowerKey = PowerKey;
 
-            PrintKey = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.PrintKey] == 1;
+            PrintKey = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.PrintKey] == 1;
 
             if (PrintKey && prePrintKey == false)
             {
@@ -364,13 +364,13 @@ namespace Omniace.Models
         {
             try
             {
-                if (NowInstataneousData.DataCount < 0 || NowInstataneousData.DataCount != gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.InstantaneousDataCount])
+                if (NowInstataneousData.DataCount < 0 || NowInstataneousData.DataCount != gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.InstantaneousDataCount])
                 {
                     NowInstataneousData.Status = InstantaneousData.StatusEnum.Updateing;
 
                     // Unknown type codes are treated as Printer, which uses the four-byte min/max
                     // layout.
-                    switch (gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.InstantaneousDataType])
+                    switch (gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.InstantaneousDataType])
                     {
                         case 0:
                             NowInstataneousData.Type = InstantaneousData.DataTypeEnum.SSD_Normal;
@@ -387,8 +387,8 @@ namespace Omniace.Models
                     }
 
 
-                    int active1 = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.InstantaneousDataActive1];
-                    int active2 = gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.InstantaneousDataActive2];
+                    int active1 = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.InstantaneousDataActive1];
+                    int active2 = gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.InstantaneousDataActive2];
 
                     // active1 holds the active bits for slots 0 to 7, with bit i*MaxChNum+j for
                     // channel j; slot 8 takes its bits from active2.
@@ -412,7 +412,7 @@ namespace Omniace.Models
                         {
                             for (uint j = 0; j < Constant.MaxChNum; j++)
                             {
-                                var data = BitConverter.GetBytes(gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.InstantaneousData + (int)i * Constant.MaxChNum + (int)j]);
+                                var data = BitConverter.GetBytes(gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.InstantaneousData + (int)i * Constant.MaxChNum + (int)j]);
                                 InstantaneousData.Data data1 = new InstantaneousData.Data()
                                 {
                                     Min = BitConverter.ToInt16(data, 0),
@@ -435,7 +435,7 @@ namespace Omniace.Models
                         {
                             for (uint j = 0; j < Constant.MaxChNum; j++)
                             {
-                                var data = BitConverter.GetBytes(gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.InstantaneousData + (int)i * Constant.MaxChNum + (int)j]);
+                                var data = BitConverter.GetBytes(gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.InstantaneousData + (int)i * Constant.MaxChNum + (int)j]);
                                 InstantaneousData.Data data1 = new InstantaneousData.Data()
                                 {
                                     Min = BitConverter.ToInt16(data, 0),
@@ -451,7 +451,7 @@ namespace Omniace.Models
                         }
                     }
                     // Only the low 16 bits of the status word are kept.
-                    var status = BitConverter.GetBytes((short)(gBMSampleData.dVal[(int)Constant.GBMStructure.GBMEvent.StatusInstantaneousData] & 0xFFFF));
+                    var status = BitConverter.GetBytes((short)(gBMSampleData.dVal[Constant.GBMStructure.GBMEvent.StatusInstantaneousData] & 0xFFFF));
                     Array.Copy(status, 0, NowInstataneousData.SampleData, idx, 2);
                     idx += 2;
                     // For example, with three active channels in SSD_Normal the size is 3*2+2 = 8

@@ -58,7 +58,7 @@ namespace Omniace.Models
                     for (int i = 0; i < memRecordParameter.BlockNum; i++)
                     {
                         // Status bit 1 marks started, bit 2 closed and bit 4 triggered.
-                        if ((gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + (int)Constant.GBMStructure.GBMMemStatus.Status] & 1) != 0)
+                        if ((gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + Constant.GBMStructure.GBMMemStatus.Status] & 1) != 0)
                         {
                             MemoryRecordBlocks[i].RecordStart = MemoryRecordBlock.RecordStartStatus.RecordStart;
                         }
@@ -68,7 +68,7 @@ namespace Omniace.Models
                             MemoryRecordBlocks[i].RecordStart = MemoryRecordBlock.RecordStartStatus.RecordNone;
                         }
 
-                        if ((gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + (int)Constant.GBMStructure.GBMMemStatus.Status] & 2) != 0)
+                        if ((gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + Constant.GBMStructure.GBMMemStatus.Status] & 2) != 0)
                         {
                             MemoryRecordBlocks[i].RecordStop = MemoryRecordBlock.RecordStopStatus.RecordClose;
                         }
@@ -77,15 +77,15 @@ namespace Omniace.Models
                         {
                             MemoryRecordBlocks[i].RecordStop = MemoryRecordBlock.RecordStopStatus.Recording;
                         }
-                        MemoryRecordBlocks[i].TriggerStatus = (gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + (int)Constant.GBMStructure.GBMMemStatus.Status] & 4) != 0;
-                        MemoryRecordBlocks[i].TriggerPointFromBlockRecord = gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + (int)Constant.GBMStructure.GBMMemStatus.TriggerPoint];
+                        MemoryRecordBlocks[i].TriggerStatus = (gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + Constant.GBMStructure.GBMMemStatus.Status] & 4) != 0;
+                        MemoryRecordBlocks[i].TriggerPointFromBlockRecord = gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + Constant.GBMStructure.GBMMemStatus.TriggerPoint];
                         // Trigger point minus the first sample of the last block-sized window. For
                         // example, trigger 900, total 1000 and block size 200 give
                         // 900-(1000-200+1) = 99.
-                        MemoryRecordBlocks[i].PreTriggerBlockSize = gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + (int)Constant.GBMStructure.GBMMemStatus.TriggerPoint]
-                             -(gBMSampleData.dVal[(i+1) * gBMSampleData.iNumberChannelElements +(int)Constant.GBMStructure.GBMMemStatus.TotalSampleNum]  - memRecordParameter.GetBlockSampleSize() + 1);
-                        MemoryRecordBlocks[i].RecordDataSampleNum = gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + (int)Constant.GBMStructure.GBMMemStatus.TotalSampleNum];
-                        MemoryRecordBlocks[i].TriggerPointFromRecordStart = gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + (int)Constant.GBMStructure.GBMMemStatus.TriggerPointFromRecordStart];
+                        MemoryRecordBlocks[i].PreTriggerBlockSize = gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + Constant.GBMStructure.GBMMemStatus.TriggerPoint]
+                             -(gBMSampleData.dVal[(i+1) * gBMSampleData.iNumberChannelElements +Constant.GBMStructure.GBMMemStatus.TotalSampleNum]  - memRecordParameter.GetBlockSampleSize() + 1);
+                        MemoryRecordBlocks[i].RecordDataSampleNum = gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + Constant.GBMStructure.GBMMemStatus.TotalSampleNum];
+                        MemoryRecordBlocks[i].TriggerPointFromRecordStart = gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + Constant.GBMStructure.GBMMemStatus.TriggerPointFromRecordStart];
 
                         // Finds a block that has neither started nor closed and is not the
                         // recording one; RecordBlock is still -2 at this point.
@@ -182,7 +182,7 @@ namespace Omniace.Models
 
                 for (int i = 0; i < Constant.MemoryRecordBlockNum; i++)
                 {
-                    if ((gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + (int)Constant.GBMStructure.GBMMemStatus.Status] & 1) != 0)
+                    if ((gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + Constant.GBMStructure.GBMMemStatus.Status] & 1) != 0)
                     {
                         MemoryRecordBlocks[i].RecordStart = MemoryRecordBlock.RecordStartStatus.RecordStart;
                     }
@@ -192,7 +192,7 @@ namespace Omniace.Models
                         MemoryRecordBlocks[i].RecordStart = MemoryRecordBlock.RecordStartStatus.RecordNone;
                     }
 
-                    if ((gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + (int)Constant.GBMStructure.GBMMemStatus.Status] & 2) != 0)
+                    if ((gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + Constant.GBMStructure.GBMMemStatus.Status] & 2) != 0)
                     {
                         MemoryRecordBlocks[i].RecordStop = MemoryRecordBlock.RecordStopStatus.RecordClose;
                     }
@@ -201,13 +201,13 @@ namespace Omniace.Models
                     {
                         MemoryRecordBlocks[i].RecordStop = MemoryRecordBlock.RecordStopStatus.Recording;
                     }
-                    MemoryRecordBlocks[i].TriggerStatus = (gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + (int)Constant.GBMStructure.GBMMemStatus.Status] & 4) != 0;
+                    MemoryRecordBlocks[i].TriggerStatus = (gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + Constant.GBMStructure.GBMMemStatus.Status] & 4) != 0;
 
-                    MemoryRecordBlocks[i].PreTriggerBlockSize = gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + (int)Constant.GBMStructure.GBMMemStatus.TriggerPoint];
+                    MemoryRecordBlocks[i].PreTriggerBlockSize = gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + Constant.GBMStructure.GBMMemStatus.TriggerPoint];
 
-                    MemoryRecordBlocks[i].RecordDataSampleNum = gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + (int)Constant.GBMStructure.GBMMemStatus.TotalSampleNum];
+                    MemoryRecordBlocks[i].RecordDataSampleNum = gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + Constant.GBMStructure.GBMMemStatus.TotalSampleNum];
 
-                    long tmpv = gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + (int)Constant.GBMStructure.GBMMemStatus.TriggerPointFromRecordStart];
+                    long tmpv = gBMSampleData.dVal[(i + 1) * gBMSampleData.iNumberChannelElements + Constant.GBMStructure.GBMMemStatus.TriggerPointFromRecordStart];
                     MemoryRecordBlocks[i].TriggerPointFromRecordStart = tmpv;
 
                     if (MemoryRecordBlocks[i].RecordStart == MemoryRecordBlock.RecordStartStatus.RecordStart 
