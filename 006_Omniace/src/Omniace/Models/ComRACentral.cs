@@ -290,8 +290,8 @@ namespace Omniace.Models
             {
                 gBMStatusSampleData = new GBMSampleDataArray<int>(
                     GBMbRa3100Status.iNumberChannels,
-                    (int)GBMbRa3100Status.iNumberChannelElements,
-                    (int)1);
+                    GBMbRa3100Status.iNumberChannelElements,
+                    1);
             }
             else
             {
@@ -305,7 +305,7 @@ namespace Omniace.Models
                 {
                     gBMModuleParameterSampleData = new GBMSampleDataArray<int>(
                         GBMbRa3100ModuleParameter.iNumberChannels,
-                        (int)GBMbRa3100ModuleParameter.iNumberChannelElements, (int)1);
+                        GBMbRa3100ModuleParameter.iNumberChannelElements, 1);
                 }
                 else
                 {
@@ -320,7 +320,7 @@ namespace Omniace.Models
                 {
                     gBMRecordParameterSampleData = new GBMSampleDataArray<int>(
                         GBMbRa3100RecordParameter.iNumberChannels,
-                        (int)GBMbRa3100RecordParameter.iNumberChannelElements, (int)1);
+                        GBMbRa3100RecordParameter.iNumberChannelElements, 1);
                 }
                 else
                 {
@@ -335,7 +335,7 @@ namespace Omniace.Models
                 {
                     gBMEventSampleData = new GBMSampleDataArray<int>(
                         GBMbRa3100Event.iNumberChannels,
-                        (int)GBMbRa3100Event.iNumberChannelElements, (int)1);
+                        GBMbRa3100Event.iNumberChannelElements, 1);
                 }
                 else
                 {
@@ -359,7 +359,7 @@ namespace Omniace.Models
                 {
                     gBMMemstatusSampleData = new GBMSampleDataArray<long>(
                         GBMbRa3100MemStatus.iNumberChannels,
-                        (int)GBMbRa3100MemStatus.iNumberChannelElements, (int)1);
+                        GBMbRa3100MemStatus.iNumberChannelElements, 1);
                 }
                 else
                 {
@@ -374,7 +374,7 @@ namespace Omniace.Models
                 {
                     gBMTrigParamSampleData = new GBMSampleDataArray<long>(
                         GBMbRa3100TriggerParameter.iNumberChannels,
-                        (int)GBMbRa3100TriggerParameter.iNumberChannelElements, (int)1);
+                        GBMbRa3100TriggerParameter.iNumberChannelElements, 1);
                 }
                 else
                 {
@@ -390,7 +390,7 @@ namespace Omniace.Models
                 {
                     gBMOSInfoSampleData = new GBMSampleDataArray<byte>(
                         GBMbRa3100OSInfo.iNumberChannels,
-                        (int)GBMbRa3100OSInfo.iNumberChannelElements, (int)1);
+                        GBMbRa3100OSInfo.iNumberChannelElements, 1);
                 }
                 else
                 {
@@ -405,7 +405,7 @@ namespace Omniace.Models
                 {
                     gBMSystemSampleData = new GBMSampleDataArray<int>(
                         GBMbRa3100System.iNumberChannels,
-                        (int)GBMbRa3100System.iNumberChannelElements, (int)1);
+                        GBMbRa3100System.iNumberChannelElements, 1);
                 }
                 else
                 {
@@ -459,7 +459,7 @@ namespace Omniace.Models
                 {
                     gBMRAUIFsParameterSampleData = new GBMSampleData<long>(
                         GBMbRa3100RAUIFsParameter.iNumberChannels,
-                        (int)GBMbRa3100RAUIFsParameter.iNumberChannelElements);
+                        GBMbRa3100RAUIFsParameter.iNumberChannelElements);
                     GBMbRa3100RAUIFsParameter.GBMReadCurrentSampleEx(gBMRAUIFsParameterSampleData);
                 }
                 else
@@ -472,7 +472,7 @@ namespace Omniace.Models
                 {
                     gBMRAUIFsParameterSampleData_Read = new GBMSampleDataArray<long>(
                         GBMbRa3100RAUIFsParameter_Read.iNumberChannels,
-                        (int)GBMbRa3100RAUIFsParameter_Read.iNumberChannelElements, (int)1);
+                        GBMbRa3100RAUIFsParameter_Read.iNumberChannelElements, 1);
                     GBMbRa3100RAUIFsParameter_Read.GBMReadCurrentSampleEx(gBMRAUIFsParameterSampleData_Read);
                 }
                 else
@@ -488,7 +488,7 @@ namespace Omniace.Models
                 {
                     gBMRAUIFsCharParameterSampleData = new GBMSampleData<byte>(
                         GBMbRa3100RAUIFsCharParameter.iNumberChannels,
-                        (int)GBMbRa3100RAUIFsCharParameter.iNumberChannelElements);
+                        GBMbRa3100RAUIFsCharParameter.iNumberChannelElements);
                 }
                 else
                 {
@@ -505,8 +505,8 @@ namespace Omniace.Models
                     // for all the samples the buffer reports.
                     gBMErrorInfoSampleData = new GBMSampleDataArray<uint>(
                         GBMbRa3100ErrorInfo.iNumberChannels,
-                        (int)GBMbRa3100ErrorInfo.iNumberChannelElements,
-                        (int)GBMbRa3100ErrorInfo.iNumSamples);
+                        GBMbRa3100ErrorInfo.iNumberChannelElements,
+                        GBMbRa3100ErrorInfo.iNumSamples);
                 }
                 else
                 {
