@@ -1544,18 +1544,18 @@ namespace Omniace.Models
                     // For PP data, slot 2i holds the sample's minimum and slot 2i+1 its maximum.
                     // The lambdas index them this way.
                     condition_greater_one = (i) =>
-                        DataBuffer[(int)(i * 2)] < upperThresADcout * (targetChannel.WaveInversion ? -1 : 1);
+                        DataBuffer[i * 2] < upperThresADcout * (targetChannel.WaveInversion ? -1 : 1);
 
                     condition_less_one = (i) =>
-                        lowerThresADCout * (targetChannel.WaveInversion ? -1 : 1) < DataBuffer[(int)(i * 2 + 1)];
+                        lowerThresADCout * (targetChannel.WaveInversion ? -1 : 1) < DataBuffer[i * 2 + 1];
 
                     condition_yet_two = (i) =>
-                        DataBuffer[(int)(i * 2 + 1)] < lowerHysteresisADCount
-                        || upperHysteresisADCount < DataBuffer[(int)(i * 2)];
+                        DataBuffer[i * 2 + 1] < lowerHysteresisADCount
+                        || upperHysteresisADCount < DataBuffer[i * 2];
 
                     condition_satisfied_two = (i) =>
-                        DataBuffer[(int)(i * 2 + 1)] < lowerHysteresisADCount
-                        || upperHysteresisADCount < DataBuffer[(int)(i * 2)];
+                        DataBuffer[i * 2 + 1] < lowerHysteresisADCount
+                        || upperHysteresisADCount < DataBuffer[i * 2];
                 }
                 GetReadPoint(ref startPoint, ref endPoint);
                 do
@@ -1765,18 +1765,18 @@ namespace Omniace.Models
                 else
                 {
                     condition_greater_one = (i) =>
-                        DataBuffer[(int)(i * 2)] < lowerThresADCout * (targetChannel.WaveInversion ? -1 : 1);
+                        DataBuffer[i * 2] < lowerThresADCout * (targetChannel.WaveInversion ? -1 : 1);
 
                     condition_less_one = (i) =>
-                        upperThresADcout * (targetChannel.WaveInversion ? -1 : 1) < DataBuffer[(int)(i * 2 + 1)];
+                        upperThresADcout * (targetChannel.WaveInversion ? -1 : 1) < DataBuffer[i * 2 + 1];
 
                     condition_yet_two = (i) =>
-                        lowerHysteresisADCount < DataBuffer[(int)(i * 2)]
-                        && DataBuffer[(int)(i * 2 + 1)] < upperHysteresisADCount;
+                        lowerHysteresisADCount < DataBuffer[i * 2]
+                        && DataBuffer[i * 2 + 1] < upperHysteresisADCount;
 
                     condition_satisfied_two = (i) =>
-                        lowerHysteresisADCount < DataBuffer[(int)(i * 2)]
-                        && DataBuffer[(int)(i * 2 + 1)] < upperHysteresisADCount;
+                        lowerHysteresisADCount < DataBuffer[i * 2]
+                        && DataBuffer[i * 2 + 1] < upperHysteresisADCount;
                 }
                 GetReadPoint(ref startPoint, ref endPoint);
                 do
