@@ -518,8 +518,8 @@ namespace Omniace.Models
                                 // Each range is drawn twice, a 3-pixel black outline under a
                                 // 1-pixel coloured one, so the mark stays visible on any thumbnail
                                 // background. The 0.5 offsets align the lines to pixel centres.
-                                ds.DrawRectangle((float)(0.5 + thumbnailView_X), (float)Constant.ThumbnailMarkHeight + 0.5f, endvalue, (float)footerThnumbnail.ImageHeight + 1, Colors.Black, 3);
-                                ds.DrawRectangle((float)(0.5 + thumbnailView_X), (float)Constant.ThumbnailMarkHeight + 0.5f, endvalue, (float)footerThnumbnail.ImageHeight + 1, color, 1);
+                                ds.DrawRectangle((float)(0.5 + thumbnailView_X), Constant.ThumbnailMarkHeight + 0.5f, endvalue, (float)footerThnumbnail.ImageHeight + 1, Colors.Black, 3);
+                                ds.DrawRectangle((float)(0.5 + thumbnailView_X), Constant.ThumbnailMarkHeight + 0.5f, endvalue, (float)footerThnumbnail.ImageHeight + 1, color, 1);
                             }
                         }
                     }
@@ -532,8 +532,8 @@ namespace Omniace.Models
                             {
                                 endvalue = w * ((float)item.SamplingPoints / 2000);
                                 thumbnailView_X = footerThnumbnail.ImageWidth / 2 + ((float)item.EndSamplingCount - item.SamplingPoints - xvalue) / 2000 * w;
-                                ds.DrawRectangle((float)(0.5 + thumbnailView_X), (float)Constant.ThumbnailMarkHeight + 0.5f, endvalue, (float)footerThnumbnail.ImageHeight + 1, Colors.Black, 3);
-                                ds.DrawRectangle((float)(0.5 + thumbnailView_X), (float)Constant.ThumbnailMarkHeight + 0.5f, endvalue, (float)footerThnumbnail.ImageHeight + 1, color, 1);
+                                ds.DrawRectangle((float)(0.5 + thumbnailView_X), Constant.ThumbnailMarkHeight + 0.5f, endvalue, (float)footerThnumbnail.ImageHeight + 1, Colors.Black, 3);
+                                ds.DrawRectangle((float)(0.5 + thumbnailView_X), Constant.ThumbnailMarkHeight + 0.5f, endvalue, (float)footerThnumbnail.ImageHeight + 1, color, 1);
                             }
                         }
                     }
@@ -562,8 +562,8 @@ namespace Omniace.Models
                                         // mark starts at 20.
                                         thumbnailView_X = (double)((double)((double)item.EndSamplingCount - (double)item.SamplingPoints) / 2000 * w);
                                     }
-                                    ds.DrawRectangle((float)(0.5 + thumbnailView_X), (float)Constant.ThumbnailMarkHeight + 0.5f, endvalue, (float)footerThnumbnail.ImageHeight + 1, Colors.Black, 3);
-                                    ds.DrawRectangle((float)(0.5 + thumbnailView_X), (float)Constant.ThumbnailMarkHeight + 0.5f, endvalue, (float)footerThnumbnail.ImageHeight + 1, color, 1);
+                                    ds.DrawRectangle((float)(0.5 + thumbnailView_X), Constant.ThumbnailMarkHeight + 0.5f, endvalue, (float)footerThnumbnail.ImageHeight + 1, Colors.Black, 3);
+                                    ds.DrawRectangle((float)(0.5 + thumbnailView_X), Constant.ThumbnailMarkHeight + 0.5f, endvalue, (float)footerThnumbnail.ImageHeight + 1, color, 1);
                                 }
                             }
                         }

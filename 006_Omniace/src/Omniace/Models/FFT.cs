@@ -954,7 +954,7 @@ namespace Omniace.Models
                     if (-((moveMx * preMx * currentMx).M11 - 1.0f) * chartWidth > (moveMx * preMx * currentMx).M31)
                     {
                         float fTmp = -((moveMx * preMx * currentMx).M11 - 1.0f) * chartWidth - (moveMx * preMx).M31 * currentMx.M11;
-                        currentMxtmp.M31 = (float)(fTmp - txMtx.M31 - currentMxtmp.M11 * txMtx2.M31);
+                        currentMxtmp.M31 = fTmp - txMtx.M31 - currentMxtmp.M11 * txMtx2.M31;
                     }
                     else if ((moveMx * preMx * currentMx).M31 > 0)
                     {
@@ -969,7 +969,7 @@ namespace Omniace.Models
                     if (-((moveMx * preMx * currentMx).M22 - 1.0f) * chartHeight > (moveMx * preMx * currentMx).M32)
                     {
                         float fTmp = -((moveMx * preMx * currentMx).M22 - 1.0f) * chartHeight - (moveMx * preMx).M32 * currentMx.M22;
-                        currentMxtmp.M32 = (float)(fTmp - txMtx.M32 - currentMxtmp.M22 * txMtx2.M32);
+                        currentMxtmp.M32 = fTmp - txMtx.M32 - currentMxtmp.M22 * txMtx2.M32;
                     }
                     else if ((moveMx * preMx * currentMx).M32 > 0)
                     {
@@ -1118,7 +1118,7 @@ namespace Omniace.Models
                     if (-((moveMx * preMx * currentMx).M11 - 1.0f) * chartWidth > (moveMx * preMx * currentMx).M31)
                     {
                         float fTmp = -((moveMx * preMx * currentMx).M11 - 1.0f) * chartWidth - (moveMx * preMx).M31 * currentMx.M11;
-                        currentMxtmp.M31 = (float)(fTmp - txMtx.M31 - currentMxtmp.M11 * txMtx2.M31);
+                        currentMxtmp.M31 = fTmp - txMtx.M31 - currentMxtmp.M11 * txMtx2.M31;
                     }
                     else if ((moveMx * preMx * currentMx).M31 > 0)
                     {
@@ -1129,7 +1129,7 @@ namespace Omniace.Models
                     if (-((moveMx * preMx * currentMx).M22 - 1.0f) * chartHeight > (moveMx * preMx * currentMx).M32)
                     {
                         float fTmp = -((moveMx * preMx * currentMx).M22 - 1.0f) * chartHeight - (moveMx * preMx).M32 * currentMx.M22;
-                        currentMxtmp.M32 = (float)(fTmp - txMtx.M32 - currentMxtmp.M22 * txMtx2.M32);
+                        currentMxtmp.M32 = fTmp - txMtx.M32 - currentMxtmp.M22 * txMtx2.M32;
                     }
                     else if ((moveMx * preMx * currentMx).M32 > 0)
                     {

@@ -1372,7 +1372,7 @@ namespace Omniace.Models
             // The divisor matches the point spacing in DrawTime (Length-2) and DrawLinear
             // (Length-1), so a cursor lands on the plotted point.
             int divisor = Setting.XAxis == FFTSetting.XAxisType.Time ?
-                (int)Plots.Length - 2 : (int)Plots.Length - 1;
+                Plots.Length - 2 : Plots.Length - 1;
             return ((wholeWidth /
                 divisor) *
                 index) - horizontalOffset;

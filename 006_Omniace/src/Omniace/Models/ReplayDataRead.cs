@@ -313,7 +313,7 @@ namespace Omniace.Models
                         {
                             Cnt = ReRecDataIndex;
                             int subVal = readBytes % datasize;
-                            int jisuu = (int)(ReRecDataIndex / datasize);
+                            int jisuu = ReRecDataIndex / datasize;
 
                             // Otherwise it takes enough bytes to finish the sample split at the
                             // buffer end, plus whole samples below the write index.

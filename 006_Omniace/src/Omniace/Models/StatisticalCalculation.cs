@@ -155,7 +155,7 @@ namespace Omniace.Models
                         // An empty channel name falls back to a slot and channel label with the
                         // slot numbered from 1.
                         res.ChannelName = (ch.Name == string.Empty) ? $"S{ch.SlotNo + 1}-CH{ch.ChNoForView}" : res.ChannelName = ch.Name;
-                        res.Unit = (string)ch.UnitText;
+                        res.Unit = ch.UnitText;
                         res.UpdateResult(opeItem, xAxisNotation, this.SamplingTime);
                     }
                 }
@@ -683,7 +683,7 @@ namespace Omniace.Models
                     break;
                 case RangeEnum.TriggerPointCriteria:
                     long sampleCount = Utility.GetSampleCount(MainViewModel);
-                    long pretrigSize = (long)MainViewModel.MainControl.RA3100ForSaisei.RA3100MemStatus.MemoryRecordBlocks[MainViewModel.MemoryBlockViewNo - 1].PreTriggerBlockSize;
+                    long pretrigSize = MainViewModel.MainControl.RA3100ForSaisei.RA3100MemStatus.MemoryRecordBlocks[MainViewModel.MemoryBlockViewNo - 1].PreTriggerBlockSize;
                     // Takes a percentage of the pre-trigger and post-trigger lengths on each side
                     // of the trigger. For example, pretrig 1000, 3000 samples and 50% give start
                     // 500 and end 1000 + 1000 - 1 = 1999.

@@ -565,7 +565,7 @@ namespace Omniace.Models
                 // The count is capped at the number of samples stored in the replay recording.
                 if (count > MainControl.RA3100ForSaisei.StorageSampleCount)
                 {
-                    count = (long)MainControl.RA3100ForSaisei.StorageSampleCount;
+                    count = MainControl.RA3100ForSaisei.StorageSampleCount;
                 }
 
                 LargeDataReadFromRecordData largeDataReadFromRecordData = new LargeDataReadFromRecordData(mainVM);
