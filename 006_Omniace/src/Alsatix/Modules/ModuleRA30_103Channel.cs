@@ -99,8 +99,8 @@ namespace Omniace.Modules
                 if (_InputRange != value)
                 {
                     // The view span is reset to ±32000 raw counts whenever the range changes.
-                    ViewMax = (int)(16000 * 2);
-                    ViewMin = (int)(-16000 * 2);
+                    ViewMax = 16000 * 2;
+                    ViewMin = -16000 * 2;
                     _InputRange = value;
                     // The conversion is refreshed before the unit text is set, so it works with
                     // the new range but still sees the old unit text.
@@ -196,7 +196,7 @@ namespace Omniace.Modules
         {
             // Each slot takes iNumberChannelElements values in the sample data, so the slot's
             // block starts at slot number times that count.
-            int addr = (int)gBMSampleData.iNumberChannelElements * slotNo;
+            int addr = gBMSampleData.iNumberChannelElements * slotNo;
             // The active word holds one bit per channel, with bit 0 for channel 1 and bit 1 for
             // channel 2.
             Active = ((int)(object)gBMSampleData.dVal[ModuleRA30_103.Constant.GBMStructure.ChannelActive + addr] & (1 << this.No)) != 0;

@@ -486,7 +486,7 @@ namespace Omniace.Modules
         /// <param name="slotNo"></param>
         public override void UpdateChParameterFromGBM<T>(GBMSampleDataArray<T> gBMSampleData, int slotNo)
         {
-            int addr = (int)gBMSampleData.iNumberChannelElements * slotNo;
+            int addr = gBMSampleData.iNumberChannelElements * slotNo;
             Active = ((int)(object)gBMSampleData.dVal[ModuleRA30_104.Constant.GBMStructure.ChannelActive + addr] & (1 << this.No)) != 0;
 
             // The device range code carries both the bridge voltage and the range, so it is split
