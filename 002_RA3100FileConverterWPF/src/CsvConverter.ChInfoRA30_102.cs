@@ -59,11 +59,11 @@ namespace RA3100FileConverterWPF
                 CsvConverter.strUseFile = DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME;
                 // This file is read with a UTF8Encoding that has the byte order mark flag set. The
                 // module settings file is read without it.
-                strChName = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{((int)(intSlotNum - 1)).ToString()}", $"Name{((int)(intCount - 1)).ToString()}", new UTF8Encoding(true));
-                strConversionType = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{((int)(intSlotNum - 1)).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_CONVERSIONTYPE}{((int)(intCount - 1)).ToString()}", new UTF8Encoding(true));
-                strConversionGain = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{((int)(intSlotNum - 1)).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_CONVERSIONGAIN}{((int)(intCount - 1)).ToString()}", new UTF8Encoding(true));
-                strConversionOffset = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{((int)(intSlotNum - 1)).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_CONVERSIONOFFSET}{((int)(intCount - 1)).ToString()}", new UTF8Encoding(true));
-                string strChannelWaveInversion = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{((int)(intSlotNum - 1)).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_WAVEINVERSION}{((int)(intCount - 1)).ToString()}", new UTF8Encoding(true));
+                strChName = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{(intSlotNum - 1).ToString()}", $"Name{(intCount - 1).ToString()}", new UTF8Encoding(true));
+                strConversionType = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{(intSlotNum - 1).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_CONVERSIONTYPE}{(intCount - 1).ToString()}", new UTF8Encoding(true));
+                strConversionGain = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{(intSlotNum - 1).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_CONVERSIONGAIN}{(intCount - 1).ToString()}", new UTF8Encoding(true));
+                strConversionOffset = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{(intSlotNum - 1).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_CONVERSIONOFFSET}{(intCount - 1).ToString()}", new UTF8Encoding(true));
+                string strChannelWaveInversion = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{(intSlotNum - 1).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_WAVEINVERSION}{(intCount - 1).ToString()}", new UTF8Encoding(true));
 
                 setInfo.strChNameAry[intCount - 1] = CsvConverter.SetSpecialStringReplace(strChName);
                 // A missing or unparseable inversion value counts as not inverted, so these files
@@ -192,11 +192,11 @@ namespace RA3100FileConverterWPF
             for (int intCount = 1; intCount <= 2; intCount++)
             {
                 CsvConverter.strUseFile = DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME;
-                strChName = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{((int)(intSlotNum - 1)).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_CHANNELNAME}{((int)(intCount - 1)).ToString()}", new UTF8Encoding(true));
-                strConversionType = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{((int)(intSlotNum - 1)).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_CONVERSIONTYPE}{((int)(intCount - 1)).ToString()}", new UTF8Encoding(true));
-                strConversionGain = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{((int)(intSlotNum - 1)).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_CONVERSIONGAIN}{((int)(intCount - 1)).ToString()}", new UTF8Encoding(true));
-                strConversionOffset = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{((int)(intSlotNum - 1)).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_CONVERSIONOFFSET}{((int)(intCount - 1)).ToString()}", new UTF8Encoding(true));
-                string strChannelWaveInversion = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{((int)(intSlotNum - 1)).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_WAVEINVERSION}{((int)(intCount - 1)).ToString()}", new UTF8Encoding(true));
+                strChName = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{(intSlotNum - 1).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_CHANNELNAME}{(intCount - 1).ToString()}", new UTF8Encoding(true));
+                strConversionType = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{(intSlotNum - 1).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_CONVERSIONTYPE}{(intCount - 1).ToString()}", new UTF8Encoding(true));
+                strConversionGain = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{(intSlotNum - 1).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_CONVERSIONGAIN}{(intCount - 1).ToString()}", new UTF8Encoding(true));
+                strConversionOffset = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{(intSlotNum - 1).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_CONVERSIONOFFSET}{(intCount - 1).ToString()}", new UTF8Encoding(true));
+                string strChannelWaveInversion = await Utility.GetIniValueString(Path.Combine(strDataFolderPath, DEF_REC_GUI_MODULE_PARAM_INFO_FILE_NAME), $"Slot{(intSlotNum - 1).ToString()}", $"{DEF_REC_GUI_MODULE_PARAM_INFO_KEY_WAVEINVERSION}{(intCount - 1).ToString()}", new UTF8Encoding(true));
 
                 setInfo.strChNameAry[intCount - 1] = CsvConverter.SetSpecialStringReplace(strChName);
                 // An empty or unparseable inversion value means not inverted.
