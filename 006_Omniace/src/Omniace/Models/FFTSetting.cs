@@ -1126,8 +1126,7 @@ namespace Omniace.Models
                 case XAxisType.LogHz:
                     // On linear and log Hz axes, one point is added so that the bin at 0 Hz is
                     // included along with the top bin.
-                    int result = (int)(SamplingPoints / Constant.FftFrequencyRangeCofficient) + 1;
-                    return result;
+                    return (int)(SamplingPoints / Constant.FftFrequencyRangeCofficient) + 1;
                 case XAxisType.Oct:
                     // For octave axes the plot count is the number of bands from GetOctaveRange,
                     // not a bin count. It covers the range from one resolution step up to the

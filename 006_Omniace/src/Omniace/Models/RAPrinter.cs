@@ -764,8 +764,7 @@ namespace Omniace.Models
                 case DataSpeedEnum.Ext:
                     return 3000;
                 case DataSpeedEnum.AnySpeed:
-                    var v = dataSpeed.AnySpeedSetting.SpeedValue * (dataSpeed.AnySpeedSetting.SpeedUnit == AnySpeed.Unit.mm_s ? 60 : 1);
-                    return v;
+                    return dataSpeed.AnySpeedSetting.SpeedValue * (dataSpeed.AnySpeedSetting.SpeedUnit == AnySpeed.Unit.mm_s ? 60 : 1);
                 default:
                     return 1;
             }
