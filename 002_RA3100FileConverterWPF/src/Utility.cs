@@ -115,8 +115,7 @@ namespace RA3100FileConverterWPF
 			ini.SetSection(strSection);
 			// GetValue returns the String.Empty default when the section or key is missing, so
 			// ToString is called on a non-null string here.
-			string value = ini.GetValue(strKey, String.Empty).ToString();
-			return value;
+			return ini.GetValue(strKey, String.Empty).ToString();
 		}
 
         #endregion
