@@ -147,7 +147,7 @@ namespace Omniace.UserControls
             }
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void LeftBtn_Click(object sender, RoutedEventArgs e)
         {
             // Index 0 wraps around to 9, the last of the ten Pivot items.
             if (ViewModel.PrisetIndex == 0)
@@ -163,7 +163,7 @@ namespace Omniace.UserControls
 
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void RightBtn_Click(object sender, RoutedEventArgs e)
         {
             // Index 9 wraps around to 0.
             if (ViewModel.PrisetIndex == 9)
