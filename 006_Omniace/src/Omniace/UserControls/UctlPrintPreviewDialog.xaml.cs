@@ -49,7 +49,7 @@ namespace Omniace.UserControls
                 this.PreviewInvalidate();
             });
 
-            // Blocks the caller until Button_Click sets closeFlag, polling every 200 ms on a
+            // Blocks the caller until CloseButton_Click sets closeFlag, polling every 200 ms on a
             // worker thread so the UI thread stays free.
             await Task.Run(async () =>
             {
@@ -75,7 +75,7 @@ namespace Omniace.UserControls
                     // Closes the preview as soon as the main page enters the recording state.
                     if(this.MainViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
                     {
-                        Button_Click(null, null);
+                        CloseButton_Click(null, null);
                     }
                     break;
             }
@@ -87,7 +87,7 @@ namespace Omniace.UserControls
             // dispatcher.
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
             {
-                Button_Click(null, null);
+                CloseButton_Click(null, null);
             });
         }
 
@@ -170,7 +170,7 @@ namespace Omniace.UserControls
             ZoomCtl.ChangeView(0, 0, 0.33f);
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void CloseButton_Click(object sender, RoutedEventArgs e)
         {
             this.closeFlag = true;
         }
