@@ -146,7 +146,7 @@ namespace Omniace.UserControls
         {
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
             {
-                Button_Click(null, null);
+                CloseButton_Click(null, null);
             });
         }
 
@@ -175,7 +175,7 @@ namespace Omniace.UserControls
                     // The dialog closes itself as soon as the display switches to recording.
                     if (viewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
                     {
-                        Button_Click(null, null);
+                        CloseButton_Click(null, null);
                     }
                     break;
                 case nameof(MainPageViewModel.MeasureState):
@@ -201,7 +201,7 @@ namespace Omniace.UserControls
         /// null, so it must not use them. Every handler added in ShowDialog is removed here so the
         /// view model no longer holds this control.
         /// </summary>
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void CloseButton_Click(object sender, RoutedEventArgs e)
         {
             viewModel.PropertyChanged -= ViewModel_PropertyChanged;
             viewModel.MainControl.RA3100.RA3100RecordParameter.ControlModeChangeEvent -= ControlModeChange;
