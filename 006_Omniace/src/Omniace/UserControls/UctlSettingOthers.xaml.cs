@@ -101,7 +101,7 @@ namespace Omniace.UserControls
             MainViewModel.SettingOthersPivotSelectedIndex = Constant.SettingOthersPivotIndex_Ver;
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void OsInfoReportButton_Click(object sender, RoutedEventArgs e)
         {
             FileControlDialog.OpenLogExternalDialog();
         }
