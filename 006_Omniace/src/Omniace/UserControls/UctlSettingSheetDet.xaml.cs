@@ -482,11 +482,11 @@ namespace Omniace.UserControls
                         // 設定対象
                         if (SheetSlotViewModel.RA3100.Slot[slot].Status == Slot.SlotStatus.Inserted || SheetSlotViewModel.RA3100.Slot[slot].Status == Slot.SlotStatus.NewInserted)
                         {
-                            this.ViewModel.ChActive[slot * Constant.MaxChNum + ch] = (bool)SheetSlotViewModel.RA3100.Slot[slot].Module.Channels[ch].Active;
+                            this.ViewModel.ChActive[slot * Constant.MaxChNum + ch] = SheetSlotViewModel.RA3100.Slot[slot].Module.Channels[ch].Active;
                             // ChActive and ChSheetNo are recorded for every channel within the
                             // module's channel count on an inserted slot, even when the channel is
                             // inactive, so later logic can tell where the channel is used.
-                            this.ViewModel.ChSheetNo[slot * Constant.MaxChNum + ch] = (int)SheetSlotViewModel.RA3100.Slot[slot].Module.Channels[ch].SheetNo;
+                            this.ViewModel.ChSheetNo[slot * Constant.MaxChNum + ch] = SheetSlotViewModel.RA3100.Slot[slot].Module.Channels[ch].SheetNo;
                             if (SheetSlotViewModel.RA3100.Slot[slot].Module.Channels[ch].Active)
                             {
                                 // Only modules named "RA30-105" read a setting unit. For other
@@ -495,7 +495,7 @@ namespace Omniace.UserControls
                                 if (SheetSlotViewModel.RA3100.Slot[slot].Module.Name == "RA30-105")
                                 {
                                     Modules.ModuleRA30_105Channel ra30_105 = SheetSlotViewModel.RA3100.Slot[slot].Module.Channels[ch] as Modules.ModuleRA30_105Channel;
-                                    this.ViewModel.ChUnit[slot * Constant.MaxChNum + ch] = (Modules.ModuleRA30_105Channel.SettingUnitEnum)ra30_105.SettingUnit;
+                                    this.ViewModel.ChUnit[slot * Constant.MaxChNum + ch] = ra30_105.SettingUnit;
                                     if (ra30_105.SettingUnit == Modules.ModuleRA30_105Channel.SettingUnitEnum._1bit)
                                     {
                                         SetBitItem(slot, ch, ra30_105);
