@@ -47,9 +47,8 @@ namespace Omniace.UserControls
     /// <param name="e"></param>
     private async void OKButtonClick(object d, RoutedEventArgs e)
     {
-      // Valid sequence numbers are 0 to 77; the uint cast makes a negative value fail the assert
-      // as well.
-      System.Diagnostics.Debug.Assert((uint)this.FileControl.Sequence < 78);
+      // Valid sequence numbers are 0 to 77; Sequence is a uint, so it cannot be negative.
+      System.Diagnostics.Debug.Assert(this.FileControl.Sequence < 78);
       switch (this.FileControl.Sequence)
       {
         case 1:
