@@ -329,7 +329,7 @@ namespace Omniace.UserControls
                                             ddownSampledValue = downSampledValue;
                                             break;
                                         case 4:
-                                            downSampledValue = ((Int32)BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosNormal)));
+                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosNormal)));
                                             ddownSampledValue = downSampledValue;
                                             break;
                                     }
@@ -343,8 +343,8 @@ namespace Omniace.UserControls
                                             ddownSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(TargetChannel.PacketPosPP)));
                                             break;
                                         case 4:
-                                            downSampledValue = ((Int32)BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
-                                            ddownSampledValue = ((Int32)BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP)));
+                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
+                                            ddownSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP)));
                                             break;
                                     }
                                 }
@@ -386,7 +386,7 @@ namespace Omniace.UserControls
                                             ddownSampledValue = downSampledValue;
                                             break;
                                         case 4:
-                                            downSampledValue = ((Int32)BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosNormal)));
+                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosNormal)));
                                             ddownSampledValue = downSampledValue;
                                             break;
                                     }
@@ -400,8 +400,8 @@ namespace Omniace.UserControls
                                             downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
                                             break;
                                         case 4:
-                                            ddownSampledValue = ((Int32)BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP)));
-                                            downSampledValue = ((Int32)BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
+                                            ddownSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP)));
+                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
                                             break;
                                     }
                                 }
@@ -471,7 +471,7 @@ namespace Omniace.UserControls
                                             ddownSampledValue = downSampledValue;
                                             break;
                                         case 4:
-                                            downSampledValue = ((Int32)BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosNormal)));
+                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosNormal)));
                                             ddownSampledValue = downSampledValue;
                                             break;
                                     }
@@ -485,8 +485,8 @@ namespace Omniace.UserControls
                                             downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
                                             break;
                                         case 4:
-                                            ddownSampledValue = ((Int32)BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP)));
-                                            downSampledValue = ((Int32)BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
+                                            ddownSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP)));
+                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
                                             break;
                                     }
                                 }
@@ -552,7 +552,7 @@ namespace Omniace.UserControls
                                                 ddownSampledValue = downSampledValue;
                                                 break;
                                             case 4:
-                                                downSampledValue = ((Int32)BitConverter.ToInt32(valueBuffer, (int)(sampleSizeFromChartBindingAndChannels * i + TargetChannel.PacketPosNormal)));
+                                                downSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(sampleSizeFromChartBindingAndChannels * i + TargetChannel.PacketPosNormal)));
                                                 ddownSampledValue = downSampledValue;
                                                 break;
                                         }
@@ -566,8 +566,8 @@ namespace Omniace.UserControls
                                                 downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(sampleSizeFromChartBindingAndChannels * i + TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
                                                 break;
                                             case 4:
-                                                ddownSampledValue = ((Int32)BitConverter.ToInt32(valueBuffer, (int)(sampleSizeFromChartBindingAndChannels * i + TargetChannel.PacketPosPP)));
-                                                downSampledValue = ((Int32)BitConverter.ToInt32(valueBuffer, (int)(sampleSizeFromChartBindingAndChannels * i + TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
+                                                ddownSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(sampleSizeFromChartBindingAndChannels * i + TargetChannel.PacketPosPP)));
+                                                downSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(sampleSizeFromChartBindingAndChannels * i + TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
                                                 break;
                                         }
                                     }
@@ -1037,7 +1037,7 @@ namespace Omniace.UserControls
                                             countValue = BitConverter.ToInt16(recData, (int)(sampleSizeLocal * i + TargetChannel.PacketPosNormal));
                                             break;
                                         case 4:
-                                            countValue = (Int32)BitConverter.ToInt32(recData, (int)(sampleSizeLocal * i + TargetChannel.PacketPosNormal));
+                                            countValue = BitConverter.ToInt32(recData, (int)(sampleSizeLocal * i + TargetChannel.PacketPosNormal));
                                             break;
                                     }
                                 }
@@ -1049,7 +1049,7 @@ namespace Omniace.UserControls
                                             countValue = BitConverter.ToInt16(recData, (int)(sampleSizeLocal * i + TargetChannel.PacketPosPP));
                                             break;
                                         case 4:
-                                            countValue = (Int32)BitConverter.ToInt32(recData, (int)(sampleSizeLocal * i + TargetChannel.PacketPosPP));
+                                            countValue = BitConverter.ToInt32(recData, (int)(sampleSizeLocal * i + TargetChannel.PacketPosPP));
                                             break;
                                     }
                                 }
@@ -1166,7 +1166,7 @@ namespace Omniace.UserControls
                                             countValue = BitConverter.ToInt16(recData, TargetChannel.PacketPosNormal);
                                             break;
                                         case 4:
-                                            countValue = (Int32)BitConverter.ToInt32(recData, TargetChannel.PacketPosNormal);
+                                            countValue = BitConverter.ToInt32(recData, TargetChannel.PacketPosNormal);
                                             break;
                                     }
                                 }
@@ -1178,7 +1178,7 @@ namespace Omniace.UserControls
                                             countValue = BitConverter.ToInt16(recData, TargetChannel.PacketPosPP);
                                             break;
                                         case 4:
-                                            countValue = (Int32)BitConverter.ToInt32(recData, TargetChannel.PacketPosPP);
+                                            countValue = BitConverter.ToInt32(recData, TargetChannel.PacketPosPP);
                                             break;
                                     }
                                 }
@@ -1253,7 +1253,7 @@ namespace Omniace.UserControls
                                                         countValue = BitConverter.ToInt16(recData, (int)(sampleSizeLocal * i + TargetChannel.PacketPosNormal));
                                                         break;
                                                     case 4:
-                                                        countValue = (Int32)BitConverter.ToInt32(recData, (int)(sampleSizeLocal * i + TargetChannel.PacketPosNormal));
+                                                        countValue = BitConverter.ToInt32(recData, (int)(sampleSizeLocal * i + TargetChannel.PacketPosNormal));
                                                         break;
                                                 }
                                             }
@@ -1265,7 +1265,7 @@ namespace Omniace.UserControls
                                                         countValue = BitConverter.ToInt16(recData, (int)(sampleSizeLocal * i + TargetChannel.PacketPosPP));
                                                         break;
                                                     case 4:
-                                                        countValue = (Int32)BitConverter.ToInt32(recData, (int)(sampleSizeLocal * i + TargetChannel.PacketPosPP));
+                                                        countValue = BitConverter.ToInt32(recData, (int)(sampleSizeLocal * i + TargetChannel.PacketPosPP));
                                                         break;
                                                 }
                                             }
