@@ -322,29 +322,29 @@ namespace Omniace.UserControls
                             {
                                 if (normalType)
                                 {
-                                    switch ((int)(TargetChannel.ByteWidth))
+                                    switch (TargetChannel.ByteWidth)
                                     {
                                         case 2:
-                                            downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(TargetChannel.PacketPosNormal)));
+                                            downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, TargetChannel.PacketPosNormal));
                                             ddownSampledValue = downSampledValue;
                                             break;
                                         case 4:
-                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosNormal)));
+                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, TargetChannel.PacketPosNormal));
                                             ddownSampledValue = downSampledValue;
                                             break;
                                     }
                                 }
                                 else
                                 {
-                                    switch ((int)(TargetChannel.ByteWidth))
+                                    switch (TargetChannel.ByteWidth)
                                     {
                                         case 2:
-                                            downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
-                                            ddownSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(TargetChannel.PacketPosPP)));
+                                            downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, TargetChannel.PacketPosPP + TargetChannel.ByteWidth));
+                                            ddownSampledValue = ((int)BitConverter.ToInt16(valueBuffer, TargetChannel.PacketPosPP));
                                             break;
                                         case 4:
-                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
-                                            ddownSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP)));
+                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, TargetChannel.PacketPosPP + TargetChannel.ByteWidth));
+                                            ddownSampledValue = (BitConverter.ToInt32(valueBuffer, TargetChannel.PacketPosPP));
                                             break;
                                     }
                                 }
@@ -379,29 +379,29 @@ namespace Omniace.UserControls
                             {
                                 if (normalType)
                                 {
-                                    switch ((int)(TargetChannel.ByteWidth))
+                                    switch (TargetChannel.ByteWidth)
                                     {
                                         case 2:
-                                            downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(TargetChannel.PacketPosNormal)));
+                                            downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, TargetChannel.PacketPosNormal));
                                             ddownSampledValue = downSampledValue;
                                             break;
                                         case 4:
-                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosNormal)));
+                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, TargetChannel.PacketPosNormal));
                                             ddownSampledValue = downSampledValue;
                                             break;
                                     }
                                 }
                                 else
                                 {
-                                    switch ((int)(TargetChannel.ByteWidth))
+                                    switch (TargetChannel.ByteWidth)
                                     {
                                         case 2:
-                                            ddownSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(TargetChannel.PacketPosPP)));
-                                            downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
+                                            ddownSampledValue = ((int)BitConverter.ToInt16(valueBuffer, TargetChannel.PacketPosPP));
+                                            downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, TargetChannel.PacketPosPP + TargetChannel.ByteWidth));
                                             break;
                                         case 4:
-                                            ddownSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP)));
-                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
+                                            ddownSampledValue = (BitConverter.ToInt32(valueBuffer, TargetChannel.PacketPosPP));
+                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, TargetChannel.PacketPosPP + TargetChannel.ByteWidth));
                                             break;
                                     }
                                 }
@@ -464,29 +464,29 @@ namespace Omniace.UserControls
                             {
                                 if (normalType)
                                 {
-                                    switch ((int)(TargetChannel.ByteWidth))
+                                    switch (TargetChannel.ByteWidth)
                                     {
                                         case 2:
-                                            downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(TargetChannel.PacketPosNormal)));
+                                            downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, TargetChannel.PacketPosNormal));
                                             ddownSampledValue = downSampledValue;
                                             break;
                                         case 4:
-                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosNormal)));
+                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, TargetChannel.PacketPosNormal));
                                             ddownSampledValue = downSampledValue;
                                             break;
                                     }
                                 }
                                 else
                                 {
-                                    switch ((int)(TargetChannel.ByteWidth))
+                                    switch (TargetChannel.ByteWidth)
                                     {
                                         case 2:
-                                            ddownSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(TargetChannel.PacketPosPP)));
-                                            downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
+                                            ddownSampledValue = ((int)BitConverter.ToInt16(valueBuffer, TargetChannel.PacketPosPP));
+                                            downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, TargetChannel.PacketPosPP + TargetChannel.ByteWidth));
                                             break;
                                         case 4:
-                                            ddownSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP)));
-                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, (int)(TargetChannel.PacketPosPP + TargetChannel.ByteWidth)));
+                                            ddownSampledValue = (BitConverter.ToInt32(valueBuffer, TargetChannel.PacketPosPP));
+                                            downSampledValue = (BitConverter.ToInt32(valueBuffer, TargetChannel.PacketPosPP + TargetChannel.ByteWidth));
                                             break;
                                     }
                                 }
@@ -545,7 +545,7 @@ namespace Omniace.UserControls
                                 {
                                     if (normalType)
                                     {
-                                        switch ((int)(TargetChannel.ByteWidth))
+                                        switch (TargetChannel.ByteWidth)
                                         {
                                             case 2:
                                                 downSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(sampleSizeFromChartBindingAndChannels * i + TargetChannel.PacketPosNormal)));
@@ -559,7 +559,7 @@ namespace Omniace.UserControls
                                     }
                                     else
                                     {
-                                        switch ((int)(TargetChannel.ByteWidth))
+                                        switch (TargetChannel.ByteWidth)
                                         {
                                             case 2:
                                                 ddownSampledValue = ((int)BitConverter.ToInt16(valueBuffer, (int)(sampleSizeFromChartBindingAndChannels * i + TargetChannel.PacketPosPP)));
