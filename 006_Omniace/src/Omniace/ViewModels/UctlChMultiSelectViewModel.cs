@@ -143,7 +143,7 @@ namespace Omniace.ViewModels
                 Slot slot = ViewModel.MainControl.RA3100ForSaisei.Slot[slotNo];
 
                 // Slots that are neither inserted nor newly inserted are shown but disabled; only
-                // a Noset slot shows the placeholder instead of a module name.
+                // an Uninserted slot shows the placeholder instead of a module name.
                 if (slot.Status != Slot.SlotStatus.Inserted && slot.Status != Slot.SlotStatus.NewInserted)
                 {
                     if (slot.Status == Slot.SlotStatus.Uninserted)
