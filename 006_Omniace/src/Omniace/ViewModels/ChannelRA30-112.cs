@@ -50,8 +50,9 @@ namespace Omniace.ViewModels
       get { return _ACStrain; }
       set
       {
-        // SetProperty stores the new value before the command is sent, so a refusal leaves the
-        // stored value as the new one; UpdateView only redraws the display from it.
+        // SetProperty stores the new value before the command is sent; on a refusal UpdateView
+        // reloads Filter, ACStrain and the other fields from the module's values under Suspended,
+        // which puts the stored value back to the module's.
         SetProperty(ref _ACStrain, value);
         ACStrainChanged();
       }
