@@ -50,14 +50,14 @@ namespace Omniace.ViewModels
             {
                 if (null != _Channel)
                 {
-                    (_Channel as Channel).PropertyChanged -= Channel_PropertyChanged;
+                    _Channel.PropertyChanged -= Channel_PropertyChanged;
                 }
 
                 _Channel = value;
 
                 if (null != _Channel)
                 {
-                    (_Channel as Channel).PropertyChanged += Channel_PropertyChanged;
+                    _Channel.PropertyChanged += Channel_PropertyChanged;
                 }
             }
         }

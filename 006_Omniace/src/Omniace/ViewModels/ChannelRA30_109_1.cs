@@ -256,7 +256,7 @@ namespace Omniace.ViewModels
             }
         }
 
-        public List<InputRangeRA30_109> InputRangeItems = new List<InputRangeRA30_109>() as List<InputRangeRA30_109>;
+        public List<InputRangeRA30_109> InputRangeItems = new List<InputRangeRA30_109>();
 
         private int _InputRangeSelectedIndex;
         public int InputRangeSelectedIndex
@@ -273,7 +273,7 @@ namespace Omniace.ViewModels
         /// While this list holds any entry, property setters only update the view and send nothing
         /// to the device. Nested sections each add one entry and remove one entry.
         /// </summary>
-        public List<bool> Suspended { get; set; } = new List<bool>() as List<bool>;
+        public List<bool> Suspended { get; set; } = new List<bool>();
 
 
 
@@ -342,7 +342,7 @@ namespace Omniace.ViewModels
                 case "IsBatchChange":
                     // IsBatchChange is applied on the calling thread, without Dispatcher.
                     Suspended.Add(true);
-                    IsBatchChange = ((Channel)Channel).IsBatchChange;
+                    IsBatchChange = Channel.IsBatchChange;
                     Suspended.RemoveAt(0);
                     break;
                 case "InputMode":

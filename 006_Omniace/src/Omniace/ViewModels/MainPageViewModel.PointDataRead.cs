@@ -261,7 +261,7 @@ namespace Omniace.ViewModels
                                     // The destination offset is processReadLength samples times
                                     // DataSize bytes, so each read appends after the bytes already
                                     // placed in ReadData.
-                                    uint readBytes = (uint)(await recFile.ReadBinData(this.ReadData, (uint)totalReadSize, (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize));
+                                    uint readBytes = await recFile.ReadBinData(this.ReadData, (uint)totalReadSize, (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize);
                                     fileRead = readBytes;
                                 }
                                 else
@@ -269,7 +269,7 @@ namespace Omniace.ViewModels
                                     // Only the bytes left in this file are read when the request
                                     // runs past its end, so the returned length may be shorter
                                     // than requested.
-                                    uint readBytes = (uint)(await recFile.ReadBinData(this.ReadData, (uint)(FileSize - startPointFilePoint), (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize));
+                                    uint readBytes = await recFile.ReadBinData(this.ReadData, (uint)(FileSize - startPointFilePoint), (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize);
                                     fileRead = readBytes;
                                 }
                                 // Counts are kept in samples, so a partial trailing sample from
@@ -284,7 +284,7 @@ namespace Omniace.ViewModels
                                 // so the next pass continues in the following file.
                                 if (startPointFilePoint + totalReadSize > FileSize)
                                 {
-                                    uint readBytes = (uint)(await recFile.ReadBinData(this.ReadData, (uint)(FileSize - startPointFilePoint), (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize));
+                                    uint readBytes = await recFile.ReadBinData(this.ReadData, (uint)(FileSize - startPointFilePoint), (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize);
                                     fileRead = readBytes;
                                     processReadLength += fileRead / (ulong)DataSize;
                                     startPointFilePoint = 0;
@@ -301,7 +301,7 @@ namespace Omniace.ViewModels
                                 }
                                 else
                                 {
-                                    uint readBytes = (uint)(await recFile.ReadBinData(this.ReadData, (uint)totalReadSize, (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize));
+                                    uint readBytes = await recFile.ReadBinData(this.ReadData, (uint)totalReadSize, (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize);
                                     fileRead = readBytes;
                                     processReadLength += fileRead / (ulong)DataSize;
                                 }

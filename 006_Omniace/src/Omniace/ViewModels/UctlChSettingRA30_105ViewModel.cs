@@ -990,7 +990,7 @@ namespace Omniace.ViewModels
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
             {
                 int temp = ChannelColor;
-                temp += (int)e.Delta;
+                temp += e.Delta;
                 if (temp < 0)
                 {
                     temp = 0;
@@ -1116,7 +1116,7 @@ namespace Omniace.ViewModels
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
             {
                 int temp = (int)InputMode;
-                temp += (int)e.Delta;
+                temp += e.Delta;
                 if (temp < 0)
                 {
                     temp = 0;
@@ -1217,7 +1217,7 @@ namespace Omniace.ViewModels
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
             {
                 int temp = (int)VolteMode;
-                temp += (int)e.Delta;
+                temp += e.Delta;
                 if (temp < 0)
                 {
                     temp = 0;
@@ -1319,7 +1319,7 @@ namespace Omniace.ViewModels
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
             {
                 int temp = (int)ContactMode;
-                temp += (int)e.Delta;
+                temp += e.Delta;
                 if (temp < 0)
                 {
                     temp = 0;
@@ -1686,7 +1686,7 @@ namespace Omniace.ViewModels
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
             {
                 int temp = (int)SettingUnit;
-                temp += (int)e.Delta;
+                temp += e.Delta;
                 if (temp < 0)
                 {
                     temp = 0;
@@ -1833,7 +1833,7 @@ namespace Omniace.ViewModels
 			await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
 			{
                 int index = SelectableSheets.IndexOf((int)SheetNo);
-                index += (int)e.Delta;
+                index += e.Delta;
 
                 if (index < 0)
                 {

@@ -150,7 +150,7 @@ namespace Omniace.ViewModels
             // one field per setting. Here only field 3 (active, as 0 or 1) is filled. The other
             // senders fill field 4 (range), 5 (input mode), 6 (lowpass), 7 (antialiasing) or 11
             // (calculation mode) and leave the rest empty.
-            if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1}," +
+            if ((await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1}," +
                 $"{Convert.ToInt32(ActiveSwitch)},,,,,,,,")).Ret != CmdResult.Result.ACK)
                 ReceivedNakActiveCmd();
 
@@ -167,7 +167,7 @@ namespace Omniace.ViewModels
             // the same item or clamping at an end of the dial sends nothing.
             if (InputMode != inputMode)
             {
-                if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,," +
+                if ((await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,," +
                     $"{(int)inputMode},,,,,,")).Ret != CmdResult.Result.ACK)
                 {
                 }
@@ -288,7 +288,7 @@ namespace Omniace.ViewModels
             if (InputRange != inputRange)
             {
                 // Sends the absolute range index, not the row index, in field 4.
-                if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,,,,,,")).Ret != CmdResult.Result.ACK)
+                if ((await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,{(int)inputRange},,,,,,,")).Ret != CmdResult.Result.ACK)
                 {
                 }
             }
@@ -381,7 +381,7 @@ namespace Omniace.ViewModels
             if (CalculationMode != calculationMode)
             {
                 // Calculation mode goes in the last of the eleven fields.
-                if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,,,,,,,,{(int)calculationMode}")).Ret != CmdResult.Result.ACK)
+                if ((await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,,,,,,,,{(int)calculationMode}")).Ret != CmdResult.Result.ACK)
                 {
                 }
             }
@@ -458,7 +458,7 @@ namespace Omniace.ViewModels
             if (LowpassFilter != lowpassFilter)
             {
                 // Sends the real LowpassFilterEnum value, not the reversed dial position.
-                if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,,,{(int)lowpassFilter},,,,,")).Ret != CmdResult.Result.ACK)
+                if ((await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,,,{(int)lowpassFilter},,,,,")).Ret != CmdResult.Result.ACK)
                 {
                 }
             }
@@ -545,7 +545,7 @@ namespace Omniace.ViewModels
         /// </summary>
         public async void SendCmdAntialiasingFilterChange()
         {
-            if (((CmdResult)await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,,,,{Convert.ToInt32(AntialiasingFilter)},,,,")).Ret != CmdResult.Result.ACK)
+            if ((await mainVM.MainControl.ComRACentral.SendCmdRet(CommandCode.M09, $"{slotNo + 1},{SelectedChNo + 1},,,,,{Convert.ToInt32(AntialiasingFilter)},,,,")).Ret != CmdResult.Result.ACK)
                 AntialiasingFilter = !AntialiasingFilter;
         }
 

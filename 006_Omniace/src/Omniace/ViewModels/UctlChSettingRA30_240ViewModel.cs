@@ -695,7 +695,7 @@ namespace Omniace.ViewModels
             ViewRange = ModuleRA30_240Channel.ViewRange * 100;
 
             //波形色
-            ChannelColor = (int)ModuleRA30_240Channel.ChannelColorIndex;
+            ChannelColor = ModuleRA30_240Channel.ChannelColorIndex;
 
             //シート
             SheetNo = (MainPageViewModel.SheetEnum)ModuleRA30_240Channel.SheetNo;
@@ -1099,7 +1099,7 @@ namespace Omniace.ViewModels
                 UctlChSettingSelectItem.Result dialogResult = await selectItemPanel.ShowSelectItemPanelAsync(
                                                 ResourceLoader.GetForViewIndependentUse().GetString("Graph__")
                                                 ,typeof(GraphSetting.GraphName)
-                                                ,(int)GraphNo - 1
+                                                ,GraphNo - 1
                                                 );
                 if (dialogResult.ResultType == UctlChSettingSelectItem.Result.ResultTypeEnum.OK)
                 {

@@ -396,16 +396,16 @@ namespace Omniace.ViewModels
             MemoryRecordEnabled = ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD;
             // MemoryRecordEnabled must be set before the CSV-output flag below, because that flag
             // reads it.
-            MemoryRecordTextColor = ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD ? new SolidColorBrush(Constant.CommonTextColor) : (SolidColorBrush)Constant.DisableColor;
+            MemoryRecordTextColor = ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD ? new SolidColorBrush(Constant.CommonTextColor) : Constant.DisableColor;
 
             // サムネール設定
             ThumbnailEnabled = ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD;
-            ThumbnailTextColor = ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD ? new SolidColorBrush(Constant.CommonTextColor) : (SolidColorBrush)Constant.DisableColor;
+            ThumbnailTextColor = ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlMode == RA3100RecordParameter.ControlModeEnum.RandD ? new SolidColorBrush(Constant.CommonTextColor) : Constant.DisableColor;
 
             // 共有メモリ記録CSV出力
             SettingKirokuMemoryCsvOutputEnabled = !ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Interval, this) &&
                 !ContainsPreset(RA3100RecordParameter.RecordModeItemEnum.Window, this) && MemoryRecordEnabled && SettingKirokuMemoryIsActive;
-            MemoryRecordCsvTextColor = SettingKirokuMemoryCsvOutputEnabled ? new SolidColorBrush(Constant.CommonTextColor) : (SolidColorBrush)Constant.DisableColor;
+            MemoryRecordCsvTextColor = SettingKirokuMemoryCsvOutputEnabled ? new SolidColorBrush(Constant.CommonTextColor) : Constant.DisableColor;
             // The controls accept input only in Monitor display state.
             IsHitTestVisible = ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Monitor;
         }

@@ -504,7 +504,7 @@ namespace Omniace.ViewModels
                             {
                                 // For example, with maxRecBlockNo 4 and setBlockNo 1, trgPointPre
                                 // is block[3].
-                                long trgPointPre = rA3100.RA3100MemStatus.MemoryRecordBlocks[(int)maxRecBlockNo - 1].TriggerPointFromRecordStart;
+                                long trgPointPre = rA3100.RA3100MemStatus.MemoryRecordBlocks[maxRecBlockNo - 1].TriggerPointFromRecordStart;
                                 TrgIntervalFromPreviousTrg = MainPageViewModel.GetXAxisScaleString(rA3100.RA3100RecordParameter.MemRecordParameter.SamplingTime, trgPoint - trgPointPre, 1);
                             }
                         }

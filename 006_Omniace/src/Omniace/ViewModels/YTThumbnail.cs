@@ -970,7 +970,7 @@ namespace Omniace.ViewModels
                         // With Scale equal to total samples / chart points, the whole record fills
                         // the thumbnail width.
                         this.Scale = (double)this.RA3100.PrinterSampleCount / (double)Constant.YTChartHztPoint;
-                        this.readSampleNum = (long)this.RA3100.PrinterSampleCount;
+                        this.readSampleNum = this.RA3100.PrinterSampleCount;
                         break;
                     case MainPageViewModel.RecordType.SSD:
                         wrt = this.ssdWholeRecThumbnail;
@@ -995,7 +995,7 @@ namespace Omniace.ViewModels
 
                         _ = this.RA3100.RA3100Status.SSDRecordStatus.OneSampleDataSize;
                         this.Scale = (double)this.RA3100.StorageSampleCount / (double)Constant.YTChartHztPoint;
-                        this.readSampleNum = (long)this.RA3100.StorageSampleCount;
+                        this.readSampleNum = this.RA3100.StorageSampleCount;
                         break;
                     case MainPageViewModel.RecordType.Memory:
                         wrt = this.memWholeRecThumbnail;
@@ -1026,7 +1026,7 @@ namespace Omniace.ViewModels
                             if (blockNo > 0)
                             {
                                 this.Scale = (double)this.RA3100.RA3100MemStatus.MemoryRecordBlocks[blockNo - 1].RecordDataSampleNum / (double)Constant.YTChartHztPoint;
-                                this.readSampleNum = (long)this.RA3100.RA3100MemStatus.MemoryRecordBlocks[blockNo - 1].RecordDataSampleNum;
+                                this.readSampleNum = this.RA3100.RA3100MemStatus.MemoryRecordBlocks[blockNo - 1].RecordDataSampleNum;
                             }
                         }
                         else if (this.preMemViewBlockNo != this.mainVM.MemoryBlockViewNo)
