@@ -643,7 +643,7 @@ namespace Omniace.ViewModels
                     }
 
                     // The read index and consumed total advance only in non-frame mode.
-                    ssdRecReadIndex += (int)allocate;
+                    ssdRecReadIndex += allocate;
                     if (ssdRecReadIndex >= this.SSDRecordDataBuffer.Length)
                         ssdRecReadIndex -= this.SSDRecordDataBuffer.Length;//１周したら戻してあげる。
 

@@ -128,7 +128,7 @@ namespace Omniace.ViewModels
         {
             // The slot is assumed to hold an RA30_102 module. Otherwise the cast yields null and
             // the next line throws.
-            Modules.ModuleRA30_102 _RA30_102 = this.RA3100.Slot[slotNo].Module as Modules.ModuleRA30_102 as Modules.ModuleRA30_102;
+            Modules.ModuleRA30_102 _RA30_102 = this.RA3100.Slot[slotNo].Module as Modules.ModuleRA30_102;
             Modules.ModuleRA30_102Channel Channel = _RA30_102.Channels[SelectedChNo] as Modules.ModuleRA30_102Channel;
             this.InputRange = Channel.InputRange;
             this.Input = Channel.Input;
