@@ -257,10 +257,9 @@ namespace Omniace.ViewModels
             {
                 if (ChIsChecked[i])
                 {
-                    // The slot is found by dividing by 4 while the channel offset uses MaxChNum,
-                    // so both only agree when MaxChNum is 4; for example index 9 gives slot 2,
+                    // The index is slot * MaxChNum + channel; for example index 9 gives slot 2,
                     // channel 1.
-                    int slot = i / 4;
+                    int slot = i / Constant.MaxChNum;
                     int ch = i - (slot * Constant.MaxChNum);
                     channels.Add(ViewModel.MainControl.RA3100ForSaisei.Slot[slot].Module.Channels[ch]);
                 }
