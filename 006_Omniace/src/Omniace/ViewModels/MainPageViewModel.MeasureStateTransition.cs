@@ -63,7 +63,7 @@ namespace Omniace.ViewModels
                     }
                 // The recorder can report this status without Record ever having been passed
                 // through, so Record is entered first to keep the transition order
-                // TriggerWait/Record before Saving.
+                // RecordTriggerWait/Record before Saving.
                 case Status.WaitRecordProhibite:
                     {
                         if ( MeasureState != MeasureStateEnum.Saving )

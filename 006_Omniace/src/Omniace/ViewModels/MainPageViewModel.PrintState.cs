@@ -171,7 +171,7 @@ namespace Omniace.ViewModels
                             {
                                 // With no sample data there is nothing to record. The key state is
                                 // reset to Waiting and the method returns before
-                                // UpdatePrintEnableStatus runs.
+                                // UpdatePrintEnable runs.
                                 if (MainControl.RA3100.RA3100Status.PrinterRecordStatus.OneSampleDataSize == 0)
                                 {
                                     PrintStatus = PrintKeyStatusEnum.Waiting;
@@ -206,7 +206,7 @@ namespace Omniace.ViewModels
                                 }
 
                                 // A negative result from CheckError leaves the reservation
-                                // unchanged and also skips UpdatePrintEnableStatus.
+                                // unchanged and also skips UpdatePrintEnable.
                                 if ((await PrintErrorDialog.CheckError()) < 0)
                                 {
                                     return;
