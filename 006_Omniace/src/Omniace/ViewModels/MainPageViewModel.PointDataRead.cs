@@ -261,16 +261,14 @@ namespace Omniace.ViewModels
                                     // The destination offset is processReadLength samples times
                                     // DataSize bytes, so each read appends after the bytes already
                                     // placed in ReadData.
-                                    uint readBytes = await recFile.ReadBinData(this.ReadData, (uint)totalReadSize, (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize);
-                                    fileRead = readBytes;
+                                    fileRead = await recFile.ReadBinData(this.ReadData, (uint)totalReadSize, (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize);
                                 }
                                 else
                                 {
                                     // Only the bytes left in this file are read when the request
                                     // runs past its end, so the returned length may be shorter
                                     // than requested.
-                                    uint readBytes = await recFile.ReadBinData(this.ReadData, (uint)(FileSize - startPointFilePoint), (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize);
-                                    fileRead = readBytes;
+                                    fileRead = await recFile.ReadBinData(this.ReadData, (uint)(FileSize - startPointFilePoint), (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize);
                                 }
                                 // Counts are kept in samples, so a partial trailing sample from
                                 // the read is dropped by the integer division.
@@ -284,8 +282,7 @@ namespace Omniace.ViewModels
                                 // so the next pass continues in the following file.
                                 if (startPointFilePoint + totalReadSize > FileSize)
                                 {
-                                    uint readBytes = await recFile.ReadBinData(this.ReadData, (uint)(FileSize - startPointFilePoint), (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize);
-                                    fileRead = readBytes;
+                                    fileRead = await recFile.ReadBinData(this.ReadData, (uint)(FileSize - startPointFilePoint), (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize);
                                     processReadLength += fileRead / (ulong)DataSize;
                                     startPointFilePoint = 0;
                                     startPointFileNum = startPointFileNum + 1;
@@ -301,8 +298,7 @@ namespace Omniace.ViewModels
                                 }
                                 else
                                 {
-                                    uint readBytes = await recFile.ReadBinData(this.ReadData, (uint)totalReadSize, (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize);
-                                    fileRead = readBytes;
+                                    fileRead = await recFile.ReadBinData(this.ReadData, (uint)totalReadSize, (uint)startPointFilePoint, (uint)processReadLength * (uint)DataSize);
                                     processReadLength += fileRead / (ulong)DataSize;
                                 }
                             }

@@ -74,9 +74,8 @@ namespace Omniace.ViewModels
                         return (false, UICommandMode.NAK, UICommandErr.RangeOver, "", 0);
                     }
                     StorageFolder recordingFolder = await StorageFolder.GetFolderFromPathAsync(Constant.RecordFolder);
-                    StorageFolder folder = recordingFolder;
                     // The folder must already exist under the record folder.
-                    if (await folder.TryGetItemAsync(paramArray[0 + arrayNoOffset]) == null)
+                    if (await recordingFolder.TryGetItemAsync(paramArray[0 + arrayNoOffset]) == null)
                     {
                         return (false, UICommandMode.NAK, UICommandErr.RangeOver, "", 0);               // ﾌｫﾙﾀﾞ名の存在確認
                     }
@@ -285,8 +284,7 @@ namespace Omniace.ViewModels
                     // The csv flag chosen above decides which base folder the name is looked up
                     // in.
                     StorageFolder recordingFolder = await StorageFolder.GetFolderFromPathAsync(csv == 0 ? Constant.RecordFolder : Constant.CsvFolder);
-                    StorageFolder folderitem = recordingFolder;
-                    if (await folderitem.TryGetItemAsync(folder.Substring(1, folder.Length - 2)) == null)
+                    if (await recordingFolder.TryGetItemAsync(folder.Substring(1, folder.Length - 2)) == null)
                     {
                         return (false, UICommandMode.NAK, UICommandErr.RangeOver, "", 2);               // ﾌｫﾙﾀﾞ名の存在確認
                     }

@@ -254,8 +254,7 @@ namespace Omniace.ViewModels
                 // no folders.
                 if (pageNo > pageCount)
                 {
-                    var pageNo2 = pageCount <= 0 ? 1 : pageCount;
-                    pageNo = pageNo2;
+                    pageNo = pageCount <= 0 ? 1 : pageCount;
                 }
                 // Pages are counted from the end of the name order, so page 1 holds the last
                 // names. With 95 folders and 20 per page, page 1 skips 75 and reads 20; page 5
