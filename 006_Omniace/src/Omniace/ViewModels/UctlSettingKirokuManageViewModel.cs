@@ -274,7 +274,7 @@ namespace Omniace.ViewModels
                         || ViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.Config
                         || ViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.Csv
                         || ViewModel.MediaCopyMode == MainPageViewModel.MediaCopyModeEnum.Pdf)
-                        _ = firstViewFlag_MediaConfigList = true;
+                        firstViewFlag_MediaConfigList = true;
                     break;
 
                 case nameof(ViewModel.PrintFeedingEnabled):         // ボタン等のEnabled設定
