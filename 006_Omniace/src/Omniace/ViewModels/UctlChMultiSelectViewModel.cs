@@ -143,7 +143,7 @@ namespace Omniace.ViewModels
                 Slot slot = ViewModel.MainControl.RA3100ForSaisei.Slot[slotNo];
 
                 // Slots that are neither inserted nor newly inserted are shown but disabled; only
-                // a Noset slot shows the placeholder instead of a module name.
+                // an Uninserted slot shows the placeholder instead of a module name.
                 if (slot.Status != Slot.SlotStatus.Inserted && slot.Status != Slot.SlotStatus.NewInserted)
                 {
                     if (slot.Status == Slot.SlotStatus.Uninserted)
@@ -257,10 +257,9 @@ namespace Omniace.ViewModels
             {
                 if (ChIsChecked[i])
                 {
-                    // The slot is found by dividing by 4 while the channel offset uses MaxChNum,
-                    // so both only agree when MaxChNum is 4; for example index 9 gives slot 2,
+                    // The index is slot * MaxChNum + channel; for example index 9 gives slot 2,
                     // channel 1.
-                    int slot = (int)(i / 4);
+                    int slot = i / Constant.MaxChNum;
                     int ch = i - (slot * Constant.MaxChNum);
                     channels.Add(ViewModel.MainControl.RA3100ForSaisei.Slot[slot].Module.Channels[ch]);
                 }
