@@ -371,87 +371,97 @@ namespace Omniace.ViewModels
             // 記録抑止をONにする
             //-----------------------
             ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.Setting, 1));
-            // The progress dialog is opened after recording is prohibited and closed before the
-            // prohibition is lifted. This keeps the prohibition covering the whole time the dialog
-            // is shown.
-            UctlMessageDialogBox uttlBusyDialog = new UctlMessageDialogBox();
-            uttlBusyDialog.Initialize(ViewModel);
-            uttlBusyDialog.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
-            // Every slot is walked, not only the one this list shows, so a change reaches any
-            // marked channel of Type 2 in any slot.
-            for (int mi = 0; mi < Constant.SlotNum; mi++)
+            UctlMessageDialogBox uttlBusyDialog = null;
+            try
             {
-                if (Slots[mi].Module.Type != 12)
+                // The progress dialog is opened after recording is prohibited and closed before the
+                // prohibition is lifted. This keeps the prohibition covering the whole time the dialog
+                // is shown.
+                uttlBusyDialog = new UctlMessageDialogBox();
+                uttlBusyDialog.Initialize(ViewModel);
+                uttlBusyDialog.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
+                // Every slot is walked, not only the one this list shows, so a change reaches any
+                // marked channel of Type 2 in any slot.
+                for (int mi = 0; mi < Constant.SlotNum; mi++)
                 {
-                    for (int ci = 0; ci < Slots[mi].Module.Channels.Length; ci++)
+                    if (Slots[mi].Module.Type != 12)
                     {
-                        Channel ch = Slots[mi].Module.Channels[ci];
-
-                        // A channel must be Type 2 and marked for batch change. All other channels
-                        // get no command.
-                        if (ch.Type == 2 && ch.IsBatchChange) // 一括変更
+                        for (int ci = 0; ci < Slots[mi].Module.Channels.Length; ci++)
                         {
-                            switch (target)
+                            Channel ch = Slots[mi].Module.Channels[ci];
+
+                            // A channel must be Type 2 and marked for batch change. All other channels
+                            // get no command.
+                            if (ch.Type == 2 && ch.IsBatchChange) // 一括変更
                             {
-                                case ColIndex.Input:
-                                    // The loop ends early once the screen enters Record state, and
-                                    // the remaining marked channels are then skipped without a
-                                    // send.
-                                    while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                    {
-                                        // Only the fifth field of M02 is filled, so only the
-                                        // input setting changes. For slot index 0, channel index 2
-                                        // and value 1 the argument is "1,3,,,1,".
-                                        var result1 = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M02, (mi + 1) + "," + (ci + 1) + ",,," + ((int)value).ToString() + ","); // 一部成功して、バツになっても先には進める
-                                        // This waits 100 ms after every send, busy or not, so the
-                                        // batch takes at least 100 ms per marked channel.
-                                        await Task.Delay(100);
-                                        // Only a NAK reply carrying BSY repeats the send. A null
-                                        // result, an ACK or any other NAK moves on to the next
-                                        // channel, so a refused channel does not stop the batch.
-                                        if (result1 == null || result1.Ret != CmdResult.Result.NAK || result1.CmdCode != CommandCode.BSY) // ビジーの場合のみ再送する
-                                            break;
-                                    }
-                                    break;
-                                case ColIndex.InputRange:
-                                    while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                    {
-                                        // The value goes in the fourth field, which is the input
-                                        // range. For slot index 0, channel index 2 and value 1 the
-                                        // argument is "1,3,,1,,".
-                                        var result2 = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M02, (mi + 1) + "," + (ci + 1) + ",," + ((int)value).ToString() + ",,"); // 一部成功して、バツになっても先には進める
-                                        // The wait here is 200 ms per send, twice the wait used
-                                        // for the input field.
-                                        await Task.Delay(200);
-                                        if (result2 == null || result2.Ret != CmdResult.Result.NAK || result2.CmdCode != CommandCode.BSY) // ビジーの場合のみ再送する
-                                            break;
-                                    }
-                                    break;
-                                case ColIndex.LowpassFilter:
-                                    while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                    {
-                                        // The value goes in the sixth field, which is the low-pass
-                                        // filter. For slot index 0, channel index 2 and value 1
-                                        // the argument is "1,3,,,,1".
-                                        var result3 = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M02, (mi + 1) + "," + (ci + 1) + ",,,," + ((int)value).ToString()); // 一部成功して、バツになっても先には進める
-                                        await Task.Delay(200);
-                                        if (result3 == null || result3.Ret != CmdResult.Result.NAK || result3.CmdCode != CommandCode.BSY) // ビジーの場合のみ再送する
-                                            break;
-                                    }
-                                    break;
+                                switch (target)
+                                {
+                                    case ColIndex.Input:
+                                        // The loop ends early once the screen enters Record state, and
+                                        // the remaining marked channels are then skipped without a
+                                        // send.
+                                        while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                        {
+                                            // Only the fifth field of M02 is filled, so only the
+                                            // input setting changes. For slot index 0, channel index 2
+                                            // and value 1 the argument is "1,3,,,1,".
+                                            var result1 = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M02, (mi + 1) + "," + (ci + 1) + ",,," + ((int)value).ToString() + ","); // 一部成功して、バツになっても先には進める
+                                            // This waits 100 ms after every send, busy or not, so the
+                                            // batch takes at least 100 ms per marked channel.
+                                            await Task.Delay(100);
+                                            // Only a NAK reply carrying BSY repeats the send. A null
+                                            // result, an ACK or any other NAK moves on to the next
+                                            // channel, so a refused channel does not stop the batch.
+                                            if (result1 == null || result1.Ret != CmdResult.Result.NAK || result1.CmdCode != CommandCode.BSY) // ビジーの場合のみ再送する
+                                                break;
+                                        }
+                                        break;
+                                    case ColIndex.InputRange:
+                                        while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                        {
+                                            // The value goes in the fourth field, which is the input
+                                            // range. For slot index 0, channel index 2 and value 1 the
+                                            // argument is "1,3,,1,,".
+                                            var result2 = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M02, (mi + 1) + "," + (ci + 1) + ",," + ((int)value).ToString() + ",,"); // 一部成功して、バツになっても先には進める
+                                            // The wait here is 200 ms per send, twice the wait used
+                                            // for the input field.
+                                            await Task.Delay(200);
+                                            if (result2 == null || result2.Ret != CmdResult.Result.NAK || result2.CmdCode != CommandCode.BSY) // ビジーの場合のみ再送する
+                                                break;
+                                        }
+                                        break;
+                                    case ColIndex.LowpassFilter:
+                                        while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                        {
+                                            // The value goes in the sixth field, which is the low-pass
+                                            // filter. For slot index 0, channel index 2 and value 1
+                                            // the argument is "1,3,,,,1".
+                                            var result3 = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M02, (mi + 1) + "," + (ci + 1) + ",,,," + ((int)value).ToString()); // 一部成功して、バツになっても先には進める
+                                            await Task.Delay(200);
+                                            if (result3 == null || result3.Ret != CmdResult.Result.NAK || result3.CmdCode != CommandCode.BSY) // ビジーの場合のみ再送する
+                                                break;
+                                        }
+                                        break;
+                                }
                             }
+                            else
+                                continue;
                         }
-                        else
-                            continue;
                     }
                 }
             }
-            // The prohibition is released only by the line below, so it must stay after the loop.
-            uttlBusyDialog.CloseDialog();
-            //-----------------------
-            // 記録抑止をOFFにする
-            //-----------------------
-            ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.Setting, 0));
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                // The prohibition is released only by the line below, so it must stay after the loop.
+                uttlBusyDialog?.CloseDialog();
+                //-----------------------
+                // 記録抑止をOFFにする
+                //-----------------------
+                ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.Setting, 0));
+            }
         }
     }
 }
