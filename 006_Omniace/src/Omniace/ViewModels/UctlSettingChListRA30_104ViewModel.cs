@@ -602,196 +602,206 @@ namespace Omniace.ViewModels
             // again.
             ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 1));
 
-            UctlMessageDialogBox message = new UctlMessageDialogBox();
-            message.Initialize(ViewModel);
-
-            message.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
-
-            // Walks all Constant.SlotNum slots, so Slots must hold at least that many entries,
-            // whatever SlotNo this view shows.
-            for (int slotNo = 0; slotNo < Constant.SlotNum; slotNo++)
+            UctlMessageDialogBox message = null;
+            try
             {
-                if (Slots[slotNo].Module.Type != 12)
+                message = new UctlMessageDialogBox();
+                message.Initialize(ViewModel);
+
+                message.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
+
+                // Walks all Constant.SlotNum slots, so Slots must hold at least that many entries,
+                // whatever SlotNo this view shows.
+                for (int slotNo = 0; slotNo < Constant.SlotNum; slotNo++)
                 {
-                    for (int chNo = 0; chNo < Slots[slotNo].Module.Channels.Length; chNo++)
+                    if (Slots[slotNo].Module.Type != 12)
                     {
-                        Modules.Channel channel = Slots[slotNo].Module.Channels[chNo];
-
-                        // Only channels that are both of type RA30_104 and marked for batch change
-                        // are sent, so unmarked channels keep their values.
-                        if ((channel.Type == (int)Constant.ModuleType.RA30_104) && (channel.IsBatchChange == true))
+                        for (int chNo = 0; chNo < Slots[slotNo].Module.Channels.Length; chNo++)
                         {
-                            ComRACentral.CmdResult cmdResult;
+                            Modules.Channel channel = Slots[slotNo].Module.Channels[chNo];
 
-                            switch (target)
+                            // Only channels that are both of type RA30_104 and marked for batch change
+                            // are sent, so unmarked channels keep their values.
+                            if ((channel.Type == (int)Constant.ModuleType.RA30_104) && (channel.IsBatchChange == true))
                             {
-                                case ColIndex.Input:
-                                    // Retries the same command while the device answers NAK with
-                                    // BSY. Any other answer, including a null result, ends the
-                                    // loop, and the channel is not tried again.
-                                    do
-                                    {
-                                        // Leaving on Record exits only this retry loop; the outer
-                                        // loops carry on to the next channel and skip it the same
-                                        // way.
-                                        if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
-                                            break;
-                                        // The M04 parameter list is comma separated and
-                                        // positional: slot and channel are 1-based, and only the
-                                        // field for the changed column is filled, so the device
-                                        // leaves the other fields as they are.
-                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",,," + ((int)value) + ",,,,,"));
-                                        // The pause after every send, successful or busy, spaces
-                                        // commands out; this column uses 100 ms, while the later
-                                        // columns use 200 ms.
-                                        await Task.Delay(100);
-                                    }
-                                    while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
-                                    break;
+                                ComRACentral.CmdResult cmdResult;
 
-                                case ColIndex.BV:
-                                    do
-                                    {
-                                        if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
-                                            break;
-                                        // BV takes the last of the ten positional fields.
-                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",,,,,,,," + ((int)value)));
-                                        await Task.Delay(100);
-                                    }
-                                    while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
-                                    break;
-
-                                case ColIndex.InputRange:
-                                    do
-                                    {
-                                        if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
-                                            break;
-                                        // Input range is sent as the enum's integer value, the
-                                        // same value for both BV choices; only the displayed
-                                        // strain text differs.
-                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",," + ((int)value) + ",,,,,,"));
-                                        await Task.Delay(200);
-                                    }
-                                    while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
-                                    break;
-
-                                case ColIndex.CAL:
-                                    do
-                                    {
-                                        if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
-                                            break;
-                                        // The displayed CAL sign is the one after wave inversion,
-                                        // so it is flipped back before sending. With WaveInversion
-                                        // set, Plus is sent as Minus and Minus as Plus, and OFF is
-                                        // sent unchanged.
-                                        ModuleRA30_104Channel.CALEnum calEnum = (ModuleRA30_104Channel.CALEnum)value;
-
-                                        if (Slots[slotNo].Module.Channels[chNo].WaveInversion == true)
+                                switch (target)
+                                {
+                                    case ColIndex.Input:
+                                        // Retries the same command while the device answers NAK with
+                                        // BSY. Any other answer, including a null result, ends the
+                                        // loop, and the channel is not tried again.
+                                        do
                                         {
-                                            if (calEnum == ModuleRA30_104Channel.CALEnum.Minus)
+                                            // Leaving on Record exits only this retry loop; the outer
+                                            // loops carry on to the next channel and skip it the same
+                                            // way.
+                                            if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                break;
+                                            // The M04 parameter list is comma separated and
+                                            // positional: slot and channel are 1-based, and only the
+                                            // field for the changed column is filled, so the device
+                                            // leaves the other fields as they are.
+                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",,," + ((int)value) + ",,,,,"));
+                                            // The pause after every send, successful or busy, spaces
+                                            // commands out; this column uses 100 ms, while the later
+                                            // columns use 200 ms.
+                                            await Task.Delay(100);
+                                        }
+                                        while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
+                                        break;
+
+                                    case ColIndex.BV:
+                                        do
+                                        {
+                                            if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                break;
+                                            // BV takes the last of the ten positional fields.
+                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",,,,,,,," + ((int)value)));
+                                            await Task.Delay(100);
+                                        }
+                                        while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
+                                        break;
+
+                                    case ColIndex.InputRange:
+                                        do
+                                        {
+                                            if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                break;
+                                            // Input range is sent as the enum's integer value, the
+                                            // same value for both BV choices; only the displayed
+                                            // strain text differs.
+                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",," + ((int)value) + ",,,,,,"));
+                                            await Task.Delay(200);
+                                        }
+                                        while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
+                                        break;
+
+                                    case ColIndex.CAL:
+                                        do
+                                        {
+                                            if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                break;
+                                            // The displayed CAL sign is the one after wave inversion,
+                                            // so it is flipped back before sending. With WaveInversion
+                                            // set, Plus is sent as Minus and Minus as Plus, and OFF is
+                                            // sent unchanged.
+                                            ModuleRA30_104Channel.CALEnum calEnum = (ModuleRA30_104Channel.CALEnum)value;
+
+                                            if (Slots[slotNo].Module.Channels[chNo].WaveInversion == true)
                                             {
-                                                calEnum = ModuleRA30_104Channel.CALEnum.Plus;
+                                                if (calEnum == ModuleRA30_104Channel.CALEnum.Minus)
+                                                {
+                                                    calEnum = ModuleRA30_104Channel.CALEnum.Plus;
+                                                }
+                                                else if (calEnum == ModuleRA30_104Channel.CALEnum.Plus)
+                                                {
+                                                    calEnum = ModuleRA30_104Channel.CALEnum.Minus;
+                                                }
                                             }
-                                            else if (calEnum == ModuleRA30_104Channel.CALEnum.Plus)
+
+                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",,,,," + ((int)calEnum) + ",,,"));
+                                            await Task.Delay(200);
+                                        }
+                                        while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
+                                        break;
+
+                                    case ColIndex.CALValue:
+                                        do
+                                        {
+                                            if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                break;
+                                            // The entered value is in converted units; dividing by the
+                                            // channel's gain turns it back into the device's base
+                                            // value. The arithmetic runs in decimal, so the gain must
+                                            // not be zero, and a value beyond decimal's range, or NaN,
+                                            // makes the cast throw. Example: 1000 with a gain of 4
+                                            // gives 250.
+                                            double calValueValue = Convert.ToDouble(((decimal)((double)value) / (decimal)Slots[slotNo].Module.Channels[chNo].ConversionSetting.GetGain()));
+
+                                            // Truncation drops the fraction toward zero, so 250.9 is
+                                            // sent as 250 and -250.9 as -250.
+                                            calValueValue = Math.Truncate(calValueValue);
+
+                                            // The value is clamped to the base limits rather than
+                                            // rejected, so an out-of-range entry is sent as the
+                                            // nearest limit.
+                                            if (calValueValue > ModuleRA30_104Channel.BaseCalValueUpperLimit)
                                             {
-                                                calEnum = ModuleRA30_104Channel.CALEnum.Minus;
+                                                calValueValue = ModuleRA30_104Channel.BaseCalValueUpperLimit;
                                             }
+                                            else if (ModuleRA30_104Channel.BaseCalValueLowerLimit > calValueValue)
+                                            {
+                                                calValueValue = ModuleRA30_104Channel.BaseCalValueLowerLimit;
+                                            }
+
+                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",,,,,," + calValueValue.ToString() + ",,"));
+                                            await Task.Delay(200);
                                         }
+                                        while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
+                                        break;
 
-                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",,,,," + ((int)calEnum) + ",,,"));
-                                        await Task.Delay(200);
-                                    }
-                                    while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
-                                    break;
-
-                                case ColIndex.CALValue:
-                                    do
-                                    {
-                                        if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
-                                            break;
-                                        // The entered value is in converted units; dividing by the
-                                        // channel's gain turns it back into the device's base
-                                        // value. The arithmetic runs in decimal, so the gain must
-                                        // not be zero, and a value beyond decimal's range, or NaN,
-                                        // makes the cast throw. Example: 1000 with a gain of 4
-                                        // gives 250.
-                                        double calValueValue = Convert.ToDouble(((decimal)((double)value) / (decimal)Slots[slotNo].Module.Channels[chNo].ConversionSetting.GetGain()));
-
-                                        // Truncation drops the fraction toward zero, so 250.9 is
-                                        // sent as 250 and -250.9 as -250.
-                                        calValueValue = Math.Truncate(calValueValue);
-
-                                        // The value is clamped to the base limits rather than
-                                        // rejected, so an out-of-range entry is sent as the
-                                        // nearest limit.
-                                        if (calValueValue > ModuleRA30_104Channel.BaseCalValueUpperLimit)
+                                    case ColIndex.RFine:
+                                        do
                                         {
-                                            calValueValue = ModuleRA30_104Channel.BaseCalValueUpperLimit;
+                                            if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                break;
+                                            // Same conversion as the CAL value, with the sign also
+                                            // flipped when the channel is wave-inverted, because the
+                                            // screen shows the inverted sign. Example: 24.74 with gain
+                                            // 2 and inversion gives -12.37.
+                                            double rfineValue = Convert.ToDouble((decimal)((double)value) / (decimal)Slots[slotNo].Module.Channels[chNo].ConversionSetting.GetGain()) * (Slots[slotNo].Module.Channels[chNo].WaveInversion ? -1 : 1);
+
+                                            // Keeps one decimal place by truncating toward zero: 12.37
+                                            // becomes 12.3, and -12.37 becomes -12.3.
+                                            rfineValue = Math.Truncate(rfineValue * 10) / 10;
+
+                                            // Clamped to the base fine-balance limits after rounding,
+                                            // so the value sent is always within them.
+                                            if (rfineValue > ModuleRA30_104Channel.BaseRFineUpperLimit)
+                                            {
+                                                rfineValue = ModuleRA30_104Channel.BaseRFineUpperLimit;
+                                            }
+                                            else if (rfineValue < ModuleRA30_104Channel.BaseRFineLowerLimit)
+                                            {
+                                                rfineValue = ModuleRA30_104Channel.BaseRFineLowerLimit;
+                                            }
+
+                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",,,,,,," + rfineValue.ToString(System.Globalization.CultureInfo.InvariantCulture) + ","));
+                                            await Task.Delay(200);
                                         }
-                                        else if (ModuleRA30_104Channel.BaseCalValueLowerLimit > calValueValue)
+                                        while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
+                                        break;
+
+                                    case ColIndex.LowpassFilter:
+                                        do
                                         {
-                                            calValueValue = ModuleRA30_104Channel.BaseCalValueLowerLimit;
+                                            if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                break;
+                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",,,," + ((int)value) + ",,,,"));
+                                            await Task.Delay(200);
                                         }
-
-                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",,,,,," + calValueValue.ToString() + ",,"));
-                                        await Task.Delay(200);
-                                    }
-                                    while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
-                                    break;
-
-                                case ColIndex.RFine:
-                                    do
-                                    {
-                                        if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
-                                            break;
-                                        // Same conversion as the CAL value, with the sign also
-                                        // flipped when the channel is wave-inverted, because the
-                                        // screen shows the inverted sign. Example: 24.74 with gain
-                                        // 2 and inversion gives -12.37.
-                                        double rfineValue = Convert.ToDouble((decimal)((double)value) / (decimal)Slots[slotNo].Module.Channels[chNo].ConversionSetting.GetGain()) * (Slots[slotNo].Module.Channels[chNo].WaveInversion ? -1 : 1);
-
-                                        // Keeps one decimal place by truncating toward zero: 12.37
-                                        // becomes 12.3, and -12.37 becomes -12.3.
-                                        rfineValue = Math.Truncate(rfineValue * 10) / 10;
-
-                                        // Clamped to the base fine-balance limits after rounding,
-                                        // so the value sent is always within them.
-                                        if (rfineValue > ModuleRA30_104Channel.BaseRFineUpperLimit)
-                                        {
-                                            rfineValue = ModuleRA30_104Channel.BaseRFineUpperLimit;
-                                        }
-                                        else if (rfineValue < ModuleRA30_104Channel.BaseRFineLowerLimit)
-                                        {
-                                            rfineValue = ModuleRA30_104Channel.BaseRFineLowerLimit;
-                                        }
-
-                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",,,,,,," + rfineValue.ToString(System.Globalization.CultureInfo.InvariantCulture) + ","));
-                                        await Task.Delay(200);
-                                    }
-                                    while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
-                                    break;
-
-                                case ColIndex.LowpassFilter:
-                                    do
-                                    {
-                                        if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
-                                            break;
-                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M04, ((slotNo + 1) + "," + (chNo + 1) + ",,,," + ((int)value) + ",,,,"));
-                                        await Task.Delay(200);
-                                    }
-                                    while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
-                                    break;
+                                        while (cmdResult != null && cmdResult.Ret == ComRACentral.CmdResult.Result.NAK && cmdResult.CmdCode == ComRACentral.CommandCode.BSY);
+                                        break;
+                                }
                             }
                         }
                     }
                 }
+
             }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                // The dialog is closed and the flag released when the loops finish. An exception ends
+                // the batch; the dialog is still closed and the closing write is still made.
+                message?.CloseDialog();
 
-            // The dialog is closed and the flag released only when the loops finish; an exception
-            // thrown inside them leaves both as they are.
-            message.CloseDialog();
-
-            ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 0));
+                ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 0));
+            }
         }
 
         #endregion
