@@ -608,72 +608,56 @@ namespace Omniace.ViewModels
         private async void BatchChange(ColIndex target, object value)
         {
             // While the batch runs, recording is marked prohibited for the Setting target, and the
-            // flag is cleared again at the end. An exception between the two writes would leave
-            // the flag set and the dialog open.
+            // flag is cleared again at the end. An exception ends the batch; the dialog is still
+            // closed and the closing write is still made.
             ViewModel.MainControl.ComRACentral.WriteUIFParameter(
                 GBMStructure.GBMUIFParameter.RecordProhibitedActive,
                 ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(
                     RecordProhibitedActiveTarget.Setting, 1));
 
-            var msgDlg = new UctlMessageDialogBox();
-            msgDlg.Initialize(ViewModel);
-            msgDlg.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"),
-                                    ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"),
-                                    false,
-                                    UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
-
-            // The batch covers every slot of type 5, not only the slot this list shows, and within
-            // them only channels whose IsBatchChange is true.
-            for (var i = 0; i < SlotNum; i++)
+            UctlMessageDialogBox msgDlg = null;
+            try
             {
-                //リスト表示切り替えの用にtype取得
-                var slotType = Slots[i].Module.Type;
-                if (slotType == 5)
+                msgDlg = new UctlMessageDialogBox();
+                msgDlg.Initialize(ViewModel);
+                msgDlg.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"),
+                                        ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"),
+                                        false,
+                                        UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
+
+                // The batch covers every slot of type 5, not only the slot this list shows, and within
+                // them only channels whose IsBatchChange is true.
+                for (var i = 0; i < SlotNum; i++)
                 {
-                    for (var j = 0; j < Slots[i].Module.Channels.Length; j++)
+                    //リスト表示切り替えの用にtype取得
+                    var slotType = Slots[i].Module.Type;
+                    if (slotType == 5)
                     {
-                        var ch = Slots[i].Module.Channels[j];
-                        //一括選択されているチャンネルのみ処理
-                        if (ch.IsBatchChange == true)
+                        for (var j = 0; j < Slots[i].Module.Channels.Length; j++)
                         {
-                            // cmdResult is reset for each channel so that one channel's reply is
-                            // never checked for the next.
-                            ComRACentral.CmdResult cmdResult = null;
-                            switch (target)
+                            var ch = Slots[i].Module.Channels[j];
+                            //一括選択されているチャンネルのみ処理
+                            if (ch.IsBatchChange == true)
                             {
-                                case ColIndex.InputMode:
-                                    //一括入力
-                                    //記録モード以外の時、ビジーの間は再送する
-                                    while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                    {
-                                        // Retry loop: the command is re-sent only while the reply
-                                        // is a NAK whose code is BSY; a null reply, any ACK, or
-                                        // any other NAK ends the loop after one send. The loop is
-                                        // skipped entirely in Record state, and it also stops if
-                                        // the state becomes Record between attempts.
-                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05, (i + 1) + "," + ch.ChNoForView + ",," + ((int)value) + ",,,,,,");
-                                        // The 200 ms wait runs after every send, including the
-                                        // last one, so each selected channel adds at least 200 ms
-                                        // to the batch.
-                                        await Task.Delay(200);
-                                        if (cmdResult == null || cmdResult.Ret != ComRACentral.CmdResult.Result.NAK ||
-                                            cmdResult.CmdCode != ComRACentral.CommandCode.BSY)
-                                        {
-                                            break;
-                                        }
-                                    }
-                                    break;
-                                case ColIndex.VolteMode:
-                                    if (((ModuleRA30_105Channel)ch).InputMode == InputModeEnum.Voltage)
-                                    {
-                                        //電圧入力モード
+                                // cmdResult is reset for each channel so that one channel's reply is
+                                // never checked for the next.
+                                ComRACentral.CmdResult cmdResult = null;
+                                switch (target)
+                                {
+                                    case ColIndex.InputMode:
+                                        //一括入力
                                         //記録モード以外の時、ビジーの間は再送する
                                         while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                         {
-                                            // The voltage range is sent only for channels
-                                            // currently in Voltage input mode; selected channels
-                                            // in Contact mode are skipped silently.
-                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05, (i + 1) + "," + ch.ChNoForView + ",,," + ((int)value) + ",,,,,");
+                                            // Retry loop: the command is re-sent only while the reply
+                                            // is a NAK whose code is BSY; a null reply, any ACK, or
+                                            // any other NAK ends the loop after one send. The loop is
+                                            // skipped entirely in Record state, and it also stops if
+                                            // the state becomes Record between attempts.
+                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05, (i + 1) + "," + ch.ChNoForView + ",," + ((int)value) + ",,,,,,");
+                                            // The 200 ms wait runs after every send, including the
+                                            // last one, so each selected channel adds at least 200 ms
+                                            // to the batch.
                                             await Task.Delay(200);
                                             if (cmdResult == null || cmdResult.Ret != ComRACentral.CmdResult.Result.NAK ||
                                                 cmdResult.CmdCode != ComRACentral.CommandCode.BSY)
@@ -681,51 +665,77 @@ namespace Omniace.ViewModels
                                                 break;
                                             }
                                         }
-                                    }
-                                    break;
-                                case ColIndex.ContactMode:
-                                    // The contact threshold is sent only for channels in Contact
-                                    // input mode; voltage-mode channels are skipped.
-                                    if (((ModuleRA30_105Channel)ch).InputMode == InputModeEnum.Contact)
-                                    {
-                                        //接点入力モード
-                                        //記録モード以外の時、ビジーの間は再送する
-                                        while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                        break;
+                                    case ColIndex.VolteMode:
+                                        if (((ModuleRA30_105Channel)ch).InputMode == InputModeEnum.Voltage)
                                         {
-                                            // The M05 parameter position selects which setting
-                                            // changes: input mode is the 4th field, voltage range
-                                            // the 5th, contact threshold the 6th. The first field
-                                            // is the 1-based slot number and the second is the
-                                            // channel number as displayed, e.g. slot index 2,
-                                            // channel "3", value 1 gives "3,3,,,,1".
-                                            cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05, (i + 1) + "," + ch.ChNoForView + ",,,," + ((int)value));
-                                            await Task.Delay(200);
-                                            if (cmdResult == null || cmdResult.Ret != ComRACentral.CmdResult.Result.NAK ||
-                                                cmdResult.CmdCode != ComRACentral.CommandCode.BSY)
+                                            //電圧入力モード
+                                            //記録モード以外の時、ビジーの間は再送する
+                                            while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                             {
-                                                break;
+                                                // The voltage range is sent only for channels
+                                                // currently in Voltage input mode; selected channels
+                                                // in Contact mode are skipped silently.
+                                                cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05, (i + 1) + "," + ch.ChNoForView + ",,," + ((int)value) + ",,,,,");
+                                                await Task.Delay(200);
+                                                if (cmdResult == null || cmdResult.Ret != ComRACentral.CmdResult.Result.NAK ||
+                                                    cmdResult.CmdCode != ComRACentral.CommandCode.BSY)
+                                                {
+                                                    break;
+                                                }
                                             }
                                         }
-                                    }
-                                    break;
-                                case ColIndex.SettingUnit:
-                                    ((ModuleRA30_105Channel)ch).SettingUnit = (SettingUnitEnum)value;
-                                    break;
-                                case ColIndex.DispAmp:
-                                    ((ModuleRA30_105Channel)ch).DispAmp = (double)value;
-                                    break;
+                                        break;
+                                    case ColIndex.ContactMode:
+                                        // The contact threshold is sent only for channels in Contact
+                                        // input mode; voltage-mode channels are skipped.
+                                        if (((ModuleRA30_105Channel)ch).InputMode == InputModeEnum.Contact)
+                                        {
+                                            //接点入力モード
+                                            //記録モード以外の時、ビジーの間は再送する
+                                            while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                            {
+                                                // The M05 parameter position selects which setting
+                                                // changes: input mode is the 4th field, voltage range
+                                                // the 5th, contact threshold the 6th. The first field
+                                                // is the 1-based slot number and the second is the
+                                                // channel number as displayed, e.g. slot index 2,
+                                                // channel "3", value 1 gives "3,3,,,,1".
+                                                cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M05, (i + 1) + "," + ch.ChNoForView + ",,,," + ((int)value));
+                                                await Task.Delay(200);
+                                                if (cmdResult == null || cmdResult.Ret != ComRACentral.CmdResult.Result.NAK ||
+                                                    cmdResult.CmdCode != ComRACentral.CommandCode.BSY)
+                                                {
+                                                    break;
+                                                }
+                                            }
+                                        }
+                                        break;
+                                    case ColIndex.SettingUnit:
+                                        ((ModuleRA30_105Channel)ch).SettingUnit = (SettingUnitEnum)value;
+                                        break;
+                                    case ColIndex.DispAmp:
+                                        ((ModuleRA30_105Channel)ch).DispAmp = (double)value;
+                                        break;
+                                }
                             }
                         }
                     }
                 }
+
             }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                msgDlg?.CloseDialog();
 
-            msgDlg.CloseDialog();
-
-            ViewModel.MainControl.ComRACentral.WriteUIFParameter(
-            GBMStructure.GBMUIFParameter.RecordProhibitedActive,
-            ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(
-                RecordProhibitedActiveTarget.Setting, 0));
+                ViewModel.MainControl.ComRACentral.WriteUIFParameter(
+                GBMStructure.GBMUIFParameter.RecordProhibitedActive,
+                ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(
+                    RecordProhibitedActiveTarget.Setting, 0));
+            }
         }
     }
 
