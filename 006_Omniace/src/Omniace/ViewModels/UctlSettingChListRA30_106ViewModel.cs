@@ -1267,261 +1267,271 @@ namespace Omniace.ViewModels
             // ユーザ操作記録が不許可になるようPCから送信する（24h）
             ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.Setting, 1));
 
-            // メッセージダイアログをオープン
-            var dialog = new UctlMessageDialogBox();
-            // The progress dialog is opened without a close button, so CloseDialog after the loop
-            // is the only way it goes away.
-            dialog.Initialize(this.ViewModel);
-            string title = ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"); // チャネル一覧
-            string message = ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"); // 一括処理中
-            dialog.OpenDialog(title, message, false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
-
-
-            // The slot and channel are sent 1-based, so slot index 1 with channel index 2 is
-            // addressed as "2,3".
-            for (int i = 0; i < Constant.SlotNum; i++)
+            UctlMessageDialogBox dialog = null;
+            try
             {
-                // モジュール確認
-                if (Slots[i].Module.Type == (int)Constant.ModuleType.RA30_106)
+                // メッセージダイアログをオープン
+                dialog = new UctlMessageDialogBox();
+                // The progress dialog is opened without a close button, so CloseDialog after the loop
+                // is the only way it goes away.
+                dialog.Initialize(this.ViewModel);
+                string title = ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"); // チャネル一覧
+                string message = ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"); // 一括処理中
+                dialog.OpenDialog(title, message, false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
+
+
+                // The slot and channel are sent 1-based, so slot index 1 with channel index 2 is
+                // addressed as "2,3".
+                for (int i = 0; i < Constant.SlotNum; i++)
                 {
-                    // チャネル設定確認
-                    for (int j = 0; j < Slots[i].Module.Channels.Length; j++)
+                    // モジュール確認
+                    if (Slots[i].Module.Type == (int)Constant.ModuleType.RA30_106)
                     {
-                        // チャネル
-                        Channel channel = Slots[i].Module.Channels[j];
-
-                        // 一括処理中
-                        if (channel.IsBatchChange)
+                        // チャネル設定確認
+                        for (int j = 0; j < Slots[i].Module.Channels.Length; j++)
                         {
-                            // Each case below sends one M06 line of 11
-                            // comma-separated fields: slot, channel, an empty field, then the
-                            // setting in its own position, with all other fields empty. For
-                            // example, slot 2, channel 3, MesRate 1 gives "2,3,,1,,,,,,,".
-                            bool retry;
+                            // チャネル
+                            Channel channel = Slots[i].Module.Channels[j];
 
-                            // RA30-106
-                            switch (target)
+                            // 一括処理中
+                            if (channel.IsBatchChange)
                             {
-                                // TCRTD is field 5, after three commas following the channel. It
-                                // is sent whatever the channel's current sensor kind is.
-                                case ColIndex.TCRTD:
-                                    {
-                                        // The loop resends only while the reply is NAK with code
-                                        // BSY, waiting 200 ms after each try, and it has no retry
-                                        // limit. A null reply or any other reply ends it. In
-                                        // Record state nothing is sent and retry stays false.
-                                        do
+                                // Each case below sends one M06 line of 11
+                                // comma-separated fields: slot, channel, an empty field, then the
+                                // setting in its own position, with all other fields empty. For
+                                // example, slot 2, channel 3, MesRate 1 gives "2,3,,1,,,,,,,".
+                                bool retry;
+
+                                // RA30-106
+                                switch (target)
+                                {
+                                    // TCRTD is field 5, after three commas following the channel. It
+                                    // is sent whatever the channel's current sensor kind is.
+                                    case ColIndex.TCRTD:
                                         {
-                                            retry = false;
-                                            // モニタ中でないこと
-                                            if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                            // The loop resends only while the reply is NAK with code
+                                            // BSY, waiting 200 ms after each try, and it has no retry
+                                            // limit. A null reply or any other reply ends it. In
+                                            // Record state nothing is sent and retry stays false.
+                                            do
                                             {
-                                                // 送信
-                                                CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,," + (int)value + ",,,,,,");
+                                                retry = false;
+                                                // モニタ中でないこと
+                                                if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                {
+                                                    // 送信
+                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,," + (int)value + ",,,,,,");
 
-                                                // 200ms まち
-                                                await Task.Delay(200);
+                                                    // 200ms まち
+                                                    await Task.Delay(200);
 
-                                                // ビジーの場合は再送する
-                                                retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
+                                                    // ビジーの場合は再送する
+                                                    retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
+                                                }
+                                            } while (retry);
+                                        }
+                                        break;
+
+                                    // TCSensorType is field 7. It is sent only to channels whose
+                                    // stored kind is TC, so RTD channels in the batch are skipped
+                                    // silently.
+                                    case ColIndex.TCSensorType:
+                                        {
+                                            // TCの場合のみ
+                                            if (((ModuleRA30_106Channel)channel).TCRTD == ModuleRA30_106Channel.TCRTDEnum.TC)
+                                            {
+                                                do
+                                                {
+                                                    retry = false;
+                                                    // モニタ中でないこと
+                                                    if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                    {
+                                                        // 送信
+                                                        CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,," + (int)value + ",,,,");
+
+                                                        // 200ms まち
+                                                        await Task.Delay(200);
+
+                                                        // ビジーの場合は再送する
+                                                        retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
+                                                    }
+                                                } while (retry);
                                             }
-                                        } while (retry);
-                                    }
-                                    break;
+                                        }
+                                        break;
 
-                                // TCSensorType is field 7. It is sent only to channels whose
-                                // stored kind is TC, so RTD channels in the batch are skipped
-                                // silently.
-                                case ColIndex.TCSensorType:
-                                    {
+                                    // TCRange is field 6. Like the other TC-only settings, it is
+                                    // skipped for RTD channels.
+                                    case ColIndex.TCRange:
                                         // TCの場合のみ
-                                        if (((ModuleRA30_106Channel)channel).TCRTD == ModuleRA30_106Channel.TCRTDEnum.TC)
                                         {
-                                            do
+                                            if (((ModuleRA30_106Channel)channel).TCRTD == ModuleRA30_106Channel.TCRTDEnum.TC)
                                             {
-                                                retry = false;
-                                                // モニタ中でないこと
-                                                if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                do
                                                 {
-                                                    // 送信
-                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,," + (int)value + ",,,,");
+                                                    retry = false;
+                                                    // モニタ中でないこと
+                                                    if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                    {
+                                                        // 送信
+                                                        CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,," + (int)value + ",,,,,");
 
-                                                    // 200ms まち
-                                                    await Task.Delay(200);
+                                                        // 200ms まち
+                                                        await Task.Delay(200);
 
-                                                    // ビジーの場合は再送する
-                                                    retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
-                                                }
-                                            } while (retry);
-                                        }
-                                    }
-                                    break;
-
-                                // TCRange is field 6. Like the other TC-only settings, it is
-                                // skipped for RTD channels.
-                                case ColIndex.TCRange:
-                                    // TCの場合のみ
-                                    {
-                                        if (((ModuleRA30_106Channel)channel).TCRTD == ModuleRA30_106Channel.TCRTDEnum.TC)
-                                        {
-                                            do
-                                            {
-                                                retry = false;
-                                                // モニタ中でないこと
-                                                if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                                {
-                                                    // 送信
-                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,," + (int)value + ",,,,,");
-
-                                                    // 200ms まち
-                                                    await Task.Delay(200);
-
-                                                    // ビジーの場合は再送する
-                                                    retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
-                                                }
-                                            } while (retry);
-                                        }
-                                    }
-                                    break;
-
-                                // TCReferenceType is field 8 and is sent to TC channels only.
-                                case ColIndex.TCReferenceType:
-                                    {
-                                        // TCの場合のみ
-                                        if (((ModuleRA30_106Channel)channel).TCRTD == ModuleRA30_106Channel.TCRTDEnum.TC)
-                                        {
-                                            do
-                                            {
-                                                retry = false;
-                                                // モニタ中でないこと
-                                                if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                                {
-                                                    // 送信
-                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,,," + (int)value + ",,,");
-
-                                                    // 200ms まち
-                                                    await Task.Delay(200);
-
-                                                    // ビジーの場合は再送する
-                                                    retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
-                                                }
-                                            } while (retry);
-                                        }
-                                    }
-                                    break;
-
-                                // TCDisconDict is field 9 and is sent to TC channels only.
-                                case ColIndex.TCDisconDict:
-                                    {
-                                        // TCの場合のみ
-                                        if (((ModuleRA30_106Channel)channel).TCRTD == ModuleRA30_106Channel.TCRTDEnum.TC)
-                                        {
-                                            do
-                                            {
-                                                retry = false;
-                                                // モニタ中でないこと
-                                                if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                                {
-                                                    // 送信
-                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,,,," + (int)value + ",,");
-
-                                                    // 200ms まち
-                                                    await Task.Delay(200);
-
-                                                    // ビジーの場合は再送する
-                                                    retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
-                                                }
-                                            } while (retry);
-                                        }
-                                    }
-                                    break;
-
-                                // RTDSensorType is field 11, the last one, so no comma follows the
-                                // value. It is sent to RTD channels only.
-                                case ColIndex.RTDSensorType:
-                                    {
-                                        // RTDの場合のみ
-                                        if (((ModuleRA30_106Channel)channel).TCRTD == ModuleRA30_106Channel.TCRTDEnum.RTD)
-                                        {
-                                            do
-                                            {
-                                                retry = false;
-                                                // モニタ中でないこと
-                                                if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                                {
-                                                    // 送信
-                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,,,,,," + (int)value);
-
-                                                    // 200ms まち
-                                                    await Task.Delay(200);
-
-                                                    // ビジーの場合は再送する
-                                                    retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
-                                                }
-                                            } while (retry);
-                                        }
-                                    }
-                                    break;
-
-                                // RTDRange is field 10 and is followed by one empty field. It is
-                                // sent to RTD channels only.
-                                case ColIndex.RTDRange:
-                                    {
-                                        // RTDの場合のみ
-                                        if (((ModuleRA30_106Channel)channel).TCRTD == ModuleRA30_106Channel.TCRTDEnum.RTD)
-                                        {
-                                            do
-                                            {
-                                                retry = false;
-                                                // モニタ中でないこと
-                                                if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                                {
-                                                    // 送信
-                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,,,,,"+  (int)value + ",");
-
-                                                    // 200ms まち
-                                                    await Task.Delay(200);
-
-                                                    // ビジーの場合は再送する
-                                                    retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
-                                                }
-                                            } while (retry);
-                                        }
-                                    }
-                                    break;
-                                // MesRate is field 4, right after the single empty field. It is
-                                // sent for both TC and RTD channels.
-                                case ColIndex.MesRate:
-                                    {
-                                        do
-                                        {
-                                            retry = false;
-                                            // モニタ中でないこと
-                                            if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                            {
-                                                // 送信
-                                                CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",," + (int)value + ",,,,,,,");
-
-                                                // 200ms まち
-                                                await Task.Delay(200);
-
-                                                // ビジーの場合は再送する
-                                                retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
+                                                        // ビジーの場合は再送する
+                                                        retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
+                                                    }
+                                                } while (retry);
                                             }
-                                        } while (retry);
-                                    }
-                                    break;
+                                        }
+                                        break;
+
+                                    // TCReferenceType is field 8 and is sent to TC channels only.
+                                    case ColIndex.TCReferenceType:
+                                        {
+                                            // TCの場合のみ
+                                            if (((ModuleRA30_106Channel)channel).TCRTD == ModuleRA30_106Channel.TCRTDEnum.TC)
+                                            {
+                                                do
+                                                {
+                                                    retry = false;
+                                                    // モニタ中でないこと
+                                                    if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                    {
+                                                        // 送信
+                                                        CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,,," + (int)value + ",,,");
+
+                                                        // 200ms まち
+                                                        await Task.Delay(200);
+
+                                                        // ビジーの場合は再送する
+                                                        retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
+                                                    }
+                                                } while (retry);
+                                            }
+                                        }
+                                        break;
+
+                                    // TCDisconDict is field 9 and is sent to TC channels only.
+                                    case ColIndex.TCDisconDict:
+                                        {
+                                            // TCの場合のみ
+                                            if (((ModuleRA30_106Channel)channel).TCRTD == ModuleRA30_106Channel.TCRTDEnum.TC)
+                                            {
+                                                do
+                                                {
+                                                    retry = false;
+                                                    // モニタ中でないこと
+                                                    if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                    {
+                                                        // 送信
+                                                        CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,,,," + (int)value + ",,");
+
+                                                        // 200ms まち
+                                                        await Task.Delay(200);
+
+                                                        // ビジーの場合は再送する
+                                                        retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
+                                                    }
+                                                } while (retry);
+                                            }
+                                        }
+                                        break;
+
+                                    // RTDSensorType is field 11, the last one, so no comma follows the
+                                    // value. It is sent to RTD channels only.
+                                    case ColIndex.RTDSensorType:
+                                        {
+                                            // RTDの場合のみ
+                                            if (((ModuleRA30_106Channel)channel).TCRTD == ModuleRA30_106Channel.TCRTDEnum.RTD)
+                                            {
+                                                do
+                                                {
+                                                    retry = false;
+                                                    // モニタ中でないこと
+                                                    if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                    {
+                                                        // 送信
+                                                        CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,,,,,," + (int)value);
+
+                                                        // 200ms まち
+                                                        await Task.Delay(200);
+
+                                                        // ビジーの場合は再送する
+                                                        retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
+                                                    }
+                                                } while (retry);
+                                            }
+                                        }
+                                        break;
+
+                                    // RTDRange is field 10 and is followed by one empty field. It is
+                                    // sent to RTD channels only.
+                                    case ColIndex.RTDRange:
+                                        {
+                                            // RTDの場合のみ
+                                            if (((ModuleRA30_106Channel)channel).TCRTD == ModuleRA30_106Channel.TCRTDEnum.RTD)
+                                            {
+                                                do
+                                                {
+                                                    retry = false;
+                                                    // モニタ中でないこと
+                                                    if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                    {
+                                                        // 送信
+                                                        CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",,,,,,,,"+  (int)value + ",");
+
+                                                        // 200ms まち
+                                                        await Task.Delay(200);
+
+                                                        // ビジーの場合は再送する
+                                                        retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
+                                                    }
+                                                } while (retry);
+                                            }
+                                        }
+                                        break;
+                                    // MesRate is field 4, right after the single empty field. It is
+                                    // sent for both TC and RTD channels.
+                                    case ColIndex.MesRate:
+                                        {
+                                            do
+                                            {
+                                                retry = false;
+                                                // モニタ中でないこと
+                                                if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                                {
+                                                    // 送信
+                                                    CmdResult result = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M06, (i + 1) + "," + (j + 1) + ",," + (int)value + ",,,,,,,");
+
+                                                    // 200ms まち
+                                                    await Task.Delay(200);
+
+                                                    // ビジーの場合は再送する
+                                                    retry = result?.Ret == CmdResult.Result.NAK && result?.CmdCode == CommandCode.BSY;
+                                                }
+                                            } while (retry);
+                                        }
+                                        break;
+                                }
                             }
                         }
                     }
                 }
+
             }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                // メッセージダイアログをクローズ
+                dialog?.CloseDialog();
 
-            // メッセージダイアログをクローズ
-            dialog.CloseDialog();
-
-            // ユーザ操作記録が不許可になるようPCから送信する（解除）
-            ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.Setting, 0));
+                // ユーザ操作記録が不許可になるようPCから送信する（解除）
+                ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.Setting, 0));
+            }
         }
     }
 
