@@ -466,105 +466,115 @@ namespace Omniace.ViewModels
             // Raises the record-prohibited flag for the Setting target before the first command;
             // it is lowered again only after the loop has finished and the dialog is closed.
             ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 1));
-            // 一括のメッセージボックス表示
-#pragma warning disable CS0618 // 型またはメンバーが旧型です
-            var busy = new UctlMessageDialogBox();
-#pragma warning restore CS0618 // 型またはメンバーが旧型です
-            busy.Initialize(ViewModel);
-            busy.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
-
-            for (int s = 0; s < Constant.SlotNum; s++)
+            UctlMessageDialogBox busy = null;
+            try
             {
-                if (Slots[s].Module.Type == (int)Constant.ModuleType.None) { continue; }
+                // 一括のメッセージボックス表示
+#pragma warning disable CS0618 // 型またはメンバーが旧型です
+                busy = new UctlMessageDialogBox();
+#pragma warning restore CS0618 // 型またはメンバーが旧型です
+                busy.Initialize(ViewModel);
+                busy.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
 
-                // 全chに対して設定
-                for (int c = 0; c < Slots[s].Module.Channels.Length; c++)
+                for (int s = 0; s < Constant.SlotNum; s++)
                 {
-                    var ch = Slots[s].Module.Channels[c];
-                    if (ch.Type != (int)Constant.ModuleType.RA30_107) { continue; }
-                    if (!ch.IsBatchChange) { continue; }
+                    if (Slots[s].Module.Type == (int)Constant.ModuleType.None) { continue; }
 
-                    switch (target)
+                    // 全chに対して設定
+                    for (int c = 0; c < Slots[s].Module.Channels.Length; c++)
                     {
-                        case ColIndex.Input:
-                            // A send repeats only while the reply is a NAK carrying the busy code;
-                            // any other reply, or no reply, moves on to the next channel. There is
-                            // no retry limit, so a device that stays busy holds the loop until the
-                            // display state turns to Record, which also skips every remaining
-                            // channel.
-                            while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                            {
-                                // The command has seven comma-separated fields: slot, channel,
-                                // then five setting fields of which only the target's is filled.
-                                // Input goes in the fifth, e.g. slot index 2, channel index 0,
-                                // value 1 gives "3,1,,,1,,".
-                                var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M07, (s + 1).ToString() + "," + (c + 1).ToString()
-                                + ",,,"
-                                + ((int)value).ToString() + ",,"
-                                );
-                                // The pause follows every send, including the last, so it sets the
-                                // pace of the batch: 100 ms per attempt here and for InputMode,
-                                // 200 ms for range and filter; ten checked channels changing range
-                                // take at least 2 s.
-                                await System.Threading.Tasks.Task.Delay(100);
+                        var ch = Slots[s].Module.Channels[c];
+                        if (ch.Type != (int)Constant.ModuleType.RA30_107) { continue; }
+                        if (!ch.IsBatchChange) { continue; }
 
-                                // 再送処理
-                                if (ret == null || ret.Ret != Models.ComRACentral.CmdResult.Result.NAK || ret.CmdCode != ComRACentral.CommandCode.BSY) { break; }
-                            }
-                            break;
-                        case ColIndex.InputMode:
-                            while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                            {
-                                int inputRangeCmdIndex = ((ModuleRA30_107Channel)ch).GetInputRangeCmdIndex( (ModuleRA30_107Channel.InputModeEnum)value);
-                                // InputMode fills two fields: the range command index for the new
-                                // mode in the fourth and the mode in the seventh, e.g. slot index
-                                // 0, channel index 1, range index 3, mode 1 gives "1,2,,3,,,1".
-                                var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M07, (s + 1).ToString() + "," + (c + 1).ToString()
-                                + ",," + inputRangeCmdIndex + ",,,"
-                                + ((int)value).ToString()
-                                );
-                                await System.Threading.Tasks.Task.Delay(100);
+                        switch (target)
+                        {
+                            case ColIndex.Input:
+                                // A send repeats only while the reply is a NAK carrying the busy code;
+                                // any other reply, or no reply, moves on to the next channel. There is
+                                // no retry limit, so a device that stays busy holds the loop until the
+                                // display state turns to Record, which also skips every remaining
+                                // channel.
+                                while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                {
+                                    // The command has seven comma-separated fields: slot, channel,
+                                    // then five setting fields of which only the target's is filled.
+                                    // Input goes in the fifth, e.g. slot index 2, channel index 0,
+                                    // value 1 gives "3,1,,,1,,".
+                                    var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M07, (s + 1).ToString() + "," + (c + 1).ToString()
+                                    + ",,,"
+                                    + ((int)value).ToString() + ",,"
+                                    );
+                                    // The pause follows every send, including the last, so it sets the
+                                    // pace of the batch: 100 ms per attempt here and for InputMode,
+                                    // 200 ms for range and filter; ten checked channels changing range
+                                    // take at least 2 s.
+                                    await System.Threading.Tasks.Task.Delay(100);
 
-                                // 再送処理
-                                if (ret == null || ret.Ret != Models.ComRACentral.CmdResult.Result.NAK || ret.CmdCode != ComRACentral.CommandCode.BSY) { break; }
-                            }
-                            break;
-                        case ColIndex.InputRange:
-                            while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                            {
-                                // InputRange goes in the fourth field, e.g. slot index 0, channel
-                                // index 0, value 5 gives "1,1,,5,,,".
-                                var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M07, (s + 1).ToString() + "," + (c + 1).ToString()
-                                + ",,"
-                                + ((int)value).ToString() + ",,,"
-                                );
-                                await System.Threading.Tasks.Task.Delay(200);
+                                    // 再送処理
+                                    if (ret == null || ret.Ret != Models.ComRACentral.CmdResult.Result.NAK || ret.CmdCode != ComRACentral.CommandCode.BSY) { break; }
+                                }
+                                break;
+                            case ColIndex.InputMode:
+                                while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                {
+                                    int inputRangeCmdIndex = ((ModuleRA30_107Channel)ch).GetInputRangeCmdIndex( (ModuleRA30_107Channel.InputModeEnum)value);
+                                    // InputMode fills two fields: the range command index for the new
+                                    // mode in the fourth and the mode in the seventh, e.g. slot index
+                                    // 0, channel index 1, range index 3, mode 1 gives "1,2,,3,,,1".
+                                    var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M07, (s + 1).ToString() + "," + (c + 1).ToString()
+                                    + ",," + inputRangeCmdIndex + ",,,"
+                                    + ((int)value).ToString()
+                                    );
+                                    await System.Threading.Tasks.Task.Delay(100);
 
-                                // 再送処理
-                                if (ret == null || ret.Ret != Models.ComRACentral.CmdResult.Result.NAK || ret.CmdCode != ComRACentral.CommandCode.BSY) { break; }
-                            }
-                            break;
-                        case ColIndex.LowpassFilter:
-                            while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                            {
-                                // LowpassFilter goes in the sixth field, e.g. slot index 0,
-                                // channel index 0, value 2 gives "1,1,,,,2,".
-                                var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M07, (s + 1).ToString() + "," + (c + 1).ToString()
-                                + ",,,,"
-                                + ((int)value).ToString() + ","
-                                );
-                                await System.Threading.Tasks.Task.Delay(200);
+                                    // 再送処理
+                                    if (ret == null || ret.Ret != Models.ComRACentral.CmdResult.Result.NAK || ret.CmdCode != ComRACentral.CommandCode.BSY) { break; }
+                                }
+                                break;
+                            case ColIndex.InputRange:
+                                while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                {
+                                    // InputRange goes in the fourth field, e.g. slot index 0, channel
+                                    // index 0, value 5 gives "1,1,,5,,,".
+                                    var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M07, (s + 1).ToString() + "," + (c + 1).ToString()
+                                    + ",,"
+                                    + ((int)value).ToString() + ",,,"
+                                    );
+                                    await System.Threading.Tasks.Task.Delay(200);
 
-                                // 再送処理
-                                if (ret == null || ret.Ret != Models.ComRACentral.CmdResult.Result.NAK || ret.CmdCode != ComRACentral.CommandCode.BSY) { break; }
-                            }
-                            break;
+                                    // 再送処理
+                                    if (ret == null || ret.Ret != Models.ComRACentral.CmdResult.Result.NAK || ret.CmdCode != ComRACentral.CommandCode.BSY) { break; }
+                                }
+                                break;
+                            case ColIndex.LowpassFilter:
+                                while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
+                                {
+                                    // LowpassFilter goes in the sixth field, e.g. slot index 0,
+                                    // channel index 0, value 2 gives "1,1,,,,2,".
+                                    var ret = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M07, (s + 1).ToString() + "," + (c + 1).ToString()
+                                    + ",,,,"
+                                    + ((int)value).ToString() + ","
+                                    );
+                                    await System.Threading.Tasks.Task.Delay(200);
+
+                                    // 再送処理
+                                    if (ret == null || ret.Ret != Models.ComRACentral.CmdResult.Result.NAK || ret.CmdCode != ComRACentral.CommandCode.BSY) { break; }
+                                }
+                                break;
+                        }
                     }
                 }
             }
-            // 一括用のメッセージボックスを閉じる
-            busy.CloseDialog();
-            ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 0));
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                // 一括用のメッセージボックスを閉じる
+                busy?.CloseDialog();
+                ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 0));
+            }
         }
 
     }
