@@ -364,115 +364,125 @@ namespace Omniace.ViewModels
             //レコード禁止アクティブ -> アクティブ
             ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 1));
 
-            //一括処理中を表示
-            UserControls.UctlMessageDialogBox form = new UserControls.UctlMessageDialogBox();
-            form.Initialize(ViewModel);
-            form.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UserControls.UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
-            for (int s = 0; s < Constant.SlotNum; s++)
+            UserControls.UctlMessageDialogBox form = null;
+            try
             {
-                if (Slots[s].Module.Type != (int)Constant.ModuleType.None)
+                //一括処理中を表示
+                form = new UserControls.UctlMessageDialogBox();
+                form.Initialize(ViewModel);
+                form.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UserControls.UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
+                for (int s = 0; s < Constant.SlotNum; s++)
                 {
-                    for (int c = 0; c < Slots[s].Module.Channels.Length; c++)
+                    if (Slots[s].Module.Type != (int)Constant.ModuleType.None)
                     {
-                        Channel channel = Slots[s].Module.Channels[c];
-                        // Integer division makes No / 2 zero for numbers 0 and 1, so those two
-                        // channels are never batch-changed. The choice and release handlers apply
-                        // the same rule.
-                        if ((channel.Type == (int)Constant.ModuleType.RA30_108) && ((channel.No / 2) != 0))
+                        for (int c = 0; c < Slots[s].Module.Channels.Length; c++)
                         {
-                            //一括変更対象チャンネル
-                            if (channel.IsBatchChange == true)
+                            Channel channel = Slots[s].Module.Channels[c];
+                            // Integer division makes No / 2 zero for numbers 0 and 1, so those two
+                            // channels are never batch-changed. The choice and release handlers apply
+                            // the same rule.
+                            if ((channel.Type == (int)Constant.ModuleType.RA30_108) && ((channel.No / 2) != 0))
                             {
-                                switch (target)
+                                //一括変更対象チャンネル
+                                if (channel.IsBatchChange == true)
                                 {
-                                    //入力
-                                    case ColIndex.Input:
-                                        // Nothing is sent while recording. Marked channels are
-                                        // then skipped without notice, but the dialog still opens
-                                        // and closes.
-                                        if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                        {
-                                            ComRACentral.CmdResult result = null;
-                                            do
+                                    switch (target)
+                                    {
+                                        //入力
+                                        case ColIndex.Input:
+                                            // Nothing is sent while recording. Marked channels are
+                                            // then skipped without notice, but the dialog still opens
+                                            // and closes.
+                                            if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                             {
-                                                // The command has nine comma-separated fields:
-                                                // 1-based slot, 1-based channel, then one setting
-                                                // field. Input goes in field 5, voltage range in 4,
-                                                // low-pass filter in 6, threshold in 7 and
-                                                // hysteresis in 8; empty fields are left blank. For
-                                                // example, slot index 2, channel index 3 and Input 1
-                                                // give "3,4,,,1,,,,".
-                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",,," + ((int)value).ToString() + ",,,,");
-                                                // The 100 ms wait follows every send, including the
-                                                // last, so each marked channel adds at least that
-                                                // much time.
-                                                await Task.Delay(100);
-                                            } while ((result != null) && (result.Ret == ComRACentral.CmdResult.Result.NAK) && (result.CmdCode == ComRACentral.CommandCode.BSY) && (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record));
-                                            result = null;
-                                        }
-                                        break;
-                                    //入力電圧
-                                    case ColIndex.InputVolt:
-                                        if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                        {
-                                            ComRACentral.CmdResult result = null;
-                                            do
+                                                ComRACentral.CmdResult result = null;
+                                                do
+                                                {
+                                                    // The command has nine comma-separated fields:
+                                                    // 1-based slot, 1-based channel, then one setting
+                                                    // field. Input goes in field 5, voltage range in 4,
+                                                    // low-pass filter in 6, threshold in 7 and
+                                                    // hysteresis in 8; empty fields are left blank. For
+                                                    // example, slot index 2, channel index 3 and Input 1
+                                                    // give "3,4,,,1,,,,".
+                                                    result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",,," + ((int)value).ToString() + ",,,,");
+                                                    // The 100 ms wait follows every send, including the
+                                                    // last, so each marked channel adds at least that
+                                                    // much time.
+                                                    await Task.Delay(100);
+                                                } while ((result != null) && (result.Ret == ComRACentral.CmdResult.Result.NAK) && (result.CmdCode == ComRACentral.CommandCode.BSY) && (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record));
+                                                result = null;
+                                            }
+                                            break;
+                                        //入力電圧
+                                        case ColIndex.InputVolt:
+                                            if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                             {
-                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",," + ((int)value).ToString() + ",,,,,");
-                                                await Task.Delay(100);
-                                            } while ((result != null) && (result.Ret == ComRACentral.CmdResult.Result.NAK) && (result.CmdCode == ComRACentral.CommandCode.BSY) && (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record));
-                                            result = null;
-                                        }
-                                        break;
-                                    //しきい値
-                                    case ColIndex.Threshold:
-                                        if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                        {
-                                            ComRACentral.CmdResult result = null;
-                                            do
+                                                ComRACentral.CmdResult result = null;
+                                                do
+                                                {
+                                                    result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",," + ((int)value).ToString() + ",,,,,");
+                                                    await Task.Delay(100);
+                                                } while ((result != null) && (result.Ret == ComRACentral.CmdResult.Result.NAK) && (result.CmdCode == ComRACentral.CommandCode.BSY) && (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record));
+                                                result = null;
+                                            }
+                                            break;
+                                        //しきい値
+                                        case ColIndex.Threshold:
+                                            if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                             {
-                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",,,,," + ((int)value).ToString() + ",,");
-                                                await Task.Delay(100);
-                                            } while ((result != null) && (result.Ret == ComRACentral.CmdResult.Result.NAK) && (result.CmdCode == ComRACentral.CommandCode.BSY) && (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record));
-                                            result = null;
-                                        }
-                                        break;
-                                    //ヒステリシス
-                                    case ColIndex.Hysteresis:
-                                        if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                        {
-                                            ComRACentral.CmdResult result = null;
-                                            do
+                                                ComRACentral.CmdResult result = null;
+                                                do
+                                                {
+                                                    result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",,,,," + ((int)value).ToString() + ",,");
+                                                    await Task.Delay(100);
+                                                } while ((result != null) && (result.Ret == ComRACentral.CmdResult.Result.NAK) && (result.CmdCode == ComRACentral.CommandCode.BSY) && (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record));
+                                                result = null;
+                                            }
+                                            break;
+                                        //ヒステリシス
+                                        case ColIndex.Hysteresis:
+                                            if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                             {
-                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",,,,,," + ((int)value).ToString() + ",");
-                                                await Task.Delay(100);
-                                            } while ((result != null) && (result.Ret == ComRACentral.CmdResult.Result.NAK) && (result.CmdCode == ComRACentral.CommandCode.BSY) && (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record));
-                                            result = null;
-                                        }
-                                        break;
-                                    //ローパスフィルタ
-                                    case ColIndex.LowpassFilter:
-                                        if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                                        {
-                                            ComRACentral.CmdResult result = null;
-                                            do
+                                                ComRACentral.CmdResult result = null;
+                                                do
+                                                {
+                                                    result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",,,,,," + ((int)value).ToString() + ",");
+                                                    await Task.Delay(100);
+                                                } while ((result != null) && (result.Ret == ComRACentral.CmdResult.Result.NAK) && (result.CmdCode == ComRACentral.CommandCode.BSY) && (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record));
+                                                result = null;
+                                            }
+                                            break;
+                                        //ローパスフィルタ
+                                        case ColIndex.LowpassFilter:
+                                            if (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                             {
-                                                result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",,,," + ((int)value).ToString() + ",,,");
-                                                await Task.Delay(100);
-                                            } while ((result != null) && (result.Ret == ComRACentral.CmdResult.Result.NAK) && (result.CmdCode == ComRACentral.CommandCode.BSY) && (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record));
-                                            result = null;
-                                        }
-                                        break;
-                                    default:
-                                        break;
+                                                ComRACentral.CmdResult result = null;
+                                                do
+                                                {
+                                                    result = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (s + 1) + "," + (c + 1) + ",,,," + ((int)value).ToString() + ",,,");
+                                                    await Task.Delay(100);
+                                                } while ((result != null) && (result.Ret == ComRACentral.CmdResult.Result.NAK) && (result.CmdCode == ComRACentral.CommandCode.BSY) && (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record));
+                                                result = null;
+                                            }
+                                            break;
+                                        default:
+                                            break;
+                                    }
                                 }
                             }
                         }
                     }
                 }
             }
-            form.CloseDialog();
-            ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 0));
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                form?.CloseDialog();
+                ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 0));
+            }
         }
 
         /// <summary>
