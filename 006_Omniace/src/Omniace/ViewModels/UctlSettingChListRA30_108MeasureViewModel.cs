@@ -540,137 +540,147 @@ namespace Omniace.ViewModels
         /// <summary>
         /// Sends one setting to every selected RA30_108 channel in every slot, not just this slot.
         /// Recording is blocked while it runs (1 before, 0 after), and a progress dialog is shown
-        /// meanwhile. If an exception is thrown in the loop, the dialog stays open and the block is
-        /// not cleared.
+        /// meanwhile. An exception ends the batch; the dialog is still closed and the closing write
+        /// is still made.
         /// </summary>
         async void BatchChange(ColIndex target, object value)
         {
             ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 1));
 
-            //他への反映中ダイアログを表示させる
-            UctlMessageDialogBox BatchProcSignal_md = new UctlMessageDialogBox();
-            BatchProcSignal_md.Initialize(ViewModel);
-            BatchProcSignal_md.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
-
-
-            for (var slotIndex = 0; slotIndex < Constant.SlotNum; slotIndex++)
+            UctlMessageDialogBox BatchProcSignal_md = null;
+            try
             {
-                if (Slots[slotIndex].Module.Type == (int)Constant.ModuleType.None)
-                    continue;
+                //他への反映中ダイアログを表示させる
+                BatchProcSignal_md = new UctlMessageDialogBox();
+                BatchProcSignal_md.Initialize(ViewModel);
+                BatchProcSignal_md.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
 
-                for (var chIndex = 0; chIndex < Slots[slotIndex].Module.Channels.Length; chIndex++)
+
+                for (var slotIndex = 0; slotIndex < Constant.SlotNum; slotIndex++)
                 {
-                    var ch = Slots[slotIndex].Module.Channels[chIndex];
-                    // Skips other module types and channels with No 2 and 3, matching the
-                    // select-all and release-all filters.
-                    if (ch.Type != (int)Constant.ModuleType.MeasureRA30108 || ch.No / 2 == 1)
-                    {
+                    if (Slots[slotIndex].Module.Type == (int)Constant.ModuleType.None)
                         continue;
-                    }
-                    if (ch.IsBatchChange == false)
+
+                    for (var chIndex = 0; chIndex < Slots[slotIndex].Module.Channels.Length; chIndex++)
                     {
-                        continue;
-                    }
+                        var ch = Slots[slotIndex].Module.Channels[chIndex];
+                        // Skips other module types and channels with No 2 and 3, matching the
+                        // select-all and release-all filters.
+                        if (ch.Type != (int)Constant.ModuleType.MeasureRA30108 || ch.No / 2 == 1)
+                        {
+                            continue;
+                        }
+                        if (ch.IsBatchChange == false)
+                        {
+                            continue;
+                        }
 
-                    // value depends on target: an int for InputMode; an object[] {UI mode, range
-                    // or chattering value} for InputRange and ChatteringRemoval; the dialog result
-                    // for Other, with [1] the device mode and [2]..[6] the text fields.
-                    switch (target)
-                    {
-                        case ColIndex.InputMode:
-                            // Retries only while the device replies NAK with BSY; any other reply,
-                            // or a null reply, ends the loop. The loop also stops, without
-                            // sending, once the GUI enters Record. The 100 ms wait sets the pace
-                            // between tries.
-                            while(ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                            {
-                                // M08 parameters are positional: slot and channel (both 1-based),
-                                // then empty fields up to the one being set. Here the mode goes in
-                                // field 5, e.g. slot 2, ch 3, mode 4 gives "2,3,,,4,,,,".
-                                var recv = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (slotIndex + 1) + "," + (chIndex + 1) + ",,," + ((int)value).ToString() + ",,,,");
-                                await Task.Delay(100);
-                                if (recv != null && recv.Ret == ComRACentral.CmdResult.Result.NAK)
+                        // value depends on target: an int for InputMode; an object[] {UI mode, range
+                        // or chattering value} for InputRange and ChatteringRemoval; the dialog result
+                        // for Other, with [1] the device mode and [2]..[6] the text fields.
+                        switch (target)
+                        {
+                            case ColIndex.InputMode:
+                                // Retries only while the device replies NAK with BSY; any other reply,
+                                // or a null reply, ends the loop. The loop also stops, without
+                                // sending, once the GUI enters Record. The 100 ms wait sets the pace
+                                // between tries.
+                                while(ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                 {
-                                    if (recv.CmdCode == ComRACentral.CommandCode.BSY)
+                                    // M08 parameters are positional: slot and channel (both 1-based),
+                                    // then empty fields up to the one being set. Here the mode goes in
+                                    // field 5, e.g. slot 2, ch 3, mode 4 gives "2,3,,,4,,,,".
+                                    var recv = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (slotIndex + 1) + "," + (chIndex + 1) + ",,," + ((int)value).ToString() + ",,,,");
+                                    await Task.Delay(100);
+                                    if (recv != null && recv.Ret == ComRACentral.CmdResult.Result.NAK)
                                     {
-                                        continue;
+                                        if (recv.CmdCode == ComRACentral.CommandCode.BSY)
+                                        {
+                                            continue;
+                                        }
                                     }
+                                    break;
                                 }
                                 break;
-                            }
-                            break;
 
-                        case ColIndex.InputRange:
-                            // A range only means something within one mode, so channels set to
-                            // another mode are skipped. The device mode is one higher than the UI
-                            // mode, hence the minus one.
-                            if ((int)(ModuleRA30_108Channel.InputModeUIEnum)((object[])value)[0] != (int)((ModuleRA30_108Channel)ch).InputMode - 1)
-                                continue;
-                            while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                            {
-                                // The range goes in field 4, one place before the mode field used
-                                // above.
-                                var recv = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (slotIndex + 1) + "," + (chIndex + 1) + ",," + ((int)((object[])value)[1]).ToString() + ",,,,,");
-                                await Task.Delay(100);
-                                if (recv != null && recv.Ret == ComRACentral.CmdResult.Result.NAK)
+                            case ColIndex.InputRange:
+                                // A range only means something within one mode, so channels set to
+                                // another mode are skipped. The device mode is one higher than the UI
+                                // mode, hence the minus one.
+                                if ((int)(ModuleRA30_108Channel.InputModeUIEnum)((object[])value)[0] != (int)((ModuleRA30_108Channel)ch).InputMode - 1)
+                                    continue;
+                                while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                 {
-                                    if (recv.CmdCode == ComRACentral.CommandCode.BSY)
+                                    // The range goes in field 4, one place before the mode field used
+                                    // above.
+                                    var recv = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (slotIndex + 1) + "," + (chIndex + 1) + ",," + ((int)((object[])value)[1]).ToString() + ",,,,,");
+                                    await Task.Delay(100);
+                                    if (recv != null && recv.Ret == ComRACentral.CmdResult.Result.NAK)
                                     {
-                                        continue;
+                                        if (recv.CmdCode == ComRACentral.CommandCode.BSY)
+                                        {
+                                            continue;
+                                        }
                                     }
+                                    break;
                                 }
                                 break;
-                            }
-                            break;
 
-                        case ColIndex.ChatteringRemoval:
-                            if ((int)(ModuleRA30_108Channel.InputModeUIEnum)((object[])value)[0] != (int)((ModuleRA30_108Channel)ch).InputMode - 1)
-                                continue;
-                            while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                            {
-                                // Chattering removal goes in field 6.
-                                var recv = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (slotIndex + 1) + "," + (chIndex + 1) + ",,,," + ((int)((object[])value)[1]).ToString() + ",,,");
-                                await Task.Delay(100);
-                                if (recv != null && recv.Ret == ComRACentral.CmdResult.Result.NAK)
+                            case ColIndex.ChatteringRemoval:
+                                if ((int)(ModuleRA30_108Channel.InputModeUIEnum)((object[])value)[0] != (int)((ModuleRA30_108Channel)ch).InputMode - 1)
+                                    continue;
+                                while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                 {
-                                    if (recv.CmdCode == ComRACentral.CommandCode.BSY)
+                                    // Chattering removal goes in field 6.
+                                    var recv = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (slotIndex + 1) + "," + (chIndex + 1) + ",,,," + ((int)((object[])value)[1]).ToString() + ",,,");
+                                    await Task.Delay(100);
+                                    if (recv != null && recv.Ret == ComRACentral.CmdResult.Result.NAK)
                                     {
-                                        continue;
+                                        if (recv.CmdCode == ComRACentral.CommandCode.BSY)
+                                        {
+                                            continue;
+                                        }
                                     }
+                                    break;
                                 }
                                 break;
-                            }
-                            break;
 
-                        case ColIndex.Other:
-                            // Here [1] holds the device-side mode (InputModeEnum), so it is
-                            // compared without the minus-one offset.
-                            if ((ModuleRA30_108Channel.InputModeEnum)((object[])value)[1] != ((ModuleRA30_108Channel)ch).InputMode)
-                                continue;
-                            while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
-                            {
-                                // The five Other values fill fields 7 to 11 as strings, sent as
-                                // they are.
-                                var recv = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (slotIndex + 1) + "," + (chIndex + 1) + ",,,,," + (string)((object[])value)[2] + "," + (string)((object[])value)[3] + "," + (string)((object[])value)[4] + "," + (string)((object[])value)[5] + "," + (string)((object[])value)[6]);
-                                await Task.Delay(100);
-                                if (recv != null && recv.Ret == ComRACentral.CmdResult.Result.NAK)
+                            case ColIndex.Other:
+                                // Here [1] holds the device-side mode (InputModeEnum), so it is
+                                // compared without the minus-one offset.
+                                if ((ModuleRA30_108Channel.InputModeEnum)((object[])value)[1] != ((ModuleRA30_108Channel)ch).InputMode)
+                                    continue;
+                                while (ViewModel.GUIDisplayState != MainPageViewModel.GUIDisplayStateEnum.Record)
                                 {
-                                    if (recv.CmdCode == ComRACentral.CommandCode.BSY)
+                                    // The five Other values fill fields 7 to 11 as strings, sent as
+                                    // they are.
+                                    var recv = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M08, (slotIndex + 1) + "," + (chIndex + 1) + ",,,,," + (string)((object[])value)[2] + "," + (string)((object[])value)[3] + "," + (string)((object[])value)[4] + "," + (string)((object[])value)[5] + "," + (string)((object[])value)[6]);
+                                    await Task.Delay(100);
+                                    if (recv != null && recv.Ret == ComRACentral.CmdResult.Result.NAK)
                                     {
-                                        continue;
+                                        if (recv.CmdCode == ComRACentral.CommandCode.BSY)
+                                        {
+                                            continue;
+                                        }
                                     }
+                                    break;
                                 }
                                 break;
-                            }
-                            break;
-                        default:
-                            break;
+                            default:
+                                break;
+                        }
                     }
                 }
-            }
 
-            BatchProcSignal_md.CloseDialog();
-            ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 0));
+            }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                BatchProcSignal_md?.CloseDialog();
+                ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 0));
+            }
         }
 
         /// <summary>
