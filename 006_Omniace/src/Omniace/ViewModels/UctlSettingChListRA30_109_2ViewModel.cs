@@ -422,89 +422,99 @@ namespace Omniace.ViewModels
             ViewModel.MainControl.ComRACentral.WriteUIFParameter(Models.Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive,
                 ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 1));
 
-            var CommunicationMessageDialogBox = new UserControls.UctlMessageDialogBox();
-            CommunicationMessageDialogBox.Initialize(ViewModel);
-            CommunicationMessageDialogBox.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"),
-                ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UserControls.UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
-
-            // This walks every slot, not only the one shown. Slots whose module type is 12 are
-            // skipped entirely.
-            for (int i = 0; i < Constant.SlotNum; i++)
+            UserControls.UctlMessageDialogBox CommunicationMessageDialogBox = null;
+            try
             {
-                if (Slots[i].Module.Type == 12)
-                    continue;
-                for (int j = 0; j < Slots[i].Module.Channels.Length; j++)
+                CommunicationMessageDialogBox = new UserControls.UctlMessageDialogBox();
+                CommunicationMessageDialogBox.Initialize(ViewModel);
+                CommunicationMessageDialogBox.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"),
+                    ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UserControls.UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
+
+                // This walks every slot, not only the one shown. Slots whose module type is 12 are
+                // skipped entirely.
+                for (int i = 0; i < Constant.SlotNum; i++)
                 {
-                    var ch = Slots[i].Module.Channels[j];
-
-                    // Only channels of type 9 that have IsBatchChange set receive the command.
-                    if ((ch.Type != 9) || (ch.IsBatchChange == false))
+                    if (Slots[i].Module.Type == 12)
                         continue;
-
-                    switch (target)
+                    for (int j = 0; j < Slots[i].Module.Channels.Length; j++)
                     {
-                        case ColIndex.CalculationMode: // 演算モード
-                            {
-                                if (ViewModel.GUIDisplayState == GUIDisplayStateEnum.Record)   // 記録状態の場合
-                                    break;
-                                CmdResult cmdResult;
-                                do
+                        var ch = Slots[i].Module.Channels[j];
+
+                        // Only channels of type 9 that have IsBatchChange set receive the command.
+                        if ((ch.Type != 9) || (ch.IsBatchChange == false))
+                            continue;
+
+                        switch (target)
+                        {
+                            case ColIndex.CalculationMode: // 演算モード
                                 {
-                                    // The command takes eleven comma-separated fields. The slot
-                                    // and channel numbers are one-based, and only the field being
-                                    // changed is filled while the rest stay empty. The calculation
-                                    // mode goes in the last field, so slot index 0, channel index
-                                    // 3 and value 2 give "1,4,,,,,,,,,2".
-                                    cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M09, (i + 1).ToString() + "," + (j + 1).ToString() + ",,,,,,,,," + ((int)value).ToString());
-                                    // Each send is followed by a 200 ms wait, including successful
-                                    // ones. The command is resent only while the reply is a NAK
-                                    // carrying BSY, and a null reply ends the loop.
-                                    await Task.Delay(200);
-                                } while ((cmdResult != null) && (cmdResult.Ret == CmdResult.Result.NAK) && (cmdResult.CmdCode == ComRACentral.CommandCode.BSY));
-                            }
-                            break;
-                        case ColIndex.LowpassFilter: // ローパスフィルター
-                            {
-                                if (ViewModel.GUIDisplayState == GUIDisplayStateEnum.Record)   // 記録状態の場合
-                                    break;
-                                CmdResult cmdResult;
-                                do
+                                    if (ViewModel.GUIDisplayState == GUIDisplayStateEnum.Record)   // 記録状態の場合
+                                        break;
+                                    CmdResult cmdResult;
+                                    do
+                                    {
+                                        // The command takes eleven comma-separated fields. The slot
+                                        // and channel numbers are one-based, and only the field being
+                                        // changed is filled while the rest stay empty. The calculation
+                                        // mode goes in the last field, so slot index 0, channel index
+                                        // 3 and value 2 give "1,4,,,,,,,,,2".
+                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M09, (i + 1).ToString() + "," + (j + 1).ToString() + ",,,,,,,,," + ((int)value).ToString());
+                                        // Each send is followed by a 200 ms wait, including successful
+                                        // ones. The command is resent only while the reply is a NAK
+                                        // carrying BSY, and a null reply ends the loop.
+                                        await Task.Delay(200);
+                                    } while ((cmdResult != null) && (cmdResult.Ret == CmdResult.Result.NAK) && (cmdResult.CmdCode == ComRACentral.CommandCode.BSY));
+                                }
+                                break;
+                            case ColIndex.LowpassFilter: // ローパスフィルター
                                 {
-                                    // The low-pass value goes in the sixth of the eleven fields,
-                                    // so slot index 0, channel index 0 and value 3 give
-                                    // "1,1,,,,3,,,,,".
-                                    cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M09, (i + 1).ToString() + "," + (j + 1).ToString() + ",,,," + ((int)value).ToString() + ",,,,,");
-                                    await Task.Delay(200);
-                                } while ((cmdResult != null) && (cmdResult.Ret == CmdResult.Result.NAK) && (cmdResult.CmdCode == ComRACentral.CommandCode.BSY));
-                            }
-                            break;
+                                    if (ViewModel.GUIDisplayState == GUIDisplayStateEnum.Record)   // 記録状態の場合
+                                        break;
+                                    CmdResult cmdResult;
+                                    do
+                                    {
+                                        // The low-pass value goes in the sixth of the eleven fields,
+                                        // so slot index 0, channel index 0 and value 3 give
+                                        // "1,1,,,,3,,,,,".
+                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M09, (i + 1).ToString() + "," + (j + 1).ToString() + ",,,," + ((int)value).ToString() + ",,,,,");
+                                        await Task.Delay(200);
+                                    } while ((cmdResult != null) && (cmdResult.Ret == CmdResult.Result.NAK) && (cmdResult.CmdCode == ComRACentral.CommandCode.BSY));
+                                }
+                                break;
      
-                        case ColIndex.AntialiasingFilter: // アンチエイリアシングフィルター
-                            {
-                                if (ViewModel.GUIDisplayState == GUIDisplayStateEnum.Record)   // 記録状態の場合
-                                    break;
-                                CmdResult cmdResult;
-                                do
+                            case ColIndex.AntialiasingFilter: // アンチエイリアシングフィルター
                                 {
-                                    // The value here is a bool, and Convert.ToInt32 turns it into
-                                    // 1 or 0 in the seventh field. A value of true on slot index
-                                    // 0, channel index 0 gives "1,1,,,,,1,,,,".
-                                    cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M09, (i + 1).ToString() + "," + (j + 1).ToString() + ",,,,," + Convert.ToInt32(value).ToString() + ",,,,");
-                                    await Task.Delay(200);
-                                } while ((cmdResult != null) && (cmdResult.Ret == CmdResult.Result.NAK) && (cmdResult.CmdCode == ComRACentral.CommandCode.BSY));
-                            }
-                            break;
+                                    if (ViewModel.GUIDisplayState == GUIDisplayStateEnum.Record)   // 記録状態の場合
+                                        break;
+                                    CmdResult cmdResult;
+                                    do
+                                    {
+                                        // The value here is a bool, and Convert.ToInt32 turns it into
+                                        // 1 or 0 in the seventh field. A value of true on slot index
+                                        // 0, channel index 0 gives "1,1,,,,,1,,,,".
+                                        cmdResult = await ViewModel.MainControl.ComRACentral.SendCmdRet(Models.ComRACentral.CommandCode.M09, (i + 1).ToString() + "," + (j + 1).ToString() + ",,,,," + Convert.ToInt32(value).ToString() + ",,,,");
+                                        await Task.Delay(200);
+                                    } while ((cmdResult != null) && (cmdResult.Ret == CmdResult.Result.NAK) && (cmdResult.CmdCode == ComRACentral.CommandCode.BSY));
+                                }
+                                break;
                       
-                        default:
-                            break;
+                            default:
+                                break;
+                        }
                     }
                 }
             }
-            // The dialog is closed only after every slot has been processed.
-            CommunicationMessageDialogBox.CloseDialog();
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                // The dialog is closed only after every slot has been processed.
+                CommunicationMessageDialogBox?.CloseDialog();
 
-            ViewModel.MainControl.ComRACentral.WriteUIFParameter(Models.Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive,
-                ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 0));
+                ViewModel.MainControl.ComRACentral.WriteUIFParameter(Models.Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive,
+                    ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 0));
+            }
         }
     }
 }
