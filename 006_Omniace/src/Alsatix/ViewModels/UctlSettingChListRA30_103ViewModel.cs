@@ -385,105 +385,115 @@ namespace Omniace.ViewModels
             // the two calls must stay paired.
             ViewModel.MainControl.ComRACentral.WriteUIFParameter(GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.Setting, 1));
 
-            UctlMessageDialogBox udb = new UctlMessageDialogBox();
-            udb.Initialize(ViewModel);
-            // A progress-ring dialog with no button covers the screen until CloseDialog at step
-            // 416.
-            udb.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
-
-            // This scans all SlotNum slots and keeps only those of type 3. A channel marked on any
-            // such slot is changed as well.
-            for (int slotNo = 0; slotNo < SlotNum; slotNo++)
+            UctlMessageDialogBox udb = null;
+            try
             {
-                // RA30_103
-                if (Slots[slotNo].Module.Type == 3)
+                udb = new UctlMessageDialogBox();
+                udb.Initialize(ViewModel);
+                // A progress-ring dialog with no button covers the screen until CloseDialog at step
+                // 416.
+                udb.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
+
+                // This scans all SlotNum slots and keeps only those of type 3. A channel marked on any
+                // such slot is changed as well.
+                for (int slotNo = 0; slotNo < SlotNum; slotNo++)
                 {
-                    for (int chNo = 0; chNo < Slots[slotNo].Module.Channels.Length; chNo++)
+                    // RA30_103
+                    if (Slots[slotNo].Module.Type == 3)
                     {
-                        // 一括変更対象
-                        if (Slots[slotNo].Module.Channels[chNo].IsBatchChange)
+                        for (int chNo = 0; chNo < Slots[slotNo].Module.Channels.Length; chNo++)
                         {
-                            // cr is reset for each channel. It stays null if the state is already
-                            // Record, so the retry test then exits the loop.
-                            CmdResult cr = null;
-                            switch (target)
+                            // 一括変更対象
+                            if (Slots[slotNo].Module.Channels[chNo].IsBatchChange)
                             {
-                                case ColIndex.InputRange:
-                                    // Sends the change again for as long as the instrument answers
-                                    // NAK with BSY. Any other reply, including a null one, ends
-                                    // the loop, so other failures are not retried.
-                                    while (true)
-                                    {
-                                        // Checked before every attempt, so the loop stops once the
-                                        // instrument is recording and the remaining marked
-                                        // channels are left unchanged.
-                                        if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                                // cr is reset for each channel. It stays null if the state is already
+                                // Record, so the retry test then exits the loop.
+                                CmdResult cr = null;
+                                switch (target)
+                                {
+                                    case ColIndex.InputRange:
+                                        // Sends the change again for as long as the instrument answers
+                                        // NAK with BSY. Any other reply, including a null one, ends
+                                        // the loop, so other failures are not retried.
+                                        while (true)
                                         {
-                                            break;
+                                            // Checked before every attempt, so the loop stops once the
+                                            // instrument is recording and the remaining marked
+                                            // channels are left unchanged.
+                                            if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                                            {
+                                                break;
+                                            }
+                                            // Fields are slot, channel, then the setting columns. Slot
+                                            // and channel go from 0-based indexes to 1-based numbers,
+                                            // and the range value fills the fourth field. For example,
+                                            // slotNo 0, chNo 2 and value 5 give "1,3,,5,,".
+                                            cr = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M03, (slotNo + 1) + "," + (chNo + 1) + ",," + ((int)value).ToString() + ",,");
+                                            // A pause after every send, whatever the reply, so a busy
+                                            // answer is not retried at once. The range and filter
+                                            // cases wait 200 ms and the input case waits 100 ms.
+                                            await Task.Delay(200);
+                                            if (!((cr != null) &&
+                                                   (cr.Ret == CmdResult.Result.NAK) && (cr.CmdCode == CommandCode.BSY)))
+                                            {
+                                                break;
+                                            }
                                         }
-                                        // Fields are slot, channel, then the setting columns. Slot
-                                        // and channel go from 0-based indexes to 1-based numbers,
-                                        // and the range value fills the fourth field. For example,
-                                        // slotNo 0, chNo 2 and value 5 give "1,3,,5,,".
-                                        cr = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M03, (slotNo + 1) + "," + (chNo + 1) + ",," + ((int)value).ToString() + ",,");
-                                        // A pause after every send, whatever the reply, so a busy
-                                        // answer is not retried at once. The range and filter
-                                        // cases wait 200 ms and the input case waits 100 ms.
-                                        await Task.Delay(200);
-                                        if (!((cr != null) &&
+                                        break;
+                                    case ColIndex.Input:
+                                        while (true)
+                                        {
+                                            if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                                            {
+                                                break;
+                                            }
+                                            // Same format with the coupling value in the fifth field.
+                                            // For example, slotNo 0, chNo 2 and value 1 give
+                                            // "1,3,,,1,".
+                                            cr = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M03, (slotNo + 1) + "," + (chNo + 1) + ",,," + ((int)value).ToString() + ",");
+                                            await Task.Delay(100);
+                                            if (!((cr != null) &&
                                                (cr.Ret == CmdResult.Result.NAK) && (cr.CmdCode == CommandCode.BSY)))
-                                        {
-                                            break;
+                                            {
+                                                break;
+                                            }
                                         }
-                                    }
-                                    break;
-                                case ColIndex.Input:
-                                    while (true)
-                                    {
-                                        if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                                        break;
+                                    case ColIndex.LowpassFilter:
+                                        while (true)
                                         {
-                                            break;
+                                            if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                                            {
+                                                break;
+                                            }
+                                            // Same format with the low-pass value in the sixth field.
+                                            // For example, slotNo 0, chNo 2 and value 3 give
+                                            // "1,3,,,,3".
+                                            cr = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M03, (slotNo + 1) + "," + (chNo + 1) + ",,,," + ((int)value).ToString());
+                                            await Task.Delay(200);
+                                            if (!((cr != null) &&
+                                               (cr.Ret == CmdResult.Result.NAK) && (cr.CmdCode == CommandCode.BSY)))
+                                            {
+                                                break;
+                                            }
                                         }
-                                        // Same format with the coupling value in the fifth field.
-                                        // For example, slotNo 0, chNo 2 and value 1 give
-                                        // "1,3,,,1,".
-                                        cr = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M03, (slotNo + 1) + "," + (chNo + 1) + ",,," + ((int)value).ToString() + ",");
-                                        await Task.Delay(100);
-                                        if (!((cr != null) &&
-                                           (cr.Ret == CmdResult.Result.NAK) && (cr.CmdCode == CommandCode.BSY)))
-                                        {
-                                            break;
-                                        }
-                                    }
-                                    break;
-                                case ColIndex.LowpassFilter:
-                                    while (true)
-                                    {
-                                        if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
-                                        {
-                                            break;
-                                        }
-                                        // Same format with the low-pass value in the sixth field.
-                                        // For example, slotNo 0, chNo 2 and value 3 give
-                                        // "1,3,,,,3".
-                                        cr = await ViewModel.MainControl.ComRACentral.SendCmdRet(CommandCode.M03, (slotNo + 1) + "," + (chNo + 1) + ",,,," + ((int)value).ToString());
-                                        await Task.Delay(200);
-                                        if (!((cr != null) &&
-                                           (cr.Ret == CmdResult.Result.NAK) && (cr.CmdCode == CommandCode.BSY)))
-                                        {
-                                            break;
-                                        }
-                                    }
-                                    break;
+                                        break;
+                                }
                             }
                         }
                     }
                 }
+
             }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                udb?.CloseDialog();
 
-            udb.CloseDialog();
-
-            ViewModel.MainControl.ComRACentral.WriteUIFParameter(GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.Setting, 0));
+                ViewModel.MainControl.ComRACentral.WriteUIFParameter(GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(RecordProhibitedActiveTarget.Setting, 0));
+            }
         }
 
     }
