@@ -411,134 +411,144 @@ namespace Omniace.ViewModels
         private async void BatchChange(ColIndex target, object value)
         {
             // Record-prohibit for the Setting target is raised before any command and lowered only
-            // at the end of the method; an exception in between leaves it raised and the progress
-            // dialog open.
+            // at the end of the method. An exception ends the batch; the dialog is still closed and
+            // the closing write is still made.
             ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 1));
 
-            UctlMessageDialogBox MessageDialog = new UctlMessageDialogBox();
-            MessageDialog.Initialize(ViewModel);
-            MessageDialog.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
-
-            // Every slot is walked, not only the one this page shows, so checked channels of this
-            // module type in other slots are changed too. Slots with type 12 are skipped before
-            // their channel array is touched.
-            for (int i = 0; i < Constant.SlotNum; i++)
+            UctlMessageDialogBox MessageDialog = null;
+            try
             {
-                if (Slots[i].Module.Type == 12)
-                {
-                    continue;
-                }
+                MessageDialog = new UctlMessageDialogBox();
+                MessageDialog.Initialize(ViewModel);
+                MessageDialog.OpenDialog(ResourceLoader.GetForViewIndependentUse().GetString("ChannelList"), ResourceLoader.GetForViewIndependentUse().GetString("BatchProcessing"), false, UctlMessageDialogBox.enRMessageDialogMode.ProgressRing);
 
-                for (int j = 0; j < Slots[i].Module.Channels.Length; j++)
+                // Every slot is walked, not only the one this page shows, so checked channels of this
+                // module type in other slots are changed too. Slots with type 12 are skipped before
+                // their channel array is touched.
+                for (int i = 0; i < Constant.SlotNum; i++)
                 {
-                    //チャンネルの一括にチェックが入っていない場合、処理をしない
-                    Modules.Channel channel = Slots[i].Module.Channels[j];
-                    // Only channels whose own Type is this module and whose batch box is checked
-                    // are sent; the rest are passed over silently.
-                    if (channel.Type != (int)Constant.ModuleType.RA30_113 || !channel.IsBatchChange)
+                    if (Slots[i].Module.Type == 12)
                     {
                         continue;
                     }
-                    // ColIndex values other than Input, InputRange and LowpassFilter send nothing
-                    // for the channel.
-                    switch (target)
+
+                    for (int j = 0; j < Slots[i].Module.Channels.Length; j++)
                     {
-                        // 入力をGNDあるいはDCにする
-                        case ColIndex.Input:
-                            // The device is retried for as long as it answers NAK with BSY; any
-                            // other NAK, an ACK or a null result ends the loop for this channel.
-                            // The only other exit is the display state turning to Record, so a
-                            // device that stays busy keeps this loop running.
-                            while (true)
-                            {
-                                if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                        //チャンネルの一括にチェックが入っていない場合、処理をしない
+                        Modules.Channel channel = Slots[i].Module.Channels[j];
+                        // Only channels whose own Type is this module and whose batch box is checked
+                        // are sent; the rest are passed over silently.
+                        if (channel.Type != (int)Constant.ModuleType.RA30_113 || !channel.IsBatchChange)
+                        {
+                            continue;
+                        }
+                        // ColIndex values other than Input, InputRange and LowpassFilter send nothing
+                        // for the channel.
+                        switch (target)
+                        {
+                            // 入力をGNDあるいはDCにする
+                            case ColIndex.Input:
+                                // The device is retried for as long as it answers NAK with BSY; any
+                                // other NAK, an ACK or a null result ends the loop for this channel.
+                                // The only other exit is the display state turning to Record, so a
+                                // device that stays busy keeps this loop running.
+                                while (true)
                                 {
-                                    break;
-                                }
-                                // Each checked channel gets one M13; fields are slot
-                                // and channel (both 1-based), then comma-separated slots where
-                                // only the input field is filled, e.g. slot 2 channel 3 set to
-                                // value 1 gives "2,3,,,1,". The other fields are left empty.
-                                ComRACentral.CmdResult aRet = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M13,
-                                                                        (i + 1).ToString() + "," + (j + 1).ToString() + ",,," + ((int)value).ToString() + ",");
-                                // The pause is taken after every send, whether it succeeded or
-                                // not, so each checked channel costs at least this delay and a
-                                // busy device is polled at this rate.
-                                await Task.Delay(100);
-                                if (aRet != null && aRet.Ret == ComRACentral.CmdResult.Result.NAK)
-                                {
-                                    if (aRet.CmdCode == ComRACentral.CommandCode.BSY)
+                                    if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
                                     {
-                                        continue;
+                                        break;
+                                    }
+                                    // Each checked channel gets one M13; fields are slot
+                                    // and channel (both 1-based), then comma-separated slots where
+                                    // only the input field is filled, e.g. slot 2 channel 3 set to
+                                    // value 1 gives "2,3,,,1,". The other fields are left empty.
+                                    ComRACentral.CmdResult aRet = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M13,
+                                                                            (i + 1).ToString() + "," + (j + 1).ToString() + ",,," + ((int)value).ToString() + ",");
+                                    // The pause is taken after every send, whether it succeeded or
+                                    // not, so each checked channel costs at least this delay and a
+                                    // busy device is polled at this rate.
+                                    await Task.Delay(100);
+                                    if (aRet != null && aRet.Ret == ComRACentral.CmdResult.Result.NAK)
+                                    {
+                                        if (aRet.CmdCode == ComRACentral.CommandCode.BSY)
+                                        {
+                                            continue;
+                                        }
+                                        break;
                                     }
                                     break;
                                 }
                                 break;
-                            }
-                            break;
 
-                        // 入力レンジ
-                        case ColIndex.InputRange:
-                            while (true)
-                            {
-                                if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                            // 入力レンジ
+                            case ColIndex.InputRange:
+                                while (true)
                                 {
-                                    break;
-                                }
-                                // Same command as the input case, but the value goes in the field
-                                // one position earlier, e.g. slot 1 channel 4 set to value 2 gives
-                                // "1,4,,2,,". Moving a comma changes which setting the device
-                                // applies.
-                                ComRACentral.CmdResult aRet = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M13,
-                                                                        (i + 1).ToString() + "," + (j + 1).ToString() + ",," + ((int)value).ToString() + ",,");
-                                await Task.Delay(200);
-                                if (aRet != null && aRet.Ret == ComRACentral.CmdResult.Result.NAK)
-                                {
-                                    if (aRet.CmdCode == ComRACentral.CommandCode.BSY)
+                                    if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
                                     {
-                                        continue;
+                                        break;
+                                    }
+                                    // Same command as the input case, but the value goes in the field
+                                    // one position earlier, e.g. slot 1 channel 4 set to value 2 gives
+                                    // "1,4,,2,,". Moving a comma changes which setting the device
+                                    // applies.
+                                    ComRACentral.CmdResult aRet = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M13,
+                                                                            (i + 1).ToString() + "," + (j + 1).ToString() + ",," + ((int)value).ToString() + ",,");
+                                    await Task.Delay(200);
+                                    if (aRet != null && aRet.Ret == ComRACentral.CmdResult.Result.NAK)
+                                    {
+                                        if (aRet.CmdCode == ComRACentral.CommandCode.BSY)
+                                        {
+                                            continue;
+                                        }
+                                        break;
                                     }
                                     break;
                                 }
                                 break;
-                            }
-                            break;
 
-                        // ローパスフィルタ
-                        case ColIndex.LowpassFilter:
-							while (true)
-                            {
-                                if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
+                            // ローパスフィルタ
+                            case ColIndex.LowpassFilter:
+								while (true)
                                 {
-                                    break;
-                                }
-                                // The low-pass value goes one field after the input, e.g. slot 1
-                                // channel 1 set to value 3 gives "1,1,,,,3".
-                                ComRACentral.CmdResult aRet = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M13,
-                                                                        (i + 1).ToString() + "," + (j + 1).ToString() + ",,,,"
-                                                                        + ((int)value).ToString());
-                                await Task.Delay(200);
-                                if (aRet != null && aRet.Ret == ComRACentral.CmdResult.Result.NAK)
-                                {
-                                    if (aRet.CmdCode == ComRACentral.CommandCode.BSY)
+                                    if (ViewModel.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Record)
                                     {
-                                        continue;
+                                        break;
+                                    }
+                                    // The low-pass value goes one field after the input, e.g. slot 1
+                                    // channel 1 set to value 3 gives "1,1,,,,3".
+                                    ComRACentral.CmdResult aRet = await ViewModel.MainControl.ComRACentral.SendCmdRet(ComRACentral.CommandCode.M13,
+                                                                            (i + 1).ToString() + "," + (j + 1).ToString() + ",,,,"
+                                                                            + ((int)value).ToString());
+                                    await Task.Delay(200);
+                                    if (aRet != null && aRet.Ret == ComRACentral.CmdResult.Result.NAK)
+                                    {
+                                        if (aRet.CmdCode == ComRACentral.CommandCode.BSY)
+                                        {
+                                            continue;
+                                        }
+                                        break;
                                     }
                                     break;
                                 }
                                 break;
-                            }
-                            break;
-                        default:
-                            break;
+                            default:
+                                break;
+                        }
                     }
                 }
             }
-            // The dialog closes only after every command has finished, so the progress ring covers
-            // the whole batch.
-            MessageDialog.CloseDialog();
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                // The dialog closes only after every command has finished, so the progress ring covers
+                // the whole batch.
+                MessageDialog?.CloseDialog();
 
-            ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 0));
+                ViewModel.MainControl.ComRACentral.WriteUIFParameter(Constant.GBMStructure.GBMUIFParameter.RecordProhibitedActive, ViewModel.MainControl.ComRACentral.UpdateRecordProhibitedActive(ComRACentral.RecordProhibitedActiveTarget.Setting, 0));
+            }
         }
     }
 }
