@@ -416,8 +416,9 @@ namespace Omniace.Models
                     CommandCode cmd = Enum.Parse<CommandCode>(recvString.Substring(4, 3));
                     // The result always goes to the head of SendList, on the assumption that
                     // replies come back in the order commands were sent and only the head is ever
-                    // in flight.
-                    if (CmdResultDic.ContainsKey(SendList[0].id))
+                    // in flight. A late reply to a dropped command is not credited to a
+                    // different command at the head.
+                    if (CmdResultDic.ContainsKey(SendList[0].id) && SendList[0].commandCode == cmd)
                     {
                         CmdResultDic[SendList[0].id] = new CmdResult(        
                             Enum.Parse<CmdResult.Result>(recvString.Substring( 0, 3)),
@@ -593,6 +594,9 @@ namespace Omniace.Models
                     if (waitTime == 0)
                     {
                         CmdResult = new CmdResult(CmdResult.Result.TimeOut, CommandCode.BSY);
+                        // The unanswered command is dropped so that the next one is sent.
+                        SendCmdDeleteId(Info.id);
+                        TcpSendCmd();
                         break;
                     }
                     await Task.Delay(10);
@@ -604,9 +608,8 @@ namespace Omniace.Models
                     CmdResult = CmdResultDic[Info.id];
                 }
 
-                // The result entry is removed even on timeout. If a reply then arrives for an id
-                // at the head that is no longer in the dictionary, the ContainsKey check makes it
-                // write nothing.
+                // The result entry is removed even on timeout, and the entry left SendList in the
+                // wait loop, so a late reply is credited only to the same command at the head.
                 CmdResultDic.Remove(Info.id);
             });
             return CmdResult;
@@ -645,7 +648,7 @@ namespace Omniace.Models
                     Info.commandCode = cmd;
                     Info.param = parameter;
                     // Each try gets a new id, so a late reply to an earlier try is credited to
-                    // whatever entry is at the head of SendList.
+                    // the entry at the head of SendList if it holds the same command.
                     Info.id = ++LastId;
                     CmdResultDic.Add(Info.id, null);
                     Info.prc = false;
@@ -663,6 +666,9 @@ namespace Omniace.Models
                         if (waitTime == 0)
                         {
                             CmdResult = new CmdResult(CmdResult.Result.TimeOut, CommandCode.BSY);
+                            // The unanswered command is dropped so that the next one is sent.
+                            SendCmdDeleteId(Info.id);
+                            TcpSendCmd();
                             break;
                         }
                         await Task.Delay(10);
