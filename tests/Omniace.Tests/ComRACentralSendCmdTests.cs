@@ -54,6 +54,40 @@ namespace Omniace.Tests
             Assert.Empty(com.SendList);
         }
 
+        [Fact]
+        public void ReceiveCallback_ShortPartialChunkAfterLongerReply_WaitsForTheRest()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var com = new ComRACentral();
+            using var client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+            using var device = listener.AcceptSocket();
+            listener.Stop();
+            const BindingFlags np = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(ComRACentral).GetField("socket", np).SetValue(com, client);
+            var revBuffer = (byte[])typeof(ComRACentral).GetProperty("RevBuffer", np).GetValue(com);
+            var callback = typeof(ComRACentral).GetMethod("ReceiveCallback", np).CreateDelegate<AsyncCallback>(com);
+            client.BeginReceive(revBuffer, 0, revBuffer.Length, SocketFlags.None, callback, client);
+            var replies = new BlockingCollection<ComRACentral.RecieveCmdResponseEventArgs>();
+            com.ComResM99Recieved += (s, e) => replies.Add(e);
+
+            com.SendCmd(ComRACentral.CommandCode.M99, "1,2,240,,1,,,,,,");
+            com.SendCmd(ComRACentral.CommandCode.M99, "1,2,240,,0,,,,,,");
+            ReadLine(device);
+            device.Send(Encoding.ASCII.GetBytes("NAK M99 1234567890\r\n"));
+            Assert.True(replies.TryTake(out _, 5000));
+            ReadLine(device);
+
+            // The second reply arrives in two chunks; the first holds no delimiter.
+            device.Send(Encoding.ASCII.GetBytes("A"));
+            Task.Delay(300).Wait();
+            Assert.Single(com.SendList);
+            device.Send(Encoding.ASCII.GetBytes("CK M99\r\n"));
+            Assert.True(replies.TryTake(out var r2, 5000));
+            Assert.Equal(ComRACentral.RecieveCmdResponseEventArgs.Result.ACK, r2.Ret);
+        }
+
         private static string ReadLine(Socket device)
         {
             device.ReceiveTimeout = 5000;

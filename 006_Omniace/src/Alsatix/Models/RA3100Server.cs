@@ -396,7 +396,7 @@ namespace Omniace.Models
             }
 
             // バッファをRecvBuffを取出す。
-            string strBuffer = Encoding.ASCII.GetString(RevBuffer);
+            string strBuffer = Encoding.ASCII.GetString(RevBuffer, 0, ResultState);
 
             // 受信したデータを保存
             Array.Copy(RevBuffer, 0, Buffer, BufWritePoint, ResultState);

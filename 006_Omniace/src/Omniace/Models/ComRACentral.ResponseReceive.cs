@@ -54,7 +54,7 @@ namespace Omniace.Models
                 if (results == 0)
                     return;
 
-                string strRet = Encoding.ASCII.GetString(RevBuffer);
+                string strRet = Encoding.ASCII.GetString(RevBuffer, 0, results);
 
                 //受信可能量以上は受け取れない
                 int copyLength = Math.Min(results, Buffer.Length - bufWritePoint);

@@ -182,9 +182,9 @@ namespace Omniace.Models
             if (size == 0)
                 return;
             Debug.WriteLine("RecvCommand");
-            // The delimiter test reads the whole 1024-byte receive buffer, including bytes left
-            // from earlier reads, not just the `size` bytes received now.
-            string buf = Encoding.ASCII.GetString(RevCommandBuffer);
+            // The delimiter test reads only the `size` bytes received now, not bytes left in the
+            // receive buffer from earlier reads.
+            string buf = Encoding.ASCII.GetString(RevCommandBuffer, 0, size);
             Debug.Write("<<< " + buf);
             // Fragments build up in Buffer until a delimiter is seen. bufWritePoint plus size must
             // stay within 1024, or Array.Copy throws.
