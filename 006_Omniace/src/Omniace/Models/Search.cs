@@ -1318,9 +1318,9 @@ namespace Omniace.Models
                     dataSize = await ReadEachChWaveData(startPoint, dataSize, targetChannel, false,
                         MainViewModel.MainControl.RA3100ForSaisei, Parameters.SelectedRecordType, Parameters.MemoryBlockViewNo, DataBuffer, 0, ppOutDataType);
 
-                    // An empty read is treated as a failure, even if hits were already found in
-                    // earlier chunks.
-                    if (dataSize == 0)
+                    // An empty or failed read is treated as a failure, even if hits were already
+                    // found in earlier chunks.
+                    if (dataSize <= 0)
                     {
                         result = SearchResult.ErrorEnum.Fail;
                         break;
@@ -1565,9 +1565,9 @@ namespace Omniace.Models
                     // min/max pairs that the lambdas above expect.
                     dataSize = await ReadEachChWaveData(startPoint, dataSize, targetChannel, false,
                         MainViewModel.MainControl.RA3100ForSaisei, Parameters.SelectedRecordType, Parameters.MemoryBlockViewNo, DataBuffer, 0, PPOutDataTypeEnum.Both);
-                    // An empty read returns Fail at once, even if hits were already found in
-                    // earlier chunks.
-                    if (dataSize == 0)
+                    // An empty or failed read returns Fail at once, even if hits were already
+                    // found in earlier chunks.
+                    if (dataSize <= 0)
                     {
                         result = SearchResult.ErrorEnum.Fail;
                         return result;
@@ -1784,7 +1784,7 @@ namespace Omniace.Models
                     GetReadCount(startPoint, endPoint, ref dataSize, dataType);
                     dataSize = await ReadEachChWaveData(startPoint, dataSize, targetChannel, false,
                         MainViewModel.MainControl.RA3100ForSaisei, Parameters.SelectedRecordType, Parameters.MemoryBlockViewNo, DataBuffer, 0, PPOutDataTypeEnum.Both);
-                    if (dataSize == 0)
+                    if (dataSize <= 0)
                     {
                         result = SearchResult.ErrorEnum.Fail;
                         return result;
