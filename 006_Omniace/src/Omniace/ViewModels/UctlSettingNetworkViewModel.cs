@@ -84,9 +84,9 @@ namespace Omniace.ViewModels
             this.Dispatcher = dispatcher;
             this.ViewModel = mainViewModel;
             this.ViewModel.PropertyChanged += MainViewModel_PropertyChanged;
-            // Both subscriptions must be removed on every way out, which means the finally block
-            // in OKButton_Click and CancelButton_Click. Otherwise the closed panel keeps reacting
-            // to later events.
+            // Both subscriptions must be removed whenever the panel closes, which means where
+            // OKButton_Click closes it and in CancelButton_Click. Otherwise the closed panel keeps
+            // reacting to later events.
             this.ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlModeChangeEvent += ControlModeChange;
 
             this.ConnectionViewModel = connectionViewModel;
@@ -246,6 +246,8 @@ namespace Omniace.ViewModels
                     this.ConnectionViewModel.UpdateViewNetwork();
                     //關閉視窗
                     this.ViewModel.RemoveControl(this.control);
+                    this.ViewModel.PropertyChanged -= MainViewModel_PropertyChanged;
+                    this.ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlModeChangeEvent -= ControlModeChange;
                 }
                 #endregion
             }
@@ -255,8 +257,6 @@ namespace Omniace.ViewModels
                 // once here.
                 dialog.CloseDialog();
                 this.MaskVisibility = Visibility.Collapsed;
-                this.ViewModel.PropertyChanged -= MainViewModel_PropertyChanged;
-                this.ViewModel.MainControl.RA3100.RA3100RecordParameter.ControlModeChangeEvent -= ControlModeChange;
             }
         }
         public void CancelButton_Click(object sender, RoutedEventArgs e)
