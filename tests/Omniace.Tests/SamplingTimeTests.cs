@@ -49,5 +49,19 @@ namespace Omniace.Tests
                     $"{select}: display {time.DisplayConvertScaleFromSample} {time.DisplayUnit}");
             }
         }
+
+        [Fact]
+        public void UserSpeed_GivesThePrintScaleOfTheFixedRateAtTheSameSpeed()
+        {
+            // The fixed rates run 10 samples per mm of paper: 100 mm/s is S1kHz and 50 mm/s is S500Hz.
+            SamplingTime time = new SamplingTime(SamplingTimeSelect.USER);
+            time.AnySpeed.SpeedUnit = AnySpeed.Unit.mm_s;
+            time.AnySpeed.SpeedValue = 100;
+            Assert.Equal(new SamplingTime(SamplingTimeSelect.S1kHz).GetPrintScale(), time.GetPrintScale());
+            time.AnySpeed.SpeedValue = 50;
+            Assert.Equal(new SamplingTime(SamplingTimeSelect.S500Hz).GetPrintScale(), time.GetPrintScale());
+            time.AnySpeed.SpeedUnit = AnySpeed.Unit.mm_min;
+            Assert.Equal(new SamplingTime(SamplingTimeSelect.S5Hz).GetPrintScale(), time.GetPrintScale()); // 50 mm/min: between 30 mm/min and 1 mm/s
+        }
     }
 }

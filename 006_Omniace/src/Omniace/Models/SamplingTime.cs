@@ -387,12 +387,12 @@ namespace Omniace.Models
             switch (Value)
             {
                 case SamplingTimeSelect.USER:
-                    // A speed in mm/min is multiplied by 60 and a speed in mm/s is used as is. For
-                    // example, 50 mm/min gives 3000 and 20 mm/s gives 20.
-                    var userSelectSec = AnySpeed.SpeedValue * ((AnySpeed.SpeedUnit == AnySpeed.Unit.mm_min) ? 60 : 1) ;
+                    // A speed in mm/s is multiplied by 60 and a speed in mm/min is used as is. For
+                    // example, 50 mm/s gives 3000 and 20 mm/min gives 20.
+                    var userSelectSec = AnySpeed.SpeedValue * ((AnySpeed.SpeedUnit == AnySpeed.Unit.mm_s) ? 60 : 1) ;
                     // Above 3000 up to 6000 gives 2, above 1500 up to 3000 gives 4. Everything
-                    // else gives 8, including values above 6000. For example, 50 mm/min gives
-                    // 3000, which returns 4.
+                    // else gives 8, including values above 6000. For example, 50 mm/s gives
+                    // 3000, which returns 4, as the fixed 50 mm/s rate (S500Hz) does.
                     if (userSelectSec > 3000 && userSelectSec <= 6000)
                     {
                         return 2;
