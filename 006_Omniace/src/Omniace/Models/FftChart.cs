@@ -1874,14 +1874,16 @@ namespace Omniace.Models
         private void PauseCopy()
         {
             // The snapshot is taken only when the flag is being turned on while Mode is 1. It
-            // copies the live geometry and the live peak entries so the paused view keeps showing
-            // the last frame while live drawing goes on updating lineGeometry.
+            // copies the live geometry and the live peak values so the paused view keeps showing
+            // the last frame while live drawing goes on updating lineGeometry and peaksMonitor.
             if (this.Mode == 1 && this.PauseFlagMonitor)
             {
                 lineGeometryPause = this.lineGeometry;
                 for (int i = 0; i < this.peaksMonitor.Length; i++)
                 {
-                    this.peaksMonitorPause[i] = this.peaksMonitor[i];
+                    this.peaksMonitorPause[i].Index = this.peaksMonitor[i].Index;
+                    this.peaksMonitorPause[i].ValueX = this.peaksMonitor[i].ValueX;
+                    this.peaksMonitorPause[i].ValueY = this.peaksMonitor[i].ValueY;
                 }
             }
         }
