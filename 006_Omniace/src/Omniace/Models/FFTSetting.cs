@@ -278,7 +278,8 @@ namespace Omniace.Models
                     SetProperty(ref _Analyze, value);
                     // The order matters. The enable flags are set first, then XAxis is coerced,
                     // which recomputes resolution and range texts. The units and average flags
-                    // come last, so they see the final XAxis and YAxis values.
+                    // come last, so they see the final XAxis and YAxis values. The range value
+                    // text is rebuilt after the X unit, since the XAxis setter used the old unit.
                     UpdateXAxisEnabled();
                     UpdateXAxis();
                     UpdateYAxisEnabled();
@@ -287,6 +288,7 @@ namespace Omniace.Models
                     // YAxis is left unchanged.
                     UpdateYAxis(pre);
                     UpdateXAxisUnit();
+                    UpdateRangeValueText();
                     UpdateYAxisUnit();
                     UpdateCh2Enabled();
                     UpdateAVGEnable();
