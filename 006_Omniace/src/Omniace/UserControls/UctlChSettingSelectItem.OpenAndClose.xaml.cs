@@ -19,7 +19,7 @@ namespace Omniace.UserControls
                 await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
                 {
                     ViewModel.Title = title;
-                    CreateCustomSelectItem();
+                    CreateSelectItem(enumType);
 
                     // The index is set after the items are built, so CheckSelectItem marks an item
                     // that already exists.
