@@ -214,11 +214,10 @@ namespace Omniace.UserControls
             }
         }
         /// <summary>
-        /// Starts at the enum default, which is TextAlignment's zero value. Because the callback
-        /// copies a new value only when it differs, explicitly setting Left gives no event and
-        /// leaves this field unchanged.
+        /// Starts at the registered default Left, since the callback never runs for a value equal
+        /// to the default.
         /// </summary>
-        private TextAlignment _HasTextAlignment;
+        private TextAlignment _HasTextAlignment = TextAlignment.Left;
         private TextAlignment HasTextAlignment
         {
             get
