@@ -59,13 +59,13 @@ namespace Omniace.UserControls
                     await Task.Delay(100);
                 }
             });
-            // The preview canvas draws from this target, so it is only released after the wait
-            // loop ends and before the panel leaves the view.
-            ScreenShot?.Dispose();
             await Dispatcher.RunAsync(CoreDispatcherPriority.Normal, () =>
             {
                 ViewModel.RemoveControl(this);
             });
+            // The preview canvas draws from this target, so it is only released after the panel
+            // has left the view.
+            ScreenShot?.Dispose();
             return result;
         }
 
