@@ -31,15 +31,15 @@ namespace Omniace.UserControls
                 var tgtDevice = await Task.Run(() => DeviceUtility.SpecificationDeviceSearchSerial(StorageDevice.ConnectionType.SmrtSD, "05070303078D"));
 
                 // PC
+                SaveDestinationList.Clear();
                 try
                 {
                     // This block runs only when MediaComboBoxVisibility is already Visible on
                     // entry, which is the value the previous state left. The switch further down
                     // sets the visibility for the new state only after this point. On a fresh view
                     // model the field holds its enum default, Visibility.Visible, so the first
-                    // call also builds the list. The list is not cleared here. Each call made
-                    // while the combo box is visible appends another set of entries, and only the
-                    // cases that call SaveDestinationList.Clear() start over. If building the
+                    // call also builds the list. The list is cleared above, so each call made
+                    // while the combo box is visible builds it anew. If building the
                     // Documents entry throws FileNotFoundException, the PC entry is left out and
                     // the removable and SD entries are still added.
                     SaveDestinationList.Add(new StorageDevice(KnownFolders.DocumentsLibrary));
@@ -690,8 +690,8 @@ namespace Omniace.UserControls
                 case FileControlSequence.enFileControlSequence.ScreenshotSaveExternal_MediaSelect:
                     // The list is cleared first so destinations from an earlier state do not
                     // remain. This state makes the media combo box visible, so the next call runs
-                    // the device block at the top. That block adds PC, removable and SD entries on
-                    // top of this list before the next case runs.
+                    // the device block at the top. That block replaces this list with PC, removable
+                    // and SD entries before the next case runs.
                     SaveDestinationList.Clear();
                     ViewModel.Title = StringResources.MngSaveSelect;
                     ViewModel.Text = StringResources.MngSaveSelectDisc;
