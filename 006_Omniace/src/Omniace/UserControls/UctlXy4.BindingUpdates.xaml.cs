@@ -208,9 +208,10 @@ namespace Omniace.UserControls {
             // UctlXy4.ViewModel.XyBase.Xy4_4PenUpEnabled
             private void Update_ViewModel_XyBase_Xy4_4PenUpEnabled(bool obj, int phase) {
                 if ((phase & (NOT_PHASED | DATA_CHANGED | (1 << 0))) != 0) {
-                    // obj5 also takes its IsChecked and Content values from Chart[3], so this flag
-                    // only decides whether that toggle can be clicked.
+                    // The pen-up flag for plot 4 enables obj5 and obj42, whose checked state
+                    // comes from Chart[3], so this flag only decides whether they can be clicked.
                     global::Omniace.UserControls.UctlXy4.XamlBindingSetters.Set_Windows_UI_Xaml_Controls_Control_IsEnabled(obj5, obj);
+                    global::Omniace.UserControls.UctlXy4.XamlBindingSetters.Set_Windows_UI_Xaml_Controls_Control_IsEnabled(obj42, obj);
                 }
             }
 
@@ -357,12 +358,10 @@ namespace Omniace.UserControls {
             // Update_ViewModel_XyBase_Xy4_3PenUpEnabled(UctlXy4.ViewModel.XyBase.Xy4_3PenUpEnabled, phase);
             private void Update_ViewModel_XyBase_Xy4_3PenUpEnabled(bool obj, int phase) {
                 if ((phase & (NOT_PHASED | DATA_CHANGED | (1 << 0))) != 0) {
-                    // The pen-up flag for plot 3 enables three controls. Two of them, obj13 and
-                    // obj40, take their checked state from Chart[2], while obj42 takes its checked
-                    // state from Chart[3].
+                    // The pen-up flag for plot 3 enables obj13 and obj40, whose checked state
+                    // comes from Chart[2].
                     global::Omniace.UserControls.UctlXy4.XamlBindingSetters.Set_Windows_UI_Xaml_Controls_Control_IsEnabled(obj13, obj);
                     global::Omniace.UserControls.UctlXy4.XamlBindingSetters.Set_Windows_UI_Xaml_Controls_Control_IsEnabled(obj40, obj);
-                    global::Omniace.UserControls.UctlXy4.XamlBindingSetters.Set_Windows_UI_Xaml_Controls_Control_IsEnabled(obj42, obj);
                 }
             }
 
