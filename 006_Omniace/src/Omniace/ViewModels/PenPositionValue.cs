@@ -88,7 +88,7 @@ namespace Omniace.ViewModels
             {
                 // Unlike MeasuredValueMax this maps the count itself with a straight line through
                 // the original input range. For example, with range max 10, BaseMax 1000, range
-                // min -10 and BaseMin 0, gain is 0.01, offset is -10, and count 500 gives -5.
+                // min -10 and BaseMin 0, gain is 0.02, offset is -10, and count 500 gives 0.
                 get =>
                     (rA3100 == null || (mainVM.GUIDisplayState == MainPageViewModel.GUIDisplayStateEnum.Replay
                                            && (!mainVM.MainControl.RA3100ForSaisei.Loaded || mainVM.MainControl.RA3100ForSaisei.RecordDataFolderName == string.Empty)))
@@ -96,7 +96,7 @@ namespace Omniace.ViewModels
                     rA3100.Slot[slotNo] != null ?
                                     LogicChannel || NotSupport || (rA3100.Slot[slotNo].Module.Channels.Length <= chNo) ? 0 :
                     (rA3100.Slot[slotNo].Module.Channels[chNo] != null) ?
-                    ((Func<Channel, double>)(ch => { try { var gain = ch.GetOriginalInputRangeValueMax() / ch.ConversionSetting.BaseMax; var offset = ch.GetOriginalInputRangeValueMin() - gain * ch.ConversionSetting.BaseMin; return gain * CountValueMin + offset; } catch (Exception) { return 0; } }))(rA3100.Slot[slotNo].Module.Channels[chNo])
+                    ((Func<Channel, double>)(ch => { try { var gain = (ch.GetOriginalInputRangeValueMax() - ch.GetOriginalInputRangeValueMin()) / (ch.ConversionSetting.BaseMax - ch.ConversionSetting.BaseMin); var offset = ch.GetOriginalInputRangeValueMin() - gain * ch.ConversionSetting.BaseMin; return gain * CountValueMin + offset; } catch (Exception) { return 0; } }))(rA3100.Slot[slotNo].Module.Channels[chNo])
                                                 : 0 : 0;
             }
 
