@@ -103,12 +103,12 @@ namespace Omniace.ViewModels
             new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM500V,InputVoltText="500 V"},
             new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM200V,InputVoltText="200 V"},
             new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM100V,InputVoltText="100 V"},
-            new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM500V,InputVoltText="50 V"},
-            new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM200V,InputVoltText="20 V"},
-            new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM100V,InputVoltText="10 V"},
-            new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM500V,InputVoltText="5 V"},
-            new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM200V,InputVoltText="2 V"},
-            new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM100V,InputVoltText="1 V"}
+            new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM50V,InputVoltText="50 V"},
+            new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM20V,InputVoltText="20 V"},
+            new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM10V,InputVoltText="10 V"},
+            new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM5V,InputVoltText="5 V"},
+            new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM2V,InputVoltText="2 V"},
+            new InputVoltRA30_108(){InputVolt=ModuleRA30_108Channel.InputVoltEnum.PM1V,InputVoltText="1 V"}
          };
 
         /// <summary>
