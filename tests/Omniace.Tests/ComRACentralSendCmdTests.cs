@@ -17,24 +17,11 @@ namespace Omniace.Tests
         [Fact]
         public async Task SendCmd_OnOpenConnection_ReturnsIdAtOnce_ReplyEventCarriesIt()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
             var com = new ComRACentral();
-            using var client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
-            using var device = listener.AcceptSocket();
-            listener.Stop();
-
-            // The open connection as MainUnitSocketConnect joins it (socket, receive into RevBuffer
-            // through ReceiveCallback); its WinRT HostName cannot be made off Windows.
-            const BindingFlags np = BindingFlags.NonPublic | BindingFlags.Instance;
-            typeof(ComRACentral).GetField("socket", np).SetValue(com, client);
-            var revBuffer = (byte[])typeof(ComRACentral).GetProperty("RevBuffer", np).GetValue(com);
-            var callback = typeof(ComRACentral).GetMethod("ReceiveCallback", np).CreateDelegate<AsyncCallback>(com);
-            client.BeginReceive(revBuffer, 0, revBuffer.Length, SocketFlags.None, callback, client);
-
             var replies = new BlockingCollection<ComRACentral.RecieveCmdResponseEventArgs>();
             com.ComResM99Recieved += (s, e) => replies.Add(e);
+            using var device = Open(com, out var client);
+            using var clientSocket = client;
 
             var first = com.SendCmd(ComRACentral.CommandCode.M99, "1,2,240,,1,,,,,,");
             var second = com.SendCmd(ComRACentral.CommandCode.M99, "1,2,240,,0,,,,,,");
@@ -57,20 +44,11 @@ namespace Omniace.Tests
         [Fact]
         public void ReceiveCallback_ShortPartialChunkAfterLongerReply_WaitsForTheRest()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
             var com = new ComRACentral();
-            using var client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
-            using var device = listener.AcceptSocket();
-            listener.Stop();
-            const BindingFlags np = BindingFlags.NonPublic | BindingFlags.Instance;
-            typeof(ComRACentral).GetField("socket", np).SetValue(com, client);
-            var revBuffer = (byte[])typeof(ComRACentral).GetProperty("RevBuffer", np).GetValue(com);
-            var callback = typeof(ComRACentral).GetMethod("ReceiveCallback", np).CreateDelegate<AsyncCallback>(com);
-            client.BeginReceive(revBuffer, 0, revBuffer.Length, SocketFlags.None, callback, client);
             var replies = new BlockingCollection<ComRACentral.RecieveCmdResponseEventArgs>();
             com.ComResM99Recieved += (s, e) => replies.Add(e);
+            using var device = Open(com, out var client);
+            using var clientSocket = client;
 
             com.SendCmd(ComRACentral.CommandCode.M99, "1,2,240,,1,,,,,,");
             com.SendCmd(ComRACentral.CommandCode.M99, "1,2,240,,0,,,,,,");
@@ -86,6 +64,24 @@ namespace Omniace.Tests
             device.Send(Encoding.ASCII.GetBytes("CK M99\r\n"));
             Assert.True(replies.TryTake(out var r2, 5000));
             Assert.Equal(ComRACentral.RecieveCmdResponseEventArgs.Result.ACK, r2.Ret);
+        }
+
+        // The open connection as MainUnitSocketConnect joins it (socket, receive into RevBuffer
+        // through ReceiveCallback); its WinRT HostName cannot be made off Windows.
+        private static Socket Open(ComRACentral com, out Socket client)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+            var device = listener.AcceptSocket();
+            listener.Stop();
+            const BindingFlags np = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(ComRACentral).GetField("socket", np).SetValue(com, client);
+            var revBuffer = (byte[])typeof(ComRACentral).GetProperty("RevBuffer", np).GetValue(com);
+            var callback = typeof(ComRACentral).GetMethod("ReceiveCallback", np).CreateDelegate<AsyncCallback>(com);
+            client.BeginReceive(revBuffer, 0, revBuffer.Length, SocketFlags.None, callback, client);
+            return device;
         }
 
         private static string ReadLine(Socket device)
