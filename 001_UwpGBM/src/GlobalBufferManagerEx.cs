@@ -258,6 +258,7 @@ namespace UwpGBM
             catch (Exception ex)
             {
                 Marshal.FreeCoTaskMem(pVBufferName);
+                throw;
             }
         }
 
@@ -1347,7 +1348,7 @@ namespace UwpGBM
 
             /*必要ヌ書き込みバッファを確保  */
 
-            IntPtr pBackup = Marshal.AllocCoTaskMem((Marshal.SizeOf<T>() * iChanList.Count + 8) * (iMaxCount + 1));
+            IntPtr pBackup = Marshal.AllocCoTaskMem((Marshal.SizeOf<T>() * iChanList.Count * iNumberChannelElements + 8) * (iMaxCount + 1));
 
             pRetBak = pBackup;
 

@@ -118,7 +118,7 @@ namespace RA3100FileConverterWPF
 
                     folder = await StorageFolder.GetFolderFromPathAsync(strOutputFolderPath);
 
-                    // An existing file of the same name is reused and written from offset 0.
+                    // An existing file of the same name is reused, emptied and written from offset 0.
                     if (await folder.TryGetItemAsync(string.Format(DEF_PRINTER_CSV_FILE_NAME, intDtFileCount.ToString(strDigitsStr))) is StorageFile result)
                     {
                         file = result;
@@ -135,6 +135,7 @@ namespace RA3100FileConverterWPF
                     }
 
                     stream = await file.OpenAsync(FileAccessMode.ReadWrite);
+                    stream.Size = 0;
 
                     if (dataWriter != null)
                     {
@@ -393,6 +394,7 @@ namespace RA3100FileConverterWPF
                                         }
 
                                         stream = await file.OpenAsync(FileAccessMode.ReadWrite);
+                                        stream.Size = 0;
 
                                         // The writer for the previous file must be stored,
                                         // detached and flushed before it is replaced; otherwise
@@ -530,6 +532,7 @@ namespace RA3100FileConverterWPF
                             }
 
                             stream = await file.OpenAsync(FileAccessMode.ReadWrite);
+                            stream.Size = 0;
 
                             if (dataWriter != null)
                             {

@@ -149,6 +149,7 @@ namespace RA3100FileConverterWPF
 
                     // 出力先CSVファイル準備
                     outputStream = await outFile.OpenAsync(FileAccessMode.ReadWrite);
+                    outputStream.Size = 0;
                     // The old writer is stored and flushed, then detached so that its Dispose does
                     // not close outputStreamAt. That stream is flushed and disposed explicitly
                     // afterwards.
@@ -382,6 +383,7 @@ namespace RA3100FileConverterWPF
 
                                         // 出力先CSVファイル準備
                                         outputStream = await outFile.OpenAsync(FileAccessMode.ReadWrite);
+                                        outputStream.Size = 0;
                                         if (outputCsvLineBuffer != null)
                                         {
                                             await outputCsvLineBuffer.StoreAsync();
@@ -505,6 +507,7 @@ namespace RA3100FileConverterWPF
 
                             // 出力先CSVファイル準備
                             outputStream = await outFile.OpenAsync(FileAccessMode.ReadWrite);
+                            outputStream.Size = 0;
                             if (outputCsvLineBuffer != null)
                             {
                                 await outputCsvLineBuffer.StoreAsync();

@@ -52,6 +52,15 @@ public class GlobalBufferManagerExTests
     }
 
     [Fact]
+    public void FailedBufferInfoReadThrows()
+    {
+        GlobalBufferManagerEx gbm = Connect("InfoFails");
+        gbm.Port = Port + 1;
+
+        Assert.Throws<GlobalBufferManagerEx.GBMInvalidHandleException>(() => gbm.GBMReadBufferInfoEx());
+    }
+
+    [Fact]
     public void WrittenSampleReadsBackAsTheCurrentSample()
     {
         GlobalBufferManagerEx gbm = Connect("Current");
@@ -119,6 +128,19 @@ public class GlobalBufferManagerExTests
         Assert.Equal(new[] { 13, 14, 15, 0, 0, 0 }, samples[0].dVal);
         Assert.Equal(new[] { 23, 24, 25, 0, 0, 0 }, samples[1].dVal);
         Assert.Equal(2u, samples[1].ulTimeSecs);
+    }
+
+    // A selected channel of 64 elements: each record the native side writes is 8 + 256 bytes.
+    [Fact]
+    public void ReadsSelectedChannelsOfManyElements()
+    {
+        GlobalBufferManagerEx gbm = Connect("WideChannels", 2, 64);
+        for (uint s = 1; s <= 10; s++)
+            gbm.GBMWriteSample(new GBMSampleData<int>(2, 64) { ulTimeSecs = s });
+
+        GBMSampleData<int>[] samples = Enumerable.Range(0, 100).Select(_ => new GBMSampleData<int>(2, 64)).ToArray();
+        Assert.Equal(10u, gbm.GBMReadChannelsSince(ref samples, new List<int> { gbm.ChannelList[1].Handle }, 0, 0, 100, 0));
+        Assert.Equal(10u, samples[9].ulTimeSecs);
     }
 
     [Fact]
