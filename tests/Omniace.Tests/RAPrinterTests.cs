@@ -58,6 +58,24 @@ namespace Omniace.Tests
             Assert.Equal(chart, line.ReadData(chart.Length));
         }
 
+        // A Y-T start still waiting for queued commands to leave already holds the sequence flag, so no other print
+        // sequence can start in that wait and run alongside it.
+        [Fact]
+        public async Task SetYTScrollPrintReady_WhileQueuedCommandsDrain_HoldsTheSequence()
+        {
+            using var line = new FakePrinter();
+            var speed = new RAPrinter.DataSpeed { SelectedDataSpeed = RAPrinter.DataSpeedEnum.S0_167Hz };
+            line.Printer.SendList.Add(new RAPrinter.CommandInfo { id = -1 });
+
+            var start = Task.Run(() => line.Printer.SetYTScrollPrintReady(speed, new AnnotationInfo()));
+            await Task.Delay(200);
+            var held = (bool)typeof(RAPrinter).GetField("seqflg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(line.Printer);
+            line.Printer.SendList.Clear();
+            await start.WaitAsync(TimeSpan.FromSeconds(10));
+
+            Assert.True(held);
+        }
+
         // This printer's two ports on loopback, joined as ConnectPrinter joins them (its retry loop reads
         // Constant, which cannot be built off Windows); every command is acknowledged, P03 with a transfer rate.
         private sealed class FakePrinter : IDisposable

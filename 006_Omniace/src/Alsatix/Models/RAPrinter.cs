@@ -31,6 +31,11 @@ namespace Omniace.Models
                     procCheckTimer.Start();
                     while (seqflg)
                         await Task.Delay(100);
+                    // Takes the sequence lock as soon as the previous holder has released it, before
+                    // the drain below awaits; the finally block always clears both flags, even on
+                    // cancellation.
+                    seqflg = true;
+                    readyseqflg = true;
 
                     long waitStart = sendStopWatch.ElapsedMilliseconds;
                     // Waits at most about one second for queued sends to drain, then proceeds even
@@ -41,11 +46,6 @@ namespace Omniace.Models
                         if (sendStopWatch.ElapsedMilliseconds - waitStart >= 1000)
                             break;
                     }
-
-                    // Takes the sequence lock only after the previous holder has released it; the
-                    // finally block always clears both flags, even on cancellation.
-                    seqflg = true;
-                    readyseqflg = true;
 
                     PrintDataSpeed = dataSpeed;
                     Status = PrinterFuncStatus.RecordStandby;

@@ -122,10 +122,13 @@ namespace Omniace.Models
                 if (PrintSpeed < Constant.PrintSpeedAtEnd)
                 {
                     await SendCmd(CommandCode.P03, "3," + Constant.PrintSpeedAtEnd);
-                    // Each Wait blocks the thread until the device answers the matching command,
-                    // then Reset re-arms it.
-                    WaitRevCmdP03.Wait();
-                    WaitRevCmdP03.Reset();
+                    // Each wait blocks the thread until the device answers the matching command or
+                    // PrintDataRevWaitTimeout passes, then re-arms it; a timeout ends the sequence.
+                    if (is_wait_response_cmd(CommandCode.P03))
+                    {
+                        Status = PrinterFuncStatus.ReRecordStandbyError;
+                        return;
+                    }
                 }
 
                 await StopRecord();
@@ -138,30 +141,42 @@ namespace Omniace.Models
                     if (PrintDataSpeed.SelectedDataSpeed != DataSpeedEnum.Ext)
                     {
                         await SendCmd(CommandCode.P05, "0");
-                        WaitRevCmdP05.Wait();
-                        WaitRevCmdP05.Reset();
+                        if (is_wait_response_cmd(CommandCode.P05))
+                        {
+                            Status = PrinterFuncStatus.ReRecordStandbyError;
+                            return;
+                        }
                     }
                     else
                     {
                         await SendCmd(CommandCode.P05, "1");
-                        WaitRevCmdP05.Wait();
-                        WaitRevCmdP05.Reset();
+                        if (is_wait_response_cmd(CommandCode.P05))
+                        {
+                            Status = PrinterFuncStatus.ReRecordStandbyError;
+                            return;
+                        }
                     }
                 }
 
 
                 //3. P09
                 await SendCmd(CommandCode.P09, "1,1,0,0");
-                WaitRevCmdP09.Wait();
-                WaitRevCmdP09.Reset();
+                if (is_wait_response_cmd(CommandCode.P09))
+                {
+                    Status = PrinterFuncStatus.ReRecordStandbyError;
+                    return;
+                }
 
                 //4. P03
                 {
                     var mes = GetPrintResolution().ToString() + "," + (GetChartSpeed()).ToString();
 
                     await SendCmd(CommandCode.P03, GetPrintResolution().ToString() + "," + (GetChartSpeed()).ToString());
-                    WaitRevCmdP03.Wait();
-                    WaitRevCmdP03.Reset();
+                    if (is_wait_response_cmd(CommandCode.P03))
+                    {
+                        Status = PrinterFuncStatus.ReRecordStandbyError;
+                        return;
+                    }
                 }
 
                 //5. P08

@@ -447,6 +447,7 @@ namespace Omniace.Models
             if(existsImgData == false)
             {
                 ErrorProc("Not exitst print data.", false);
+                return;
             }
             UIErrorFile.OutputText("5---SendPrintImage");
 
