@@ -66,6 +66,27 @@ namespace Omniace.Tests
             Assert.Equal(ComRACentral.RecieveCmdResponseEventArgs.Result.ACK, r2.Ret);
         }
 
+        [Fact]
+        public void ReceiveCallback_I00AckShorterThanEarlierReply_PassesOnlyItsOwnContent()
+        {
+            var com = new ComRACentral();
+            var replies = new BlockingCollection<ComRACentral.RecieveCmdResponseEventArgs>();
+            com.ComResM99Recieved += (s, e) => replies.Add(e);
+            com.ComResI00Recieved += (s, e) => replies.Add(e);
+            using var device = Open(com, out var client);
+            using var clientSocket = client;
+
+            com.SendCmd(ComRACentral.CommandCode.M99, "1,2,240,,1,,,,,,");
+            com.SendCmd(ComRACentral.CommandCode.I00, "");
+            ReadLine(device);
+            device.Send(Encoding.ASCII.GetBytes("NAK M99 1234567890\r\n"));
+            Assert.True(replies.TryTake(out _, 5000));
+            ReadLine(device);
+            device.Send(Encoding.ASCII.GetBytes("ACK I00 AB\r\n"));
+            Assert.True(replies.TryTake(out var r2, 5000));
+            Assert.Equal("AB\r\n", r2.Param);
+        }
+
         // The open connection as MainUnitSocketConnect joins it (socket, receive into RevBuffer
         // through ReceiveCallback); its WinRT HostName cannot be made off Windows.
         private static Socket Open(ComRACentral com, out Socket client)

@@ -80,10 +80,10 @@ namespace Omniace.Models
                     //もしもここで例外が出たら、RecieveCmdResponseを破棄するしかないかも
                     try
                     {
-                        // revstr is the whole of Buffer decoded as ASCII. Index 0 is always the
-                        // first byte of the reply being assembled, however many chunks it arrived
-                        // in.
-                        string revstr = Encoding.ASCII.GetString(Buffer);
+                        // revstr is the part of Buffer written for this reply, decoded as ASCII.
+                        // Index 0 is always the first byte of the reply being assembled, however
+                        // many chunks it arrived in.
+                        string revstr = Encoding.ASCII.GetString(Buffer, 0, bufWritePoint);
                         // A reply is read by fixed positions. Characters 0–2 hold the result word
                         // and characters 4–6 hold the command code. Any data starts at index 8 and
                         // ends before "\r\n". Enum.Parse throws when those three characters are

@@ -82,11 +82,11 @@ namespace Omniace.Models
             {
                 if (this.Mode == 0)
                 {
-                    this.XMaxMonitor = value;
+                    this.XMaxSaisei = value;
                 }
                 else
                 {
-                    this.XMaxSaisei = value;
+                    this.XMaxMonitor = value;
                 }
             }
         }
@@ -111,11 +111,11 @@ namespace Omniace.Models
             {
                 if (this.Mode == 0)
                 {
-                    this.XMinMonitor = value;
+                    this.XMinSaisei = value;
                 }
                 else
                 {
-                    this.XMinSaisei = value;
+                    this.XMinMonitor = value;
                 }
             }
         }
@@ -141,11 +141,11 @@ namespace Omniace.Models
             {
                 if (this.Mode == 0)
                 {
-                    this.YMaxMonitor = value;
+                    this.YMaxSaisei = value;
                 }
                 else
                 {
-                    this.YMaxSaisei = value;
+                    this.YMaxMonitor = value;
                 }
             }
         }
@@ -170,11 +170,11 @@ namespace Omniace.Models
             {
                 if (this.Mode == 0)
                 {
-                    this.YMinMonitor = value;
+                    this.YMinSaisei = value;
                 }
                 else
                 {
-                    this.YMinSaisei = value;
+                    this.YMinMonitor = value;
                 }
             }
         }
@@ -1395,7 +1395,7 @@ namespace Omniace.Models
             {
                 index = 1;
             }
-            return Math.Log10(this.Setting.Resolution * index) / range - horizontalOffset;
+            return (Math.Log10(this.Setting.Resolution * index) - min) / range - horizontalOffset;
         }
 
         /// <summary>
