@@ -46,5 +46,41 @@ namespace Omniace.Tests
             search.Parameters.StopFlag = true;
             Assert.True(ended);
         }
+
+        // A replayed RTD channel whose range changed gets its thresholds reset.
+        [Fact]
+        public void ChannelItemsUpdate_RtdRangeChanged_ResetsThresholds()
+        {
+            const BindingFlags np = BindingFlags.NonPublic | BindingFlags.Instance;
+            var viewModel = (MainPageViewModel)RuntimeHelpers.GetUninitializedObject(typeof(MainPageViewModel));
+            var mainControl = (MainControl)RuntimeHelpers.GetUninitializedObject(typeof(MainControl));
+            var ra3100 = (RA3100Structure)RuntimeHelpers.GetUninitializedObject(typeof(RA3100Structure));
+            // Both channels are RTD; only the current one has a different RTD range.
+            var prev = new ModuleRA30_106Channel { Type = ModuleRA30_106Channel.CompareChType };
+            var curr = new ModuleRA30_106Channel { Type = ModuleRA30_106Channel.CompareChType, Active = true };
+            foreach (var ch in new[] { prev, curr })
+                typeof(ModuleRA30_106Channel).GetField("_TCRTD", np).SetValue(ch, ModuleRA30_106Channel.TCRTDEnum.RTD);
+            typeof(ModuleRA30_106Channel).GetField("_RTDRange", np).SetValue(curr, ModuleRA30_106Channel.RTDRangeEnum.Low);
+            var module = (Modules.Module)RuntimeHelpers.GetUninitializedObject(typeof(Modules.Module).Assembly.GetType("Omniace.Modules.ModuleRA30_106"));
+            // A second channel, because a single analog entry is always re-selected afresh.
+            module.Channels = new Channel[] { curr, new ModuleRA30_106Channel { No = 1, Active = true } };
+            ra3100.Slot = new[] { new Slot(0, module, Slot.SlotStatus.Inserted, Slot.FPGASupportStatus.Supported) };
+            typeof(MainControl).GetProperty(nameof(MainControl.RA3100ForSaisei)).SetValue(mainControl, ra3100);
+            typeof(MainPageViewModel).GetProperty(nameof(MainPageViewModel.MainControl)).SetValue(viewModel, mainControl);
+            typeof(MainPageViewModel).GetField("_RecDataSelectedFolderName", np).SetValue(viewModel, "R");
+            viewModel.Search = (Search)RuntimeHelpers.GetUninitializedObject(typeof(Search));
+            viewModel.Search.MinMaxInfoList = new Search.MinMaxData();
+            viewModel.Search.Parameters = new Search.SearchParameters { SearchThresholdADCount = 5 };
+            var searchViewModel = (UctlSideMenuToolsSearchViewModel)RuntimeHelpers.GetUninitializedObject(typeof(UctlSideMenuToolsSearchViewModel));
+            searchViewModel.AllChannelItems = new();
+            searchViewModel.AnalogModuleChannelItems = new();
+            searchViewModel.LogicModuleChannelItems = new();
+            typeof(UctlSideMenuToolsSearchViewModel).GetField("MainViewModel", np).SetValue(searchViewModel, viewModel);
+            typeof(UctlSideMenuToolsSearchViewModel).GetField("TempAnalogChannelItem", np).SetValue(searchViewModel, new ChannelItem { SlotNo = 0, Ch = prev });
+
+            typeof(UctlSideMenuToolsSearchViewModel).GetMethod("ChannelItemsUpdate", np).Invoke(searchViewModel, null);
+
+            Assert.Equal(0, viewModel.Search.Parameters.SearchThresholdADCount);
+        }
     }
 }

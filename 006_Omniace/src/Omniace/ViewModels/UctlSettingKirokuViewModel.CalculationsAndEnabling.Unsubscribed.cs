@@ -48,16 +48,16 @@ namespace Omniace.ViewModels
             {
                 case Models.RA3100.SystemKind.RA3000:
                     {
-                        // RA3000 takes the record time in seconds, rounded up from milliseconds.
-                        // Example: 1500 ms is sent as 2.
-                        var res = await SendCmd(CommandCode.WriteRecordStartSamplingCount, ConvertTime(GetKirokuTime(), TimeScale.Millisec, TimeScale.Sec).ToString());
+                        // RA3000 takes the record time in microseconds, as max mode sends it.
+                        // Example: 1500 ms is sent as 1500000.
+                        var res = await SendCmd(CommandCode.WriteRecordStartSamplingCount, ConvertTime(GetKirokuTime(), TimeScale.Millisec, TimeScale.Microsec).ToString());
                         // A log entry is written only on success. A failed send leaves no trace
                         // here and is not retried.
                         if (res == CmdResult.Success)
                         {
                             MainPageViewModel.WriteLogDefault(
                                 LoggerWrapper.LoggingType.INFO, new PageInfo(),
-                                $"{Resources.ItemRecordSetting}=[{Resources.MessageSendCommand}]{CommandCode.WriteRecordStartSamplingCount},[prameter]{ConvertTime(GetKirokuTime(), TimeScale.Millisec, TimeScale.Sec)}"
+                                $"{Resources.ItemRecordSetting}=[{Resources.MessageSendCommand}]{CommandCode.WriteRecordStartSamplingCount},[prameter]{ConvertTime(GetKirokuTime(), TimeScale.Millisec, TimeScale.Microsec)}"
                             );
                         }
                         break;

@@ -590,7 +590,7 @@ namespace Omniace.ViewModels
                                                 }
                                                 break;
                                             case ModuleRA30_106Channel.TCRTDEnum.RTD:
-                                                if (currItem_106.TCSensorType != prevItem_106.TCSensorType || currItem_106.TCRange != prevItem_106.TCRange)
+                                                if (currItem_106.RTDSensorType != prevItem_106.RTDSensorType || currItem_106.RTDRange != prevItem_106.RTDRange)
                                                 {
                                                     analogItemDiff = true;
                                                     break;
