@@ -243,7 +243,7 @@ namespace Omniace.UserControls
         public static readonly DependencyProperty RowSpanProperty = DependencyProperty.Register(
             "RowSpan",
             typeof(string),
-            typeof(UctlDataGridComboBoxColumn),
+            typeof(UctlDataGridTextBlockColumn),
             new PropertyMetadata("1", new PropertyChangedCallback((sender, e) => ((UctlDataGridTextBlockColumn)sender).OnRowSpanChanged(sender, e))));
         public string RowSpan
         {
@@ -369,7 +369,7 @@ namespace Omniace.UserControls
         public static readonly DependencyProperty RowSpanProperty = DependencyProperty.Register(
             "RowSpan",
             typeof(string),
-            typeof(UctlDataGridComboBoxColumn),
+            typeof(UctlDataGridTextColumn),
             new PropertyMetadata("1", new PropertyChangedCallback((sender, e) => ((UctlDataGridTextColumn)sender).OnRowSpanChanged(sender, e))));
         public string RowSpan
         {
@@ -736,7 +736,7 @@ namespace Omniace.UserControls
         public static readonly DependencyProperty RowSpanProperty = DependencyProperty.Register(
             "RowSpan",
             typeof(string),
-            typeof(UctlDataGridComboBoxColumn),
+            typeof(UctlDataGridInputValueBoxColumn),
             new PropertyMetadata("1", new PropertyChangedCallback((sender, e) => ((UctlDataGridInputValueBoxColumn)sender).OnRowSpanChanged(sender, e))));
         public string RowSpan
         {
@@ -895,7 +895,7 @@ namespace Omniace.UserControls
         public static readonly DependencyProperty RowSpanProperty = DependencyProperty.Register(
             "RowSpan",
             typeof(string),
-            typeof(UctlDataGridComboBoxColumn),
+            typeof(UctlDataGridCheckBoxColumn),
             new PropertyMetadata("1", new PropertyChangedCallback((sender, e) => ((UctlDataGridCheckBoxColumn)sender).OnRowSpanChanged(sender, e))));
         public string RowSpan
         {

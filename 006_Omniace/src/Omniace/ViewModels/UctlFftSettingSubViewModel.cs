@@ -106,13 +106,13 @@ namespace Omniace.ViewModels
         }
 
         /// <summary>
-        /// Fine mode adds the raw delta. Coarse mode scales it by 1e-6, so a delta of 3 adds
+        /// Coarse mode adds the raw delta. Fine mode scales it by 1e-6, so a delta of 3 adds
         /// 0.000003.
         /// </summary>
         private async void RA3100Event_JogdialRotationChanged_ManualScaleUpperLimit(object sender, JogdialRotationChangedEventArgs e)
         {
             float delta = e.Delta;
-            if (e.Mode == JogdialMode.CoarseAdjustment)
+            if (e.Mode == JogdialMode.FineAdjustment)
             {
                 delta *= 1e-6f;
             }
@@ -128,7 +128,7 @@ namespace Omniace.ViewModels
         private async void RA3100Event_JogdialRotationChanged_ManualScaleLowerLimit(object sender, JogdialRotationChangedEventArgs e)
         {
             float delta = e.Delta;
-            if (e.Mode == JogdialMode.CoarseAdjustment)
+            if (e.Mode == JogdialMode.FineAdjustment)
             {
                 delta *= 1e-6f;
             }
