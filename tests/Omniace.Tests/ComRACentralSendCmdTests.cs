@@ -41,33 +41,10 @@ namespace Omniace.Tests
             Assert.Empty(com.SendList);
         }
 
+        // A shorter reply after a longer one: a first chunk without the delimiter waits for the rest,
+        // and the I00 payload holds only this reply's bytes.
         [Fact]
-        public void ReceiveCallback_ShortPartialChunkAfterLongerReply_WaitsForTheRest()
-        {
-            var com = new ComRACentral();
-            var replies = new BlockingCollection<ComRACentral.RecieveCmdResponseEventArgs>();
-            com.ComResM99Recieved += (s, e) => replies.Add(e);
-            using var device = Open(com, out var client);
-            using var clientSocket = client;
-
-            com.SendCmd(ComRACentral.CommandCode.M99, "1,2,240,,1,,,,,,");
-            com.SendCmd(ComRACentral.CommandCode.M99, "1,2,240,,0,,,,,,");
-            ReadLine(device);
-            device.Send(Encoding.ASCII.GetBytes("NAK M99 1234567890\r\n"));
-            Assert.True(replies.TryTake(out _, 5000));
-            ReadLine(device);
-
-            // The second reply arrives in two chunks; the first holds no delimiter.
-            device.Send(Encoding.ASCII.GetBytes("A"));
-            Task.Delay(300).Wait();
-            Assert.Single(com.SendList);
-            device.Send(Encoding.ASCII.GetBytes("CK M99\r\n"));
-            Assert.True(replies.TryTake(out var r2, 5000));
-            Assert.Equal(ComRACentral.RecieveCmdResponseEventArgs.Result.ACK, r2.Ret);
-        }
-
-        [Fact]
-        public void ReceiveCallback_I00AckShorterThanEarlierReply_PassesOnlyItsOwnContent()
+        public void ReceiveCallback_ShorterReplyAfterLongerOne_WaitsForTheRestAndPassesOnlyItsOwnContent()
         {
             var com = new ComRACentral();
             var replies = new BlockingCollection<ComRACentral.RecieveCmdResponseEventArgs>();
@@ -82,9 +59,14 @@ namespace Omniace.Tests
             device.Send(Encoding.ASCII.GetBytes("NAK M99 1234567890\r\n"));
             Assert.True(replies.TryTake(out _, 5000));
             ReadLine(device);
-            device.Send(Encoding.ASCII.GetBytes("ACK I00 AB\r\n"));
+
+            // The second reply arrives in two chunks; the first holds no delimiter.
+            device.Send(Encoding.ASCII.GetBytes("A"));
+            Task.Delay(300).Wait();
+            Assert.Single(com.SendList);
+            device.Send(Encoding.ASCII.GetBytes("CK I00 AB\r\n"));
             Assert.True(replies.TryTake(out var r2, 5000));
-            Assert.Equal("AB\r\n", r2.Param);
+            Assert.Equal((ComRACentral.RecieveCmdResponseEventArgs.Result.ACK, "AB\r\n"), (r2.Ret, r2.Param));
         }
 
         // The open connection as MainUnitSocketConnect joins it (socket, receive into RevBuffer
