@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Linq;
 using Windows.Storage;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Threading;
 using Prism.Mvvm;
 using Windows.Networking;
@@ -36,7 +37,7 @@ namespace Omniace.Models
         private int BufWritePoint = 0;                                  // RA3100(TCP):(受信)書込指定位置
         private List<CommandInfo> SendList = new List<CommandInfo>();   // RA3100(Tcp):送信データ
         private int LastId = 0;                                         // RA3100(Tcp):最終ID
-        private Dictionary<int, CmdResult> CmdResultDic = new Dictionary<int, CmdResult>(); // RA3100コマンド結果辞書
+        private ConcurrentDictionary<int, CmdResult> CmdResultDic = new ConcurrentDictionary<int, CmdResult>(); // RA3100コマンド結果辞書
         private Stopwatch Stopwatch = new Stopwatch();                  // RA3100(TCP):時間計測
 
         /// <summary>認証設定</summary>
@@ -418,11 +419,14 @@ namespace Omniace.Models
                     // replies come back in the order commands were sent and only the head is ever
                     // in flight. A late reply to a dropped command is not credited to a
                     // different command at the head.
-                    if (CmdResultDic.ContainsKey(SendList[0].id) && SendList[0].commandCode == cmd)
+                    lock (lockObj)
                     {
-                        CmdResultDic[SendList[0].id] = new CmdResult(        
-                            Enum.Parse<CmdResult.Result>(recvString.Substring( 0, 3)),
-                            cmd);
+                        if (CmdResultDic.ContainsKey(SendList[0].id) && SendList[0].commandCode == cmd)
+                        {
+                            CmdResultDic[SendList[0].id] = new CmdResult(        
+                                Enum.Parse<CmdResult.Result>(recvString.Substring( 0, 3)),
+                                cmd);
+                        }
                     }
 
                     switch (cmd)
@@ -490,12 +494,15 @@ namespace Omniace.Models
         {
             int SendId = -1;
 
-            for (int i = 0; i < SendList.Count; i++)
+            lock (lockObj)
             {
-                if (SendList[i].commandCode == cmd)
+                for (int i = 0; i < SendList.Count; i++)
                 {
-                    SendId = SendList[i].id;
-                    break;
+                    if (SendList[i].commandCode == cmd)
+                    {
+                        SendId = SendList[i].id;
+                        break;
+                    }
                 }
             }
 
@@ -509,12 +516,15 @@ namespace Omniace.Models
         /// <param name="id">送信ID</param>
         private void SendCmdDeleteId(int id)
         {
-            for (int i = 0; i < SendList.Count; i++)
+            lock (lockObj)
             {
-                if (SendList[i].id == id)
+                for (int i = 0; i < SendList.Count; i++)
                 {
-                    SendList.RemoveAt(i);
-                    break;
+                    if (SendList[i].id == id)
+                    {
+                        SendList.RemoveAt(i);
+                        break;
+                    }
                 }
             }
         }
@@ -524,8 +534,8 @@ namespace Omniace.Models
         /// </summary>
         private void TcpSendCmd()
         {
-            // SendList is changed under this lock here, but other places add to it and remove from
-            // it without the lock.
+            // SendList and LastId are changed only under this lock; the receive thread and the
+            // command tasks share them.
             lock (lockObj)
             {
                 // 送信データ無し、または送信中ならreturn
@@ -577,10 +587,13 @@ namespace Omniace.Models
                 CommandInfo Info = new CommandInfo();
                 Info.commandCode = cmd;
                 Info.param = parameter;
-                Info.id = ++LastId;
-                CmdResultDic.Add(Info.id, null);
-                Info.prc = false;
-                SendList.Add(Info);
+                lock (lockObj)
+                {
+                    Info.id = ++LastId;
+                    CmdResultDic.TryAdd(Info.id, null);
+                    Info.prc = false;
+                    SendList.Add(Info);
+                }
 
                 //コマンド送信を実行
                 TcpSendCmd();
@@ -610,7 +623,7 @@ namespace Omniace.Models
 
                 // The result entry is removed even on timeout, and the entry left SendList in the
                 // wait loop, so a late reply is credited only to the same command at the head.
-                CmdResultDic.Remove(Info.id);
+                CmdResultDic.TryRemove(Info.id, out _);
             });
             return CmdResult;
         }
@@ -649,10 +662,13 @@ namespace Omniace.Models
                     Info.param = parameter;
                     // Each try gets a new id, so a late reply to an earlier try is credited to
                     // the entry at the head of SendList if it holds the same command.
-                    Info.id = ++LastId;
-                    CmdResultDic.Add(Info.id, null);
-                    Info.prc = false;
-                    SendList.Add(Info);
+                    lock (lockObj)
+                    {
+                        Info.id = ++LastId;
+                        CmdResultDic.TryAdd(Info.id, null);
+                        Info.prc = false;
+                        SendList.Add(Info);
+                    }
 
                     //コマンド送信を実行
                     TcpSendCmd();
@@ -680,7 +696,7 @@ namespace Omniace.Models
                         CmdResult = CmdResultDic[Info.id];
                     }
 
-                    CmdResultDic.Remove(Info.id);
+                    CmdResultDic.TryRemove(Info.id, out _);
 
                     // If a reply never comes, CmdResult holds the TimeOut result set inside the
                     // wait loop, so it is not null here.

@@ -200,7 +200,7 @@ namespace Omniace.Models
                 UInt16 activeChannelNo1 = 0;
                 if (paramArray[15] == string.Empty)
                 {
-                    activeChannelNo1 = FftSetting1.Ch1.SlotNo;
+                    activeChannelNo1 = (UInt16)(FftSetting1.Ch1.SlotNo + 1);
 
                 }
                 else if (Enum.TryParse(paramArray[15], out FFTSetting.SlotNoEnum ch1Slot1))
@@ -257,7 +257,7 @@ namespace Omniace.Models
                 UInt16 activeChannelNo3 = 0;
                 if (paramArray[19] == string.Empty)
                 {
-                    activeChannelNo3 = FftSetting1.Ch2.SlotNo;
+                    activeChannelNo3 = (UInt16)(FftSetting1.Ch2.SlotNo + 1);
                 }
                 else if (Enum.TryParse(paramArray[19], out FFTSetting.SlotNoEnum ch2Slot1))
                 {
@@ -495,7 +495,7 @@ namespace Omniace.Models
                 UInt16 activeChannelNo1 = 0;
                 if (paramArray[27] == string.Empty)
                 {
-                    activeChannelNo1 = FftSetting1.Ch1.SlotNo;
+                    activeChannelNo1 = (UInt16)(FftSetting1.Ch1.SlotNo + 1);
                 }
                 else if (Enum.TryParse(paramArray[27], out FFTSetting.SlotNoEnum ch1Slot1))
                 {
@@ -515,7 +515,7 @@ namespace Omniace.Models
                 UInt16 activeChannelNo3 = 0;
                 if (paramArray[29] == string.Empty)
                 {
-                    activeChannelNo3 = FftSetting1.Ch2.SlotNo;
+                    activeChannelNo3 = (UInt16)(FftSetting1.Ch2.SlotNo + 1);
                 }
                 else if (Enum.TryParse(paramArray[29], out FFTSetting.SlotNoEnum ch2Slot1))
                 {

@@ -242,6 +242,8 @@ namespace Omniace.Models
             {
                 AnalyzeRangeRingBufferSaisei[i] = (FFTAnalyzeRange)AnalyzeRangeRingBuffer[i]?.Clone();
             }
+            analyzeRangeRingBufferTopIndexSaisei = analyzeRangeRingBufferTopIndex;
+            analyzeRangeRingBufferBottomIndexSaisei = analyzeRangeRingBufferBottomIndex;
         }
 
         // モードの更新

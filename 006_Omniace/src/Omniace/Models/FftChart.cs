@@ -1090,7 +1090,9 @@ namespace Omniace.Models
                 ds.DrawGeometry(this.GetLineGeometry(mode).Transform(mx),
                     RA3100Structure.ConvertChannelColor(this.Setting.Ch1.ChannelColorIndex),
                     1f);
-                for (var i = 0; i < this.Peaks.Length; i++)
+                // The pause geometry stays while Draw(int) drops the plots for lack of data, so
+                // peak marks are drawn only while there are plots.
+                for (var i = 0; this.Plots != null && i < this.Peaks.Length; i++)
                 {
                     // Peak marks use the same zoomed size, scroll offsets and axis ranges as the
                     // waveform, so they line up with it.

@@ -113,7 +113,9 @@ namespace Omniace.Models
             if (ssdFileReadEnd)
             {
                 await OpenSSDRecordDataFile(ssdRecordDataFilePosition);
-                if (ssdRecordDataFile == null) return 0;
+                // While recording, a file the recorder has not made yet is opened again by the
+                // next read.
+                if (ssdRecordDataFile == null) { SSDReadEnd = false; return 0; }
             }
 
             ulong _sampleCnt = await ReadSSDRecordDataFile(buffer, sampleCnt);
@@ -303,7 +305,7 @@ namespace Omniace.Models
             if (ssdRecordDataFile == null)
             {
                 // A missing file ends all SSD reading until ReadAsync or Restart clears
-                // SSDReadEnd.
+                // SSDReadEnd; while recording, the reader clears it again to wait for the file.
                 SSDReadEnd = true;
                 return;
             }
@@ -339,7 +341,8 @@ namespace Omniace.Models
             ssdRecordDataFileIndex++;
             ssdRecordDataFilePosition = 0;
             await OpenSSDRecordDataFile(ssdRecordDataFilePosition);
-            if (ssdRecordDataFile == null) return 0;
+            // Called only while recording: a next file not made yet is opened by the next read.
+            if (ssdRecordDataFile == null) { SSDReadEnd = false; ssdFileReadEnd = true; return 0; }
             else return await ReadSSDRecordDataFile(buffer, sampleCnt);
         }
         #endregion

@@ -224,6 +224,12 @@ namespace Omniace.UserControls
                         fop.FileTypeFilter.Add(CommonUtility.BackupRemovableDataFileExtension);
                         ViewModel.SubTextVisibility = Visibility.Collapsed;
                     }
+                    // The picked file goes to the file-name box, which the import reads.
+                    var pickedFile = await fop.PickSingleFileAsync();
+                    if (pickedFile != null)
+                    {
+                        ViewModel.FileNameString = pickedFile.Path;
+                    }
                     break;
                 // エクスポート実行
                 case FileControlSequence.enFileControlSequence.Export_Doing:

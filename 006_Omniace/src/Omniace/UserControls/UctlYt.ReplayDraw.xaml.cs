@@ -429,14 +429,12 @@ namespace Omniace.UserControls
                             viewReplayYTCHart.ModeView_X_Div = (int)wholeSampleCount / viewDisplayYDen;
                           else
                             viewReplayYTCHart.ModeView_X_Div = 0;
-                          // reducing is cleared here, before the test that follows, so that test
-                          // never passes and EnableDataCount is not set there.
-                          reducing = false;
                           // 縮小ループから抜けた時にデータ更新カウントが0だった場合はここで保存データ更新する
                           if (!this.cancelReducing && reducing && reduceCnt > 0)
                           {
                             viewReplayYTCHart.EnableDataCount = viewReplayYTCHart.data_used / this.displaySampleSize;
                           }
+                          reducing = false;
                           Debug.WriteLine("縮小データ生成時間：" + (DateTime.Now - dt).TotalMilliseconds + " [ms]");
                           Debug.WriteLine("総データ時間　　　：" + (viewDisplayYDen * (DateTime.Now - dt).TotalMilliseconds) + " [ms]");
 
@@ -483,6 +481,10 @@ namespace Omniace.UserControls
                 }
                 catch
                 {
+                  // A failed read or reduction is dropped like an empty read: the next draw
+                  // requests the data again.
+                  pauseDrawInitFlgReplay = true;
+                  reducing = false;
                 }
               });
             }

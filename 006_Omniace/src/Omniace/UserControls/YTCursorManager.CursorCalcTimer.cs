@@ -1306,10 +1306,17 @@ namespace Omniace.UserControls
                             }
                         }
 
-                        // In this branch Max and Min are converted from maxCount and minCount
-                        // directly, with no inversion swap.
-                        Max = Utility.GetDisplayNumText(TargetChannel.ADCountToAnalog(maxCount), Constant.MeasuredValueDisplayFormat) + " " + TargetChannel.UnitText;
-                        Min = Utility.GetDisplayNumText(TargetChannel.ADCountToAnalog(minCount), Constant.MeasuredValueDisplayFormat) + " " + TargetChannel.UnitText;
+                        // With inversion the two extremes are swapped, as in the file branch.
+                        if (TargetChannel.WaveInversion)
+                        {
+                            Max = Utility.GetDisplayNumText(TargetChannel.ADCountToAnalog(minCount), Constant.MeasuredValueDisplayFormat) + " " + TargetChannel.UnitText;
+                            Min = Utility.GetDisplayNumText(TargetChannel.ADCountToAnalog(maxCount), Constant.MeasuredValueDisplayFormat) + " " + TargetChannel.UnitText;
+                        }
+                        else
+                        {
+                            Max = Utility.GetDisplayNumText(TargetChannel.ADCountToAnalog(maxCount), Constant.MeasuredValueDisplayFormat) + " " + TargetChannel.UnitText;
+                            Min = Utility.GetDisplayNumText(TargetChannel.ADCountToAnalog(minCount), Constant.MeasuredValueDisplayFormat) + " " + TargetChannel.UnitText;
+                        }
 
                         if (normalType)
                         {

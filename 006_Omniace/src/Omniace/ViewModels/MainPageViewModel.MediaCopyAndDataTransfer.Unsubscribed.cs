@@ -476,12 +476,11 @@ namespace Omniace.ViewModels
                         }
                         catch (Exception ee)
                         {
-                            files.Clear();
+                            files = SheetSetting.Files;
                         }
 
-                        // When deserialization fails, this assigns an empty dictionary; later code
-                        // that reads Files[0] then assumes ChangeTrigSyncMode or SheetSettingInit
-                        // has filled the sheet again.
+                        // When deserialization fails, the sheets already loaded stay, so Files[0]
+                        // below is still there.
                         SheetSetting.Files = files;
                         if (!IsMetaDataShareTarget) // 20211105 メタデータ保存フォルダ選択時は分離シート情報は保持しない
                         {
