@@ -361,6 +361,9 @@ namespace UwpGBM
                     case double[] variable:
                         Marshal.Copy(variable, 0, pTest, iNumberChannels * iNumberChannelElements);
                         break;
+                    case char[] variable:
+                        Marshal.Copy(variable, 0, pTest, iNumberChannels * iNumberChannelElements);
+                        break;
                 }
 
                 lock (gbmLock)
@@ -473,6 +476,9 @@ namespace UwpGBM
                 case double[] variable:
                     Marshal.Copy(pVal, variable, 0, iNumberChannels * iNumberChannelElements);
                     break;
+                case char[] variable:
+                    Marshal.Copy(pVal, variable, 0, iNumberChannels * iNumberChannelElements);
+                    break;
             }
             Marshal.FreeCoTaskMem(pTest);
         }
@@ -554,6 +560,9 @@ namespace UwpGBM
                 case double[] variable:
                     Marshal.Copy(pVal, variable, 0, gBMSampleData.iNumberChannels * gBMSampleData.iNumberChannelElements);
                     break;
+                case char[] variable:
+                    Marshal.Copy(pVal, variable, 0, gBMSampleData.iNumberChannels * gBMSampleData.iNumberChannelElements);
+                    break;
             }
             Marshal.FreeCoTaskMem(pTest);
         }
@@ -632,6 +641,9 @@ namespace UwpGBM
                     Marshal.Copy(pVal, variable, 0, gBMSampleData.iNumberChannels * gBMSampleData.iNumberChannelElements);
                     break;
                 case double[] variable:
+                    Marshal.Copy(pVal, variable, 0, gBMSampleData.iNumberChannels * gBMSampleData.iNumberChannelElements);
+                    break;
+                case char[] variable:
                     Marshal.Copy(pVal, variable, 0, gBMSampleData.iNumberChannels * gBMSampleData.iNumberChannelElements);
                     break;
             }
@@ -715,6 +727,9 @@ namespace UwpGBM
                 case double[] variable:
                     Marshal.Copy(pVal, variable, 0, readSize / 8);
                     break;
+                case char[] variable:
+                    Marshal.Copy(pVal, variable, 0, readSize / 2);
+                    break;
             }
             Marshal.FreeCoTaskMem(pTest);
 
@@ -791,6 +806,9 @@ namespace UwpGBM
                     break;
                 case double[] variable:
                     Marshal.Copy(pVal, variable, 0, readSize / 8);
+                    break;
+                case char[] variable:
+                    Marshal.Copy(pVal, variable, 0, readSize / 2);
                     break;
             }
             Marshal.FreeCoTaskMem(pTest);
@@ -909,6 +927,10 @@ namespace UwpGBM
                         case double[] variable:
                             Marshal.Copy(pBackup, variable, 0, iNumberChannels * iNumberChannelElements);
                             pBackup = IntPtr.Add(pBackup, 8 * iNumberChannels * iNumberChannelElements);
+                            break;
+                        case char[] variable:
+                            Marshal.Copy(pBackup, variable, 0, iNumberChannels * iNumberChannelElements);
+                            pBackup = IntPtr.Add(pBackup, 2 * iNumberChannels * iNumberChannelElements);
                             break;
                     }
 
@@ -1030,6 +1052,10 @@ namespace UwpGBM
                             Marshal.Copy(pBackup, variable, 0, readSize / 8);
                             pBackup = IntPtr.Add(pBackup, 8 * iNumberChannels * iNumberChannelElements);
                             break;
+                        case char[] variable:
+                            Marshal.Copy(pBackup, variable, 0, readSize / 2);
+                            pBackup = IntPtr.Add(pBackup, 2 * iNumberChannels * iNumberChannelElements);
+                            break;
                     }
 
                 }
@@ -1148,6 +1174,10 @@ namespace UwpGBM
                             Marshal.Copy(pBackup, variable, arrayOffset, iNumberChannels * iNumberChannelElements);
                             pBackup = IntPtr.Add(pBackup, 8 * iNumberChannels * iNumberChannelElements);
                             break;
+                        case char[] variable:
+                            Marshal.Copy(pBackup, variable, arrayOffset, iNumberChannels * iNumberChannelElements);
+                            pBackup = IntPtr.Add(pBackup, 2 * iNumberChannels * iNumberChannelElements);
+                            break;
                     }
 
                 }
@@ -1259,6 +1289,10 @@ namespace UwpGBM
                             pBackup = IntPtr.Add(pBackup, iSampleSize - 8);
                             break;
                         case double[] variable:
+                            Marshal.Copy(pBackup, variable, arrayOffset, actualDataLength);
+                            pBackup = IntPtr.Add(pBackup, iSampleSize - 8);
+                            break;
+                        case char[] variable:
                             Marshal.Copy(pBackup, variable, arrayOffset, actualDataLength);
                             pBackup = IntPtr.Add(pBackup, iSampleSize - 8);
                             break;
@@ -1411,6 +1445,10 @@ namespace UwpGBM
                         case double[] variable:
                             Marshal.Copy(pBackup, variable, 0, iChanList.Count * iNumberChannelElements);
                             pBackup = IntPtr.Add(pBackup, 8 * iChanList.Count * iNumberChannelElements);
+                            break;
+                        case char[] variable:
+                            Marshal.Copy(pBackup, variable, 0, iChanList.Count * iNumberChannelElements);
+                            pBackup = IntPtr.Add(pBackup, 2 * iChanList.Count * iNumberChannelElements);
                             break;
                     }
 

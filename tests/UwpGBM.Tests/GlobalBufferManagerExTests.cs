@@ -99,6 +99,32 @@ public class GlobalBufferManagerExTests
         Assert.Equal(new[] { 30, 31, 0, 0, 0, 0 }, first[1].dVal);
     }
 
+    // char[] (accepted for S16 and the size code 0x02) has its own case in each copy.
+    [Fact]
+    public void CharSampleReadsBackAsTheCurrentSample()
+    {
+        GlobalBufferManagerEx gbm = Connect("CurrentChar", dataType: 0x8002);
+        gbm.GBMWriteSample(new GBMSampleData<char>(2, 3) { ulTimeSecs = 1, dVal = "Sample".ToCharArray() });
+
+        GBMSampleData<char> read = new GBMSampleData<char>(2, 3);
+        gbm.GBMReadCurrentSample(read);
+        Assert.Equal("Sample", new string(read.dVal));
+    }
+
+    // Each record must move the cursor on by its 12 data bytes, or later records are misread.
+    [Fact]
+    public void ReadsAllCharSamplesSince()
+    {
+        GlobalBufferManagerEx gbm = Connect("SinceChar", dataType: 0x02);
+        string[] texts = { "first!", "second", "third." };
+        for (int i = 0; i < texts.Length; i++)
+            gbm.GBMWriteSample(new GBMSampleData<char>(2, 3) { ulTimeSecs = (uint)i + 1, dVal = texts[i].ToCharArray() });
+
+        GBMSampleDataArray<char> all = new GBMSampleDataArray<char>(2, 3, 3) { ulTimeSecs = 0, ulTimeNSecs = 0 };
+        Assert.Equal(3u, gbm.GBMReadSamplesSince(all, 3));
+        Assert.Equal("first!secondthird.", new string(all.dVal));
+    }
+
     [Fact]
     public void ContinuesIntoAFlatBufferAtAnOffset()
     {
